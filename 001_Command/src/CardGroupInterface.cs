@@ -1,0 +1,14 @@
+using UnityEngine;
+using RefDataClass;
+using UI;
+
+/// <summary>
+/// 卡牌book接口
+/// </summary>
+public interface CardGroupInterface
+{
+    /// <summary>
+    /// 设置卡牌组ui显示
+    /// </summary>
+    void SetCardGroupValue(CardInfo _card);
+}

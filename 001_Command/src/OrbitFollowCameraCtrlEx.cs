@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to OrbitFollowCameraCtrl; it only provides a separate type.
+/// </summary>
+public class OrbitFollowCameraCtrlEx : OrbitFollowCameraCtrl
+{
+}

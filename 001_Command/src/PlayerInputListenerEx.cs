@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing; behaves exactly as PlayerInputListener.
+/// </summary>
+public class PlayerInputListenerEx : PlayerInputListener
+{
+}

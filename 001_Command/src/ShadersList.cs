@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Only holds shader references assigned in the inspector.
+/// </summary>
+public class ShadersList : MonoBehaviour
+{
+    public Shader[] list;
+}

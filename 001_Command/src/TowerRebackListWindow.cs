@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using UnityEngine;
+using com.game.vo;
+using com.game.Public.Misc;
+using c2s.session;
+using c2s.cache;
+using com.game.Public.Message;
+
+
+public class TowerRebackListWindow : BaseWindowWrapper<TowerRebackListWindow>
+{
+
+    UILabel lblTitle;
+
+    WrapCardListViewer<UITeamCardGroup> cardListView = new WrapCardListViewer<UITeamCardGroup>();
+
+    List<CardInfo> recordBattle;
+
+    SelectType type;
+    enum SelectType
+    {
+        BloodAdd,
+        Reback,
+    }
+
+    protected override void OnInitUIControlLogic()
+    {
+        base.OnInitUIControlLogic();
+
+        lblTitle = uiPrefab.GetChildControl<UILabel>("Spt_Bg/Lbl_Title");
+
+        cardListView.Init(uiPrefab.GetChildControl<UIPanel>("UISv_List/Panel"));
+        cardListView.viewCardType = OwnCardType.TOWER;
+        cardListView.ItemClickEvent = EvanHandle;
+        //此处修改规则
+        cardListView.Predicate = PredicateCard;
+        cardListView.Sort = CardInfo.CompareCard;
+        subUIPanels.Add(cardListView.cardListPanel);
+    }
+
+    protected override void OnPreOpen()
+    {
+        base.OnPreOpen();
+    }
+
+    protected override void OnPreClose()
+    {
+        base.OnPreClose();
+    }
+
+    private static Dictionary<string, int> yu;
+    public void OpenType(string Type)
+    {
+        recordBattle = PluginSingleton<CardTeamMgr>.Instance.towerTeam.recordBattle;
+        // An unknown Type leaves the previous selection mode and title in place.
+        switch (Type)
+        {
+            case "BloodAdd":
+                lblTitle.text = GameMessage.GetLang("en_AddBlood");
+                type = SelectType.BloodAdd;
+                break;
+            case "Reback":
+                lblTitle.text = GameMessage.GetLang("en_Reback");
+                type = SelectType.Reback;
+                break;
+            default:
+                break;
+        }
+        // The list is refreshed after Open so the filter uses the new mode. If no card passes, a
+        // prompt is shown and the window closes at once.
+        Open();
+        cardListView.RefreshListView();
+        //如果无法选择武将则关闭页面
+        if (cardListView.wrapGrid.allItemCount == 0)
+        {
+            BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("en_LevelTowerNoSelectCard"));
+            DoClose();
+        }
+    }
+
+    private void EvanHandle(UITeamCardGroup _cardGroup, CardInfo _card, int _index)
+    {
+        if (type == SelectType.BloodAdd)
+        {
+            // The heal request is sent only after the player confirms. Cancelling does nothing.
+            BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("en_UseBloodAddConfirm"), delegate()
+            {
+                Launch.session.Send(make_C0588_UseBloodItem.Make(_card.sId));
+            },
+            UnityEngineExtends.DoNothing);
+        }
+        else
+        {
+            // Reviving is refused once 4 revives have been used. This is checked before the
+            // confirm prompt.
+            if (Singleton<ActivityTowerMgr>.Instance.progressInfo.data.usedRevive >= 4)
+            {
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("en_UseReviveEnd"));
+            }
+            else
+            {
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("en_UseRebackConfirm"), delegate()
+                {
+                    Launch.session.Send(make_C0589_ReviveCard.Make(_card.sId));
+                },
+                UnityEngineExtends.DoNothing);
+            }
+        }
+    }
+
+    private bool PredicateCard(CardInfo _card)
+    {
+        if (type == SelectType.BloodAdd)
+        {
+            // Healing lists cards whose hp is 0, -1 or -2. Reviving lists every card whose hp is
+            // not 0.
+            return _card.cardHp == 0 || _card.cardHp == -1 || _card.cardHp == -2;
+        }
+        return _card.cardHp != 0;
+    }
+}

@@ -1,0 +1,294 @@
+using UnityEngine;
+
+/// <summary>
+/// Members take implicit numbers in declaration order, so inserting one shifts every later value;
+/// append new messages at the end to keep existing senders and listeners agreed.
+/// </summary>
+public enum WinMsgType
+{
+	None,
+	/// <summary>
+	/// 选牌页面牌发生变化(参数为：Card)
+	/// </summary>
+	CardChanged,
+	/// <summary>
+	/// 更新小红点系统的邮箱数量
+	/// </summary>
+	UpdateMailCount,
+	/// <summary>
+	/// 更新小红点系统的任务可领奖数量
+	/// </summary>
+	UpdateTaskCount,
+	/// <summary>
+	/// 更新好友领取数量
+	/// </summary>
+	UpdateFriendGive,
+	/// <summary>
+	/// 更新可送好友
+	/// </summary>
+	UpdateSendToFriend,
+	/// <summary>
+	/// 更新好友页签数
+	/// </summary>
+	UpdateFriendReq,
+	/// <summary>
+	/// 选择关卡
+	/// </summary>
+	LevelSelect,
+	/// <summary>
+	/// 关闭窗口
+	/// </summary>
+	WindowClose,
+	/// <summary>
+	/// 重试逻辑
+	/// </summary>
+	RetrySession,
+	/// <summary>
+	/// 更新小红点的符石背包数量
+	/// </summary>
+	UpdateRuneCount,
+	/// <summary>
+	/// 更新通用红点接口
+	/// </summary>
+	UpdateUniformItem,
+	/// <summary>
+	/// 更新小红点的关卡数量
+	/// </summary>
+	UpdateLevelInfo,
+	/// <summary>
+	/// 更新小红点的卡片未收集奖励
+	/// </summary>
+	UpdateCardManual,
+	/// <summary>
+	/// 更新小红点的活动领取数量
+	/// </summary>
+	UpdateActivityCount,
+	/// <summary>
+	/// 更新众神小径领取数量
+	/// </summary>
+	UpdateChallengeCount,
+	/// <summary>
+	/// 更新Boss等级关卡
+	/// </summary>
+	UpdateBossLevel,
+	/// <summary>
+	/// 更新loading进度
+	/// </summary>
+	UpdateLoadingProgress,
+	/// <summary>
+	/// 更新卡组
+	/// </summary>
+	UpdateCardTeam,
+	/// <summary>
+	/// 世界boss增加了buff
+	/// </summary>
+	UpdateWorldBossBuff,
+	/// <summary>
+	/// 更新公会成员数目
+	/// </summary>
+	UpdateGuildMemberCount,
+	/// <summary>
+	/// 发生刷新验证，需要清除数据
+	/// </summary>
+	UpdateRefdataVersion,
+	/// <summary>
+	/// 更新好友名字
+	/// </summary>
+	UpdateFriendName,
+	/// <summary>
+	/// 更新好友动态红点
+	/// </summary>
+	UpdateFriendActionRemind,
+	/// <summary>
+	/// 应用程序暂停（如收到短信）
+	/// </summary>
+	ApplicationPauseFalse,
+	/// <summary>
+	/// 为了保持数据的正确性，我们统一刷新通知，不要取value
+	/// </summary>
+	DailyRefreshValueChanged,
+	/// <summary>
+	/// 选择芯片
+	/// </summary>
+	SelectChipToMelt,//用来制作假数据
+
+    /// <summary>
+    /// The preceding summary belongs to SelectChipToMelt alone; items from here on describe
+    /// themselves with trailing comments or not at all.
+    /// </summary>
+    ShopMarketUpdate,//商店里的特价商品改变
+
+	UpdateChampionshipEntry,
+
+    OnCheckChampionExistReward, // 战力争霸 王者奖励不为0 红点显示
+
+	/// <summary>
+	/// 公会战比赛圈
+	/// </summary>
+	GuildWarScale,
+
+	/// <summary>
+	/// 清除玩家缓存
+	/// </summary>
+	ClearPlayerCache,//{0:玩家guid}
+
+	UpdateHappySeven,
+	
+	UpdateFateHero,
+    /// <summary>
+    /// 统一显示tip
+    /// </summary>
+    ShowMessage,
+
+    GetMutiReward,
+
+    GetReward,
+    
+    GetCombineReward,
+
+    OpenAndRecordAllOpen,
+
+    PopupItemNotEnough,
+
+    PopupItemOutLimit,
+
+    PopupItemProduce,
+
+    ForceOpenWindow,
+
+    UpdateExchangeState,
+	
+	OpenNpcGuideWindow,
+
+    EnUpdateExchangeRedTagState,
+	
+	CardListCountChanged,
+
+	ArmoryEnRefreshReward,
+
+	Server7DaysGetReward,
+
+	ForceCloseWindow,
+
+    SignetActivationAttr,
+
+    GemSetting,
+
+	OpenGuide,
+
+	/// <summary>
+	/// Unlike ForceOpenWindow, this request carries a structure describing the window to open.
+	/// </summary>
+	OpenWindow,	//< 通用附带结构信息的打开窗口请求
+
+	SingetChanged,//印记页面前往副本角标需要调这个取消的
+
+	EnterGameQQWindow,//进入游戏前 QQ微信充值页面
+
+	GetTencentPayBalance,//预留给前面那个界面查询余额使用的 
+
+	GetSeverListFromThirdPlatForm,
+
+	LogoutCallBack,	
+
+	/// <summary>
+	/// Quality is set on the login screen once the guide is enabled and restored after logout.
+	/// </summary>
+	SetQualityLevel,//开启引导后，需要在登录界面设置引导设定画质，注销后恢复
+
+	LoadStage,//登录页面负载面板
+
+	onTDMineInvite,	//< 收到邀请，刷新主界面角标
+
+	TDMineGoDefend,	//< 改变本地配置，通知塔防挖矿改为直接前往防守，不显示弹窗
+
+    GetFacebookIDCallBack,
+
+    GetfacebookShareReward,
+
+	USClearAccount,
+
+	CardLightenSkill,
+
+	ReachLevel,
+
+    GuideGroupEnd, // 卡牌img引导前置小组引导已结束
+
+    FirstIntoGame,//第一次进游戏
+    //BOSS 关卡界面 是否死亡
+    BossLevelFailed,
+    //BOSS 关卡界面 是否死亡
+    BossLevelWin,
+
+    GetEvolveStone,
+
+	OpenFriendsWindow,
+
+	LevelFailed,
+
+    UpgradeSkill,
+
+	EnterBossAppear,
+	GuideBossLevel,
+
+	EnterNewSystem,
+
+    OpenVipUpgrade,
+
+	//cardschool guide
+	GuideBegin,
+	/// <summary>
+	/// Names from GuideBegin through GuideMobDie drive the card school tutorial steps.
+	/// </summary>
+	GuideAutoBattle,
+	GuideEnergyFull,
+	GuideBloodBall,
+	GuideEneryBall,
+	GuideSelectMob,
+
+	GuideMobDie,
+	//skill
+	BossSkill,
+	MobSkill,
+	
+    /// <summary>
+    /// The Focus messages point the guide at a given UI element.
+    /// </summary>
+    WindowOpen,
+    FocusCard,
+    FocusGroup,
+    FocusButton,
+    FocusTask,
+    FocusAchieve,
+    FocusDaily,
+    SendProto,
+    FocusSkill,
+    BeginCombat,
+    MeetBoss,
+    EndCombat,
+    SetStoryData,
+        GuideEnd,
+        ReceiveProto,
+	UnlockEffectEnd,
+
+	/// <summary>
+	/// The Process messages report loading stages to the loading screen.
+	/// </summary>
+	ProcessLoad_AB,
+	ProcessLoad_Local,
+	ProcessDownLoad,
+	ProcessLoad_Refdata,
+	UpdateLoadingTip,
+    UpdateRecordState,
+    UpdataGuardianInfo,
+    UnLockPuzzleLint,
+    //KaKao
+    UpdateKaKaoFriendInfo,
+    UpdataKaKaoOneKeySendButton,
+    UpdataKakaoOnReceiveAllFriendGift,
+    UpdataKakaoOnReceiveFriendGift,
+    UpdataKakaoOnRefreshGivePhysicalNum,
+    UpdataKakaoOnFriendListRefresh,
+    UpdataKakaoOnRefreshReward,
+    OnGetPlayerInfo,
+}
