@@ -1,0 +1,2 @@
+// Stand-in for the NGUI toolkit.
+namespace AnimationOrTween.Stub { }
