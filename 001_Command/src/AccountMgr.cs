@@ -1,7 +1,6 @@
 using Engine;
 using Engine.Utility;
 using UnityEngine;
-using ResourceSystem;
 
 public class AccountMgr : Singleton<AccountMgr>
 {

@@ -4,10 +4,10 @@ using core;
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using LitJson;
 using System.Collections;
 using LoginResult = core.ProtoEnum.LoginResult;
 using KickOutType = core.ProtoEnum.KickOutType;
+using c2g;
 
 public partial class Account_ThirdPlatform : Singleton<Account_ThirdPlatform>, IAccount {
     #region Private
@@ -70,11 +70,11 @@ public partial class Account_ThirdPlatform : Singleton<Account_ThirdPlatform> {
     public void OnThirdPlatformLogout() {
         if (Singleton<DungeonMgr>.Instance.CurDungeon != null && Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.TutorialStage) {
             Singleton<TeachMgr>.Instance.Clear();
-            Send.SendMsg(CrystalDefine.SendType.TutorialStage_OnJump);
+            Send.SendMsg(SendType.TutorialStage_OnJump);
         }
 
         // 如果已经在登陆界面或登录大厅界面了, 不需要断开链接再登录了
-        if (Singleton<StageMgr>.Instance.GameScene != GameStage.StageLogin && Singleton<StageMgr>.Instance.GameScene != GameStage.StageLobby) {
+        if (Singleton<StageMgr>.Instance.GameScene != GameStage.Login && Singleton<StageMgr>.Instance.GameScene != GameStage.StageLobby) {
             LocalSave.SetBool(LocalKey_NeedReLogin, true);
             Singleton<Account_ThirdPlatform>.Instance.reLoginStyle = 0;
             Singleton<LoginMgr>.Instance.loginStyle = LoginStyle.Fast;
@@ -93,7 +93,7 @@ public partial class Account_ThirdPlatform : Singleton<Account_ThirdPlatform> {
         PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id = 0;
         Singleton<WorldBossMgr>.Instance.InspiringTime = 0;
         Singleton<LoginMgr>.Instance.ClearLoginCache();
-        Singleton<StageMgr>.Instance.LoadStage(GameStage.StageLogin);
+        Singleton<StageMgr>.Instance.LoadStage(GameStage.Login);
     }
 
     /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using CrystalNetClient;
-using fogs.proto.msg;
-using fogs.proto.config;
 using ProtoBuf;
 using core;
 using c2g;

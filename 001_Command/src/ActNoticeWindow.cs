@@ -1,5 +1,4 @@
 using UnityEngine;
-using core = ProtoTable.CommonMessages.core;
 
 /// <summary>
 /// Pop-up that announces the first configured activity that is currently visible, with its banner

@@ -158,7 +158,7 @@ public class ActivityArmoryEn : ActivitySubWindow
     private void OnBuy()
     {
       // Checks crystals against rebatePrice, not the listed price.
-      if (!ItemMgr.CheckItemCount(PrizeType.CRYSTAL, this.data.rebatePrice, 0, true, 0))
+      if (!ItemMgr.CheckItemCount(PrizeType.Crystal, this.data.rebatePrice, 0, true, 0))
         return;
       PluginSingleton<ActivityMgr>.Instance.Send_EN_SaltEquipBuy(this.awardID);
     }

@@ -77,7 +77,7 @@ public class ActivityBuy : ActivitySubWindow
   private void OnSureBuy()
   {
     // The crystal check runs on the client before sending; the server reply triggers Refresh.
-    if (!ItemMgr.CheckItemCount(PrizeType.CRYSTAL, this.nowPrice, 0, true, 0))
+    if (!ItemMgr.CheckItemCount(PrizeType.Crystal, this.nowPrice, 0, true, 0))
       return;
     PluginSingleton<ActivityMgr>.Instance.Send_C0cf8_AgateActivityBuy(PluginSingleton<ActivityMgr>.Instance.agatePanel.awardAid);
   }

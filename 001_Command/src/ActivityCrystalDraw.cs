@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using CrystalNetClient;
 using c2g;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Event sub-window for the crystal lottery: one or ten paid draws (or free draws) over eight prize
@@ -115,7 +116,7 @@ public class ActivityCrystalDraw : ActivitySubWindow
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, 170, RefreshCrystalDraw);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, 171, CrystalDrawResult);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, 172, RefreshCrystalDraw);
-        WinMsg.RegisterMsg(WinMsgType.WinMsgType_CrystalDrawResult, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
 
         EventDelegate.Add(WindowManager.Instance.onUpdate, MoveScrollNews);
         EventDelegate.Add(WindowManager.Instance.onUpdate, RefreshTime);
@@ -146,7 +147,7 @@ public class ActivityCrystalDraw : ActivitySubWindow
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 170, RefreshCrystalDraw);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 171, CrystalDrawResult);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 172, RefreshCrystalDraw);
-        WinMsg.UnregisterMsg(WinMsgType.WinMsgType_CrystalDrawResult, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
 
         EventDelegate.Remove(WindowManager.Instance.onUpdate, MoveScrollNews);
         EventDelegate.Remove(WindowManager.Instance.onUpdate, RefreshTime);
@@ -232,7 +233,7 @@ public class ActivityCrystalDraw : ActivitySubWindow
         {
             PluginSingleton<ActivityMgr>.Instance.Send_C0cab_CrystalDraw(false);
         }
-        else if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PRIZE_CRYSTAL, PluginSingleton<ActivityMgr>.Instance.crystalDrawInfo.onceCrystalConsume))
+        else if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, PluginSingleton<ActivityMgr>.Instance.crystalDrawInfo.onceCrystalConsume))
         {
             PluginSingleton<ActivityMgr>.Instance.Send_C0cab_CrystalDraw(false);
         }
@@ -243,7 +244,7 @@ public class ActivityCrystalDraw : ActivitySubWindow
     /// </summary>
     void DrawTenTimes()
     {
-        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PRIZE_CRYSTAL, PluginSingleton<ActivityMgr>.Instance.crystalDrawInfo.tenCrystalConsume))
+        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, PluginSingleton<ActivityMgr>.Instance.crystalDrawInfo.tenCrystalConsume))
         {
             PluginSingleton<ActivityMgr>.Instance.Send_C0cab_CrystalDraw(true);
         }

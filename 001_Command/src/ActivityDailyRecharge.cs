@@ -3,6 +3,7 @@ using UnityEngine;
 using c2g;
 using core;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Panel for daily top-up reward tiers; each tier lets the player pick one item and claim it.

@@ -76,7 +76,7 @@ public class ActivityDivination : ActivitySubWindow
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, 26, new ProtolHandler.NetMessageHandler(this.OnGetTimeDivinationInfo), false);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, 27, new ProtolHandler.NetMessageHandler(this.OnGetDivinationRankList), false);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 34, new ProtolHandler.NetMessageHandler(this.OnGetDrawCardResult), false);
-		WinMsg.RegisterMsg(WinMsgType.HEAD_ITEM_UPDATE, new BroadcastCallBack(this.OnUpdateItem));
+		WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, new BroadcastCallBack(this.OnUpdateItem));
 		// The rank query is sent first; OnGetDivinationRankList fills score, rank and rewards once
 		// the reply arrives.
 		PluginSingleton<ActivityMgr>.Instance.Send_QueryTimeDivinationRank();
@@ -94,7 +94,7 @@ public class ActivityDivination : ActivitySubWindow
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 26, new ProtolHandler.NetMessageHandler(this.OnGetTimeDivinationInfo));
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 27, new ProtolHandler.NetMessageHandler(this.OnGetDivinationRankList));
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 34, new ProtolHandler.NetMessageHandler(this.OnGetDrawCardResult));
-		WinMsg.UnregisterMsg(WinMsgType.HEAD_ITEM_UPDATE, new BroadcastCallBack(this.OnUpdateItem));
+		WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, new BroadcastCallBack(this.OnUpdateItem));
 		// Clears the shown card so the card group lets go of this window.
 		this.viewCard.SetCardGroupValue(null, null);
 		EventDelegate.Remove(WindowManager.Instance.onUpdate, new EventDelegate.Callback(this.RefreshTime));

@@ -3,6 +3,7 @@ using UnityEngine;
 using core;
 using c2g;
 using System.Collections.Generic;
+using ProtoEnum = core.ProtoEnum;
 
 public class ActivityFate : ActivitySubWindow
 {
@@ -140,8 +141,8 @@ public class ActivityFate : ActivitySubWindow
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x0c, 0xae, S0cae_FateDrawCard);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x0c, 0xaf, S0caf_EndFateDrawCard);
 
-        WinMsg.RegisterMsg(WinMsgType.SHWO_SELECTED_CARD, OnSelectedCardChanged);
-        WinMsg.RegisterMsg(WinMsgType.SHWO_GETMUTIREWARD, OnGetMutiReward);
+        WinMsg.RegisterMsg(WinMsgType.UpdateFateHero, OnSelectedCardChanged);
+        WinMsg.RegisterMsg(WinMsgType.GetMutiReward, OnGetMutiReward);
 
         // The info request is sent after the handlers are registered, so its reply reaches
         // S0cb0_FateDrawInfo and builds the panel.
@@ -164,8 +165,8 @@ public class ActivityFate : ActivitySubWindow
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x0c, 0xae, S0cae_FateDrawCard);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x0c, 0xaf, S0caf_EndFateDrawCard);
 
-        WinMsg.UnregisterMsg(WinMsgType.SHWO_SELECTED_CARD, OnSelectedCardChanged);
-        WinMsg.UnregisterMsg(WinMsgType.SHWO_GETMUTIREWARD, OnGetMutiReward);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateFateHero, OnSelectedCardChanged);
+        WinMsg.UnregisterMsg(WinMsgType.GetMutiReward, OnGetMutiReward);
     }
 
     #endregion

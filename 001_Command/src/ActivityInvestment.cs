@@ -6,6 +6,7 @@ using core;
 
 using Debug = UnityEngine.Debug;
 using Mathf = UnityEngine.Mathf;
+using ProtoEnum = core.ProtoEnum;
 
 public class ActivityInvestment : ActivitySubWindow
 {

@@ -345,7 +345,7 @@ public class ActivityInvestmentEn : ActivitySubWindow
     void OnBuy()
     {
         // The purchase is sent only when the item count check for the price passes.
-        if (ItemMgr.CheckItemCount(PrizeType.PRIZE_ITEM, reward.price, 0, true))
+        if (ItemMgr.CheckItemCount(PrizeType.Item, reward.price, 0, true))
         {
             PluginSingleton<ActivityMgr>.Instance.Send_C0cb8_BuyNewInvestmentFund(showType);
         }

@@ -5,6 +5,7 @@ using Mathf = UnityEngine.Mathf;
 
 using core;
 using c2g;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// 冲级奖励

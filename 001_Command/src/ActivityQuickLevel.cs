@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using c2g;
 using core;
 using CrystalNetClient;
-using EventType = core.WindowEvent.EventType;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Sub-window of the level-up race event: shows the reward list, leaderboard, the player's level

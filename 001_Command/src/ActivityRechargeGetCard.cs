@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using c2g = ProtoTable.CommonMessages.c2g;
-using core = ProtoTable.CommonMessages.core;
 using CrystalNetClient;
 
 /// <summary>
@@ -162,7 +160,7 @@ public class ActivityRechargeGetCard : ActivitySubWindow
 		for (int j = 0; j < min; j++)
 		{
 			var rs = _rsList[j];
-			if (rs.ItemType != PrizeType.PRIZE_CARD)
+			if (rs.ItemType != PrizeType.Card)
 			{
 				continue;
 			}
@@ -243,7 +241,7 @@ public class ActivityRechargeGetCard : ActivitySubWindow
 			return;
 		}
 
-		if (selected.ItemType != PrizeType.PRIZE_CARD)
+		if (selected.ItemType != PrizeType.Card)
 		{
 			Debug.LogError("奖励配置错误,不是卡牌");
 			return;

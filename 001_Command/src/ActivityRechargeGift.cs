@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using c2g = ProtoTable.CommonMessages.c2g;
-using core = ProtoTable.CommonMessages.core;
 using CrystalNetClient;
 
 /// <summary>

@@ -8,6 +8,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using packet = c2g.S_TurnDraw_OneDraw;
 using buymoneypacket = c2g.S_TurnDraw_TenDraw;
+using ProtoEnum = core.ProtoEnum;
 
 public class ActivityRuntableDraw : ActivitySubWindow
 {

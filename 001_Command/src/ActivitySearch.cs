@@ -100,7 +100,7 @@ public class ActivitySearch : ActivitySubWindow
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, (ushort)(S_TreasureHuntSubmit.pt), S0c97_TreasureHuntSubmit, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, (ushort)(S_FetchHuntNumAward.pt), S0c98_FetchHuntNumAward, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, (ushort)(S_UpdateHuntNumAwardStatus.pt), S0c9a_UpdateHuntNumAwardStatus, false);
-        WinMsg.RegisterMsg(WinMsgType.ITEM_UPDATE, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         // RefreshTime runs on each window update to keep the countdown current; it is removed
         // again on close.
         EventDelegate.Add(WindowManager.Instance.onUpdate, RefreshTime);
@@ -119,7 +119,7 @@ public class ActivitySearch : ActivitySubWindow
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, (ushort)(S_TreasureHuntSubmit.pt), S0c97_TreasureHuntSubmit);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, (ushort)(S_FetchHuntNumAward.pt), S0c98_FetchHuntNumAward);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, (ushort)(S_UpdateHuntNumAwardStatus.pt), S0c9a_UpdateHuntNumAwardStatus);
-        WinMsg.UnregisterMsg(WinMsgType.ITEM_UPDATE, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         EventDelegate.Remove(WindowManager.Instance.onUpdate, RefreshTime);
     }
     protected override void Refresh()
@@ -144,7 +144,7 @@ public class ActivitySearch : ActivitySubWindow
             RewardStruct info2 = libReward[i].itemData;
             // Only equipment of quality 5 or higher gets a highlight effect; suit equipment uses a
             // different effect name from the rest.
-            if (info2.quality >= 5 && info2.ItemType == PrizeType.PRIZE_EQUIP)
+            if (info2.quality >= 5 && info2.ItemType == PrizeType.Equip)
             {
                 RefEquipInfo temp2 = RefEquipInfo.GetRefEquip(info2.ItemID);
                 if (temp2.SuitID > 0)
@@ -405,22 +405,22 @@ public class TreasureStageGroup : UIGroup
         // chip, the card it belongs to is shown.
         if (stageInfo.status == FetchStatus.Notarrive)
         {
-            if (rewardItem.itemData.ItemType == PrizeType.PRIZE_EQUIP_CHIP)
+            if (rewardItem.itemData.ItemType == PrizeType.Equipchip)
             {
                 RefEquipChip chipInfo = RefEquipChip.GetRef(rewardItem.itemData.ItemID);
                 BaseWindowWrapper<EquipAccessWindow>.instance.OpenTheWindow(chipInfo);
             }
-            else if (rewardItem.itemData.ItemType == PrizeType.PRIZE_EQUIP)
+            else if (rewardItem.itemData.ItemType == PrizeType.Equip)
             {
                 RefEquipInfo equipInfo = RefEquipInfo.GetRefEquip(rewardItem.itemData.ItemID);
                 BaseWindowWrapper<EquipAccessWindow>.instance.OpenTheWindow(equipInfo);
             }
-            else if (rewardItem.itemData.ItemType == PrizeType.PRIZE_CARD)
+            else if (rewardItem.itemData.ItemType == PrizeType.Card)
             {
                 RefCard card = RefCard.GetCardData(rewardItem.itemData.ItemID);
                 BaseWindowWrapper<CardManualAccessWindow>.instance.OpenTheWindow(card);
             }
-            else if (rewardItem.itemData.ItemType == PrizeType.PRIZE_CARD_CHIP)
+            else if (rewardItem.itemData.ItemType == PrizeType.Cardchip)
             {
                 RefCardChip cardChipInfo = RefCardChip.GetRefCardChip(rewardItem.itemData.ItemID);
                 RefCard card = RefCard.GetCardData(cardChipInfo.CardID);

@@ -143,7 +143,7 @@ public class ActivityTreasure : ActivitySubWindow
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, 134, OnTreasureSelectCard, false);
 
         WinMsg.RegisterMsg(WinMsgType.DailyChalengeCountUpdate, OnDailyChalengeCountUpdate);
-        WinMsg.RegisterMsg(WinMsgType.UpdateItem, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
     }
 
     protected override void OnPreClose()
@@ -158,7 +158,7 @@ public class ActivityTreasure : ActivitySubWindow
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 134, OnTreasureSelectCard);
 
         WinMsg.UnregisterMsg(WinMsgType.DailyChalengeCountUpdate, OnDailyChalengeCountUpdate);
-        WinMsg.UnregisterMsg(WinMsgType.UpdateItem, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
     }
 
     protected override void OnOpen()

@@ -6,7 +6,6 @@ using c2g;
 using CrystalNetClient;
 using ProtoTypeConvert;
 using core;
-using gcloud_voice;
 using core.ProtoEnum;
 using c2g.UnLockFunction;
 
@@ -271,8 +270,8 @@ public class ActivityWindow : BaseWindowWrapper<ActivityWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)CommandID.c2g_Level_Competition, (int)EventCompetitionCmd.LevelCompeteOpen, OnCheckLvCompetition);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)CommandID.c2g_Level_Competition, (int)FightPowerCompeteCmd.FightPowerCompeteOpen, OnCheckPowerCompetition);
 
-        WinMsg.RegisterMsg(WinMsgType.WMBN_ActivityCountChange, OnUpdateActivityCount);
-        WinMsg.RegisterMsg(WinMsgType.WMBN_ExchangeActivity, OnUpdateExchangeState);
+        WinMsg.RegisterMsg(WinMsgType.UpdateActivityCount, OnUpdateActivityCount);
+        WinMsg.RegisterMsg(WinMsgType.UpdateExchangeState, OnUpdateExchangeState);
 
         // A static event, so the -= in OnPreClose is what stops a closed window from receiving
         // badge changes.
@@ -312,8 +311,8 @@ public class ActivityWindow : BaseWindowWrapper<ActivityWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)CommandID.c2g_Level_Competition, (int)EventCompetitionCmd.LevelCompeteOpen, OnCheckLvCompetition);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)CommandID.c2g_Level_Competition, (int)FightPowerCompeteCmd.FightPowerCompeteOpen, OnCheckPowerCompetition);
 
-        WinMsg.UnregisterMsg(WinMsgType.WMBN_ActivityCountChange, OnUpdateActivityCount);
-        WinMsg.UnregisterMsg(WinMsgType.WMBN_ExchangeActivity, OnUpdateExchangeState);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateActivityCount, OnUpdateActivityCount);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateExchangeState, OnUpdateExchangeState);
         ActivityMgr.onActivityRedTagEvent -= OnActivityRedTagEvent;
         // Removes the global return hook added in OnPreOpen.
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);

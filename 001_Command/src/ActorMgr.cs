@@ -38,61 +38,61 @@ public class ActorMgr : Singleton<ActorMgr>
     {
         // Every registration here must be matched in DestoryMsg with the same handler, or the
         // handler stays subscribed after Clear.
-        Send.RegisterMsg(SendType.SendType_CreatPlayer, OnCreatPlayer);
-        Send.RegisterMsg(SendType.SendType_CreatMob, OnCreatMob);
-        Send.RegisterMsg(SendType.SendType_CreatGate, OnCreatGate);
-        Send.RegisterMsg (SendType.SendType_CreatGuardian, OnCreatGuardian);
-        Send.RegisterMsg(SendType.SendType_DisAppear, OnDisAppear);
-        Send.RegisterMsg(SendType.SendType_MoveTo, OnMoveTo);
-        Send.RegisterMsg(SendType.SendType_StopMove, OnStopMove);
-        Send.RegisterMsg(SendType.SendType_Injury, OnInjury);
-        Send.RegisterMsg(SendType.SendType_Heal, OnHeal);
-        Send.RegisterMsg(SendType.SendType_ShowEnergyEffect, OnShowEnergyEffect);
-        Send.RegisterMsg(SendType.SendType_CastSkill, OnCastSkill);
-        Send.RegisterMsg(SendType.SendType_CastPassiveSkill, OnCastPassiveSkill);
-        Send.RegisterMsg(SendType.SendType_Die, OnDie);
-        Send.RegisterMsg(SendType.SendType_ReBirth, OnReBirth);
-        Send.RegisterMsg(SendType.SendType_Victory, OnVictory);
-        Send.RegisterMsg(SendType.SendType_KnockDown, OnKnockDown);
-        Send.RegisterMsg(SendType.SendType_ShowKillBoss, OnShowKillBoss);
-        Send.RegisterMsg(SendType.SendType_ShowActiveSkill, OnShowActiveSkill);
-        Send.RegisterMsg(SendType.SendType_Charge, OnCharge);
-        Send.RegisterMsg(SendType.SendType_SetRotation, OnSetRotation);
-        Send.RegisterMsg(SendType.SendType_CastToIdle, OnCastToIdle);
-        Send.RegisterMsg(SendType.SendType_PreSkill, OnPreSkill);
-        Send.RegisterMsg(SendType.SendType_ShowWinTeam, OnShowWinTeam);
-        Send.RegisterMsg(SendType.SendType_BeControlled, OnBeControlled);
-        Send.RegisterMsg(SendType.SendType_EndFight, OnEndFight);
-        Send.RegisterMsg(SendType.SendType_ChangeToLeader, OnChangeToLeader);
-		    Send.RegisterMsg(SendType.SendType_CancelLeader, OnCancelLeader);
+        Send.RegisterMsg(SendType.CreatPlayer, OnCreatPlayer);
+        Send.RegisterMsg(SendType.CreatMob, OnCreatMob);
+        Send.RegisterMsg(SendType.CreatGate, OnCreatGate);
+        Send.RegisterMsg (SendType.CreatGuardian, OnCreatGuardian);
+        Send.RegisterMsg(SendType.DestroyActor, OnDisAppear);
+        Send.RegisterMsg(SendType.CmdMoveTo, OnMoveTo);
+        Send.RegisterMsg(SendType.CmdStopMove, OnStopMove);
+        Send.RegisterMsg(SendType.CmdInjury, OnInjury);
+        Send.RegisterMsg(SendType.CmdHeal, OnHeal);
+        Send.RegisterMsg(SendType.CmdShowEnergyEffect, OnShowEnergyEffect);
+        Send.RegisterMsg(SendType.CmdCastSkill, OnCastSkill);
+        Send.RegisterMsg(SendType.CmdCastPassiveSkill, OnCastPassiveSkill);
+        Send.RegisterMsg(SendType.CmdDie, OnDie);
+        Send.RegisterMsg(SendType.CmdReBirth, OnReBirth);
+        Send.RegisterMsg(SendType.CmdVictory, OnVictory);
+        Send.RegisterMsg(SendType.CmdKnockDown, OnKnockDown);
+        Send.RegisterMsg(SendType.CmdShowKillBoss, OnShowKillBoss);
+        Send.RegisterMsg(SendType.CmdShowActiveSkill, OnShowActiveSkill);
+        Send.RegisterMsg(SendType.CmdCharge, OnCharge);
+        Send.RegisterMsg(SendType.CmdSetRotation, OnSetRotation);
+        Send.RegisterMsg(SendType.CmdCastToIdle, OnCastToIdle);
+        Send.RegisterMsg(SendType.CmdPreSkill, OnPreSkill);
+        Send.RegisterMsg(SendType.CmdShowWinTeam, OnShowWinTeam);
+        Send.RegisterMsg(SendType.CmdBeControlled, OnBeControlled);
+        Send.RegisterMsg(SendType.EndFight, OnEndFight);
+        Send.RegisterMsg(SendType.ChangeToLeader, OnChangeToLeader);
+		    Send.RegisterMsg(SendType.CancelLeader, OnCancelLeader);
         
-        Send.RegisterMsg(SendType.SendType_AnimSpeedChange, OnAnimSpeedChange);
-        Send.RegisterMsg(SendType.SendType_SpeedChange, OnSpeedChange);
-        Send.RegisterMsg(SendType.SendType_AtkSpeedChange, OnAtkSpeedChange);
-        Send.RegisterMsg(SendType.SendType_ScaleChange, OnScaleChange);
-        Send.RegisterMsg(SendType.SendType_HpChange, OnHpChange);
-        Send.RegisterMsg(SendType.SendType_SpeedUp, OnSpeedUp);
-        Send.RegisterMsg(SendType.SendType_SpeedAddUp, OnSpeedAddUp);
+        Send.RegisterMsg(SendType.CmdAnimSpeedChange, OnAnimSpeedChange);
+        Send.RegisterMsg(SendType.SpeedChange, OnSpeedChange);
+        Send.RegisterMsg(SendType.AtkSpeedChange, OnAtkSpeedChange);
+        Send.RegisterMsg(SendType.ScaleChange, OnScaleChange);
+        Send.RegisterMsg(SendType.HpChange, OnHpChange);
+        Send.RegisterMsg(SendType.SpeedUp, OnSpeedUp);
+        Send.RegisterMsg(SendType.SpeedAddUp, OnSpeedAddUp);
 
-        Send.RegisterMsg(SendType.SendType_CreatBullet, OnCreatBullet);
-        Send.RegisterMsg(SendType.SendType_PlayEffect, OnPlayEffect);
-        Send.RegisterMsg(SendType.SendType_PlayBuffEffect, OnPlayBuffEffect);
-        Send.RegisterMsg(SendType.SendType_StopEffect, OnStopEffect);
-        Send.RegisterMsg(SendType.SendType_ChangeColor, OnChangeColor);
-        Send.RegisterMsg(SendType.SendType_ReplaceMat, OnReplaceMat);
-        Send.RegisterMsg(SendType.SendType_ShowGoldCoin, OnShowGoldCoin);
-        Send.RegisterMsg(SendType.SendType_ShowBlood, OnShowBlood);
-        Send.RegisterMsg(SendType.SendType_ShowEnergy, OnShowEnergy);
-        Send.RegisterMsg(SendType.SendType_CastStart, OnCastStart);
-        Send.RegisterMsg(SendType.SendType_ShowSword, OnShowSword);
-        Send.RegisterMsg(SendType.SendType_BossDungeonStart, OnBossDungeonStart);
-        Send.RegisterMsg(SendType.SendType_BossAppear, OnBossAppear);
-        Send.RegisterMsg(SendType.SendType_DrawSkillRange, OnDrawSkillRange);
-        Send.RegisterMsg(SendType.SendType_ShowTeamSkillDesc, OnShowTeamSkillDesc);
+        Send.RegisterMsg(SendType.CreatBullet, OnCreatBullet);
+        Send.RegisterMsg(SendType.PlayEffect, OnPlayEffect);
+        Send.RegisterMsg(SendType.PlayBuffEffect, OnPlayBuffEffect);
+        Send.RegisterMsg(SendType.StopEffect, OnStopEffect);
+        Send.RegisterMsg(SendType.ChangeColor, OnChangeColor);
+        Send.RegisterMsg(SendType.ReplaceMat, OnReplaceMat);
+        Send.RegisterMsg(SendType.ShowGoldCoin, OnShowGoldCoin);
+        Send.RegisterMsg(SendType.ShowBlood, OnShowBlood);
+        Send.RegisterMsg(SendType.ShowEnergy, OnShowEnergy);
+        Send.RegisterMsg(SendType.CastStart, OnCastStart);
+        Send.RegisterMsg(SendType.ShowSword, OnShowSword);
+        Send.RegisterMsg(SendType.BossDungeonStart, OnBossDungeonStart);
+        Send.RegisterMsg(SendType.BossAppear, OnBossAppear);
+        Send.RegisterMsg(SendType.DrawSkillRange, OnDrawSkillRange);
+        Send.RegisterMsg(SendType.ShowTeamSkillDesc, OnShowTeamSkillDesc);
 
-        WinMsg.RegisterMsg(WinMsgType.WinMsgType_BeginCombat, OnBeginCombat);
+        WinMsg.RegisterMsg(WinMsgType.BeginCombat, OnBeginCombat);
 
-        Send.RegisterMsg(SendType.SendType_GuardianSkill, OnPlayGuardianSkill);
+        Send.RegisterMsg(SendType.PlayGuardianSkill, OnPlayGuardianSkill);
     }
 
     /// <summary>
@@ -101,62 +101,62 @@ public class ActorMgr : Singleton<ActorMgr>
     /// <returns>void</returns>
     private void DestoryMsg()
     {
-        Send.UnregisterMsg(SendType.SendType_CreatPlayer, OnCreatPlayer);
-        Send.UnregisterMsg(SendType.SendType_CreatMob, OnCreatMob);
-        Send.UnregisterMsg(SendType.SendType_CreatGate, OnCreatGate);
-        Send.UnregisterMsg(SendType.SendType_CreatGuardian, OnCreatGuardian);
-        Send.UnregisterMsg(SendType.SendType_DisAppear, OnDisAppear);
-        Send.UnregisterMsg(SendType.SendType_MoveTo, OnMoveTo);
-        Send.UnregisterMsg(SendType.SendType_StopMove, OnStopMove);
-        Send.UnregisterMsg(SendType.SendType_Injury, OnInjury);
-        Send.UnregisterMsg(SendType.SendType_Heal, OnHeal);
-        Send.UnregisterMsg(SendType.SendType_ShowEnergyEffect, OnShowEnergyEffect);
-        Send.UnregisterMsg(SendType.SendType_CastSkill, OnCastSkill);
-        Send.UnregisterMsg(SendType.SendType_CastPassiveSkill, OnCastPassiveSkill);
-        Send.UnregisterMsg(SendType.SendType_Die, OnDie);
-        Send.UnregisterMsg(SendType.SendType_ReBirth, OnReBirth);
-        Send.UnregisterMsg(SendType.SendType_Victory, OnVictory);
-        Send.UnregisterMsg(SendType.SendType_KnockDown, OnKnockDown);
-        Send.UnregisterMsg(SendType.SendType_ShowKillBoss, OnShowKillBoss);
-        Send.UnregisterMsg(SendType.SendType_ShowActiveSkill, OnShowActiveSkill);
-        Send.UnregisterMsg(SendType.SendType_Charge, OnCharge);
-        Send.UnregisterMsg(SendType.SendType_SetRotation, OnSetRotation);
-        Send.UnregisterMsg(SendType.SendType_CastToIdle, OnCastToIdle);
-        Send.UnregisterMsg(SendType.SendType_PreSkill, OnPreSkill);
-        Send.UnregisterMsg(SendType.SendType_ShowWinTeam, OnShowWinTeam);
-        Send.UnregisterMsg(SendType.SendType_BeControlled, OnBeControlled);
-        Send.UnregisterMsg(SendType.SendType_EndFight, OnEndFight);
-        Send.UnregisterMsg(SendType.SendType_ChangeToLeader, OnChangeToLeader);
-		    Send.UnregisterMsg(SendType.SendType_CancelLeader, OnCancelLeader);
+        Send.UnregisterMsg(SendType.CreatPlayer, OnCreatPlayer);
+        Send.UnregisterMsg(SendType.CreatMob, OnCreatMob);
+        Send.UnregisterMsg(SendType.CreatGate, OnCreatGate);
+        Send.UnregisterMsg(SendType.CreatGuardian, OnCreatGuardian);
+        Send.UnregisterMsg(SendType.DestroyActor, OnDisAppear);
+        Send.UnregisterMsg(SendType.CmdMoveTo, OnMoveTo);
+        Send.UnregisterMsg(SendType.CmdStopMove, OnStopMove);
+        Send.UnregisterMsg(SendType.CmdInjury, OnInjury);
+        Send.UnregisterMsg(SendType.CmdHeal, OnHeal);
+        Send.UnregisterMsg(SendType.CmdShowEnergyEffect, OnShowEnergyEffect);
+        Send.UnregisterMsg(SendType.CmdCastSkill, OnCastSkill);
+        Send.UnregisterMsg(SendType.CmdCastPassiveSkill, OnCastPassiveSkill);
+        Send.UnregisterMsg(SendType.CmdDie, OnDie);
+        Send.UnregisterMsg(SendType.CmdReBirth, OnReBirth);
+        Send.UnregisterMsg(SendType.CmdVictory, OnVictory);
+        Send.UnregisterMsg(SendType.CmdKnockDown, OnKnockDown);
+        Send.UnregisterMsg(SendType.CmdShowKillBoss, OnShowKillBoss);
+        Send.UnregisterMsg(SendType.CmdShowActiveSkill, OnShowActiveSkill);
+        Send.UnregisterMsg(SendType.CmdCharge, OnCharge);
+        Send.UnregisterMsg(SendType.CmdSetRotation, OnSetRotation);
+        Send.UnregisterMsg(SendType.CmdCastToIdle, OnCastToIdle);
+        Send.UnregisterMsg(SendType.CmdPreSkill, OnPreSkill);
+        Send.UnregisterMsg(SendType.CmdShowWinTeam, OnShowWinTeam);
+        Send.UnregisterMsg(SendType.CmdBeControlled, OnBeControlled);
+        Send.UnregisterMsg(SendType.EndFight, OnEndFight);
+        Send.UnregisterMsg(SendType.ChangeToLeader, OnChangeToLeader);
+		    Send.UnregisterMsg(SendType.CancelLeader, OnCancelLeader);
 
-        Send.UnregisterMsg(SendType.SendType_AnimSpeedChange, OnAnimSpeedChange);
-        Send.UnregisterMsg(SendType.SendType_SpeedChange, OnSpeedChange);
-        Send.UnregisterMsg(SendType.SendType_AtkSpeedChange, OnAtkSpeedChange);
-        Send.UnregisterMsg(SendType.SendType_ScaleChange, OnScaleChange);
-        Send.UnregisterMsg(SendType.SendType_HpChange, OnHpChange);
-        Send.UnregisterMsg(SendType.SendType_SpeedUp, OnSpeedUp);
-        Send.UnregisterMsg(SendType.SendType_SpeedAddUp, OnSpeedAddUp);
+        Send.UnregisterMsg(SendType.CmdAnimSpeedChange, OnAnimSpeedChange);
+        Send.UnregisterMsg(SendType.SpeedChange, OnSpeedChange);
+        Send.UnregisterMsg(SendType.AtkSpeedChange, OnAtkSpeedChange);
+        Send.UnregisterMsg(SendType.ScaleChange, OnScaleChange);
+        Send.UnregisterMsg(SendType.HpChange, OnHpChange);
+        Send.UnregisterMsg(SendType.SpeedUp, OnSpeedUp);
+        Send.UnregisterMsg(SendType.SpeedAddUp, OnSpeedAddUp);
 
 
-        Send.UnregisterMsg(SendType.SendType_CreatBullet, OnCreatBullet);
-        Send.UnregisterMsg(SendType.SendType_PlayEffect, OnPlayEffect);
-        Send.UnregisterMsg(SendType.SendType_PlayBuffEffect, OnPlayBuffEffect);
-        Send.UnregisterMsg(SendType.SendType_StopEffect, OnStopEffect);
-        Send.UnregisterMsg(SendType.SendType_ChangeColor, OnChangeColor);
-        Send.UnregisterMsg(SendType.SendType_ReplaceMat, OnReplaceMat);
-        Send.UnregisterMsg(SendType.SendType_ShowGoldCoin, OnShowGoldCoin);
-        Send.UnregisterMsg(SendType.SendType_ShowBlood, OnShowBlood);
-        Send.UnregisterMsg(SendType.SendType_ShowEnergy, OnShowEnergy);
-        Send.UnregisterMsg (SendType.SendType_CastStart, OnCastStart);
-        Send.UnregisterMsg(SendType.SendType_ShowSword, OnShowSword);
-        Send.UnregisterMsg(SendType.SendType_BossDungeonStart, OnBossDungeonStart);
-        Send.UnregisterMsg(SendType.SendType_BossAppear, OnBossAppear);
-        Send.UnregisterMsg(SendType.SendType_DrawSkillRange, OnDrawSkillRange);
-        Send.UnregisterMsg(SendType.SendType_ShowTeamSkillDesc, OnShowTeamSkillDesc);
+        Send.UnregisterMsg(SendType.CreatBullet, OnCreatBullet);
+        Send.UnregisterMsg(SendType.PlayEffect, OnPlayEffect);
+        Send.UnregisterMsg(SendType.PlayBuffEffect, OnPlayBuffEffect);
+        Send.UnregisterMsg(SendType.StopEffect, OnStopEffect);
+        Send.UnregisterMsg(SendType.ChangeColor, OnChangeColor);
+        Send.UnregisterMsg(SendType.ReplaceMat, OnReplaceMat);
+        Send.UnregisterMsg(SendType.ShowGoldCoin, OnShowGoldCoin);
+        Send.UnregisterMsg(SendType.ShowBlood, OnShowBlood);
+        Send.UnregisterMsg(SendType.ShowEnergy, OnShowEnergy);
+        Send.UnregisterMsg (SendType.CastStart, OnCastStart);
+        Send.UnregisterMsg(SendType.ShowSword, OnShowSword);
+        Send.UnregisterMsg(SendType.BossDungeonStart, OnBossDungeonStart);
+        Send.UnregisterMsg(SendType.BossAppear, OnBossAppear);
+        Send.UnregisterMsg(SendType.DrawSkillRange, OnDrawSkillRange);
+        Send.UnregisterMsg(SendType.ShowTeamSkillDesc, OnShowTeamSkillDesc);
 
-        WinMsg.UnregisterMsg(WinMsgType.WinMsgType_BeginCombat, OnBeginCombat);
+        WinMsg.UnregisterMsg(WinMsgType.BeginCombat, OnBeginCombat);
 
-        Send.UnregisterMsg(SendType.SendType_GuardianSkill, OnPlayGuardianSkill);
+        Send.UnregisterMsg(SendType.PlayGuardianSkill, OnPlayGuardianSkill);
     }
 
     #endregion
@@ -763,7 +763,7 @@ public class ActorMgr : Singleton<ActorMgr>
         {
             case AttackType.AttackType_Normal :
                 actor.CurAttackName = "Attack_1";
-                actor.PlayAnim(StateName.StateName_Attack);
+                actor.PlayAnim(StateName.attack);
                 break;
             case AttackType.AttackType_Spec:
                 actor.CurAttackName = "Attack_2";
@@ -775,7 +775,7 @@ public class ActorMgr : Singleton<ActorMgr>
                 break;
             case AttackType.AttackType_Cri:
                 actor.CurAttackName = "Critical_1";
-                actor.PlayAnim(StateName.StateName_Critical);
+                actor.PlayAnim(StateName.critical);
                 break;
             case AttackType.AttackType_Skill:
                 actor.CurAttackName = "Skill_1";
@@ -820,12 +820,12 @@ public class ActorMgr : Singleton<ActorMgr>
                 if(attackResult == AttackResult.AttackResult_Critical)
                 {
                     actor.CurAttackName = "Critical_1";
-                    actor.PlayAnim(StateName.StateName_Critical);
+                    actor.PlayAnim(StateName.critical);
                 }
                 else
                 {
                     actor.CurAttackName = "Attack_1";
-                    actor.PlayAnim(StateName.StateName_Attack);
+                    actor.PlayAnim(StateName.attack);
                 }
                 break;
             case AttackType.AttackType_Spec:
@@ -1181,7 +1181,7 @@ public class ActorMgr : Singleton<ActorMgr>
             return;
         }
 
-        actor.PlayAnim(StateName.StateName_Victory);
+        actor.PlayAnim(StateName.victory);
     }
 
     void OnKnockDown(params object[] _objs)
@@ -1196,11 +1196,11 @@ public class ActorMgr : Singleton<ActorMgr>
         }
         if (isKnockDown)
         {
-            actor.PlayAnim(StateName.StateName_KnockDown);
+            actor.PlayAnim(StateName.knockDown);
         }
         else
         {
-            actor.actorView.StopAnim(StateName.StateName_KnockDown);
+            actor.actorView.StopAnim(StateName.knockDown);
         }
     }
 
@@ -1826,7 +1826,7 @@ public class ActorMgr : Singleton<ActorMgr>
                 {
                     // The team skill text goes back out through the message bus and is handled by
                     // OnShowTeamSkillDesc in this class.
-                    Send.SendMsg(SendType.SendType_ShowTeamSkillDesc, new object[] { attacker.sid, ( ( PlayerFightObj ) attacker ).TeamSkillDesc() });
+                    Send.SendMsg(SendType.ShowTeamSkillDesc, new object[] { attacker.sid, ( ( PlayerFightObj ) attacker ).TeamSkillDesc() });
                 }
             }
         }

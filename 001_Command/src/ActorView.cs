@@ -344,31 +344,31 @@ public class ActorView {
 			return;
 		}
 		switch (_state) {
-			case StateName.Attack:
+			case StateName.attack:
 				this.animFsm.Attack();
 				break;
-			case StateName.CastSkill:
+			case StateName.castSkill:
 				this.animFsm.CastSkill();
 				break;
 			case StateName.Crit:
 				this.animFsm.Critical();
 				break;
-			case StateName.Death:
+			case StateName.death:
 				this.animFsm.SetDeath(true);
 				break;
-			case StateName.Injury:
+			case StateName.injury:
 				// Hit reactions only interrupt idle, so attacks and skills are not cut off.
-				if (animFsm.GetCurStateName() == StateName.Idle) {
+				if (animFsm.GetCurStateName() == StateName.idle) {
                     this.animFsm.Injury();
 				}
 				break;
-			case StateName.KnockBack:
+			case StateName.knockBack:
 				this.animFsm.SetKnockBack(true);
 				break;
-			case StateName.KnockDown:
+			case StateName.knockDown:
 				this.animFsm.SetKnockDown(true);
 				break;
-			case StateName.Run:
+			case StateName.run:
 				this.animFsm.SetRun(true);
 				break;
 		}
@@ -379,25 +379,25 @@ public class ActorView {
 			return;
 		}
 		switch (_state) {
-			case StateName.Attack:
+			case StateName.attack:
 				this.animFsm.StopAttack();
 				break;
 			case StateName.Crit:
 				this.animFsm.StopAttack();
 				break;
-			case StateName.Injury:
+			case StateName.injury:
 				this.animFsm.CancelInjury();
 				break;
-			case StateName.Death:
+			case StateName.death:
 				this.animFsm.SetDeath(false);
 				break;
-			case StateName.KnockBack:
+			case StateName.knockBack:
 				this.animFsm.SetKnockBack(false);
 				break;
-			case StateName.KnockDown:
+			case StateName.knockDown:
 				this.animFsm.SetKnockDown(false);
 				break;
-			case StateName.Run:
+			case StateName.run:
 				this.animFsm.SetRun(false);
 				break;
 		}
@@ -407,9 +407,9 @@ public class ActorView {
 		if (this.animFsm == null) {
 			return;
 		}
-		if (animFsm.GetCurStateName() == StateName.CastSkill) {
+		if (animFsm.GetCurStateName() == StateName.castSkill) {
 			this.animFsm.castToIdle.trigger = true;
-		} else if (animFsm.GetCurStateName() == StateName.Attack) {
+		} else if (animFsm.GetCurStateName() == StateName.attack) {
 			this.animFsm.attackToIdle.trigger = true;
 		} else if (animFsm.GetCurStateName() == StateName.Crit) {
 			this.animFsm.critToIdle.trigger = true;

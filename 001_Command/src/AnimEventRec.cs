@@ -1,4 +1,3 @@
-using DataTable;
 using UnityEngine;
 
 /// <summary>
@@ -42,7 +41,7 @@ public class AnimEventRec : MonoBehaviour
 		{
 			// Non-player actors with an attack named and not in fusion ignore this event. Players
 			// always cast.
-			if (actor.CurAttackName != string.Empty && actor.GetObjectType() != ObjectType.PLAYER && actor.NotInFusion())
+			if (actor.CurAttackName != string.Empty && actor.GetObjectType() != ObjectType.Player && actor.NotInFusion())
 			{
 				return;
 			}
@@ -78,7 +77,7 @@ public class AnimEventRec : MonoBehaviour
 					return;
 				}
 			}
-			else if (actor.CurAttackName != string.Empty && actor.GetObjectType() != ObjectType.PLAYER && actor.NotInFusion())
+			else if (actor.CurAttackName != string.Empty && actor.GetObjectType() != ObjectType.Player && actor.NotInFusion())
 			{
 				return;
 			}

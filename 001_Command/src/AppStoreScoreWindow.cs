@@ -2,7 +2,6 @@ using System;
 using Object = UnityEngine.Object;
 using UnityEngine;
 using core.ProtoEnum;
-using LuaInterface;
 
 
 /// <summary>
@@ -84,12 +83,12 @@ public class AppStoreScoreWindow : BaseWindowWrapper<AppStoreScoreWindow>
         // The window stays open after either button; the server decides when to close it through
         // CloseWnd.
         Application.OpenURL(openURL);
-        Launch.session.Send(make_C1051_AppStoreScoreSubmit.Make(AppStoreScoreType.Click));
+        Launch.session.Send(c2g.make_C1051_AppStoreScoreSubmit.Make(AppStoreScoreType.AppStoreScore_Good));
     }
 
     void OnClickNo()
     {
-        Launch.session.Send(make_C1051_AppStoreScoreSubmit.Make(AppStoreScoreType.DontShow));
+        Launch.session.Send(c2g.make_C1051_AppStoreScoreSubmit.Make(AppStoreScoreType.AppStoreScore_NoThanks));
     }
 
     private void CloseWnd(CrystalNetClient.NetworkPacket _pack)

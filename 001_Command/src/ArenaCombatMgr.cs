@@ -202,13 +202,13 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr>  {
     public void IntoArenaDungeon()
     {
         WindowManager.Instance.OpenAndRecordAllOpen<ArenaCombatWindow>();
-        Send.SendMsg(SendType.ARENA, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
+        Send.SendMsg(SendType.CreatArena, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
     }
 
     public void IntoHonorArenaDungeon()
     {
         WindowManager.Instance.OpenAndRecordAllOpen<ArenaCombatWindow>();
-        Send.SendMsg(SendType.GLORY_ARENA, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
+        Send.SendMsg(SendType.CreatHonorDungeon, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
     }
 
 
@@ -217,7 +217,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr>  {
     public void IntoFriendArenaDungeon()
     {
         WindowManager.Instance.OpenAndRecordAllOpen<ArenaCombatWindow>();
-        Send.SendMsg(SendType.FRIEND_ARENA, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
+        Send.SendMsg(SendType.CreatFriendArena, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
     }
 
     void IntoSkyArenaDungeon()
@@ -235,7 +235,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr>  {
         {
             dict[_enemyHpList[i].sid] = _enemyHpList[i];
         }
-        Send.SendMsg(SendType.GUILD_PVP, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff, _levelID, dict);
+        Send.SendMsg(SendType.CreatGuildBattlePvp, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff, _levelID, dict);
 
     }
 
@@ -245,24 +245,24 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr>  {
     /// </summary>
     public void IntoChampionshipDungenon()
     {
-        Send.SendMsg(SendType.TOURNAMENT, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
+        Send.SendMsg(SendType.CreatTourment, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
     }
 
     public void IntoLadderArenaDungeon()
     {
-        Send.SendMsg(SendType.LADDER_ARENA,attackTeam.recordBattle,attackTeam.recordReserve,attackBuildingBuff,defenderTeam.recordBattle,defenderTeam.recordReserve,defenderBuildingBuff,fightRound);
+        Send.SendMsg(SendType.CreatLadderDungeon,attackTeam.recordBattle,attackTeam.recordReserve,attackBuildingBuff,defenderTeam.recordBattle,defenderTeam.recordReserve,defenderBuildingBuff,fightRound);
     }
 
     public void IntoGuildFinalPVPDungeon()
     {
         WindowManager.Instance.OpenAndRecordAllOpen<ArenaCombatWindow>();
-        Send.SendMsg(SendType.GUILD_FINAL, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
+        Send.SendMsg(SendType.CreatGuildFinalPvp, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
     }
 
     public void IntoBarrierArenaDungeon()
     {
         WindowManager.Instance.OpenAndRecordAllOpen<ArenaCombatWindow>();
-        Send.SendMsg(SendType.RICHRISK_ARENA, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
+        Send.SendMsg(SendType.CreatBarrierArena, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff, defenderTeam.recordBattle, defenderTeam.recordReserve, defenderBuildingBuff);
     }
 
     #region 消息处理
@@ -361,7 +361,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr>  {
 
 			// The guild defence fight takes three defending teams, so tdTeams must hold at least
 			// three entries; the recorded defender team and guardian come from the first one.
-			Send.SendMsg(SendType.GUILDTD_FIGHT, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff
+			Send.SendMsg(SendType.CreatTDAttackDungeon, attackTeam.recordBattle, attackTeam.recordReserve, attackBuildingBuff
                 , tdTeams[0].team.recordBattle, tdTeams[1].team.recordBattle, tdTeams[2].team.recordBattle, defenderBuildingBuff, hpInfoList);
 		
 		}
@@ -541,7 +541,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr>  {
 			else if(GuildPlunderPrepareWindow.type == GuildPlunderPrepareWindow.PointType.EmptyFight)
 			{
 				WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
-				Send.SendMsg(SendType.GUILD_EMPTY,strongHoldInfo.strongHold.EmptyLevelID);
+				Send.SendMsg(SendType.CreatGuildBattlePve,strongHoldInfo.strongHold.EmptyLevelID);
 			}
 			
 		}

@@ -251,18 +251,18 @@ public class ArenaCombatWindow : BaseWindowWrapper<ArenaCombatWindow>
 
     public void InitCombatWindow()
     {
-        Send.RegisterMsg(SendType.NTF_COMBAT_FIGHT_RESULT, OnEndFight);
-        Send.RegisterMsg(SendType.NTF_COMBAT_CREATE_PLAYER, OnCreatPlayerView);
-        Send.RegisterMsg(SendType.NTF_COMBAT_RESERVE_CHANGE, OnRefreshReserveView);
-        Send.RegisterMsg(SendType.NTF_COMBAT_HP_CHANGE, OnHPChangeView);
-        Send.RegisterMsg(SendType.NTF_COMBAT_ENERGY_CHANGE, OnEnergyChangeView);
-        Send.RegisterMsg(SendType.NTF_FIGHT_ACTOR_DIE, OnDieRefresh);
-        Send.RegisterMsg(SendType.NTF_CHANGE_ARENA_TIME, OnChangeArenaTime);
-        Send.RegisterMsg(SendType.FIGHT_ADD_EXTRA_SKILL, OnShowExtraSkillEffect);
+        Send.RegisterMsg(SendType.EndFight, OnEndFight);
+        Send.RegisterMsg(SendType.RefreshPlayerView, OnCreatPlayerView);
+        Send.RegisterMsg(SendType.RefreshReserve, OnRefreshReserveView);
+        Send.RegisterMsg(SendType.HpChange, OnHPChangeView);
+        Send.RegisterMsg(SendType.EnergyChange, OnEnergyChangeView);
+        Send.RegisterMsg(SendType.CmdDie, OnDieRefresh);
+        Send.RegisterMsg(SendType.ChangeBattleTime, OnChangeArenaTime);
+        Send.RegisterMsg(SendType.ShowExtraSkillEffect, OnShowExtraSkillEffect);
 
 
 
-        WinMsg.RegisterMsg(WinMsgType.WINMSG_WERECSDKINTERRUPTED, OnUpdateRecordState);
+        WinMsg.RegisterMsg(WinMsgType.UpdateRecordState, OnUpdateRecordState);
 
         // 填充攻击 && 防守信息
         attackName.text = Singleton<ArenaCombatMgr>.Instance.attackInfo.name;
@@ -304,16 +304,16 @@ public class ArenaCombatWindow : BaseWindowWrapper<ArenaCombatWindow>
 
         // Every handler registered in InitCombatWindow is unregistered here; a new registration
         // needs a matching removal, or it will keep firing after the window closes.
-        Send.UnregisterMsg(SendType.NTF_COMBAT_FIGHT_RESULT, OnEndFight);
-        Send.UnregisterMsg(SendType.NTF_COMBAT_CREATE_PLAYER, OnCreatPlayerView);
-        Send.UnregisterMsg(SendType.NTF_COMBAT_RESERVE_CHANGE, OnRefreshReserveView);
-        Send.UnregisterMsg(SendType.NTF_COMBAT_HP_CHANGE, OnHPChangeView);
-        Send.UnregisterMsg(SendType.NTF_COMBAT_ENERGY_CHANGE, OnEnergyChangeView);
-        Send.UnregisterMsg(SendType.NTF_FIGHT_ACTOR_DIE, OnDieRefresh);
-        Send.UnregisterMsg(SendType.NTF_CHANGE_ARENA_TIME, OnChangeArenaTime);
-        Send.UnregisterMsg(SendType.FIGHT_ADD_EXTRA_SKILL, OnShowExtraSkillEffect);
+        Send.UnregisterMsg(SendType.EndFight, OnEndFight);
+        Send.UnregisterMsg(SendType.RefreshPlayerView, OnCreatPlayerView);
+        Send.UnregisterMsg(SendType.RefreshReserve, OnRefreshReserveView);
+        Send.UnregisterMsg(SendType.HpChange, OnHPChangeView);
+        Send.UnregisterMsg(SendType.EnergyChange, OnEnergyChangeView);
+        Send.UnregisterMsg(SendType.CmdDie, OnDieRefresh);
+        Send.UnregisterMsg(SendType.ChangeBattleTime, OnChangeArenaTime);
+        Send.UnregisterMsg(SendType.ShowExtraSkillEffect, OnShowExtraSkillEffect);
 
-        WinMsg.UnregisterMsg(WinMsgType.WINMSG_WERECSDKINTERRUPTED, OnUpdateRecordState);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateRecordState, OnUpdateRecordState);
 
         for (int i = 0; i != attackView.Count; ++i)
         {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Engine;
 using UnityEngine;
 using Engine.Utility;
-using NewResourceSolution;
 using System;
 using c2g;
 using core;

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 using core;
 using core.ProtoEnum;
-using core.BaseDataType;
-using core.service;
 
 /// <summary>
 /// 竞技场副本
@@ -138,7 +136,7 @@ public class ArenaDungeon : BaseArenaDungeon
         OrbitFollowCameraCtrl.inst.destCameraRotUp = PluginSingleton<GeneralDefine>.Instance.ArenaBattleCameraUp;
         // The camera height is kept and only X and Z move to the winners' center.
         this.cameraOffsetGo.transform.position = _centerPos.SetY(this.cameraOffsetGo.transform.position.y);
-        Send.SendMsg(SendType.CS_FIGHT_VICTORY, new object[] { _winPlayer.sid });
+        Send.SendMsg(SendType.CmdVictory, new object[] { _winPlayer.sid });
         Launch.Coroutine(ExtraHandle());
         base.VictoryHandle();
         delayTime = 3.0f;

@@ -359,7 +359,7 @@ public class ArenaPrepareWindow : BaseWindowWrapper<ArenaPrepareWindow>
             {
                 // Crystals are checked only when the player confirms. If they are short, nothing
                 // is sent, and cancelling does nothing.
-                if (ItemMgr.CheckItemCount(PrizeType.PT_Crystal, price))
+                if (ItemMgr.CheckItemCount(PrizeType.Crystal, price))
                 {
                     Singleton<ArenaMgr>.Instance.Send_ResetArenaFightCD();
                 }
@@ -382,7 +382,7 @@ public class ArenaPrepareWindow : BaseWindowWrapper<ArenaPrepareWindow>
                 priceString,
                 delegate()
                 {
-                    if (ItemMgr.CheckItemCount(PrizeType.PT_Crystal, price))
+                    if (ItemMgr.CheckItemCount(PrizeType.Crystal, price))
                     {
                         Singleton<ArenaMgr>.Instance.Send_ResetArenaFightCount();
                     }

@@ -376,37 +376,37 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 		switch (DungeonMgr.Instance.CurDungeon.dungeonType)
 		{
 			case DungeonType.ARENA_1V1:
-				Send.SendMsg(SendType.GATE, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
 				break;
 			case DungeonType.FRIEND_ARENA:
-				Send.SendMsg(SendType.GATE, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
 				break;
 			case DungeonType.ARENA_1V3:
-				Send.SendMsg(SendType.GATE, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CardTeamWindow>));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CardTeamWindow>));
 				break;
 			case DungeonType.LADDER_ARENA:
-				Send.SendMsg(SendType.GATE, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
 				break;
 			case DungeonType.CHAMPIONSHIP:
-				Send.SendMsg(SendType.GATE, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
 				break;
 			case DungeonType.TD_ATTACK_OBSERVE:
-				Send.SendMsg(SendType.GATE, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<TDMapViewWindow>));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<TDMapViewWindow>));
 				break;
 			case DungeonType.GUILD_PLUNDER:
-				Send.SendMsg(SendType.GUILD_WAR, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<GuildPlunderPrepareWindow>));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<GuildPlunderPrepareWindow>));
 				break;
 			case DungeonType.GUILD_BATTLE_FINAL:
-				Send.SendMsg(SendType.GUILD_WAR, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
 				break;
 			case DungeonType.TOURNAMENT:
-				Send.SendMsg(SendType.GATE, new System.Action(DefaultOpen.OpenMainWindow));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(DefaultOpen.OpenMainWindow));
 				// Opens the championship window once the resource bar has finished opening, after
 				// the main window.
 				EventDelegate.Add(BaseWindowWrapper<PlayerResourceBarWindow>.instance.OnOpenCallBack, DefaultOpen.OpenChampionshipWindow, true);
 				break;
 			case DungeonType.GROUP_MAIN:
-				Send.SendMsg(SendType.GATE, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CardTeamWindow>));
+				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CardTeamWindow>));
 				break;
 			default:
 				break;

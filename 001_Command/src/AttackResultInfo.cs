@@ -1,4 +1,3 @@
-using RefDataClass;
 
 public struct AttackResultInfo
 {

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 
 using core;
 using core.ProtoEnum;
-using core.BaseDataType;
 using dbc;
-using core.service;
 
 /// <summary>
 ///上阵副本
@@ -198,9 +196,9 @@ public class AttackTDDungeon : BaseArenaDungeon
             Vector3 creatPos = ObjectControlMgr.inst.GetStandPos(centerPos, rotation, standId, GeneralDefine.inst.StandRadius);
             ObjectControlMgr.inst.AddObj(fightObj, _groupType);
             //广播给玩家
-            Send.SendMsg(SendType.CS_FIGHTADDPLAYER, new object[] { fightObj.sid, fightObj.teamIndex, _cardInfo, _groupType });
+            Send.SendMsg(SendType.RefreshPlayerView, new object[] { fightObj.sid, fightObj.teamIndex, _cardInfo, _groupType });
             //广播给观察
-            Send.SendMsg(SendType.CS_FIGHTCREATE, new object[] { fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, _groupType, euler });
+            Send.SendMsg(SendType.CreatPlayer, new object[] { fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, _groupType, euler });
             if (_groupType == FightGroupType.DEFEND)
             {
                 var curhp = GetEnemyHP(_cardInfo.sId);
@@ -257,16 +255,16 @@ public class AttackTDDungeon : BaseArenaDungeon
         Vector3 euler = dieObj.eulerAngles;
         ObjectControlMgr.inst.AddObj(fightObj, dieObj.fightGroupType);
 
-        Send.SendMsg(SendType.CS_TD_TEAMINFO, new object[] { attackLineup, defendLineup });
-        Send.SendMsg(SendType.CS_FIGHTADDPLAYER, new object[] { fightObj.sid, fightObj.teamIndex, _lineupInfo, dieObj.fightGroupType });
-        Send.SendMsg(SendType.CS_FIGHTCREATE, new object[] { fightObj.sid, fightObj.cardId, fightObj.teamIndex, position, dieObj.fightGroupType, euler });
+        Send.SendMsg(SendType.RefreshReserve, new object[] { attackLineup, defendLineup });
+        Send.SendMsg(SendType.RefreshPlayerView, new object[] { fightObj.sid, fightObj.teamIndex, _lineupInfo, dieObj.fightGroupType });
+        Send.SendMsg(SendType.CreatPlayer, new object[] { fightObj.sid, fightObj.cardId, fightObj.teamIndex, position, dieObj.fightGroupType, euler });
         if (fightObj.fightGroupType == FightGroupType.ATTACK)
         {
-            Send.SendMsg(SendType.CS_BATTLE_LEADER_SKILL, new object[] { fightObj.sid, fightObj.TeamSkillDesc() });
+            Send.SendMsg(SendType.ShowTeamSkillDesc, new object[] { fightObj.sid, fightObj.TeamSkillDesc() });
         }
         //替换出来的替补能量初始
         fightObj.AddEnergy(GeneralDefine.inst.LineUpInitialEnergy);
-        Send.SendMsg(SendType.CS_FIGHTSETHP, new object[] { fightObj.sid, (int)fightObj.CurHP, (int)fightObj.MaxHP });
+        Send.SendMsg(SendType.HpChange, new object[] { fightObj.sid, (int)fightObj.CurHP, (int)fightObj.MaxHP });
         // The reserve takes over the fallen unit's auto settings and target, so manual control
         // continues seamlessly.
         fightObj.ai.autoCastSkill = (dieObj.ai as PlayerAI).autoCastSkill;
@@ -336,7 +334,7 @@ public class AttackTDDungeon : BaseArenaDungeon
             _obj.commandMng.Push(new Command.Move(_winPos, 0f, 0, false, false));
             _obj.commandMng.Push(new Command.Victory(_winQuat));
         }
-        Send.SendMsg(SendType.CS_FIGHT_VICTORY, new object[] { _winPlayer.sid });
+        Send.SendMsg(SendType.CmdVictory, new object[] { _winPlayer.sid });
         Launch.Coroutine(ExtraHandle());
         base.VictoryHandle();
         // The result is sent only after the result window delay.
@@ -360,16 +358,16 @@ public class AttackTDDungeon : BaseArenaDungeon
         base.FailHandle();
     }
 
-    public List<TDMineInfo.tdCardInfo> GetCardHpList()
+    public List<core.TDMineInfo.tdCardInfo> GetCardHpList()
     {
-        List<TDMineInfo.tdCardInfo> cards = new List<TDMineInfo.tdCardInfo>();
+        List<core.TDMineInfo.tdCardInfo> cards = new List<core.TDMineInfo.tdCardInfo>();
         // Reports the health every defending NPC has left, dead ones included, so the next raid
         // can restore it.
         foreach (var p in ObjectControlMgr.inst.defendObjList.Values)
         {
             if (p.roleType != RoleType.ROLE_NPC)
                 continue;
-            TDMineInfo.tdCardInfo c = new TDMineInfo.tdCardInfo();
+            core.TDMineInfo.tdCardInfo c = new core.TDMineInfo.tdCardInfo();
             c.curHp = (int)(p as PlayerFightObj).CurHP;
             c.maxHp = (int)(p as PlayerFightObj).MaxHP;
             c.sid = (p as PlayerFightObj).cardInfo.sId;

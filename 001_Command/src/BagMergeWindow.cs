@@ -124,7 +124,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
     {
         base.OnOpen();
 
-        WinMsg.RegisterMsg(WinMsgType.UPDATE_ITEM_COUNT, OnUpdateItemCout);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItemCout);
 
     }
 
@@ -141,7 +141,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
     {
         base.OnClose();
 
-        WinMsg.UnregisterMsg(WinMsgType.UPDATE_ITEM_COUNT, OnUpdateItemCout);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItemCout);
 
     }
 
@@ -192,7 +192,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
 
         switch (selectItemInfo.ItemType)
         {
-            case PrizeType.PRIZE_EQUIP_CHIP:
+            case PrizeType.Equipchip:
                 RefEquipChip refEquipChip = RefEquipChip.GetRef(selectItemInfo.ItemID);
                 if (refEquipChip == null)
                 {
@@ -201,7 +201,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
                 // The request names the resulting equipment, not the fragment.
                 PluginSingleton<ItemMgr>.Instance.Send_SynthesisEquip(refEquipChip.EquipID, curMergeNum);
                 break;
-            case PrizeType.PRIZE_CARD_CHIP:
+            case PrizeType.Cardchip:
                 // Card merges always send a count of 1, whatever the slider holds; SetData keeps
                 // the slider hidden for cards.
                 PluginSingleton<ItemMgr>.Instance.Send_SynthesisCard(selectItemInfo.ItemID, 1);
@@ -236,7 +236,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
         int oneCost = 0;
         switch (_info.ItemType)
         {
-            case PrizeType.PRIZE_CARD_CHIP:
+            case PrizeType.Cardchip:
 				// A card merge cannot be repeated from this window.
 				useMergeMore = false;
                 RefCardChip refCardChip = RefCardChip.GetRefCardChip(_info.ItemID);
@@ -251,7 +251,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
 
                 if (PluginSingleton<VersionMgr>.Instance.openMaxStarAight)
                 {
-                    RewardStruct star = new RewardStruct(PrizeType.PRIZE_CARD, refCardChip.CardID);
+                    RewardStruct star = new RewardStruct(PrizeType.Card, refCardChip.CardID);
                     // With this option on, the preview card is shown one quality step higher than
                     // the table card.
                     star.quality++;
@@ -259,10 +259,10 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
                 }
                 else
                 {
-                    afterItem.SetData(new RewardStruct(PrizeType.PRIZE_CARD, refCardChip.CardID));
+                    afterItem.SetData(new RewardStruct(PrizeType.Card, refCardChip.CardID));
                 }
                 break;
-            case PrizeType.PRIZE_EQUIP_CHIP:
+            case PrizeType.Equipchip:
                 RefEquipChip refEquipChip = RefEquipChip.GetRef(_info.ItemID);
                 if (refEquipChip == null)
                 {
@@ -271,7 +271,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
                 needCount = refEquipChip.ChipCount;
                 oneCost = refEquipChip.CostGold;
 
-                afterItem.SetData(new RewardStruct(PrizeType.PRIZE_EQUIP, refEquipChip.EquipID));
+                afterItem.SetData(new RewardStruct(PrizeType.Equip, refEquipChip.EquipID));
                 break;
             case PrizeType.PRIZE_RUNE_CHIP:
                 RefRune refRuneChip = RefRune.GetRef(_info.ItemID);
@@ -287,7 +287,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
                 // The rune side of the table gives how many of this fragment one rune needs.
                 needCount = refRune.GetMergeNeedCount(refRuneChip.ID);
                 oneCost = refRune.CostGold;
-                afterItem.SetData(new RewardStruct(PrizeType.PRIZE_RUNE, refRune.ID));
+                afterItem.SetData(new RewardStruct(PrizeType.Rune, refRune.ID));
                 break;
             default:
                 break;
@@ -340,7 +340,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
         // Cost grows with quantity except for cards, which always cost one merge. It is never
         // below one merge's cost, so it still shows a price when curMergeNum is 0.
         int goldNum = oneMergeCost * curMergeNum;
-        if (selectItemInfo.ItemType == PrizeType.PRIZE_CARD_CHIP)
+        if (selectItemInfo.ItemType == PrizeType.Cardchip)
         {
             goldNum = oneMergeCost;
         }
@@ -414,7 +414,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
                 {
                     return;
                 }
-                synthesisItem = new RewardStruct(PrizeType.PRIZE_CARD, refCard.CardID, data.count);
+                synthesisItem = new RewardStruct(PrizeType.Card, refCard.CardID, data.count);
                 OnSynthesisSuccess(SynthesisCard);
 				break;
 			default:
@@ -428,7 +428,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
         switch (data.res)
         {
             case ProtoEnum.GeneralErrorResult.SUCCEED:
-                synthesisItem = new RewardStruct(PrizeType.PRIZE_EQUIP, data.equipId, data.count);
+                synthesisItem = new RewardStruct(PrizeType.Equip, data.equipId, data.count);
                 OnSynthesisSuccess(SynthesisEquip);
                 break;
             default:
@@ -442,7 +442,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
 		switch (data.res)
 		{
 			case ProtoEnum.GeneralErrorResult.SUCCEED:
-                synthesisItem = new RewardStruct(PrizeType.PRIZE_RUNE, data.runeId, data.count);
+                synthesisItem = new RewardStruct(PrizeType.Rune, data.runeId, data.count);
                 OnSynthesisSuccess(SynthesisRune);
 				break;
 			default:
@@ -454,7 +454,7 @@ public class BagMergeWindow : BaseWindowWrapper<BagMergeWindow>
                     UniformItem.data item = data.currMaterial[i];
                     if (item.itemID == selectItemInfo.ItemID)
                     {
-                        SetData(new RewardStruct(PrizeType.PRIZE_RUNE, item.itemID, PluginSingleton<ItemMgr>.Instance.GetRuneCount(item.itemID)));
+                        SetData(new RewardStruct(PrizeType.Rune, item.itemID, PluginSingleton<ItemMgr>.Instance.GetRuneCount(item.itemID)));
                         break;
                     }
                 }

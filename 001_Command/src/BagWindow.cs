@@ -53,8 +53,8 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
         {
             bagItemProxy.SelectMaterial();
         }
-        PluginSingleton<UnlockFunctionMgr>.Instance.FinishUnlock(UnlockType.BAG);
-        WinMsg.SendMsg(WinMsgType.ChangeUIState, UnlockType.BAG.ToString());
+        PluginSingleton<UnlockFunctionMgr>.Instance.FinishUnlock(UnlockType.Bag);
+        WinMsg.SendMsg(WinMsgType.ChangeUIState, UnlockType.Bag.ToString());
     }
 
     protected override void OnPreClose()
@@ -80,7 +80,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
 
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(11, 6, OnBuyGridLimit, false);
 
-        WinMsg.RegisterMsg(WinMsgType.UpdateRune, OnUpdateRune);
+        WinMsg.RegisterMsg(WinMsgType.UpdateRuneCount, OnUpdateRune);
 
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(8, 74, OnAddEquip, false);
 
@@ -103,7 +103,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(11, 6, OnBuyGridLimit);
 
-        WinMsg.UnregisterMsg(WinMsgType.UpdateRune, OnUpdateRune); 
+        WinMsg.UnregisterMsg(WinMsgType.UpdateRuneCount, OnUpdateRune); 
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(8, 74, OnAddEquip);
 
@@ -118,7 +118,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
         if (bagItemProxy.tgeAll || (bagItemProxy.tgeItem.value && refCsv.CanUse) || (bagItemProxy.tgeRune.value && !refCsv.CanUse))
         {
             ItemInfo item = PluginSingleton<ItemMgr>.Instance.itemList[_packet.itemId];
-            bagItemProxy.TryAddItem(new RewardStruct(PrizeType.PRIZE_ITEM, item.refItem.ID, item.count));
+            bagItemProxy.TryAddItem(new RewardStruct(PrizeType.Item, item.refItem.ID, item.count));
         }
     }
 
@@ -132,11 +132,11 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
             if (PluginSingleton<ItemMgr>.Instance.itemList.ContainsKey(_packet.itemId)) // 还有
             {
                 ItemInfo item = PluginSingleton<ItemMgr>.Instance.itemList[_packet.itemId];
-                bagItemProxy.RefreshItem(new RewardStruct(PrizeType.PRIZE_ITEM, item.refItem.ID, item.count));
+                bagItemProxy.RefreshItem(new RewardStruct(PrizeType.Item, item.refItem.ID, item.count));
             }
             else // 没有了
             {
-                bagItemProxy.TryDelItem(PrizeType.PRIZE_ITEM,  _packet.itemId);
+                bagItemProxy.TryDelItem(PrizeType.Item,  _packet.itemId);
             }
         }
     }
@@ -205,7 +205,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
         if (bagItemProxy.tgeAll.value || bagItemProxy.tgeChip.value)
         {
             EquipchipInfo.data _chip = PluginSingleton<ItemMgr>.Instance.equipChipList[_data.chipId];
-            bagItemProxy.TryAddItem(new RewardStruct(PrizeType.PRIZE_EQUIPCHIP, _chip.chipId, _chip.count));
+            bagItemProxy.TryAddItem(new RewardStruct(PrizeType.Equipchip, _chip.chipId, _chip.count));
         }
     }
 
@@ -217,11 +217,11 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
             if (PluginSingleton<ItemMgr>.Instance.equipChipList.ContainsKey(_data.chipId))
             {
                 EquipchipInfo.data _chip = PluginSingleton<ItemMgr>.Instance.equipChipList[_data.chipId];
-                bagItemProxy.RefreshItem(new RewardStruct(PrizeType.PRIZE_EQUIPCHIP, _chip.chipId, _chip.count));
+                bagItemProxy.RefreshItem(new RewardStruct(PrizeType.Equipchip, _chip.chipId, _chip.count));
             }
             else
             {
-                bagItemProxy.TryDelItem(PrizeType.PRIZE_EQUIPCHIP, _data.chipId);
+                bagItemProxy.TryDelItem(PrizeType.Equipchip, _data.chipId);
             }
         }
     }
@@ -232,7 +232,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
         if (bagItemProxy.tgeAll.value || bagItemProxy.tgeChip.value)
         {
             CardchipInfo.data _chip = PluginSingleton<ItemMgr>.Instance.cardchipList[_data.chipId];
-            bagItemProxy.TryAddItem(new RewardStruct(PrizeType.PRIZE_CARDCHIP, _chip.chipId, _chip.count));
+            bagItemProxy.TryAddItem(new RewardStruct(PrizeType.Cardchip, _chip.chipId, _chip.count));
         }
     }
 
@@ -244,11 +244,11 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
             if (PluginSingleton<ItemMgr>.Instance.cardchipList.ContainsKey(_data.chipId))
             {
                 CardchipInfo.data _chip = PluginSingleton<ItemMgr>.Instance.cardchipList[_data.chipId];
-                bagItemProxy.RefreshItem(new RewardStruct(PrizeType.PRIZE_CARDCHIP, _chip.chipId, _chip.count));
+                bagItemProxy.RefreshItem(new RewardStruct(PrizeType.Cardchip, _chip.chipId, _chip.count));
             }
             else
             {
-                bagItemProxy.TryDelItem(PrizeType.PRIZE_CARDCHIP, _data.chipId);
+                bagItemProxy.TryDelItem(PrizeType.Cardchip, _data.chipId);
             }
         }
     }
@@ -263,7 +263,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
             if (bagItemProxy.tgeAll.value || bagItemProxy.tgeChip.value)
             {
                 RuneInfo.data _rune = PluginSingleton<ItemMgr>.Instance.runeList[_data.runeId];
-                bagItemProxy.TryAddItem(new RewardStruct(PrizeType.PRIZE_RUNE, _rune.runeId, _rune.count));
+                bagItemProxy.TryAddItem(new RewardStruct(PrizeType.Rune, _rune.runeId, _rune.count));
                 
             }
         }
@@ -272,7 +272,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
             if (bagItemProxy.tgeAll.value || bagItemProxy.tgeRune.value)
             {
                 RuneInfo.data _rune = PluginSingleton<ItemMgr>.Instance.runeList[_data.runeId];
-                bagItemProxy.TryAddItem(new RewardStruct(PrizeType.PRIZE_RUNE, _rune.runeId, _rune.count));
+                bagItemProxy.TryAddItem(new RewardStruct(PrizeType.Rune, _rune.runeId, _rune.count));
             }
         }
     }
@@ -314,11 +314,11 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
                 if (PluginSingleton<ItemMgr>.Instance.runeList.ContainsKey(runeId))
                 {
                     RuneInfo.data _chip = PluginSingleton<ItemMgr>.Instance.runeList[runeId];
-                    bagItemProxy.RefreshItem(new RewardStruct(PrizeType.PRIZE_RUNE, runeId, _chip.count));
+                    bagItemProxy.RefreshItem(new RewardStruct(PrizeType.Rune, runeId, _chip.count));
                 }
                 else
                 {
-                    bagItemProxy.TryDelItem(PrizeType.PRIZE_RUNE, runeId);
+                    bagItemProxy.TryDelItem(PrizeType.Rune, runeId);
                 }
             }
         }
@@ -329,11 +329,11 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
                 if (PluginSingleton<ItemMgr>.Instance.runeList.ContainsKey(runeId))
                 {
                     RuneInfo.data _chip = PluginSingleton<ItemMgr>.Instance.runeList[runeId];
-                    bagItemProxy.RefreshItem(new RewardStruct(PrizeType.PRIZE_RUNE, runeId, _chip.count));
+                    bagItemProxy.RefreshItem(new RewardStruct(PrizeType.Rune, runeId, _chip.count));
                 }
                 else
                 {
-                    bagItemProxy.TryDelItem(PrizeType.PRIZE_RUNE, runeId);
+                    bagItemProxy.TryDelItem(PrizeType.Rune, runeId);
                 }
             }
         }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using core;
 using core.ProtoEnum;
-using core.BaseDataType;
 
 /// <summary>
 /// 战役副本
@@ -25,7 +24,7 @@ public class BarrierArenaDungeon : ArenaDungeon
     protected override void EndDungeon()
     {
         // The call-mate warning handler is removed so it does not fire after this battle.
-        core.Send.UnregisterMsg(SendType.CS_FIGHTCALLMATE_WARNING, OnBeginFight);
+        core.Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
         if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id)
         {
             Singleton<ArenaCombatMgr>.Instance.Winner = FightGroupType.ATTACK;

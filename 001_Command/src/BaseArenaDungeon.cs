@@ -97,7 +97,7 @@ public class BaseArenaDungeon : BaseDungeon
         yield return CoDelegator.Coroutine(CreatBattle(defendBattle, FightGroupType.FightGroup_Defense));
 
         // 替补阵容(显示用)
-        Send.SendMsg(SendType.Logic_Creat_Lineup, attackLineup, defendLineup);
+        Send.SendMsg(SendType.RefreshReserve, attackLineup, defendLineup);
 
         // 让当前玩家成为焦点
         if (FocusActor.Instance.Target != null)
@@ -110,7 +110,7 @@ public class BaseArenaDungeon : BaseDungeon
         started = false;
 
         // 等战斗开始后，再启动竞技场及boss副本的战斗
-        Send.RegisterMsg(SendType.Logic_PauseBeginFight, OnBeginFight);
+        Send.RegisterMsg(SendType.BeginFight, OnBeginFight);
     }
 
     /// <summary>
@@ -278,9 +278,9 @@ public class BaseArenaDungeon : BaseDungeon
             //加入副本管理
             ObjectControlMgr.Instance.AddObj(fightObj, _groupType);
 
-            Send.SendMsg(SendType.Logic_Creat_FightObj, fightObj.sid, fightObj.teamIndex, cardInfo, _groupType);
+            Send.SendMsg(SendType.RefreshPlayerView, fightObj.sid, fightObj.teamIndex, cardInfo, _groupType);
 
-            Send.SendMsg(SendType.Logic_Creat_Monster, fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, _groupType, euler);
+            Send.SendMsg(SendType.CreatPlayer, fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, _groupType, euler);
 
             BattleCreatHandle(fightObj);
 
@@ -380,21 +380,21 @@ public class BaseArenaDungeon : BaseDungeon
         ObjectControlMgr.Instance.AddObj(fightObj, dieObj.fightGroupType);
 
         //同步替补队员
-        Send.SendMsg(SendType.Logic_Creat_Lineup, attackLineup, defendLineup);
+        Send.SendMsg(SendType.RefreshReserve, attackLineup, defendLineup);
 
-        Send.SendMsg(SendType.Logic_Creat_FightObj, fightObj.sid, fightObj.teamIndex, cardInfo, dieObj.fightGroupType);
-        Send.SendMsg(SendType.Logic_Creat_Monster, fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, dieObj.fightGroupType, euler);
+        Send.SendMsg(SendType.RefreshPlayerView, fightObj.sid, fightObj.teamIndex, cardInfo, dieObj.fightGroupType);
+        Send.SendMsg(SendType.CreatPlayer, fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, dieObj.fightGroupType, euler);
 
         if (fightObj.fightGroupType == FightGroupType.FightGroup_Attack)
         {
             // Only the attacking side's team skill text is refreshed.
-            Send.SendMsg(SendType.Logic_Change_SkillDesc, fightObj.sid, fightObj.TeamSkillDesc());
+            Send.SendMsg(SendType.ShowTeamSkillDesc, fightObj.sid, fightObj.TeamSkillDesc());
         }
 
         fightObj.AddEnergy(GeneralDefine.Instance.LineUpInitialEnergy);
         PlayerCreatHandle(fightObj);
         // HP is sent after the extra skill is added.
-        Send.SendMsg(SendType.Logic_Change_HP, fightObj.sid, (int)fightObj.CurHP, (int)fightObj.MaxHP);
+        Send.SendMsg(SendType.HpChange, fightObj.sid, (int)fightObj.CurHP, (int)fightObj.MaxHP);
     }
 
 
@@ -404,7 +404,7 @@ public class BaseArenaDungeon : BaseDungeon
 
         // Matches the register in Start so a later stage's pause message does not reach this
         // stage.
-        Send.UnregisterMsg(SendType.Logic_PauseBeginFight, OnBeginFight);
+        Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
     }
 
     protected void OnBeginFight(object[] _objs)

@@ -222,7 +222,7 @@ public class BaseDungeon
         {
             int disTime = limitTime - newBattleTime;
 
-            Send.SendMsg(SendType.Logic_Change_Battle_time, disTime);
+            Send.SendMsg(SendType.ChangeBattleTime, disTime);
 
             // Also fires when the time is already past the limit, as long as the second changed.
             if(disTime <= 0)
@@ -309,7 +309,7 @@ public class BaseDungeon
     {
         // Removal comes before the friend scan, so the fallen fighter is not among the objects
         // checked for awakening.
-        Send.SendMsg(SendType.Logic_Delete_Monster, obj.sid, obj.RefreshId);
+        Send.SendMsg(SendType.DestroyActor, obj.sid, obj.RefreshId);
 
         ObjectControlMgr.Instance.RemoveObject(obj.sid);
 
@@ -557,7 +557,7 @@ public class BaseDungeon
 
         ObjectControlMgr.Instance.Clear();
         PluginSingleton<LocalAssetMgr>.Instance.ClearAllEffect();
-        Send.SendMsg(SendType.Logic_Dungeon_End);
+        Send.SendMsg(SendType.EndFight);
 
         ActorProjectorMgr.HideAllGoldCoin();
         ActorProjectorMgr.HideAllBlood();

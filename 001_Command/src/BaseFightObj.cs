@@ -566,7 +566,7 @@ public class BaseFightObj
             {
                 curHP = hp;
                 skillInfoMng.CheckHpTrigger();
-                Send.SendMsg(SendType.UpdateHp, sid, (int)curHP, (int)maxHP);
+                Send.SendMsg(SendType.HpChange, sid, (int)curHP, (int)maxHP);
             }
             // Runs even when hp equals curHP, so a first write of zero still triggers death.
             if (curHP <= 0)
@@ -605,7 +605,7 @@ public class BaseFightObj
             maxHP = _maxHp;
             curHP = Mathf.Min(maxHP, curHP);
             skillInfoMng.CheckHpTrigger();
-            Send.SendMsg(SendType.UpdateHp, sid, (int)curHP, (int)maxHP);
+            Send.SendMsg(SendType.HpChange, sid, (int)curHP, (int)maxHP);
         }
     }
 
@@ -635,7 +635,7 @@ public class BaseFightObj
             maxHP = _maxHp;
             curHP = Mathf.Min(maxHP, curHP);
             skillInfoMng.CheckHpTrigger();
-            Send.SendMsg(SendType.UpdateHp, sid, (int)curHP, (int)maxHP);
+            Send.SendMsg(SendType.HpChange, sid, (int)curHP, (int)maxHP);
         }
     }
 
@@ -673,7 +673,7 @@ public class BaseFightObj
             if (curEnergy != _energy)
             {
                 curEnergy = _energy;
-                Send.SendMsg(SendType.UpdateEnergy, sid, curEnergy, maxEnergy);
+                Send.SendMsg(SendType.EnergyChange, sid, curEnergy, maxEnergy);
             }
         }
     }
@@ -698,7 +698,7 @@ public class BaseFightObj
         if (curEnergy != _energy)
         {
             curEnergy = _energy;
-            Send.SendMsg(SendType.UpdateEnergy, sid, curEnergy, maxEnergy);
+            Send.SendMsg(SendType.EnergyChange, sid, curEnergy, maxEnergy);
         }
     }
 
@@ -713,7 +713,7 @@ public class BaseFightObj
             if (inMove == value)
                 return;
             inMove = value;
-            Send.SendMsg(SendType.ChangeMoveState, sid, inMove);
+            Send.SendMsg(SendType.MoveStateChange, sid, inMove);
         }
     }
 
@@ -728,7 +728,7 @@ public class BaseFightObj
             if (inAttack == value)
                 return;
             inAttack = value;
-            Send.SendMsg(SendType.ChangeAttackState, sid, inAttack, RefreshId);
+            Send.SendMsg(SendType.AttackStateChange, sid, inAttack, RefreshId);
         }
     }
 
@@ -874,7 +874,7 @@ public class BaseFightObj
         if (targetRestHp <= 0)
         {
             if (_attackResultInfo.result != AttackResult.NORMAL_ATTACK)
-                Send.SendMsg(SendType.Hit, sid, _attackResultInfo, isCheckTrigger);
+                Send.SendMsg(SendType.CmdInjury, sid, _attackResultInfo, isCheckTrigger);
             return;
         }
 
@@ -890,14 +890,14 @@ public class BaseFightObj
             if (buffMgr.CheckHasElementImmuity(_attacker.elementType))  //属性免疫
             {
                 _attackResultInfo.result = AttackResult.RESISTANCE_DAMAGE;
-                Send.SendMsg(SendType.Hit, sid, _attackResultInfo, isCheckTrigger);
+                Send.SendMsg(SendType.CmdInjury, sid, _attackResultInfo, isCheckTrigger);
                 return;
             }
         }
         if (inDamageImmunity)  //免疫伤害
         {
             _attackResultInfo.result = AttackResult.RESISTANCE_DAMAGE;
-            Send.SendMsg(SendType.Hit, sid, _attackResultInfo, isCheckTrigger);
+            Send.SendMsg(SendType.CmdInjury, sid, _attackResultInfo, isCheckTrigger);
             return;
         }
 
@@ -905,7 +905,7 @@ public class BaseFightObj
         if (buffMgr.CheckAndRemoveHolyShield())   //圣盾
         {
             _attackResultInfo.result = AttackResult.RESISTANCE_DAMAGE;
-            Send.SendMsg(SendType.Hit, sid, _attackResultInfo, isCheckTrigger);
+            Send.SendMsg(SendType.CmdInjury, sid, _attackResultInfo, isCheckTrigger);
             return;
         }
         // damagedValue is what remains after regular shields. A non-zero absorption value turns
@@ -955,7 +955,7 @@ public class BaseFightObj
 
         // The Hit message carries the final damage, after shields, links and modifiers.
         _attackResultInfo.resultValue = damagedValue;
-        Send.SendMsg(SendType.Hit, sid, _attackResultInfo, isCheckTrigger);
+        Send.SendMsg(SendType.CmdInjury, sid, _attackResultInfo, isCheckTrigger);
 
         if (DamageLinkPer > 0 && CheckDamageLink)
         {
@@ -1021,7 +1021,7 @@ public class BaseFightObj
     {
         commandMng.Clear();
         buffMgr.ClearAllBuff();
-        Send.SendMsg(SendType.Dead, sid);
+        Send.SendMsg(SendType.CmdDie, sid);
         if (!skillInfoMng.CheckSelfDeadTrigger())
         {
             foreach (var _item in Singleton<ObjectControlMgr>.Instance.allObjList.Values)
@@ -1050,9 +1050,9 @@ public class BaseFightObj
             // Gold is credited once per pickup, when its animation finishes.
             System.Action overCallBack = () =>
             {
-                Send.SendMsg(SendType.AddGold, onceGold);
+                Send.SendMsg(SendType.BattleGetGold, onceGold);
             };
-            Send.SendMsg(SendType.InGoldList, sid, onceNum, position, overCallBack);
+            Send.SendMsg(SendType.ShowGoldCoin, sid, onceNum, position, overCallBack);
         }
     }
 
@@ -1106,7 +1106,7 @@ public class BaseFightObj
             healValue /= 2;
         }
         CurHP += healValue;
-        Send.SendMsg(SendType.Heal, sid, healValue, isPlayEffect);
+        Send.SendMsg(SendType.CmdHeal, sid, healValue, isPlayEffect);
     }
 
     /// <summary>
@@ -1116,7 +1116,7 @@ public class BaseFightObj
     public void ReBirth(int healValue)
     {
         CurHP = healValue;
-        Send.SendMsg(SendType.ReBirth, sid);
+        Send.SendMsg(SendType.CmdReBirth, sid);
     }
 
     /// <summary>
@@ -1191,11 +1191,11 @@ public class BaseFightObj
     {
         if (Singleton<DungeonMgr>.Instance.IsArena())
         {
-            Send.SendMsg(SendType.CtrlBattleCamera, sid, PluginSingleton<GeneralDefine>.Instance.ArenaSkillCameraChange);
+            Send.SendMsg(SendType.CmdShowActiveSkill, sid, PluginSingleton<GeneralDefine>.Instance.ArenaSkillCameraChange);
         }
         else if (fightGroupType == FightGroupType.HERO)
         {
-            Send.SendMsg(SendType.CtrlBattleCamera, sid, PluginSingleton<GeneralDefine>.Instance.NormalSkillCameraChange);
+            Send.SendMsg(SendType.CmdShowActiveSkill, sid, PluginSingleton<GeneralDefine>.Instance.NormalSkillCameraChange);
         }
     }
 
@@ -1236,7 +1236,7 @@ public class BaseFightObj
         set
         {
             maxEnergy = value;
-            Send.SendMsg(SendType.UpdateEnergy, sid, curEnergy, maxEnergy);
+            Send.SendMsg(SendType.EnergyChange, sid, curEnergy, maxEnergy);
         }
     }
 
@@ -1348,7 +1348,7 @@ public class BaseFightObj
             inBeControlled = value;
             skillInfoMng.CastStop();
             commandMng.Clear();
-            Send.SendMsg(SendType.ChangeKnockDown, sid, inBeControlled);
+            Send.SendMsg(SendType.CmdBeControlled, sid, inBeControlled);
         }
     }
 
@@ -1376,7 +1376,7 @@ public class BaseFightObj
         {
             inKnockDown = value;
             InBeControlled = value;
-            Send.SendMsg(SendType.ChangeKnockDown, sid, value);
+            Send.SendMsg(SendType.CmdKnockDown, sid, value);
         }
     }
 
@@ -1430,7 +1430,7 @@ public class BaseFightObj
         set
         {
             inSilence = value;
-            Send.SendMsg(SendType.ChangeSilence, sid, value);
+            Send.SendMsg(SendType.CmdBeSilence, sid, value);
             if (inSilence)
             {
                 if (InContinuedCast)
@@ -1441,7 +1441,7 @@ public class BaseFightObj
                 {
                     skillInfoMng.CastStop();
                     commandMng.Clear();
-                    Send.SendMsg(SendType.ChangeKnockDown, sid, inSilence);
+                    Send.SendMsg(SendType.CmdBeSilence, sid, inSilence);
                     Send.SendMsg(SendType.ChangeMove, sid);
                 }
             }
@@ -1456,7 +1456,7 @@ public class BaseFightObj
         }
         set
         {
-            Send.SendMsg(SendType.Dead, sid);
+            Send.SendMsg(SendType.CmdDie, sid);
             inImprisonment = value;
         }
     }

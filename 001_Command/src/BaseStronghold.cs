@@ -39,13 +39,13 @@ public class BaseStronghold : UIGroup
     {
         switch (PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state)
         {
-            case GuildWarState.GuildWarState_Close:
+            case GuildWarState.Close:
                 GameMessage.ShowMessage("$GuildWar_Time3");
                 break;
-            case GuildWarState.GuildWarState_Plunder:
+            case GuildWarState.Plunder:
                 this.ViewStrongHoldInPlunder();
                 break;
-            case GuildWarState.GuildWarState_Garrison:
+            case GuildWarState.Garrison:
                 this.ViewStrongHoldInGarrison();
                 break;
             case GuildWarState.GuildWarState_ComeToEnd:
@@ -64,7 +64,7 @@ public class BaseStronghold : UIGroup
         // entering is blocked and a calculating message is shown.
         TimeSpan _leftTime = PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.stageDueTime.Subtract(System.DateTime.Now);
 
-        if (strongHoldInfo.state == StrongHoldState.StrongHoldState_Empty)
+        if (strongHoldInfo.state == StrongHoldState.Empty)
         {
             if (_leftTime.TotalMinutes < 3)
             {

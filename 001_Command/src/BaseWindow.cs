@@ -108,7 +108,7 @@ public class BaseWindow
         OnOpen();
         EventDelegate.Execute(OnOpenCallBack);
 
-        WinMsg.SendMsg(WinMsgType.WINODOW_OPEN, new object[] { this, windowName });
+        WinMsg.SendMsg(WinMsgType.WindowOpen, new object[] { this, windowName });
         EventDelegate.Execute(OnOpenFinalCallBack);
     }
 
@@ -196,7 +196,7 @@ public class BaseWindow
         OnPreClose();
         EventDelegate.Execute(OnPreCloseCallBack);
 
-        WinMsg.SendMsg(WinMsgType.WINODOW_CLOSE, new object[] { this });
+        WinMsg.SendMsg(WinMsgType.WindowClose, new object[] { this });
     }
 
     protected virtual void OnPreClose()

@@ -9,7 +9,7 @@ public class Boss : Actor
     {
         Boss actor = BaseObject.Create<Boss>(_sid, _dataID);
         actor.gameObject.layer = Layer.MobLayer;
-        actor.objectType = ObjectType.BOSS;
+        actor.objectType = ObjectType.Boss;
 
         return actor;
     }

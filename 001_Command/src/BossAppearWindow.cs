@@ -54,20 +54,20 @@ public class BossAppearWindow : BaseWindowWrapper<BossAppearWindow>
 
     void GoToBossWindow()
     {
-        if (Singleton<StageMgr>.Instance.GameScene != GameStage.Main)
+        if (Singleton<StageMgr>.Instance.GameScene != GameStage.MainCity)
         {
             // Already in a boss dungeon, so the boss level info window is opened directly; in
             // other dungeons the main window opens first and the boss window is chained onto its
             // open callback.
             if (Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.BOSS)
             {
-                Send.SendMsg(SendType.WindowOpen1, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<BossLevelInfoWindow>));
+                Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<BossLevelInfoWindow>));
             }
             else
             {
                 EventDelegate.Add(PlayerResourceBarWindow.instance.OnOpenCallBack, new EventDelegate.Callback(DefaultOpen.OpenBossLevelWindow), true);
 
-                Send.SendMsg(SendType.WindowOpen1, new System.Action(DefaultOpen.OpenMainWindow));
+                Send.SendMsg(SendType.ReturnCity, new System.Action(DefaultOpen.OpenMainWindow));
             }
         }
         else

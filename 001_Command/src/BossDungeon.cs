@@ -92,7 +92,7 @@ public class BossDungeon : NormalDungeon {
         
 		Vector3 euler = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, refData.BossBirthPos);
 		Singleton<ObjectControlMgr>.Instance.AddObj(obj, FightGroupType.RIGHT, true);
-		Send.SendMsg(SendType.CreatFightObj, new object[]{obj.sid, obj.cardId, pos, true, euler});
+		Send.SendMsg(SendType.CreatMob, new object[]{obj.sid, obj.cardId, pos, true, euler});
 		// Clamped to at least 1 so the boss never spawns already dead when the stored HP is zero
 		// or negative.
 		curBossHp = Mathf.Max(curBossHp, 1);

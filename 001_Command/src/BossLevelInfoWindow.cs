@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using c2g;
-using Config;
 using core;
-using ConfigTemplate;
-using NewResourceSolution;
 using UnityEngine;
 
 public class BossLevelInfoWindow : BaseWindowWrapper<BossLevelInfoWindow>
@@ -312,7 +309,7 @@ public class BossLevelInfoWindow : BaseWindowWrapper<BossLevelInfoWindow>
 
 		// Only the entry request is sent here; any prompt when stamina is short comes from
 		// CheckItemCount.
-		if (!ItemMgr.CheckItemCount(PrizeType.PRIZE_ACTIVITY, bossInfo.refData.Energy))
+		if (!ItemMgr.CheckItemCount(PrizeType.Activity, bossInfo.refData.Energy))
 		{
 			return;
 		}

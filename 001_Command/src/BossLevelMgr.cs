@@ -2,6 +2,7 @@ using c2g;
 using core;
 using System.Collections.Generic;
 using UnityEngine;
+using ProtoEnum = core.ProtoEnum;
 
 
 public class BossData

@@ -1,4 +1,3 @@
-using dataTable;
 using core;
 using c2g;
 using UnityEngine;
@@ -270,11 +269,11 @@ public class BossLevelResultWindow : BaseWindowWrapper<BossLevelResultWindow>
     protected void OnReturnWindowEvent()
     {
         // The check runs before leaving; the window opens from the callback passed along.
-        Send.SendMsg(SendType.CheckAndOpenAutoExercise, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<BossLevelInfoWindow>));
+        Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<BossLevelInfoWindow>));
     }
 
     protected void OnRetryEvent()
     {
-        Send.SendMsg(SendType.CheckAndOpenAutoExercise, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+        Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
     }
 }

@@ -30,10 +30,10 @@ public class BossView : ActorView {
 	/// </summary>
 	public void PlayPreAnim(StateName _state, string _effectName, string _alertEffectName, AlertEffectPos _alertEffectPos, float _alertEffectScale, Vector3 _prePos) {
 		switch (_state) {
-			case StateName.SkillOnePre:
+			case StateName.skillOnePre:
 				(this.animFsm as BossAnimFsm).CastSkillOnePre(this.baseObject.gameObject, _effectName);
 				break;
-			case StateName.SkillTwoPre:
+			case StateName.skillTwoPre:
 				(this.animFsm as BossAnimFsm).CastSkillTwoPre(this.baseObject.gameObject, _effectName);
 				break;
 		}

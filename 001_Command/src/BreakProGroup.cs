@@ -140,7 +140,7 @@ public class BreakProGroup : UIGroup
                 RewardStruct reward = needList[i];
                 switch (reward.ItemType)
                 {
-                    case PrizeType.ePrizeType_Card:
+                    case PrizeType.Card:
                         int cardID = reward.ItemID;
                         // Candidates are cards with the same ref ID, minus the card being broken
                         // and those removed by CardInfo.PredicateCard.
@@ -155,7 +155,7 @@ public class BreakProGroup : UIGroup
                         universalCount = PluginSingleton<ItemMgr>.Instance.GetUniversalCount(tempCard.cardData.StarLevel[0]);
                         spendItems[i].SetSpendGroupValue(reward.ItemType, reward.ItemID, spendCards.Count, cardExpend, universalCount, true);
                         break;
-                    case PrizeType.ePrizeType_Equip:
+                    case PrizeType.Equip:
                         int equipID = reward.ItemID;
                         spendEquips = PluginSingleton<ItemMgr>.Instance.GetEquipList(equipID);
                         // Only equipment that is unworn, unenhanced, unwashed and unrefined can be
@@ -172,13 +172,13 @@ public class BreakProGroup : UIGroup
                 spendItems[i].UseItemTips(UIWidget.Pivot.Left);
                 //检测突破道具消耗是否足够
                 bool flag = true;
-                if(reward.ItemType == PrizeType.ePrizeType_Card)
+                if(reward.ItemType == PrizeType.Card)
                 {
                     // Cards count as enough when owned plus universal cards reach the need, e.g. 1
                     // owned + 2 universal meets a need of 3.
                     flag = (spendCards.Count + universalCount) >= cardExpend;
                 }
-                else if(reward.ItemType == PrizeType.ePrizeType_Equip)
+                else if(reward.ItemType == PrizeType.Equip)
                 {
                     flag = spendEquips.Count >= equipExpend;
                 }

@@ -73,7 +73,7 @@ public class BuffMgr
 			attackResultInfo.attackerSid = castSid;
 			attackResultInfo.beAttackSid = ((@object != null) ? @object.sid : (-1));
 			AttackResultInfo resultInfo = attackResultInfo;
-			Send.SendMsg(SendType.Injured, targetSid, resultInfo, false);
+			Send.SendMsg(SendType.CmdInjury, targetSid, resultInfo, false);
 			return;
 		}
 		if (refBuffInfo.BuffType == BuffType.PURIFY)

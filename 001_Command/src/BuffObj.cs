@@ -169,7 +169,7 @@ public class BuffObj
         {
             // The effect is added with the BuffId as an extra argument. Removal builds its key as
             // EffectName + BuffId, so two buffs that share an effect name can be told apart.
-            Send.SendMsg(SendType.AddBuffEffect, targetSid, refBuffInfo.EffectName, refBuffInfo.EffectPos, refBuffInfo.BuffId);
+            Send.SendMsg(SendType.PlayBuffEffect, targetSid, refBuffInfo.EffectName, refBuffInfo.EffectPos, refBuffInfo.BuffId);
         }
 
         switch (refBuffInfo.BuffType)
@@ -179,10 +179,10 @@ public class BuffObj
                 Send.SendMsg(SendType.Projector, targetSid, layers);
                 break;
             case BuffType.FixationWithStone: //石化
-                Send.SendMsg(SendType.Mat, targetSid, ActorProjectorMgr.StoneMat);
+                Send.SendMsg(SendType.ReplaceMat, targetSid, ActorProjectorMgr.StoneMat);
                 break;
             case BuffType.FixationWithIce: //冰冻
-                Send.SendMsg(SendType.Mat, targetSid, ActorProjectorMgr.IceMat);
+                Send.SendMsg(SendType.ReplaceMat, targetSid, ActorProjectorMgr.IceMat);
                 break;
             case BuffType.KnockBack://击退
                 BaseFightObj castObj = Singleton<ObjectControlMgr>.Instance.GetObject(castSid);
@@ -234,10 +234,10 @@ public class BuffObj
                 break;
             case BuffType.FixationWithStone://石化
                 // Passing null for the material clears the stone or ice look.
-                Send.SendMsg(SendType.Mat, targetSid, null);
+                Send.SendMsg(SendType.ReplaceMat, targetSid, null);
                 break;
             case BuffType.FixationWithIce://冰冻
-                Send.SendMsg(SendType.Mat, targetSid, null);
+                Send.SendMsg(SendType.ReplaceMat, targetSid, null);
                 break;
             // Forced movement has nothing to undo visually. Its state flag is cleared in
             // RemoveValue.
@@ -657,7 +657,7 @@ public class BuffObj
                 }
                 // The size change is proportion times layers divided by 10000. For example, -2000
                 // at 1 layer sends -0.2.
-                Send.SendMsg(SendType.ChangeSize, targetObj.sid, refBuffInfo.GetProportion(buffLevel) * (float)layers / 10000f);
+                Send.SendMsg(SendType.ScaleChange, targetObj.sid, refBuffInfo.GetProportion(buffLevel) * (float)layers / 10000f);
                 break;
             case BuffType.ControlImmune:
                 targetObj.buffMgr.immuneList.Add(this);
@@ -1075,7 +1075,7 @@ public class BuffObj
                     targetObj.damagePer += PluginSingleton<GeneralDefine>.Instance.ScaleDownReduceDamage;
                 }
                 // Any size change is reset to 0 when removed, whatever the layer count was.
-                Send.SendMsg(SendType.ChangeSize, targetSid, 0f);
+                Send.SendMsg(SendType.ScaleChange, targetSid, 0f);
                 break;
             case BuffType.ControlImmune:
                 targetObj.buffMgr.immuneList.Remove(this);

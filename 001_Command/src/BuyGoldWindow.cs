@@ -88,7 +88,7 @@ public class BuyGoldWindow : BaseWindowWrapper<BuyGoldWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 116, OnLoadSacrificeList);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 7, OnPlayerVipChange);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 114, OnSacrifice);
-        WinMsg.RegisterMsg(WinMsgType.UPDATE_ACTIVITY_COUNT, OnUpdateActivityCount);
+        WinMsg.RegisterMsg(WinMsgType.UpdateActivityCount, OnUpdateActivityCount);
 
         // Update only runs while the window is open, since it is driven by the window manager's
         // update event added here.
@@ -103,7 +103,7 @@ public class BuyGoldWindow : BaseWindowWrapper<BuyGoldWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 7, OnPlayerVipChange);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 114, OnSacrifice);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 116, OnLoadSacrificeList);
-        WinMsg.UnregisterMsg(WinMsgType.UPDATE_ACTIVITY_COUNT, OnUpdateActivityCount);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateActivityCount, OnUpdateActivityCount);
 
         EventDelegate.Remove(WindowManager.Instance.onUpdate, Update);
         EventDelegate.Remove(Launch.OnClickReturn, DoClose);

@@ -265,7 +265,7 @@ public class BuyWindow : BaseWindowWrapper<BuyWindow>
         if (this.goods.GetGroupBuyRewardItemList() == null)
         {
             // An equipment purchase is stopped early when CheckEquipLimit reports the limit.
-            if (this.goods.item.ItemType == PrizeType.EQUIP && PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(true))
+            if (this.goods.item.ItemType == PrizeType.Equip && PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(true))
             {
                 return;
             }

@@ -80,7 +80,7 @@ public class CommentWindow : BaseWindowWrapper<CommentWindow>
     {
         var _data = _packet.GetPacketData<S_AgreeStatueNote.data>();
 
-        if (_data.eResult == core.ProtoEnum.AgreeStatueNoteResult.ASNR_OK)
+        if (_data.eResult == core.ProtoEnum.AgreeStatueNoteResult.greeStatueNoteResult_OK)
         {
             for(int i=0;i<proxyList.Count;i++)
             {

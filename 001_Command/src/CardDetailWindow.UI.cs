@@ -170,10 +170,10 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
         }
 
         //突破觉醒石
-        spendStone.SetSpendGroupValue(PrizeType.PrizeType_Item, evolutionStoneId, PluginSingleton<ItemMgr>.Instance.GetItemCount(evolutionStoneId), awake.EvolutionStoneCount, 0, false);
+        spendStone.SetSpendGroupValue(PrizeType.Item, evolutionStoneId, PluginSingleton<ItemMgr>.Instance.GetItemCount(evolutionStoneId), awake.EvolutionStoneCount, 0, false);
         //花费
         spendGoldLabel.text = awake.GoldCount.ToString();
-        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PrizeType_Gold, awake.GoldCount, false))
+        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, awake.GoldCount, false))
         {
             spendGoldLabel.color = Color.green;
         }
@@ -211,12 +211,12 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
             errorMsg = GameMessage.GetLang("CARD_AWAKEN_NOT_ENOUGH_STARLEVEL", awake.StarLevel);
             GameMessage.ShowSystemNotice(errorMsg, ( MessageWindowType.MWT_YELLOW ));
         }
-        else if (ItemMgr.GetItemCount(PrizeType.PrizeType_Item, evolutionStoneId) < awake.EvolutionStoneCount)
+        else if (ItemMgr.GetItemCount(PrizeType.Item, evolutionStoneId) < awake.EvolutionStoneCount)
         {
             errorMsg = GameMessage.GetLang("CARD_AWAKEN_NOT_ENOUGH_EVOLUTIONSTONE");
             GameMessage.ShowSystemNotice(errorMsg, ( MessageWindowType.MWT_YELLOW ));
         }
-        else if (!ItemMgr.CheckItemCount(PrizeType.PrizeType_Gold, awake.GoldCount,0,true))
+        else if (!ItemMgr.CheckItemCount(PrizeType.Gold, awake.GoldCount,0,true))
         {
             //弹出金币不足的提示。
         }
@@ -233,7 +233,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
     {
         switch (_data.result)
         {
-            case CardAwakenResult.CardAwakenResult_OK:
+            case CardAwakenResult.CARD_AWAKEN_SUCCESS:
                 {
                     if (_data.sId == currentCard.sId)
                     {
@@ -963,10 +963,10 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(11, 6, OnBuyGridLimit, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 55, S0337_CardBreak, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 57, S0339_CardReBreakComplete, false);
-        WinMsg.RegisterMsg(WinMsgType.UpdateItemCount, OnUpdateItemCout);
-        WinMsg.RegisterMsg(WinMsgType.GuideUpgradeSkill, OnGuideUpgradeSkill);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItemCout);
+        WinMsg.RegisterMsg(WinMsgType.UpgradeSkill, OnGuideUpgradeSkill);
         WinMsg.RegisterMsg(WinMsgType.CardLightenSkill, OnCardLightenSkill);
-        WinMsg.RegisterMsg(WinMsgType.UpgradeGuardianInfo, OnUpgradeGuardianInfo);
+        WinMsg.RegisterMsg(WinMsgType.UpdataGuardianInfo, OnUpgradeGuardianInfo);
         EventDelegate.Add(skillPoint.UpdateCallBack, RefreshSkillPointTip);
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
         if (PluginSingleton<VersionMgr>.Instance.openhelp)
@@ -1008,10 +1008,10 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(11, 6, OnBuyGridLimit);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 55, S0337_CardBreak);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 57, S0339_CardReBreakComplete);
-        WinMsg.UnregisterMsg(WinMsgType.UpdateItemCount, OnUpdateItemCout);
-        WinMsg.UnregisterMsg(WinMsgType.GuideUpgradeSkill, OnGuideUpgradeSkill);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItemCout);
+        WinMsg.UnregisterMsg(WinMsgType.UpgradeSkill, OnGuideUpgradeSkill);
         WinMsg.UnregisterMsg(WinMsgType.CardLightenSkill, OnCardLightenSkill);
-        WinMsg.UnregisterMsg(WinMsgType.UpgradeGuardianInfo, OnUpgradeGuardianInfo);
+        WinMsg.UnregisterMsg(WinMsgType.UpdataGuardianInfo, OnUpgradeGuardianInfo);
         EventDelegate.Remove(skillPoint.UpdateCallBack, RefreshSkillPointTip);
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
         ClearCardView();
@@ -1564,7 +1564,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
         RefStarLvlUpInfo upInfo = RefStarLvlUpInfo.GetUpgradeInfo(currentCard.cardData.StarLevel[0], currentCard.starLevel);
 
         spendGold.text = upInfo.GoldExpense.ToString();
-        spendGold.color = ItemMgr.CheckItemCount(PrizeType.PrizeType_Gold, upInfo.GoldExpense,0,false) ? initColor : Color.red;
+        spendGold.color = ItemMgr.CheckItemCount(PrizeType.Gold, upInfo.GoldExpense,0,false) ? initColor : Color.red;
 
         int cardSID = currentCard.cardData.ID;
         // Only the first valid item in the use list is shown; the loop stops after filling one
@@ -1576,7 +1576,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
             {
                 continue;
             }
-            spendItem.SetSpendGroupValue(PrizeType.PrizeType_Item, refItem.ID, PluginSingleton<ItemMgr>.Instance.GetItemCount(refItem.ID), upInfo.ItemCountList[i], 0, false);
+            spendItem.SetSpendGroupValue(PrizeType.Item, refItem.ID, PluginSingleton<ItemMgr>.Instance.GetItemCount(refItem.ID), upInfo.ItemCountList[i], 0, false);
             break;
         }
 
@@ -1590,11 +1590,11 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
         int universalCount = PluginSingleton<ItemMgr>.Instance.GetUniversalCount(currentCard.cardData.StarLevel[0]);
         if (universalCount != 0) //万能升星的卡数目不为0的话，需要优先显示 “已有XX（能量晶石）：N”。
         {
-            spendCard.SetSpendGroupValue(PrizeType.PrizeType_Card, cardSID, spendData.Count, upInfo.CardExpense, universalCount, true); //通用卡显示在次级。
+            spendCard.SetSpendGroupValue(PrizeType.Card, cardSID, spendData.Count, upInfo.CardExpense, universalCount, true); //通用卡显示在次级。
         }
         else
         {
-            spendCard.SetSpendGroupValue(PrizeType.PrizeType_Card, cardSID, spendData.Count, upInfo.CardExpense, 0, false);
+            spendCard.SetSpendGroupValue(PrizeType.Card, cardSID, spendData.Count, upInfo.CardExpense, 0, false);
         }
 
     }
@@ -1817,7 +1817,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
         {
             if (togViewType == CardDetailType.Skill && index != -1)
             {
-                WinMsg.SendMsg(WinMsgType.GuideUpSkill, 0); //激活技能介绍窗口里，当前选中的技能图标上的箭头。
+                WinMsg.SendMsg(WinMsgType.UpgradeSkill, 0); //激活技能介绍窗口里，当前选中的技能图标上的箭头。
                 WinMsg.SendMsg(WinMsgType.GuideSkillTarget, skillList[index].parent);
             }
             UIWidgetEffect.StopEffect(toggleList[CardDetailType.Skill].parent);
@@ -2136,7 +2136,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
             return;
         }
 
-        bool enough = ItemMgr.CheckItemCount(PrizeType.PrizeType_Gold, need ,0,false);
+        bool enough = ItemMgr.CheckItemCount(PrizeType.Gold, need ,0,false);
         if (!enough)
         {
             upgradeSpend.color = Color.red;
@@ -2160,7 +2160,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
             {
                 // The cost here uses the real skill level, while the label shows the cost for the
                 // base level, so the two can differ when a break bonus applies.
-                if (ItemMgr.CheckItemCount(PrizeType.PrizeType_Gold, skill.GetUpgradeCost(currentCard.GetSkillRealLevel(viewSkillIndex)),0,true))
+                if (ItemMgr.CheckItemCount(PrizeType.Gold, skill.GetUpgradeCost(currentCard.GetSkillRealLevel(viewSkillIndex)),0,true))
                 {
                     PluginSingleton<CardListMgr>.Instance.Send_UpgradePassiveSkill(currentCard.sId, viewSkillIndex + 1);
                     // The button is disabled until the reply arrives, so the same upgrade cannot

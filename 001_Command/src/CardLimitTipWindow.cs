@@ -2,7 +2,6 @@ using UnityEngine;
 using c2g;
 using crystal;
 using core;
-using RefTable;
 using crystal.request;
 
 /// <summary>

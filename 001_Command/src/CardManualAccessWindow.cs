@@ -183,7 +183,7 @@ public class CardManualAccessWindow : BaseWindowWrapper<CardManualAccessWindow>
 				if (refCardChip != null)
 				{
 					BaseWindowWrapper<BagMergeWindow>.Open();
-					BaseWindowWrapper<BagMergeWindow>.instance.SetData(new RewardStruct(PrizeType.CardChip, refCardChip.ID, PluginSingleton<ItemMgr>.Instance.GetCardChipCount(refCardChip.ID)));
+					BaseWindowWrapper<BagMergeWindow>.instance.SetData(new RewardStruct(PrizeType.Cardchip, refCardChip.ID, PluginSingleton<ItemMgr>.Instance.GetCardChipCount(refCardChip.ID)));
 				}
 			}
 		}

@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using c2g = net.c2g;
-using g2c = net.g2c;
-using proto.net;
 
 /// <summary>
 /// 武将图鉴详细属性窗口
@@ -680,7 +677,7 @@ public class CardManualDetailWindow : BaseWindowWrapper<CardManualDetailWindow>
         {
             // Opens the merge window for this card's chips, passing the chip count computed from
             // the current holding.
-            RewardStruct reward = new RewardStruct(PrizeType.PRIZE_CARD_CHIP, curCard.ID, cardData.CurChipCount(num));
+            RewardStruct reward = new RewardStruct(PrizeType.Cardchip, curCard.ID, cardData.CurChipCount(num));
             BaseWindowWrapper<BagMergeWindow>.Open();
             BaseWindowWrapper<BagMergeWindow>.instance.SetData(reward);
         }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using RefDataClass;
 
 /// <summary>
 /// 卡牌手册

@@ -320,7 +320,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow >
             }
             else
             {
-                if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.CRYSTAL, costcrystal))
+                if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, costcrystal))
                 {
                     return false;
                 }

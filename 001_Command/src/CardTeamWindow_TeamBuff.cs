@@ -43,7 +43,7 @@ public partial class CardTeamWindow
                         {
                             // Currency is checked only after the player confirms, and the purchase
                             // request is sent only if enough crystal is held.
-                            if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.CRYSTAL, _cheerCondition.CostCrystal))
+                            if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, _cheerCondition.CostCrystal))
                             {
                                 PluginSingleton<CardTeamMgr>.Instance.Send_BuyCheerNo(_cheerCondition.CheerNo);
                             }

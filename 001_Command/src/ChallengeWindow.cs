@@ -184,7 +184,7 @@ public class ChallengeWindow : BaseWindowWrapper<ChallengeWindow>
         //注册玩家资源栏
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.Challenge);
 
-        WinMsg.RegisterMsg(WinMsgType.DAILY_CHALLENGE_COUNT_UPDATE, OnDailyChalengeCountUpdate);
+        WinMsg.RegisterMsg(WinMsgType.DailyChalengeCountUpdate, OnDailyChalengeCountUpdate);
 
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)NetProtoType.WorldBoss, (int)WorldBossSubType.AutoFight, S0716_WorldBossAutoFight);
 
@@ -203,7 +203,7 @@ public class ChallengeWindow : BaseWindowWrapper<ChallengeWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)NetProtoType.Tutorial, (int)TutorialSubType.RichRisk, S1743_GetMoveInfo);
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
         Singleton<WorldBossMgr>.Instance.OnWorldBossInfoChange -= RefreshTime;
-        WinMsg.UnregisterMsg(WinMsgType.DAILY_CHALLENGE_COUNT_UPDATE, OnDailyChalengeCountUpdate);
+        WinMsg.UnregisterMsg(WinMsgType.DailyChalengeCountUpdate, OnDailyChalengeCountUpdate);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)NetProtoType.WorldBoss, (int)WorldBossSubType.AutoFight, S0716_WorldBossAutoFight);
     }
 

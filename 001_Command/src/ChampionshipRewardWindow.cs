@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Module.Log;
 using UIInfo;
-using ChampionshipProtocol;
 
 /// <summary>
 /// Description: 金标赛结算奖励界面.
@@ -83,7 +82,7 @@ public class ChampionshipRewardWindow : BaseWindowWrapper<ChampionshipRewardWind
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)ProtoclType.ChampionshipModule, (int)ProtocolMessageType.S1516_JinBiaoSaiQuitRoom, S1516_JinBiaoSaiQuitRoom, false);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)ProtoclType.ChampionshipModule, (int)ProtocolMessageType.S1524_JinBiaoSaiAutoFightDetail, S1524_JinBiaoSaiAutoFightDetail, false);
 
-		WinMsg.RegisterMsg(WinMsgType.ChampionshipUpdateEntry, OnUpdateChampionshipEntry);
+		WinMsg.RegisterMsg(WinMsgType.UpdateChampionshipEntry, OnUpdateChampionshipEntry);
 	}
 
 	protected override void OnOpen()
@@ -100,7 +99,7 @@ public class ChampionshipRewardWindow : BaseWindowWrapper<ChampionshipRewardWind
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)ProtoclType.ChampionshipModule, (int)ProtocolMessageType.S1516_JinBiaoSaiQuitRoom, S1516_JinBiaoSaiQuitRoom);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)ProtoclType.ChampionshipModule, (int)ProtocolMessageType.S1524_JinBiaoSaiAutoFightDetail, S1524_JinBiaoSaiAutoFightDetail);
 
-		WinMsg.UnregisterMsg(WinMsgType.ChampionshipUpdateEntry, OnUpdateChampionshipEntry);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateChampionshipEntry, OnUpdateChampionshipEntry);
 	}
 
 	/// <summary>

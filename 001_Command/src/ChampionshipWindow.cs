@@ -83,7 +83,7 @@ public class ChampionshipWindow : BaseWindowWrapper<ChampionshipWindow>
 
         WinMsg.RegisterMsg(WinMsgType.ApplicationPauseFalse, OnApplicationPauseFalse);
         WinMsg.RegisterMsg(WinMsgType.ReachLevel, OnReachLevel);
-        WinMsg.RegisterMsg(WinMsgType.PrizeItemUpdate, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
 
         // The labels' per-update callbacks drive both countdowns, so they tick only while these
         // callbacks stay added.
@@ -115,7 +115,7 @@ public class ChampionshipWindow : BaseWindowWrapper<ChampionshipWindow>
 
         WinMsg.UnregisterMsg(WinMsgType.ApplicationPauseFalse, OnApplicationPauseFalse);
         WinMsg.UnregisterMsg(WinMsgType.ReachLevel, OnReachLevel);
-        WinMsg.UnregisterMsg(WinMsgType.PrizeItemUpdate, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
 
         EventDelegate.Remove(lblTime.UpdateCallBack, RefreshTime);
         EventDelegate.Remove(lblCountTime.UpdateCallBack, RefreshTips);
@@ -230,7 +230,7 @@ public class ChampionshipWindow : BaseWindowWrapper<ChampionshipWindow>
     {
         int cost = 0;
         int.TryParse(lblAutoFightCost.text, out cost);
-        bool enough = ItemMgr.CheckItemCount(PrizeType.PRIZE_GOLD, cost);
+        bool enough = ItemMgr.CheckItemCount(PrizeType.Gold, cost);
         lblAutoFightCost.color = enough ? Color.white : Color.red;
     }
 
@@ -378,7 +378,7 @@ public class ChampionshipWindow : BaseWindowWrapper<ChampionshipWindow>
 
         //代打需要消耗
         int needCost = Singleton<ChampionshipMgr>.Instance.CalcAutoFightCost();
-        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PRIZE_GOLD, needCost, true))
+        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, needCost, true))
         {
             BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("ChampionshipAutoFightCheck", needCost),
                 GameMessage.GetLang("Cancel"), GameMessage.GetLang("Accept"), () =>

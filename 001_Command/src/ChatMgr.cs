@@ -15,7 +15,7 @@ public class ChatMgr : Singleton<ChatMgr>
     public bool isShowChatInfo = false;
     public int remainWorldChatTimes;
     public List<ChatInfo> systemNotice = new List<ChatInfo>();
-    public List<ChatInfo.data> chatInfos = new List<ChatInfo.data>();
+    public List<core.ChatInfo.data> chatInfos = new List<core.ChatInfo.data>();
     private List<string> strHash = new List<string>();
     // 聊天判断重复使用    
     public bool isNeedRefresh = false;
@@ -156,7 +156,7 @@ public class ChatMgr : Singleton<ChatMgr>
     void OnLoadRecentChatRecords(CrystalNetClient.NetworkPacket _msg)
     {
         S_LoadRecentChatRecords.data _data = _msg.GetPacketData<S_LoadRecentChatRecords.data>();
-        foreach (ChatInfo.data info in _data.chatInfoList)
+        foreach (core.ChatInfo.data info in _data.chatInfoList)
         {
             ChatInfo _chatInfo = ChatInfo.CreateChatInfo(info);
             AddChatContent((ProtoEnum.ChatType)info.chatType, _chatInfo);
@@ -167,7 +167,7 @@ public class ChatMgr : Singleton<ChatMgr>
     void OnUniverseMessage(CrystalNetClient.NetworkPacket _msg)
     {
         S_SendUniverse.data _data = _msg.GetPacketData<S_SendUniverse.data>();
-        ChatInfo.data _info = new ChatInfo.data();
+        core.ChatInfo.data _info = new core.ChatInfo.data();
         // Only messageType 2 is turned into a system notice, with chat type 1, so it is counted as
         // unread under that type.
         if (_data.messageType == 2)

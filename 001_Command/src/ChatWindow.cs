@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using c2s_core;
 using core;
 using UnityEngine;
 using YunvaIM;
 using c2g;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Chat window holding one channel per chat type; handlers and events are wired in OnPreOpen and
@@ -349,7 +349,7 @@ public class ChatWindow : BaseWindowWrapper<ChatWindow>
         {
             TDInfoWindow.instance.currentInvited = new TDMineInfo();
             TDInfoWindow.instance.currentInvited.SetData(_data.info);
-            if (StageMgr.Instance.GameScene == GameStage.City)
+            if (StageMgr.Instance.GameScene == GameStage.MainCity)
             {
                 DefaultOpen.OpenTDWindow();
             }

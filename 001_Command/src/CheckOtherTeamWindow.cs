@@ -105,9 +105,9 @@ public class CheckOtherTeamWindow : BaseWindowWrapper<CheckOtherTeamWindow>
         // which tab starts checked.
         UIButtonEx[] btns = new UIButtonEx[viewTges.Length];
         btns[0] = uiPrefab.gameObject.GetChildControl<UIButtonEx>("Team/Tge_Normal");
-        EventDelegate.Add(btns[0].onClick, () => { ViewType = TeamType.NORMAL; });
+        EventDelegate.Add(btns[0].onClick, () => { ViewType = TeamType.Normal; });
         btns[1] = uiPrefab.gameObject.GetChildControl<UIButtonEx>("Team/Tge_Arena");
-        EventDelegate.Add(btns[1].onClick, () => { ViewType = TeamType.ARENA; });
+        EventDelegate.Add(btns[1].onClick, () => { ViewType = TeamType.Arena; });
         viewTges[0] = uiPrefab.gameObject.GetChildControl<UIToggle>("Team/Tge_Normal");
         viewTges[1] = uiPrefab.gameObject.GetChildControl<UIToggle>("Team/Tge_Arena");
 
@@ -162,7 +162,7 @@ public class CheckOtherTeamWindow : BaseWindowWrapper<CheckOtherTeamWindow>
         }
 
         // Any type other than NORMAL selects the arena tab.
-        if (defaultType == TeamType.NORMAL)
+        if (defaultType == TeamType.Normal)
             viewTges[0].value = true;
         else
             viewTges[1].value = true;
@@ -178,12 +178,12 @@ public class CheckOtherTeamWindow : BaseWindowWrapper<CheckOtherTeamWindow>
         else
         {
             Singleton<OtherPlayerMgr>.Instance.Send_FriendFightNum(false);
-            Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.serverId, data.cid, TeamType.NORMAL);
+            Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.serverId, data.cid, TeamType.Normal);
             // Both lineups are requested together so that switching tabs later can read cached
             // data; each reply calls RefreshWnd.
-            Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.serverId, data.cid, TeamType.ARENA);           
+            Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(data.serverId, data.cid, TeamType.Arena);           
         }
-        btnFight.gameObject.SetActive(Singleton<StageMgr>.Instance.GameScene == StageMgr.GameStage.CITYSCENE);
+        btnFight.gameObject.SetActive(Singleton<StageMgr>.Instance.GameScene == GameStage.MainCity);
     }
 
     protected override void OnPreClose()
@@ -218,7 +218,7 @@ public class CheckOtherTeamWindow : BaseWindowWrapper<CheckOtherTeamWindow>
 
         useSingleTeam = false;
         data = _data;
-        defaultType = TeamType.NORMAL;
+        defaultType = TeamType.Normal;
 
         // These labels are toggled after the open call so the controls already exist and
         // OnPreOpen's settings are in place.
@@ -307,7 +307,7 @@ public class CheckOtherTeamWindow : BaseWindowWrapper<CheckOtherTeamWindow>
         lblTeamPower.text = cardTeamData.GetTeamPower().ToString();
 
         // The item count is read here, so OnFriendFight relies on a refresh having run first.
-        friendFightItem = ItemMgr.GetItemCount(PrizeType.ITEM, Friend_Fight_ItemID);
+        friendFightItem = ItemMgr.GetItemCount(PrizeType.Item, Friend_Fight_ItemID);
         // Free duels are shown first, then owned items; when both are zero the count 0 is shown in
         // red.
         if (fightNum > 0)

@@ -39,8 +39,8 @@ public class ChestFightObj : MobFightObj
         if (curDamage > oneGoldNeedHp)
         {
             int goldNum = curDamage / oneGoldNeedHp;
-            Action action = () => { Send.SendMsg(SendType.GoldChestGetGold, oneGoldValue); };
-            Send.SendMsg(SendType.GoldChestShowGoldNum, sid, goldNum, position, action);
+            Action action = () => { Send.SendMsg(SendType.BattleGetGold, oneGoldValue); };
+            Send.SendMsg(SendType.ShowGoldCoin, sid, goldNum, position, action);
             // Only the remainder below one threshold is kept, so no damage is counted twice.
             curDamage -= goldNum * oneGoldNeedHp;
         }

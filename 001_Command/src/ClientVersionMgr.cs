@@ -6,8 +6,6 @@ using c2g;
 using CrystalNetClient;
 using core;
 using System.IO;
-using Yunva.HttpAPI;
-using Yunva;
 
 public class ClientVersionMgr : Singleton<ClientVersionMgr>
 {
@@ -136,7 +134,7 @@ public class ClientVersionMgr : Singleton<ClientVersionMgr>
             if (refVersion.Path.StartsWith("refdata"))
             {
                 LocalAssetMgr.version_refdata = refVersion.Version;
-                WinMsg.SendMsg(WinMsgType.LOADING_REFDATA, new object[0]);
+                WinMsg.SendMsg(WinMsgType.ProcessLoad_Refdata, new object[0]);
             }      
 
             // After the loop this holds the highest version found in the whole table.

@@ -61,7 +61,7 @@ public class ClimbRewardWindow : BaseWindowWrapper<ClimbRewardWindow>
                 // changes the stored count, so the list is no longer the configured value after
                 // display.
                 if ((PluginSingleton<ActivityMgr>.Instance.doubleDropData.endlessLvOpen == 1) &&
-                    PluginSingleton<ActivityMgr>.Instance.DoubleDropOpen && (rwdList[i].ItemType == PrizeType.PRIZE_GOLD))
+                    PluginSingleton<ActivityMgr>.Instance.DoubleDropOpen && (rwdList[i].ItemType == PrizeType.Gold))
                 {
                     rwdList[i].count *= 2;
                 }

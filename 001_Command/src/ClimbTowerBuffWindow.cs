@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Engine;
 using Engine.Utility;
-using NewResourceSolution;
 using UnityEngine;
 
 /// <summary>

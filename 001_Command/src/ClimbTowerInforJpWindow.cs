@@ -1,5 +1,4 @@
 using UnityEngine;
-using c2g = c2gInternal;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -67,7 +66,7 @@ public class ClimbTowerInforJpWindow : BaseWindowWrapper<ClimbTowerInforJpWindow
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.ClimbTowerInfor);
         Singleton<ActivityTowerMgr>.Instance.Send_QueryTowerInfo();
         // Re-query when the app resumes, because progress may have changed while it was paused.
-        WinMsg.RegisterMsg(WinMsgType.OnApplicationPauseFalse, OnApplicationPauseFalse);
+        WinMsg.RegisterMsg(WinMsgType.ApplicationPauseFalse, OnApplicationPauseFalse);
         EventDelegate.Add(WindowManager.Instance.onUpdate, RefreshTime);
     }
 
@@ -76,7 +75,7 @@ public class ClimbTowerInforJpWindow : BaseWindowWrapper<ClimbTowerInforJpWindow
         base.OnPreClose();
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)NetMessageType.GameServer,
             (int)c2g.MessageId.S_QueryLevelTowerInfo, OnS0580_QueryLevelTowerInfo);
-        WinMsg.UnregisterMsg(WinMsgType.OnApplicationPauseFalse, OnApplicationPauseFalse);
+        WinMsg.UnregisterMsg(WinMsgType.ApplicationPauseFalse, OnApplicationPauseFalse);
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
         EventDelegate.Remove(WindowManager.Instance.onUpdate, RefreshTime);
     }

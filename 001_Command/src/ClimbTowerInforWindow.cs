@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using c2g = c2gInternal;
 using UnityEngine;
 
 /// <summary>
@@ -81,7 +80,7 @@ public class ClimbTowerInforWindow : BaseWindowWrapper<ClimbTowerInforWindow>
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.ClimbTower);
         PluginSingleton<EndlessLevelMgr>.Instance.Send_QueryEndlessInfo();
-        WinMsg.RegisterMsg(WinMsgType.OnApplicationPauseFalse, OnApplicationPauseFalse);
+        WinMsg.RegisterMsg(WinMsgType.ApplicationPauseFalse, OnApplicationPauseFalse);
     }
 
     protected override void OnPreClose()
@@ -91,7 +90,7 @@ public class ClimbTowerInforWindow : BaseWindowWrapper<ClimbTowerInforWindow>
                     (int)c2g.MessageId.S_QueryEndlessInfo, OnS0540_QueryEndlessInfo);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)NetMessageType.GameServer,
             (int)c2g.MessageId.S_SweepEndless, OnS0547_SweepEndless);
-        WinMsg.UnregisterMsg(WinMsgType.OnApplicationPauseFalse, OnApplicationPauseFalse);
+        WinMsg.UnregisterMsg(WinMsgType.ApplicationPauseFalse, OnApplicationPauseFalse);
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
     }
 

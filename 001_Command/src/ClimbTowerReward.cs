@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using LITJson;
 using NetworkModule;
 using core;
 using com.game.vo;
-using c2s.session;
 using com.game.Public.Message;
 
 
@@ -78,7 +76,7 @@ public class ClimbTowerReward : BaseWindowWrapper<ClimbTowerReward>
             int gold = RefReward.GetValue(levelRef.Reward, PrizeType.PT_MONEY);
             lblGold.SetActive(gold > 0);//金币
             lblGold.text = gold.ToString();
-            int OtherGold = RefReward.GetValue(levelRef.Reward, PrizeType.PT_OTHER);
+            int OtherGold = RefReward.GetValue(levelRef.Reward, PrizeType.Other);
             // Other currency is doubled only when the double-drop activity is open and its
             // endless-level flag is 1.
             OtherGold = PluginSingleton<ActivityMgr>.Instance.doubleDropData.endlessLvOpen == 1 && PluginSingleton<ActivityMgr>.Instance.DoubleDropOpen ? OtherGold*2 : OtherGold;

@@ -75,7 +75,7 @@ public class CombatMgr : Singleton<CombatMgr> {
 		ProtolHandler.Instance.RegisterHandler(25, 7, new ProtolHandler.NetMessageHandler(S1907_SearchLevel_EnterLevel), true);
 		ProtolHandler.Instance.RegisterHandler(25, 8, new ProtolHandler.NetMessageHandler(S1908_SearchLevel_CommitFight), true);
 
-		Send.RegisterMsg(SendType.RETURN_CITY, OnReturnCity);
+		Send.RegisterMsg(SendType.ReturnCity, OnReturnCity);
 	}
 
 	/// <summary>
@@ -107,7 +107,7 @@ public class CombatMgr : Singleton<CombatMgr> {
 		ProtolHandler.Instance.UnregisterHandler(25, 7, new ProtolHandler.NetMessageHandler(S1907_SearchLevel_EnterLevel));
 		ProtolHandler.Instance.UnregisterHandler(25, 8, new ProtolHandler.NetMessageHandler(S1908_SearchLevel_CommitFight));
 		
-		Send.UnregisterMsg(SendType.RETURN_CITY, OnReturnCity);
+		Send.UnregisterMsg(SendType.ReturnCity, OnReturnCity);
 	}
 
 	/// <summary>
@@ -196,7 +196,7 @@ public class CombatMgr : Singleton<CombatMgr> {
         case GeneralErrorResult.SUCCESS:
                 WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
 			BossLevelInfo info = Singleton<BossLevelMgr>.Instance.GetBossInfo(data.sId);
-            Send.SendMsg(SendType.BEGIN_GUILD_FIGHT, info.refData.ID, data.bossHp, data.bossGrade);
+            Send.SendMsg(SendType.CreatBoss, info.refData.ID, data.bossHp, data.bossGrade);
                 currentLevelID = info.refData.ID;
                 bossRefID = info.refData.BOSSID;
                 bossLevel = info.bossGrade;
@@ -217,10 +217,10 @@ public class CombatMgr : Singleton<CombatMgr> {
             // A boss HP of exactly 0 counts as a kill. Any remaining HP is reported as a failed
             // raid, even though the commit itself succeeded.
             if (data.bossHp == 0) {
-                WinMsg.SendMsg(WinMsgType.KILLRAID, bossRefID);
+                WinMsg.SendMsg(WinMsgType.BossLevelWin, bossRefID);
                 BossLevelResultWindow.instance.OpenBossLevelResult(data, true);
             } else{
-                WinMsg.SendMsg(WinMsgType.FAILRAID, bossRefID);
+                WinMsg.SendMsg(WinMsgType.BossLevelFailed, bossRefID);
                 BossLevelResultWindow.instance.OpenBossLevelResult(data);
             }
 		} else {
@@ -247,7 +247,7 @@ public class CombatMgr : Singleton<CombatMgr> {
                 // length throws.
                 var level = info.refInfo.LevelIDList[curTrailDiffculty - 1];
 
-                Send.SendMsg(SendType.BEGIN_TRAIL_FIGHT, level, info.type);
+                Send.SendMsg(SendType.CreatTrail, level, info.type);
                 var refLevel = RefLevel.GetRefLevel(level);
                 currentLevelID = refLevel.LevelID;
                 bossRefID = refLevel.BossID;
@@ -308,7 +308,7 @@ public class CombatMgr : Singleton<CombatMgr> {
 
             WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
 
-			Send.SendMsg(SendType.BEGIN_TOWER_FIGHT, currentLevelID, TowerEntranceType.Endless);
+			Send.SendMsg(SendType.CreatEndless, currentLevelID, TowerEntranceType.Endless);
 		}
 		else
 		{
@@ -359,7 +359,7 @@ public class CombatMgr : Singleton<CombatMgr> {
             
             WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
 
-            Send.SendMsg(SendType.BEGIN_TOWER_FIGHT, currentLevelID, TowerEntranceType.LevelTower);
+            Send.SendMsg(SendType.CreatEndless, currentLevelID, TowerEntranceType.LevelTower);
         }
         else
         {
@@ -409,7 +409,7 @@ public class CombatMgr : Singleton<CombatMgr> {
                 if( refCard != null )
                     bossLevel = refCard.CardLevel;
 
-                Send.SendMsg(SendType.BEGIN_FIGHT_GUILD_STAGE, info.levelData.LevelID, info.isBossLevel, alllist);
+                Send.SendMsg(SendType.CreateGuildDungeon, info.levelData.LevelID, info.isBossLevel, alllist);
                 break;
             default:    
                 GameMessage.ShowMessage(data.result.ToString());
@@ -450,7 +450,7 @@ public class CombatMgr : Singleton<CombatMgr> {
             Singleton<CombatMgr>.Instance.bossRefID = refLevelData.BossID;
 
             WindowManager.Instance.OpenAndRecordAllOpen<CombatWindow>();
-            Send.SendMsg(SendType.BEGIN_ELEM_FIGHT, refLevelData);
+            Send.SendMsg(SendType.CreatElement, refLevelData);
             
         }
     }
@@ -504,7 +504,7 @@ public class CombatMgr : Singleton<CombatMgr> {
         {
             // Closing the tooltip returns to the city and then opens TDTeamWindow. The maze commit
             // failure below uses the same callback.
-            SystemPromptWindow.instance.OpenAndShowTooltip(GameMessage.GetLang(data.result.ToString()), delegate { Send.SendMsg(SendType.RETURN_CITY, (System.Action)WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>); });
+            SystemPromptWindow.instance.OpenAndShowTooltip(GameMessage.GetLang(data.result.ToString()), delegate { Send.SendMsg(SendType.ReturnCity, (System.Action)WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>); });
         }
     }
 
@@ -519,11 +519,11 @@ public class CombatMgr : Singleton<CombatMgr> {
             // Types other than Multi and Single open the combat window without starting any fight.
             if (guildFinalType == (int)GuildFinalLevelType.Multi)
             {
-                Send.SendMsg(SendType.BEGIN_GUILD_FINAL_MULTI_FIGHT, PluginSingleton<GeneralDefine>.Instance.GuildFinalMultiLevelID);
+                Send.SendMsg(SendType.CreatGuildFinalPveMore, PluginSingleton<GeneralDefine>.Instance.GuildFinalMultiLevelID);
             }
             else if (guildFinalType == (int)GuildFinalLevelType.Single)
             {
-                Send.SendMsg(SendType.BEGIN_GUILD_FINAL_SINGLE_FIGHT, PluginSingleton<GeneralDefine>.Instance.GuildFinalSingleLevelID);
+                Send.SendMsg(SendType.CreatGuildFinalPveOne, PluginSingleton<GeneralDefine>.Instance.GuildFinalSingleLevelID);
             }
         }
 
@@ -559,7 +559,7 @@ public class CombatMgr : Singleton<CombatMgr> {
 
 			// currentLevelID was set in Send_SearchLevel_EnterLevel before the request, not from
 			// this reply.
-			Send.SendMsg(SendType.BEGIN_SMAZE_FIGHT, currentLevelID, mazeLevelInfo.allMoblist, PluginSingleton<MazeMgr>.Instance.mazeInfo.curEnergy, PluginSingleton<MazeMgr>.Instance.mazeInfo.sumEnergy);
+			Send.SendMsg(SendType.CreatSearch, currentLevelID, mazeLevelInfo.allMoblist, PluginSingleton<MazeMgr>.Instance.mazeInfo.curEnergy, PluginSingleton<MazeMgr>.Instance.mazeInfo.sumEnergy);
 		}
 		else{
 			GameMessage.ShowMessage(data.result.ToString());
@@ -581,7 +581,7 @@ public class CombatMgr : Singleton<CombatMgr> {
 			SearchLevelResultWindow.instance.OpenWindow(searchResult, data.curEnergy, lostEnergy, data.prizeList);
 		}    
 		else{
-			SystemPromptWindow.instance.OpenAndShowTooltip(GameMessage.GetLang(data.result.ToString()), delegate { Send.SendMsg(SendType.RETURN_CITY, (System.Action)WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>); });
+			SystemPromptWindow.instance.OpenAndShowTooltip(GameMessage.GetLang(data.result.ToString()), delegate { Send.SendMsg(SendType.ReturnCity, (System.Action)WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>); });
 		}
 
     }

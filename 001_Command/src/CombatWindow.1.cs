@@ -11,44 +11,44 @@ public partial class CombatWindow
 
         // All of these handlers are removed again in OnPreClose; any new registration here needs a
         // matching removal there or it will fire after the window closes.
-        Send.RegisterMsg(SendType.AddPlayer, OnCreatPlayerView);  //生成玩家角色视图
-        Send.RegisterMsg(SendType.CHANGE_ACTIVE_SKILL, OnChangeActiveSkill);  //变身更换技能
+        Send.RegisterMsg(SendType.RefreshPlayerView, OnCreatPlayerView);  //生成玩家角色视图
+        Send.RegisterMsg(SendType.ChangeActiveSkill, OnChangeActiveSkill);  //变身更换技能
         Send.RegisterMsg(SendType.ChangeToLeader, OnChangeToLeader);  //变身更换技能
         Send.RegisterMsg(SendType.CancelLeader, OnCancelLeader);  //变身更换技能
-        Send.RegisterMsg(SendType.RefreshReserveView, OnRefreshReserveView);  //刷新后随英雄显示
+        Send.RegisterMsg(SendType.RefreshReserve, OnRefreshReserveView);  //刷新后随英雄显示
         Send.RegisterMsg(SendType.AutoBattle, OnAutoBattle);  //自动战斗
         Send.RegisterMsg(SendType.BattleStateChange, OnBattleStateChange);  //能否自动战斗
         Send.RegisterMsg(SendType.ShowAutoBattle, OnShowAutoBattle);  //触发自动战斗
-        Send.RegisterMsg(SendType.AddMob, OnCreatMobView);  //生成Monster角色视图
-        Send.RegisterMsg(SendType.CHANGE_HP, OnHPChangeView);  //血量改变方法
-        Send.RegisterMsg(SendType.CHANGE_ENERGY, OnEnergyChangeView);  //怒气改变
+        Send.RegisterMsg(SendType.CreatMob, OnCreatMobView);  //生成Monster角色视图
+        Send.RegisterMsg(SendType.HpChange, OnHPChangeView);  //血量改变方法
+        Send.RegisterMsg(SendType.EnergyChange, OnEnergyChangeView);  //怒气改变
         Req.RegisterMsg(ReqType.SkillSuccess, OnCastSkillView);  //释放技能 成功后更新视图
-        Send.RegisterMsg(SendType.Die, OnDieRefresh);  //角色死亡刷新
-        Send.RegisterMsg(SendType.BossCome, OnCncounterBoss);  //boss来了
+        Send.RegisterMsg(SendType.CmdDie, OnDieRefresh);  //角色死亡刷新
+        Send.RegisterMsg(SendType.BossAppear, OnCncounterBoss);  //boss来了
         Send.RegisterMsg(SendType.EndFight, OnEndFight);  //结束多人副本回主城
         Send.RegisterMsg(SendType.CancelSkillState, OnCancelSkilView);  //打断技能
         Send.RegisterMsg(SendType.BattleGetGold, OnBattleGetGold);  //获得游戏金币
         Send.RegisterMsg(SendType.BattleScoreChange, OnBattleScoreChange);  //计分事件
-        Send.RegisterMsg(SendType.ActorControlled, OnActorControlled);  //控制状态回馈界面
-        Send.RegisterMsg(SendType.ActorSlience, OnActorSlience);  //沉默状态回馈界面
-        Send.RegisterMsg(SendType.BattleTimeChange, OnChangeBattleTime);  //限时副本离开时间
-        Send.RegisterMsg(SendType.GuildWarTimeChange, OnChangeGuildWarTime);  //公会战秘境时间
-        Send.RegisterMsg(SendType.BattleWaveChange, OnChangeBattleWave);  //怪物波数更新
-        Send.RegisterMsg(SendType.BattleConditionChange, OnChangeBattleCondition);  //无双模式条件改变
-        Send.RegisterMsg(SendType.WorldBossOverLimit, OnChangeWorldBossOverLimit);  //世界Boss达到最大伤害离开副本倒计时
+        Send.RegisterMsg(SendType.CmdBeControlled, OnActorControlled);  //控制状态回馈界面
+        Send.RegisterMsg(SendType.CmdBeSilence, OnActorSlience);  //沉默状态回馈界面
+        Send.RegisterMsg(SendType.ChangeBattleTime, OnChangeBattleTime);  //限时副本离开时间
+        Send.RegisterMsg(SendType.ChangeGuildWarTime, OnChangeGuildWarTime);  //公会战秘境时间
+        Send.RegisterMsg(SendType.ChangeBattleWave, OnChangeBattleWave);  //怪物波数更新
+        Send.RegisterMsg(SendType.ChangeBattleCondition, OnChangeBattleCondition);  //无双模式条件改变
+        Send.RegisterMsg(SendType.ChangeWorldBossOverLimit, OnChangeWorldBossOverLimit);  //世界Boss达到最大伤害离开副本倒计时
         Send.RegisterMsg(SendType.BeginCastSkill, OnBeginCastSkill);  //发送准备施放技能
-        Send.RegisterMsg(SendType.GuildDamageChange, OnChangeDamage);  //工会伤害改变
-        Send.RegisterMsg(SendType.GuildBuffState, OnShowGuildBuff); //显示公会增幅标识
-        Send.RegisterMsg(SendType.ExtraSkillEffect, OnShowExtraSkillEffect); //显示带入技能特效
-        Send.RegisterMsg(SendType.RemainHpShow, OnChangeRemainHp); //剩余hp
+        Send.RegisterMsg(SendType.ChangeDamage, OnChangeDamage);  //工会伤害改变
+        Send.RegisterMsg(SendType.ShowGuildBuff, OnShowGuildBuff); //显示公会增幅标识
+        Send.RegisterMsg(SendType.ShowExtraSkillEffect, OnShowExtraSkillEffect); //显示带入技能特效
+        Send.RegisterMsg(SendType.ChangeRemainHp, OnChangeRemainHp); //剩余hp
 
 
         // Both guild and private chat notices only refresh the unread badge.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(ProtolType.Sc_Guild, Sc_Guild.S2CChatNotifyId, OnChatNotify, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(ProtolType.Sc_Private, Sc_Private.S2CPrivateNotifyId, OnChatNotify, false);
 
-        WinMsg.RegisterMsg(WinMsgType.FrameMsg_WindowOpen, OnWindowOpen);
-        WinMsg.RegisterMsg(WinMsgType.We_Rec_Update_State, OnUpdateRecordState);
+        WinMsg.RegisterMsg(WinMsgType.WindowOpen, OnWindowOpen);
+        WinMsg.RegisterMsg(WinMsgType.UpdateRecordState, OnUpdateRecordState);
 
 
         // Combat state is reset before ResetWindowView so the idle guide timer and auto-battle
@@ -468,46 +468,46 @@ public partial class CombatWindow
         EventDelegate.Remove(WindowManager.Instance.onUpdate, OnUpdateWarning);
         EventDelegate.Remove(WindowManager.Instance.onUpdate, UpdateAutoSkill);
 
-        Send.UnregisterMsg(SendType.AddPlayer, OnCreatPlayerView);
-        Send.UnregisterMsg(SendType.CHANGE_ACTIVE_SKILL, OnChangeActiveSkill);  //变身更换技能
+        Send.UnregisterMsg(SendType.RefreshPlayerView, OnCreatPlayerView);
+        Send.UnregisterMsg(SendType.ChangeActiveSkill, OnChangeActiveSkill);  //变身更换技能
         Send.UnregisterMsg(SendType.ChangeToLeader, OnChangeToLeader);  //变身更换技能
         Send.UnregisterMsg(SendType.CancelLeader, OnCancelLeader);  //变身更换技能
         Send.UnregisterMsg(SendType.AutoBattle, OnAutoBattle);
         Send.UnregisterMsg(SendType.BattleStateChange, OnBattleStateChange);
         Send.UnregisterMsg(SendType.ShowAutoBattle, OnShowAutoBattle);
-        Send.UnregisterMsg(SendType.RefreshReserveView, OnRefreshReserveView);
-        Send.UnregisterMsg(SendType.AddMob, OnCreatMobView);
-        Send.UnregisterMsg(SendType.CHANGE_HP, OnHPChangeView);
-        Send.UnregisterMsg(SendType.CHANGE_ENERGY, OnEnergyChangeView);
+        Send.UnregisterMsg(SendType.RefreshReserve, OnRefreshReserveView);
+        Send.UnregisterMsg(SendType.CreatMob, OnCreatMobView);
+        Send.UnregisterMsg(SendType.HpChange, OnHPChangeView);
+        Send.UnregisterMsg(SendType.EnergyChange, OnEnergyChangeView);
         Req.UnregisterMsg(ReqType.SkillSuccess, OnCastSkillView);
-        Send.UnregisterMsg(SendType.Die, OnDieRefresh);
-        Send.UnregisterMsg(SendType.BossCome, OnCncounterBoss);
+        Send.UnregisterMsg(SendType.CmdDie, OnDieRefresh);
+        Send.UnregisterMsg(SendType.BossAppear, OnCncounterBoss);
         Send.UnregisterMsg(SendType.EndFight, OnEndFight);
         Send.UnregisterMsg(SendType.CancelSkillState, OnCancelSkilView);
         Send.UnregisterMsg(SendType.BattleGetGold, OnBattleGetGold);
         Send.UnregisterMsg(SendType.BattleScoreChange, OnBattleScoreChange);
-        Send.UnregisterMsg(SendType.ActorControlled, OnActorControlled);
-        Send.UnregisterMsg(SendType.ActorSlience, OnActorSlience);
-        Send.UnregisterMsg(SendType.BattleTimeChange, OnChangeBattleTime);  //限时副本离开时间
-        Send.UnregisterMsg(SendType.GuildWarTimeChange, OnChangeGuildWarTime);  //公会战秘境时间
-        Send.UnregisterMsg(SendType.BattleWaveChange, OnChangeBattleWave);  //怪物波数更新
-        Send.UnregisterMsg(SendType.BattleConditionChange, OnChangeBattleCondition);
-        Send.UnregisterMsg(SendType.WorldBossOverLimit, OnChangeWorldBossOverLimit);  //世界Boss达到最大伤害离开副本倒计时
+        Send.UnregisterMsg(SendType.CmdBeControlled, OnActorControlled);
+        Send.UnregisterMsg(SendType.CmdBeSilence, OnActorSlience);
+        Send.UnregisterMsg(SendType.ChangeBattleTime, OnChangeBattleTime);  //限时副本离开时间
+        Send.UnregisterMsg(SendType.ChangeGuildWarTime, OnChangeGuildWarTime);  //公会战秘境时间
+        Send.UnregisterMsg(SendType.ChangeBattleWave, OnChangeBattleWave);  //怪物波数更新
+        Send.UnregisterMsg(SendType.ChangeBattleCondition, OnChangeBattleCondition);
+        Send.UnregisterMsg(SendType.ChangeWorldBossOverLimit, OnChangeWorldBossOverLimit);  //世界Boss达到最大伤害离开副本倒计时
         Send.UnregisterMsg(SendType.BeginCastSkill, OnBeginCastSkill);  //发送准备施放技能
-        Send.UnregisterMsg(SendType.GuildDamageChange, OnChangeDamage);  //工会伤害改变
+        Send.UnregisterMsg(SendType.ChangeDamage, OnChangeDamage);  //工会伤害改变
 
         EventDelegate.Remove(Launch.OnClickReturn, OnEscape);
 
-        Send.UnregisterMsg(SendType.GuildBuffState, OnShowGuildBuff);  //显示公会增幅标识
-        Send.UnregisterMsg(SendType.ExtraSkillEffect, OnShowExtraSkillEffect);  //显示带入技能特效
-        Send.UnregisterMsg(SendType.RemainHpShow, OnChangeRemainHp); //剩余hp
+        Send.UnregisterMsg(SendType.ShowGuildBuff, OnShowGuildBuff);  //显示公会增幅标识
+        Send.UnregisterMsg(SendType.ShowExtraSkillEffect, OnShowExtraSkillEffect);  //显示带入技能特效
+        Send.UnregisterMsg(SendType.ChangeRemainHp, OnChangeRemainHp); //剩余hp
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(ProtolType.Sc_Guild, Sc_Guild.S2CChatNotifyId, OnChatNotify);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(ProtolType.Sc_Private, Sc_Private.S2CPrivateNotifyId, OnChatNotify);
 
 
-        WinMsg.UnregisterMsg(WinMsgType.FrameMsg_WindowOpen, OnWindowOpen);
-        WinMsg.UnregisterMsg(WinMsgType.We_Rec_Update_State, OnUpdateRecordState);
+        WinMsg.UnregisterMsg(WinMsgType.WindowOpen, OnWindowOpen);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateRecordState, OnUpdateRecordState);
     }
 
     protected override void OnClose()
@@ -578,11 +578,11 @@ public partial class CombatWindow
 
             case DungeonType.BossDungeon:  //公会Boss
                 // Removed again inside BossDungeonBegin, so the handler runs once per battle.
-                Send.RegisterMsg(SendType.BossFight, BossDungeonBegin);
+                Send.RegisterMsg(SendType.BossDungeonStart, BossDungeonBegin);
                 autoCombat.gameObject.SetActive(false);  //关闭自动战斗按钮显示
                 break;
             case DungeonType.WorldBoss:  //世界Boss
-                Send.RegisterMsg(SendType.BossFight, BossDungeonBegin);
+                Send.RegisterMsg(SendType.BossDungeonStart, BossDungeonBegin);
                 autoCombat.gameObject.SetActive(false);  //关闭自动战斗按钮显示
                 EventDelegate.Add(shade.onFinished, () =>
                     {
@@ -879,7 +879,7 @@ public partial class CombatWindow
     void BossDungeonBegin(object[] _objs)
     {
         OpenFightWindow.Open();
-        Send.UnregisterMsg(SendType.BossFight, BossDungeonBegin);  //清除添加的Callback
+        Send.UnregisterMsg(SendType.BossDungeonStart, BossDungeonBegin);  //清除添加的Callback
     }
 
     /// <summary>  重新生成角色视图集合     </summary>
@@ -1309,7 +1309,7 @@ public partial class CombatWindow
                     _fightObj.InMove = false;  //中断角色移动 效果类似目标不可见的时候中断
                     // Movement is stopped and queued commands cleared so the new mode starts from
                     // idle.
-                    Send.SendMsg(SendType.InterruptMove, _fightObj.sid);
+                    Send.SendMsg(SendType.CmdStopMove, _fightObj.sid);
                 }
 
                 _fightObj.commandMng.Clear();

@@ -139,7 +139,7 @@ public class CommentLevelWindow : BaseWindowWrapper<CommentLevelWindow>
         switch (result)
         {
             // Any result other than success leaves the list as it is.
-            case core.ProtoEnum.AgreeLevelNoteResult.kSuccess:
+            case core.ProtoEnum.AgreeLevelNoteResult.AgreeLevelNoteResult_OK:
                 {
                     RefreshWindow();
                     break;
@@ -154,7 +154,7 @@ public class CommentLevelWindow : BaseWindowWrapper<CommentLevelWindow>
         switch (result)
         {
             // The dislike reply is read with the like reply's result enum.
-            case core.ProtoEnum.AgreeLevelNoteResult.kSuccess:
+            case core.ProtoEnum.AgreeLevelNoteResult.AgreeLevelNoteResult_OK:
                 {
                     RefreshWindow();
                     break;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using c2g;
 
 public class DebugCheat : MonoBehaviour {
     public static bool isOpen = false;

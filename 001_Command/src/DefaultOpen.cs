@@ -713,7 +713,7 @@ public static class DefaultOpen
         else
         {
             // A member moves to the guild stage through a stage change rather than a window.
-            Send.SendMsg(SendType.ChangeStage, new System.Action(GuildStage.EnterGuildStage));
+            Send.SendMsg(SendType.ReturnGuild, new System.Action(GuildStage.EnterGuildStage));
         }
     }
     /// <summary>
@@ -924,7 +924,7 @@ public static class DefaultOpen
         {
             if (PluginSingleton<PlayerInforMgr>.Instance.CheckConsumeCrystal( priceRef.BuyOwnLimitCard , true ))
             {
-                Launch.session.Send( make_C0b06_BuyGridLimit.Make( SettingType.BuyMyCardLimit ) );
+                Launch.session.Send( c2g.make_C0b06_BuyGridLimit.Make( SettingType.BuyMyCardLimit ) );
             }
         }, () =>
         {
@@ -945,7 +945,7 @@ public static class DefaultOpen
 
             if (PluginSingleton<PlayerInforMgr>.Instance.CheckConsumeCrystal( priceRef.BuyOwnLimitEquip , true ))
             {
-                Launch.session.Send( make_C0b06_BuyGridLimit.Make( SettingType.BuyMyEquipLimit ) );
+                Launch.session.Send( c2g.make_C0b06_BuyGridLimit.Make( SettingType.BuyMyEquipLimit ) );
             }
         }, () =>
         {
@@ -968,7 +968,7 @@ public static class DefaultOpen
 
             if (PluginSingleton<PlayerInforMgr>.Instance.CheckConsumeCrystal( priceRef.BuyOwnLimitGem , true ))
             {
-                Launch.session.Send( make_C0b06_BuyGridLimit.Make( SettingType.BuyMyGemLimit ) );
+                Launch.session.Send( c2g.make_C0b06_BuyGridLimit.Make( SettingType.BuyMyGemLimit ) );
             }
         }, () => { }, false);
     }

@@ -212,7 +212,7 @@ public class DefenseTDDungeon : BaseDungeon {
 			Singleton<ObjectControlMgr>.Instance.AddObj(fightObj, FightGroupType.LEFT, true);
 			towerTeam.AddOnePlayer(fightObj);
 			((TowerPlayerAI)fightObj.ai).SetTeamAI(towerTeam);
-			Send.SendMsg(SendType.CreatPlayerFightObj, new object[]{fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, FightGroupType.LEFT, euler});
+			Send.SendMsg(SendType.CreatPlayer, new object[]{fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, FightGroupType.LEFT, euler});
 			AddCreatProgress();
 			yield return null;
 		}
@@ -283,7 +283,7 @@ public class DefenseTDDungeon : BaseDungeon {
 		inTour = false;
 		OrbitFollowCameraCtrl.inst.start = true;
 		started = true;
-		Send.SendMsg(SendType.TDCountDown, new object[]{1, totalWave});		
+		Send.SendMsg(SendType.ChangeBattleWave, new object[]{1, totalWave});		
 	}
 
 	private void UpdateUISize(){
@@ -359,9 +359,9 @@ public class DefenseTDDungeon : BaseDungeon {
 		if(waveCurTime > waveWaitTime){
 			RefreshNextMob();
 			waveCurTime = 0;
-			Send.SendMsg(SendType.TDWaveTime, new object[]{-1});
+			Send.SendMsg(SendType.ChangeBattleTime, new object[]{-1});
 		} else {
-			Send.SendMsg(SendType.TDWaveTime, new object[]{(int)(waveWaitTime - waveCurTime)});
+			Send.SendMsg(SendType.ChangeBattleTime, new object[]{(int)(waveWaitTime - waveCurTime)});
 		}
 	}
 	
@@ -380,7 +380,7 @@ public class DefenseTDDungeon : BaseDungeon {
 				// The opening wave sends no count-down here because StartHandle sends the first
 				// one.
 				if(curWave > 0){
-					Send.SendMsg(SendType.TDCountDown, new object[]{curWave, totalWave});
+					Send.SendMsg(SendType.ChangeBattleWave, new object[]{curWave, totalWave});
 				}
 				waitRefreshList.Clear();
 				foreach(RefRefreshMob refMoster in nextMob.Values){
@@ -415,7 +415,7 @@ public class DefenseTDDungeon : BaseDungeon {
 		Vector3 euler = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(temp.DungeonID, createPos);
 		((TowerMobAI)obj.ai).SetMovePos(movePosList);
 		Singleton<ObjectControlMgr>.Instance.AddObj(obj, FightGroupType.RIGHT, true);
-		Send.SendMsg(SendType.CreatFightObj, new object[]{obj.sid, obj.cardId, pos, false, euler});
+		Send.SendMsg(SendType.CreatMob, new object[]{obj.sid, obj.cardId, pos, false, euler});
 	}
 	
 	//波数快速刷新时间
@@ -531,7 +531,7 @@ public class DefenseTDDungeon : BaseDungeon {
      
 		Vector3 pos = PluginSingleton<MobRefreshMgr>.Instance.GetPosByName("pos_666");
 		Vector3 euler = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, "pos_666");
-		Send.SendMsg(SendType.CreatStaticFightObj, new object[]{gateFightObj.sid, gateCardId, pos, FightGroupType.LEFT, euler});
+		Send.SendMsg(SendType.CreatGate, new object[]{gateFightObj.sid, gateCardId, pos, FightGroupType.LEFT, euler});
 	}
 
 	public override void CheckDie(BaseFightObj obj){
@@ -548,7 +548,7 @@ public class DefenseTDDungeon : BaseDungeon {
 			curMobNum--;
 			killMobNum++;
 			if(killMobNum == totalMobNum){
-				Send.SendMsg(SendType.Die, new object[]{obj.sid});
+				Send.SendMsg(SendType.CmdDie, new object[]{obj.sid});
 				VictoryHandle();
 			}
 		} else if (obj.fightGroupType == FightGroupType.LEFT) {

@@ -111,7 +111,7 @@ public class DivinationResultWindow : BaseWindowWrapper<DivinationResultWindow>
     {
         base.OnPreOpen();
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 34, OnGetDrawCardResult);
-        WinMsg.RegisterMsg(WinMsgType.OnUpdateItem, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         EventDelegate.Add(Launch.OnClickReturn, OnEscape);
         OnUpdateItem();
     }
@@ -126,7 +126,7 @@ public class DivinationResultWindow : BaseWindowWrapper<DivinationResultWindow>
     {
         base.OnPreClose();
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 34, OnGetDrawCardResult);
-		WinMsg.UnregisterMsg(WinMsgType.OnUpdateItem, OnUpdateItem);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         EventDelegate.Remove(Launch.OnClickReturn, OnEscape);
 	}
 	

@@ -226,7 +226,7 @@ public class DivinationWindow : BaseWindowWrapper<DivinationWindow>
         if (Singleton<LotteryMgr>.Instance.elementFree == false)
             EventDelegate.Add(Singleton<LotteryMgr>.Instance.ElementTimeOverCall, Singleton<LotteryMgr>.Instance.Send_RequireDrawCardInfo, true);
 
-        WinMsg.RegisterMsg(WinMsgType.Item, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
 
         // The resource bar is switched to its draw-screen layout each time the window opens.
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.DivinationWindowBar);
@@ -314,7 +314,7 @@ public class DivinationWindow : BaseWindowWrapper<DivinationWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 144, RefreshRebateView);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 192, OnShowRewardInfo);
 
-        WinMsg.UnregisterMsg(WinMsgType.Item, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         EventDelegate.Remove(WindowManager.Instance.onUpdate, UpdateGoldFree);
         EventDelegate.Remove(WindowManager.Instance.onUpdate, UpdateCrystalFree);
         EventDelegate.Remove(Singleton<LotteryMgr>.Instance.RareTimeOverCall, Singleton<LotteryMgr>.Instance.Send_RequireDrawCardInfo);

@@ -1,4 +1,3 @@
-using RefDataClass;
 
 public struct DropBloodStruct//配种属性读取用的结构体(掉血)
 {

@@ -26,19 +26,19 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
     private void InitMsg()
     {
         Send.RegisterMsg(SendType.CreatDungeon, new BroadcastCallBack(this.OnCreatDungeon));
-        Send.RegisterMsg(SendType.CreatHardNormalDungeon, new BroadcastCallBack(this.OnCreatHardNormalDungeon));
+        Send.RegisterMsg(SendType.CreatHardNormal, new BroadcastCallBack(this.OnCreatHardNormalDungeon));
         Send.RegisterMsg(SendType.CreatArena, new BroadcastCallBack(this.OnCreatArena));
         Send.RegisterMsg(SendType.CreatFriendArena, new BroadcastCallBack(this.OnCreatFriendArena));
         Send.RegisterMsg(SendType.CreatBoss, new BroadcastCallBack(this.OnCreatBoss));
         Send.RegisterMsg(SendType.CreatWorldBoss, new BroadcastCallBack(this.OnCreatWorldBoss));
         Send.RegisterMsg(SendType.CreatTrail, new BroadcastCallBack(this.OnCreatTrail));
         Send.RegisterMsg(SendType.CreatEndless, new BroadcastCallBack(this.OnCreatEndless));
-        Send.RegisterMsg(SendType.CreatTeach, new BroadcastCallBack(this.OnCreatTeach));
+        Send.RegisterMsg(SendType.CreatTeachDungeon, new BroadcastCallBack(this.OnCreatTeach));
         Send.RegisterMsg(SendType.CreatManualArena, new BroadcastCallBack(this.OnCreatManualArena));
         Send.RegisterMsg(SendType.CreatElement, new BroadcastCallBack(this.OnCreatElement));
-        Send.RegisterMsg(SendType.CreatGuildDungeon, new BroadcastCallBack(this.OnCreatGuildDungeon));
-        Send.RegisterMsg(SendType.CreatTDDefense, new BroadcastCallBack(this.OnCreatTDDefense));
-        Send.RegisterMsg(SendType.CreatTDAttack, new BroadcastCallBack(this.OnCreatTDAttack));
+        Send.RegisterMsg(SendType.CreateGuildDungeon, new BroadcastCallBack(this.OnCreatGuildDungeon));
+        Send.RegisterMsg(SendType.CreatTDDefenseDungeon, new BroadcastCallBack(this.OnCreatTDDefense));
+        Send.RegisterMsg(SendType.CreatTDAttackDungeon, new BroadcastCallBack(this.OnCreatTDAttack));
         Send.RegisterMsg(SendType.CreatTourment, new BroadcastCallBack(this.OnCreatTourment));
         Send.RegisterMsg(SendType.CreatGuildBattlePve, new BroadcastCallBack(this.OnCreatGuildBattlePve));
         Send.RegisterMsg(SendType.CreatGuildBattlePvp, new BroadcastCallBack(this.OnCreatGuildBattlePvp));
@@ -60,9 +60,9 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
     private void DestoryMsg()
     {
         Send.UnregisterMsg(SendType.ReturnCity, new BroadcastCallBack(this.OnReturnCity));
-        Send.UnregisterMsg(SendType.CreatGuildDungeon, new BroadcastCallBack(this.OnCreatGuildDungeon));
-        Send.UnregisterMsg(SendType.CreatTDDefense, new BroadcastCallBack(this.OnCreatTDDefense));
-        Send.UnregisterMsg(SendType.CreatTDAttack, new BroadcastCallBack(this.OnCreatTDAttack));
+        Send.UnregisterMsg(SendType.CreateGuildDungeon, new BroadcastCallBack(this.OnCreatGuildDungeon));
+        Send.UnregisterMsg(SendType.CreatTDDefenseDungeon, new BroadcastCallBack(this.OnCreatTDDefense));
+        Send.UnregisterMsg(SendType.CreatTDAttackDungeon, new BroadcastCallBack(this.OnCreatTDAttack));
         Send.UnregisterMsg(SendType.CreatFriendArena, new BroadcastCallBack(this.OnCreatFriendArena));
         Send.UnregisterMsg(SendType.CreatArena, new BroadcastCallBack(this.OnCreatArena));
         Send.UnregisterMsg(SendType.CreatBoss, new BroadcastCallBack(this.OnCreatBoss));
@@ -71,7 +71,7 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
         Send.UnregisterMsg(SendType.CreatEndless, new BroadcastCallBack(this.OnCreatEndless));
         Send.UnregisterMsg(SendType.CreatManualArena, new BroadcastCallBack(this.OnCreatManualArena));
         Send.UnregisterMsg(SendType.CreatElement, new BroadcastCallBack(this.OnCreatElement));
-        Send.UnregisterMsg(SendType.CreatTeach, new BroadcastCallBack(this.OnCreatTeach));
+        Send.UnregisterMsg(SendType.CreatTeachDungeon, new BroadcastCallBack(this.OnCreatTeach));
         Send.UnregisterMsg(SendType.CreatTourment, new BroadcastCallBack(this.OnCreatTourment));
         Send.UnregisterMsg(SendType.CreatGuildBattlePve, new BroadcastCallBack(this.OnCreatGuildBattlePve));
         Send.UnregisterMsg(SendType.CreatGuildBattlePvp, new BroadcastCallBack(this.OnCreatGuildBattlePvp));
@@ -80,7 +80,7 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
         Send.UnregisterMsg(SendType.CreatGuildFinalPvp, new BroadcastCallBack(this.OnCreatGuildFinalPvp));
         Send.UnregisterMsg(SendType.CreatHonorDungeon, new BroadcastCallBack(this.OnCreatHonorDungeon));
         Send.UnregisterMsg(SendType.CreatLadderDungeon, new BroadcastCallBack(this.OnCreatLadderDungeon));
-        Send.UnregisterMsg(SendType.CreatHardNormalDungeon, new BroadcastCallBack(this.OnCreatHardNormalDungeon));
+        Send.UnregisterMsg(SendType.CreatHardNormal, new BroadcastCallBack(this.OnCreatHardNormalDungeon));
         Send.UnregisterMsg(SendType.CreatBarrierArena, new BroadcastCallBack(this.OnCreatBarrierArena));
         Send.UnregisterMsg(SendType.CreatSearch, new BroadcastCallBack(this.OnCreatSearch));
         Send.UnregisterMsg(SendType.CreatDungeon, new BroadcastCallBack(this.OnCreatDungeon));
@@ -461,7 +461,7 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
     {
         int refLevelID = (int) _params[0];
         TowerEntranceType type = (TowerEntranceType)(int) _params[1];
-        if (type == TowerEntranceType.TowerEntranceType_Normal)
+        if (type == TowerEntranceType.Normal)
         {
             RefEndlessLevel refEndlessLevel = RefEndlessLevel.Get(refLevelID);
 
@@ -498,7 +498,7 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
 
             dungeon.Init(refLevel.LevelID, refLevel.StaticPos, refLevel.BirthPos);
             dungeon.InitExtraSkill(refLevel);
-            dungeon.SetCondition(refEndlessLevel.ConditionIDList, TowerEntranceType.TowerEntranceType_Normal);
+            dungeon.SetCondition(refEndlessLevel.ConditionIDList, TowerEntranceType.Normal);
             Singleton<DungeonMgr>.Instance.nextDungeon = dungeon;
             Singleton<CombatMgr>.Instance.bossRefID = refLevel.BossID;
             // A BossID of 0 means the level has no boss. bossLevel changes only when the boss card
@@ -868,7 +868,7 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
             }
         }
 
-        Singleton<StageMgr>.Instance.LoadStage(GameStage.City, "TileSet097_Prefab00", false);
+        Singleton<StageMgr>.Instance.LoadStage(GameStage.MainCity, "TileSet097_Prefab00", false);
     }
 
     private void OnReturnGuild(object[] _params)

@@ -29,7 +29,7 @@ public class DungeonMgr : Singleton<DungeonMgr>
         attackerDamageList.Clear();
         defenderDamageList.Clear();
         Send.RegisterMsg(SendType.CreatPlayer, OnCreatPlayer);
-        Send.RegisterMsg(SendType.InjureEvent, OnInjury);
+        Send.RegisterMsg(SendType.CmdInjury, OnInjury);
         curDungeon = nextDungeon;
         nextDungeon = null;
         curDungeon.creatComplete = false;
@@ -45,7 +45,7 @@ public class DungeonMgr : Singleton<DungeonMgr>
         // Unregisters before the null check, so the handlers are removed even when no dungeon is
         // running.
         Send.UnregisterMsg(SendType.CreatPlayer, OnCreatPlayer);
-        Send.UnregisterMsg(SendType.InjureEvent, OnInjury);
+        Send.UnregisterMsg(SendType.CmdInjury, OnInjury);
         if (curDungeon == null)
         {
             return;
@@ -79,7 +79,7 @@ public class DungeonMgr : Singleton<DungeonMgr>
         }
         else
         {
-            Send.SendMsg(SendType.StartDungeon, refLevel);
+            Send.SendMsg(SendType.CreatDungeon, refLevel);
         }
     }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using c2g;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 public class ElementLevelMgr : Singleton<ElementLevelMgr>
 {

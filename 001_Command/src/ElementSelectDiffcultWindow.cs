@@ -47,7 +47,7 @@ public class ElementSelectDiffcultWindow : BaseWindowWrapper<ElementSelectDiffcu
 
 		// The daily reset and the activity icon update both refresh the attempts left while the
 		// window is open.
-		WinMsg.RegisterMsg (WinMsgType._12604_ClientDayUpdate, OnDailyChalengeCountUpdate);
+		WinMsg.RegisterMsg (WinMsgType.DailyChalengeCountUpdate, OnDailyChalengeCountUpdate);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(12, 17, OnUpdateActivityIcon);
 		EventDelegate.Add(Launch.OnClickReturn,DoClose);
 	}
@@ -56,7 +56,7 @@ public class ElementSelectDiffcultWindow : BaseWindowWrapper<ElementSelectDiffcu
 	{
 		base.OnPreClose();
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 96, this.S0560_QueryElemLevelInfo);
-		WinMsg.UnregisterMsg (WinMsgType._12604_ClientDayUpdate, OnDailyChalengeCountUpdate);
+		WinMsg.UnregisterMsg (WinMsgType.DailyChalengeCountUpdate, OnDailyChalengeCountUpdate);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(12, 17, OnUpdateActivityIcon);
 		EventDelegate.Remove(Launch.OnClickReturn,DoClose);
 	}

@@ -168,7 +168,7 @@ public class ElementSelectWindow : BaseWindowWrapper<ElementSelectWindow>
 		{
 			if (!isUnlock) {
 				if(PluginSingleton<VersionMgr>.Instance.jpElement){
-					GameMessage.ShowSystemNotice(GameMessage.GetLang("JPELEMENT_NOTOPEN"), MessageWindowType.warning);
+					GameMessage.ShowSystemNotice(GameMessage.GetLang("JPELEMENT_NOTOPEN"), MessageWindowType.Warning);
 				}else{
 					BaseWindowWrapper<ElementSelectNoticeWindow>.instance.OpenWindow(element);
 				}

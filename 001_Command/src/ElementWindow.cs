@@ -173,7 +173,7 @@ public class ElementWindow : BaseWindowWrapper<ElementWindow>
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, 102, S0566_SweepElemLevel);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, 103, S0567_QueryElemLevelRank);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, 104, S0568_ElemLevelRankAwardPanel);
-		WinMsg.RegisterMsg(WinMsgType.DailyRefreshValueUpdate, OnDailyChalengeCountUpdate);
+		WinMsg.RegisterMsg(WinMsgType.DailyRefreshValueChanged, OnDailyChalengeCountUpdate);
 		EventDelegate.Add(Launch.OnClickReturn, OnReturn);
 		BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.ResourceReturn);
 		// Uses curElementLevel, so OpenWindow must have set it before the window opens. The sweep
@@ -201,7 +201,7 @@ public class ElementWindow : BaseWindowWrapper<ElementWindow>
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 102, S0566_SweepElemLevel);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 103, S0567_QueryElemLevelRank);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 104, S0568_ElemLevelRankAwardPanel);
-		WinMsg.UnregisterMsg(WinMsgType.DailyRefreshValueUpdate, OnDailyChalengeCountUpdate);
+		WinMsg.UnregisterMsg(WinMsgType.DailyRefreshValueChanged, OnDailyChalengeCountUpdate);
 		EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
 	}
 
@@ -409,7 +409,7 @@ public class ElementWindow : BaseWindowWrapper<ElementWindow>
 			BaseWindowWrapper<CenterTipsWindow>.instance.AddFadeTips(Color.white, GameMessage.GetLang("TodayNoChance"));
 			return false;
 		}
-		if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.ACTIVITY, Singleton<ElementLevelMgr>.Instance.ActivityCost, true))
+		if (!PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Activity, Singleton<ElementLevelMgr>.Instance.ActivityCost, true))
 		{
 			return false;
 		}

@@ -32,8 +32,8 @@ public class EndlessDungeon : NormalDungeon
     public override IEnumerator Start()
     {
         yield return CoDelegator.Coroutine(base.Start());
-        Send.SendMsg(SendType.CharacterUpdate, attackLineup);
-        Send.SendMsg(SendType.ConditionChangeNtf);
+        Send.SendMsg(SendType.RefreshReserve, attackLineup);
+        Send.SendMsg(SendType.ChangeBattleCondition);
         PluginSingleton<CardTeamMgr>.Instance.endlessTeam.ResetSaveTeam();
         CreatPortal();
         hasSend = false;
@@ -321,11 +321,11 @@ public class EndlessDungeon : NormalDungeon
         Vector3 pos = PluginSingleton<MobRefreshMgr>.Instance.GetPosByID(dungeonId, birthPos);
         Vector3 eular = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, birthPos);
         Singleton<ObjectControlMgr>.Instance.AddObj(fightObj, dieObj.fightGroupType);
-        Send.SendMsg(SendType.CharacterUpdate, attackLineup);
-        Send.SendMsg(SendType.ChangeHeroCard, fightObj.sid, fightObj.teamIndex, cardInfo, dieObj.fightGroupType);//PVR，创建临时英雄，摆出替补姿态
-        Send.SendMsg(SendType.MonsterAddInfo, fightObj.sid, fightObj.cardId, fightObj.teamIndex, pos, dieObj.fightGroupType, eular);
-        Send.SendMsg(SendType.NtfSkillDesc, fightObj.sid, fightObj.TeamSkillDesc());
-        Send.SendMsg(SendType.ChangeActorAttribute, fightObj.sid, (int)fightObj.CurHP, (int)fightObj.MaxHP);
+        Send.SendMsg(SendType.RefreshReserve, attackLineup);
+        Send.SendMsg(SendType.RefreshPlayerView, fightObj.sid, fightObj.teamIndex, cardInfo, dieObj.fightGroupType);//PVR，创建临时英雄，摆出替补姿态
+        Send.SendMsg(SendType.CreatPlayer, fightObj.sid, fightObj.cardId, fightObj.teamIndex, pos, dieObj.fightGroupType, eular);
+        Send.SendMsg(SendType.ShowTeamSkillDesc, fightObj.sid, fightObj.TeamSkillDesc());
+        Send.SendMsg(SendType.HpChange, fightObj.sid, (int)fightObj.CurHP, (int)fightObj.MaxHP);
         // Reserves enter with LineUpInitialEnergy, and the star buff skills are added because they
         // were not present at team creation.
         fightObj.AddEnergy(PluginSingleton<GeneralDefine>.Instance.LineUpInitialEnergy);
@@ -397,7 +397,7 @@ public class EndlessDungeon : NormalDungeon
             item.commandMng.Clear();
             item.skillInfoMng.castSkillId = 0;
             item.commandMng.Push(new Command.Stop(0.5f));
-            Send.SendMsg(SendType.SetStandStatus, item.sid, 700);
+            Send.SendMsg(SendType.SpeedChange, item.sid, 700);
             item.commandMng.Push(new Command.SpeedUpMove(portal.gameObject.transform.position, PluginSingleton<GeneralDefine>.Instance.AutoBattleSpeedUp));
         }
         playerFightObj.commandMng.Push(new Command.CallBack(() =>
@@ -482,7 +482,7 @@ public class DungeonCondition
     public void ChangeState(DungeonConditionState _state)
     {
         state = _state;
-        Send.SendMsg(SendType.ConditionChangeNtf);
+        Send.SendMsg(SendType.ChangeBattleCondition);
     }
 }
 

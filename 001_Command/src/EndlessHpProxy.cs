@@ -112,11 +112,11 @@ public class EndlessHpProxy
 		go.gameObject.SetActive(isShow);
 		if (!isShow)
 		{
-			Send.UnregisterMsg(SendType.FightObjHpChange, new BroadcastCallBack(OnChangeHp));
+			Send.UnregisterMsg(SendType.HpChange, new BroadcastCallBack(OnChangeHp));
 		}
 		else
 		{
-			Send.RegisterMsg(SendType.FightObjHpChange, new BroadcastCallBack(OnChangeHp));
+			Send.RegisterMsg(SendType.HpChange, new BroadcastCallBack(OnChangeHp));
 		}
 	}
 

@@ -7,5 +7,7 @@ public enum EndlessLevelState
     Done = 1,
     Unlock = 2,
     Lock = 3,
-    Faild = 4
+    Faild = 4,
+    CanFight,
+    NotOver,
 }

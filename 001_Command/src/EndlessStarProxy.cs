@@ -83,14 +83,14 @@ public class EndlessStarProxy
 
 	private void InitMsg()
 	{
-		Send.RegisterMsg(SendType.BattleTimeChange, new BroadcastCallBack(OnChangeBattleTime));
-		Send.RegisterMsg(SendType.KillNumChange, new BroadcastCallBack(OnChangeKillNum));
+		Send.RegisterMsg(SendType.ChangeBattleTime, new BroadcastCallBack(OnChangeBattleTime));
+		Send.RegisterMsg(SendType.ChangeKillNum, new BroadcastCallBack(OnChangeKillNum));
 	}
 
 	private void ClearMsg()
 	{
-		Send.UnregisterMsg(SendType.BattleTimeChange, new BroadcastCallBack(OnChangeBattleTime));
-		Send.UnregisterMsg(SendType.KillNumChange, new BroadcastCallBack(OnChangeKillNum));
+		Send.UnregisterMsg(SendType.ChangeBattleTime, new BroadcastCallBack(OnChangeBattleTime));
+		Send.UnregisterMsg(SendType.ChangeKillNum, new BroadcastCallBack(OnChangeKillNum));
 	}
 
 	public void InitEndlessCondition()

@@ -109,11 +109,11 @@ public class EnterGameWindow : BaseWindowWrapper<EnterGameWindow>
         // open so the version labels refresh when it arrives.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(241, 3, OnGetClientVersion, false);
 
-        WinMsg.RegisterMsg(WinMsgType.ENTERGAME_PROCESSLOAD_LOADIN, Action_ProcessLoad_AB);
-        WinMsg.RegisterMsg(WinMsgType.ENTERGAME_PROCESSLOAD_LOCAL, Action_ProcessLoad_Local);
-        WinMsg.RegisterMsg(WinMsgType.ENTERGAME_PROCESSLOAD_DOWNLOAD, Action_ProcessDownLoad);
-        WinMsg.RegisterMsg(WinMsgType.ENTERGAME_CHANGE_LOADINGTIP, UpdateLoadingTip);
-        WinMsg.RegisterMsg(WinMsgType.ENTERGAME_PROCESSLOAD_DELRESWORLD, Action_ProcessLoad_Refdata);
+        WinMsg.RegisterMsg(WinMsgType.ProcessLoad_AB, Action_ProcessLoad_AB);
+        WinMsg.RegisterMsg(WinMsgType.ProcessLoad_Local, Action_ProcessLoad_Local);
+        WinMsg.RegisterMsg(WinMsgType.ProcessDownLoad, Action_ProcessDownLoad);
+        WinMsg.RegisterMsg(WinMsgType.UpdateLoadingTip, UpdateLoadingTip);
+        WinMsg.RegisterMsg(WinMsgType.ProcessLoad_Refdata, Action_ProcessLoad_Refdata);
     }
 
     protected override void OnOpen()
@@ -135,11 +135,11 @@ public class EnterGameWindow : BaseWindowWrapper<EnterGameWindow>
         // gets no more callbacks.
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(241, 3, OnGetClientVersion);
 
-        WinMsg.UnregisterMsg(WinMsgType.ENTERGAME_PROCESSLOAD_LOADIN, Action_ProcessLoad_AB);
-        WinMsg.UnregisterMsg(WinMsgType.ENTERGAME_PROCESSLOAD_LOCAL, Action_ProcessLoad_Local);
-        WinMsg.UnregisterMsg(WinMsgType.ENTERGAME_PROCESSLOAD_DOWNLOAD, Action_ProcessDownLoad);
-        WinMsg.UnregisterMsg(WinMsgType.ENTERGAME_CHANGE_LOADINGTIP, UpdateLoadingTip);
-        WinMsg.UnregisterMsg(WinMsgType.ENTERGAME_PROCESSLOAD_DELRESWORLD, Action_ProcessLoad_Refdata);
+        WinMsg.UnregisterMsg(WinMsgType.ProcessLoad_AB, Action_ProcessLoad_AB);
+        WinMsg.UnregisterMsg(WinMsgType.ProcessLoad_Local, Action_ProcessLoad_Local);
+        WinMsg.UnregisterMsg(WinMsgType.ProcessDownLoad, Action_ProcessDownLoad);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateLoadingTip, UpdateLoadingTip);
+        WinMsg.UnregisterMsg(WinMsgType.ProcessLoad_Refdata, Action_ProcessLoad_Refdata);
     }
 
     protected override void OnClose()

@@ -133,7 +133,7 @@ public class EquipAccessWindow : BaseWindowWrapper<EquipAccessWindow>
             nextLvAddAttrLable[i].text = string.Format(GameMessage.GetLang("$EquipLvUpTip"), equip.UpValue[i]);
         }
 
-        int equipChipCount = equipChip != null ? ItemMgr.GetItemCount(PrizeType.PRIZE_EQUIPCHIP, equipChip.ID) : 0;
+        int equipChipCount = equipChip != null ? ItemMgr.GetItemCount(PrizeType.Equipchip, equipChip.ID) : 0;
         int targetCount = 0;
         if (refChip != null)
         {
@@ -147,7 +147,7 @@ public class EquipAccessWindow : BaseWindowWrapper<EquipAccessWindow>
         alreadyHas.text = str;
         fateGroup.SetData(equip.EquipId);
 
-        itemGroup.SetGroupValue(new RewardStruct(PrizeType.PRIZE_EQUIP, equip.EquipId, 0),false);
+        itemGroup.SetGroupValue(new RewardStruct(PrizeType.Equip, equip.EquipId, 0),false);
         itemGroup.itemNumber.gameObject.SetActive(false);
 
         scrollView.ResetPosition();
@@ -155,7 +155,7 @@ public class EquipAccessWindow : BaseWindowWrapper<EquipAccessWindow>
         {
             var.go.SetActive(false);
         }
-        RefUniformItem refItem = RefUniformItem.GetRef(PrizeType.PRIZE_EQUIP, equip.EquipId, true);
+        RefUniformItem refItem = RefUniformItem.GetRef(PrizeType.Equip, equip.EquipId, true);
         if (refItem == null)
         {
             return;
@@ -216,7 +216,7 @@ public class EquipAccessWindow : BaseWindowWrapper<EquipAccessWindow>
         if (equip != null)
         {
             BaseWindowWrapper<BagMergeWindow>.Open();
-            BaseWindowWrapper<BagMergeWindow>.instance.SetData(new RewardStruct(PrizeType.PRIZE_EQUIPCHIP, equip.EquipId, PluginSingleton<ItemMgr>.Instance.GetEquipChipCount(equip.EquipId)));
+            BaseWindowWrapper<BagMergeWindow>.instance.SetData(new RewardStruct(PrizeType.Equipchip, equip.EquipId, PluginSingleton<ItemMgr>.Instance.GetEquipChipCount(equip.EquipId)));
         }
     }
 }

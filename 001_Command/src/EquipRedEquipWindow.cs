@@ -49,7 +49,7 @@ public class EquipRedEquipWindow : BaseWindowWrapper<EquipRedEquipWindow>
     {
         base.OnPreOpen();
 
-        WinMsg.RegisterMsg(WinMsgType.PLAYER_ITEMS_UPDATE, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
 
         // The server reply is handled only while the window is open; OnPreClose removes the same
         // handler.
@@ -60,7 +60,7 @@ public class EquipRedEquipWindow : BaseWindowWrapper<EquipRedEquipWindow>
     {
         base.OnPreClose();
 
-        WinMsg.UnregisterMsg(WinMsgType.PLAYER_ITEMS_UPDATE, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(17, 19, S1113_RedEquip);
 
@@ -108,7 +108,7 @@ public class EquipRedEquipWindow : BaseWindowWrapper<EquipRedEquipWindow>
     {
         // objs[0] is expected to hold a PrizeType; only equipment changes redraw the offer.
         PrizeType type = (PrizeType)objs[0];
-        if (type == PrizeType.EQUIP)
+        if (type == PrizeType.Equip)
         {
             transformGroup.SetGroupValue(equip);
         }

@@ -88,14 +88,14 @@ public class EquipRefiningWindow : BaseWindowWrapper<EquipRefiningWindow>
         // The handler is registered on pre-open and removed on pre-close, so results only reach
         // this window while it is open.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(17, 18, S1112_RefineEquip, false);
-        WinMsg.RegisterMsg(WinMsgType.ItemUpdate, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
     }
 
     protected override void OnPreClose()
     {
         base.OnPreClose();
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(17, 18, S1112_RefineEquip);
-        WinMsg.UnregisterMsg(WinMsgType.ItemUpdate, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
     }
 
     protected override void OnOpen()

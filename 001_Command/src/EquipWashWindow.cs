@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using core;
 using UnityEngine;
+using ProtoEnum = core.ProtoEnum;
 
 public class EquipWashWindow : BaseWindowWrapper<EquipWashWindow>
 {

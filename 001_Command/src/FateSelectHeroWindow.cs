@@ -38,7 +38,7 @@ public class FateSelectHeroWindow : BaseWindowWrapper<FateSelectHeroWindow>
 			if (flag)
 			{
 				this.currentCard = value;
-				WinMsg.SendMsg(WinMsgType.MAGIN_FATE_SELECT_HERO, new object[] {currentCard});
+				WinMsg.SendMsg(WinMsgType.UpdateFateHero, new object[] {currentCard});
 			}
 		}
 	}

@@ -11,7 +11,7 @@ public class FriendArenaDungeon : ArenaDungeon {
 
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.OnBeginFight, OnBeginFight);
+        Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
         // The winner is decided by the server-given winner id. A local win maps to Attacker,
         // anything else to Deffender.
         if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id)

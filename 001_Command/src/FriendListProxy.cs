@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using core;
-using ilistener_ext;
 using System;
 
 /// <summary>

@@ -141,8 +141,8 @@ public class FriendsWindow : BaseWindowWrapper<FriendsWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)CrystalNetClient.NetType.GSClient,
                                 (int)PacketCode.MSG_ReceiveAllFriendGift, OnReceiveAllFriendGift, false);
 
-        WinMsg.RegisterMsg(WinMsgType.FriendGiveUpdate, OnUpdateFriendGive);
-        WinMsg.RegisterMsg(WinMsgType.FriendOneKeySendUpdate, OnUpdateSendToFriend);
+        WinMsg.RegisterMsg(WinMsgType.UpdateFriendGive, OnUpdateFriendGive);
+        WinMsg.RegisterMsg(WinMsgType.UpdateSendToFriend, OnUpdateSendToFriend);
 
         // The return key handler is added with the network handlers so it only acts while this
         // window is open.
@@ -181,8 +181,8 @@ public class FriendsWindow : BaseWindowWrapper<FriendsWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)CrystalNetClient.NetType.GSClient,
                                 (int)PacketCode.MSG_ReceiveAllFriendGift, OnReceiveAllFriendGift);
 
-        WinMsg.UnregisterMsg(WinMsgType.FriendGiveUpdate, OnUpdateFriendGive);
-        WinMsg.UnregisterMsg(WinMsgType.FriendOneKeySendUpdate, OnUpdateSendToFriend);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateFriendGive, OnUpdateFriendGive);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateSendToFriend, OnUpdateSendToFriend);
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
     }
 

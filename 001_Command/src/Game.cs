@@ -312,13 +312,13 @@ public class Game : Singleton<Game>
         {
             DownLoadWindow.instance.ContinueOpen(() =>
                                                 {
-                Send.SendMsg(SendType.OnMainCity, new System.Action(EnterCityEquireSend));
+                Send.SendMsg(SendType.ReturnCity, new System.Action(EnterCityEquireSend));
                     }
             );
         }
         else
         {
-            Send.SendMsg(SendType.OnMainCity, new System.Action(EnterCityEquireSend));
+            Send.SendMsg(SendType.ReturnCity, new System.Action(EnterCityEquireSend));
         }
 
     }

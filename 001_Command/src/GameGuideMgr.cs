@@ -82,20 +82,20 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
             return;
         }
 
-        WinMsg.RegisterMsg(WinMsgType.WINDOW_OPEN, OnWindowOpen);//窗口打开统一接口
-        WinMsg.RegisterMsg(WinMsgType.COMBAT_BEGIN, OnCombatBegin);//开始战斗
-        WinMsg.RegisterMsg(WinMsgType.COMBAT_BOSSBEGIN, OnMeetBoss);//遇见boss
-        WinMsg.RegisterMsg(WinMsgType.FOCUS_CARD, OnFocusCard);//指定卡牌
-        WinMsg.RegisterMsg(WinMsgType.FOCUS_GROUP, OnFocusGroup);//指定卡牌栏
-        WinMsg.RegisterMsg(WinMsgType.FOCUS_BUTTON, OnFocusButton);//指定按钮
-        WinMsg.RegisterMsg(WinMsgType.FOCUS_TASK, OnFocusTask);//指定任务
-        WinMsg.RegisterMsg(WinMsgType.FOCUS_ARCHIVE, OnFocusArchive);//指定档案
-        WinMsg.RegisterMsg(WinMsgType.FOCUS_DAILYTASK, OnFocusDaily);//指定任务
-        WinMsg.RegisterMsg(WinMsgType.SEND_PROTOCOL, OnSendProto);//发送协议
+        WinMsg.RegisterMsg(WinMsgType.WindowOpen, OnWindowOpen);//窗口打开统一接口
+        WinMsg.RegisterMsg(WinMsgType.BeginCombat, OnCombatBegin);//开始战斗
+        WinMsg.RegisterMsg(WinMsgType.MeetBoss, OnMeetBoss);//遇见boss
+        WinMsg.RegisterMsg(WinMsgType.FocusCard, OnFocusCard);//指定卡牌
+        WinMsg.RegisterMsg(WinMsgType.FocusGroup, OnFocusGroup);//指定卡牌栏
+        WinMsg.RegisterMsg(WinMsgType.FocusButton, OnFocusButton);//指定按钮
+        WinMsg.RegisterMsg(WinMsgType.FocusTask, OnFocusTask);//指定任务
+        WinMsg.RegisterMsg(WinMsgType.FocusAchieve, OnFocusArchive);//指定档案
+        WinMsg.RegisterMsg(WinMsgType.FocusDaily, OnFocusDaily);//指定任务
+        WinMsg.RegisterMsg(WinMsgType.SendProto, OnSendProto);//发送协议
         WinMsg.RegisterMsg(WinMsgType.GUIDE_SKILL, OnGuideSkill);//确定技能
-        WinMsg.RegisterMsg(WinMsgType.GUIDE_END, OnGuideEnd);//结束
-        WinMsg.RegisterMsg(WinMsgType.RECEIVE_PROTOCOL, OnReceiveProto);//收到协议
-        WinMsg.RegisterMsg(WinMsgType.UNLOCK_EFFECTEND, OnUnlockEffectEnd);//战术技能解锁效果播放完毕
+        WinMsg.RegisterMsg(WinMsgType.GuideEnd, OnGuideEnd);//结束
+        WinMsg.RegisterMsg(WinMsgType.ReceiveProto, OnReceiveProto);//收到协议
+        WinMsg.RegisterMsg(WinMsgType.UnlockEffectEnd, OnUnlockEffectEnd);//战术技能解锁效果播放完毕
 
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 25, OnLoadGuideData, true);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 26, OnSaveGuideData, true);
@@ -137,20 +137,20 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     /// </summary>
     public void Clear()
     {
-        WinMsg.UnregisterMsg(WinMsgType.WINDOW_OPEN, OnWindowOpen);//窗口打开统一接口
-        WinMsg.UnregisterMsg(WinMsgType.COMBAT_BEGIN, OnCombatBegin);//开始战斗
-        WinMsg.UnregisterMsg(WinMsgType.COMBAT_BOSSBEGIN, OnMeetBoss);//遇见boss
-        WinMsg.UnregisterMsg(WinMsgType.FOCUS_CARD, OnFocusCard);//指定卡牌
-        WinMsg.UnregisterMsg(WinMsgType.FOCUS_GROUP, OnFocusGroup);//指定卡牌栏
-        WinMsg.UnregisterMsg(WinMsgType.FOCUS_BUTTON, OnFocusButton);//指定按钮
-        WinMsg.UnregisterMsg(WinMsgType.FOCUS_TASK, OnFocusTask);//指定任务
-        WinMsg.UnregisterMsg(WinMsgType.FOCUS_ARCHIVE, OnFocusArchive);//指定档案
-        WinMsg.UnregisterMsg(WinMsgType.FOCUS_DAILYTASK, OnFocusDaily);//指定任务
-        WinMsg.UnregisterMsg(WinMsgType.SEND_PROTOCOL, OnSendProto);//发送协议
+        WinMsg.UnregisterMsg(WinMsgType.WindowOpen, OnWindowOpen);//窗口打开统一接口
+        WinMsg.UnregisterMsg(WinMsgType.BeginCombat, OnCombatBegin);//开始战斗
+        WinMsg.UnregisterMsg(WinMsgType.MeetBoss, OnMeetBoss);//遇见boss
+        WinMsg.UnregisterMsg(WinMsgType.FocusCard, OnFocusCard);//指定卡牌
+        WinMsg.UnregisterMsg(WinMsgType.FocusGroup, OnFocusGroup);//指定卡牌栏
+        WinMsg.UnregisterMsg(WinMsgType.FocusButton, OnFocusButton);//指定按钮
+        WinMsg.UnregisterMsg(WinMsgType.FocusTask, OnFocusTask);//指定任务
+        WinMsg.UnregisterMsg(WinMsgType.FocusAchieve, OnFocusArchive);//指定档案
+        WinMsg.UnregisterMsg(WinMsgType.FocusDaily, OnFocusDaily);//指定任务
+        WinMsg.UnregisterMsg(WinMsgType.SendProto, OnSendProto);//发送协议
         WinMsg.UnregisterMsg(WinMsgType.GUIDE_SKILL, OnGuideSkill);//确定技能
-        WinMsg.UnregisterMsg(WinMsgType.GUIDE_END, OnGuideEnd);//结束
-        WinMsg.UnregisterMsg(WinMsgType.RECEIVE_PROTOCOL, OnReceiveProto);//收到协议
-        WinMsg.UnregisterMsg(WinMsgType.UNLOCK_EFFECTEND, OnUnlockEffectEnd);//战术技能解锁效果播放完毕
+        WinMsg.UnregisterMsg(WinMsgType.GuideEnd, OnGuideEnd);//结束
+        WinMsg.UnregisterMsg(WinMsgType.ReceiveProto, OnReceiveProto);//收到协议
+        WinMsg.UnregisterMsg(WinMsgType.UnlockEffectEnd, OnUnlockEffectEnd);//战术技能解锁效果播放完毕
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 25, OnLoadGuideData);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 26, OnSaveGuideData);
@@ -332,7 +332,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
         }
         triggerList.Clear();
 
-        WinMsg.SendMsg(WinMsgType.GUIDE_END, new object[] { curGuide });
+        WinMsg.SendMsg(WinMsgType.GuideEnd, new object[] { curGuide });
 
         ChangeGuide(null);
 
@@ -363,7 +363,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.WINDOW_OPEN) return;
+        if (guide.BeginContidion != WinMsgType.WindowOpen) return;
         // Message layout: [0] is the opened window object, [1] its name, which must equal the
         // condition value.
         string name = (string)_objs[1];
@@ -379,7 +379,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.COMBAT_BEGIN) return;
+        if (guide.BeginContidion != WinMsgType.BeginCombat) return;
         int bossID = (int)_objs[0];
         // An empty condition value matches any combat; otherwise it must equal the id passed in
         // [0].
@@ -395,7 +395,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.COMBAT_BOSSBEGIN) return;
+        if (guide.BeginContidion != WinMsgType.MeetBoss) return;
         GuideData _data = new GuideData(guide, _objs[0]);
         BeginGuide(_data);
     }
@@ -408,7 +408,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.FOCUS_CARD) return;
+        if (guide.BeginContidion != WinMsgType.FocusCard) return;
         GuideData _data = new GuideData(guide, (GameObject)_objs[0]);
         BeginGuide(_data);
     }
@@ -421,7 +421,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.FOCUS_GROUP) return;
+        if (guide.BeginContidion != WinMsgType.FocusGroup) return;
         GuideData _data = new GuideData(guide, (GameObject)_objs[0]);
         BeginGuide(_data);
     }
@@ -430,7 +430,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.FOCUS_BUTTON) return;
+        if (guide.BeginContidion != WinMsgType.FocusButton) return;
         GuideData _data = new GuideData(guide, (GameObject)_objs[0]);
         BeginGuide(_data);
     }
@@ -439,7 +439,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.FOCUS_TASK) return;
+        if (guide.BeginContidion != WinMsgType.FocusTask) return;
         int taskType = (int)_objs[0];
         if (taskType != int.Parse(guide.BeginConditionValue)) return;
         GameObject taskObj = (GameObject)_objs[1];
@@ -451,7 +451,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.FOCUS_ARCHIVE) return;
+        if (guide.BeginContidion != WinMsgType.FocusAchieve) return;
         int trigger = (int)_objs[0];
         if (trigger != int.Parse(guide.BeginConditionValue)) return;
         GameObject taskObj = (GameObject)_objs[1];
@@ -463,7 +463,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.FOCUS_DAILYTASK) return;
+        if (guide.BeginContidion != WinMsgType.FocusDaily) return;
         int id = (int)_objs[0];
         if (id != int.Parse(guide.BeginConditionValue)) return;
         GameObject taskObj = (GameObject)_objs[1];
@@ -479,7 +479,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.BeginContidion != WinMsgType.SEND_PROTOCOL) return;
+        if (guide.BeginContidion != WinMsgType.SendProto) return;
         string name = (string)_objs[0];
         // Protocol names are matched without regard to case, unlike window names in OnWindowOpen.
         if (!guide.BeginConditionValue.Equals(name, System.StringComparison.CurrentCultureIgnoreCase)) return;
@@ -506,7 +506,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.EndContidion != WinMsgType.GUIDE_END) return;
+        if (guide.EndContidion != WinMsgType.GuideEnd) return;
         int id = (int)_objs[0];
         // The end value is parsed as an int here, so a guide ending on GUIDE_END needs a numeric
         // EndContidionValue.
@@ -522,7 +522,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.EndContidion != WinMsgType.RECEIVE_PROTOCOL) return;
+        if (guide.EndContidion != WinMsgType.ReceiveProto) return;
         string name = (string)_objs[0];
         if (!guide.EndContidionValue.Equals(name, System.StringComparison.CurrentCultureIgnoreCase)) return;
         EndCurrentGuide();
@@ -535,7 +535,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     {
         RefGuide guide = CurGuide;
         if (guide == null) return;
-        if (guide.EndContidion != WinMsgType.UNLOCK_EFFECTEND) return;
+        if (guide.EndContidion != WinMsgType.UnlockEffectEnd) return;
         string name = (string)_objs[0];
         if (!guide.EndContidionValue.Equals(name, System.StringComparison.CurrentCultureIgnoreCase)) return;
         EndCurrentGuide();
@@ -646,7 +646,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
             Debug.LogWarning("切换引导 : " + _guide.ID);
             // If the start window is already open, its message has passed, so the step starts now;
             // the guide object is the RefGuide rather than a window.
-            if (_guide.BeginContidion == WinMsgType.WINDOW_OPEN && Session.CheckWindowHasOpen(_guide.BeginConditionValue))
+            if (_guide.BeginContidion == WinMsgType.WindowOpen && Session.CheckWindowHasOpen(_guide.BeginConditionValue))
             {
                 GuideData _data = new GuideData(_guide, _guide);
                 BeginGuide(_data);
@@ -688,7 +688,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
             }
             // GUIDE_BEGIN goes out only for steps with at least one GuideType; START_GUIDE_REWARD
             // is always sent, and NPC hints listen for it.
-            WinMsg.SendMsg(WinMsgType.GUIDE_BEGIN, new object[] { _data });
+            WinMsg.SendMsg(WinMsgType.GuideBegin, new object[] { _data });
         }
         WinMsg.SendMsg(WinMsgType.START_GUIDE_REWARD, new object[] { guide.ID });
     }
@@ -761,7 +761,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
 
             switch (groupCondition)
             {
-                case WinMsgType.NONE:
+                case WinMsgType.None:
                     break;
                 case WinMsgType.LEVEL_TIP:
                     WinMsg.RegisterMsg(groupCondition, OnLevelChanged);
@@ -781,7 +781,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
                 case WinMsgType.HERO_COPYFINISH:
                     WinMsg.RegisterMsg(groupCondition, OnTriggerGuide);
                     break;
-                case WinMsgType.ENTER_NEWSYSTEM:
+                case WinMsgType.EnterNewSystem:
                     WinMsg.RegisterMsg(groupCondition, OnEnterNewSystem);
                     break;
                 default:
@@ -840,14 +840,14 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
                 case WinMsgType.START_GUIDE_REWARD:
                     WinMsg.RegisterMsg(_npcGuide.BeginCondition, OnGuideBegin);
                     break;
-                case WinMsgType.GUIDE_FOCUSCARD:
-                case WinMsgType.GUIDE_FOCUSGROUP:
-                case WinMsgType.GUIDE_FOCUSBUTTON:
-                case WinMsgType.GUIDE_FOCUSDAILYTASK:
-                case WinMsgType.GUIDE_FOCUSTASK:
+                case WinMsgType.FocusCard:
+                case WinMsgType.FocusGroup:
+                case WinMsgType.FocusButton:
+                case WinMsgType.FocusDaily:
+                case WinMsgType.FocusTask:
                     WinMsg.RegisterMsg(_npcGuide.BeginCondition, OnGuideObject);
                     break;
-                case WinMsgType.GUIDE_SENDPROTOCOL:
+                case WinMsgType.SendProto:
                     Send.RegisterMsg(SendType.SELECT_MOB, OnGuideSelectMob);
                     break;
                 case WinMsgType.GUIDE_BEGINPROTOCOL:

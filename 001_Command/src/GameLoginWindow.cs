@@ -124,12 +124,12 @@ public class GameLoginWindow : BaseWindowWrapper<GameLoginWindow>
 	{
 		base.OnPreOpen();
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(241, 80, OnReceiverLoginResult, false);
-		WinMsg.RegisterMsg(WinMsgType.ENTERGAME_SELECT_ACCOUNT, OnAccountClear);
+		WinMsg.RegisterMsg(WinMsgType.USClearAccount, OnAccountClear);
 
 		
 		if (PluginSingleton<VersionMgr>.Instance.enFaceBook)
 		{
-			WinMsg.RegisterMsg(WinMsgType.ENTERGAME_FACEBOOK_LOGINRESULT, OnGetFacebookIDCallBack);//facebook成功回调用户名、ID
+			WinMsg.RegisterMsg(WinMsgType.GetFacebookIDCallBack, OnGetFacebookIDCallBack);//facebook成功回调用户名、ID
 		}
 
 	}
@@ -145,11 +145,11 @@ public class GameLoginWindow : BaseWindowWrapper<GameLoginWindow>
 	protected override void OnPreClose()
 	{
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(241, 80, OnReceiverLoginResult);
-		WinMsg.UnregisterMsg(WinMsgType.ENTERGAME_SELECT_ACCOUNT, OnAccountClear);
+		WinMsg.UnregisterMsg(WinMsgType.USClearAccount, OnAccountClear);
 
 		if (PluginSingleton<VersionMgr>.Instance.enFaceBook)
 		{
-			WinMsg.UnregisterMsg(WinMsgType.ENTERGAME_FACEBOOK_LOGINRESULT, OnGetFacebookIDCallBack);//facebook成功回调用户名、ID
+			WinMsg.UnregisterMsg(WinMsgType.GetFacebookIDCallBack, OnGetFacebookIDCallBack);//facebook成功回调用户名、ID
 		}
 		// Handlers are removed before base.OnPreClose, the reverse of the order used in OnPreOpen.
 		base.OnPreClose();

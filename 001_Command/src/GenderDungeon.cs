@@ -140,10 +140,10 @@ public class GenderDungeon : EndlessDungeon
         Vector3 pos = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, birthPos);
         PluginSingleton<ObjectControlMgr>.Instance.AddObj(obj, dieObj.fightGroupType, true);
 
-        Send.SendMsg(SendType.UpdateAttackLineup, new object[] { attackLineup });
-        Send.SendMsg(SendType.AddTeamMemeber, new object[] { obj.sid, obj.teamIndex, info, dieObj.fightGroupType });
-        Send.SendMsg(SendType.CreatAttacker, new object[] { obj.sid, obj.cardId, obj.teamIndex, creatPosition, dieObj.fightGroupType, pos });
-        Send.SendMsg(SendType.ResetObjHP, new object[] { obj.sid, (int)obj.CurHP, (int)obj.MaxHP });
+        Send.SendMsg(SendType.RefreshReserve, new object[] { attackLineup });
+        Send.SendMsg(SendType.RefreshPlayerView, new object[] { obj.sid, obj.teamIndex, info, dieObj.fightGroupType });
+        Send.SendMsg(SendType.CreatPlayer, new object[] { obj.sid, obj.cardId, obj.teamIndex, creatPosition, dieObj.fightGroupType, pos });
+        Send.SendMsg(SendType.HpChange, new object[] { obj.sid, (int)obj.CurHP, (int)obj.MaxHP });
 
         // Reserve cards enter with the configured starting energy instead of zero.
         obj.AddEnergy(PluginSingleton<GeneralDefine>.Instance.LineUpInitialEnergy);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using RefTable;
 
 /// <summary>
 /// Scrollable pop-up of many rewards; rows are created in SetData and destroyed in OnClose.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using RefTable;
 
 public class GetRewardWindow : BaseWindowWrapper<GetRewardWindow>
 {

@@ -35,7 +35,7 @@ public class GiftItemGroup : UIGroup
         BaseWindowWrapper<FirstBuyWindow>.instance.rwdItemUI[_index].SetGroupValue(reward,false);
 
 
-        if(_itemInfo.ItemType == PrizeType.PrizeType_Card)
+        if(_itemInfo.ItemType == PrizeType.Card)
         {
             RefCard cardData = RefCard.GetCardData(_itemInfo.ItemID);
             if (cardData != null)

@@ -92,7 +92,7 @@ public class GuardianDomesticationProxy : SubWindow
             RefUniformItem refUniformItem = RefUniformItem.GetRef(refguardiantame.costItemList[i]);
             RewardStruct reward = new RewardStruct(refUniformItem, refguardiantame.costItemCount[i]);
             int num = ItemMgr.GetItemCount(refUniformItem.ItemType, refUniformItem.ItemID);
-            if (refguardiantame.costItemCount[i] > num && reward.ItemType != PrizeType.PRIZE_Gold)
+            if (refguardiantame.costItemCount[i] > num && reward.ItemType != PrizeType.Gold)
             {
                 isEnough = false;
             }
@@ -104,12 +104,12 @@ public class GuardianDomesticationProxy : SubWindow
             itemCost[i].UseItemTips(UIWidget.Pivot.Top);
             itemCost[i].parent.gameObject.SetActive(isunLock);
 
-            if (reward.ItemType == PrizeType.PRIZE_Gold)
+            if (reward.ItemType == PrizeType.Gold)
             {
                 // The gold amount is saved for OnUpgrade, which checks gold again before sending
                 // the request.
                 this.goldCost = refguardiantame.costItemCount[i];
-                itemCost[i].itemNumber.color = !PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PRIZE_Gold, this.goldCost, false) ? Color.red : Color.white;
+                itemCost[i].itemNumber.color = !PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, this.goldCost, false) ? Color.red : Color.white;
             }
             
         }
@@ -165,7 +165,7 @@ public class GuardianDomesticationProxy : SubWindow
     /// </summary>
     private void OnUpgrade()
     {
-        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PRIZE_Gold, this.goldCost, true))
+        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, this.goldCost, true))
         {
             PluginSingleton<GuardianMgr>.Instance.Send_C11a6_GuardianTame(PluginSingleton<GuardianMgr>.Instance.curGuardianInfo.data.sid);
         }

@@ -1,6 +1,5 @@
 using CrystalNetClient;
 using core;
-using g2c;
 using System.Collections.Generic;
 using UnityEngine;
 using c2g;
@@ -113,7 +112,7 @@ public class GuardianGrowUpProxy : SubWindow
             itemCost[0].parent.SetActive(isLevelOk);
 
             // Shards are looked up per pet ID, so each pet has its own shard item.
-            RefUniformItem RefChip = RefUniformItem.GetRef(PrizeType.GUARDIANCHIP, giInfo.guardian.ID, true);
+            RefUniformItem RefChip = RefUniformItem.GetRef(PrizeType.GuardianChip, giInfo.guardian.ID, true);
             RewardStruct ChipItem = new RewardStruct(RefChip, refGrowUp.cardChipCount);
             curCount = PluginSingleton<GuardianMgr>.Instance.GetGuardianChip(RefChip.ItemID).count;
             isChipEnough = refGrowUp.cardChipCount <= curCount;

@@ -2,7 +2,6 @@ using CrystalNetClient;
 using UnityEngine;
 using core;
 using core.ProtoEnum;
-using g2c;
 using System.Collections.Generic;
 using c2g;
 

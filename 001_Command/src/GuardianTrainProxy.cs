@@ -183,7 +183,7 @@ public class GuardianTrainProxy : SubWindow
         int normalGuardianCostGold = RefCrystalPrice.GetRefCrystalPrice(dailyRefreshValue).NormalGuardianCostGold;
         normalPrice.text = normalGuardianCostGold.ToString();
         normalPrice.color = ((PluginSingleton<PlayerInforMgr>.Instance.playerInfo.money < normalGuardianCostGold) ? Color.red : Color.white);
-        RefIcon.SetSprite(specialType, RefUniformItem.GetItemIconID(PrizeType.PT_Guardian, 0));
+        RefIcon.SetSprite(specialType, RefUniformItem.GetItemIconID(PrizeType.Guardian, 0));
         specialPrice.text = PluginSingleton<PlayerInforMgr>.Instance.playerInfo.guardian.ToString();
         specialPrice.color = Color.white;
         btnSpecial.isEnabled = PluginSingleton<PlayerInforMgr>.Instance.playerInfo.guardian >= PluginSingleton<GeneralDefine>.Instance.SpecialGuardianCostMat;
@@ -342,7 +342,7 @@ public class GuardianTrainProxy : SubWindow
                 BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("TrainGuardianNotEnough"), GameMessage.GetLang("Cancel"), GameMessage.GetLang("GotoNow"), UnityEngineExtends.DoNothing, DefaultOpen.OpenRechargeWindow, false);
             }
         }
-        else if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PT_Guardian, PluginSingleton<GeneralDefine>.Instance.SpecialGuardianCostMat, false))
+        else if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Guardian, PluginSingleton<GeneralDefine>.Instance.SpecialGuardianCostMat, false))
         {
             PluginSingleton<GuardianMgr>.Instance.Send_UpgradeGuardian(PluginSingleton<GuardianMgr>.Instance.curGuardianInfo.data.sid, 2);
         }

@@ -25,7 +25,7 @@ public class GuildBattlePveDungeon : NormalDungeon
     public override IEnumerator Start()
     {
         yield return CoDelegator.Coroutine(base.Start());
-        Send.SendMsg(SendType.UpdateAttackLineup, new object[] { attackLineup });
+        Send.SendMsg(SendType.RefreshReserve, new object[] { attackLineup });
         // Set after base Start so the fight stays paused until StartBattle.
         started = false;
     }
@@ -75,7 +75,7 @@ public class GuildBattlePveDungeon : NormalDungeon
         }
         //刷出的时间与超时之前的时间比较
         if ((int)battleTime <= (PluginSingleton<GeneralDefine>.Instance.WorldBossOverLimit))
-            Send.SendMsg(SendType.MobWaitToTimeout, new object[] { PluginSingleton<GeneralDefine>.Instance.WorldBossOverLimit - (int)battleTime });
+            Send.SendMsg(SendType.ChangeWorldBossOverLimit, new object[] { PluginSingleton<GeneralDefine>.Instance.WorldBossOverLimit - (int)battleTime });
 	}
 
     protected override void SendWinMsg()
@@ -112,7 +112,7 @@ public class GuildBattlePveDungeon : NormalDungeon
                    skillInfo.CanCast = false;
            }
 
-           Send.SendMsg(SendType.DoDamge, new object[] { obj.sid, hitInfo,false});
+           Send.SendMsg(SendType.CmdInjury, new object[] { obj.sid, hitInfo,false});
            obj.CurHP = 0;
        }
     }

@@ -211,7 +211,7 @@ public class GuildBattlePvpDungeon : ArenaDungeon
             // from the starting value.
             fightObj.CurHP = cardInfo.curHp;
             fightObj.CurEnergy = cardInfo.curEnergy;
-            Send.SendMsg(SendType.ResetObjEnergy, new object[] { fightObj.sid, fightObj.CurEnergy, fightObj.MaxEnergy });
+            Send.SendMsg(SendType.EnergyChange, new object[] { fightObj.sid, fightObj.CurEnergy, fightObj.MaxEnergy });
         }
     }
 
@@ -233,7 +233,7 @@ public class GuildBattlePvpDungeon : ArenaDungeon
             obj.skillInfoMng.castSkillId = 0;
             // Each attacker pauses 0.5s, then rushes to the portal.
             obj.commandMng.Push(new Command.Stop(0.5f));
-            Send.SendMsg(SendType.SetObjMoveSpeed, new object[] { obj.sid, 700 });
+            Send.SendMsg(SendType.SpeedChange, new object[] { obj.sid, 700 });
             obj.commandMng.Push(new Command.SpeedUpMove(portal.gameObject.transform.position, PluginSingleton<GeneralDefine>.Instance.AutoBattleSpeedUp,0, 0, true, false));
             // Only the first attacker carries the end callback, and the camera follows it.
             if (first)

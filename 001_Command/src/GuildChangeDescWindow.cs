@@ -1,6 +1,5 @@
 using UnityEngine;
 using c2g;
-using JaldeLio.Table;
 
 /// <summary>
 /// Edits the guild description: it is checked when the input loses focus and sent only if no error

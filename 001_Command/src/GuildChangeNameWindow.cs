@@ -1,6 +1,5 @@
 using UnityEngine;
 using c2g;
-using JaldeLio.Table;
 using core;
 
 /// <summary>

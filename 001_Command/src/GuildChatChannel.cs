@@ -1,4 +1,3 @@
-using c2s_core;
 using UnityEngine;
 using core;
 

@@ -381,10 +381,10 @@ public class GuildDonateWindow : BaseWindowWrapper<GuildDonateWindow>
 			return;
 		}
 
-		bool _isEnough = PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.GOLD,
+		bool _isEnough = PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold,
 			PluginSingleton<GeneralDefine>.Instance.DonateGoldNum, true);
 		if (_isEnough)
-			PluginSingleton<GuildDonateMgr>.Instance.Send_BuildingDonate(buildingInfo.buildingLevel.Type, PrizeType.GOLD, new List<core.UniformItem.data>());
+			PluginSingleton<GuildDonateMgr>.Instance.Send_BuildingDonate(buildingInfo.buildingLevel.Type, PrizeType.Gold, new List<core.UniformItem.data>());
 	}
 
 	private void DonateByCryStal()
@@ -395,10 +395,10 @@ public class GuildDonateWindow : BaseWindowWrapper<GuildDonateWindow>
 			return;
 		}
 
-		bool _isEnough = PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.CRYSTAL,
+		bool _isEnough = PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal,
 			PluginSingleton<GeneralDefine>.Instance.DonateCrystalNum, true);
 		if (_isEnough)
-			PluginSingleton<GuildDonateMgr>.Instance.Send_BuildingDonate(buildingInfo.buildingLevel.Type, PrizeType.CRYSTAL, new List<core.UniformItem.data>());
+			PluginSingleton<GuildDonateMgr>.Instance.Send_BuildingDonate(buildingInfo.buildingLevel.Type, PrizeType.Crystal, new List<core.UniformItem.data>());
 	}
 
 	private void DonateItems()
@@ -415,7 +415,7 @@ public class GuildDonateWindow : BaseWindowWrapper<GuildDonateWindow>
 				items.Add(data);
 			}
 		}
-		PluginSingleton<GuildDonateMgr>.Instance.Send_BuildingDonate(buildingInfo.buildingLevel.Type, PrizeType.EQUIP, items);
+		PluginSingleton<GuildDonateMgr>.Instance.Send_BuildingDonate(buildingInfo.buildingLevel.Type, PrizeType.Equip, items);
 	}
 
 	private void S1200_GuildBuildingInfo(CrystalNetClient.NetworkPacket _msg)

@@ -32,7 +32,7 @@ public class GuildDungeon  : NormalDungeon
         {
             CreatNoEntry();
         }
-        Send.SendMsg(SendType.UpdateAttackLineup, new object[] { attackLineup });
+        Send.SendMsg(SendType.RefreshReserve, new object[] { attackLineup });
         // BeginFight starts the time limit. It is unregistered in EndDungeon.
         Send.RegisterMsg(SendType.BeginFight, OnBeginFight);
     }
@@ -48,14 +48,14 @@ public class GuildDungeon  : NormalDungeon
         base.InitMsg();
         // Handler (16, 23) must match the unregister call in ClearMsg.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(16, 23, OnDelMember, false); 
-        Send.RegisterMsg(SendType.DoDamge, OnInjury);
+        Send.RegisterMsg(SendType.CmdInjury, OnInjury);
     }
 
     protected override void ClearMsg()
     {
         base.ClearMsg();
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(16, 23, OnDelMember);
-        Send.UnregisterMsg(SendType.DoDamge, OnInjury);
+        Send.UnregisterMsg(SendType.CmdInjury, OnInjury);
     }
 
     protected override void InitBattleTeam()
@@ -170,13 +170,13 @@ public class GuildDungeon  : NormalDungeon
         Vector3 pos = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, birthPos);
         Singleton<ObjectControlMgr>.Instance.AddObj(obj, dieObj.fightGroupType, true);
 
-        Send.SendMsg(SendType.UpdateAttackLineup, new object[] { attackLineup });
-        Send.SendMsg(SendType.AddTeamMemeber, new object[] { obj.sid, obj.teamIndex, info, dieObj.fightGroupType });
-        Send.SendMsg(SendType.CreatAttacker, new object[] { obj.sid, obj.cardId, obj.teamIndex, creatPosition, dieObj.fightGroupType, pos });
+        Send.SendMsg(SendType.RefreshReserve, new object[] { attackLineup });
+        Send.SendMsg(SendType.RefreshPlayerView, new object[] { obj.sid, obj.teamIndex, info, dieObj.fightGroupType });
+        Send.SendMsg(SendType.CreatPlayer, new object[] { obj.sid, obj.cardId, obj.teamIndex, creatPosition, dieObj.fightGroupType, pos });
 
-        Send.SendMsg(SendType.CardBuffVsInfo, new object[] { obj.sid, obj.TeamSkillDesc() });
+        Send.SendMsg(SendType.ShowTeamSkillDesc, new object[] { obj.sid, obj.TeamSkillDesc() });
 
-        Send.SendMsg(SendType.ResetObjHP, new object[] { obj.sid, (int)obj.CurHP, (int)obj.MaxHP });
+        Send.SendMsg(SendType.HpChange, new object[] { obj.sid, (int)obj.CurHP, (int)obj.MaxHP });
 
         obj.AddEnergy(PluginSingleton<GeneralDefine>.Instance.LineUpInitialEnergy);
     }
@@ -205,7 +205,7 @@ public class GuildDungeon  : NormalDungeon
         else
             curDamage += hitInfo.resultValue;
 
-        Send.SendMsg(SendType.WorldBossShowValue, new object[] { (int)curDamage });
+        Send.SendMsg(SendType.ChangeDamage, new object[] { (int)curDamage });
     }
 
     protected override void VictoryHandle()
@@ -257,7 +257,7 @@ public class GuildDungeon  : NormalDungeon
         // window.
         if (packet.cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id)
         {
-            Send.SendMsg(SendType.CreateWindow, new object[] { new System.Action(DefaultOpen.OpenMainWindow) });
+            Send.SendMsg(SendType.ReturnCity, new object[] { new System.Action(DefaultOpen.OpenMainWindow) });
         }
     }
 

@@ -2,7 +2,6 @@ using CrystalNetClient;
 using System.Collections.Generic;
 using UnityEngine;
 using core;
-using c2gProto;
 using c2g;
 
 /// <summary>

@@ -28,7 +28,7 @@ public class GuildFinalPveOne : NormalDungeon
     public override IEnumerator Start()
     {
         yield return CoDelegator.Coroutine(base.Start());
-        Send.SendMsg(SendType.ROLE_CREAT_MAINDONE, attackLineup);
+        Send.SendMsg(SendType.RefreshReserve, attackLineup);
         // Combat is held until StartBattle is called, even though the base start routine has
         // finished.
         started = false;

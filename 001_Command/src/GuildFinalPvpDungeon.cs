@@ -19,7 +19,7 @@ public class GuildFinalPvpDungeon : ArenaDungeon
 
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.COMBAT_BEGIN, OnBeginFight);
+        Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
         // A win needs both the winner id and the winner server to match the local player; a match
         // on the id alone counts as a loss.
         if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id &&

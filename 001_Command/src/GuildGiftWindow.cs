@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using core;
-using c2gProto;
 using c2g;
 
 /// <summary>
@@ -91,8 +90,8 @@ public class GuildGiftWindow : BaseWindowWrapper<GuildGiftWindow>
         base.OnPreOpen();
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(
             (byte)PROTO_TYPES.MSG_REWARD_CENTER, (byte)RewardCenterMsgID.MSG_BUY_GUILD_REWARD, S0ce2_BuyGuildReward);
-        WinMsg.RegisterMsg(WinMsgType.UPDATE_ITEM, OnUpdateItem);
-        WinMsg.RegisterMsg(WinMsgType.UPDATE_ACTIVITY_COUNT, OnUpdateActivityCount);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateActivityCount, OnUpdateActivityCount);
         // Runs every frame while the window is open so the countdown stays current; it is removed
         // before close.
         EventDelegate.Add(WindowManager.Instance.onUpdate, RefreshTime);
@@ -111,8 +110,8 @@ public class GuildGiftWindow : BaseWindowWrapper<GuildGiftWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(
             (byte)PROTO_TYPES.MSG_REWARD_CENTER,
             (byte)RewardCenterMsgID.MSG_BUY_GUILD_REWARD, S0ce2_BuyGuildReward);
-        WinMsg.UnregisterMsg(WinMsgType.UPDATE_ITEM, OnUpdateItem);
-        WinMsg.UnregisterMsg(WinMsgType.UPDATE_ACTIVITY_COUNT, OnUpdateActivityCount);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateActivityCount, OnUpdateActivityCount);
         EventDelegate.Remove(WindowManager.Instance.onUpdate, RefreshTime);
     }
 
@@ -269,7 +268,7 @@ public class GuildGiftWindow : BaseWindowWrapper<GuildGiftWindow>
     {
         var iconShowType = PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.AT_GUIDE_REWARD_COLUMNS);
         // The window closes itself once the activity icon is no longer shown.
-        if (iconShowType == IconShowType.IST_NONE)
+        if (iconShowType == core.ProtoEnum.IconShowType.IST_NONE)
         {
             DoClose();
         }

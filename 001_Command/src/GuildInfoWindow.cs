@@ -204,7 +204,7 @@ public class GuildInfoWindow : BaseWindowWrapper<GuildInfoWindow>
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(17, 51, RefreshTag);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(17, 52, RefreshTag);
 
-		WinMsg.RegisterMsg(WinMsgType.RefreshGuildCnt, RefreshGuildCount);
+		WinMsg.RegisterMsg(WinMsgType.UpdateGuildMemberCount, RefreshGuildCount);
 
 		BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.Guild);
 
@@ -242,7 +242,7 @@ public class GuildInfoWindow : BaseWindowWrapper<GuildInfoWindow>
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(17, 51, RefreshTag);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(17, 52, RefreshTag);
 
-		WinMsg.UnregisterMsg(WinMsgType.RefreshGuildCnt, RefreshGuildCount);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateGuildMemberCount, RefreshGuildCount);
 
 		EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
 	}

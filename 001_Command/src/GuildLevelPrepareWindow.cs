@@ -493,7 +493,7 @@ public class GuildLevelPrepareWindow : BaseWindowWrapper<GuildLevelPrepareWindow
     {
         // The stage's energy cost is checked first; the true argument is passed to CheckCurrency,
         // and on failure nothing is sent.
-        if (!PlayerInforMgr.Instance.CheckCurrency(PrizeType.CT_PRIZE_TYPE_ACTIVITY, levelInfo.levelData.Energy, true))
+        if (!PlayerInforMgr.Instance.CheckCurrency(PrizeType.Activity, levelInfo.levelData.Energy, true))
         {
             return;
         }
@@ -511,7 +511,7 @@ public class GuildLevelPrepareWindow : BaseWindowWrapper<GuildLevelPrepareWindow
                 delegate() { },
                 delegate()
                 {
-                    if (PlayerInforMgr.Instance.CheckCurrency(PrizeType.CT_PRIZE_TYPE_GOLD, mercenaryCard.price, true))
+                    if (PlayerInforMgr.Instance.CheckCurrency(PrizeType.Gold, mercenaryCard.price, true))
                     {
                         CombatMgr.Instance.Send_BeginFightGuildLevel(levelInfo.dungeonLevelData.ID, mercenaryCard);
                     }

@@ -225,7 +225,7 @@ public class GuildLevelResultWindow : BaseWindowWrapper<GuildLevelResultWindow>
         {
             FightPrize.data data = prizeList[i];
             PrizeType cate = (PrizeType)data.prizeType;
-            if (cate == PrizeType.teamExp)
+            if (cate == PrizeType.TeamExp)
             {
                 rewardExp += data.amount;
                 prizeList.RemoveAt(i);
@@ -257,19 +257,19 @@ public class GuildLevelResultWindow : BaseWindowWrapper<GuildLevelResultWindow>
         {
             case DungeonType.guildLevel://工会关卡
                 {
-                    Send.SendMsg(SendType.CloseCurrentToTargetWindow, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<GuildLevelPrepareWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<GuildLevelPrepareWindow>));
                 }
                 break;
             case DungeonType.guildPlunder:
                 {
                     PluginSingleton<GuildWarMgr>.Instance.Send_EnterPlunderPrepare(GuildPlunderPrepareWindow.strongHoldInfo.id);
-                    Send.SendMsg(SendType.CloseCurrentToTargetWindow, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 }
                 break;
             case DungeonType.guildFight:
             case DungeonType.guildFightFinal:
                 {
-                    Send.SendMsg(SendType.CloseCurrentToTargetWindow, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 }
                 break;
             default:

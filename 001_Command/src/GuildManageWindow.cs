@@ -93,7 +93,7 @@ public class GuildManageWindow : BaseWindowWrapper<GuildManageWindow>
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(16,33, RefreshRequestTag);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(16,58, RefreshRequestTag);
 		
-		WinMsg.RegisterMsg(WinMsgType.ReceiveOtherPlayerMessage,RefreshGuildCount);
+		WinMsg.RegisterMsg(WinMsgType.UpdateGuildMemberCount,RefreshGuildCount);
 		
 		// The global return action closes this window while it is open. It is removed again in
 		// OnPreClose.
@@ -122,7 +122,7 @@ public class GuildManageWindow : BaseWindowWrapper<GuildManageWindow>
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(16,33, RefreshRequestTag);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(16,58, RefreshRequestTag);
 		
-		WinMsg.UnregisterMsg(WinMsgType.ReceiveOtherPlayerMessage,RefreshGuildCount);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateGuildMemberCount,RefreshGuildCount);
 		
 		EventDelegate.Remove(Launch.OnClickReturn, DoClose);
 	}

@@ -44,7 +44,7 @@ public class GuildMembersWindow : BaseWindowWrapper<GuildMembersWindow>
         // the window while it is open.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(PT_Major.GUILD, (int)core.ProtoGuildErrorCode.GUILD_REFRESH_MEMBER, OnRefreshMember);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(PT_Major.GUILD, (int)core.ProtoGuildErrorCode.GUILD_DEL_MEMBER, OnDelMember);
-        WinMsg.RegisterMsg(WinMsgType.CHANGE_GUILD_COUNT, RefreshGuildCount);
+        WinMsg.RegisterMsg(WinMsgType.UpdateGuildMemberCount, RefreshGuildCount);
         EventDelegate.Add(Launch.OnClickReturn, DoClose);
     }
 
@@ -61,7 +61,7 @@ public class GuildMembersWindow : BaseWindowWrapper<GuildMembersWindow>
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(PT_Major.GUILD, (int)core.ProtoGuildErrorCode.GUILD_REFRESH_MEMBER, OnRefreshMember);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(PT_Major.GUILD, (int)core.ProtoGuildErrorCode.GUILD_DEL_MEMBER, OnDelMember);
-        WinMsg.UnregisterMsg(WinMsgType.CHANGE_GUILD_COUNT, RefreshGuildCount);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateGuildMemberCount, RefreshGuildCount);
         EventDelegate.Remove(Launch.OnClickReturn, DoClose);
     }
 

@@ -127,7 +127,7 @@ public class GuildMercenaryWindow : BaseWindowWrapper<GuildMercenaryWindow>
         #region allView
 
         allMercenaryList.Init(uiPrefab.GetChildControl<UIPanel>("Container_All/UISv_Friend/Panel"));
-        allMercenaryList.viewCardType = OwnCardType.MERCENARY;
+        allMercenaryList.viewCardType = OwnCardType.Mercenary;
         allMercenaryList.Sort = CardInfo.ComparePower;
         allMercenaryList.Predicate = null;
         allMercenaryList.ItemClickEvent = ClickMercenary;
@@ -240,7 +240,7 @@ public class GuildMercenaryWindow : BaseWindowWrapper<GuildMercenaryWindow>
 
     void ClickMercenary(UIMercenaryCardGroup _group, CardInfo _card, int _index)
     {
-        CardTipsWindow.instance.OpenCardTips(_card, TeamType.NORMAL);
+        CardTipsWindow.instance.OpenCardTips(_card, TeamType.Normal);
     }
 
     void S1130_GuildMercenaryList(CrystalNetClient.NetworkPacket _msg)

@@ -38,7 +38,8 @@ public class GuildPlunderPrepareWindow : BaseWindowWrapper<GuildPlunderPrepareWi
     public enum PointType{
         Plunder,                        //先占
         EmptyFight,                     //空城战
-    }
+        Normal,
+}
     public static PointType type;       //据点类型
 
     private DateTime                dueTime;                    //倒计时

@@ -36,7 +36,7 @@ public class GuildRequestWindow : BaseWindowWrapper<GuildRequestWindow>
         base.OnPreOpen();
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(16, 33, OnAcceptRequest);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(16, 58, OnDelRequest);
-        WinMsg.RegisterMsg(WinMsgType.GuildAccept, RefreshGuildCount);
+        WinMsg.RegisterMsg(WinMsgType.UpdateGuildMemberCount, RefreshGuildCount);
         EventDelegate.Add(Launch.OnClickReturn, DoClose);
     }
 
@@ -54,7 +54,7 @@ public class GuildRequestWindow : BaseWindowWrapper<GuildRequestWindow>
         base.OnPreClose();
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(16, 33, OnAcceptRequest);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(16, 58, OnDelRequest);
-        WinMsg.UnregisterMsg(WinMsgType.GuildAccept, RefreshGuildCount);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateGuildMemberCount, RefreshGuildCount);
         EventDelegate.Remove(Launch.OnClickReturn, DoClose);
     }
 

@@ -121,7 +121,7 @@ public class GuildStage : Stage
         // Acts only when the removed member is the local player.
         if (pakcetData.cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id)
         {
-            Send.SendMsg(SendType.LoadStage, new object[] { new System.Action(DefaultOpen.OpenMainWindow) });
+            Send.SendMsg(SendType.ReturnCity, new object[] { new System.Action(DefaultOpen.OpenMainWindow) });
         }
     }
 
@@ -130,7 +130,7 @@ public class GuildStage : Stage
         S_LeaveGuild.data pakcetData = _msg.GetPacketData<S_LeaveGuild.data>();
         if (pakcetData.success)
         {
-            Send.SendMsg(SendType.LoadStage, new object[] { new System.Action(DefaultOpen.OpenMainWindow) });
+            Send.SendMsg(SendType.ReturnCity, new object[] { new System.Action(DefaultOpen.OpenMainWindow) });
         }
     }
 
@@ -139,7 +139,7 @@ public class GuildStage : Stage
         S_DissoveGuild.data pakcetData = _msg.GetPacketData<S_DissoveGuild.data>();
         if (pakcetData.success)
         {
-            Send.SendMsg(SendType.LoadStage, new object[] { new System.Action(DefaultOpen.OpenMainWindow) });
+            Send.SendMsg(SendType.ReturnCity, new object[] { new System.Action(DefaultOpen.OpenMainWindow) });
         }
     }
 
@@ -285,7 +285,7 @@ public class GuildStage : Stage
                     currentScale = Mathf.Max(currentScale, minScale);
                     oldTouchPosOne = touchPosOne;
                     oldTouchPosTwo = touchPosTwo;
-                    WinMsg.SendMsg(WinMsgType.PositionFork, currentScale);
+                    WinMsg.SendMsg(WinMsgType.GuildWarScale, currentScale);
                 }
             }
             return;

@@ -72,13 +72,13 @@ public class GuildStageWindow : BaseWindowWrapper<GuildStageWindow>
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((uint)PlatformMessageType.PMT_S_INDIVIDUALITY_INFO,(ushort)IndividualityMessageType.INDIVIDUALITY_CAPABILILTY_ADD_POINT,RefreshTag);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((uint)PlatformMessageType.PMT_S_INDIVIDUALITY_INFO,(ushort)IndividualityMessageType.INIDIVIDUALITY_ALLOC_POINT,RefreshTag);
 
-		WinMsg.RegisterMsg(WinMsgType.WIN_GPE_DAILY_FRESH,OnDailyRefreshEvent);
+		WinMsg.RegisterMsg(WinMsgType.DailyRefresh,OnDailyRefreshEvent);
 
 		// Switches the shared resource bar to the guild layout while this screen is up.
-		BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.GUILD_Stage);
+		BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.GuildStage);
 		// Runs every frame while open so tags follow the buildings as the camera moves.
 		EventDelegate.Add(WindowManager.Instance.onUpdate,UpdateNameTransform);
-		WinMsg.RegisterMsg(WinMsgType.WIN_GPE_ACTIVATION_COUNT_CHANGE,OnUpdateActivityCount);
+		WinMsg.RegisterMsg(WinMsgType.UpdateActivityCount,OnUpdateActivityCount);
 
 		EventDelegate.Add(Launch.OnClickReturn,OnReturn);
 	}
@@ -108,8 +108,8 @@ public class GuildStageWindow : BaseWindowWrapper<GuildStageWindow>
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((uint)PlatformMessageType.PMT_S_INDIVIDUALITY_INFO,(ushort)IndividualityMessageType.INDIVIDUALITY_CAPABILILTY_ADD_POINT,RefreshTag);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((uint)PlatformMessageType.PMT_S_INDIVIDUALITY_INFO,(ushort)IndividualityMessageType.INIDIVIDUALITY_ALLOC_POINT,RefreshTag);
 
-		WinMsg.UnregisterMsg(WinMsgType.WIN_GPE_DAILY_FRESH,OnDailyRefreshEvent);
-		WinMsg.UnregisterMsg(WinMsgType.WIN_GPE_ACTIVATION_COUNT_CHANGE,OnUpdateActivityCount);
+		WinMsg.UnregisterMsg(WinMsgType.DailyRefresh,OnDailyRefreshEvent);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateActivityCount,OnUpdateActivityCount);
 		EventDelegate.Remove(WindowManager.Instance.onUpdate,UpdateNameTransform);
 
 		EventDelegate.Remove(Launch.OnClickReturn,OnReturn);
@@ -122,7 +122,7 @@ public class GuildStageWindow : BaseWindowWrapper<GuildStageWindow>
 
 	public override void OnReturn()
 	{
-		Send.SendMsg(SendType.OpenMainWindow,new System.Action(DefaultOpen.OpenMainWindow));
+		Send.SendMsg(SendType.ReturnCity,new System.Action(DefaultOpen.OpenMainWindow));
 	}
 
 	private void GuildChat()

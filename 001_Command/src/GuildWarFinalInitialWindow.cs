@@ -3,6 +3,7 @@ using UnityEngine;
 using c2g;
 using core;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Bracket for the eighth-final and quarter-final stages, two match groups per page.
@@ -158,7 +159,7 @@ public class GuildWarFinalInitialWindow : BaseWindowWrapper<GuildWarFinalInitial
 		case GuildFinalState.ON_FINALS:
 			matchTime.text = GameMessage.GetLang("FinalsTime") + TimeUtil.SecondsToTime_Twe(data.dueTime.Subtract(PluginSingleton<VersionMgr>.Instance.serverNow).TotalSeconds);	
 			break;
-		case GuildFinalState.CLOSE:
+		case GuildFinalState.Close:
 			matchTime.text = GameMessage.GetLang("GuildFinalClose");
 			break;
 			

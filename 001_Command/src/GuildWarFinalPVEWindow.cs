@@ -4,6 +4,7 @@ using c2g;
 using System;
 using core;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Boss challenge screen; type picks the multi-player level when 1 and the single-player level

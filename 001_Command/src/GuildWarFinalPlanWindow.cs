@@ -3,6 +3,7 @@ using UnityEngine;
 using c2g;
 using core;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Bracket for the last stage: two semifinals, the final and the third-place match are all shown at
@@ -97,7 +98,7 @@ public class GuildWarFinalPlanWindow : BaseWindowWrapper<GuildWarFinalPlanWindow
 		case GuildFinalState.ON_FINALS:
 			matchTime.text = GameMessage.GetLang("FinalsTime") + TimeUtil.SecondsToTime_Twe(data.dueTime.Subtract(PluginSingleton<VersionMgr>.Instance.serverNow).TotalSeconds);	
 			break;
-		case GuildFinalState.CLOSE:
+		case GuildFinalState.Close:
 			matchTime.text = GameMessage.GetLang("GuildFinalClose");
 			break;
 		}

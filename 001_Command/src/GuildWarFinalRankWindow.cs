@@ -4,6 +4,7 @@ using c2g;
 using core;
 using System.Collections.Generic;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Score ranking for the current battlefield, read from the battlefield info held by

@@ -147,7 +147,7 @@ public class GuildWarWindow : BaseWindowWrapper<GuildWarWindow>
 
         // Every registration here has a matching unregistration in OnPreClose. Adding a handler in
         // one place without the other leaves a callback on a closed window.
-        WinMsg.RegisterMsg(WinMsgType.DAILY_RESET, OnDailyRefreshEvent);
+        WinMsg.RegisterMsg(WinMsgType.DailyRefresh, OnDailyRefreshEvent);
 
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)c2gs.s2c_guildwar, (int)GuildWar.QueryGuildWarInfo, UpdateGuildWarInfo, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)c2gs.s2c_guildwar, (int)GuildWar.GuildWarUpdate, UpdateGuildWarInfo, false);
@@ -157,7 +157,7 @@ public class GuildWarWindow : BaseWindowWrapper<GuildWarWindow>
         // OnPreClose, or the handlers stay registered after close.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)c2gs.s2c_guildwar, 48, EnterPlunderPrepare, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)c2gs.s2c_guildwar, 54, GetPointSignupInfo, false);
-        WinMsg.RegisterMsg(WinMsgType.REFRESH_SCALE, ScaleWindowBg);
+        WinMsg.RegisterMsg(WinMsgType.GuildWarScale, ScaleWindowBg);
 
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.OpenGuildWarWindow);
         EventDelegate.Add(Launch.OnClickReturn, this.OnReturn);
@@ -175,7 +175,7 @@ public class GuildWarWindow : BaseWindowWrapper<GuildWarWindow>
     {
         base.OnPreClose();
 
-        WinMsg.UnregisterMsg(WinMsgType.DAILY_RESET, OnDailyRefreshEvent);
+        WinMsg.UnregisterMsg(WinMsgType.DailyRefresh, OnDailyRefreshEvent);
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)c2gs.s2c_guildwar, (int)GuildWar.QueryGuildWarInfo, UpdateGuildWarInfo);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)c2gs.s2c_guildwar, (int)GuildWar.GuildWarUpdate, UpdateGuildWarInfo);
@@ -183,7 +183,7 @@ public class GuildWarWindow : BaseWindowWrapper<GuildWarWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)c2gs.s2c_guildwar, (int)GuildWar.OwnStrongHoldInfoUpdate, UpdateStrongHold);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)c2gs.s2c_guildwar, 48, EnterPlunderPrepare);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)c2gs.s2c_guildwar, 54, GetPointSignupInfo);
-        WinMsg.UnregisterMsg(WinMsgType.REFRESH_SCALE, ScaleWindowBg);
+        WinMsg.UnregisterMsg(WinMsgType.GuildWarScale, ScaleWindowBg);
 
         EventDelegate.Remove(Launch.OnClickReturn, this.OnReturn);
     }
@@ -281,7 +281,7 @@ public class GuildWarWindow : BaseWindowWrapper<GuildWarWindow>
                 signups.Add(point);
             }
 
-            if (point.state == StrongHoldState.StrongHoldState_Empty)
+            if (point.state == StrongHoldState.Empty)
             {
                 empties.Add(point);
             }
@@ -328,14 +328,14 @@ public class GuildWarWindow : BaseWindowWrapper<GuildWarWindow>
 
         // Exactly one stage marker is visible only for Garrison, Plunder or Close. Any other state
         // hides all three.
-        this.stageGarrison.SetActive(PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.GuildWarState_Garrison);
-        this.stagePlunder.SetActive(PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.GuildWarState_Plunder);
-        this.stageClose.SetActive(PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.GuildWarState_Close);
+        this.stageGarrison.SetActive(PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.Garrison);
+        this.stagePlunder.SetActive(PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.Plunder);
+        this.stageClose.SetActive(PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.Close);
     }
 
     private void RefreshChallengeTimes()
     {
-        if (PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.GuildWarState_Garrison)
+        if (PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.Garrison)
         {
             // Remaining signups = limit - used. With limit 5 and used 5 this gives 0, which turns
             // the text red. The text itself shows used/limit, not the remainder.

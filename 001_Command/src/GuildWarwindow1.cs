@@ -5,6 +5,7 @@ using core;
 using System;
 using System.Collections.Generic;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Fight record list; row groups are created on demand and reused, never destroyed.

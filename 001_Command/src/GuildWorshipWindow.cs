@@ -86,7 +86,7 @@ public class GuildWorshipWindow : BaseWindowWrapper<GuildWorshipWindow>
 	private void CrystalWorship()
 	{
 		if(CheckWorshipTimes()&&PluginSingleton<PlayerInforMgr>.Instance.CheckConsumeVipLevel(crystalWorshipInfo.MinVipLevel)
-			&&ItemMgr.CheckItemCount(PrizeType.PRIZE_CRYSTAL,crystalWorshipInfo.Crystal))
+			&&ItemMgr.CheckItemCount(PrizeType.Crystal,crystalWorshipInfo.Crystal))
 		{
 			PluginSingleton<GuildMgr>.Instance.Send_WorshipPlayer(currentWorship,(int)WORSHIP_TYPE.WT_Crystal);
 		}

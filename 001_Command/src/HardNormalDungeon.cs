@@ -29,7 +29,7 @@ public class HardNormalDungeon : NormalDungeon
             RefLevelCondition conTemp = RefLevelCondition.GetRef(levelTemp.ConditionList[i]);
             if (conTemp == null)
                 continue;
-            if (conTemp.Condition != LevelCondition.KILL_ALL)
+            if (conTemp.Condition != LevelCondition.KillAll)
                 continue;
             // A KILL_ALL condition with argument 1 means victory needs every monster dead; only
             // the first KILL_ALL condition found is used.
@@ -88,7 +88,7 @@ public class HardNormalDungeon : NormalDungeon
             RefLevelCondition conTemp = RefLevelCondition.GetRef(levelTemp.ConditionList[i]);
             if (conTemp == null)
                 continue;
-            if (conTemp.ArgumentList.Count == 0 && conTemp.Condition != LevelCondition.KILL_ALL)
+            if (conTemp.ArgumentList.Count == 0 && conTemp.Condition != LevelCondition.KillAll)
             {
                 Debug.LogError("参数没填：" + levelTemp.ConditionList[i]);
                 continue;
@@ -128,7 +128,7 @@ public class HardNormalDungeon : NormalDungeon
                         condition = false;
                     }
                     break;
-                case LevelCondition.KILL_ALL:
+                case LevelCondition.KillAll:
                     break;
                 case LevelCondition.TOTAL_HP_MORE:
                     float res = 0, res2 = deadPlayerHp;

@@ -65,7 +65,7 @@ public class HeadUpBlood : FollowGameObject
 	{
         // Every label registers for the return-to-city message so that it goes back to the pool on
         // a scene change, even mid-tween.
-        Send.RegisterMsg(SendType.BACK_CITY, OnReturnCity);
+        Send.RegisterMsg(SendType.ReturnCity, OnReturnCity);
 
         // Inactive children are included, so labels hidden in the prefab also get their text.
         bloodLabel = gameObject.GetComponentsInChildren<UIBloodLabel>(true);
@@ -215,7 +215,7 @@ public class HeadUpBlood : FollowGameObject
     protected override void OnDestroy()
     {
         // Unregistered before recycling so that a destroyed label gets no further city messages.
-        Send.UnregisterMsg(SendType.BACK_CITY, OnReturnCity);
+        Send.UnregisterMsg(SendType.ReturnCity, OnReturnCity);
         HeadUpBloodMgr.Recycle(this);
     }
 }

@@ -13,7 +13,7 @@ public class HeadUpNotice : FollowGameObject
     private TweenAlpha tweenAlpha;
     protected override void OnAwake()
     {
-        Send.RegisterMsg(SendType.BACK_CITY, OnReturnCity);
+        Send.RegisterMsg(SendType.ReturnCity, OnReturnCity);
         tweenAlpha = gameObject.GetComponentInChildrenFast<TweenAlpha>();
         // Old listeners are cleared first so that a reused object does not recycle twice.
         tweenAlpha.onFinished.Clear();
@@ -47,7 +47,7 @@ public class HeadUpNotice : FollowGameObject
 
     protected override void OnDestroy()
     {
-        Send.UnregisterMsg(SendType.BACK_CITY, OnReturnCity);
+        Send.UnregisterMsg(SendType.ReturnCity, OnReturnCity);
         Recycle();
     }
 

@@ -20,7 +20,7 @@ public class HonorArenaDungeon : ArenaDungeon
 
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.COMBAT_BEGIN, OnBeginFight);
+        Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
         if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id &&
             Singleton<ArenaCombatMgr>.Instance.winnerServerId == Singleton<LoginMgr>.Instance.selectServer)
         {

@@ -175,7 +175,7 @@ public class HonorArenaMgr : Singleton<HonorArenaMgr>
         S_GloryArenaLike.data data = _msg.GetPacketData<S_GloryArenaLike.data>();
         if (data.result == core.ProtoEnum.WorldServerResult.SUCCESS)
         {
-            WinMsg.SendMsg(WinMsgType.ShowReceivedReward, new RewardStruct(PrizeType.CRYSTAL, 0, data.prize));
+            WinMsg.SendMsg(WinMsgType.ShowReceivedReward, new RewardStruct(PrizeType.Crystal, 0, data.prize));
             // The like count is decremented locally rather than reread from the server.
             --todayPariseTime;
         }
@@ -256,7 +256,7 @@ public class HonorArenaMgr : Singleton<HonorArenaMgr>
         S_GetGloryArenaRankRewards.data data = _msg.GetPacketData<S_GetGloryArenaRankRewards.data>();
         if (data.result == core.ProtoEnum.WorldServerResult.SUCCESS)
         {
-            WinMsg.SendMsg(WinMsgType.ShowReceivedReward, new RewardStruct(PrizeType.CRYSTAL, 0, data.totalRankRewards));
+            WinMsg.SendMsg(WinMsgType.ShowReceivedReward, new RewardStruct(PrizeType.Crystal, 0, data.totalRankRewards));
             // Subtracts what was claimed and clamps at 0. For example, 50 held minus 80 claimed
             // becomes 0, not -30.
             this.arenaPlayerInfo.totalRankRewards -= data.totalRankRewards;

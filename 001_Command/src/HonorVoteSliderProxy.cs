@@ -1,5 +1,3 @@
-using Config;
-using ConfigTemplate;
 using UnityEngine;
 
 /// <summary>
@@ -67,7 +65,7 @@ public class HonorVoteSliderProxy
 	private void OnVoteClick()
 	{
 		PrizeType type = PrizeType.PRIZE_GAMEMONEY;
-		type = ((!voteInfo.isGold) ? PrizeType.PRIZE_CRYSTAL : PrizeType.PRIZE_GAMEMONEY);
+		type = ((!voteInfo.isGold) ? PrizeType.Crystal : PrizeType.PRIZE_GAMEMONEY);
 		if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(type, curCost))
 		{
 			// The opponent is stored before the request goes out, so it is on record when the

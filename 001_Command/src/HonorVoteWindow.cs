@@ -1,7 +1,4 @@
-using Config;
-using ConfigTemplate;
 using core;
-using RegExpEngine;
 using UnityEngine;
 
 /// <summary>

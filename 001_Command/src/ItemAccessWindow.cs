@@ -163,7 +163,7 @@ public class ItemAccessWindow : BaseWindowWrapper<ItemAccessWindow>
                 stars[i].gameObject.SetActive(false);
 
             // Hides every star first, so a non-card item or a card without data shows none.
-            if (itemData.ItemType != PrizeType.CARD)
+            if (itemData.ItemType != PrizeType.Card)
                 return;
 
             var card = RefCard.GetCardData(itemData.ItemID);

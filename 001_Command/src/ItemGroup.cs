@@ -211,7 +211,7 @@ public class ItemGroup : UIGroup
                 itemSprite.width = (int)(normalHeight * PluginSingleton<GeneralDefine>.Instance.VipExpSpriteWidth);
                 itemSprite.height = (int)(normalHeight * PluginSingleton<GeneralDefine>.Instance.VipExpSpriteHeight);
                 break;
-            case GameMessage.PrizeType.PRIZE_GEM:
+            case GameMessage.PrizeType.Gem:
                 // Gems, equipment, fragments, mark chips and the draw types keep whatever icon
                 // size they already have; only the default branch restores the prefab size.
                 break;
@@ -251,7 +251,7 @@ public class ItemGroup : UIGroup
         // The normal background is set first; only equipment and equipment fragments replace it
         // with a quality background.
         RefIcon.SetSprite(itemBg, PluginSingleton<GeneralDefine>.Instance.QualityNormalBg);
-        if (itemData.ItemType == GameMessage.PrizeType.PRIZE_GEM)
+        if (itemData.ItemType == GameMessage.PrizeType.Gem)
         {
             // Gem quality comes from the gem's level, not from the quality argument.
             RefGem gem = RefGem.GetRef(itemData.ItemID, true);
@@ -296,7 +296,7 @@ public class ItemGroup : UIGroup
         }
         // The experience marker only changes for gems with instance data, so on other items it
         // keeps its last state.
-        if (itemData.ItemType!= GameMessage.PrizeType.PRIZE_GEM || itemData.gem == null)
+        if (itemData.ItemType!= GameMessage.PrizeType.Gem || itemData.gem == null)
         {
             return;
         }
@@ -390,7 +390,7 @@ public class ItemGroup : UIGroup
 
     protected virtual void OpenItemView()
     {
-        if (itemData.ItemType == GameMessage.PrizeType.PRIZE_ITEM)
+        if (itemData.ItemType == GameMessage.PrizeType.Item)
         {
             RefItem item = RefItem.GetRefItem(itemData.ItemID);
             // Only the first entry of the item's reward list is shown.
@@ -410,10 +410,10 @@ public class ItemGroup : UIGroup
 
     public void SetRareEffect(BaseWindow window)
     {
-        if (itemData.ItemType == GameMessage.PrizeType.PRIZE_CARD || itemData.ItemType == GameMessage.PrizeType.PRIZE_CARD_FRAGMENT)
+        if (itemData.ItemType == GameMessage.PrizeType.Card || itemData.ItemType == GameMessage.PrizeType.PRIZE_CARD_FRAGMENT)
         {
             RefCard card = null;
-            if (itemData.ItemType == GameMessage.PrizeType.PRIZE_CARD)
+            if (itemData.ItemType == GameMessage.PrizeType.Card)
             {
                 card = RefCard.GetCardData(itemData.ItemID);
             }
@@ -495,8 +495,8 @@ public class BagItemGroup : ItemGroup
                 // Equipment, gems and cards are treated as single pieces and hide their count
                 // unless _alwaysShowNum is set.
                 bool isActive = _info.ItemType != GameMessage.PrizeType.PRIZE_EQUIPMENT &&
-                    _info.ItemType != GameMessage.PrizeType.PRIZE_GEM &&
-                    _info.ItemType != GameMessage.PrizeType.PRIZE_CARD;
+                    _info.ItemType != GameMessage.PrizeType.Gem &&
+                    _info.ItemType != GameMessage.PrizeType.Card;
                 itemNumber.gameObject.SetActive(isActive);
             }
         }
@@ -515,7 +515,7 @@ public class BagItemGroup : ItemGroup
                     sptEquip.gameObject.SetActive(_info.equipInfo != null && _info.equipInfo.equipCardId != 0);
                 }
                 break;
-            case GameMessage.PrizeType.PRIZE_GEM:
+            case GameMessage.PrizeType.Gem:
                 if(sptEquip != null && _info.gem != null)
                 {
                     sptEquip.gameObject.SetActive(_info.gem.equipedCardSid != 0);

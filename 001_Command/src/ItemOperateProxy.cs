@@ -1,12 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
-using Holoville.HOTween.Plugins.Core;
-using Holoville.HOTween.Plugins;
-using UMA;
-using UMA.CharacterSystem;
 
 /// <summary>
 /// Holds one detail panel; SetData must run before any button handler, since every handler reads
@@ -126,7 +120,7 @@ public class ItemOperateProxy
         }
     }
     private void OnUseClick() {
-        if (selectItemProxy.itemData.ItemType != PrizeType.TYPE_ITEM)
+        if (selectItemProxy.itemData.ItemType != PrizeType.Item)
         {
             return;
         }
@@ -237,7 +231,7 @@ public class ItemOperateProxy
     }
     private void OnUseTogtherClick() 
     {
-        if (selectItemProxy.itemData.ItemType != PrizeType.TYPE_ITEM)
+        if (selectItemProxy.itemData.ItemType != PrizeType.Item)
         {
             return;
         }
@@ -319,7 +313,7 @@ public class ItemOperateProxy
     {
         switch (selectItemProxy.itemData.ItemType)
         {
-            case PrizeType.TYPE_EQUIPMENT:
+            case PrizeType.Equip:
             case PrizeType.TYPE_EQUIPMENT_GEM:
                 {
                     DefaultOpen.OpenEquipWindow();
@@ -329,7 +323,7 @@ public class ItemOperateProxy
     }
     private void OnEquipFateClick()
     {
-        if (selectItemProxy.itemData.ItemType != PrizeType.TYPE_EQUIPMENT)
+        if (selectItemProxy.itemData.ItemType != PrizeType.Equip)
         {
             return;
         }
@@ -364,7 +358,7 @@ public class ItemOperateProxy
 
         switch (rewardSturct.ItemType)
         {
-            case PrizeType.TYPE_EQUIPMENT:
+            case PrizeType.Equip:
                 {
                     btnEquip.gameObject.SetActive(true);
                     btnEquipFate.gameObject.SetActive(true);
@@ -401,7 +395,7 @@ public class ItemOperateProxy
                     btnMerge.enabled = true;
                     break;
                 }
-            case PrizeType.TYPE_RUNE:
+            case PrizeType.Rune:
                 {
                     RefRune refRune = RefRune.GetRef(rewardSturct.ItemID);
                     if (refRune == null)
@@ -416,7 +410,7 @@ public class ItemOperateProxy
                     btnGetWay.gameObject.SetActive(true);
                     break;
                 }
-            case PrizeType.TYPE_ITEM:
+            case PrizeType.Item:
                 {
                     RefItem refItem = RefItem.GetRefItem(rewardSturct.ItemID);
                     if (refItem == null)
@@ -499,7 +493,7 @@ public class ItemOperateProxy
             for (int j = 0; j < refReward.ItemList.Count; j++)
             {
                 RefUniformItem uniformItem = RefUniformItem.GetRef(refReward.ItemList[j]);
-                if (uniformItem.ItemType == PrizeType.TYPE_EQUIPMENT)
+                if (uniformItem.ItemType == PrizeType.Equip)
                     return true;
             }
         }

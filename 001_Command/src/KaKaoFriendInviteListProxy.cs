@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using c2g;
 
 /// <summary>
 /// Invite tab: the contact list, the invite count and four reward buttons, each mapped to reward

@@ -98,12 +98,12 @@ public class KaKaoFriendListProxy : SubWindow
         kakaoAddEnergeLabel = _parent.GetChildControl<UILabel>("Spt_Enargy/Lbl_AddEffect");
         NGUITools.SetActive(kakaoAddEnergeLabel.gameObject, false);
         // These registrations let manager-side updates refresh this window without it polling.
-        WinMsg.RegisterMsg(WinMsgType.UpdateFriendInfo, OnUpdateFriendInfo);
-        WinMsg.RegisterMsg(WinMsgType.RefreshOneKeySend, OnRefreshOneKeySend);
-        WinMsg.RegisterMsg(WinMsgType.ReceiveAllFriendGift, OnReceiveAllFriendGift);
-        WinMsg.RegisterMsg(WinMsgType.ReceiveFriendGift, OnReceiveFriendGift);
-        WinMsg.RegisterMsg(WinMsgType.RefreshGivePhysicalNum, RefreshGivePhysicalNum);
-        WinMsg.RegisterMsg(WinMsgType.RefreshKaKaoFriendList, OnRefresh);
+        WinMsg.RegisterMsg(WinMsgType.UpdateKaKaoFriendInfo, OnUpdateFriendInfo);
+        WinMsg.RegisterMsg(WinMsgType.UpdataKaKaoOneKeySendButton, OnRefreshOneKeySend);
+        WinMsg.RegisterMsg(WinMsgType.UpdataKakaoOnReceiveAllFriendGift, OnReceiveAllFriendGift);
+        WinMsg.RegisterMsg(WinMsgType.UpdataKakaoOnReceiveFriendGift, OnReceiveFriendGift);
+        WinMsg.RegisterMsg(WinMsgType.UpdataKakaoOnRefreshGivePhysicalNum, RefreshGivePhysicalNum);
+        WinMsg.RegisterMsg(WinMsgType.UpdataKakaoOnFriendListRefresh, OnRefresh);
     }
     #endregion 初始化
 

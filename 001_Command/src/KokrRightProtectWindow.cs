@@ -1,7 +1,4 @@
 using UnityEngine;
-using GCGame.Table;
-using ProtoTable;
-using Kopio.JsonContracts;
 
 public class KokrRightProtectWindow : BaseWindowWrapper<KokrRightProtectWindow>
 {

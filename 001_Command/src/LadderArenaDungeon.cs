@@ -18,7 +18,7 @@ public class LadderArenaDungeon : ArenaDungeon
 
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.COMBAT_BEGIN, OnBeginFight);
+        Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
         // The winner id and the winner server must both match the local player for a win.
         if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id &&
             Singleton<ArenaCombatMgr>.Instance.winnerServerId == Singleton<LoginMgr>.Instance.selectServer)

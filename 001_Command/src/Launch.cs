@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using Engine.Utility;
 using UnityEngine;
+using c2g;
 
 /// <summary>
 /// Persistent bootstrap: Awake starts the engine, sessions and timers; Init then loads data and
@@ -12,7 +13,7 @@ using UnityEngine;
 public class Launch : MonoBehaviour
 {
     public bool unitTest;
-    public GameStage firstStage = GameStage.eLogin;
+    public GameStage firstStage = GameStage.Login;
 
     public static List<EventDelegate> OnClickReturn = new List<EventDelegate>();
 
@@ -294,7 +295,7 @@ public class Launch : MonoBehaviour
         else
         {
             PluginSingleton<CrystalNotify>.Instance.ClearNotification();
-            WinMsg.SendMsg(WinMsgType.WIN_APPLICATION_PAUSE);
+            WinMsg.SendMsg(WinMsgType.ApplicationPauseFalse);
         }
     }
 
@@ -334,7 +335,7 @@ public class Launch : MonoBehaviour
 
     public void CenterHeartbeat()
     {
-        MJSession.Send(make_AFFFD_HeartBeat.Make());
+        MJSession.Send(c2a.make_AFFFD_HeartBeat.Make());
     }
 
     public void GameHeartbeat()

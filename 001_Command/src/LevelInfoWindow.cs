@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using CrystalNetClient;
 using UnityEngine;
 using c2g;
-using g2c;
 using Object = UnityEngine.Object;
 
 public class LevelInfoWindow : BaseWindowWrapper<LevelInfoWindow>

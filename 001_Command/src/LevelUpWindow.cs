@@ -142,7 +142,7 @@ public class LevelUpWindow : BaseWindowWrapper<LevelUpWindow>
         OnCloseCallBack.Clear();
         if (Singleton<StageMgr>.Instance.GameScene == GameStage.NightmareSelectTeam)
         {
-            Send.SendMsg(SendType.CHANGE_STAGE_BACK, new System.Action(DefaultOpen.OpenMainWindow));
+            Send.SendMsg(SendType.ReturnCity, new System.Action(DefaultOpen.OpenMainWindow));
         }
         else if (!MainWindow.instance.hasOpen)
         {

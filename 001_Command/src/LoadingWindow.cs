@@ -50,7 +50,7 @@ public class LoadingWindow : BaseWindowWrapper<LoadingWindow>
         // Each open starts the progress display at 0% and the bar at 0.
         lblProgress.text = 0 + "%";
         sldProgress.value = 0;
-        WinMsg.RegisterMsg(WinMsgType.LOADING_PROGRESS, OnUpdateProgress);
+        WinMsg.RegisterMsg(WinMsgType.UpdateLoadingProgress, OnUpdateProgress);
     }
     protected override void OnPreClose()
     {
@@ -64,7 +64,7 @@ public class LoadingWindow : BaseWindowWrapper<LoadingWindow>
     protected override void OnClose()
     {
         base.OnClose();
-        WinMsg.UnregisterMsg(WinMsgType.LOADING_PROGRESS, OnUpdateProgress);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateLoadingProgress, OnUpdateProgress);
     }
 
     void OnUpdateProgress(object[] _objs)
@@ -88,7 +88,7 @@ public class LoadingWindow : BaseWindowWrapper<LoadingWindow>
         // its effect, with no progress bar or artwork.
         if ((_out == GameStage.Play && _enter == GameStage.Bush)
             || (_enter == GameStage.Play && _out == GameStage.Bush)
-            || (_enter == GameStage.Battle && _out == GameStage.Battle))
+            || (_enter == GameStage.Combat && _out == GameStage.Combat))
         {
             sldProgress.gameObject.SetActive(false);
             loadingTexture.gameObject.SetActive(false);
@@ -104,7 +104,7 @@ public class LoadingWindow : BaseWindowWrapper<LoadingWindow>
         if (_enter != GameStage.GameStage_Role && _enter != GameStage.LobbyMap)
         {
             // The progress bar shows only when the stage being loaded is battle or ready.
-            sldProgress.gameObject.SetActive(Singleton<StageMgr>.Instance.toGameStage == GameStage.Battle
+            sldProgress.gameObject.SetActive(Singleton<StageMgr>.Instance.toGameStage == GameStage.Combat
                 || Singleton<StageMgr>.Instance.toGameStage == GameStage.Ready);
             loadingTexture.gameObject.SetActive(true);
             guildLoading.SetActive(false);

@@ -12,20 +12,20 @@ public class LocalAssetHandleMgr : Singleton<LocalAssetHandleMgr>
     /// </summary>
     public void Init()
     {
-        Send.RegisterMsg(SendType.LOCAL_ASSET_MGR_ADD_ANIM_EVENT, OnAddAnimEventRec);
-        Send.RegisterMsg(SendType.LOCAL_ASSET_MGR_EFFECT_CTRL_HANDLE, OnEffectCtrlHandle);
-        Send.RegisterMsg(SendType.LOCAL_ASSET_MGR_PARTICLE_SYSTEM_LIST_HANDLE, OnParticleSystemListHandle);
-        Send.RegisterMsg(SendType.LOCAL_ASSET_MGR_PARTICLE_SYSTEM_LIST_DELAY_HANDLE, OnDelayParticleSystemHandle);
-        Send.RegisterMsg(SendType.LOCAL_ASSET_MGR_CHANGE_AUDIO_SOURCE, OnChangeAudioSource);
+        Send.RegisterMsg(SendType.AddAnimEventRec, OnAddAnimEventRec);
+        Send.RegisterMsg(SendType.EffectCtrlHandle, OnEffectCtrlHandle);
+        Send.RegisterMsg(SendType.ParticleSystemListHandle, OnParticleSystemListHandle);
+        Send.RegisterMsg(SendType.DelayParticleSystemHandle, OnDelayParticleSystemHandle);
+        Send.RegisterMsg(SendType.ChangeAudioSource, OnChangeAudioSource);
     }
 
     public void Clear()
     {
-        Send.UnregisterMsg(SendType.LOCAL_ASSET_MGR_ADD_ANIM_EVENT, OnAddAnimEventRec);
-        Send.UnregisterMsg(SendType.LOCAL_ASSET_MGR_EFFECT_CTRL_HANDLE, OnEffectCtrlHandle);
-        Send.UnregisterMsg(SendType.LOCAL_ASSET_MGR_PARTICLE_SYSTEM_LIST_HANDLE, OnParticleSystemListHandle);
-        Send.UnregisterMsg(SendType.LOCAL_ASSET_MGR_PARTICLE_SYSTEM_LIST_DELAY_HANDLE, OnDelayParticleSystemHandle);
-        Send.UnregisterMsg(SendType.LOCAL_ASSET_MGR_CHANGE_AUDIO_SOURCE, OnChangeAudioSource);
+        Send.UnregisterMsg(SendType.AddAnimEventRec, OnAddAnimEventRec);
+        Send.UnregisterMsg(SendType.EffectCtrlHandle, OnEffectCtrlHandle);
+        Send.UnregisterMsg(SendType.ParticleSystemListHandle, OnParticleSystemListHandle);
+        Send.UnregisterMsg(SendType.DelayParticleSystemHandle, OnDelayParticleSystemHandle);
+        Send.UnregisterMsg(SendType.ChangeAudioSource, OnChangeAudioSource);
     }
 
     void OnAddAnimEventRec(object[] _objs)

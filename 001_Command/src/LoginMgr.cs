@@ -69,12 +69,12 @@ public class LoginMgr : Singleton<LoginMgr>
 		}
 		// Either way the list can also arrive as a WebGetServerList window message, which rebuilds
 		// it from ThirdServerListMgr.
-		WinMsg.RegisterMsg(WinMsgType.WebGetServerList, new BroadcastCallBack(this.OnGetSeverListFromThirdPlatForm));
+		WinMsg.RegisterMsg(WinMsgType.GetSeverListFromThirdPlatForm, new BroadcastCallBack(this.OnGetSeverListFromThirdPlatForm));
 	}
 
 	public void Clear()
 	{
-		WinMsg.RegisterMsg(WinMsgType.WebGetServerList, new BroadcastCallBack(this.OnGetSeverListFromThirdPlatForm));
+		WinMsg.RegisterMsg(WinMsgType.GetSeverListFromThirdPlatForm, new BroadcastCallBack(this.OnGetSeverListFromThirdPlatForm));
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(1, 0x51, new ProtolHandler.NetMessageHandler(this.OnKickout));
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 0, new ProtolHandler.NetMessageHandler(this.EnterGameResult));
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(241, 0, new ProtolHandler.NetMessageHandler(this.OnGetSeverListResult));
@@ -230,7 +230,7 @@ public class LoginMgr : Singleton<LoginMgr>
 		EventDelegate.Add(socketErrorList, new EventDelegate.Callback(LoginMgr.OnDebugLoginSocketError), true);
 		EventDelegate.Add(Launch.session.onConnectCallback, delegate
 		{
-			Launch.session.Send(make_C0153_DebugLogin.Make(DebugNet.Force_UserName, DebugNet.Force_Pid, DebugNet.Force_LoginPsw, string.Empty));
+			Launch.session.Send(c2g.make_C0153_DebugLogin.Make(DebugNet.Force_UserName, DebugNet.Force_Pid, DebugNet.Force_LoginPsw, string.Empty));
 		}, true);
 		Launch.session.domainName = Force_ServerIP;
 		Launch.session.port = Force_ServerPort;
@@ -249,7 +249,7 @@ public class LoginMgr : Singleton<LoginMgr>
 	public void AccountRemove()
 	{
 		string deviceUniqueIdentifier = PluginSingleton<ThirdPlatformMgr>.Instance.GetDeviceUniqueIdentifier();
-		Launch.MJSession.Send(make_Af153_AccountRemove.Make(deviceUniqueIdentifier, Singleton<Account_FastLogin>.Instance.GetPlatformName()));
+		Launch.MJSession.Send(c2a.make_Af153_AccountRemove.Make(deviceUniqueIdentifier, Singleton<Account_FastLogin>.Instance.GetPlatformName()));
 	}
 
 	public ServerInfo GetServerInfo(int id)
@@ -609,7 +609,7 @@ public class LoginMgr : Singleton<LoginMgr>
 	{
 		string version = Config.GetConfig("Config").version;
 		// The _version argument is ignored; the configured version is sent instead.
-		Launch.session.Send(make_C0200_EnterGame.Make(_username, _uid, _sessionCode, _denvo, _os, _platform, version, _device, this.selectServer));
+		Launch.session.Send(c2g.make_C0200_EnterGame.Make(_username, _uid, _sessionCode, _denvo, _os, _platform, version, _device, this.selectServer));
 	}
 
 	public void EnterGame()
@@ -619,13 +619,13 @@ public class LoginMgr : Singleton<LoginMgr>
 
 	public void Send_RequireSeverList()
 	{
-		Launch.MJSession.Send(make_Af100_ServerList.Make());
+		Launch.MJSession.Send(c2a.make_Af100_ServerList.Make());
 	}
 
 	public void Send_AccountMoveIn(string _password)
 	{
 		string deviceUniqueIdentifier = PluginSingleton<ThirdPlatformMgr>.Instance.GetDeviceUniqueIdentifier();
-		Launch.MJSession.Send(make_Af152_AccountMoveIn.Make(LocalSave.GetString("TestAcount") + deviceUniqueIdentifier, _password));
+		Launch.MJSession.Send(c2a.make_Af152_AccountMoveIn.Make(LocalSave.GetString("TestAcount") + deviceUniqueIdentifier, _password));
 	}
 
 	public string GetServerName(int serverId)

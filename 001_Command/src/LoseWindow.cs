@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DeltaTime;
 using Logic;
-using Config;
 
 public class LoseWindow : BaseWindowWrapper<LoseWindow> {
     public UIButton btn_Return;
@@ -192,29 +191,29 @@ public class LoseWindow : BaseWindowWrapper<LoseWindow> {
             // Each dungeon type cancels the battle and reopens its own preparation window as the
             // callback; the arena does nothing, and an unknown type is only logged.
             case Logic.DungeonType.Plot:
-                Logic.Send.SendMsg(SendType.CancelBattle, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
+                Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
                 break;
             case Logic.DungeonType.Crusade:
-                Logic.Send.SendMsg(SendType.CancelBattle, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
+                Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
                 break;
             case Logic.DungeonType.ClimbingTower:
                 if (Logic.Singleton<Logic.CombatMgr>.Instance.isEndless)
                 {
-                    Logic.Send.SendMsg(SendType.CancelBattle, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareWindow>});
+                    Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareWindow>});
                 }
                 else
                 {
-                    Logic.Send.SendMsg(SendType.CancelBattle, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareEnWindow> });
+                    Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareEnWindow> });
                 }
 				break;
 			case Logic.DungeonType.ChampionShip:
-                    Logic.Send.SendMsg(SendType.CancelBattle, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
+                    Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
                 break;
             case Logic.DungeonType.TimeDimension:
-                Logic.Send.SendMsg(SendType.CancelBattle, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>});
+                Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>});
 				break;
 			case Logic.DungeonType.CarnivalBattle:
-                    Logic.Send.SendMsg(SendType.CancelBattle, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<TDStealWindow>});
+                    Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<TDStealWindow>});
 				break;
             case Logic.DungeonType.Arene:
                 break;

@@ -2,8 +2,6 @@ using c2g;
 using core;
 using core.ProtoEnum;
 using CrystalNetClient;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -62,7 +60,7 @@ public class LotteryMgr : Singleton<LotteryMgr>
 		/// Rebuilds every field from the packet except the element fields, which this method never
 		/// assigns and so keep their earlier values.
 		/// </summary>
-		public void SetData(RandomCardInfo.data _data)
+		public void SetData(core.RandomCardInfo.data _data)
 		{
 			alreadyGoldFree = _data.goldFreeDraw;
 			// Server sends seconds left, not an end time, so the deadline drifts by however long

@@ -26,7 +26,7 @@ public class MailInfo
     public bool isRecvEnergy;
     public List<RewardStruct> rewardList = new List<RewardStruct>();
 
-    public MailInfo(MailInfo.data data)
+    public MailInfo(core.MailInfo.data data)
     {
         sId = data.sId;
         mailId = data.mailId;
@@ -161,7 +161,7 @@ public class MailInfo
         for (int i = 0; i < count; i++)
         {
             RewardStruct reward = rewardList[i];
-            if (reward.ItemType == PrizeType.PT_CARD)
+            if (reward.ItemType == PrizeType.Card)
             {
                 return true;
             }
@@ -178,7 +178,7 @@ public class MailInfo
         for (int i = 0; i < rewardList.Count; i++)
         {
             RewardStruct reward = rewardList[i];
-            if (reward.ItemType == PrizeType.PT_EQUIP)
+            if (reward.ItemType == PrizeType.Equip)
             {
                 return true;
             }

@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 using c2g;
 using core;
-using VellaTroClient;
+using CrystalNetClient;
 using UnityEngine;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Client-side mail cache keyed by server id (sId); every network handler below rewrites it and
@@ -60,12 +61,12 @@ public class MailMgr : Singleton<MailMgr>
     {
         mailInfoList.Clear();
         S_LoadMailList.data loadMailList = _packet.GetPacketData<S_LoadMailList.data>();
-        foreach (MailInfo.data mailData in loadMailList.mailList)
+        foreach (core.MailInfo.data mailData in loadMailList.mailList)
         {
             MailInfo mailInfo = new MailInfo(mailData);
             mailInfoList.Add(mailInfo.sId, mailInfo);
         }
-        WinMsg.SendMsg(WinMsgType.MailInfoGetList);
+        WinMsg.SendMsg(WinMsgType.UpdateMailCount);
     }
 
     /// <summary>
@@ -83,7 +84,7 @@ public class MailMgr : Singleton<MailMgr>
         {
             mailInfoList.Add(mail.sId, mail);
         }
-        WinMsg.SendMsg(WinMsgType.MailInfoGetList);
+        WinMsg.SendMsg(WinMsgType.UpdateMailCount);
     }
 
     void OnAddCustomMail(NetworkPacket _packet)
@@ -93,7 +94,7 @@ public class MailMgr : Singleton<MailMgr>
         // Unlike OnAddMail this uses Add, so a custom mail whose sId is already cached throws
         // ArgumentException.
         mailInfoList.Add(mail.sId, mail);
-        WinMsg.SendMsg(WinMsgType.MailInfoGetList);
+        WinMsg.SendMsg(WinMsgType.UpdateMailCount);
     }
 
     /// <summary>
@@ -120,7 +121,7 @@ public class MailMgr : Singleton<MailMgr>
         // mail is null when the sId was unknown, hence the null check before the title test.
         if (mail != null && "First Recharge Pack".Equals(mail.titleId))
             PluginSingleton<ThirdPlatformMgr>.Instance.statisticalInterface("14");
-        WinMsg.SendMsg(WinMsgType.MailInfoGetList);
+        WinMsg.SendMsg(WinMsgType.UpdateMailCount);
     }
 
     void OnUpdateMail(NetworkPacket _packet)
@@ -131,7 +132,7 @@ public class MailMgr : Singleton<MailMgr>
         {
             mailInfoList.Remove(updateMail.sId);
         }
-        WinMsg.SendMsg(WinMsgType.MailInfoGetList);
+        WinMsg.SendMsg(WinMsgType.UpdateMailCount);
     }
 
     /// <summary>
@@ -165,7 +166,7 @@ public class MailMgr : Singleton<MailMgr>
         // MailPickAll is sent before the list refresh, even when no sId matched and the reward
         // list is empty.
         WinMsg.SendMsg(WinMsgType.MailPickAll, rewardInfo);
-        WinMsg.SendMsg(WinMsgType.MailInfoGetList);
+        WinMsg.SendMsg(WinMsgType.UpdateMailCount);
     }
     void OnFacebookMailSendEnergy(NetworkPacket _packet)
     {
@@ -175,7 +176,7 @@ public class MailMgr : Singleton<MailMgr>
             Debug.Log("OnFacebookMailSendEnergy");
             GameMessage.ShowMessage("FacebookMailSendEnergySuccess");
         }
-        WinMsg.SendMsg(WinMsgType.MailInfoGetList);
+        WinMsg.SendMsg(WinMsgType.UpdateMailCount);
     }
 
     void OnFacebookMailRecvEnergy(NetworkPacket _packet)
@@ -185,7 +186,7 @@ public class MailMgr : Singleton<MailMgr>
         {
             GameMessage.ShowMessage("rgySuccess", sendEnergy.recvEnergy);
         }
-        WinMsg.SendMsg(WinMsgType.MailInfoGetList);
+        WinMsg.SendMsg(WinMsgType.UpdateMailCount);
     }
 
     public void Send_LoadMailList()

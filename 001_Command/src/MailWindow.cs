@@ -5,7 +5,7 @@ using UnityEngine;
 using crystal;
 using c2g;
 using core;
-using RefTable;
+using ProtoEnum = core.ProtoEnum;
 
 public class MailWindow : BaseWindowWrapper<MailWindow>
 {

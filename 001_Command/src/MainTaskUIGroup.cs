@@ -215,7 +215,7 @@ public class MainTaskUIGroup : UIGroup
         bool bGo = CheckMainTaskHasGoto(data);
         lbl_Now.gameObject.SetActive(data.indexState == TaskStateType.NOREACH);
         btn_Go.gameObject.SetActive(data.indexState == TaskStateType.NOREACH && bGo);      // 可前往
-        btn_Get.gameObject.SetActive(data.indexState == TaskStateType.REACH);
+        btn_Get.gameObject.SetActive(data.indexState == TaskStateType.Reach);
 
         int tableSortId = 1;
         // 消失（已完成的次序更靠后）
@@ -231,7 +231,7 @@ public class MainTaskUIGroup : UIGroup
                     }
                     break;
                 }
-            case TaskStateType.REACH:
+            case TaskStateType.Reach:
                 {
                     // EventDelegate.Set replaces any earlier handler, so repeated SetData calls
                     // bind only the latest data.
@@ -278,11 +278,11 @@ public class MainTaskUIGroup : UIGroup
                 RewardStruct rs = null;
                 if (cardInfo.cardData.IsAwaken)
                 {
-                    rs = new RewardStruct(PrizeType.PRIZE_CARD, cardInfo.cardData.ConnectionID, 1);
+                    rs = new RewardStruct(PrizeType.Card, cardInfo.cardData.ConnectionID, 1);
                 }
                 else
                 {
-                    rs = new RewardStruct(PrizeType.PRIZE_CARD, cardInfo.cardData.ID, 1);
+                    rs = new RewardStruct(PrizeType.Card, cardInfo.cardData.ID, 1);
                 }
                 List<RewardStruct> list = new List<RewardStruct>();
                 list.Add(rs);

@@ -232,7 +232,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		rankButton = uiPrefab.GetChildControl<UIButton>("Btn_Rank");
 		lblRankRedFlag = uiPrefab.GetChildControl<UILabel>("Btn_Rank/Lbl_Tag");
 		EventDelegate.Add(rankButton.onClick, () => BaseWindowWrapper<AllRankWindow>.instance.OpenWindow(UnlockType.UT_AllRank));
-		WinMsg.RegisterMsg(WinMsgType.WM_WindowClose, OnWindowClose);
+		WinMsg.RegisterMsg(WinMsgType.WindowClose, OnWindowClose);
 		if (PluginSingleton<VersionMgr>.Instance.ruLocalTimeShow)
 		{
 			localTime = uiPrefab.GetChildControl<UILabelEx>("Lbl_Time");
@@ -342,22 +342,22 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 			OnTimeMsg.RegisterMsg(OnTimeMsgType.FIVE_SECOND, ShowActNotice);
 		}
 		WinMsg.RegisterMsg(WinMsgType.WM_UnlockFunction, OnUpdateChallengeCount);
-		WinMsg.RegisterMsg(WinMsgType.WM_Task, OnUpdateTaskCount);
-		WinMsg.RegisterMsg(WinMsgType.WM_Item, OnUpdateItem);
-		WinMsg.RegisterMsg(WinMsgType.WM_Activity, OnUpdateActivityCount);
+		WinMsg.RegisterMsg(WinMsgType.UpdateTaskCount, OnUpdateTaskCount);
+		WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
+		WinMsg.RegisterMsg(WinMsgType.UpdateActivityCount, OnUpdateActivityCount);
 		if (PluginSingleton<VersionMgr>.Instance.jpFriendActionRemind)
 		{
 			WinMsg.RegisterMsg(WinMsgType.WM_Friend, OnUpdateFriendListCount);
 		}
 		WinMsg.RegisterMsg(WinMsgType.WM_Achivement, OnUpdateChallengeCount);
-		WinMsg.RegisterMsg(WinMsgType.WM_BossLevel, OnUpdateBossLevel);
+		WinMsg.RegisterMsg(WinMsgType.UpdateBossLevel, OnUpdateBossLevel);
 		WinMsg.RegisterMsg(WinMsgType.WM_Guide, RefreshGuideLevel);
-		WinMsg.RegisterMsg(WinMsgType.WM_RefreshChampionshipEntry, OnUpdateChampionshipEntry);
+		WinMsg.RegisterMsg(WinMsgType.UpdateChampionshipEntry, OnUpdateChampionshipEntry);
 		WinMsg.RegisterMsg(WinMsgType.WM_ChampionshipReward, OnChampionshipReward);
-		WinMsg.RegisterMsg(WinMsgType.WM_HappySeven, OnUpdateHappySeven);
-		WinMsg.RegisterMsg(WinMsgType.WM_ShopMarket, OnUpdateShopmarket);
-		WinMsg.RegisterMsg(WinMsgType.WM_VipPrivilege, OnOpenVipUpgrade);
-		WinMsg.RegisterMsg(WinMsgType.guardian, OnUpdateGuardian);
+		WinMsg.RegisterMsg(WinMsgType.UpdateHappySeven, OnUpdateHappySeven);
+		WinMsg.RegisterMsg(WinMsgType.ShopMarketUpdate, OnUpdateShopmarket);
+		WinMsg.RegisterMsg(WinMsgType.OpenVipUpgrade, OnOpenVipUpgrade);
+		WinMsg.RegisterMsg(WinMsgType.UpdataGuardianInfo, OnUpdateGuardian);
 		EventDelegate.Add(Launch.OnClickReturn, new EventDelegate.Callback(OnReturn));
 		Launch.TimerInSecond += new EventDelegate.Callback(UpdateInSecond);
 		ActivityMgr.onVUActivityIconEvent += OnVUActivityIconEvent;
@@ -438,22 +438,22 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		Launch.TimerInSecond -= new EventDelegate.Callback(UpdateInSecond);
 		ActivityMgr.onVUActivityIconEvent -= OnVUActivityIconEvent;
 		WinMsg.UnregisterMsg(WinMsgType.WM_UnlockFunction, OnUpdateChallengeCount);
-		WinMsg.UnregisterMsg(WinMsgType.WM_Task, OnUpdateTaskCount);
-		WinMsg.UnregisterMsg(WinMsgType.WM_Item, OnUpdateItem);
-		WinMsg.UnregisterMsg(WinMsgType.WM_Activity, OnUpdateActivityCount);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateTaskCount, OnUpdateTaskCount);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateActivityCount, OnUpdateActivityCount);
 		if (PluginSingleton<VersionMgr>.Instance.jpFriendActionRemind)
 		{
 			WinMsg.UnregisterMsg(WinMsgType.WM_Friend, OnUpdateFriendListCount);
 		}
 		WinMsg.UnregisterMsg(WinMsgType.WM_Achivement, OnUpdateChallengeCount);
-		WinMsg.UnregisterMsg(WinMsgType.WM_BossLevel, OnUpdateBossLevel);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateBossLevel, OnUpdateBossLevel);
 		WinMsg.UnregisterMsg(WinMsgType.WM_Guide, RefreshGuideLevel);
-		WinMsg.UnregisterMsg(WinMsgType.WM_RefreshChampionshipEntry, OnUpdateChampionshipEntry);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateChampionshipEntry, OnUpdateChampionshipEntry);
 		WinMsg.UnregisterMsg(WinMsgType.WM_ChampionshipReward, OnChampionshipReward);
-		WinMsg.UnregisterMsg(WinMsgType.WM_HappySeven, OnUpdateHappySeven);
-		WinMsg.UnregisterMsg(WinMsgType.WM_ShopMarket, OnUpdateShopmarket);
-		WinMsg.UnregisterMsg(WinMsgType.WM_VipPrivilege, OnOpenVipUpgrade);
-		WinMsg.UnregisterMsg(WinMsgType.guardian, OnUpdateGuardian);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateHappySeven, OnUpdateHappySeven);
+		WinMsg.UnregisterMsg(WinMsgType.ShopMarketUpdate, OnUpdateShopmarket);
+		WinMsg.UnregisterMsg(WinMsgType.OpenVipUpgrade, OnOpenVipUpgrade);
+		WinMsg.UnregisterMsg(WinMsgType.UpdataGuardianInfo, OnUpdateGuardian);
 		EventDelegate.Remove(Launch.OnClickReturn, new EventDelegate.Callback(OnReturn));
 		onlineRwdButtonUI.OnPreClose();
 		TimerCallBack.StopTimer("GuildLevelButton");
@@ -1046,7 +1046,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
 	public void ReturnCityMainWindow()
 	{
-		Send.SendMsg(SendType.ST_OpenCityWindow, new Action(DefaultOpen.OpenMainWindow));
+		Send.SendMsg(SendType.ReturnCity, new Action(DefaultOpen.OpenMainWindow));
 	}
 
 	public void OnSetFirstBuyBtnShow(bool _show)
@@ -1074,7 +1074,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
 	public void SendShowAppStoreWnd()
 	{
-		Launch.session.Send(make_C1050_AppStoreScoreRequest.Make());
+		Launch.session.Send(c2g.make_C1050_AppStoreScoreRequest.Make());
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(16, 80, ShowAppStoreWnd, false);
 	}
 
@@ -1115,7 +1115,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		{
 			return;
 		}
-		if (PluginSingleton<VersionMgr>.Instance.firstBuyTips && Singleton<StageMgr>.Instance.GameScene == GameStage.GS_MainCity && !FirstBuyWindow.isTipsFirstBuyToday() && BaseWindowWrapper<MainWindow>.instance.firstBtnType == FirstBtnInfo.FB_FirstBuy)
+		if (PluginSingleton<VersionMgr>.Instance.firstBuyTips && Singleton<StageMgr>.Instance.GameScene == GameStage.MainCity && !FirstBuyWindow.isTipsFirstBuyToday() && BaseWindowWrapper<MainWindow>.instance.firstBtnType == FirstBtnInfo.FB_FirstBuy)
 		{
 			BaseWindowWrapper<FirstBuyWindow>.instance.enterPoint = EnterPoint.MainWindow;
 			DefaultOpen.OpenFirstBuyWindow();

@@ -136,7 +136,7 @@ public class ManualArenaDungeon : BaseArenaDungeon
             _fightObj.commandMng.Push(new Command.Move(targetPos, 0, 0));
             _fightObj.commandMng.Push(new Command.Victory(forward));
         }
-        Send.SendMsg(SendType.PLAYER_VICTORY_NOTIFY, _playerFightObj.sid);
+        Send.SendMsg(SendType.CmdVictory, _playerFightObj.sid);
         Launch.Coroutine(ExtraHandle());
         base.VictoryHandle();
         delayTime = PluginSingleton<GeneralDefine>.Instance.ShowResultWindowTime;
@@ -150,8 +150,8 @@ public class ManualArenaDungeon : BaseArenaDungeon
         {
             if (_fightObj == null)
                 continue;
-            Send.SendMsg(SendType.OBJECT_VICTORY, _fightObj.sid);
-            Send.SendMsg(SendType.ENEMY_VICTORY_NOTIFY, _fightObj.sid);
+            Send.SendMsg(SendType.CmdVictory, _fightObj.sid);
+            Send.SendMsg(SendType.CmdVictory, _fightObj.sid);
         }
 
         // Uses EndHandle rather than base FailHandle; the defenders' victory was already announced

@@ -48,11 +48,11 @@ public class ManualArenaPorxy
 		if (isShow)
 		{
 			SetData();
-			Send.RegisterMsg(SendType.BattleTimeChange, new BroadcastCallBack(OnChangeBattleTime));
+			Send.RegisterMsg(SendType.ChangeBattleTime, new BroadcastCallBack(OnChangeBattleTime));
 		}
 		else
 		{
-			Send.UnregisterMsg(SendType.BattleTimeChange, new BroadcastCallBack(OnChangeBattleTime));
+			Send.UnregisterMsg(SendType.ChangeBattleTime, new BroadcastCallBack(OnChangeBattleTime));
 		}
 	}
 

@@ -744,7 +744,7 @@ public class MaxStarWindow : BaseWindowWrapper<MaxStarWindow>
                 var itemExpense = itemExpenses[i];
                 switch (itemExpense.ItemType)
                 {
-                    case PrizeType.ePrizeType_Card:
+                    case PrizeType.Card:
                         cardList = PluginSingleton<CardListMgr>.Instance.GetRefIDList(itemExpense.ItemID);
                         // The card being raised, and any card CardInfo.PredicateCard matches, are
                         // removed from the material count.
@@ -760,7 +760,7 @@ public class MaxStarWindow : BaseWindowWrapper<MaxStarWindow>
 
                         itemGroupList[i].SetSpendGroupValue(itemExpense.ItemType, itemExpense.ItemID, cardList.Count, cardExpense, universalCount, true);
                         break;
-                    case PrizeType.ePrizeType_Equip:
+                    case PrizeType.Equip:
                         equipList = PluginSingleton<ItemMgr>.Instance.GetConsumeEquips(itemExpense.ItemID);
                         equipExpense = itemExpense.count;
 
@@ -959,7 +959,7 @@ public class MaxStarWindow : BaseWindowWrapper<MaxStarWindow>
             // first, so only count minus universalCount copies are listed.
             if (list.Count + universalCount < cardStuff.count)
             {
-                WinMsg.SendMsg(WinMsgType.eMsgType_PrizeTypeNoEnough, new object[] { PrizeType.ePrizeType_Card, cardStuff.ItemID });
+                WinMsg.SendMsg(WinMsgType.eMsgType_PrizeTypeNoEnough, new object[] { PrizeType.Card, cardStuff.ItemID });
                 return;
             }
             else
@@ -981,7 +981,7 @@ public class MaxStarWindow : BaseWindowWrapper<MaxStarWindow>
             
             if (list.Count < equipStuff.count)
             {
-                WinMsg.SendMsg(WinMsgType.eMsgType_ItemNoEnough, new object[] { PrizeType.ePrizeType_Equip, equipStuff.ItemID });
+                WinMsg.SendMsg(WinMsgType.eMsgType_ItemNoEnough, new object[] { PrizeType.Equip, equipStuff.ItemID });
                 return;
             }
             else
@@ -1046,7 +1046,7 @@ public class MaxStarWindow : BaseWindowWrapper<MaxStarWindow>
 
         // Crystal costs are checked through the player manager; any other item uses the consume
         // count, with a message box when it is short.
-        if (costItem.ItemType == PrizeType.ePrizeType_Crystal)
+        if (costItem.ItemType == PrizeType.Crystal)
         {
             if (!PluginSingleton<PlayerInforMgr>.Instance.CheckConsumeCrystal(costItem.count, true))
                 return;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using core;
 using core.ProtoEnum;
 using UnityEngine;
+using c2g;
 
 /// <summary>
 /// 任务，成就，日常窗体
@@ -607,11 +608,11 @@ public class MissionAndAchieveWindow : BaseWindowWrapper<MissionAndAchieveWindow
         // With no bind info, the literal "1" is sent in place of a Facebook ID.
         if (PluginSingleton<PlayerInforMgr>.Instance.facebookBindInfo == null)
         {
-            Launch.session.Send(make_C1301_FacebookAccountBind.Make("1"));
+            Launch.session.Send(c2g.make_C1301_FacebookAccountBind.Make("1"));
         }
         else
         {
-            Launch.session.Send(make_C1301_FacebookAccountBind.Make(PluginSingleton<PlayerInforMgr>.Instance.facebookBindInfo.facebookID));
+            Launch.session.Send(c2g.make_C1301_FacebookAccountBind.Make(PluginSingleton<PlayerInforMgr>.Instance.facebookBindInfo.facebookID));
         }
 
         if (PluginSingleton<PlayerInforMgr>.Instance.facebookBindInfo != null)
@@ -633,7 +634,7 @@ public class MissionAndAchieveWindow : BaseWindowWrapper<MissionAndAchieveWindow
     /// </summary>
     public void C1303_FacebookOnLike ()
     {
-        Launch.session.Send(make_C1303_FacebookOnLike.Make());
+        Launch.session.Send(c2g.make_C1303_FacebookOnLike.Make());
     }
     #endregion
 

@@ -10,7 +10,7 @@ public class Mob : Actor
         Mob actor = BaseObject.Create<Mob>(_sid, _dataID);
         // Mobs share the mob layer with bosses; players and tower gates use TeamMember.
         actor.gameObject.layer = Layer.MobLayer;
-        actor.objectType = ObjectType.MOB;
+        actor.objectType = ObjectType.Mob;
 
         return actor;
     }

@@ -137,7 +137,7 @@ public class MobFightObj : BaseFightObj
                 // The lambda captures this iteration's struct copy, so the pickup later sends the
                 // amount of this drop.
                 Action action = () => { Req.SendMsg(ReqType.FightReqPickUpDropItem, info.BloodHealNum); };
-                Send.SendMsg(SendType.BattleDropItem, sid, info.BloodNum, position, action);
+                Send.SendMsg(SendType.ShowBlood, sid, info.BloodNum, position, action);
                 dropBloodList.Remove(info);
             }
         }
@@ -148,7 +148,7 @@ public class MobFightObj : BaseFightObj
             if (info.GiveEnergyHpPer >= curPercent)
             {
                 Action action = () => { Req.SendMsg(ReqType.FightReqPickUpDropEnergy, info.EnergyRecoveryNum); };
-                Send.SendMsg(SendType.BattleEnergyDropItem, sid, info.EnergyNum, position, action);
+                Send.SendMsg(SendType.ShowEnergy, sid, info.EnergyNum, position, action);
                 dropEnergyList.Remove(info);
             }
         }

@@ -135,7 +135,7 @@ public class GuardianWindow : BaseWindowWrapper<GuardianWindow>
     protected override void OnPreOpen()
     {
         base.OnPreOpen();
-        WinMsg.RegisterMsg(WinMsgType.NEW_DAYS_START, OnDailyRefreshEvent);
+        WinMsg.RegisterMsg(WinMsgType.DailyRefresh, OnDailyRefreshEvent);
         // Handlers for protocol 17 are registered on open and removed in OnPreClose with the same
         // ids, so they only receive packets while the window is open.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(17, 161, OnUpgradeGuardian);
@@ -143,8 +143,8 @@ public class GuardianWindow : BaseWindowWrapper<GuardianWindow>
         // the name from curGuardianInfo.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(17, 163, OnChangeGuardianName);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(17, 164, S11a4_SynthesisPet);
-        WinMsg.RegisterMsg(WinMsgType.UPDATE_ITEM_LIST, OnUpdateItem);
-        WinMsg.RegisterMsg(WinMsgType.UPDATE_GUARDIAN, RefreshGuardianInfo);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdataGuardianInfo, RefreshGuardianInfo);
     }
 
     protected override void OnOpen()
@@ -170,12 +170,12 @@ public class GuardianWindow : BaseWindowWrapper<GuardianWindow>
     protected override void OnPreClose()
     {
         base.OnPreClose();
-        WinMsg.UnregisterMsg(WinMsgType.NEW_DAYS_START, OnDailyRefreshEvent);
+        WinMsg.UnregisterMsg(WinMsgType.DailyRefresh, OnDailyRefreshEvent);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(17, 161, OnUpgradeGuardian);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(17, 163, OnChangeGuardianName);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(17, 164, S11a4_SynthesisPet);
-        WinMsg.UnregisterMsg(WinMsgType.UPDATE_ITEM_LIST, OnUpdateItem);
-        WinMsg.UnregisterMsg(WinMsgType.UPDATE_GUARDIAN, RefreshGuardianInfo);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdataGuardianInfo, RefreshGuardianInfo);
 
     }
 

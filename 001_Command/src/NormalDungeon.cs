@@ -225,7 +225,7 @@ public class NormalDungeon : BaseDungeon
         RefLevel refL = RefLevel.GetRefLevel(dungeonId);
         if (refL == null) return;
         if (refL.Reward == 0) return;
-        totalGold = RefReward.GetValue(refL.Reward, PrizeType.GOLD);
+        totalGold = RefReward.GetValue(refL.Reward, PrizeType.Gold);
         if (totalMonsterFactor == 0)
         {
             OneFactorGold = 0;
@@ -324,7 +324,7 @@ public class NormalDungeon : BaseDungeon
                 // Wave 0 is the opening wave, so no wave banner is shown for it.
                 if (curWave > 0)
                 {
-                    Send.SendMsg(SendType.ShowWave, curWave, totalWave);
+                    Send.SendMsg(SendType.ChangeBattleWave, curWave, totalWave);
                 }
                 foreach (RefRefreshMob temp in nextWaveList.Values)
                 {
@@ -407,7 +407,7 @@ public class NormalDungeon : BaseDungeon
             return;
         BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("CombatProtect"), () =>
         {
-            Send.SendMsg(SendType.ProcessGuideStep, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+            Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
         }, () => { UnityEngine.UnityEngineExtends.DoNothing(); }, false);
         isShowRemind = true;
     }
@@ -464,8 +464,8 @@ public class NormalDungeon : BaseDungeon
                 fightObj.ai.helpAttackTarget = false;
             }
             Singleton<ObjectControlMgr>.Instance.AddObj(fightObj, _groupType, true);
-            Send.SendMsg(SendType.BuildHella, fightObj.sid, fightObj.teamIndex, hella, _groupType);
-            Send.SendMsg(SendType.HellaBattleCreat, fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, _groupType, birthEuler);
+            Send.SendMsg(SendType.RefreshPlayerView, fightObj.sid, fightObj.teamIndex, hella, _groupType);
+            Send.SendMsg(SendType.CreatPlayer, fightObj.sid, fightObj.cardId, fightObj.teamIndex, creatPos, _groupType, birthEuler);
             PlayerExtraHandle(fightObj);
             AddCreatProgress();
             yield return null;
@@ -508,8 +508,8 @@ public class NormalDungeon : BaseDungeon
                 newPlayer.ai.helpAttackTarget = false;
             }
             Singleton<ObjectControlMgr>.Instance.AddObj(newPlayer, FightGroupType.ATTACK, true);
-            Send.SendMsg(SendType.BuildHella, newPlayer.sid, newPlayer.teamIndex, hella, FightGroupType.ATTACK);
-            Send.SendMsg(SendType.HellaBattleCreat, newPlayer.sid, newPlayer.cardId, newPlayer.teamIndex, creatPos, FightGroupType.ATTACK, birthEuler);
+            Send.SendMsg(SendType.RefreshPlayerView, newPlayer.sid, newPlayer.teamIndex, hella, FightGroupType.ATTACK);
+            Send.SendMsg(SendType.CreatPlayer, newPlayer.sid, newPlayer.cardId, newPlayer.teamIndex, creatPos, FightGroupType.ATTACK, birthEuler);
             PlayerExtraHandle(newPlayer);
         }
     }
@@ -564,7 +564,7 @@ public class NormalDungeon : BaseDungeon
         Vector3 pos1 = PluginSingleton<MobRefreshMgr>.Instance.GetPosByID(temp.DungeonID, pos);
         Vector3 euler = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(temp.DungeonID, pos);
         Singleton<ObjectControlMgr>.Instance.AddObj(mobFightObj, FightGroupType.DEFEND, true);
-        Send.SendMsg(SendType.MobCreat, mobFightObj.sid, mobFightObj.cardId, pos1, bossId == mobFightObj.cardId, euler);
+        Send.SendMsg(SendType.CreatMob, mobFightObj.sid, mobFightObj.cardId, pos1, bossId == mobFightObj.cardId, euler);
         ((MobAI)mobFightObj.ai).SetBirthPos(pos1);
         MobExtraHandle(mobFightObj);
         //记录boss和boss的生命值
@@ -754,9 +754,9 @@ public class NormalDungeon : BaseDungeon
         switch (_type)
         {
             case MonsterType.NORMAL: return PluginSingleton<GeneralDefine>.Instance.NormalMonsterFactor;
-            case MonsterType.HARD: return PluginSingleton<GeneralDefine>.Instance.HardMonsterFactor;
-            case MonsterType.ELITE: return PluginSingleton<GeneralDefine>.Instance.EliteMonsterFactor;
-            case MonsterType.BOSS: return PluginSingleton<GeneralDefine>.Instance.BossMonsterFactor;
+            case MonsterType.Hard: return PluginSingleton<GeneralDefine>.Instance.HardMonsterFactor;
+            case MonsterType.Elite: return PluginSingleton<GeneralDefine>.Instance.EliteMonsterFactor;
+            case MonsterType.Boss: return PluginSingleton<GeneralDefine>.Instance.BossMonsterFactor;
             // An unknown type is logged and scored as a normal monster.
             default: Debug.LogError("无法识别的类型:" + _type); return PluginSingleton<GeneralDefine>.Instance.NormalMonsterFactor;
         }
@@ -855,7 +855,7 @@ public class ProtectDungeon : EndlessDungeon
         Quaternion rotation = Quaternion.Euler(birthEuler);
         Vector3 creatPos = Singleton<ObjectControlMgr>.Instance.GetStandPos(centerPos, rotation, standId, PluginSingleton<GeneralDefine>.Instance.StandRadius);
         Singleton<ObjectControlMgr>.Instance.AddObj(protectFightObj, FightGroupType.ATTACK, true);
-        Send.SendMsg(SendType.HellaBattleCreat, protectFightObj.sid, protectFightObj.cardId, protectFightObj.teamIndex, creatPos, FightGroupType.ATTACK, birthEuler);
+        Send.SendMsg(SendType.CreatPlayer, protectFightObj.sid, protectFightObj.cardId, protectFightObj.teamIndex, creatPos, FightGroupType.ATTACK, birthEuler);
         // The protected unit neither acts on its own nor takes commands.
         protectFightObj.startAI = false;
         protectFightObj.revCommand = false;

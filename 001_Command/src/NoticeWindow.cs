@@ -71,7 +71,7 @@ public class NoticeWindow : BaseWindowWrapper<NoticeWindow>
     private GameObject loadingTag;
 
     List<AnnouncementGroup> activityUIList = new List<AnnouncementGroup>();
-    SysNoticeType noticeType = SysNoticeType.BeforeGame;
+    SysNoticeType noticeType = SysNoticeType.Before_Game;
 
     protected override void OnInitCfg()
     {
@@ -166,7 +166,7 @@ public class NoticeWindow : BaseWindowWrapper<NoticeWindow>
     private void OnSureBtn()
     {
         Announcement notice = null;
-        if (noticeType == SysNoticeType.BeforeGame)
+        if (noticeType == SysNoticeType.Before_Game)
             notice = PluginSingleton<VersionMgr>.Instance.notice_BeforeGame;
         else notice = PluginSingleton<VersionMgr>.Instance.notice_AfterGame;
         if (notice == null || PluginSingleton<VersionMgr>.Instance.GetSysNoticeStyle(noticeType) == SysNoticeStyle.Plain_Text)
@@ -252,14 +252,14 @@ public class NoticeWindow : BaseWindowWrapper<NoticeWindow>
         }
 
         TextNotice textNotice = null;
-        if (noticeType == SysNoticeType.BeforeGame)
+        if (noticeType == SysNoticeType.Before_Game)
             textNotice = PluginSingleton<VersionMgr>.Instance.notice_BeforeGame.txtNotice;
         else
             textNotice = PluginSingleton<VersionMgr>.Instance.notice_AfterGame.txtNotice;
 
         // The jump button needs an after-game notice, a target activity that passes the icon
         // check, and the conditions in CheckGoToBtn.
-        bool goto_show = noticeType == SysNoticeType.AfterGame && ActivityWindow.instance.CheckActivityIconSilence(textNotice.go, textNotice.loginPrizeId) && CheckGoToBtn();
+        bool goto_show = noticeType == SysNoticeType.After_Game && ActivityWindow.instance.CheckActivityIconSilence(textNotice.go, textNotice.loginPrizeId) && CheckGoToBtn();
         btnGoTo.gameObject.SetActive(goto_show);
         btnGrid.repositionNow = true;
 
@@ -306,7 +306,7 @@ public class NoticeWindow : BaseWindowWrapper<NoticeWindow>
     private void ShowNotice()
     {
         Announcement announcement = null;
-        if (noticeType == SysNoticeType.BeforeGame)
+        if (noticeType == SysNoticeType.Before_Game)
             announcement = PluginSingleton<VersionMgr>.Instance.notice_BeforeGame;
         else
             announcement = PluginSingleton<VersionMgr>.Instance.notice_AfterGame;
@@ -318,7 +318,7 @@ public class NoticeWindow : BaseWindowWrapper<NoticeWindow>
         {
             var imgAnn = announcement.imgAnnList[imgIdx];
 
-            bool goto_show = noticeType == SysNoticeType.AfterGame && ActivityWindow.instance.CheckActivityIconSilence(imgAnn.go, imgAnn.loginPrizeId) && CheckGoToBtn();
+            bool goto_show = noticeType == SysNoticeType.After_Game && ActivityWindow.instance.CheckActivityIconSilence(imgAnn.go, imgAnn.loginPrizeId) && CheckGoToBtn();
             btnGoTo.gameObject.SetActive(goto_show);
             btnGrid.repositionNow = true;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Command;
-using RenneNix;
 
 public class ObjectControlMgr : Singleton<ObjectControlMgr> 
 {
@@ -613,7 +612,7 @@ public class ObjectControlMgr : Singleton<ObjectControlMgr>
 			
 			target.startAI = false;
 			
-			Send.SendMsg(SendType.Stop, target.sid);  // 中断移动被技能
+			Send.SendMsg(SendType.CmdStopMove, target.sid);  // 中断移动被技能
 
 			// 如果此时持有命令，那么认为他已停顿，那么也暂停 持有的命令
 			if (!target.InAttack)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 public class OnlineTimeWindow : BaseWindowWrapper<OnlineTimeWindow> 
 {

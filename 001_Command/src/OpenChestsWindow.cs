@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using core;
-using core.ProtoMsg;
 
 /// <summary>
 /// Shows rewards in a grid after the drop effect ends, then reveals Confirm, Open Again and Draw

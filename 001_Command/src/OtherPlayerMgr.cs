@@ -1,5 +1,5 @@
 using c2g;
-using VellaTroClient;
+using CrystalNetClient;
 using System.Collections.Generic;
 
 public partial class OtherPlayerMgr : Singleton<OtherPlayerMgr>
@@ -20,7 +20,7 @@ public partial class OtherPlayerMgr : Singleton<OtherPlayerMgr>
     {
         // The caches are dropped on return to city and on every packet routed to
         // NeedClearOtherPlayerList, so later lookups miss and have to query again.
-        Send.RegisterMsg(SendType.BackCity, OnReturnCity);
+        Send.RegisterMsg(SendType.ReturnCity, OnReturnCity);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(6, 52, OnGetOtherPlayerInfo, true);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(6, 5, NeedClearOtherPlayerList, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(6, 17, NeedClearOtherPlayerList, false);
@@ -35,7 +35,7 @@ public partial class OtherPlayerMgr : Singleton<OtherPlayerMgr>
 
     public void Clear()
     {
-        Send.UnregisterMsg(SendType.BackCity, OnReturnCity);
+        Send.UnregisterMsg(SendType.ReturnCity, OnReturnCity);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(6, 52, OnGetOtherPlayerInfo);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(6, 5, NeedClearOtherPlayerList);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(6, 17, NeedClearOtherPlayerList);

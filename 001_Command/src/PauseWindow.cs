@@ -196,23 +196,23 @@ public class PauseWindow : BaseWindowWrapper<PauseWindow>
                 case DungeonType.SkyArenaForTD:
                     Singleton<ArenaCombatMgr>.Instance.Send_CommitTDPlunderFightResult(core.ProtoEnum.FightResult.FIGHT_LOSS, Singleton<DungeonMgr>.Instance.CurDungeon.checks,
                         (Singleton<DungeonMgr>.Instance.CurDungeon as AttackTDDungeon).GetCardHpList());
-                    Send.SendMsg(SendType.NORMAL, new Action(WindowManager.Instance.OpenRecordAndCloseAll<TDMapViewWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<TDMapViewWindow>));
                     return;
                 case DungeonType.PveTD:
                     // Forces the speed restored on close to 1, whatever it was when the pause
                     // began.
                     preGameSpeed = 1;
-                    Send.SendMsg(SendType.NORMAL, new Action(WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>));
                     return;
                 case DungeonType.BloodBattle:
-                    Send.SendMsg(SendType.NORMAL, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                     return;
                 default:
                     break;
             }
         }
         // Reached when no dungeon is active or the dungeon type did not return early.
-        Send.SendMsg(SendType.NORMAL, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+        Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
         
     }
 

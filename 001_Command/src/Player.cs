@@ -14,7 +14,7 @@ public class Player : Actor
     {
         Player actor = BaseObject.Create<Player>(_sid, _dataID);
         actor.gameObject.layer = Layer.TeamMember;
-        actor.objectType = ObjectType.PLAYER;
+        actor.objectType = ObjectType.Player;
         // The name carries the sid, e.g. sid 42 gives "Player_42"; tower gates are named the same
         // way.
         actor.gameObject.name = "Player_" + _sid;

@@ -30,7 +30,7 @@ public class PlayerAnimFSM : ActorAnimFSM
         // lambda reads it.
         toVictory = idle.to(victory, ANIM_CHANGE_DURATION);
 
-        AddStateInfo(victoryName, StateName.VICTORY, victory, () => { return toVictory.trigger; });
+        AddStateInfo(victoryName, StateName.victory, victory, () => { return toVictory.trigger; });
         // Base transitions are added after victory, so the victory state info is registered first.
         base.InitTransiTion();
     }

@@ -172,7 +172,7 @@ public class PlayerFightObj : BaseFightObj
         {
             switch (Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType)
             {
-                case DungeonType.Endless: teamType = TeamType.Endless; break;
+                case DungeonType.Endless: teamType = TeamType.EndLess; break;
                 case DungeonType.Guild: teamType = TeamType.GuildCombat; break;
                 case DungeonType.RunnyExpDungeon:
                 case DungeonType.LevelUp:
@@ -656,7 +656,7 @@ public class PlayerFightObj : BaseFightObj
         {
             case TeamType.Common: return PluginSingleton<CardTeamMgr>.Instance.normalTeam;
             case TeamType.Arena: return PluginSingleton<CardTeamMgr>.Instance.arenaTeam;
-            case TeamType.Endless: return PluginSingleton<CardTeamMgr>.Instance.endlessTeam;
+            case TeamType.EndLess: return PluginSingleton<CardTeamMgr>.Instance.endlessTeam;
             case TeamType.Guild: return PluginSingleton<CardTeamMgr>.Instance.guildTeam;
             case TeamType.HonorDiff: return PluginSingleton<CardTeamMgr>.Instance.honorAttackTeam;
             case TeamType.HonorDef: return PluginSingleton<CardTeamMgr>.Instance.honorDefenseTeam;

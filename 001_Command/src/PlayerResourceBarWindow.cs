@@ -141,8 +141,8 @@ public class PlayerResourceBarWindow : BaseWindowWrapper<PlayerResourceBarWindow
 
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(1, 204, S01cc_GetAdditionBuffList);
 
-        WinMsg.RegisterMsg(WinMsgType.MAIL, OnUpdateMailCount);
-        WinMsg.RegisterMsg(WinMsgType.SHOW_WINDOW, OnWindowOpen);
+        WinMsg.RegisterMsg(WinMsgType.UpdateMailCount, OnUpdateMailCount);
+        WinMsg.RegisterMsg(WinMsgType.WindowOpen, OnWindowOpen);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(11, 7, ChangePlayerIconBorder);
         PluginSingleton<PlayerInforMgr>.Instance.changePlayerNameEvent += OnPlayerChangeNameEvent;
         PluginSingleton<PlayerInforMgr>.Instance.changePlayerIconEvent += OnChangePlayerIconEvent;
@@ -176,8 +176,8 @@ public class PlayerResourceBarWindow : BaseWindowWrapper<PlayerResourceBarWindow
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(1, 204, S01cc_GetAdditionBuffList);
 
-        WinMsg.UnregisterMsg(WinMsgType.MAIL, OnUpdateMailCount);
-        WinMsg.UnregisterMsg(WinMsgType.SHOW_WINDOW, OnWindowOpen);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateMailCount, OnUpdateMailCount);
+        WinMsg.UnregisterMsg(WinMsgType.WindowOpen, OnWindowOpen);
         PluginSingleton<PlayerInforMgr>.Instance.changePlayerNameEvent -= OnPlayerChangeNameEvent;
         PluginSingleton<PlayerInforMgr>.Instance.changePlayerIconEvent -= OnChangePlayerIconEvent;
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(11, 7, ChangePlayerIconBorder);

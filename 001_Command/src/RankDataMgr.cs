@@ -1,6 +1,7 @@
 using core;
 using System.Collections.Generic;
 using c2g;
+using ProtoEnum = core.ProtoEnum;
 
 public class RankDataMgr : Singleton<RankDataMgr>
 {
@@ -300,7 +301,7 @@ public class RankDataMgr : Singleton<RankDataMgr>
     {
         S_AgreeStatueNote.data data = _packet.GetPacketData<S_AgreeStatueNote.data>();
         ProtoEnum.AgreeStatueNoteResult eResult = data.eResult;
-        if (eResult != ProtoEnum.AgreeStatueNoteResult.AgreeStatueNoteOk)
+        if (eResult != ProtoEnum.AgreeStatueNoteResult.greeStatueNoteResult_OK)
         {
             GameMessage.ShowMessage(data.eResult.ToString());
         }

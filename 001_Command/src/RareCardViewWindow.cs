@@ -116,7 +116,7 @@ public class RareCardViewWindow : BaseWindowWrapper<RareCardViewWindow>
         for (int i = 0; i < rewardStructList.Count; i++)
         {
             var reward = rewardStructList[i];
-            if (reward.ItemType == PrizeType.PRIZE_TYPE_CARD)
+            if (reward.ItemType == PrizeType.Card)
             {//卡牌
                 var cardData = RefCard.GetCardData(reward.ItemID);
                 // Only cards with at least two star values and a second value at or above the

@@ -106,7 +106,7 @@ public class RecyleItemData
 /// </summary>
 public class SellResultData
 {
-    public RecycleItemInfo.data itemInfo;
+    public core.RecycleItemInfo.data itemInfo;
     public Recyle_ViewType viewType;
     public Recyle_Type type;
     public List<RewardStruct> itemList = new List<RewardStruct>();
@@ -114,7 +114,7 @@ public class SellResultData
     /// Turns one server recycle result into a flat reward list; the order in which rewards are
     /// added is the order they are listed.
     /// </summary>
-    public SellResultData(RecycleItemInfo.data _itemInfo, Recyle_ViewType _viewType, Recyle_Type _type)
+    public SellResultData(core.RecycleItemInfo.data _itemInfo, Recyle_ViewType _viewType, Recyle_Type _type)
     {
         itemInfo = _itemInfo;
         viewType = _viewType;
@@ -142,13 +142,13 @@ public class SellResultData
         //碎片
         if (itemInfo.soulCrystalCount > 0)
         {
-            itemList.Add(new RewardStruct(PrizeType.PRIZE_SOUL_CRYSTAL, 0, itemInfo.soulCrystalCount));
+            itemList.Add(new RewardStruct(PrizeType.SoulCrystal, 0, itemInfo.soulCrystalCount));
         }
 
         //进化石
         if (itemInfo.evolveStoneCount > 0)
         {
-            itemList.Add(new RewardStruct(PrizeType.PRIZE_EQUIP, 100, itemInfo.evolveStoneCount));
+            itemList.Add(new RewardStruct(PrizeType.Equip, 100, itemInfo.evolveStoneCount));
         }
 
         if (itemInfo.beastSoulCount > 0)
@@ -163,14 +163,14 @@ public class SellResultData
         // uniform-item count lists below.
         for (int i = 0; i < itemInfo.runeIdList.Count; i++)
         {
-            itemList.Add(new RewardStruct(PrizeType.PRIZE_RUNE, itemInfo.runeIdList[i], itemInfo.runeCountList[i]));
+            itemList.Add(new RewardStruct(PrizeType.Rune, itemInfo.runeIdList[i], itemInfo.runeCountList[i]));
         }
         //回收获得的物品列表
         for (int i = 0; i < itemInfo.itemIdList.Count; i++)
         {
             int id = itemInfo.itemIdList[i];
             int count = itemInfo.itemCountList[i];
-            itemList.Add(new RewardStruct(PrizeType.PRIZE_EQUIP, id, count));
+            itemList.Add(new RewardStruct(PrizeType.Equip, id, count));
         }
 
         for (int i = 0; i < itemInfo.uniformItemIdList.Count; i++)

@@ -282,7 +282,7 @@ public class RecyleBreakGroup : RecyleBaseGroup
         int cost = 0;
         // If the text does not parse, the cost stays 0 and the label is shown white.
         int.TryParse(lblBreakCost.text, out cost);
-        bool isOk = ItemMgr.CheckItemCount(PrizeType.PrizeType_Gold, cost, 0, false, 0);
+        bool isOk = ItemMgr.CheckItemCount(PrizeType.Gold, cost, 0, false, 0);
         lblBreakCost.color = isOk ? Color.white : Color.red;
     }
 
@@ -295,7 +295,7 @@ public class RecyleBreakGroup : RecyleBaseGroup
         for (int i = 0; i < selectedItemsList.Count; i++)
         {
             RecyleItemData itemData = selectedItemsList[i];
-            if (itemData.item.ItemType != PrizeType.PrizeType_Equip) continue;
+            if (itemData.item.ItemType != PrizeType.Equip) continue;
             equips.Add(itemData.sid);
         }
 
@@ -319,7 +319,7 @@ public class RecyleBreakGroup : RecyleBaseGroup
         // An empty selection always passes; RefreshDetail still keeps the button off through its
         // count > 0 check.
         if (selectedItemsList.Count <= 0) return true;
-        return ItemMgr.CheckItemCount(PrizeType.PrizeType_Gold, _cost, 0, false, 0);
+        return ItemMgr.CheckItemCount(PrizeType.Gold, _cost, 0, false, 0);
     }
 
     void CancelBraakItem()

@@ -118,7 +118,7 @@ public class RecyleItemBase : UIGroup
 
         // Chip items use Sliced sprites for icon, check mark and background; all other types use
         // Simple.
-        bool chip = _recyleItemData.itemType == Recyle_ItemType.EQUIP_CHIP || _recyleItemData.itemType == Recyle_ItemType.CONSOLE_SPACE_CHIP || _recyleItemData.itemType == Recyle_ItemType.CAR_CHIP;
+        bool chip = _recyleItemData.itemType == Recyle_ItemType.EquipChip || _recyleItemData.itemType == Recyle_ItemType.CONSOLE_SPACE_CHIP || _recyleItemData.itemType == Recyle_ItemType.CAR_CHIP;
         sptIcon.type = chip ? UIBasicSprite.Type.Sliced : UIBasicSprite.Type.Simple;
         checkedSprite.type = chip ? UIBasicSprite.Type.Sliced : UIBasicSprite.Type.Simple;
         sptItemBg.type = chip ? UIBasicSprite.Type.Sliced : UIBasicSprite.Type.Simple;
@@ -128,7 +128,7 @@ public class RecyleItemBase : UIGroup
         RewardStruct rwd = null;
         switch (_recyleItemData.itemType)
         {
-            case Recyle_ItemType.CARD:
+            case Recyle_ItemType.Card:
                 sid = _recyleItemData.sid;
                 CardInfo info = PluginSingleton<CardListMgr>.Instance.GetPlayerCardInfo(sid);
                 if (info != null)
@@ -141,7 +141,7 @@ public class RecyleItemBase : UIGroup
                     SetStar(info.starLevel);
                 }
                 break;
-            case Recyle_ItemType.EQUIP:
+            case Recyle_ItemType.Equip:
                 sid = _recyleItemData.sid;
                 EquipInfo equipInfo = PluginSingleton<ItemMgr>.Instance.GetEquipInfo(sid);
                 if (equipInfo != null)
@@ -162,7 +162,7 @@ public class RecyleItemBase : UIGroup
                 }
 
                 break;
-            case Recyle_ItemType.EQUIP_CHIP:
+            case Recyle_ItemType.EquipChip:
                 lblLevel.SetActive(false);
                 SetStar(0);
                 rwd = _recyleItemData.item;
@@ -191,7 +191,7 @@ public class RecyleItemBase : UIGroup
                 RefIcon.SetSprite(sptQuality, chip ? PluginSingleton<GeneralDefine>.Instance.GetChipQualityIcon(rwd.quality) : PluginSingleton<GeneralDefine>.Instance.GetQualityIcon(rwd.quality));
 
                 break;
-            case Recyle_ItemType.GUARDIAN:
+            case Recyle_ItemType.Guardian:
                 sid = _recyleItemData.sid;
                 GuardianInfo guardianInfo = PluginSingleton<GuardianMgr>.Instance.GetGuardianInfoBySid(sid);
                 if (guardianInfo != null)

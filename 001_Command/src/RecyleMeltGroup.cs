@@ -214,7 +214,7 @@ public class RecyleMeltGroup : RecyleBaseGroup
             // 播放金钱同步
             PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 11, OnPlayerSoulStoneChange, false);
 
-            WinMsg.RegisterMsg(WinMsgType.WM_RECYLE_ADDCHIP, OnSelectChipToMelt);
+            WinMsg.RegisterMsg(WinMsgType.SelectChipToMelt, OnSelectChipToMelt);
 
             itemListView.recyleType = Recyle_Type.Melt;
             itemListView.ViewType = Recyle_ViewType.Card;
@@ -250,7 +250,7 @@ public class RecyleMeltGroup : RecyleBaseGroup
 
             PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 11, OnPlayerSoulStoneChange);
 
-            WinMsg.UnregisterMsg(WinMsgType.WM_RECYLE_ADDCHIP, OnSelectChipToMelt);
+            WinMsg.UnregisterMsg(WinMsgType.SelectChipToMelt, OnSelectChipToMelt);
 
             // Hiding the group drops the current selection and hides its pooled rows.
             meltDataList.Clear();
@@ -313,17 +313,17 @@ public class RecyleMeltGroup : RecyleBaseGroup
                     RecyleItemData itemData = meltDataList[i];
                     switch (itemData.item.ItemType)
                     {
-                        case PrizeType.PRIZE_TYPE_CARD:
+                        case PrizeType.Card:
                             cardMelt.Add(itemData.sid);
                             break;
                         case PrizeType.PRIZE_TYPE_CHIP:
                             cardChipMelt.Add(itemData.item.ItemID);
                             cardChipCount.Add(itemData.item.count);
                             break;
-                        case PrizeType.PRIZE_TYPE_ITEM:
+                        case PrizeType.Item:
                             equipMelt.Add(itemData.sid);
                             break;
-                        case PrizeType.PRIZE_TYPE_EQUIP_CHIP:
+                        case PrizeType.Equipchip:
                             equipChipMelt.Add(itemData.item.ItemID);
                             equipChipCount.Add(itemData.item.count);
                             break;

@@ -1,8 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using VellaTroClient;
+using CrystalNetClient;
 using c2g;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 
 /// <summary>

@@ -132,37 +132,37 @@ public class RecyleRecastGroup : RecyleBaseGroup
         // RefreshSelectedProductsList reads stateTable for every key in this dictionary, so adding
         // a toggle here also needs a matching stateTable entry.
         var runeObj = _parent.GetChildControl<Transform>("Reward/Tge_Rune").gameObject;
-        CardRebirthType type = CardRebirthType.REBIRTH_TYPE_RUNE;
+        CardRebirthType type = CardRebirthType.CardRebirthType_GotRune;
         var group = new ProductTypeGroup(type, runeObj);
         prodectToggleList[type] = group;
 
         var expDustObj = _parent.GetChildControl<Transform>("Reward/Tge_ExpDust").gameObject;
-        type = CardRebirthType.REBIRTH_TYPE_EXP;
+        type = CardRebirthType.CardRebirthType_GotExpDust;
         group = new ProductTypeGroup(type, expDustObj);
         prodectToggleList[type] = group;
 
         var evoObj = _parent.GetChildControl<Transform>("Reward/Tge_EvoStone").gameObject;
-        type = CardRebirthType.REBIRTH_TYPE_EVOLVESTONE;
+        type = CardRebirthType.CardRebirthType_GotEvolveStone;
         group = new ProductTypeGroup(type, evoObj);
         prodectToggleList[type] = group;
 
         var cardObj = _parent.GetChildControl<Transform>("Reward/Tge_Card").gameObject;
-        type = CardRebirthType.REBIRTH_TYPE_CARD;
+        type = CardRebirthType.CardRebirthType_GotCardCost;
         group = new ProductTypeGroup(type, cardObj);
         prodectToggleList[type] = group;
 
         var goldObj = _parent.GetChildControl<Transform>("Reward/Tge_Gold").gameObject;
-        type = CardRebirthType.REBIRTH_TYPE_GOLD;
+        type = CardRebirthType.CardRebirthType_GotSkillCostGold;
         group = new ProductTypeGroup(type, goldObj);
         prodectToggleList[type] = group;
 
         var breakObj = _parent.GetChildControl<Transform>("Reward/Tge_Breakthrough").gameObject;
-        type = CardRebirthType.REBIRTH_TYPE_BREAK;
+        type = CardRebirthType.CardRebirthType_GotSoulStone;
         group = new ProductTypeGroup(type, breakObj);
         prodectToggleList[type] = group;
 
         var beanObj = _parent.GetChildControl<Transform>("Reward/Tge_Bean").gameObject;
-        type = CardRebirthType.REBIRTH_TYPE_BEAN;
+        type = CardRebirthType.CardRebirthType_GotBean;
         group = new ProductTypeGroup(type, beanObj);
         prodectToggleList[type] = group;
     }
@@ -297,23 +297,23 @@ public class RecyleRecastGroup : RecyleBaseGroup
         }
         // A toggle is unlocked only if the card actually spent that resource. For example, the
         // card option needs the current star level to be above the card's base star level.
-        stateTable[CardRebirthType.REBIRTH_TYPE_CARD] = info.starLevel > info.cardData.StarLevel[0];
-        stateTable[CardRebirthType.REBIRTH_TYPE_RUNE] = info.GetRuneCost().Count > 0;
-        stateTable[CardRebirthType.REBIRTH_TYPE_EVOLVESTONE] = info.GetEvolveStoneCost() > 0;
-        stateTable[CardRebirthType.REBIRTH_TYPE_GOLD] = info.GetTotalUpgradeSkillCostGold() > 0;
-        stateTable[CardRebirthType.REBIRTH_TYPE_EXP] = info.GetTotalExp() > 0;
-        stateTable[CardRebirthType.REBIRTH_TYPE_BREAK] = info.GetBreakInfoCost(PrizeType.GOLD) > 0;
-        stateTable[CardRebirthType.REBIRTH_TYPE_BEAN] = info.GetBeanCost() > 0;
+        stateTable[CardRebirthType.CardRebirthType_GotCardCost] = info.starLevel > info.cardData.StarLevel[0];
+        stateTable[CardRebirthType.CardRebirthType_GotRune] = info.GetRuneCost().Count > 0;
+        stateTable[CardRebirthType.CardRebirthType_GotEvolveStone] = info.GetEvolveStoneCost() > 0;
+        stateTable[CardRebirthType.CardRebirthType_GotSkillCostGold] = info.GetTotalUpgradeSkillCostGold() > 0;
+        stateTable[CardRebirthType.CardRebirthType_GotExpDust] = info.GetTotalExp() > 0;
+        stateTable[CardRebirthType.CardRebirthType_GotSoulStone] = info.GetBreakInfoCost(PrizeType.Gold) > 0;
+        stateTable[CardRebirthType.CardRebirthType_GotBean] = info.GetBeanCost() > 0;
 
         // Every option starts selected. Locked options stay selected here but are filtered out by
         // stateTable when the request value is built.
-        selectedTypeList[CardRebirthType.REBIRTH_TYPE_CARD] = true;
-        selectedTypeList[CardRebirthType.REBIRTH_TYPE_RUNE] = true;
-        selectedTypeList[CardRebirthType.REBIRTH_TYPE_EVOLVESTONE] = true;
-        selectedTypeList[CardRebirthType.REBIRTH_TYPE_GOLD] = true;
-        selectedTypeList[CardRebirthType.REBIRTH_TYPE_EXP] = true;
-        selectedTypeList[CardRebirthType.REBIRTH_TYPE_BREAK] = true;
-        selectedTypeList[CardRebirthType.REBIRTH_TYPE_BEAN] = true;
+        selectedTypeList[CardRebirthType.CardRebirthType_GotCardCost] = true;
+        selectedTypeList[CardRebirthType.CardRebirthType_GotRune] = true;
+        selectedTypeList[CardRebirthType.CardRebirthType_GotEvolveStone] = true;
+        selectedTypeList[CardRebirthType.CardRebirthType_GotSkillCostGold] = true;
+        selectedTypeList[CardRebirthType.CardRebirthType_GotExpDust] = true;
+        selectedTypeList[CardRebirthType.CardRebirthType_GotSoulStone] = true;
+        selectedTypeList[CardRebirthType.CardRebirthType_GotBean] = true;
     }
 
     void RefreshSelectedProductsList(RecyleItemData _itemData)
@@ -393,7 +393,7 @@ public class RecyleRecastGroup : RecyleBaseGroup
 
         // Red means the player holds fewer crystals than the shown fee. This is re-run on every
         // currency change notice.
-        bool isEnough = ItemMgr.CheckItemCount(PrizeType.CRYSTAL, curcostvalue,0,false,0);
+        bool isEnough = ItemMgr.CheckItemCount(PrizeType.Crystal, curcostvalue,0,false,0);
         if (!isEnough)
         {
             lblSpand.color = Color.red;
@@ -450,7 +450,7 @@ public class RecyleRecastGroup : RecyleBaseGroup
         costCrystal += starLevelBaseCrystalCost[_cInfo.starLevel - 1];
 
         //7、升星
-        if (selectedTypeList[CardRebirthType.REBIRTH_TYPE_CARD])
+        if (selectedTypeList[CardRebirthType.CardRebirthType_GotCardCost])
         {
             int removeStarCost = 0;
 
@@ -483,7 +483,7 @@ public class RecyleRecastGroup : RecyleBaseGroup
             for (int i = 0; i < breakCostItemList.Count; i++)
             {
                 RewardStruct _reward = breakCostItemList[i];
-                if (_reward.ItemType == PrizeType.CARD)
+                if (_reward.ItemType == PrizeType.Card)
                 {
                     RefCard _cardData = RefCard.GetCardData(_reward.ItemID);
                     if (_cardData.StarLevel[0] < 4)
@@ -501,7 +501,7 @@ public class RecyleRecastGroup : RecyleBaseGroup
         }
 
         //4、符文技能价格
-        if (selectedTypeList[CardRebirthType.REBIRTH_TYPE_RUNE])
+        if (selectedTypeList[CardRebirthType.CardRebirthType_GotRune])
         {
             //每个符文的品质对应的钻石消耗量不同。用品质来乘以系数。
             int runeAmount = 0;
@@ -521,29 +521,29 @@ public class RecyleRecastGroup : RecyleBaseGroup
         }
 
         //5、升进阶石
-        if (selectedTypeList[CardRebirthType.REBIRTH_TYPE_EVOLVESTONE])
+        if (selectedTypeList[CardRebirthType.CardRebirthType_GotEvolveStone])
         {
             costCrystal += _cInfo.GetEvolveStoneCost() * evolveStoneFactor;
         }
 
         //6、升技能
-        if (selectedTypeList[CardRebirthType.REBIRTH_TYPE_GOLD])
+        if (selectedTypeList[CardRebirthType.CardRebirthType_GotSkillCostGold])
         {
             costCrystal += _cInfo.GetTotalUpgradeSkillCostGold() * upgradeSkillGoldFactor;
         }
         //8、升级
-        if (selectedTypeList[CardRebirthType.REBIRTH_TYPE_EXP])
+        if (selectedTypeList[CardRebirthType.CardRebirthType_GotExpDust])
         {
             costCrystal += _cInfo.GetTotalExp() * expFactor;
         }
 
         //9、突破
-        if (selectedTypeList[CardRebirthType.REBIRTH_TYPE_BREAK])
+        if (selectedTypeList[CardRebirthType.CardRebirthType_GotSoulStone])
         {
             //加钱的地方在卡牌升星里面 变成了突破石
         }
         //10、突破培养
-        if (selectedTypeList[CardRebirthType.REBIRTH_TYPE_BEAN])
+        if (selectedTypeList[CardRebirthType.CardRebirthType_GotBean])
         {
             costCrystal += _cInfo.GetBeanCost() * beanFactor;
         }
@@ -562,7 +562,7 @@ public class RecyleRecastGroup : RecyleBaseGroup
         for (int i = 0; i < breakCostItemList2.Count; i++)
         {
             RewardStruct _reward = breakCostItemList2[i];
-            if (_reward.ItemType == PrizeType.EVOLVE_STONE)
+            if (_reward.ItemType == PrizeType.EvolveStone)
             {
                 cost2 = evoStoneBaseCrystalCost[_reward.quality - 1] * _reward.count;
                 break;
@@ -756,7 +756,7 @@ public class RecyleRecastGroup : RecyleBaseGroup
             return;
         }
 
-        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.CRYSTAL, curCrystalCost, true))
+        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal, curCrystalCost, true))
         {
             string tip = string.Format( GameMessage.GetLang( "Recyle_Recast_Warnning_Tip" ) ,recastObj.GetName( ) , curCrystalCost );
             // Some languages need a plural word chosen from the count, so the amount is rebuilt

@@ -10,9 +10,9 @@ public class RecyleRewardGroup : ItemGroup
         if (sptSuitTag != null)
         {
             RefEquipInfo refEquip = null;
-            if (_info.ItemType == PrizeType.EQUIP)
+            if (_info.ItemType == PrizeType.Equip)
                 refEquip = RefEquipInfo.GetRefEquip(_info.ItemID);
-            else if (_info.ItemType == PrizeType.EQUIP_CHIP)
+            else if (_info.ItemType == PrizeType.Equipchip)
             {
                 RefEquipChip refEquipChip = RefEquipChip.GetRef(_info.ItemID);
                 // Assumes every equipment chip id has a chip reference entry.

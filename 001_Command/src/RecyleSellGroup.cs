@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using core;
 using c2g;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
  
 public class RecyleSellGroup : RecyleBaseGroup
 {
@@ -51,12 +52,12 @@ public class RecyleSellGroup : RecyleBaseGroup
         
         btnRecyleType[0] = _parent.GetChildControl<UIButton>("UISv_CardList/Tge_Hero");
         EventDelegate.Set(btnRecyleType[0].onClick, () => {
-            itemListView.ViewType = Recyle_ViewType.CARD;
+            itemListView.ViewType = Recyle_ViewType.Card;
             RefreshAmount(null);
         });
         btnRecyleType[1] = _parent.GetChildControl<UIButton>("UISv_CardList/Tge_Equip");
         EventDelegate.Set(btnRecyleType[1].onClick, () => {
-            itemListView.ViewType = Recyle_ViewType.EQUIP;
+            itemListView.ViewType = Recyle_ViewType.Equip;
             RefreshAmount(null);
         });
 
@@ -83,10 +84,10 @@ public class RecyleSellGroup : RecyleBaseGroup
     {
         switch (itemListView.ViewType)
         {
-            case Recyle_ViewType.CARD:
+            case Recyle_ViewType.Card:
                 ownAmountLabel.text = PluginSingleton<CardListMgr>.Instance.CardCountView();
                 break;
-            case Recyle_ViewType.EQUIP:
+            case Recyle_ViewType.Equip:
                 int curEquipCount = PluginSingleton<ItemMgr>.Instance.GetAllUnEquipedCount();
                 // The count shows green while it is at or under the equipment limit and red above
                 // it, for example "[FF0000]12[-]/10".
@@ -119,10 +120,10 @@ public class RecyleSellGroup : RecyleBaseGroup
             // responses are not handled while it is hidden.
             PluginSingleton<ProtolHandler>.Instance.RegisterHandler(MessageType.GAME, (int)G2CID.S_RecycleItem, S031a_RecycleItem, false);
             
-            itemListView.recyleType = Recyle_Type.SELL;
+            itemListView.recyleType = Recyle_Type.Sell;
             // Each time the group is shown it opens on the equipment tab, with the matching toggle
             // set to on.
-            itemListView.ViewType = Recyle_ViewType.EQUIP;
+            itemListView.ViewType = Recyle_ViewType.Equip;
             tgeItemType[1].value = true;
 
             itemListView.ItemClickEvent = OnClickItem;
@@ -323,11 +324,11 @@ public class RecyleSellGroup : RecyleBaseGroup
 
     private void OnQuickPutIn()
     {
-        if (itemListView.ViewType == Recyle_ViewType.CARD)
+        if (itemListView.ViewType == Recyle_ViewType.Card)
         {
             QuickPutInCard();
         }
-        else if (itemListView.ViewType == Recyle_ViewType.EQUIP)
+        else if (itemListView.ViewType == Recyle_ViewType.Equip)
         {
             QuickPutInEquip();
         }
@@ -532,11 +533,11 @@ public class RecyleSellGroup : RecyleBaseGroup
 			return;
 		}
 
-		RecycleItemInfo.data recyleInfo = new RecycleItemInfo.data();
+		core.RecycleItemInfo.data recyleInfo = new core.RecycleItemInfo.data();
 		recyleInfo.gold = result.gold;
         // This is stored for the end of the animation chain, which opens the reward window from
         // it.
-        sellResult = new SellResultData(recyleInfo, Recyle_ViewType.SELL_SUCCESS, Recyle_Type.SELL);
+        sellResult = new SellResultData(recyleInfo, Recyle_ViewType.SELL_SUCCESS, Recyle_Type.Sell);
 
 		baseWindow.uiWindow.StartCoroutine(PlayerEffect_Step_1());
 	}

@@ -259,7 +259,7 @@ public class RecyleSuccessWindow : BaseWindowWrapper<RecyleSuccessWindow>
             }
             else
             {
-                rsList.Add(new RewardStruct(PrizeType.EquipChip, _res.failedchip, _res.chipnum));
+                rsList.Add(new RewardStruct(PrizeType.Equipchip, _res.failedchip, _res.chipnum));
             }
         }
         Open();

@@ -1,6 +1,4 @@
 using UnityEngine;
-using BehaviorDesigner.Runtime;
-using RefDataClass;
 using UI;
 
 /// <summary>

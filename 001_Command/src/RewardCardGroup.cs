@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityHook.Library;
 
 /// <summary>
 /// Clicking a reward card opens its manual entry instead of the caller's click.

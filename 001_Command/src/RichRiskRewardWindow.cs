@@ -3,6 +3,7 @@ using core;
 using CrystalNetClient;
 using System.Collections.Generic;
 using UnityEngine;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Score-milestone reward window. Each row can be claimed alone, or all claimable rows at once with

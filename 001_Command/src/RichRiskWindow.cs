@@ -240,13 +240,13 @@ public class RichRiskWindow : BaseWindowWrapper<RichRiskWindow> {
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(23, 70, S1746_OnNodeChanged);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(23, 74, S174a_RichRiskActivityRank);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(23, 67, S1743_GetMoveInfo);
-        WinMsg.RegisterMsg(WinMsgType.OnUpdateActivityCount, this.OnUpdateActivityCount);
+        WinMsg.RegisterMsg(WinMsgType.UpdateActivityCount, this.OnUpdateActivityCount);
 
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.RichRiskBar);
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
         scoreOld = null;
         PluginSingleton<RichRiskMgr>.Instance.Send_GetMoveInfo();
-        if (PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.RichRiskRank) != IconShowType.DisAppear)
+        if (PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.RichRiskRank) != core.ProtoEnum.IconShowType.DisAppear)
         {
             PluginSingleton<ActivityMgr>.Instance.Send_C174a_RichRiskRankList();
         }
@@ -271,7 +271,7 @@ public class RichRiskWindow : BaseWindowWrapper<RichRiskWindow> {
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(23, 70, S1746_OnNodeChanged);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(23, 74, S174a_RichRiskActivityRank);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(23, 67, S1743_GetMoveInfo);
-        WinMsg.UnregisterMsg(WinMsgType.OnUpdateActivityCount, this.OnUpdateActivityCount);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateActivityCount, this.OnUpdateActivityCount);
 
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
     }
@@ -917,7 +917,7 @@ public class RichRiskWindow : BaseWindowWrapper<RichRiskWindow> {
     }
     void OnUpdateActivityCount(object[] _objs)
     {
-        btnRank.gameObject.SetActive(!(PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.RichRiskRank) == IconShowType.DisAppear));
+        btnRank.gameObject.SetActive(!(PluginSingleton<ActivityMgr>.Instance.GetIconShowType(ActivityType.RichRiskRank) == core.ProtoEnum.IconShowType.DisAppear));
     }
     public static void OpenRichRiskWindow()
     {

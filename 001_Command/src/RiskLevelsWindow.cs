@@ -116,13 +116,13 @@ public class RiskLevelsWindow : BaseWindowWrapper<RiskLevelsWindow>
         EventDelegate.Set(toggleFunction.onChange, RefreshToggle);
         vertical = uiPrefab.GetChildControl<UIPanel>("Tge_Function/PanelVertical");
         verticalGrid = uiPrefab.GetChildControl<UIGrid>("Tge_Function/PanelVertical/Function");
-        tagLabel[TagType.CULTIVATE] = uiPrefab.GetChildControl<UILabelEx>("Tge_Function/PanelVertical/Function/Btn_Cultivate/Lbl_Tag");
+        tagLabel[TagType.Cultivate] = uiPrefab.GetChildControl<UILabelEx>("Tge_Function/PanelVertical/Function/Btn_Cultivate/Lbl_Tag");
         cultivate = uiPrefab.GetChildControl<UIButton>("Tge_Function/PanelVertical/Function/Btn_Cultivate");
-        tagLabel[TagType.HERO] = uiPrefab.GetChildControl<UILabelEx>("Tge_Function/PanelVertical/Function/Btn_Hero/Lbl_Tag");
+        tagLabel[TagType.Hero] = uiPrefab.GetChildControl<UILabelEx>("Tge_Function/PanelVertical/Function/Btn_Hero/Lbl_Tag");
         buttonEquip = uiPrefab.GetChildControl<UIButton>("Tge_Function/PanelVertical/Function/Btn_Equip");
         tagLabel[TagType.EQUIPMENT] = uiPrefab.GetChildControl<UILabelEx>("Tge_Function/PanelVertical/Function/Btn_Equip/Lbl_Tag");
         buttonHero = uiPrefab.GetChildControl<UIButton>("Tge_Function/PanelVertical/Function/Btn_Hero");
-        tagLabel[TagType.TASK] = uiPrefab.GetChildControl<UILabelEx>("Tge_Function/PanelVertical/Function/Btn_Task/Lbl_Tag");
+        tagLabel[TagType.Task] = uiPrefab.GetChildControl<UILabelEx>("Tge_Function/PanelVertical/Function/Btn_Task/Lbl_Tag");
         buttonTask = uiPrefab.GetChildControl<UIButton>("Tge_Function/PanelVertical/Function/Btn_Task");
         EventDelegate.Set(cultivate.onClick, DefaultOpen.OpenUpgradeWindow);
         EventDelegate.Set(buttonHero.onClick, DefaultOpen.OpenHeroWindow);
@@ -216,8 +216,8 @@ public class RiskLevelsWindow : BaseWindowWrapper<RiskLevelsWindow>
         // The star-reward result handler is registered for the time the window is open and removed
         // in OnPreClose.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, 17, OnGetStarRewardResult, false);
-        WinMsg.RegisterMsg(WinMsgType.UPDATE_TASK_COUNT, OnUpdateTaskCount);
-        WinMsg.RegisterMsg(WinMsgType.EQUIPMENT_CHANGE, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateTaskCount, OnUpdateTaskCount);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
 
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.Hero);
@@ -256,7 +256,7 @@ public class RiskLevelsWindow : BaseWindowWrapper<RiskLevelsWindow>
         OnUpdateTaskCount(null);
 
         OnUpdateItem(null);
-        SetTag(TagType.CULTIVATE, 0);
+        SetTag(TagType.Cultivate, 0);
         SetTag(TagType.EQUIPMENT, 0);
         buttonEquip.gameObject.SetActive(PluginSingleton<UnlockFunctionMgr>.Instance.CheckUnlock(UnlockType.EQUIPMENT));
 
@@ -273,8 +273,8 @@ public class RiskLevelsWindow : BaseWindowWrapper<RiskLevelsWindow>
         hellAutoCenter.onFinished = null;
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 17, OnGetStarRewardResult);
-        WinMsg.UnregisterMsg(WinMsgType.UPDATE_TASK_COUNT, OnUpdateTaskCount);
-        WinMsg.UnregisterMsg(WinMsgType.EQUIPMENT_CHANGE, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateTaskCount, OnUpdateTaskCount);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
     }
 
@@ -891,7 +891,7 @@ public class RiskLevelsWindow : BaseWindowWrapper<RiskLevelsWindow>
         count += Singleton<TaskMgr>.Instance.GetReachCnt();
         count += Singleton<AchivementMgr>.Instance.GetReachCnt(TaskType.TYPE_AC_TASK);
         count += Singleton<AchivementMgr>.Instance.GetReachCnt(TaskType.TYPE_BOX_TASK);
-        SetTag(TagType.TASK, count);
+        SetTag(TagType.Task, count);
         RefreshToggle();
     }
 
@@ -906,17 +906,17 @@ public class RiskLevelsWindow : BaseWindowWrapper<RiskLevelsWindow>
             count++;
         if (PluginSingleton<CardTeamMgr>.Instance.normalTeam.HasCanStarLangeUp())
             count++;
-        SetTag(TagType.HERO, count);
+        SetTag(TagType.Hero, count);
     }
 
     private void RefreshCultivateTag()
     {
         int count = 0;
-        if (PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.GUARDIAN, false)
+        if (PluginSingleton<UnlockFunctionMgr>.Instance.IsReadyOrUnlock(UnlockType.Guardian, false)
             && PluginSingleton<PlayerInforMgr>.Instance.playerInfo.guardian > 0
             && !PluginSingleton<GuardianMgr>.Instance.battleGuardianInfo.IsMax())
             count++;
-        SetTag(TagType.CULTIVATE, count);
+        SetTag(TagType.Cultivate, count);
     }
 
     private void OnUpdateItem(object[] objs)

@@ -104,14 +104,14 @@ public class RuneEquipGroup : UIGroup
         {
             if (canMerge)
             {
-                state = RuneEquipState.CAN_MERGE;
+                state = RuneEquipState.CanMerge;
                 lblTip.color = Color.green;
                 RefIcon.SetSprite(sptAdd, "RuneCanInlay");
                 lblTip.text = GameMessage.GetLang("CanMerge");
             }
             else
             {
-                state = RuneEquipState.NO_RUNE;
+                state = RuneEquipState.NoRune;
                 lblTip.color = Color.gray;
                 sptAdd.enabled = false;
                 RefIcon.SetSprite(sptAdd, "RuneNotInlay");

@@ -179,7 +179,7 @@ public class RuneGetWayProxy
         this.topSelectRuneIdList.Add(_runeId);
         finalSelectRuneId = _runeId;
         SetTopRuneData();
-        RewardStruct reward = new RewardStruct(PrizeType.ePrize_Rune, _runeId, PluginSingleton<ItemMgr>.Instance.GetRuneCount(_runeId));
+        RewardStruct reward = new RewardStruct(PrizeType.Rune, _runeId, PluginSingleton<ItemMgr>.Instance.GetRuneCount(_runeId));
         SetData(reward);
     }
 
@@ -197,7 +197,7 @@ public class RuneGetWayProxy
             {
                 finalSelectRuneId = _selectRuneId;
                 SetTopRuneData();
-                RewardStruct reward = new RewardStruct(PrizeType.ePrize_Rune, _selectRuneId, PluginSingleton<ItemMgr>.Instance.GetRuneCount(_selectRuneId));
+                RewardStruct reward = new RewardStruct(PrizeType.Rune, _selectRuneId, PluginSingleton<ItemMgr>.Instance.GetRuneCount(_selectRuneId));
                 SetData(reward);
                 return;
             }
@@ -295,7 +295,7 @@ public class RuneGetWayProxy
             matProxyList[i].Show(true);
             int costRuneId = refRune.CostMaterialList[i];
             int needCount = refRune.CostCountList[i];
-            matProxyList[i].SetData(PrizeType.ePrize_Rune, refRune.CostMaterialList[i]);
+            matProxyList[i].SetData(PrizeType.Rune, refRune.CostMaterialList[i]);
             matProxyList[i].SetOnClickCall(() => { SelectRune(costRuneId); });
             int ownCount = PluginSingleton<ItemMgr>.Instance.GetRuneCount(costRuneId);
             string color;
@@ -527,7 +527,7 @@ public class TopRuneProxy
     public void SetData(int _runeId)
     {
         runeId = _runeId;
-        RefIcon.SetSprite(sptIcon, RefUniformItem.GetItemIconID(PrizeType.ePrize_Rune, runeId));
+        RefIcon.SetSprite(sptIcon, RefUniformItem.GetItemIconID(PrizeType.Rune, runeId));
     }
 
     /// <summary>

@@ -86,7 +86,7 @@ public class RuneItemWindow : BaseWindowWrapper<RuneItemWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)GmdHeader.PROTO_REQ_CMD, (int)req_cmd.PROTO_SYNTHESIS_RUNE, OnSynthesisRune);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)GmdHeader.PROTO_REQ_CMD, (int)req_cmd.PROTO_PUTON_RUNE, OnPutonRune);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)GmdHeader.PROTO_PLAYER, (int)core.player_cmd.PROTO_RESOURCE, OnPlayerMoneyChange);
-        WinMsg.RegisterMsg(WinMsgType.ON_RUNE_UPDATE, OnUpdateRuneCount);
+        WinMsg.RegisterMsg(WinMsgType.UpdateRuneCount, OnUpdateRuneCount);
     }
 
     protected override void OnClose()
@@ -96,7 +96,7 @@ public class RuneItemWindow : BaseWindowWrapper<RuneItemWindow>
         // Copied rather than kept as a reference, because SetData clears the proxy's data on the
         // next open.
         lastTopSelectRuneIdList = new List<int>(getWayProxy.topSelectRuneIdList);
-        WinMsg.UnregisterMsg(WinMsgType.ON_RUNE_UPDATE, OnUpdateRuneCount);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateRuneCount, OnUpdateRuneCount);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)GmdHeader.PROTO_PLAYER, (int)core.player_cmd.PROTO_RESOURCE, OnPlayerMoneyChange);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)GmdHeader.PROTO_REQ_CMD, (int)req_cmd.PROTO_SYNTHESIS_RUNE, OnSynthesisRune);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)GmdHeader.PROTO_REQ_CMD, (int)req_cmd.PROTO_PUTON_RUNE, OnPutonRune);
@@ -228,7 +228,7 @@ public class RuneItemWindow : BaseWindowWrapper<RuneItemWindow>
     private void SetItemData(int runeId)
     {
         int count = PluginSingleton<ItemMgr>.Instance.GetRuneCount(runeId);
-        RewardStruct r = new RewardStruct(PrizeType.RUNE, runeId, count);
+        RewardStruct r = new RewardStruct(PrizeType.Rune, runeId, count);
         itemProxy.SetData(r, false);
         // The quality color tag is closed with "[-]" so the NGUI color does not spill into later
         // text.

@@ -33,7 +33,7 @@ public class SearchDungeon : NormalDungeon
         // The health bar is shown only after the base start has finished, so it opens at the
         // carried-over value.
         yield return CoDelegator.Coroutine(base.Start());
-        Send.SendMsg(SendType.SHOW_COMBATSEARCH, curRemainHp, totalHp);
+        Send.SendMsg(SendType.ChangeRemainHp, curRemainHp, totalHp);
     }
 
     protected override void EndDungeon()
@@ -46,13 +46,13 @@ public class SearchDungeon : NormalDungeon
         base.InitMsg();
         // Every health change refreshes the search health bar. OnHpChange is unregistered in
         // ClearMsg, so these two registrations must stay paired.
-        Send.RegisterMsg(SendType.OBJECT_HP_CHANGE, OnHpChange);
+        Send.RegisterMsg(SendType.HpChange, OnHpChange);
     }
 
     protected override void ClearMsg()
     {
         base.ClearMsg();
-        Send.UnregisterMsg(SendType.OBJECT_HP_CHANGE, OnHpChange);
+        Send.UnregisterMsg(SendType.HpChange, OnHpChange);
     }
 
     /// <summary>
@@ -113,7 +113,7 @@ public class SearchDungeon : NormalDungeon
     private void OnHpChange(object[] _objs)
     {
         curRemainHp = GetRemainHp();
-        Send.SendMsg(SendType.SHOW_COMBATSEARCH, curRemainHp, totalHp);
+        Send.SendMsg(SendType.ChangeRemainHp, curRemainHp, totalHp);
     }
 
     /// <summary>

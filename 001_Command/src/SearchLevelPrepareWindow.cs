@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Linq;
-using cmd;
 
 /// <summary>
 /// Preview window for the current maze level. It pages through enemy waves, shows the boss model,

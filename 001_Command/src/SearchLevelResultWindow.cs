@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using cmd;
 using core;
 
 /// <summary>
@@ -95,12 +94,12 @@ public class SearchLevelResultWindow : BaseWindowWrapper<SearchLevelResultWindow
 
 	protected void NextLevelEvent()
 	{
-		Send.SendMsg(SendType.FIGHT_FINISH, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<SearchLevelWindow>));
+		Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<SearchLevelWindow>));
 	}
 
 	protected void OneMoreTimeEvent()
 	{
-		Send.SendMsg(SendType.FIGHT_FINISH, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+		Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
 	}
 
 	private void OnShowExp()

@@ -315,7 +315,7 @@ public class SearchLevelRewardWindow : BaseWindowWrapper<SearchLevelRewardWindow
             }
             // Paid openings require enough crystals and then an explicit confirmation showing the
             // price.
-            if (PlayerInforMgr.Instance.CheckCurrency(PrizeType.EPrizeType_CRYSTAL, crystalPrice.SearchLevelFetchTreasurePrice, true))
+            if (PlayerInforMgr.Instance.CheckCurrency(PrizeType.Crystal, crystalPrice.SearchLevelFetchTreasurePrice, true))
             {
                 BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(string.Format(GameMessage.GetLang("Search_OpenSure"), crystalPrice.SearchLevelFetchTreasurePrice), GameMessage.GetLang("Cancel"), GameMessage.GetLang("OK"),
                     UnityEngineExtends.DoNothing, () => { MazeMgr.Instance.Send_C1903_SearchLevel_FetchBigTreasure(MazeMgr.Instance.mazeInfo.lastRefID); });

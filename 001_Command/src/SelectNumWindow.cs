@@ -59,7 +59,7 @@ public class SelectNumWindow : BaseWindowWrapper<SelectNumWindow>
         {
                 meltItem = _info;
                 RewardStruct reward = meltItem.recyleItem.item;
-                if (reward.ItemType == PrizeType.CARDCHIP)
+                if (reward.ItemType == PrizeType.Cardchip)
                 {
                         RefCardChip chip = RefCardChip.GetRefCardChip(reward.ItemID);
                         if (chip != null)
@@ -67,7 +67,7 @@ public class SelectNumWindow : BaseWindowWrapper<SelectNumWindow>
                                 obtainPer = chip.SoulStone;
                         }
                 }
-                else if (reward.ItemType == PrizeType.EQUIPMENTCHIP)
+                else if (reward.ItemType == PrizeType.Equipchip)
                 {
                         RefEquipChip refChip = RefEquipChip.GetRef(reward.ItemID);
                         if (refChip != null)
@@ -75,7 +75,7 @@ public class SelectNumWindow : BaseWindowWrapper<SelectNumWindow>
                                 obtainPer = refChip.SoulStone;
                         }
                 }
-                else if (reward.ItemType == PrizeType.GUARDIANCHIP)
+                else if (reward.ItemType == PrizeType.GuardianChip)
                 {
                         RefGuardianchip chip = RefGuardianchip.GetRefGuardianchip(reward.ItemID);
                         if (chip != null)
@@ -97,8 +97,8 @@ public class SelectNumWindow : BaseWindowWrapper<SelectNumWindow>
                 }
                 else
                 {
-                        RefIcon.SetSprite(sptMoneyIcon_1, PluginSingleton<GeneralDefine>.Instance.GetCurrencyIcon(PrizeType.SOULSTONE));
-                        RefIcon.SetSprite(sptMoneyIcon_2, PluginSingleton<GeneralDefine>.Instance.GetCurrencyIcon(PrizeType.SOULSTONE));
+                        RefIcon.SetSprite(sptMoneyIcon_1, PluginSingleton<GeneralDefine>.Instance.GetCurrencyIcon(PrizeType.SoulStone));
+                        RefIcon.SetSprite(sptMoneyIcon_2, PluginSingleton<GeneralDefine>.Instance.GetCurrencyIcon(PrizeType.SoulStone));
                 }
 
                 curTotalNum = ItemMgr.GetItemCount(reward.ItemType, reward.ItemID);

@@ -87,13 +87,13 @@ public class SellMoneyWindow : BaseWindowWrapper<SellMoneyWindow>
             ItemInfo ItemInfo = this.itemInfoList[i];
             BagItemGroup rewardItem = new BagItemGroup();
             rewardItem.InitGroup(NGUITools.AddChild(this.table.gameObject, Singleton<CommonControlMgr>.Instance.PrefabItem));
-            rewardItem.SetData(new RewardStruct(PrizeType.ITEM, ItemInfo.refItem.ID, ItemInfo.count), false);
+            rewardItem.SetData(new RewardStruct(PrizeType.Item, ItemInfo.refItem.ID, ItemInfo.count), false);
             rewardItem.UseItemTips(UIWidget.Pivot.Top);
             rewardList.Add(rewardItem);
             rewards.Add(rewardItem.itemData);
             // The total is the gold from one item's reward list times its count. For example, 2
             // items giving 50 gold each add 100.
-            totalGold += RefReward.GetTotalItemNum(ItemInfo.refItem.RewardList, PrizeType.GOLD) * ItemInfo.count;
+            totalGold += RefReward.GetTotalItemNum(ItemInfo.refItem.RewardList, PrizeType.Gold) * ItemInfo.count;
         }
         this.table.Reposition();
         this.lblGold.text = totalGold.ToString();

@@ -52,7 +52,7 @@ public class ShareRewardWindow : BaseWindowWrapper<ShareRewardWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(19, 4, OnFacebookShareReward, true);
         if (PluginSingleton<VersionMgr>.Instance.enFaceBook)
         {
-            WinMsg.RegisterMsg(WinMsgType.WinMsgType_FacebookShareReward, OnSendFaceBookShare);
+            WinMsg.RegisterMsg(WinMsgType.GetfacebookShareReward, OnSendFaceBookShare);
         }
     }
 
@@ -69,7 +69,7 @@ public class ShareRewardWindow : BaseWindowWrapper<ShareRewardWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(19, 4, OnFacebookShareReward);
         if (PluginSingleton<VersionMgr>.Instance.enFaceBook)
         {
-            WinMsg.UnregisterMsg(WinMsgType.WinMsgType_FacebookShareReward, OnSendFaceBookShare);
+            WinMsg.UnregisterMsg(WinMsgType.GetfacebookShareReward, OnSendFaceBookShare);
         }
 
         // Hides the rows on close so a new list does not show the old ones.

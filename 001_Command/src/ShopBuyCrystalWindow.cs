@@ -120,8 +120,8 @@ public class ShopBuyCrystalWindow : BaseWindowWrapper<ShopBuyCrystalWindow>
         subUIPanels.Add(panel);
         EventDelegate.Set(btnVipInfo.onClick, BaseWindowWrapper<VipWindow>.Open);
 
-        rewardStruct.ItemType = PrizeType.PrizeType_Crystal;
-        rewardStruct.UniformID = (ushort)PrizeType.PrizeType_Crystal;
+        rewardStruct.ItemType = PrizeType.Crystal;
+        rewardStruct.UniformID = (ushort)PrizeType.Crystal;
         rewardStruct.ItemID = 0;
         rewardStruct.quality = RefUniformItem.GetItemQuality(rewardStruct.ItemType, rewardStruct.ItemID);
         rewardStruct.itemName = RefUniformItem.GetItemName(rewardStruct.ItemType, rewardStruct.ItemID);

@@ -1,7 +1,6 @@
 using c2g;
 using CrystalNetClient;
 using UnityEngine;
-using DataTable;
 using System.Collections.Generic;
 
 public enum MarketTab
@@ -254,7 +253,7 @@ public class ShopMarketWindow : BaseWindowWrapper<ShopMarketWindow>
         }
         else
         {
-            Send.SendMsg(SendType.CheckAnyWindowOpenedLater, new System.Action(DefaultOpen.OpenMainWindow));
+            Send.SendMsg(SendType.ReturnCity, new System.Action(DefaultOpen.OpenMainWindow));
         }
     }
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using c2g;
 using core;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
 /// <summary>
 /// 神秘商人出现界面
 /// </summary>
@@ -89,7 +90,7 @@ public class ShoperAppearWindow : BaseWindowWrapper<ShoperAppearWindow>
 	protected override void OnPreOpen()
 	{
 		base.OnPreOpen();
-		WinMsg.RegisterMsg(WinMsgType.UPDATEITEM, OnUpdateItem);
+		WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
 		EventDelegate.Add(lblRemainTime.UpdateCallBack, RefreshTime);
 		// 9 and 24 are the module and message ids of the buy reply that OnBuyStoreGoods reads.
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(9, 24, OnBuyStoreGoods);
@@ -105,7 +106,7 @@ public class ShoperAppearWindow : BaseWindowWrapper<ShoperAppearWindow>
 	protected override void OnPreClose()
 	{
 		base.OnPreClose();
-		WinMsg.UnregisterMsg(WinMsgType.UPDATEITEM, OnUpdateItem);
+		WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
 		EventDelegate.Remove(lblRemainTime.UpdateCallBack, RefreshTime);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(9, 24, OnBuyStoreGoods);
 	}
@@ -213,14 +214,14 @@ public class ShoperAppearWindow : BaseWindowWrapper<ShoperAppearWindow>
 			int needCount = -1;
 			switch (goods.item.ItemType)
 			{
-				case PrizeType.ePrizeType_CardChip:
+				case PrizeType.Cardchip:
 					RefCardChip chipRef = RefCardChip.GetRef(goods.item.ItemID);
 					if (chipRef != null)
 					{
 						needCount = chipRef.ChipCount;
 					}
 					break;
-				case PrizeType.ePrizeType_EquipChip:
+				case PrizeType.Equipchip:
 					RefEquipChip equipChipRef = RefEquipChip.GetRef(goods.item.ItemID);
 					if (equipChipRef != null)
 					{
@@ -286,7 +287,7 @@ public class ShoperAppearWindow : BaseWindowWrapper<ShoperAppearWindow>
 			GameMessage.ShowMessage("Expire");
 			return;
 		}
-		if (goods.item.ItemType == PrizeType.ePrizeType_Equip && PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(true))
+		if (goods.item.ItemType == PrizeType.Equip && PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(true))
 		{
 			return;
 		}

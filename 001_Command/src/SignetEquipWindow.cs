@@ -284,16 +284,16 @@ public class SignetEquipWindow : BaseWindowWrapper<SignetEquipWindow>
         // Handlers are added on pre-open and removed on pre-close as a pair, so a closed window
         // never receives messages or return clicks.
         EventDelegate.Add(Launch.OnClickReturn, this.OnReturn);
-        WinMsg.RegisterMsg(WinMsgType.WinMsg_SignetActivationAttr, OnSignetActivationAttr);
-        WinMsg.RegisterMsg(WinMsgType.WinMsg_GemSetting, OnGemSetting);
+        WinMsg.RegisterMsg(WinMsgType.SignetActivationAttr, OnSignetActivationAttr);
+        WinMsg.RegisterMsg(WinMsgType.GemSetting, OnGemSetting);
     }
 
     protected override void OnPreClose()
     {
         base.OnPreClose();
         EventDelegate.Remove(Launch.OnClickReturn, this.OnReturn);
-        WinMsg.UnregisterMsg(WinMsgType.WinMsg_SignetActivationAttr, OnSignetActivationAttr);
-        WinMsg.UnregisterMsg(WinMsgType.WinMsg_GemSetting, OnGemSetting);
+        WinMsg.UnregisterMsg(WinMsgType.SignetActivationAttr, OnSignetActivationAttr);
+        WinMsg.UnregisterMsg(WinMsgType.GemSetting, OnGemSetting);
     }
 
     protected override void OnOpen()
@@ -483,7 +483,7 @@ public class SignetEquipWindow : BaseWindowWrapper<SignetEquipWindow>
                 if (match)
                 {
                     AttrInfo attr = conditionList[i].attr;
-                    WinMsg.SendMsg(WinMsgType.WinMsg_SignetActivationAttr, signet, attr);
+                    WinMsg.SendMsg(WinMsgType.SignetActivationAttr, signet, attr);
                 }
             }
         }
@@ -566,7 +566,7 @@ public class SignetEquipWindow : BaseWindowWrapper<SignetEquipWindow>
         {
             return;
         }
-        DefaultOpen.OpenUpgradeWindow(UpgradeType.UT_Gem, slot.gemSid);
+        DefaultOpen.OpenUpgradeWindow(UpgradeType.Gem, slot.gemSid);
     }
 
     /// <summary>

@@ -308,7 +308,7 @@ public class SkillInfoMng
 			
 			if(_skillId == caster.extraActiveSkillId)
 			{
-				Send.SendMsg(SendType.AddExtraActiveSkillNotCount, caster.sid, caster.extraLinkSid);
+				Send.SendMsg(SendType.ShowExtraSkillEffect, caster.sid, caster.extraLinkSid);
 			}
 		}
 		
@@ -373,7 +373,7 @@ public class SkillInfoMng
 		else
 		{
 			castSkillId = _skillId;
-			Send.SendMsg(SendType.ActorAttack, caster.sid, _castTarget.sid, _attackType, skillActualInfo.attackResultInfo.result);
+			Send.SendMsg(SendType.CmdCastSkill, caster.sid, _castTarget.sid, _attackType, skillActualInfo.attackResultInfo.result);
 		}
 		
 	}
@@ -419,7 +419,7 @@ public class SkillInfoMng
 			Send.SendMsg(SendType.PlayEffect, caster.sid, attackPhase, EffectPlayType.Normal, refSkillEffect.AttackPhaseFollow);
 		}
 		
-		Send.SendMsg(SendType.ActorAttack, caster.sid, 0, _attackType, skillActualInfo.attackResultInfo.result);
+		Send.SendMsg(SendType.CmdCastSkill, caster.sid, 0, _attackType, skillActualInfo.attackResultInfo.result);
 	}
 	
 	public void CastSuccess()
@@ -533,7 +533,7 @@ public class SkillInfoMng
 				Launch.Coroutine(StartUntimeCheckHit(skillActualInfo,refSkillEffect));
 			}
 			
-			Send.SendMsg(SendType.CharacterSkillMove, caster.sid, caster.CurSpeed, skillActualInfo, onEndEvent, onCastEndEvent);
+			Send.SendMsg(SendType.CmdCharge, caster.sid, caster.CurSpeed, skillActualInfo, onEndEvent, onCastEndEvent);
 		} 
 		else if(skillActualInfo.refSkillInfo.FlySpeed == 0)
 		{
@@ -860,7 +860,7 @@ public class SkillInfoMng
 			}
 			// The first ready SelfDead skill cancels the death and revives after a delay of
 			// ConditionsParam ms.
-			Send.SendMsg(SendType.ActorDying, caster.sid, false);
+			Send.SendMsg(SendType.CmdDie, caster.sid, false);
 			skill.CanCast = false;
 			skill.lastCastTime = Time.time;
 			Launch.Coroutine(ReBirth(skill));
@@ -884,7 +884,7 @@ public class SkillInfoMng
 			caster.buffMgr.ClearAllBuff();
 			caster.InBeControlled = false;
 			
-			Send.SendMsg(SendType.ActorDying, caster.sid, true);
+			Send.SendMsg(SendType.CmdDie, caster.sid, true);
 			
 			RefSkillEffect refSkillEffect = RefSkillEffect.GetSkillEffect(_info.refSkillInfo.EffectId);
 			
@@ -1180,7 +1180,7 @@ public class SkillInfoMng
 
 	private void CreatBullet(string _prefabName, SkillActualInfo _skillActualInfo , Action _onEndEvent, Action _onHitEvent = null)
 	{
-		Send.SendMsg(SendType.ActorBullet, _prefabName, _skillActualInfo, caster.sid, _onEndEvent, _onHitEvent);
+		Send.SendMsg(SendType.CreatBullet, _prefabName, _skillActualInfo, caster.sid, _onEndEvent, _onHitEvent);
 	}
 	
 	private void CheckHit(SkillActualInfo _skillActualInfo, RefSkillEffect _refSkillEffect)
@@ -1219,7 +1219,7 @@ public class SkillInfoMng
 			int casterAddHp = (int) ( (hpPer - casterHpPer) *  caster.MaxHP );
 			caster.CurHP += casterAddHp;
 			
-			Send.SendMsg(SendType.ActorHp, caster.sid, casterAddHp, false);
+			Send.SendMsg(SendType.CmdHeal, caster.sid, casterAddHp, false);
 			
 			if(_skillActualInfo.target.IsDeath())
 			{
@@ -1240,7 +1240,7 @@ public class SkillInfoMng
 			_skillActualInfo.target.hpReducedCount += targetReducedHp;
 			_skillActualInfo.target.CurHP -= targetReducedHp;
 			
-			Send.SendMsg(SendType.TargetSufferAtk, _skillActualInfo.target.sid, attackResultInfo, false);
+			Send.SendMsg(SendType.CmdInjury, _skillActualInfo.target.sid, attackResultInfo, false);
 			
 			if(_refSkillEffect != null && _refSkillEffect.HitPhase != string.Empty)
 			{
@@ -1329,7 +1329,7 @@ public class SkillInfoMng
 					if(_skillActualInfo.target == null ||  _skillActualInfo.target.IsDeath())
 					{
 						caster.InContinuedCast = false;
-						Send.SendMsg(SendType.CastCharacterSkillStop, caster.sid);
+						Send.SendMsg(SendType.CmdCastToIdle, caster.sid);
 						StopContinuedCastHandle(_skillActualInfo);
 						yield break;
 					}
@@ -1701,7 +1701,7 @@ public class SkillInfoMng
 
         summon.skillInfoMng.AddSkillList(skillIdList, skillLvList);
 
-        Send.SendMsg(SendType.CreatActor, summon.sid, summon.cardId, summon.teamIndex, pos, caster.fightGroupType, caster.eulerAngles);
+        Send.SendMsg(SendType.CreatPlayer, summon.sid, summon.cardId, summon.teamIndex, pos, caster.fightGroupType, caster.eulerAngles);
     }
 	
 	private bool IsDamage(SettleType settleType, FightGroupType targetGroupType)
@@ -1786,7 +1786,7 @@ public class SkillInfoMng
 						case BuffType.Silence:
 							if(refBuffInfo.EffectName != string.Empty)
 							{
-								Send.SendMsg(SendType.BuffEffect, _hitTarget.sid, refBuffInfo.EffectName, refBuffInfo.EffectPos, refBuffInfo.BuffId);
+								Send.SendMsg(SendType.PlayBuffEffect, _hitTarget.sid, refBuffInfo.EffectName, refBuffInfo.EffectPos, refBuffInfo.BuffId);
 							}
 							break;
 						default:
@@ -2473,7 +2473,7 @@ public class SkillInfoMng
 		
 		if(needDraw)
 		{
-			Send.SendMsg(SendType.DrawRange, caster.sid, refSkillInfo.RangeType, castPos, castForward, castRotation,
+			Send.SendMsg(SendType.DrawSkillRange, caster.sid, refSkillInfo.RangeType, castPos, castForward, castRotation,
 			             refSkillInfo.RangeParamOne, int.Parse(refSkillInfo.RangeParamTwo));
 		}
 		

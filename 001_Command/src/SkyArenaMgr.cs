@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using core;
 using c2g;
+using ProtoEnum = core.ProtoEnum;
 
 public class SkyArenaMgr : Singleton<SkyArenaMgr>
 {

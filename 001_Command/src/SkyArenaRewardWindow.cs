@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using ccprotocol;
 using PldRole;
 using core;
 using core.ProtoEnum;

@@ -198,7 +198,7 @@ public class SkyArenaSweepWindow : BaseWindowWrapper<SkyArenaSweepWindow>
             ItemGroup item = new ItemGroup();
             // Gold goes into the bonus gold label, and every other prize type gets its own item
             // cell.
-            if ((PrizeType)prize.prizeType == PrizeType.PrizeType_Gold)
+            if ((PrizeType)prize.prizeType == PrizeType.Gold)
             {
                 extraGold.text = prize.amount.ToString();
             }

@@ -34,7 +34,7 @@ public class SoundManager : MonoBehaviour
 	/// Pool of coin-pickup sound objects, capped at maxGoldSound by PlayGoldSound.
 	/// </summary>
 	List<GameObject> goldSoundList = new List<GameObject>();
-	SoundFadeState soundFadState = SoundFadeState.None;
+	SoundFadeState soundFadState = SoundFadeState.NONE;
 
     public AudioSource audioSound_ui;//UI音效
     public AudioSource audioSound_scene;//场景音效
@@ -97,7 +97,7 @@ public class SoundManager : MonoBehaviour
 
 		switch (soundFadState)
 		{
-		case SoundFadeState.None:
+		case SoundFadeState.NONE:
 			if (null != audioMain)
 			{
 				audioMain.volume = audioMusic_Volumn;
@@ -107,10 +107,10 @@ public class SoundManager : MonoBehaviour
 				audioOther.volume = audioMusic_Volumn;
 			}
 			break;
-        case SoundFadeState.FadeIn:
+        case SoundFadeState.FADE_IN:
             UpdateMusicFadeIn();
             break;
-        case SoundFadeState.FadeOut:
+        case SoundFadeState.FADE_OUT:
             UpdateMusicFadeOut();
             break;
         default:
@@ -199,7 +199,7 @@ public class SoundManager : MonoBehaviour
 		{
             // When the fade ends the faded-in source becomes the main source.
             audioMain = audioFadeIn;
-			soundFadState = SoundFadeState.None;
+			soundFadState = SoundFadeState.NONE;
             ClearFadeOut();
         }
         else
@@ -250,7 +250,7 @@ public class SoundManager : MonoBehaviour
 		//到时间调整状态
         if (curSoundTime >= totalTime)
 		{
-            soundFadState = SoundFadeState.None;
+            soundFadState = SoundFadeState.NONE;
             ClearFadeOut();
         }
         else
@@ -321,7 +321,7 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        soundFadState = SoundFadeState.FadeIn;
+        soundFadState = SoundFadeState.FADE_IN;
     }
 
     public void PauseMusic()
@@ -340,7 +340,7 @@ public class SoundManager : MonoBehaviour
  		
         if (_isFade)
         {
-            soundFadState = SoundFadeState.FadeOut;
+            soundFadState = SoundFadeState.FADE_OUT;
         }
         else
         {

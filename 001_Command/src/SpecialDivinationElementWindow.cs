@@ -39,7 +39,7 @@ public class SpecialDivinationElementWindow : BaseWindowWrapper<SpecialDivinatio
         // window only while it is showing.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(GeneralEnum.LogicSystemProtocol, (ushort)SC2G.S_DRAW_RANDOM_CARDS_INFO, OnGetDrawCardInfo);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(GeneralEnum.LogicSystemProtocol, (ushort)SC2G.S_DRAW_RANDOM_CARDS_BY_MCID, OnGetDrawCardResult);
-        WinMsg.RegisterMsg(WinMsgType.UPDATE_GODMARK_DIVINATION, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         // Points the resource bar at this feature so it shows the matching currency.
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.SpecialLottery);
     }
@@ -58,7 +58,7 @@ public class SpecialDivinationElementWindow : BaseWindowWrapper<SpecialDivinatio
         // reacting to draw packets.
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(GeneralEnum.LogicSystemProtocol, (ushort)SC2G.S_DRAW_RANDOM_CARDS_INFO, OnGetDrawCardInfo);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(GeneralEnum.LogicSystemProtocol, (ushort)SC2G.S_DRAW_RANDOM_CARDS_BY_MCID, OnGetDrawCardResult);
-        WinMsg.UnregisterMsg(WinMsgType.UPDATE_GODMARK_DIVINATION, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         base.OnPreClose();
     }
 
@@ -178,7 +178,7 @@ public class SpecialDivinationElementWindow : BaseWindowWrapper<SpecialDivinatio
         var data = _msg.GetPacketData<S_DrawRandomCards.data>();
         var res = data.res;
         // The result window opens only on success; failed draws leave this window unchanged.
-        if (res == GeneralErrorResult.SUC)
+        if (res == core.ProtoEnum.GeneralErrorResult.SUC)
         {
             WindowManager.Instance.OpenAndRecordAllOpen<DivinationResultWindow>(BaseWindowWrapper<DivinationResultWindow>.instance);
             BaseWindowWrapper<DivinationResultWindow>.instance.PlayEffect();

@@ -133,7 +133,7 @@ public class SpecialDivinationWindow : BaseWindowWrapper<SpecialDivinationWindow
         base.OnPreOpen();
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(GeneralEnum.LogicSystemProtocol, (ushort)SC2G.S_DRAW_RANDOM_CARDS_INFO, OnGetDrawCardInfo);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(GeneralEnum.LogicSystemProtocol, (ushort)SC2G.S_DRAW_RANDOM_CARDS_BY_MCID, OnGetDrawCardResult);
-        WinMsg.RegisterMsg(WinMsgType.UPDATE_GODMARK_DIVINATION, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.MagicLottery);
     }
     protected override void OnOpen()
@@ -152,7 +152,7 @@ public class SpecialDivinationWindow : BaseWindowWrapper<SpecialDivinationWindow
     {
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(GeneralEnum.LogicSystemProtocol, (ushort)SC2G.S_DRAW_RANDOM_CARDS_INFO, OnGetDrawCardInfo);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(GeneralEnum.LogicSystemProtocol, (ushort)SC2G.S_DRAW_RANDOM_CARDS_BY_MCID, OnGetDrawCardResult);
-        WinMsg.UnregisterMsg(WinMsgType.UPDATE_GODMARK_DIVINATION, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         base.OnPreClose();
     }
 
@@ -229,7 +229,7 @@ public class SpecialDivinationWindow : BaseWindowWrapper<SpecialDivinationWindow
     {
         var data = _msg.GetPacketData<S_DrawRandomCards.data>();
         var res = data.res;
-        if (res == GeneralErrorResult.SUC)
+        if (res == core.ProtoEnum.GeneralErrorResult.SUC)
         {
             WindowManager.Instance.OpenAndRecordAllOpen<DivinationResultWindow>(BaseWindowWrapper<DivinationResultWindow>.instance);
             BaseWindowWrapper<DivinationResultWindow>.instance.PlayEffect();

@@ -87,7 +87,7 @@ public class SpendItemGroup : ItemGroup
     private void OpenItemDetail()
     {
         // Only card items open a detail window; clicking any other item type does nothing.
-        if (itemData.ItemType == PrizeType.ePrizeType_Card)
+        if (itemData.ItemType == PrizeType.Card)
         {
             BaseWindowWrapper<CardManualAccessWindow>.instance.OpenTheWindow(RefCard.GetCardData(itemData.ItemID));
         }

@@ -242,7 +242,7 @@ public class StageMgr : Singleton<StageMgr>
         Debug.Log("setInst : " + _inst.GetType().Name);
         inst = _inst;
 
-        WinMsg.RegisterMsg(WinMsgType.LOOK_OTHER_PLAYER, OnSetQualityLevel);
+        WinMsg.RegisterMsg(WinMsgType.SetQualityLevel, OnSetQualityLevel);
     }
 
     /// <summary>
@@ -254,7 +254,7 @@ public class StageMgr : Singleton<StageMgr>
 
         inst = null;
 
-        WinMsg.UnregisterMsg(WinMsgType.LOOK_OTHER_PLAYER, OnSetQualityLevel);
+        WinMsg.UnregisterMsg(WinMsgType.SetQualityLevel, OnSetQualityLevel);
     }
 
     private void OnSetQualityLevel(object[] _objs)
@@ -280,6 +280,6 @@ public class StageMgr : Singleton<StageMgr>
         progress = _value;
 
         // 因为不能直接改这个场景下的ui而过渡场景没有loadingui，需要消消息发生出去
-        WinMsg.SendMsg(WinMsgType.SET_LOADING_PROGRESS, new object[] { progress });
+        WinMsg.SendMsg(WinMsgType.UpdateLoadingProgress, new object[] { progress });
     }
 }

@@ -92,7 +92,7 @@ public class StarRewardViewWindow : BaseWindowWrapper<StarRewardViewWindow>
                 continue;
 
             //其他奖励     
-            if (item.ItemType == PrizeType.ITEM_TYPE_GOLD)
+            if (item.ItemType == PrizeType.Gold)
                 goldCount = starReward.ItemCountList[i];
             else if (item.ItemType == PrizeType.ITEM_TYPE_DIAMOND)
                 crystalCount = starReward.ItemCountList[i];

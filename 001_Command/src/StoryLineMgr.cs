@@ -21,11 +21,11 @@ public class StorylineMgr : Singleton<StorylineMgr>
 
     public void Init()
     {
-        WinMsg.RegisterMsg(WinMsgType.MEET_BATTLE_BEGIN, OnBeginCombat);
-        WinMsg.RegisterMsg(WinMsgType.MEET_BATTLE_BOSS, OnMeetBoss);
-        WinMsg.RegisterMsg(WinMsgType.MEET_BATTLE_END, OnEndCombat);
+        WinMsg.RegisterMsg(WinMsgType.BeginCombat, OnBeginCombat);
+        WinMsg.RegisterMsg(WinMsgType.MeetBoss, OnMeetBoss);
+        WinMsg.RegisterMsg(WinMsgType.EndCombat, OnEndCombat);
 
-        WinMsg.RegisterMsg(WinMsgType.STORY_SET_LASTID, OnSetStoryData);
+        WinMsg.RegisterMsg(WinMsgType.SetStoryData, OnSetStoryData);
 
         // One entry per level; each trigger keeps only the last config row read for it.
         levelStoryList.Clear();
@@ -43,11 +43,11 @@ public class StorylineMgr : Singleton<StorylineMgr>
 
     public void Clear()
     {
-        WinMsg.UnregisterMsg(WinMsgType.MEET_BATTLE_BEGIN, OnBeginCombat);
-        WinMsg.UnregisterMsg(WinMsgType.MEET_BATTLE_BOSS, OnMeetBoss);
-        WinMsg.UnregisterMsg(WinMsgType.MEET_BATTLE_END, OnEndCombat);
+        WinMsg.UnregisterMsg(WinMsgType.BeginCombat, OnBeginCombat);
+        WinMsg.UnregisterMsg(WinMsgType.MeetBoss, OnMeetBoss);
+        WinMsg.UnregisterMsg(WinMsgType.EndCombat, OnEndCombat);
 
-        WinMsg.UnregisterMsg(WinMsgType.STORY_SET_LASTID, OnSetStoryData);
+        WinMsg.UnregisterMsg(WinMsgType.SetStoryData, OnSetStoryData);
     }
 
     /// <summary>
@@ -97,9 +97,9 @@ public class StorylineMgr : Singleton<StorylineMgr>
             return;
         }
 
-        if (_storyData.levelStory.ContainsKey(WinMsgType.MEET_BATTLE_BEGIN))
+        if (_storyData.levelStory.ContainsKey(WinMsgType.BeginCombat))
         {
-            BeginStroylineDialogue(_storyData.levelStory[WinMsgType.MEET_BATTLE_BEGIN], null);
+            BeginStroylineDialogue(_storyData.levelStory[WinMsgType.BeginCombat], null);
         }
     }
     /// <summary>
@@ -117,9 +117,9 @@ public class StorylineMgr : Singleton<StorylineMgr>
             return;
         }
 
-        if (_storyData.levelStory.ContainsKey(WinMsgType.MEET_BATTLE_BOSS))
+        if (_storyData.levelStory.ContainsKey(WinMsgType.MeetBoss))
         {
-            BeginStroylineDialogue(_storyData.levelStory[WinMsgType.MEET_BATTLE_BOSS], null);
+            BeginStroylineDialogue(_storyData.levelStory[WinMsgType.MeetBoss], null);
         }
     }
     /// <summary>
@@ -144,9 +144,9 @@ public class StorylineMgr : Singleton<StorylineMgr>
             return;
         }
 
-        if (_storyData.levelStory.ContainsKey(WinMsgType.MEET_BATTLE_END))
+        if (_storyData.levelStory.ContainsKey(WinMsgType.EndCombat))
         {
-            BeginStroylineDialogue(_storyData.levelStory[WinMsgType.MEET_BATTLE_END], _call);
+            BeginStroylineDialogue(_storyData.levelStory[WinMsgType.EndCombat], _call);
         }
         else
         {

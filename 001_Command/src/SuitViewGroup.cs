@@ -140,7 +140,7 @@ public class SuitViewGroup : UIGroup
             if (wearedEquipId == 0) wearedEquipId = equipId; //灰色状态显示的配件应是没有梵达与武神坛之分
             var partGroup = suitParts[i];
 
-            RewardStruct r = new RewardStruct(PrizeType.PrizeType_Equip, wearedEquipId, 1);
+            RewardStruct r = new RewardStruct(PrizeType.Equip, wearedEquipId, 1);
             partGroup.SetGroupValue(r);
 
             partGroup.SetTagStatus(count > 0, isOpen);

@@ -3,7 +3,6 @@ using System;
 using core;
 using core.ProtoEnum;
 using c2g;
-using ccprotocol;
 using System.Collections.Generic;
 
 /// <summary>
@@ -192,14 +191,14 @@ public class SureBuyWindow : BaseWindowWrapper<SureBuyWindow>
         {
             // Equipment and equipment chips both resolve to an equipment definition. For a chip,
             // its EquipID is looked up.
-            var b = goods.item.ItemType == PrizeType.PRIZETYPE_EQUIP || goods.item.ItemType == PrizeType.PRIZETYPE_EQUIPCHIP;
+            var b = goods.item.ItemType == PrizeType.Equip || goods.item.ItemType == PrizeType.Equipchip;
             fateTog.gameObject.SetActive(b);
             RefEquipInfo equipInfo = null;
-            if (goods.item.ItemType == PrizeType.PRIZETYPE_EQUIP)
+            if (goods.item.ItemType == PrizeType.Equip)
             {
                 equipInfo = RefEquipInfo.GetRefEquip(goods.item.ItemID);
             }
-            else if (goods.item.ItemType == PrizeType.PRIZETYPE_EQUIPCHIP)
+            else if (goods.item.ItemType == PrizeType.Equipchip)
             {
                 RefEquipChip refEquipChip = RefEquipChip.GetRef(goods.item.ItemID);
                 equipInfo = RefEquipInfo.GetRefEquip(refEquipChip.EquipID);
@@ -219,7 +218,7 @@ public class SureBuyWindow : BaseWindowWrapper<SureBuyWindow>
                     suitView.Refresh(equipInfo.SuitID, this, equipInfo);
                 }
                 RefEquipInfo equipRef = null;
-                if (goods.item.ItemType == PrizeType.PRIZETYPE_EQUIP)
+                if (goods.item.ItemType == PrizeType.Equip)
                 {
                     equipRef = RefEquipInfo.GetRefEquip(goods.item.ItemID);
                     fateGroup.SetData(equipRef.EquipId);
@@ -395,11 +394,11 @@ public class SureBuyWindow : BaseWindowWrapper<SureBuyWindow>
         {
             // The equipment limit check runs before the cost is computed. A true result aborts the
             // purchase.
-            if (goods.item.ItemType == PrizeType.PRIZETYPE_EQUIP)
+            if (goods.item.ItemType == PrizeType.Equip)
                 if (PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(true))
                     return;
             costValue = goods.CurrentPrice * goods.item.count;
-            if (goods.item.ItemType == PrizeType.PRIZETYPE_CARD)
+            if (goods.item.ItemType == PrizeType.Card)
                 if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(true))
                     return;
         }

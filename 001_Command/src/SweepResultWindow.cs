@@ -75,11 +75,11 @@ public class SweepResultWindow : BaseWindowWrapper<SweepResultWindow>
             for (int i = 0; i < _reward.prizeList.Count; i++)
             {
                 FightPrize.data data = _reward.prizeList[i];
-                if (data.prizeType == (int)PrizeType.ITEM_TYPE_GOLD)
+                if (data.prizeType == (int)PrizeType.Gold)
                 {
                     gold += data.amount;
                 }
-                else if (data.prizeType == (int)PrizeType.ITEM_TYPE_TEAMEXP)
+                else if (data.prizeType == (int)PrizeType.TeamExp)
                 {
                     exp += data.amount;
                 }
@@ -222,20 +222,20 @@ public class SweepResultWindow : BaseWindowWrapper<SweepResultWindow>
         bool getNeedItem = false;
         if (needItem != null && !RefUniformItem.IsChip(needItem.ItemType, needItem.ItemID))
         {
-            if (needItem.ItemType == PrizeType.ITEM_TYPE_CARD)
+            if (needItem.ItemType == PrizeType.Card)
             {
                 RefCardChip cardChip = RefCardChip.GetRef(needItem.ItemID);
                 if (cardChip != null)
                 {
-                    needItem = RefUniformItem.GetRef(PrizeType.ITEM_TYPE_CARD_CHIP, cardChip.ID);
+                    needItem = RefUniformItem.GetRef(PrizeType.Cardchip, cardChip.ID);
                 }
             }
-            else if (needItem.ItemType == PrizeType.ITEM_TYPE_EQUIPMENT)
+            else if (needItem.ItemType == PrizeType.Equip)
             {
                 RefEquipChip equipChip = RefEquipChip.GetEquipChipByEquipId(needItem.ItemID);
                 if (equipChip != null)
                 {
-                    needItem = RefUniformItem.GetRef(PrizeType.ITEM_TYPE_EQUIPMENT_CHIP, equipChip.ID);
+                    needItem = RefUniformItem.GetRef(PrizeType.Equipchip, equipChip.ID);
                 }
             }
         }
@@ -277,12 +277,12 @@ public class SweepResultWindow : BaseWindowWrapper<SweepResultWindow>
             // Chip types show owned over needed, for example "12/30". Other items show only the
             // owned count.
             string itemCount = ItemMgr.GetItemCount(needItem.ItemType, needItem.ItemID).ToString();
-            if (needItem.ItemType == PrizeType.ITEM_TYPE_CARD_CHIP)
+            if (needItem.ItemType == PrizeType.Cardchip)
             {
                 RefCardChip cardChip = RefCardChip.GetRefCardChip(needItem.ItemID);
                 itemCount = string.Format("{0}/{1}", ItemMgr.GetItemCount(needItem.ItemType, needItem.ItemID), cardChip.ChipCount);
             }
-            else if (needItem.ItemType == PrizeType.ITEM_TYPE_EQUIPMENT_CHIP)
+            else if (needItem.ItemType == PrizeType.Equipchip)
             {
                 RefEquipChip equipChip = RefEquipChip.GetRef(needItem.ItemID);
                 itemCount = string.Format("{0}/{1}", ItemMgr.GetItemCount(needItem.ItemType, needItem.ItemID), equipChip.ChipCount);
@@ -315,11 +315,11 @@ public class SweepResultWindow : BaseWindowWrapper<SweepResultWindow>
             for (int j = 0; j < sweepPrize.prizeList.Count; j++)
             {
                 FightPrize.data prize = sweepPrize.prizeList[j];
-                if (prize.prizeType == (int)PrizeType.ITEM_TYPE_GOLD)
+                if (prize.prizeType == (int)PrizeType.Gold)
                 {
                     gold += prize.amount;
                 }
-                else if (prize.prizeType == (int)PrizeType.ITEM_TYPE_TEAMEXP)
+                else if (prize.prizeType == (int)PrizeType.TeamExp)
                 {
                     exp += prize.amount;
                 }

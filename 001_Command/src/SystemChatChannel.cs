@@ -365,7 +365,7 @@ public class ChatItem : UIGroup
         PluginSingleton<YunVaLogicMgr>.Instance.Login(Singleton<LoginMgr>.Instance.userId, Singleton<LoginMgr>.Instance.userName, Singleton<LoginMgr>.Instance.selectServer, PlayAudio);
     }
 
-    void PlayAudio(ImThirdLoginResp _obj)
+    void PlayAudio(YunvaIM.ImThirdLoginResp _obj)
     {
         // Content is re-split when played, using the same "||" layout as in SetContent.
         string[] param = chatInfo.content.Substring("dmyx://".Length).Trim().Split(new string[] { "||" }, StringSplitOptions.None);

@@ -60,16 +60,16 @@ public class TDCombatWindow : BaseWindowWrapper<TDCombatWindow>
         // Reset runs before registering messages so the dead markers reflect the team state passed
         // in here, not leftovers from a previous battle.
         ResetWindowState();
-        Send.RegisterMsg(SendType.TDChangeBattleWave, OnChangeBattleWave);
-        Send.RegisterMsg(SendType.TDBattleTimeChange, OnChangeBattleTime);
-        Send.RegisterMsg(SendType.TDUpdateGateHp, OnUpdateGateHp);
-        Send.RegisterMsg(SendType.TDTeamAllDead, OnTeamAllDead);
-        Send.RegisterMsg(SendType.PassFight, OnEndFight);
-        WinMsg.RegisterMsg(WinMsgType.CloseWindow, OnWindowClose);
+        Send.RegisterMsg(SendType.ChangeBattleWave, OnChangeBattleWave);
+        Send.RegisterMsg(SendType.ChangeBattleTime, OnChangeBattleTime);
+        Send.RegisterMsg(SendType.UpdateGateHp, OnUpdateGateHp);
+        Send.RegisterMsg(SendType.TeamAllDead, OnTeamAllDead);
+        Send.RegisterMsg(SendType.EndFight, OnEndFight);
+        WinMsg.RegisterMsg(WinMsgType.WindowClose, OnWindowClose);
         // Added with Add, not Set, so calling init twice without a close would fire the speed
         // handler twice per toggle change.
         EventDelegate.Add(tgeQuick.onChange, OnChangeQuickHandle);
-        WinMsg.RegisterMsg(WinMsgType.WeRecStateChange, OnUpdateRecordState);
+        WinMsg.RegisterMsg(WinMsgType.UpdateRecordState, OnUpdateRecordState);
     }
 
     #endregion
@@ -125,13 +125,13 @@ public class TDCombatWindow : BaseWindowWrapper<TDCombatWindow>
     protected override void OnPreClose()
     {
         base.OnPreClose();
-        Send.UnregisterMsg(SendType.TDChangeBattleWave, OnChangeBattleWave);
-        Send.UnregisterMsg(SendType.TDBattleTimeChange, OnChangeBattleTime);
-        Send.UnregisterMsg(SendType.TDUpdateGateHp, OnUpdateGateHp);
-        Send.UnregisterMsg(SendType.TDTeamAllDead, OnTeamAllDead);
-        Send.UnregisterMsg(SendType.PassFight, OnEndFight);
-        WinMsg.UnregisterMsg(WinMsgType.CloseWindow, OnWindowClose);
-        WinMsg.UnregisterMsg(WinMsgType.WeRecStateChange, OnUpdateRecordState);
+        Send.UnregisterMsg(SendType.ChangeBattleWave, OnChangeBattleWave);
+        Send.UnregisterMsg(SendType.ChangeBattleTime, OnChangeBattleTime);
+        Send.UnregisterMsg(SendType.UpdateGateHp, OnUpdateGateHp);
+        Send.UnregisterMsg(SendType.TeamAllDead, OnTeamAllDead);
+        Send.UnregisterMsg(SendType.EndFight, OnEndFight);
+        WinMsg.UnregisterMsg(WinMsgType.WindowClose, OnWindowClose);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateRecordState, OnUpdateRecordState);
         EventDelegate.Remove(tgeQuick.onChange, OnChangeQuickHandle);
         // Closing also restores speed 1.0, because game speed is global and would otherwise leak
         // into other screens.

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using c2g;
 using core;
 using CrystalNetClient;
+using ProtoEnum = core.ProtoEnum;
 
 public class TDDefenceWindow : BaseWindowWrapper<TDDefenceWindow>
 {

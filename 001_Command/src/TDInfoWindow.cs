@@ -1,8 +1,6 @@
 using core;
 using core.ProtoEnum;
 using CrystalNetClient;
-using Ralvenex.Module.Singleton;
-using Ralvenex.Module.Util;
 using C2G = c2g;
 using System.Collections;
 using System.Collections.Generic;
@@ -198,7 +196,7 @@ public class TDInfoWindow : BaseWindowWrapper<TDInfoWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GetRecordList_35, OnGetRecordList);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.Currency, (int)CurrencySubCmd.Update_3, OnCurrencyChange);
 
-        WinMsg.RegisterMsg(WinMsgType.TDMine_Self_Go_Defend, OnTDMineGoDefend);
+        WinMsg.RegisterMsg(WinMsgType.TDMineGoDefend, OnTDMineGoDefend);
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
         EventDelegate.Add(lblLeftTime.UpdateCallBack, RefreshLeftTime);
 
@@ -208,7 +206,7 @@ public class TDInfoWindow : BaseWindowWrapper<TDInfoWindow>
         PluginSingleton<GuildTDMgr>.Instance.Send_C1210_GuildTDInfo();
         BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.TongDianWindow);
         GuildTDMgr.onMineDone += OnMineDone;
-        WinMsg.RegisterMsg(WinMsgType.Tower_Open_Send_Invitation, OnTDMineInvite);
+        WinMsg.RegisterMsg(WinMsgType.onTDMineInvite, OnTDMineInvite);
     }
 
     protected override void OnPreClose()
@@ -226,11 +224,11 @@ public class TDInfoWindow : BaseWindowWrapper<TDInfoWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GetRecordList_35, OnGetRecordList);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.Currency, (int)CurrencySubCmd.Update_3, OnCurrencyChange);
 
-        WinMsg.UnregisterMsg(WinMsgType.TDMine_Self_Go_Defend, OnTDMineGoDefend);
+        WinMsg.UnregisterMsg(WinMsgType.TDMineGoDefend, OnTDMineGoDefend);
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
         EventDelegate.Remove(lblLeftTime.UpdateCallBack, RefreshLeftTime);
         GuildTDMgr.onMineDone -= OnMineDone;
-        WinMsg.UnregisterMsg(WinMsgType.Tower_Open_Send_Invitation, OnTDMineInvite);
+        WinMsg.UnregisterMsg(WinMsgType.onTDMineInvite, OnTDMineInvite);
     }
 
     protected override void OnOpen()
@@ -519,7 +517,7 @@ public class TDInfoWindow : BaseWindowWrapper<TDInfoWindow>
 
                 // Gold mines play the gold effect. Every other type plays the experience dust
                 // effect.
-                string effName = mineInfo.refTDMine.Type == MineType.Gold ? MineReward_Gold : MineReward_ExpDust;
+                string effName = mineInfo.refTDMine.Type == MineType.MineType_Gold ? MineReward_Gold : MineReward_ExpDust;
                 UIWidgetEffect.BeginEffect(this, effName, btnGet.gameObject, true);
             }
             else

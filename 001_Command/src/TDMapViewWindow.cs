@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using c2g;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Map view of one tower-defence mine. viewType picks which mine GuildTDMgr returns and what the

@@ -56,7 +56,7 @@ public class TDSelectDiffcultWindow : BaseWindowWrapper<TDSelectDiffcultWindow>
         // closing would register them twice.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(18, 41, S1229_GuildTD_MineInfo, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(18, 40, S1228_GuildTD_SweepMine, false);
-        WinMsg.RegisterMsg(WinMsgType.TDMine_GoToDefend_Success, OnTDMineGoDefend);
+        WinMsg.RegisterMsg(WinMsgType.TDMineGoDefend, OnTDMineGoDefend);
 
         // type and isElit must be set before Open(), which OpenWindow does, because this list is
         // built during pre-open.
@@ -78,7 +78,7 @@ public class TDSelectDiffcultWindow : BaseWindowWrapper<TDSelectDiffcultWindow>
         base.OnPreClose();
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(18, 41, S1229_GuildTD_MineInfo);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(18, 40, S1228_GuildTD_SweepMine);
-        WinMsg.UnregisterMsg(WinMsgType.TDMine_GoToDefend_Success, OnTDMineGoDefend);
+        WinMsg.UnregisterMsg(WinMsgType.TDMineGoDefend, OnTDMineGoDefend);
     }
 
     protected override void OnOpen()
@@ -222,15 +222,15 @@ public class TDSelectDiffcultWindow : BaseWindowWrapper<TDSelectDiffcultWindow>
             switch (_mine.Type)
             {
                 case MineType.Coal:
-                    RefIcon.SetSprite(sptType, RefUniformItem.GetItemIconID(PrizeType.PRIZE_ITEM, 100));
+                    RefIcon.SetSprite(sptType, RefUniformItem.GetItemIconID(PrizeType.Item, 100));
                     matName = "Stone";
                     break;
                 case MineType.Crystal:
                     RefIcon.SetSprite(sptType, RefUniformItem.GetItemIconID(PrizeType.PRIZE_DUST, 0));
                     matName = "Dust";
                     break;
-                case MineType.Gold:
-                    RefIcon.SetSprite(sptType, RefUniformItem.GetItemIconID(PrizeType.PRIZE_GOLD, 0));
+                case MineType.MineType_Gold:
+                    RefIcon.SetSprite(sptType, RefUniformItem.GetItemIconID(PrizeType.Gold, 0));
                     matName = "Gold";
                     break;
             }
@@ -285,13 +285,13 @@ public class TDSelectDiffcultWindow : BaseWindowWrapper<TDSelectDiffcultWindow>
             {
                 BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("MineReachMaxTip"), GameMessage.GetLang("Cancel"),
                     GameMessage.GetLang("OK"), UnityEngineExtends.DoNothing,
-                    () => { WinMsg.SendMsg(WinMsgType.TDMine_GoToDefend_Success); });
+                    () => { WinMsg.SendMsg(WinMsgType.TDMineGoDefend); });
                 return false;
             }
 
             int cost = PluginSingleton<GuildTDMgr>.Instance.CalculateSearchCostPrice();
             // A false result from the gold check blocks both clearing and fighting.
-            return PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PRIZE_GOLD, cost);
+            return PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, cost);
         }
     }
 }

@@ -34,7 +34,7 @@ public class TDSelectWindow : BaseWindowWrapper<TDSelectWindow>
         // The type order here must match the prefab's group order; the group reads this field when
         // a button is clicked, so it can be set after InitGroup.
         typeGroupList[0].type = MineType.Crystal;
-        typeGroupList[1].type = MineType.Gold;
+        typeGroupList[1].type = MineType.MineType_Gold;
         typeGroupList[2].type = MineType.Coal;
 
         effectPlace = uiPrefab.GetChildControl<Transform>("EffectPlace").gameObject;
@@ -45,14 +45,14 @@ public class TDSelectWindow : BaseWindowWrapper<TDSelectWindow>
         base.OnPreOpen();
         // Registered in OnPreOpen and removed in OnPreClose so a successful defend closes this
         // window only while it is open.
-        WinMsg.RegisterMsg(WinMsgType.TDMine_GoToDefend_Success, OnTDMineGoDefend);
+        WinMsg.RegisterMsg(WinMsgType.TDMineGoDefend, OnTDMineGoDefend);
         UINormalEffect.BeginEffect(this, "UI_Kuangdong", effectPlace, 0f, 0f,true);
     }
 
     protected override void OnPreClose()
     {
         base.OnPreClose();
-        WinMsg.UnregisterMsg(WinMsgType.TDMine_GoToDefend_Success, OnTDMineGoDefend);
+        WinMsg.UnregisterMsg(WinMsgType.TDMineGoDefend, OnTDMineGoDefend);
         UINormalEffect.StopEffect(effectPlace);
     }
 

@@ -416,7 +416,7 @@ public class TDStealWindow : BaseWindowWrapper<TDStealWindow>
                    {
                        // If there is not enough gold, the confirm button does nothing further
                        // here.
-                       if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.PRIZE_GOLD, mercenaryCard.price))
+                       if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Gold, mercenaryCard.price))
                        {
                            Singleton<ArenaCombatMgr>.Instance.Send_BeginTDPlunderFight(mercenaryCard.sId);
                        }

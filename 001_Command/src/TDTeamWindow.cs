@@ -350,7 +350,7 @@ public class TDTeamWindow : BaseWindowWrapper<TDTeamWindow>
 		var _packetData = _msg.GetPacketData<c2g.S_GuildTD_BeginObtainMine.data>();
 		switch (_packetData.result) {
 		case core.ProtoEnum.GeneralErrorResult.SUCCESS :
-			Send.SendMsg(SendType.Stage_Start_Level_Fight,refMine,teamDatas.ToArray());
+			Send.SendMsg(SendType.CreatTDDefenseDungeon,refMine,teamDatas.ToArray());
 			break;
 		default:
 			GameMessage.ShowMessage(_packetData.result.ToString());

@@ -71,12 +71,12 @@ public class TDWinWindow : BaseWindowWrapper<TDWinWindow>
 
     protected void NextLevelEvent()
     {
-        Send.SendMsg(SendType.CloseCurrentWindow, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ChallengeWindow>));
+        Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ChallengeWindow>));
     }
 
     protected void OneMoreTimeEvent()
     {
-        Send.SendMsg(SendType.CloseCurrentWindow, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>));
+        Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>));
     }
 
     #region 经验条变化
@@ -183,7 +183,7 @@ public class TDWinWindow : BaseWindowWrapper<TDWinWindow>
             UniformItem.data prize = prizeList[i];
             RefUniformItem item = RefUniformItem.GetRef(prize.itemID);
             PrizeType type = item.ItemType;
-            if (type == PrizeType.ITEM_TYPE_TEAMEXP)
+            if (type == PrizeType.TeamExp)
             {
                 rewardExp += prize.count;
                 prizeList.RemoveAt(i);

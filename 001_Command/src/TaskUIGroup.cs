@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// One task row: name, icon, progress, go/claim buttons and its reward slots.

@@ -52,8 +52,8 @@ public class TeachDungeon : NormalDungeon
         yield return CoDelegator.Coroutine(base.Start());
         // The two guide handlers are registered here and removed in OnEnd, so the pairs must stay
         // matched.
-        Send.RegisterMsg(SendType.TEACH_COM_START, OnTeachCommandStart);
-        Send.RegisterMsg(SendType.TEACH_COM_END, OnTeachCommandEnd);
+        Send.RegisterMsg(SendType.TeachCommandStart, OnTeachCommandStart);
+        Send.RegisterMsg(SendType.TeachCommandEnd, OnTeachCommandEnd);
         // Statistics report with event code 6 when the guide fight starts; OnEnd sends code 7.
         string steam = string.Format("6;{0};{1};{2};{3};{4}", Singleton<Account_ThirdPlatform>.Instance.UserID, Singleton<LoginMgr>.Instance.selectServer, Singleton<LoginMgr>.Instance.serverName, PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id, PluginSingleton<PlayerInforMgr>.Instance.creatName);
         PluginSingleton<ThirdPlatformMgr>.Instance.statisticalInterface(steam);
@@ -87,8 +87,8 @@ public class TeachDungeon : NormalDungeon
     public override void OnEnd()
     {
         base.OnEnd();
-        Send.UnregisterMsg(SendType.TEACH_COM_START, OnTeachCommandStart);
-        Send.UnregisterMsg(SendType.TEACH_COM_END, OnTeachCommandEnd);
+        Send.UnregisterMsg(SendType.TeachCommandStart, OnTeachCommandStart);
+        Send.UnregisterMsg(SendType.TeachCommandEnd, OnTeachCommandEnd);
         string steam = string.Format("7;{0};{1};{2};{3};{4}", Singleton<Account_ThirdPlatform>.Instance.UserID, Singleton<LoginMgr>.Instance.selectServer, Singleton<LoginMgr>.Instance.serverName, PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id, PluginSingleton<PlayerInforMgr>.Instance.creatName);
         PluginSingleton<ThirdPlatformMgr>.Instance.statisticalInterface(steam);
     }
@@ -104,7 +104,7 @@ public class TeachDungeon : NormalDungeon
         PauseActor();
         switch (curCommand.TeachCommand)
         {
-            case TeachCommand.POINT_TO_CLICK:
+            case TeachCommand.PointToClick:
                 BaseWindowWrapper<TeachWindow>.instance.StartTeach(curCommand);
                 PointToClickHandle(curCommand);
                 break;
@@ -220,7 +220,7 @@ public class TeachDungeon : NormalDungeon
     {
         RefTeach curCommand = (RefTeach)_objs[0];
         ResumeActor();
-        if (curCommand.TeachCommand != TeachCommand.POINT_TO_CLICK)
+        if (curCommand.TeachCommand != TeachCommand.PointToClick)
             return;
         // Only POINT_TO_CLICK commands have a follow-up action when they end.
         int param = int.Parse(curCommand.GetCommandParam());
@@ -342,8 +342,8 @@ public class TeachDungeon : NormalDungeon
         Vector3 eular = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, birthPos);
         playerFightObj.ai.helpAttackTarget = false;
         Singleton<ObjectControlMgr>.Instance.AddObj(playerFightObj, FightGroupType.Attack, true);
-        Send.SendMsg(SendType.OBJECT_CREAT_BY_CARD, playerFightObj.sid, playerFightObj.teamIndex, card, FightGroupType.Attack);
-        Send.SendMsg(SendType.SERVER_OBJECT_BORN, playerFightObj.sid, playerFightObj.cardId, playerFightObj.teamIndex, pos, FightGroupType.Attack, eular);
+        Send.SendMsg(SendType.RefreshPlayerView, playerFightObj.sid, playerFightObj.teamIndex, card, FightGroupType.Attack);
+        Send.SendMsg(SendType.CreatPlayer, playerFightObj.sid, playerFightObj.cardId, playerFightObj.teamIndex, pos, FightGroupType.Attack, eular);
     }
 
     private void CreatOther()
@@ -377,8 +377,8 @@ public class TeachDungeon : NormalDungeon
             {
                 fightObjThree = playerFightObj;
             }
-            Send.SendMsg(SendType.OBJECT_CREAT_BY_CARD, playerFightObj.sid, playerFightObj.teamIndex, card, FightGroupType.Attack);
-            Send.SendMsg(SendType.SERVER_OBJECT_BORN, playerFightObj.sid, playerFightObj.cardId, playerFightObj.teamIndex, standPos, FightGroupType.Attack, eular);
+            Send.SendMsg(SendType.RefreshPlayerView, playerFightObj.sid, playerFightObj.teamIndex, card, FightGroupType.Attack);
+            Send.SendMsg(SendType.CreatPlayer, playerFightObj.sid, playerFightObj.cardId, playerFightObj.teamIndex, standPos, FightGroupType.Attack, eular);
         }
     }
 
@@ -390,7 +390,7 @@ public class TeachDungeon : NormalDungeon
     {
         // A kill does not end the fight here; it only notifies TeachMgr so a DEAD-triggered step
         // can run.
-        Send.SendMsg(SendType.TEACH_KILL_MONSTER, obj);
+        Send.SendMsg(SendType.NotifyDie, obj);
     }
 
     protected override void OnAttackStateChange(object[] _objs)

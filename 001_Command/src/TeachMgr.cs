@@ -19,26 +19,26 @@ public class TeachMgr : Singleton<TeachMgr>
         // Loads the steps of the group in order. The handlers registered below are removed in
         // Clear.
         teachList = RefTeach.GetTeachList(_teachGroup);
-        Send.RegisterMsg(SendType.TEACH_CAST_SKILL, OnCastStart);
-        Send.RegisterMsg(SendType.BATTLE_STATE_CHANGE, OnBattleStateChange);
-        Send.RegisterMsg(SendType.TEACH_CLICK, OnTeachClick);
-        Send.RegisterMsg(SendType.TEACH_CAMERA_MOVE_END, OnCameraMoveEnd);
-        Send.RegisterMsg(SendType.TEACH_KILL_MONSTER, OnNotifyDie);
+        Send.RegisterMsg(SendType.CastStart, OnCastStart);
+        Send.RegisterMsg(SendType.BattleStateChange, OnBattleStateChange);
+        Send.RegisterMsg(SendType.TeachClick, OnTeachClick);
+        Send.RegisterMsg(SendType.CameraMoveEnd, OnCameraMoveEnd);
+        Send.RegisterMsg(SendType.NotifyDie, OnNotifyDie);
         Req.RegisterMsg(ReqType.TEACH_COM_STOP, OnNotifyStop);
-        WinMsg.RegisterMsg(WinMsgType.LOGOUT_NOTIFY, OnLogoutCallBack);
+        WinMsg.RegisterMsg(WinMsgType.LogoutCallBack, OnLogoutCallBack);
     }
 
     public void Clear()
     {
         curCommand = null;
         teachList.Clear();
-        Send.UnregisterMsg(SendType.TEACH_CAST_SKILL, OnCastStart);
-        Send.UnregisterMsg(SendType.BATTLE_STATE_CHANGE, OnBattleStateChange);
-        Send.UnregisterMsg(SendType.TEACH_CLICK, OnTeachClick);
-        Send.UnregisterMsg(SendType.TEACH_CAMERA_MOVE_END, OnCameraMoveEnd);
-        Send.UnregisterMsg(SendType.TEACH_KILL_MONSTER, OnNotifyDie);
+        Send.UnregisterMsg(SendType.CastStart, OnCastStart);
+        Send.UnregisterMsg(SendType.BattleStateChange, OnBattleStateChange);
+        Send.UnregisterMsg(SendType.TeachClick, OnTeachClick);
+        Send.UnregisterMsg(SendType.CameraMoveEnd, OnCameraMoveEnd);
+        Send.UnregisterMsg(SendType.NotifyDie, OnNotifyDie);
         Req.UnregisterMsg(ReqType.TEACH_COM_STOP, OnNotifyStop);
-        WinMsg.UnregisterMsg(WinMsgType.LOGOUT_NOTIFY, OnLogoutCallBack);
+        WinMsg.UnregisterMsg(WinMsgType.LogoutCallBack, OnLogoutCallBack);
     }
     
     public void ExecuteCommand()
@@ -55,13 +55,13 @@ public class TeachMgr : Singleton<TeachMgr>
         // at index 0.
         teachList.Remove(command);
         curCommand = command;
-        Send.SendMsg(SendType.TEACH_COM_START, curCommand);
+        Send.SendMsg(SendType.TeachCommandStart, curCommand);
         if (curCommand.TeachCommand == TeachCommand.DIALOG)
         {
             BaseWindowWrapper<TeachWindow>.instance.StartTeach(command);
         }
         // The input lock is hidden except for steps that wait on user interaction.
-        if (curCommand.TeachCommand != TeachCommand.DIALOG && curCommand.TeachCommand != TeachCommand.POINT_TO_CLICK && curCommand.TeachCommand != TeachCommand.PAUSE_AUTOATTACK && curCommand.TeachCommand != TeachCommand.RESUME_AUTOATTACK && curCommand.TeachCommand != TeachCommand.SELECT_TARGET)
+        if (curCommand.TeachCommand != TeachCommand.DIALOG && curCommand.TeachCommand != TeachCommand.PointToClick && curCommand.TeachCommand != TeachCommand.PAUSE_AUTOATTACK && curCommand.TeachCommand != TeachCommand.RESUME_AUTOATTACK && curCommand.TeachCommand != TeachCommand.SELECT_TARGET)
         {
             Send.SendMsg(SendType.UILOCKER_HIDE);
         }
@@ -80,7 +80,7 @@ public class TeachMgr : Singleton<TeachMgr>
             Send.SendMsg(SendType.UILOCKER_HIDE);
             return;
         }
-        Send.SendMsg(SendType.TEACH_COM_END, curCommand);
+        Send.SendMsg(SendType.TeachCommandEnd, curCommand);
         curCommand = null;
         RefTeach command = teachList[0];
         // The next step's trigger decides when it runs. IMMEDIATE runs at once. Other trigger

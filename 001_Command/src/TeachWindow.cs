@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Tutorial overlay that plays one RefTeach step: a dialogue line, a highlighted combat button, or
@@ -49,11 +48,11 @@ public class TeachWindow : BaseWindowWrapper<TeachWindow>
 	#region 注册消息
 	public void InitMsg()
 	{
-		Send.RegisterMsg(SendType.AddChallengeCount, OnCloseTeachWindow);
+		Send.RegisterMsg(SendType.CloseTeachWindow, OnCloseTeachWindow);
 	}
 	public void ClearMsg()
 	{
-		Send.UnregisterMsg(SendType.AddChallengeCount, OnCloseTeachWindow);
+		Send.UnregisterMsg(SendType.CloseTeachWindow, OnCloseTeachWindow);
 	}
 	#endregion
 
@@ -101,7 +100,7 @@ public class TeachWindow : BaseWindowWrapper<TeachWindow>
 			return;
 		}
 
-		Send.SendMsg(SendType.TeachClose, curTeach.ID);
+		Send.SendMsg(SendType.CloseTeachWindow, curTeach.ID);
 	}
 
 	void OnBgClick()
@@ -124,7 +123,7 @@ public class TeachWindow : BaseWindowWrapper<TeachWindow>
 			return;
 		}
 
-		Send.SendMsg(SendType.TeachClose, curTeach.ID);
+		Send.SendMsg(SendType.CloseTeachWindow, curTeach.ID);
 	}
 
 	/// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoTable;
 using System;
 
 public class TeamArenaChooseWindow : BaseWindowWrapper<TeamArenaChooseWindow>

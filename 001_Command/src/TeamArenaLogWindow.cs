@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoTable;
 using core.ProtoEnum;
 
 public class TeamArenaLogWindow : BaseWindowWrapper<TeamArenaLogWindow>

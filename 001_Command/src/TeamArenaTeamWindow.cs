@@ -1,6 +1,5 @@
 using System;
 using CrystalNetClient;
-using MG.MGDataTable;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -272,7 +271,7 @@ public class TeamArenaTeamWindow : BaseWindowWrapper<TeamArenaTeamWindow>
         {
             if (cardGroup != null)
             {
-                cardListView.SetCheckSprite(cardGroup.card);
+                cardListView.SetCheckSprite(cardGroup.card, string.Empty);
                 Singleton<CardPoolManager>.Instance.Recycle(cardGroup.parent);
                 cardGroup.SetCardGroupValue(null);
                 cardGroup = null;
@@ -315,7 +314,7 @@ public class TeamArenaTeamWindow : BaseWindowWrapper<TeamArenaTeamWindow>
         {
             if (cardGroup != null)
             {
-                cardListView.SetCheckSprite(cardGroup.card);
+                cardListView.SetCheckSprite(cardGroup.card, string.Empty);
                 Singleton<CardPoolManager>.Instance.Recycle(cardGroup.parent);
                 cardGroup.SetCardGroupValue();
                 cardGroup = null;

@@ -165,7 +165,7 @@ public class ThreeMatchGemMgr : PluginSingleton<ThreeMatchGemMgr>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)ModuleNoType.MODULE_NO_Puzzle,
                                (ushort)PzMsgCodeFromS.S_Puzzle_LinkPrizeUpdate, S176b_Puzzle_LinkPrizeUpdate, true);
 
-        WinMsg.RegisterMsg(WinMsgType.UNLOCK_PUZZLELINT, OnUnLockPuzzleLint);
+        WinMsg.RegisterMsg(WinMsgType.UnLockPuzzleLint, OnUnLockPuzzleLint);
     }
 
 
@@ -194,7 +194,7 @@ public class ThreeMatchGemMgr : PluginSingleton<ThreeMatchGemMgr>
                                       (ushort)PzMsgCodeFromS.S_Puzzle_TreasureBoxUpdate, S176a_Puzzle_TreasureBoxUpdate);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)ModuleNoType.MODULE_NO_Puzzle,
                                       (ushort)PzMsgCodeFromS.S_Puzzle_LinkPrizeUpdate, S176b_Puzzle_LinkPrizeUpdate);
-        WinMsg.UnregisterMsg(WinMsgType.UNLOCK_PUZZLELINT, OnUnLockPuzzleLint);
+        WinMsg.UnregisterMsg(WinMsgType.UnLockPuzzleLint, OnUnLockPuzzleLint);
     }
 
 

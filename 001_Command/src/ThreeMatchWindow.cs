@@ -422,7 +422,7 @@ public class ThreeMatchWindow : ActivitySubWindow
         int needCrystal = RefFactor.GetRefFactor("CrystalLinkCostCrystal").Value;
         // Costs the player cannot pay are tinted red in the prompt, using NGUI colour tags.
         string strTime = panelInfo.times < needTimes ? "[FF0033]" + needTimes + "[-]" : needTimes.ToString();
-        string strCrystal = PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.crystal,
+        string strCrystal = PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal,
             needCrystal, false) ? needCrystal.ToString() : "[FF0033]" + needCrystal + "[-]";
 
         BaseWindowWrapper<SystemPromptWindow>.instance
@@ -445,7 +445,7 @@ public class ThreeMatchWindow : ActivitySubWindow
         }
         // The true argument lets CheckCurrency handle the shortage itself; in OnOneKeyLink it is
         // false, for display only.
-        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.crystal,
+        if (PluginSingleton<PlayerInforMgr>.Instance.CheckCurrency(PrizeType.Crystal,
             RefFactor.GetRefFactor("CrystalLinkCostCrystal").Value, true))
         {
             PluginSingleton<ThreeMatchGemMgr>.Instance.Send_C1762_Puzzle_CrystalLink();

@@ -55,14 +55,14 @@ public class TimeScaleBehaviour : MonoBehaviour
 
     private void InitMsg()
     {
-        Send.RegisterMsg(SendType.BULLET_TIME_START, OnBulletTimeStart);
-        Send.RegisterMsg(SendType.BULLET_TIME_END, OnBulletTimeEnd);
+        Send.RegisterMsg(SendType.BulletTimeStart, OnBulletTimeStart);
+        Send.RegisterMsg(SendType.BulletTimeEnd, OnBulletTimeEnd);
     }
 
     private void ReleaseMsg()
     {
-        Send.UnregisterMsg(SendType.BULLET_TIME_START, OnBulletTimeStart);
-        Send.UnregisterMsg(SendType.BULLET_TIME_END, OnBulletTimeEnd);
+        Send.UnregisterMsg(SendType.BulletTimeStart, OnBulletTimeStart);
+        Send.UnregisterMsg(SendType.BulletTimeEnd, OnBulletTimeEnd);
     }
 
     private void OnBulletTimeStart(object[] _objs)

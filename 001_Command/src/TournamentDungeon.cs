@@ -15,7 +15,7 @@ public class TournamentDungeon : ArenaDungeon
 
     protected override void EndDungeon()
     {
-        Send.UnregisterMsg(SendType.ARENA_BATTLE_START, OnBeginFight);
+        Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
         //相同则为左侧胜利
         if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id && Singleton<ArenaCombatMgr>.Instance.winnerServerId == Singleton<LoginMgr>.Instance.selectServer)
         {

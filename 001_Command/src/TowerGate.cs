@@ -6,8 +6,8 @@ public class TowerGate : Actor
     {
         TowerGate actor = BaseObject.Create<TowerGate>(_sid, _dataID);
         actor.gameObject.layer = Layer.TeamMember;
-        // Gates are typed and named as players, so checks on ObjectType.PLAYER also match them.
-        actor.objectType = ObjectType.PLAYER;
+        // Gates are typed and named as players, so checks on ObjectType.Player also match them.
+        actor.objectType = ObjectType.Player;
         actor.gameObject.name = "Player_" + _sid;
 
         return actor;

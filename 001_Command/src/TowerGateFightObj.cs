@@ -9,7 +9,7 @@ public class TowerGateFightObj : BaseFightObj {
     {
         base.Injured(_attackResultInfo, isCheckTrigger, CheckDamageLink);
         // Sent after base damage so the reported health already includes this hit.
-        Send.SendMsg(SendType.TowerGateBlood,CurHP,MaxHP);
+        Send.SendMsg(SendType.UpdateGateHp,CurHP,MaxHP);
     }
     protected override void InitAI()
     {

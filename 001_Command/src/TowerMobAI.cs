@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Command;
-using core.BaseDataType;
 using core;
 using core.ProtoEnum;
-using core.service;
 
 /// <summary>
 /// 怪物AI

@@ -159,7 +159,7 @@ public class TowerPlayerAI : PlayerAI
 
     protected override void BattleStateChange(bool inBattle)
     {
-        Send.SendMsg(SendType.CS_FIGHTENTERSTATE, new object[] { inBattle });
+        Send.SendMsg(SendType.BattleStateChange, new object[] { inBattle });
         obj.skillInfoMng.BattleStateChange(inBattle);
     }
 }

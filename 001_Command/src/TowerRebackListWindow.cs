@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.game.vo;
 using com.game.Public.Misc;
-using c2s.session;
-using c2s.cache;
 using com.game.Public.Message;
 
 

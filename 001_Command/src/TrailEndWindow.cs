@@ -127,7 +127,7 @@ public class TrailEndWindow : BaseWindowWrapper<TrailEndWindow> {
         for (int i = prizeList.Count - 1; i >= 0; --i) {
             core.FightPrize.data prize = prizeList[i];
             PrizeType type = (PrizeType)prize.prizeType;
-            if (type == PrizeType.PRIZE_TEAM_EXP) {
+            if (type == PrizeType.TeamExp) {
                 exp += prize.amount;
                 prizeList.RemoveAt(i);
             }
@@ -143,10 +143,10 @@ public class TrailEndWindow : BaseWindowWrapper<TrailEndWindow> {
     }
 
     private void OnReturnMain() {
-        Send.SendMsg(SendType.CHANGE_TO_WINDOW, new System.Action(DefaultOpen.OpenMainWindow));
+        Send.SendMsg(SendType.ReturnCity, new System.Action(DefaultOpen.OpenMainWindow));
     }
     private void OnRestartClick() {
-        Send.SendMsg(SendType.CHANGE_TO_WINDOW, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+        Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
     }
 
     #region 增加经验

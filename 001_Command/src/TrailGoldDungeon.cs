@@ -35,7 +35,7 @@ public class TrailGoldDungeon : TrailExpDungeon
         Vector3 pos = PluginSingleton<MobRefreshMgr>.Instance.GetPosByID(temp.DungeonID, mobPos);
         Vector3 eular = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(temp.DungeonID, mobPos);
         Singleton<ObjectControlMgr>.Instance.AddObj(obj, FightGroupType.Defend, true);
-        Send.SendMsg(SendType.SERVER_MONSTER_BORN, obj.sid, obj.cardId, pos, bossId == obj.cardId, eular);
+        Send.SendMsg(SendType.CreatMob, obj.sid, obj.cardId, pos, bossId == obj.cardId, eular);
         ((MobAI)(obj.ai)).SetBirthPos(pos);
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using EventType = core.WindowEvent.EventType;
 
 /// <summary>
 /// Notice for a trial that is not open yet: shows the description and reward preview of the chosen

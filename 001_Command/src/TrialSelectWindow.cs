@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using core;
-using EventType = core.WindowEvent.EventType;
 using UnityEngine.Events;
 using CrystalNetClient;
 using c2g;
-using g2c;
 
 using TipsType = BaseWindowWrapper<TipsWindow>;
 using FPS;

@@ -20,7 +20,7 @@ public abstract class UIEffect : MonoBehaviour
         // Kept across scene loads; the window-close message is what destroys it.
         DontDestroyOnLoad(gameObject);
 
-        WinMsg.RegisterMsg(WinMsgType.CloseWindow, OnWindowClose);
+        WinMsg.RegisterMsg(WinMsgType.WindowClose, OnWindowClose);
 
         // The effect counts as looping if any child system loops.
         loop = false;
@@ -65,7 +65,7 @@ public abstract class UIEffect : MonoBehaviour
 
     protected virtual void OnDestroy ()
     {
-        WinMsg.UnregisterMsg(WinMsgType.CloseWindow,OnWindowClose);
+        WinMsg.UnregisterMsg(WinMsgType.WindowClose,OnWindowClose);
     }
 
     void OnWindowClose(object[] _objs)

@@ -60,7 +60,7 @@ public class UIFateGroup : UIGroup
         // more than four.
         for (int i = 0; i < _data.needId.Count; i++)
         {
-            RefIcon.SetSprite(needIcon[i], RefUniformItem.GetItemIconID(_data.fateType == FateType.EQUIP ? PrizeType.EQUIP : PrizeType.CARD, _data.needId[i]));
+            RefIcon.SetSprite(needIcon[i], RefUniformItem.GetItemIconID(_data.fateType == FateType.EQUIP ? PrizeType.Equip : PrizeType.Card, _data.needId[i]));
             needIcon[i].color = _data.isOpen[i] ? Color.white : Color.grey;
             fateObject[i].SetActive(true);
             if (_data.fateType == FateType.EQUIP)

@@ -1,4 +1,3 @@
-using fastJSON;
 using Network;
 using UnityEngine;
 

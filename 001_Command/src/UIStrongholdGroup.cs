@@ -85,7 +85,7 @@ public class UIStrongholdGroup : BaseStronghold
         // point root.
         this.parent.transform.localPosition = new Vector2(this.strongHoldInfo.strongHold.XPos, this.strongHoldInfo.strongHold.YPos);
 
-        if (PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.GuildWarState_Close ||
+        if (PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state == GuildWarState.Close ||
             strongHoldInfo.state == StrongHoldState.StrongHoldState_Full ||
             strongHoldInfo.state == StrongHoldState.StrongHoldState_Occupied)
         {
@@ -109,15 +109,15 @@ public class UIStrongholdGroup : BaseStronghold
     {
         switch (PluginSingleton<GuildWarMgr>.Instance.guildWarInfo.state)
         {
-            case GuildWarState.GuildWarState_Plunder:
+            case GuildWarState.Plunder:
             // ComeToEnd uses the plunder layout, even though clicks are ignored in that state.
             case GuildWarState.GuildWarState_ComeToEnd:
                 RefreshStateInPlunder();
                 break;
-            case GuildWarState.GuildWarState_Garrison:
+            case GuildWarState.Garrison:
                 RefreshStateInGarrison();
                 break;
-            case GuildWarState.GuildWarState_Close:
+            case GuildWarState.Close:
                 this.fighting.SetActive(false);
                 this.free.SetActive(true);
                 this.selfFlag.SetActive(false);
@@ -135,7 +135,7 @@ public class UIStrongholdGroup : BaseStronghold
 
         // The sprite name stays empty for your own point unless it is Broken, and for a signed-up
         // enemy point in any state other than Garrison or Broken.
-        if (strongHoldInfo.state == StrongHoldState.StrongHoldState_Empty)
+        if (strongHoldInfo.state == StrongHoldState.Empty)
         {
             if ((strongHoldInfo.signGuildList.Count <= 0) || strongHoldInfo.signGuildList.Contains(PluginSingleton<GuildMgr>.Instance.longGuildId))
             {
@@ -195,7 +195,7 @@ public class UIStrongholdGroup : BaseStronghold
 
         this.showCount.gameObject.SetActive(false);
 
-        this.selfFlag.SetActive(strongHoldInfo.selfPoint && strongHoldInfo.state != StrongHoldState.StrongHoldState_Empty);
+        this.selfFlag.SetActive(strongHoldInfo.selfPoint && strongHoldInfo.state != StrongHoldState.Empty);
 
         if (isOccupied)
         {

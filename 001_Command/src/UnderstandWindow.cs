@@ -1,10 +1,10 @@
 using System;
-using Config;
 using UnityEngine;
 using System.Collections.Generic;
 using CrystalNetClient;
 using c2g;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 public class UnderstandWindow
     : BaseWindowWrapper<UnderstandWindow>
@@ -67,7 +67,7 @@ public class UnderstandWindow
                 if (!hasEnough && item.ItemType == PrizeType.PRIZE_INGOT)
                 {
                     item = costItems[costItems.Count - 1];
-                    if (onCostTypeChanged != null) onCostTypeChanged(PrizeType.PRIZE_SOULSTONE);
+                    if (onCostTypeChanged != null) onCostTypeChanged(PrizeType.SoulStone);
                     hasEnough = ItemMgr.CheckItemCount(item.ItemType, item.count, item.ItemID, false, 0);
                 }
 
@@ -225,7 +225,7 @@ public class UnderstandWindow
             costType = value;
             
             // 变为魂石消耗提示
-            if (temp == PrizeType.PRIZE_INGOT && costType == PrizeType.PRIZE_SOULSTONE)
+            if (temp == PrizeType.PRIZE_INGOT && costType == PrizeType.SoulStone)
             {
                 lblNpcTip.gameObject.ResetTween(true);
                 lblNpcTip.gameObject.BeginTween(true, true);
@@ -318,7 +318,7 @@ public class UnderstandWindow
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)CGItemSId.DEFID, (ushort)(CGItemSId.S020b_PlayerSoulStoneChange), OnPlayerSoulStoneChange);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)CGCardSid.DEFID, (ushort)(CGCardSid.S033a_CardReBreakEx), S033a_CardReBreakEx);
 
-        WinMsg.RegisterMsg(WinMsgType.UpdateItem, OnUpdateItem);
+        WinMsg.RegisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         onCostTypeChanged += OnCostTypeChanged;
     }
 
@@ -343,7 +343,7 @@ public class UnderstandWindow
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)CGItemSId.DEFID, (ushort)(CGItemSId.S020b_PlayerSoulStoneChange), OnPlayerSoulStoneChange);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)CGCardSid.DEFID, (ushort)(CGCardSid.S033a_CardReBreakEx), S033a_CardReBreakEx);
 
-        WinMsg.UnregisterMsg(WinMsgType.UpdateItem, OnUpdateItem);
+        WinMsg.UnregisterMsg(WinMsgType.UpdateUniformItem, OnUpdateItem);
         onCostTypeChanged -= OnCostTypeChanged;
     }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using c2g;
 using core;
 using CrystalNetClient;
-using EventType = core.WindowEvent.EventType;
 
 /// <summary>
 /// Window for claiming the reward for updating the app; it closes itself once the server reports

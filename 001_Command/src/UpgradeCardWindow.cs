@@ -118,7 +118,7 @@ public class UpgradeCardWindow : BaseWindowWrapper<UpgradeCardWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 17, OnCardLevelUp, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 3, OnPlayerCurrencyChange, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 14, OnPlayerCurrencyChange, false);
-        WinMsg.RegisterMsg(WinMsgType.cardListChange, RefreshCardCount);
+        WinMsg.RegisterMsg(WinMsgType.CardListCountChanged, RefreshCardCount);
 
         base.OnPreOpen();
     }
@@ -136,7 +136,7 @@ public class UpgradeCardWindow : BaseWindowWrapper<UpgradeCardWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 17, OnCardLevelUp);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 3, OnPlayerCurrencyChange);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 14, OnPlayerCurrencyChange);
-        WinMsg.UnregisterMsg(WinMsgType.cardListChange, RefreshCardCount);
+        WinMsg.UnregisterMsg(WinMsgType.CardListCountChanged, RefreshCardCount);
 
         base.OnPreClose();
         ResetState();

@@ -522,7 +522,7 @@ public class UpgradeGemWindow : BaseWindowWrapper<UpgradeGemWindow>
 		// Relies on lblSpendGold holding the integer written by RefreshSpendCountColor or the
 		// reset code; any other text would make int.Parse throw.
 		var spendGoldText = int.Parse(lblSpendGold.text);
-		if (!ItemMgr.CheckItemCount(PrizeType.PRIZE_GOLD, spendGoldText))
+		if (!ItemMgr.CheckItemCount(PrizeType.Gold, spendGoldText))
 		{
 			return;
 		}

@@ -67,7 +67,7 @@ public class UpgradeGuardianUpWindow : BaseWindowWrapper<UpgradeGuardianUpWindow
 	{
 		GuardianInfo preInfo = new GuardianInfo ();
 		GuardianInfo nowInfo = new GuardianInfo ();
-		GuardianInfo.data prevData = new GuardianInfo.data ();
+		core.GuardianInfo.data prevData = new core.GuardianInfo.data ();
 		prevData.guardianId = PluginSingleton<GuardianMgr>.Instance.curGuardianInfo.guardian.ID;
 		prevData.level = _preLevel;
 		prevData.growLevel = PluginSingleton<GuardianMgr>.Instance.curGuardianInfo.data.growLevel;

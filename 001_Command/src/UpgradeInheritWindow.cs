@@ -185,7 +185,7 @@ public class UpgradeInheritWindow : BaseWindowWrapper<UpgradeInheritWindow>
 
             switch (data.ItemType)
             {
-                case PrizeType.ITEM_TYPE_CARD:
+                case PrizeType.Card:
 
                     int cardRefID = data.ItemID;
                     List<CardInfo> cardList = PluginSingleton<CardListMgr>.Instance.GetRefIDList(cardRefID);
@@ -216,7 +216,7 @@ public class UpgradeInheritWindow : BaseWindowWrapper<UpgradeInheritWindow>
                     }
                     break;
 
-                case PrizeType.ITEM_TYPE_EQUIP:
+                case PrizeType.Equip:
 
                     int equipRefID = data.ItemID;
                     List<EquipInfo> equipList = PluginSingleton<ItemMgr>.Instance.GetEquipList(equipRefID);
@@ -396,7 +396,7 @@ public class UpgradeInheritWindow : BaseWindowWrapper<UpgradeInheritWindow>
             for (int i = toStarLevel; i < fromStarLevel; i++)
             {
                 RefStarLvlUpInfo starInfo = RefStarLvlUpInfo.GetUpgradeInfo(toCard.cardData.StarLevel[0], i);
-                RefUniformItem cardItem = RefUniformItem.GetRef(PrizeType.ITEM_TYPE_CARD, toCard.cardData.ID, true);
+                RefUniformItem cardItem = RefUniformItem.GetRef(PrizeType.Card, toCard.cardData.ID, true);
                 if( !itemRewardDicts.ContainsKey(cardItem.UniformID) )
                 {
                     itemRewardDicts[cardItem.UniformID] = new RewardStruct(cardItem, starInfo.CardExpense);
@@ -425,7 +425,7 @@ public class UpgradeInheritWindow : BaseWindowWrapper<UpgradeInheritWindow>
                 {
                     // Only cards and equipment are listed. Any other cost type in the break
                     // condition is skipped here.
-                    if (itemRequests[j].ItemType != PrizeType.ITEM_TYPE_EQUIP && itemRequests[j].ItemType != PrizeType.ITEM_TYPE_CARD)
+                    if (itemRequests[j].ItemType != PrizeType.Equip && itemRequests[j].ItemType != PrizeType.Card)
                         continue;
 
                     if (!itemRewardDicts.ContainsKey(itemRequests[j].UniformID))
@@ -451,7 +451,7 @@ public class UpgradeInheritWindow : BaseWindowWrapper<UpgradeInheritWindow>
             RewardStruct data = spendDatas[i];
             switch (data.ItemType)
             {
-                case PrizeType.ITEM_TYPE_CARD:
+                case PrizeType.Card:
 
                     int cardRefID = data.ItemID;
                     List<CardInfo> cardList = PluginSingleton<CardListMgr>.Instance.GetRefIDList(cardRefID);
@@ -460,7 +460,7 @@ public class UpgradeInheritWindow : BaseWindowWrapper<UpgradeInheritWindow>
                     int universalNum = PluginSingleton<ItemMgr>.Instance.GetUniversalCount(RefCard.GetCardData(cardRefID).StarLevel[0]);
                     spendItems[i].SetSpendGroupValue(data.ItemType, cardRefID, cardList.Count, data.count, universalNum, true);
                     break;
-                case PrizeType.ITEM_TYPE_EQUIP:
+                case PrizeType.Equip:
 
                     int equipRefID = data.ItemID;
                     List<EquipInfo> equipList = PluginSingleton<ItemMgr>.Instance.GetEquipList(equipRefID);

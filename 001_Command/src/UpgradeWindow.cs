@@ -21,12 +21,12 @@ public class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
         tablist.Add(UpgradeType.CARD_STRENGTHEN, cardTab);
 
         TabGroup gemTab = new TabGroup();
-        gemTab.Init(UpgradeType.GEM, "UpgradeGemWindow", uiPrefab.GetChildControl<Transform>(tabRootPath + "/UIGrid/Tge_Gem").gameObject);
-        tablist.Add(UpgradeType.GEM, gemTab);
+        gemTab.Init(UpgradeType.Gem, "UpgradeGemWindow", uiPrefab.GetChildControl<Transform>(tabRootPath + "/UIGrid/Tge_Gem").gameObject);
+        tablist.Add(UpgradeType.Gem, gemTab);
 
         TabGroup inheritTab = new TabGroup();
-        inheritTab.Init(UpgradeType.INHERIT, "UpgradeInheritWindow", uiPrefab.GetChildControl<Transform>(tabRootPath + "/UIGrid/Tge_Inherit").gameObject);
-        tablist.Add(UpgradeType.INHERIT, inheritTab);
+        inheritTab.Init(UpgradeType.Inherit, "UpgradeInheritWindow", uiPrefab.GetChildControl<Transform>(tabRootPath + "/UIGrid/Tge_Inherit").gameObject);
+        tablist.Add(UpgradeType.Inherit, inheritTab);
     }
 
     protected override void OnPreOpen()
@@ -42,10 +42,10 @@ public class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
     {
         base.OnOpen();
         tablist[UpgradeType.CARD_STRENGTHEN].ChechUnlock(PluginSingleton<PlayerInforMgr>.Instance.playerInfo.teamLevel, 1);
-        tablist[UpgradeType.GEM].ChechUnlock(PluginSingleton<PlayerInforMgr>.Instance.playerInfo.teamLevel, 1);
+        tablist[UpgradeType.Gem].ChechUnlock(PluginSingleton<PlayerInforMgr>.Instance.playerInfo.teamLevel, 1);
         // Strengthen and gem tabs use level 1, so they are always unlocked; the inherit tab uses
         // the configured unlock level.
-        tablist[UpgradeType.INHERIT].ChechUnlock(PluginSingleton<PlayerInforMgr>.Instance.playerInfo.teamLevel, RefUnlockFunction.GetUnlockData(UnlockType.Inherit).UnlockLevel);
+        tablist[UpgradeType.Inherit].ChechUnlock(PluginSingleton<PlayerInforMgr>.Instance.playerInfo.teamLevel, RefUnlockFunction.GetUnlockData(UnlockType.Inherit).UnlockLevel);
 
         // With no tab chosen yet, or one set by OpenWindow, the strengthen tab is the default.
         if (currentTab == null)

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using c2gheader;
 using c2g;
 
 using CrystalNetClient;

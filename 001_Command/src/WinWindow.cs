@@ -642,36 +642,36 @@ public class WinWindow : BaseWindowWrapper<WinWindow>
         {
             case DungeonType.Name_Challenge:
                 RiskLevelsWindow.instance.SwitchLastScene();
-                Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<LevelInfoWindow>));
+                Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<LevelInfoWindow>));
                 break;
 
             case DungeonType.Name_Relic:
-                Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 break;
 
             case DungeonType.Name_Towerclimb:
                 if (RefEndlessLevel.IsLastLayer(PluginSingleton<EndlessLevelMgr>.Instance.progressInfo.data.currentLevel))
                 {
-                    Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareWindow>));
                 }
                 else
                 {
-                    Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 }
                 break;
 
             case DungeonType.Name_ActivityTower:
                 if (RefLevelTower.IsLastLayer(Singleton<ActivityTowerMgr>.Instance.progressInfo.data.currentLevel))
                 {
-                    Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareEnWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareEnWindow>));
                 }
                 else
                 {
-                    Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                    Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 }
                 break;
             case DungeonType.Name_ElementLevel:
-                Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ElementWindow>));
+                Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<ElementWindow>));
                 break;
 
             default:
@@ -703,13 +703,13 @@ public class WinWindow : BaseWindowWrapper<WinWindow>
         switch (Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType)
         {
             case DungeonType.Name_Challenge:
-                Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>)); break;
+                Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>)); break;
 
             case DungeonType.Name_Relic:
-                Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>)); break;
+                Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>)); break;
 	
             case DungeonType.Name_ElementLevel:
-                Send.SendMsg(SendType.ToNextScene, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
+                Send.SendMsg(SendType.ReturnCity, new Action(WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>));
                 break;
 
             default: UnityEngine.Debug.LogError("未处理：" + Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType); break;

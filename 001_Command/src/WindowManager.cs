@@ -69,21 +69,21 @@ public class WindowManager : MonoBehaviour
         Session.ShowTooltip2 = BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip;
         Session.CheckWindowHasOpen = WindowHasOpen;
 
-        WinMsg.RegisterMsg(WinMsgType.SHOW_SYSTEMNOTICE, ShowSystemNotice);
-        WinMsg.RegisterMsg(WinMsgType.SHOW_GETREWARD, ShowGetReward);
-        WinMsg.RegisterMsg(WinMsgType.SHOW_GETCOMBINEREWARD, ShowGetCombineReward);
-        WinMsg.RegisterMsg(WinMsgType.OPEN_RECORDALLOPENWINDOW_MSG, OpenAndRecordAllOpenMsg);
-        WinMsg.RegisterMsg(WinMsgType.POPUP_ITEM_NOTENOUGH, PopupItemNotEnough);
-        WinMsg.RegisterMsg(WinMsgType.POPUP_ITEM_OUTLIMIT, PopupItemOutLimit);
-        WinMsg.RegisterMsg(WinMsgType.POPUP_ITEM_PRODUCE, PopupItemProduce);
-        WinMsg.RegisterMsg(WinMsgType.FORCE_OPEN, ForceOpenWindow);
-        WinMsg.RegisterMsg(WinMsgType.FORCE_CLOSE, ForceCloseWindow);
-        WinMsg.RegisterMsg(WinMsgType.OPEN_NPCGUIDE_WINDOW, OpenNpcGuideWindow);
-        WinMsg.RegisterMsg(WinMsgType.OPEN_GUIDE_WINDOW, OpenGuideWindow);
-        WinMsg.RegisterMsg(WinMsgType.OPEN_WINDOWS, OnOpenWindow);
-        WinMsg.RegisterMsg(WinMsgType.OPEN_ENTERGAME_QQ_WINDOW, OnEnterGameQQWindow);
-        WinMsg.RegisterMsg(WinMsgType.GET_TENCENTPAY_BALANCE, OnGetTencentPayBalance);
-        WinMsg.RegisterMsg(WinMsgType.LOAD_STAGE, OnLoadStage);
+        WinMsg.RegisterMsg(WinMsgType.ShowMessage, ShowSystemNotice);
+        WinMsg.RegisterMsg(WinMsgType.GetReward, ShowGetReward);
+        WinMsg.RegisterMsg(WinMsgType.GetCombineReward, ShowGetCombineReward);
+        WinMsg.RegisterMsg(WinMsgType.OpenAndRecordAllOpen, OpenAndRecordAllOpenMsg);
+        WinMsg.RegisterMsg(WinMsgType.PopupItemNotEnough, PopupItemNotEnough);
+        WinMsg.RegisterMsg(WinMsgType.PopupItemOutLimit, PopupItemOutLimit);
+        WinMsg.RegisterMsg(WinMsgType.PopupItemProduce, PopupItemProduce);
+        WinMsg.RegisterMsg(WinMsgType.ForceOpenWindow, ForceOpenWindow);
+        WinMsg.RegisterMsg(WinMsgType.ForceCloseWindow, ForceCloseWindow);
+        WinMsg.RegisterMsg(WinMsgType.OpenNpcGuideWindow, OpenNpcGuideWindow);
+        WinMsg.RegisterMsg(WinMsgType.OpenGuide, OpenGuideWindow);
+        WinMsg.RegisterMsg(WinMsgType.OpenWindow, OnOpenWindow);
+        WinMsg.RegisterMsg(WinMsgType.EnterGameQQWindow, OnEnterGameQQWindow);
+        WinMsg.RegisterMsg(WinMsgType.GetTencentPayBalance, OnGetTencentPayBalance);
+        WinMsg.RegisterMsg(WinMsgType.LoadStage, OnLoadStage);
     }
 
     void Start()
@@ -566,10 +566,10 @@ public class WindowManager : MonoBehaviour
 
         switch (proType)
         {
-            case PrizeType.PRIZE_ITEM:
+            case PrizeType.Item:
                 BaseWindowWrapper<CardLimitTipWindow>.instance.DoOpen();
                 break;
-            case PrizeType.PRIZE_EQUIP:
+            case PrizeType.Equip:
                 {
                     BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("Equip_Full"),
                         GameMessage.GetLang("$Win_Lose_Expansion"), GameMessage.GetLang("$Win_ShopMarket_TagReclye"),
@@ -577,12 +577,12 @@ public class WindowManager : MonoBehaviour
                         DefaultOpen.OpenRecyleWindow);
                 }
                 break;
-            case PrizeType.PRIZE_GEM:
+            case PrizeType.Gem:
                 {
                     BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("Gem_Full"),
                         GameMessage.GetLang("$Win_Lose_Expansion"), GameMessage.GetLang("Unlock_Upgrade"),
                         DefaultOpen.PopToBuyGemNum,
-                        () => { DefaultOpen.OpenUpgradeWindow( UpgradeType.UpgradeType_Gem); });
+                        () => { DefaultOpen.OpenUpgradeWindow( UpgradeType.Gem); });
 
                 }
                 break;
@@ -623,7 +623,7 @@ public class WindowManager : MonoBehaviour
                 case PrizeType.PRIZE_FRIENDPOINT:
                     BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("NoEnough_Friendship"), GameMessage.GetLang("Cancel"), GameMessage.GetLang("GotoNow"), UnityEngineExtends.DoNothing, UnityEngineExtends.DoNothing);
                     break;
-                case PrizeType.PRIZE_CRYSTAL:
+                case PrizeType.Crystal:
                     BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("NoEnough_Crystal"), GameMessage.GetLang("Cancel"), GameMessage.GetLang("GotoNow"), UnityEngineExtends.DoNothing, DefaultOpen.OpenRechargeWindow);
                     break;
                 case PrizeType.PRIZE_ACTIVITYMONEY:
@@ -632,7 +632,7 @@ public class WindowManager : MonoBehaviour
                 case PrizeType.PRIZE_ARENA_HONOR:
                     BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("NoEnough_TeamExp"), GameMessage.GetLang("Cancel"), GameMessage.GetLang("GotoNow"), UnityEngineExtends.DoNothing, UnityEngineExtends.DoNothing);
                     break;
-                case PrizeType.PRIZE_DREAMCOIN:
+                case PrizeType.DreamCoin:
                     GameMessage.ShowMessage("NoEnough_DreamCoin");
                     break;
                 case PrizeType.PRIZE_COLOSSEUMMONEY:
@@ -664,7 +664,7 @@ public class WindowManager : MonoBehaviour
                     break;
                 case PrizeType.PRIZE_RAIDSTAMINA:
                     break;
-                case PrizeType.PRIZE_EXPDUST:
+                case PrizeType.ExpDust:
                     GameMessage.ShowMessage("NoEnough_ExpDust");
                     break;
                 case PrizeType.PRIZE_GUILD_ACTIVE:

@@ -34,7 +34,7 @@ public class WorldBossDungeon : BossDungeon
         // The base start must finish before registering, so a KillPlayer message cannot arrive
         // while the base setup is still running.
         yield return CoDelegator.Coroutine(base.Start());
-        Send.RegisterMsg(SendType.KillPlayer, OnKillPlayer);
+        Send.RegisterMsg(SendType.CmdKillPlayer, OnKillPlayer);
         // Cleared after the base start so the timer stays idle until BossDungeonStart sets it
         // again.
         started = false;
@@ -45,7 +45,7 @@ public class WorldBossDungeon : BossDungeon
         base.OnEnd();
         // Unregisters the handler added in Start so a later dungeon does not still react to
         // KillPlayer.
-        Send.UnregisterMsg(SendType.KillPlayer, OnKillPlayer);
+        Send.UnregisterMsg(SendType.CmdKillPlayer, OnKillPlayer);
     }
 
     protected override void GetBossId()
@@ -63,7 +63,7 @@ public class WorldBossDungeon : BossDungeon
         var mobPos = PluginSingleton<MobRefreshMgr>.Instance.GetPosByID(dungeonId, worldBoss.BossBirthPos);
         var mobRot = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, worldBoss.BossBirthPos);
         Singleton<ObjectControlMgr>.Instance.AddObj(bossObj, FightGroupType.B, true);
-        Send.SendMsg(SendType.CreatActor, bossObj.sid, bossObj.cardId, mobPos, true, mobRot);
+        Send.SendMsg(SendType.CreatMob, bossObj.sid, bossObj.cardId, mobPos, true, mobRot);
         // Clamped to at least 1, so a saved HP of 0 or below still spawns a live boss; for example
         // 0 becomes 1.
         curBossHp = Mathf.Max(curBossHp, 1f);
@@ -159,7 +159,7 @@ public class WorldBossDungeon : BossDungeon
         // shown value never goes below 0.
         if ((int)battleTime <= PluginSingleton<GeneralDefine>.Instance.WorldBossOverLimit)
         {
-            Send.SendMsg(SendType.SetWorldBossFightOverTime, PluginSingleton<GeneralDefine>.Instance.WorldBossOverLimit - (int)battleTime);
+            Send.SendMsg(SendType.ChangeWorldBossOverLimit, PluginSingleton<GeneralDefine>.Instance.WorldBossOverLimit - (int)battleTime);
         }
         // isReplaceCommand makes the swap happen only once; without it the boss would get its
         // final commands replaced every frame once time is up.
@@ -196,7 +196,7 @@ public class WorldBossDungeon : BossDungeon
                     skill.CanCast = false;
                 }
             }
-            Send.SendMsg(SendType.InjureEvent, obj.sid, result, false);
+            Send.SendMsg(SendType.CmdInjury, obj.sid, result, false);
             obj.CurHP = 0;
         }
     }

@@ -6,7 +6,6 @@ using UnityEngine;
 using core;
 using core.ProtoEnum;
 using c2g;
-using c2game;
 
 /// <summary>
 /// Client-side state for the world-boss event. Fields are filled from server packets and the
@@ -381,7 +380,7 @@ public class WorldBossMgr : Singleton<WorldBossMgr>
                         WinMsg.SendMsg(WinMsgType.OpenWindow, new object[1] { "CombatWindow" });
                         recordWindowskey = "CombatWindow";
                     }
-                    Send.SendMsg(SendType.BATTLE_WORLDBOSS_ENTER_BATTLE, new object[2] { worldBossInfo.worldBossData.ID, (float)worldBossInfo.bossHp });
+                    Send.SendMsg(SendType.CreatWorldBoss, new object[2] { worldBossInfo.worldBossData.ID, (float)worldBossInfo.bossHp });
                 }
                 currentDamage = data.damage;
                 gotKiller = data.gotKiller;
@@ -472,7 +471,7 @@ public class WorldBossMgr : Singleton<WorldBossMgr>
                         WinMsg.SendMsg(WinMsgType.OpenWindow, new object[1] { "CombatWindow" });
                         recordWindowskey = "CombatWindow";
                     }
-                    Send.SendMsg(SendType.BATTLE_WORLDBOSS_ENTER_BATTLE, new object[2] { worldBossInfo.worldBossData.ID, (float)worldBossInfo.bossHp });
+                    Send.SendMsg(SendType.CreatWorldBoss, new object[2] { worldBossInfo.worldBossData.ID, (float)worldBossInfo.bossHp });
                 }
                 currentDamage = data.damage;
                 gotKiller = data.gotKiller;
@@ -486,7 +485,7 @@ public class WorldBossMgr : Singleton<WorldBossMgr>
                         WinMsg.SendMsg(WinMsgType.OpenWindow, new object[1] { "CombatWindow" });
                         recordWindowskey = "CombatWindow";
                     }
-                    Send.SendMsg(SendType.BATTLE_WORLDBOSS_ENTER_BATTLE, new object[2] { worldBossInfo.worldBossData.ID, worldBossInfo.bossHp });
+                    Send.SendMsg(SendType.CreatWorldBoss, new object[2] { worldBossInfo.worldBossData.ID, worldBossInfo.bossHp });
                 }
                 // Unlike Receive_FightWorldBoss, the prize list is not cleared first, so prizes
                 // are added to those already in the list.

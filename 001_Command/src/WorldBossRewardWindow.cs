@@ -427,11 +427,11 @@ public class WorldBossRewardWindow : BaseWindowWrapper<WorldBossRewardWindow>
             {
                 switch (item.ItemType)
                 {
-                    case PrizeType.gold:
+                    case PrizeType.Gold:
                         lblGold.text = item.count.ToString ();
                         lblGold.gameObject.SetActive (item.count > 0);
                         break;
-                    case PrizeType.crystal:
+                    case PrizeType.Crystal:
                         lblCrystal.text = item.count.ToString ();
                         lblCrystal.gameObject.SetActive (item.count > 0);
                         break;

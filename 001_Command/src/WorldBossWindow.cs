@@ -293,7 +293,7 @@ public partial class WorldBossWindow : BaseWindowWrapper<WorldBossWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(22, 35, S1623_GetRewardByOneKey, false);
 
         OnTimeMsg.RegisterMsg(OnTimeMsgType.Second, UpdateBySecond);
-        WinMsg.RegisterMsg(WinMsgType.WorldBossBuffCardChanged, OnUpdateWorldBossBuff); 
+        WinMsg.RegisterMsg(WinMsgType.UpdateWorldBossBuff, OnUpdateWorldBossBuff); 
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
         #endregion
 
@@ -306,7 +306,7 @@ public partial class WorldBossWindow : BaseWindowWrapper<WorldBossWindow>
 
         #endregion
 
-        WinMsg.RegisterMsg(WinMsgType.OnWindowOpen, OnWindowOpen);
+        WinMsg.RegisterMsg(WinMsgType.WindowOpen, OnWindowOpen);
     }
 
     /// <summary>
@@ -364,10 +364,10 @@ public partial class WorldBossWindow : BaseWindowWrapper<WorldBossWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(22, 34, S1622_GetWorldBossReward);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(22, 35, S1623_GetRewardByOneKey);
 
-        WinMsg.UnregisterMsg(WinMsgType.WorldBossBuffCardChanged, OnUpdateWorldBossBuff); 
+        WinMsg.UnregisterMsg(WinMsgType.UpdateWorldBossBuff, OnUpdateWorldBossBuff); 
         OnTimeMsg.UnregisterMsg(OnTimeMsgType.Second, UpdateBySecond);
 
-        WinMsg.UnregisterMsg(WinMsgType.OnWindowOpen, OnWindowOpen);
+        WinMsg.UnregisterMsg(WinMsgType.WindowOpen, OnWindowOpen);
 
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
         #endregion

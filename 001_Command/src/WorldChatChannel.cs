@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using c2s_core;
+using c2g;
 using UnityEngine;
 using core;
 

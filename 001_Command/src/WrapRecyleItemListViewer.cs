@@ -70,7 +70,7 @@ public class WrapRecyleItemListViewer<T> where T : RecyleItemBase
             case Recyle_Type.Melt:
                 GetRecyleMeltData();
                 break;
-            case Recyle_Type.ReCast:
+            case Recyle_Type.Recast:
                 GetRecyleRecastData();
                 break;
             case Recyle_Type.Sell:

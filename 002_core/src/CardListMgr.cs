@@ -5,6 +5,7 @@ using Crystal;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Client-side mirror of the player's cards. The server is the authority: every change reaches

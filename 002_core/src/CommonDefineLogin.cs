@@ -28,6 +28,10 @@ public enum LoginStyle
     /// 客户端服务端登录均成功（非客户端超时）最好调起SDK 重登。
     /// </summary>
     ReloginSDK,
+    Fast,
+    Logined,
+    Normal,
+    ReLogin,
 }
 
 /// <summary>
@@ -160,6 +164,15 @@ public enum ThirdPlatformAccessType
     THJTForAndroid          = 9001,
     XMAppStoreForIOS        = 9002,
     xmt_CN__END             = 9999,
+    DeMo,
+    Jp,
+    RU,
+    THIRDPLATFORM_ACCESS_GLOBAL_FULI,
+    THIRDPLATFORM_ACCESS_VALNONEX_KOREA,
+    THIRDPLATFORM_ACCESS_YUNVA,
+    TPAT_FACEBOOK,
+    TPAT_RENMERIA_JAPAN,
+    YunVa,
 }
 
 /// <summary>

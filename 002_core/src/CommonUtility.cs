@@ -4,7 +4,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Text;
 using System.Reflection;
-using c2g = Phantom.Message.MsgDefine;
 
 public class CommonUtility
 {

@@ -24,6 +24,38 @@ public enum StoreType
 	LimitedActivityStore,
 	EquipStore,
 	PetStore,
+	Arena,
+	EndlessTowerShop,
+	Gold,
+	Guild,
+	HERO_STORE,
+	HonorArena,
+	HonorPoint,
+	SHOP_TYPE_ARENA,
+	SHOP_TYPE_EVOLVE,
+	SHOP_TYPE_GUILD,
+	SHOP_TYPE_PET,
+	SHOP_TYPE_SECRET,
+	SHOP_TYPE_STATIC,
+	SOTRE_LIMIT,
+	STORE_CARD,
+	STORE_EQUIP,
+	STORE_LIMIT_TIME,
+	STORE_PRIVILEGE,
+	STORE_TYPE_PET,
+	SUIT_STORE,
+	Secret,
+	SecretEquip,
+	StoreArena,
+	StoreGuild,
+	StoreType_FIFA,
+	StoreType_GloryArena,
+	StoreType_PVP,
+	StoreType_SecretTemple,
+	StoreType_VIP,
+	Team,
+	Treasure,
+	store_tjarean,
 }
 
 public enum MarkType
@@ -35,6 +67,12 @@ public enum MarkType
 	Frost,
 	Burn,
 	Small,
+	Blinding,
+	Cc,
+	Fettered,
+	Imprisonment,
+	Silence,
+	Vertigo,
 }
 
 public enum BufferType
@@ -56,6 +94,20 @@ public enum OwnCardType
     IgnoreSameCard,
     LadderCards,
     EnClimbTowerActivity,
+    AngelRefreshCards,
+    CAMP_CARD_SELECT,
+    HandbookCase,
+    JuQingCard,
+    LeaderCardCase,
+    MercenaryCardCase,
+    OtherCard,
+    OwnOther,
+    OwnSelf,
+    SelfCard,
+    SelfCardCase,
+    Self_Level_Artifice_Tower,
+    Self_Mercenary,
+    TOWER,
 }
 
 public enum EntryType
@@ -77,6 +129,11 @@ public enum TargetSelect
 	Leader,
 	PrePosition,
 	SkillSelect,
+	AttackerLeader,
+	CirculatingNearestEnemy,
+	DirectorySelect,
+	NearestEnemy,
+	SkillTarget,
 }
 
 public enum ReqType
@@ -103,6 +160,38 @@ public enum ReqType
     NorifyMultiCast,
     NotifyCastSkillEnd,
     NotifyChangeFocus,
+    AnimEndEvent,
+    ButtonCastSkill,
+    CAMERA_MOVE,
+    ChangeLeader,
+    DoubleClick,
+    FIGHT_FOCUS_PLAYER_END,
+    FightReqPickUpDropEnergy,
+    FightReqPickUpDropItem,
+    GetBloodHeal,
+    GetEnergyRecovery,
+    GuideStop,
+    HERO_MOVE,
+    HERO_RUN,
+    HIT_GROUND,
+    MULTI_CAST,
+    MouseCastSkill,
+    Move,
+    MoveBackStartPos,
+    NotifyMultiCast,
+    SELECT_OBJ,
+    Skill,
+    SkillCast,
+    SkillSuccess,
+    SwitchLeader,
+    TDCameraMove,
+    TDFocusOnTower,
+    TDFocusTeam,
+    TDQuickWave,
+    TDQuickWaveMsg,
+    TDShowAll,
+    TDTeamMove,
+    TEACH_COM_STOP,
 }
 
 
@@ -113,6 +202,10 @@ public enum SettlePos
 	Self,
 	TargetPos,
 	Target,
+	CastTarget,
+	Fix,
+	Ground,
+	NearestTarget,
 }
 
 public enum SendType
@@ -253,6 +346,59 @@ public enum SendType
 	ChangeAudioSource,
 	ChangeActiveSkill,
 	ChangeRemainHp,
+	ANIM_START,
+	BattleAddAtkProgressBar,
+	BattleCancelAtkProgressBar,
+	BeginCastSkill,
+	BossNextStep,
+	CS_FIGHTSETENERGYSWITCH,
+	CS_FIGHT_CONDITION,
+	CancelSkillState,
+	CastCharacterSkill,
+	ChangeMove,
+	CombatAutoBattle,
+	CommandClear,
+	DefenderDie,
+	EnemyDeath,
+	FightStateChange,
+	FightUpdownEffect,
+	FrameIndexChange,
+	Logic_GuardianAwake,
+	Logic_StartBattle,
+	MOB_APPEAR,
+	MONSTER_DIE_NOTITY,
+	ManualArenaStart,
+	OBJ_UNUSUAL_STATE_CHANGE,
+	OpenTowerDungeon,
+	PVE_LIMIT_TIME,
+	Projector,
+	RECEIVE_TYPE,
+	REQ_SHOW_MSG,
+	RecordEndlessBossFightInfo,
+	RefreshEnergy,
+	RemoveEffect,
+	RoleGotoBattle,
+	SCORE_GUILD_WAR,
+	SELECT_MOB,
+	SERVER_CREAT_BUFF,
+	SERVER_KILL_MONSTER,
+	SKY_ARENA,
+	SetActiveNextRefreshMob,
+	SetSpeedBuffID,
+	ShowClientTimer,
+	ShowClientTimerSmall,
+	SkillBoxStateChange,
+	SkillInterrupt,
+	StartBossween,
+	TDTowerDie,
+	TEACH_OPEN_START,
+	TIME_COUNT_DREAM_WAR,
+	TIME_COUNT_GUILD_WAR,
+	TRIAL_EXP_NUM_CHANGE,
+	TutorialStage_OnJump,
+	UIFocusShow,
+	UILOCKER_HIDE,
+	VictoryPoint,
 }
 
 public enum SettleType
@@ -291,6 +437,17 @@ public enum SettleType
 	/// </summary>
 	DamageAndHeal,
 	DamageAndEnergy,
+	CallForAll,
+	CallForSingle,
+	Cure,
+	DamageEnergy,
+	DamageRage,
+	Overlay,
+	ReplaceHp,
+	SameCamp,
+	SelfAccumulation,
+	SpecialSettle,
+	SummonMonster,
 }
 
 public enum Recyle_ItemType
@@ -302,6 +459,13 @@ public enum Recyle_ItemType
     Rune,
     Guardian,
     GuardianChip,
+    CAR_CHIP,
+    CONSOLE_SPACE_CHIP,
+    Compensate,
+    Hero,
+    Item,
+    MATERIAL,
+    Recyle_Item_DragonSlave,
 }
 
 public enum LightenType
@@ -310,6 +474,7 @@ public enum LightenType
 	AddBuff,
 	NewSkill,
 	PassiveSkill,
+	ConvergenceSkill,
 }
 
 public enum DevelopType
@@ -329,6 +494,13 @@ public enum SourceType
 	TargetMaxHp,
 	TargetCurHp,
 	DamageValue,
+	CasterAttack,
+	CasterDefence,
+	CasterHp,
+	CasterMaxHp,
+	SpecialValue,
+	TargetDefence,
+	TargetHp,
 }
 
 public enum SignetSlotType
@@ -343,6 +515,8 @@ public enum TrainingType
 {
 	Normal,
 	Special,
+	TT_Cost,
+	TT_Normal,
 }
 
 public enum TaskInfo
@@ -386,6 +560,18 @@ public enum TaskType
 	ActivityTask,
 	Competitive,
 	TJCompetitive,
+	ACHIEVE,
+	Arena,
+	E_SKYARENA,
+	MAIN,
+	Normal,
+	SevenDayActivity,
+	TT_Arena,
+	TYPE_AC_TASK,
+	TYPE_BOX_TASK,
+	ZhouChang,
+	ch,
+	daily,
 }
 
 
@@ -400,6 +586,17 @@ public enum TaskStateType
 	/// sizing or loop bounds but is not a state.
 	/// </summary>
 	Count,
+	COMPLETE,
+	CanGet,
+	Complete,
+	FINISH,
+	GOT,
+	Locked,
+	NOREACH,
+	ONGOING,
+	Received,
+	Reward,
+	Success,
 }
 
 public enum PickUpType
@@ -428,6 +625,15 @@ public enum RangeType
 	Sector,
 	Line,
 	Eject,
+	ByTarget,
+	CircleRange,
+	DrectionHit,
+	LineRange,
+	RandomNExtend,
+	RangeType_Cir,
+	RangeType_Rec,
+	RangeType_Sec,
+	SectorRange,
 }
 
 public enum TeamType
@@ -460,7 +666,40 @@ public enum TeamType
 	/// count.
 	/// </summary>
 	Max,
-
+	ArenaLadder1,
+	ArenaLadder2,
+	ArenaLadder3,
+	ArenaTeam,
+	Common,
+	CrystalMain,
+	Custom2,
+	Defence,
+	Garrison,
+	Glory_Team,
+	GuildBattle_Attack,
+	GuildBattle_Defense,
+	GuildCombat,
+	GuildTD1,
+	GuildTD2,
+	GuildTD3,
+	HonorArena,
+	HonorAtkTeam,
+	HonorAttackTeam,
+	HonorDef,
+	HonorDefTeam,
+	HonorDefendTeam,
+	HonorDiff,
+	MainTeam,
+	MutiPlayer,
+	NpcGuildTD,
+	PlayerTeam,
+	RichRisk,
+	TD_Left,
+	TD_Mid,
+	TD_Right,
+	TEAM_TYPE_ATTACK,
+	TEAM_TYPE_CHAMPIONSLEAGUE,
+	Team_Arena,
 }
 
 public enum RuleType
@@ -523,6 +762,42 @@ public enum RuleType
 	EnInvestment,//投资基金
 
 	TurntableDraw,//转盘抽奖
+	Activity_EnInvestment,
+	CardInherit,
+	ClimbTowerInfor,
+	ConsumeGiftRule,
+	CrystalDraw,
+	DailyActivity_CganceDivination,
+	GloryArena,
+	Glory_Invest_Rule,
+	GuildFinalBattlefield,
+	Honour,
+	Maze_Battle,
+	RANK_DIVINATION_TITLE,
+	RT_Chant,
+	RT_Signet,
+	RULE_ACTIVITY_RECHARGE_DRAW,
+	RULE_ACTIVITY_SEVEN_LOGIN,
+	RULE_REBIRTH,
+	RUNTABLE_DRAW,
+	R_Merge,
+	Recharge,
+	RuleCardBreak,
+	RuleType_Investment,
+	RuleType_LevelRwd,
+	Rule_Break,
+	Ruletype_CircusKings,
+	Ruletype_endless,
+	Sell,
+	SoulButton,
+	TdBattle,
+	Team_Arena,
+	TongDian,
+	TreasureHunt,
+	TuToRule,
+	VipGift,
+	YYYJRX,
+	threeMatch,
 }
 
 public enum LabelType
@@ -596,6 +871,29 @@ public enum LabelType
 	/// 擂台排名
 	/// </summary>
 	Type_ArenaRank,
+	ADD_BLOOD,
+	BATTLE_SCORE,
+	BEAR_DAMAGE,
+	CRIT_DAMAGE,
+	CriticalHit,
+	DODGE,
+	ENEMY_DAMAGE,
+	E_ADD_GOLD,
+	Gold,
+	IMMUNE,
+	IMMUNE_BUFF,
+	Integer,
+	LevelUpTouXian,
+	NORMAL,
+	NumAndPercentage,
+	Number,
+	PARRY_DAMAGE,
+	REE_REFREAINED_DAMAGE,
+	REE_RESTRAINT_DAMAGE,
+	REFRAINED_DAMAGE,
+	RESTRAINT_DAMAGE,
+	SELF_DAMAGE,
+	TEAM_DAMAGE,
 }
 
 public enum MailAction
@@ -643,6 +941,9 @@ public enum TDMineStatus
 	Collectable,//已开启 可采集
 	Collecting,//正在采集中
 	Done,//采集完成
+	Completed,
+	Empty,
+	Mining,
 }
 
 public enum ServerParamName
@@ -664,6 +965,14 @@ public enum TDMapViewType
 	None,
 	Collect,
 	Plunder,
+	DT_ATTACK_WITH_OWNER,
+	FindMine,
+	SearchEnemy,
+	Steal,
+	TDMVT_BATTLED,
+	TDMVT_CHALLENGE,
+	TDMapViewTypeHelp,
+	TD_PVP,
 }
 
 public enum ActivityDataType
@@ -693,12 +1002,26 @@ public enum GuildBuildingType
 	GBType_ArenaSchool,
 	GBType_WelfareHouse,
 	GBType_Shop,
+	COMBAT_TEAM,
+	GBT_Sanctuary,
+	GBT_Statue,
+	GBT_Tower,
+	GemPool,
+	GuildReward,
+	Normal,
+	Pray,
+	Present,
+	Pve,
+	Pvp,
+	WeakBoss,
 }
 
 public enum GuildDungeonState
 {
 	NotOpen,
 	Open,
+	GDS_ACTIVE,
+	GDS_CLOSED,
 }
 
 public enum GuildFinalState
@@ -715,6 +1038,40 @@ public enum GuildFinalState
 	InQuarter,
 	EndEighth,
 	EndQuarter,
+	EIGHT_FINAL_PREPARE,
+	END_EIGHT_FINAL,
+	END_QUARTER_FINAL,
+	Entering,
+	FINALS_PREPARE,
+	Final_Battle,
+	Final_Ready,
+	MatchCompleted,
+	Matching,
+	NotEnoughGuild,
+	ON_EIGHT_FINAL,
+	ON_FINALS,
+	ON_QUARTER_FINAL,
+	ON_SEMIFINAL,
+	Pre_Eighth_Battle,
+	Pre_Eighth_Close,
+	Pre_Eighth_Ready,
+	QUARTER_FINAL_PREPARE,
+	SEMIFINAL_PREPARE,
+	SelectTroop,
+	Semifinal_Battle,
+	Semifinal_Ready,
+	Sign,
+	Sporadic,
+	Stop,
+	TodayMatchCompleted,
+	Top_Eighth_Battle,
+	Top_Eighth_Close,
+	Top_Eighth_Ready,
+	Unstart,
+	WaitingFight,
+	WaitingFine,
+	WaitingMatch,
+	WaitingSelectTroop,
 }
 
 public enum GuildJob
@@ -726,6 +1083,8 @@ public enum GuildJob
 	/// Count is a sentinel equal to 3, the number of real jobs, not a job.
 	/// </summary>
 	Count,
+	GuildMaster,
+	leader,
 }
 
 public enum GuildLevelState
@@ -734,6 +1093,10 @@ public enum GuildLevelState
 	Free,
 	Prepare,
 	Fighting,
+	GLS_ACTIVE,
+	GLS_DEAD,
+	GLS_FIGHTING,
+	GLS_LOCKED,
 }
 
 public enum GuildMatchType
@@ -759,6 +1122,20 @@ public enum GuildMatchType
 	QuarterFinal2,
 	QuarterFinal3,
 	QuarterFinal4,
+	TYPE_IN_EIGHTH,
+	TYPE_IN_ELEVENTH,
+	TYPE_IN_FIFTH,
+	TYPE_IN_FIRST,
+	TYPE_IN_FOURTEENTH,
+	TYPE_IN_FOURTH,
+	TYPE_IN_NINTH,
+	TYPE_IN_SECOND,
+	TYPE_IN_SEVENTH,
+	TYPE_IN_SIXTH,
+	TYPE_IN_TENTH,
+	TYPE_IN_THIRD,
+	TYPE_IN_THIRTEENTH,
+	TYPE_IN_TWELFTH,
 }
 
 public enum GuildWarState
@@ -769,6 +1146,17 @@ public enum GuildWarState
 	Pause,
 	NotOpen,
 	GuildBattle,
+	Deploying_2,
+	FINAL,
+	Fight,
+	GuildWarState_ComeToEnd,
+	GuildWarState_End,
+	Over,
+	PrepareState,
+	Preparing_1,
+	StageStart,
+	fight,
+	signup,
 }
 
 public enum Investment_Type
@@ -777,6 +1165,9 @@ public enum Investment_Type
 	Primary,
 	Intermediate,
 	Advanced,
+	high,
+	low,
+	secondary,
 }
 
 public enum ItemUseType
@@ -796,6 +1187,33 @@ public enum ItemUseType
 	FriendFight,
 	Gem,
 	SignetKey,
+	CHEST,
+	ITEMTYPE_USED_CARDTREASURE,
+	ITEMTYPE_USED_PLAYERTREASURE,
+	ITEMTYPE_USED_TOWERSCORE,
+	ITEMTYPE_USED_TREASURE,
+	ITEMTYPE_USED_VIP_BOX,
+	ITEMTYPE_USED_VIP_GOTO_CHOICE_TREASURE,
+	ITEM_ADD_ENERGY,
+	ITEM_ADD_ENHANCE_LV,
+	ITEM_ADD_ESPER,
+	ITEM_ADD_GOLD,
+	ITEM_ADD_INFO,
+	ITEM_CHEST_OPEN_CUSTOM,
+	ITEM_DIVIND,
+	ITEM_OPEN_PAGE,
+	ITEM_OPEN_VIPMAX,
+	ITEM_RMB,
+	ITEM_SIGNET_UNLOCK,
+	ITEM_SKIN,
+	ITEM_USE_CUSTOM,
+	ItemUseType_GetGift,
+	ItemUseType_OpenRandom,
+	ItemUseType_ReBuildRandomProperty,
+	ItemUseType_ReplaceRandomProperty,
+	ItemUseType_TreasureBox,
+	ItemUseType_WashRandomProperty,
+	MULTI_REWARD,
 }
 
 public enum JBSGroupEvent
@@ -824,6 +1242,7 @@ public enum JBSGroupStatus
 	Group_Forestall,
 	Group_Fighting,
 	Group_End,
+	JBSGroupStatus_FIGHTING,
 }
 
 public enum JBSRewardType
@@ -837,6 +1256,14 @@ public enum JBSRewardType
 	JoinReward_2,
 	JoinReward_3_4,
 	JoinReward_5_8,
+	JBSRewardType_MAIN1,
+	JBSRewardType_MAIN2,
+	JBSRewardType_MAIN3,
+	JBSRewardType_MAIN4,
+	JBSRewardType_SUB1,
+	JBSRewardType_SUB2,
+	JBSRewardType_SUB3,
+	JBSRewardType_SUB4,
 }
 
 public enum JBSRoomRound
@@ -859,6 +1286,22 @@ public enum LevelCondition
 	EveryOneHpPerMore,
 	LimitDead,
 	Gender,
+	BattleTime,
+	DEAD_LESS,
+	GenderReward,
+	HP_MORE,
+	KillAllEnemy,
+	KillNum,
+	LegendCorpsDegree,
+	LimitHP,
+	ProtectHp,
+	RESERVE_NOT_DIE,
+	RestHeroNum,
+	RewardCountLimit,
+	TIME_LESS,
+	TOTAL_HP_MORE,
+	TotalTime,
+	Unknown,
 }
 
 public enum LevelType
@@ -875,6 +1318,12 @@ public enum MailType
 	Prize,
 	Custom,
 	CustomReward,
+	ACTIVITY_REWARD,
+	CopyReward,
+	GIFT_CODE,
+	PrizeId,
+	SERVER_INFO,
+	SYSTEM_MESSAGE,
 }
 
 public enum MarketTab
@@ -900,6 +1349,40 @@ public enum MessageWindowType
 	Wallpaper,
 	NpcPrompt,
 	Achievement,
+	ALERT,
+	ARENA,
+	BattleResultTips,
+	ChatDetailMessage,
+	ChatMessage,
+	Console,
+	DESCRIPTION,
+	Dialog,
+	ErrorTip,
+	FLOAT_TEXT,
+	IconTips,
+	MWT_ConfirmChoice,
+	MWT_YELLOW,
+	MessageWindowType_ERR,
+	Modal,
+	MsgBox,
+	NORMAL_MSG,
+	NPCGuide,
+	NormalTop,
+	Notice,
+	OK,
+	OneBtn,
+	Plugin,
+	PopMessage,
+	PopupNotice,
+	ReachTip,
+	Red,
+	RedSmallTipsDisplayForTenSecond,
+	RedSmallTipsDisplayForThreeSecond,
+	StaticUI,
+	System,
+	SystemNotice,
+	Tips,
+	UniverseMessage,
 }
 
 public enum MinePointStatus
@@ -907,6 +1390,8 @@ public enum MinePointStatus
 	Empty,
 	Stationed,
 	Invite,
+	InvitePlayer,
+	Wait,
 }
 
 public enum MineType
@@ -915,6 +1400,9 @@ public enum MineType
 	MineType_Dust,
 	MineType_EvolveStone,
 	MineType_Empty,
+	All,
+	Coal,
+	Crystal,
 }
 
 public enum MonsterAIType
@@ -930,6 +1418,7 @@ public enum MonsterType
 	Hard,
 	Boss,
 	Elite,
+	NORMAL,
 }
 
 public enum MonthCardType
@@ -937,6 +1426,9 @@ public enum MonthCardType
 	NONE,
 	GeneralCard,
 	SuperCard,
+	MonthAndWeekCard,
+	MonthCard,
+	REC_TYPE_BUY,
 }
 
 public enum MonthType
@@ -964,6 +1456,9 @@ public enum MsgFromTo
 	SystemAnounce,
 	CommonAnounce,
 	WorldTalk,
+	FromChatInfoMsg,
+	FromMainWndMsg,
+	FromWorldMsg,
 }
 
 public enum MutilLanZone
@@ -981,6 +1476,7 @@ public enum ObjectType
 	Mob,
 	Player,
 	Boss,
+	Partner,
 }
 
 public enum OnTimeMsgType
@@ -1029,6 +1525,9 @@ public enum PluralUnit
 	Weeks,
 	Purchase,
 	Race,
+	Day,
+	LEVEL_TIMES,
+	Time,
 }
 
 public enum PrizeType
@@ -1067,6 +1566,111 @@ public enum PrizeType
 	Guardian,
 	GuardianChip,
 	PetSoul,
+	APoint,
+	ARItem,
+	ARProp,
+	Activity_Endless,
+	ArtifactScroll,
+	ArtifactStuff,
+	BindYuanBao,
+	Book,
+	ChallengeMoney,
+	Diamond,
+	Diploma,
+	DrawCert,
+	ENERGY,
+	EPrizeType_Money,
+	Energy,
+	EnhancingItem,
+	EquipItem,
+	EquipmentStrength,
+	EquipmentStuff,
+	FUELNUM,
+	GemCertificate,
+	GetItemQuality,
+	GuardianRope,
+	Honor,
+	ITEM_TYPE_ACCESSORY_CHIP,
+	ITEM_TYPE_DIAMOND,
+	ItemReward,
+	Jewel,
+	KEY_GUILD_EXP,
+	MedicalPoint,
+	MedicineBox,
+	Money,
+	Null,
+	NumericalValue,
+	PRIZETYPE_GEM_FORGE_SUCCESS,
+	PRIZETYPE_PACKAGE,
+	PRIZETYPE_SKIN,
+	PRIZE_ACTIVITYITEM,
+	PRIZE_ACTIVITYMONEY,
+	PRIZE_ARENA_HONOR,
+	PRIZE_CHIP,
+	PRIZE_CLIENT_CARD,
+	PRIZE_COIN,
+	PRIZE_COIN_PETSOUL,
+	PRIZE_COIN_SOULSTONE,
+	PRIZE_COLOSSEUMMONEY,
+	PRIZE_DIAMOND,
+	PRIZE_DUST,
+	PRIZE_EQUIPFRAGMENT,
+	PRIZE_FIRE_COIN,
+	PRIZE_FRAGMENT,
+	PRIZE_FRIENDPOINT,
+	PRIZE_GAMEMONEY,
+	PRIZE_GOD,
+	PRIZE_GODSERPENTCOIN,
+	PRIZE_GUARDIANROPE,
+	PRIZE_GUILD_ACTIVE,
+	PRIZE_INGOT,
+	PRIZE_MONEY,
+	PRIZE_RAIDSTAMINA,
+	PRIZE_REPUTATION,
+	PRIZE_RUNE_CHIP,
+	PRIZE_SELFSELECTONLY,
+	PRIZE_SILVER,
+	PRIZE_STONE,
+	PRIZE_TITLE,
+	PRIZE_TOKEN,
+	PRIZE_TYPE_CHIP,
+	PRIZE_UNBIND_GOLD,
+	PRIZE_USER,
+	PRIZE_VIP_FUND,
+	PRIZE_WAKE_STONE,
+	PRIZE_civilization,
+	PT_Diamond,
+	PT_ENERGY,
+	PT_HuYuan,
+	PT_LiLiang,
+	PT_MONEY,
+	PT_Money,
+	PT_PLAYER_ICON_BORDER,
+	P_Equipment1,
+	P_Material,
+	P_Money,
+	PrizeExp,
+	PrizeItem,
+	PrizeMoney,
+	PrizeTypePoint,
+	PrizeType_Diamond,
+	PrizeType_RuneMess,
+	PrizeType_SP,
+	RandomItem5,
+	Ruby,
+	Silver,
+	TYPE_EQUIPMENT_GEM,
+	TYPE_EQUIPMENT_SHIT,
+	TYPE_MATERIAL,
+	T_Yuanbao,
+	TreasureCertificate,
+	TypeCrystal,
+	arenaMedal,
+	ePrizeType_RuneChip,
+	ePrize_Money,
+	prizeIsExpDust,
+	prizeIsMoney,
+	PRIZE_TYPE_EQUIPMENT_CHIP,
 }
 
 public enum RandomCard_Type
@@ -1082,6 +1686,10 @@ public enum RandomCard_Type
 	Fire,
 	Wind,
 	KrActivity,
+	RCT_Activity,
+	RCT_Normal,
+	RCT_Rare,
+	RCT_Special,
 }
 
 public enum RandomChestType
@@ -1104,6 +1712,12 @@ public enum Recyle_Type
 	Sell,
 	Merge,
 	Break,
+	Break_Card,
+	Gem,
+	R_Merge,
+	Recyle_Equips,
+	SoulStone,
+	Undefined,
 }
 
 public enum Recyle_ViewType
@@ -1114,6 +1728,16 @@ public enum Recyle_ViewType
 	Rune,
 	CardAndEqup,
 	Guardian,
+	CardRecyle,
+	CardView,
+	EquipChip,
+	EquipRecyle,
+	EquipView,
+	GuardianRecyle,
+	Item,
+	SELL_SUCCESS,
+	V_Equip,
+	V_Rune,
 }
 
 public enum RelationshipType
@@ -1121,12 +1745,16 @@ public enum RelationshipType
 	None,
 	Restriction_To,
 	Be_Restriction,
+	BeOvercomed,
+	Others,
+	Overcome,
 }
 
 public enum RichRiskBuffType
 {
 	MultiplePrize,
 	MultipleScore,
+	Coin,
 }
 
 public enum RoleType
@@ -1135,6 +1763,18 @@ public enum RoleType
 	Other,
 	Summon,
 	Mirror,
+	Boss,
+	Drone,
+	GENERAL,
+	PLAYER,
+	PartyCard,
+	Person,
+	Player,
+	ROLE_NPC,
+	Role,
+	RoleType_Leader,
+	RoleType_Player,
+	Self,
 }
 
 public enum RuneEquipState
@@ -1144,6 +1784,15 @@ public enum RuneEquipState
 	CanMerge,
 	NoRune,
 	Equip,
+	ALREADY_EQUIP,
+	CAN_EQUIP,
+	Equip_Intensify,
+	NOLEVEL,
+	RUNE_STATE_CAN_MERGE,
+	RUNE_STATE_EMPTY,
+	RUNE_STATE_LOWLV,
+	RUNE_STATE_MULTI,
+	RUNE_STATE_OWN,
 }
 
 public enum RuneMaterialType
@@ -1151,6 +1800,7 @@ public enum RuneMaterialType
 	None,
 	RuneChip,
 	Rune,
+	Material,
 }
 
 public enum SearchLevelStatus
@@ -1159,6 +1809,11 @@ public enum SearchLevelStatus
 	Done,
 	Current,
 	Lock,
+	CANOPEN,
+	NOTLOCK,
+	OPENED,
+	Pass,
+	Unknow,
 }
 
 public enum SelectConditions
@@ -1183,6 +1838,40 @@ public enum SelectConditions
 	Random,
 	DamageMax,
 	DamageMin,
+	AtkBig,
+	AtkBigger,
+	AtkLess,
+	AtkLesser,
+	AttackerPrioritySelection,
+	CurrentHpBig,
+	CurrentHpLess,
+	DefBig,
+	DefLess,
+	Distance,
+	EnergyBig,
+	EnergyLess,
+	Far,
+	Furthest,
+	MaxAth,
+	MaxDamege,
+	MaxHp,
+	MaxHpBig,
+	MaxHpLess,
+	MaxLevel,
+	MaxSpeed,
+	MaxStar,
+	MinAth,
+	MinDamage,
+	MinHp,
+	MinLevel,
+	MinSpeed,
+	MinStar,
+	Near,
+	Nearest,
+	Null,
+	PerHpBig,
+	PerHpLess,
+	RondomTaunt,
 }
 
 public enum ServerLoadState
@@ -1191,6 +1880,10 @@ public enum ServerLoadState
 	Green,
 	Yellow,
 	Red,
+	Busy,
+	Fire,
+	ServerLoadStateFine,
+	Smooth,
 }
 
 public enum ServerStatus
@@ -1199,6 +1892,13 @@ public enum ServerStatus
 	ShutDown,
 	Normal,
 	New,
+	Maintain,
+	Opened,
+	Repair,
+	ServerStatusLoadNew,
+	ServerStatusLoadNormal,
+	ServerStatus_Close,
+	ServerStatus_Maintaining,
 }
 
 public enum SeventDay
@@ -1211,6 +1911,13 @@ public enum SeventDay
 	Fifth_Day,
 	Sixth_Day,
 	Seventh_Day,
+	SEVEN_DAY_FIVE,
+	SEVEN_DAY_FOUR,
+	SEVEN_DAY_ONE,
+	SEVEN_DAY_SEVEN,
+	SEVEN_DAY_SIX,
+	SEVEN_DAY_THREE,
+	SEVEN_DAY_TWO,
 }
 
 public enum StandType
@@ -1219,6 +1926,10 @@ public enum StandType
 	BeforePlus,
 	Middle,
 	After,
+	Stand_Attack,
+	Stand_Burst,
+	Stand_HugeAttack,
+	Stand_WholeBody,
 }
 
 public enum StateChangeHandle
@@ -1246,6 +1957,17 @@ public enum StateName
 	castSkillOne,
 	castSkillTwo,
 	none,
+	Crit,
+	Skill,
+	Skill2,
+	SkillOne,
+	SkillTwo,
+	StateName_BeHit,
+	StateName_Die,
+	StateName_Skill,
+	StateName_Skill_Three,
+	StateName_Skill_Two,
+	Walk,
 }
 
 public enum StrongHoldQuality
@@ -1263,6 +1985,11 @@ public enum StrongHoldState
 	Taken2,
 	FightReady,
 	Fighting,
+	State_Null,
+	StrongHoldState_Broken,
+	StrongHoldState_Full,
+	StrongHoldState_Garrison,
+	StrongHoldState_Occupied,
 }
 
 public enum SuitPartState
@@ -1270,6 +1997,8 @@ public enum SuitPartState
 	None,
 	BagHas,
 	Equiped,
+	Empty,
+	UnEquiped,
 }
 
 public enum SysNoticeStyle
@@ -1278,6 +2007,7 @@ public enum SysNoticeStyle
 	Lable,
 	Img,
 	Title,
+	Plain_Text,
 }
 
 public enum SysNoticeType
@@ -1285,6 +2015,8 @@ public enum SysNoticeType
 	None,
 	Before_Game,
 	After_Game,
+	After_Version_Login,
+	NoticeOfBeforGame,
 }
 
 public enum TagType
@@ -1308,6 +2040,25 @@ public enum TagType
 	Championship,
 	HappySeven,
 	Guardian,
+	EQUIPMENT,
+	MAINTASK,
+	tag_activity,
+	tag_arena,
+	tag_bag,
+	tag_boss,
+	tag_challenge,
+	tag_championshipReward,
+	tag_cultivate,
+	tag_divination,
+	tag_equip,
+	tag_friend,
+	tag_guardian,
+	tag_guild,
+	tag_happySeven,
+	tag_hero,
+	tag_shopMarket,
+	tag_task,
+	tag_toggle,
 }
 
 public enum TeachCommand
@@ -1322,6 +2073,18 @@ public enum TeachCommand
 	ReturnMain,
 	StopAttack,
 	StartAttack,
+	CAMERA_TO,
+	CLEAR_CD,
+	DIALOG,
+	DialogueMsg,
+	EXE_SKILL,
+	LOGOUT,
+	OnTeachFinish,
+	OnWindowOpen,
+	PAUSE_AUTOATTACK,
+	RESUME_AUTOATTACK,
+	SELECT_TARGET,
+	SPWAN_PLAYER,
 }
 
 public enum TestEnum
@@ -1382,6 +2145,74 @@ public enum ToggleWindow
 	Guardian,
 	Maze,
 	UndergroundPalace,
+	Adventure,
+	Arena,
+	BAR_NORMAL,
+	BUY_CRYSTAL,
+	Boshi,
+	BossReady,
+	Chat,
+	ClimbTower,
+	ClimbTowerInfor,
+	ClimbingTower,
+	ClimbingTowerJP,
+	DailySign,
+	DivinationWindowBar,
+	Divition,
+	ECoin,
+	ElementReady,
+	Equip,
+	EquipDeatils,
+	Equip_Boss,
+	ExitButton,
+	Guild,
+	GuildInfo,
+	GuildLevelBack,
+	GuildQueryWindow,
+	GuildStageBack,
+	GuildWarFinalSelect,
+	Hero,
+	HonorArenaFinalRankView,
+	HonorArenaRankView,
+	HonorPurity,
+	MAIN_UI,
+	MagicLottery,
+	MallMain,
+	Market,
+	Mask_TD,
+	Money_Silver,
+	NoBar,
+	OPEN_BAG,
+	OpenGuildWarWindow,
+	OtherWindow,
+	RebornCurrency,
+	RechargeMall,
+	RecyleWindow,
+	ResourceCommon,
+	ResourceReturn,
+	RichRisk,
+	RichRiskBar,
+	RisksLevel,
+	RisksLevelInfo,
+	SKY_ARENA,
+	SearchLevel,
+	SearchLevelReward,
+	SearchLevelRewardSelect,
+	Sign,
+	SkyArena,
+	SpecialDivinationElementSelect,
+	SpecialLottery,
+	TW_Main,
+	Task,
+	TeamArena,
+	ToggleEquip,
+	ToggleWindowType_SearchLevel,
+	TongDianWindow,
+	Trail,
+	TrailReady,
+	Upgrade,
+	WINDOW_SEARCH_LEVEL_REWARD,
+	arena_team,
 }
 
 public enum TowerEntranceType
@@ -1389,6 +2220,18 @@ public enum TowerEntranceType
 	None,
 	Normal,
 	Activity,
+	AllHero,
+	BlackMarket,
+	Boss,
+	CHECK_POINT,
+	ET_Endless,
+	ET_EndlessActivity,
+	Endless,
+	Jump,
+	LevelTower,
+	Tower,
+	TowerEntranceType_ActivityTower,
+	TowerEntranceType_SEVEN,
 }
 
 public enum TrialLevelType
@@ -1400,12 +2243,23 @@ public enum TrialLevelType
 	/// Max is a sentinel one past the last real trial type.
 	/// </summary>
 	Max,
+	Difficult,
+	ExpTrialLevel,
+	GoldTrialLevel,
+	Hard,
+	TrialExp_1,
+	TrialIdol_3,
+	hefei_level_exp,
+	one,
+	two,
 }
 
 public enum TrialStatus
 {
 	After,
 	Before,
+	Fighting,
+	Normal,
 }
 
 public enum TriggerType
@@ -1414,6 +2268,10 @@ public enum TriggerType
 	IntoBattle,
 	KillMonster,
 	WaitTime,
+	DEAD,
+	IMMEDIATE,
+	IN_BATTLE,
+	TIME,
 }
 
 public enum UIAnimType
@@ -1423,6 +2281,9 @@ public enum UIAnimType
 	ScaleTransform,
 	GradualCAndScaleT,
 	MoveOffset,
+	ScaleUp,
+	Shrink,
+	WARMDARK2L,
 }
 
 public enum UniverseMessageClientType
@@ -1437,4 +2298,6 @@ public enum UniverseMessageFormat
 	None,
 	CommonAnounce,
 	SystemAnounce,
+	Announcement,
+	CommonSystemMessage,
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using c2g;
 
 /// <summary>
 /// Client state for the cross-server guild finals. It keeps the bracket, the battlefields per

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using c2g;
 
 /// <summary>
 /// Guild mercenary cards, split into the player's own cards and other members' cards by owner cid.

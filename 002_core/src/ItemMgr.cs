@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using c2g;
-using c2m;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 public class ItemMgr : PluginSingleton<ItemMgr>
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DevelopCommon;
 
 /// <summary>
 /// One row of the random-name table; each row supplies one candidate for each of the three name

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DevelopCommon;
 
 /// <summary>
 /// One row of the rune table; RuneType separates equippable runes from rune fragments.

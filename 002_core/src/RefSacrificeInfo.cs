@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DevelopCommon;
 
 /// <summary>
 /// One row per offering count, keyed by FrequencyID.

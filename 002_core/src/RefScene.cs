@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DevelopCommon;
 
 /// <summary>
 /// One chapter row holding its stage id lists for the three difficulties and its star rewards.

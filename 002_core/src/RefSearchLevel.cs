@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DevelopCommon;
 
 /// <summary>
 /// One dungeon level. NextID chains to the following level.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DevelopCommon;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DevelopCommon;
 
 /// <summary>
 /// Keyed by Date (day number), not by ID, so a lookup takes the day.

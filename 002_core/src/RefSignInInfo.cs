@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DevelopCommon;
 
 /// <summary>
 /// One row per month, keyed by Month.

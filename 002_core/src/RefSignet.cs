@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DevelopCommon;
 
 /// <summary>
 /// Compass row: its attribute bonuses unlock when the card holds enough element gems.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DevelopCommon;
 
 /// <summary>
 /// Presentation data for a skill effect: animations, effects, audio and camera settings.

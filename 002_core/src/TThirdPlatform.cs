@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using c2g;
 
 /// <summary>
 /// This is the base platform bridge. Every request method is a no-op default returning 0 or an
@@ -352,7 +353,7 @@ public class TThirdPlatform : MonoBehaviour, IThirdPlatform
         if (is_facebookShareDialog.Equals("1"))
         {
             if (PluginSingleton<PlayerInforMgr>.Instance.GetTaskShare())
-                Session.session.Send(make_C1300_FacebookShareDaily.Make());
+                Session.session.Send(c2g.make_C1300_FacebookShareDaily.Make());
 
             WinMsg.SendMsg(WinMsgType.GetfacebookShareReward);
         }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using c2s;
-using net;
 
 /// <summary>
 /// 第三方接入平台管理

@@ -772,7 +772,7 @@ public class VersionMgr : PluginSingleton<VersionMgr>
     public void Send_CheckClientVersion()
     {
         string result = Config.GetConfig("Config").version;
-        Session.MJSession.Send(make_Af103_ClientVersion.Make(result));
+        Session.MJSession.Send(c2a.make_Af103_ClientVersion.Make(result));
     }
     public bool GetCloseWeRec()
     {

@@ -11,4 +11,8 @@ public enum WindowGroupType
 	Center = 1,
 	Bottom = 2,
 	Modal = 3,
+	Model,
+	Staged,
+	WindowGroupType_Normal,
+	WindowGroupType_Popup,
 }

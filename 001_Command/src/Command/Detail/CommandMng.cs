@@ -206,7 +206,7 @@ namespace Command
             // positions are equal.
             if (target.position != actor.position)
             {
-                Send.SendMsg(SendType.SetDirection, actor.sid, Quaternion.LookRotation(target.position.SetY(0f) - actor.position.SetY(0f)));
+                Send.SendMsg(SendType.CmdSetRotation, actor.sid, Quaternion.LookRotation(target.position.SetY(0f) - actor.position.SetY(0f)));
             }
             actor.DoAttack(target, skillId);
             actor.attackCount++;
@@ -281,7 +281,7 @@ namespace Command
             actor.ai.AddCount();
             if (castPos != actor.position)
             {
-                Send.SendMsg(SendType.SetDirection, actor.sid, Quaternion.LookRotation(castPos.SetY(0f) - actor.position.SetY(0f)));
+                Send.SendMsg(SendType.CmdSetRotation, actor.sid, Quaternion.LookRotation(castPos.SetY(0f) - actor.position.SetY(0f)));
             }
             actor.skillInfoMng.CastSkillInPos(castPos, skillId, attackType);
         }
@@ -328,11 +328,11 @@ namespace Command
         {
             if (prePos != actor.position)
             {
-                Send.SendMsg(SendType.SetDirection, actor.sid, Quaternion.LookRotation(prePos.SetY(0f) - actor.position.SetY(0f)));
+                Send.SendMsg(SendType.CmdSetRotation, actor.sid, Quaternion.LookRotation(prePos.SetY(0f) - actor.position.SetY(0f)));
             }
             // A singular pre-attack uses the Skill state; any other type uses Skill2.
             StateName stateName = preAttackType == AttackType.SingularPreAttack ? StateName.Skill : StateName.Skill2;
-            Send.SendMsg(SendType.CastSkill, actor.sid, stateName, effectName, alertEffectName, alertEffectPos, alertEffectScale, prePos);
+            Send.SendMsg(SendType.CmdPreSkill, actor.sid, stateName, effectName, alertEffectName, alertEffectPos, alertEffectScale, prePos);
 
             //播放技能音效
             if (!string.IsNullOrEmpty(skillAudio))
@@ -382,7 +382,7 @@ namespace Command
 
             actor.ai.moveToTargetSid = trackSid;
             actor.InMove = true;
-            Send.SendMsg(SendType.CharacterMove, actor.sid, dest, stopDis, trackSid, changePositionByStandId);
+            Send.SendMsg(SendType.CmdMoveTo, actor.sid, dest, stopDis, trackSid, changePositionByStandId);
         }
 
         public override bool Tick()
@@ -410,7 +410,7 @@ namespace Command
             if (actor != null && actor.InMove && needDoCancel)
             {
                 actor.InMove = false;
-                Send.SendMsg(SendType.CharacterStop, actor.sid);
+                Send.SendMsg(SendType.CmdStopMove, actor.sid);
             }
         }
     }
@@ -438,13 +438,13 @@ namespace Command
             speedUpRate = dis / totalDistance;
             speedUpRate = Mathf.Min(speedUpRate, PluginSingleton<GeneralDefine>.Instance.AdjustTeamMaxSpeedUp);
             speedUpRate = Mathf.Max(speedUpRate, 1);
-            Send.SendMsg(SendType.SetFightSpeed, actor.sid, speedUpRate);
+            Send.SendMsg(SendType.SpeedUp, actor.sid, speedUpRate);
         }
 
         public override void End()
         {
             base.End();
-            Send.SendMsg(SendType.SetFightSpeed, actor.sid, 1f);
+            Send.SendMsg(SendType.SpeedUp, actor.sid, 1f);
         }
 
         public override void Cancel()
@@ -454,7 +454,7 @@ namespace Command
             {
                 return;
             }
-            Send.SendMsg(SendType.SetFightSpeed, actor.sid, 1f);
+            Send.SendMsg(SendType.SpeedUp, actor.sid, 1f);
         }
     }
 
@@ -473,21 +473,21 @@ namespace Command
             base.Start();
             // Speed is set to 1 again in both End and Cancel so the boost does not outlast the
             // command.
-            Send.SendMsg(SendType.SetFightSpeed, actor.sid, speedUpRate);
+            Send.SendMsg(SendType.SpeedUp, actor.sid, speedUpRate);
             actor.inDoubleClickMove = true;
         }
 
         public override void End()
         {
             base.End();
-            Send.SendMsg(SendType.SetFightSpeed, actor.sid, 1f);
+            Send.SendMsg(SendType.SpeedUp, actor.sid, 1f);
             actor.inDoubleClickMove = false;
         }
 
         public override void Cancel()
         {
             base.Cancel();
-            Send.SendMsg(SendType.SetFightSpeed, actor.sid, 1f);
+            Send.SendMsg(SendType.SpeedUp, actor.sid, 1f);
             if (actor != null)
             {
                 actor.inDoubleClickMove = false;
@@ -513,7 +513,7 @@ namespace Command
             {
                 OrbitFollowCameraCtrl.inst.isInAutoBattle = true;
             }
-            Send.SendMsg(SendType.SetFightSpeed, actor.sid, speedUpRate);
+            Send.SendMsg(SendType.SpeedUp, actor.sid, speedUpRate);
         }
 
         public override void End()
@@ -524,7 +524,7 @@ namespace Command
             {
                 OrbitFollowCameraCtrl.inst.isInAutoBattle = false;
             }
-            Send.SendMsg(SendType.SetFightSpeed, actor.sid, 1f);
+            Send.SendMsg(SendType.SpeedUp, actor.sid, 1f);
         }
         public override void Cancel()
         {
@@ -539,7 +539,7 @@ namespace Command
             {
                 OrbitFollowCameraCtrl.inst.isInAutoBattle = false;
             }
-            Send.SendMsg(SendType.SetFightSpeed, actor.sid, 1f);
+            Send.SendMsg(SendType.SpeedUp, actor.sid, 1f);
         }
     }
 
@@ -598,7 +598,7 @@ namespace Command
 
         public override void Start()
         {
-            Send.SendMsg(SendType.SetDirection, actor.sid, rotation);
+            Send.SendMsg(SendType.CmdSetRotation, actor.sid, rotation);
             Send.SendMsg(SendType.FightStateChange, actor.sid);
         }
     }
@@ -620,7 +620,7 @@ namespace Command
 
             actor.buffMgr.ClearAllBuff();
 
-            Send.SendMsg(SendType.CharacterStop, actor.sid);
+            Send.SendMsg(SendType.CmdStopMove, actor.sid);
 
             // When a self-death trigger fires, the teammate and enemy triggers and the win check
             // are skipped.
@@ -655,9 +655,9 @@ namespace Command
             int onceGold = ((NormalDungeon)Singleton<DungeonMgr>.Instance.CurDungeon).OneFactorGold / goldNum;
             Action addGold = () =>
             {
-                Send.SendMsg(SendType.AddGold, onceGold);
+                Send.SendMsg(SendType.BattleGetGold, onceGold);
             };
-            Send.SendMsg(SendType.CreatGoldGameObj, actor.sid, goldNum, actor.position, addGold);
+            Send.SendMsg(SendType.ShowGoldCoin, actor.sid, goldNum, actor.position, addGold);
         }
     }
 }

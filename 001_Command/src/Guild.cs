@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A guild as a ranking list shows it (one entry of a guild rank list).
+/// </summary>
+public class Guild
+{
+    public long sid;
+    public int rank;
+    public string name;
+    public string masterName;
+    public int icon;
+    public long score;
+    public RefGuildLevel guildLevel;
+
+    public void SetData(core.RankSystemInfo.data _data)
+    {
+        sid = _data.cid;
+        rank = _data.rank;
+        name = _data.name;
+        icon = _data.icon;
+        score = _data.hisDonate;
+    }
+
+    /// <summary>
+    /// Ranking order: rank 1 first.
+    /// </summary>
+    public static int Sort(Guild _a, Guild _b)
+    {
+        return _a.rank.CompareTo(_b.rank);
+    }
+}

@@ -1,0 +1,3 @@
+public class GuildWarMgr : PluginSingleton<GuildWarMgr>
+{
+}

@@ -1,0 +1,3 @@
+public class LevelMgr : PluginSingleton<LevelMgr>
+{
+}

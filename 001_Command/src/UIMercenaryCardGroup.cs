@@ -1,0 +1,6 @@
+/// <summary>
+/// A card in the list of guild mercenaries.
+/// </summary>
+public class UIMercenaryCardGroup : UITeamCardGroup
+{
+}

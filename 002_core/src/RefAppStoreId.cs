@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// One row of the AppStoreId table, keyed by ID; the loader fills it and the static dictionary holds every row.
+/// </summary>
+public class RefAppStoreId : RefBase
+{
+    public int ID;
+
+    public static Dictionary<int, RefAppStoreId> appStoreId = new Dictionary<int, RefAppStoreId>();
+
+    public override string GetFirstKeyName()
+    {
+        return "ID";
+    }
+
+    public override void LoadByLine(Dictionary<string, string> _value, int _line)
+    {
+        base.LoadByLine(_value, _line);
+        ID = GetInt("ID");
+    }
+
+    public static int GetAPPId(int _arg0)
+    {
+        return 0;
+    }
+}

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// One row of the EntertainCodePrize table, keyed by ID; the loader fills it and the static dictionary holds every row.
+/// </summary>
+public class RefEntertainCodePrize : RefBase
+{
+    public int ID;
+    public int IconId;
+    public int PrizeId;
+    public string Description;
+    public string Name;
+
+    public static Dictionary<int, RefEntertainCodePrize> entertainCodePrize = new Dictionary<int, RefEntertainCodePrize>();
+
+    public override string GetFirstKeyName()
+    {
+        return "ID";
+    }
+
+    public override void LoadByLine(Dictionary<string, string> _value, int _line)
+    {
+        base.LoadByLine(_value, _line);
+        Name = GetString("Name");
+        Description = GetString("Description");
+        ID = GetInt("ID");
+        IconId = GetInt("IconId");
+        PrizeId = GetInt("PrizeId");
+    }
+
+    public static void GetNormalLimit()
+    {
+    }
+
+    public static void GetLevelTenLimit()
+    {
+    }
+
+    public static RefEntertainCodePrize GetRef(int _arg0)
+    {
+        RefEntertainCodePrize _ref = null;
+        entertainCodePrize.TryGetValue(_arg0, out _ref);
+        return _ref;
+    }
+
+    public string GetDesc()
+    {
+        return RefLanguage.GetLang(Description);
+    }
+
+    public string GetName()
+    {
+        return RefLanguage.GetLang(Name);
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// One row of the Guardianchip table, keyed by ID; the loader fills it and the static dictionary holds every row.
+/// </summary>
+public class RefGuardianchip : RefBase
+{
+    public int ID;
+    public int BeastSoul;
+    public string Description;
+
+    public static Dictionary<int, RefGuardianchip> guardianchip = new Dictionary<int, RefGuardianchip>();
+
+    public override string GetFirstKeyName()
+    {
+        return "ID";
+    }
+
+    public override void LoadByLine(Dictionary<string, string> _value, int _line)
+    {
+        base.LoadByLine(_value, _line);
+        ID = GetInt("ID");
+        BeastSoul = GetInt("BeastSoul");
+        Description = GetString("Description");
+    }
+
+    public static RefGuardianchip GetRefGuardianchip(int _arg0)
+    {
+        RefGuardianchip _ref = null;
+        guardianchip.TryGetValue(_arg0, out _ref);
+        return _ref;
+    }
+
+    public string GetGuardianChipName()
+    {
+        return string.Empty;
+    }
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// One row of the Mail table, keyed by ID; the loader fills it and the static dictionary holds every row.
+/// </summary>
+public class RefMail : RefBase
+{
+    public int ID;
+    public int PrizeID;
+    public int MailType;
+    public int PickUpTimeLimit;
+    public int ReadRemainTime;
+
+    public static Dictionary<int, RefMail> mail = new Dictionary<int, RefMail>();
+
+    public override string GetFirstKeyName()
+    {
+        return "ID";
+    }
+
+    public override void LoadByLine(Dictionary<string, string> _value, int _line)
+    {
+        base.LoadByLine(_value, _line);
+        ID = GetInt("ID");
+        PrizeID = GetInt("PrizeID");
+        MailType = GetInt("MailType");
+        PickUpTimeLimit = GetInt("PickUpTimeLimit");
+        ReadRemainTime = GetInt("ReadRemainTime");
+    }
+
+    public static RefMail GetRef(int _arg0)
+    {
+        RefMail _ref = null;
+        mail.TryGetValue(_arg0, out _ref);
+        return _ref;
+    }
+
+    public void GetMessageContent()
+    {
+    }
+
+    public void GetTitle()
+    {
+    }
+}

@@ -1,0 +1,25 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2a
+{
+    public class C_HeartBeat
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+    public class make_AFFFD_HeartBeat
+    {
+        public static NetworkPacket Make()
+        {
+            C_HeartBeat.data body = new C_HeartBeat.data();
+            return NetworkPacket.Create(0xFF, 0xFD, body);
+        }
+    }
+}

@@ -1,0 +1,39 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_CardBreak
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private core.ProtoEnum.GeneralErrorResult _res = default(core.ProtoEnum.GeneralErrorResult);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"res", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.GeneralErrorResult))]
+            public core.ProtoEnum.GeneralErrorResult res
+            {
+                get { return _res; }
+                set { _res = value; }
+            }
+            private core.CardBreakInfo.data _cardBreakInfo = null;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"cardBreakInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public core.CardBreakInfo.data cardBreakInfo
+            {
+                get { return _cardBreakInfo; }
+                set { _cardBreakInfo = value; }
+            }
+            private int _order = default(int);
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"order", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int order
+            {
+                get { return _order; }
+                set { _order = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_CardLevelChange
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private long _sId = default(long);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"sId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long sId
+            {
+                get { return _sId; }
+                set { _sId = value; }
+            }
+            private int _lvl = default(int);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"lvl", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int lvl
+            {
+                get { return _lvl; }
+                set { _lvl = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

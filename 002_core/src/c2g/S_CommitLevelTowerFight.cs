@@ -1,0 +1,30 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_CommitLevelTowerFight
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private readonly global::System.Collections.Generic.List<core.FightPrize.data> _prizeList = new global::System.Collections.Generic.List<core.FightPrize.data>();
+            [global::ProtoBuf.ProtoMember(1, Name=@"prizeList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.FightPrize.data> prizeList
+            {
+                get { return _prizeList; }
+            }
+            private bool _success = default(bool);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"success", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(default(bool))]
+            public bool success
+            {
+                get { return _success; }
+                set { _success = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_DelFriendInfo
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private long _cid = default(long);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"cid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long cid
+            {
+                get { return _cid; }
+                set { _cid = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

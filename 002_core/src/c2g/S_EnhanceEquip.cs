@@ -1,0 +1,38 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_EnhanceEquip
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private readonly global::System.Collections.Generic.List<core.EnhanceEquipInfo.data> _infos = new global::System.Collections.Generic.List<core.EnhanceEquipInfo.data>();
+            [global::ProtoBuf.ProtoMember(1, Name=@"infos", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.EnhanceEquipInfo.data> infos
+            {
+                get { return _infos; }
+            }
+            private long _sId = default(long);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"sId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long sId
+            {
+                get { return _sId; }
+                set { _sId = value; }
+            }
+            private core.ProtoEnum.EnhanceEquipResult _res = default(core.ProtoEnum.EnhanceEquipResult);
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"res", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.EnhanceEquipResult))]
+            public core.ProtoEnum.EnhanceEquipResult res
+            {
+                get { return _res; }
+                set { _res = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

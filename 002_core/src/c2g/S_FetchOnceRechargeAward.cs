@@ -1,0 +1,40 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_FetchOnceRechargeAward
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private core.ProtoEnum.GeneralErrorResult _ret = default(core.ProtoEnum.GeneralErrorResult);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ret", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.GeneralErrorResult))]
+            public core.ProtoEnum.GeneralErrorResult ret
+            {
+                get { return _ret; }
+                set { _ret = value; }
+            }
+            private int _item = default(int);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"item", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int item
+            {
+                get { return _item; }
+                set { _item = value; }
+            }
+            private int _count = default(int);
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int count
+            {
+                get { return _count; }
+                set { _count = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

@@ -1,0 +1,42 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_GetCardTeam
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private int _type = 0;
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int type
+            {
+                get { return _type; }
+                set { _type = value; }
+            }
+            private readonly global::System.Collections.Generic.List<long> _battle = new global::System.Collections.Generic.List<long>();
+            [global::ProtoBuf.ProtoMember(2, Name=@"battle", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public global::System.Collections.Generic.List<long> battle
+            {
+                get { return _battle; }
+            }
+            private readonly global::System.Collections.Generic.List<long> _reserve = new global::System.Collections.Generic.List<long>();
+            [global::ProtoBuf.ProtoMember(3, Name=@"reserve", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public global::System.Collections.Generic.List<long> reserve
+            {
+                get { return _reserve; }
+            }
+            private readonly global::System.Collections.Generic.List<long> _cheer = new global::System.Collections.Generic.List<long>();
+            [global::ProtoBuf.ProtoMember(4, Name=@"cheer", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public global::System.Collections.Generic.List<long> cheer
+            {
+                get { return _cheer; }
+            }
+
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

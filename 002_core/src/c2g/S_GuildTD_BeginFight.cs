@@ -1,0 +1,40 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_GuildTD_BeginFight
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private core.ProtoEnum.GeneralErrorResult _result = default(core.ProtoEnum.GeneralErrorResult);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.GeneralErrorResult))]
+            public core.ProtoEnum.GeneralErrorResult result
+            {
+                get { return _result; }
+                set { _result = value; }
+            }
+            private long _fightID = default(long);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"fightID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long fightID
+            {
+                get { return _fightID; }
+                set { _fightID = value; }
+            }
+            private core.TDMineInfo.tdCardList _cardHpList = null;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"cardHpList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public core.TDMineInfo.tdCardList cardHpList
+            {
+                get { return _cardHpList; }
+                set { _cardHpList = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

@@ -1,0 +1,61 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_GuildWar_BeginPlunderFight
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private core.ProtoEnum.GeneralErrorResult _ret = default(core.ProtoEnum.GeneralErrorResult);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"ret", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.GeneralErrorResult))]
+            public core.ProtoEnum.GeneralErrorResult ret
+            {
+                get { return _ret; }
+                set { _ret = value; }
+            }
+            private long _fightId = default(long);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"fightId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long fightId
+            {
+                get { return _fightId; }
+                set { _fightId = value; }
+            }
+            private int _id = default(int);
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"id", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int id
+            {
+                get { return _id; }
+                set { _id = value; }
+            }
+            private readonly global::System.Collections.Generic.List<core.TDMineInfo.tdCardInfo> _cardHpList = new global::System.Collections.Generic.List<core.TDMineInfo.tdCardInfo>();
+            [global::ProtoBuf.ProtoMember(4, Name=@"cardHpList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.TDMineInfo.tdCardInfo> cardHpList
+            {
+                get { return _cardHpList; }
+            }
+            private c2g.S_GuildWar_BeginPlunderFight.plunderTeam _teamInfo = null;
+            [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"teamInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public c2g.S_GuildWar_BeginPlunderFight.plunderTeam teamInfo
+            {
+                get { return _teamInfo; }
+                set { _teamInfo = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"plunderTeam")]
+        public class plunderTeam : global::ProtoBuf.IExtensible
+        {
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

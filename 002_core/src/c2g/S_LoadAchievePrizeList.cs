@@ -1,0 +1,25 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_LoadAchievePrizeList
+    {
+        public const int MsgID = 0x4b;
+
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private readonly global::System.Collections.Generic.List<core.AchievementPrize.data> _prizeList = new global::System.Collections.Generic.List<core.AchievementPrize.data>();
+            [global::ProtoBuf.ProtoMember(1, Name=@"prizeList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.AchievementPrize.data> prizeList
+            {
+                get { return _prizeList; }
+            }
+
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_PickUpAchievePrize
+    {
+        public const int MsgID = 0x4c;
+
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private bool _success = default(bool);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"success", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(default(bool))]
+            public bool success
+            {
+                get { return _success; }
+                set { _success = value; }
+            }
+            private long _prizeSId = default(long);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"prizeSId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long prizeSId
+            {
+                get { return _prizeSId; }
+                set { _prizeSId = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

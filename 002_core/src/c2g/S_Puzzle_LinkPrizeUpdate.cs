@@ -1,0 +1,24 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_Puzzle_LinkPrizeUpdate
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private core.Puzzle.PuzzlePrize _prize = null;
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"prize", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public core.Puzzle.PuzzlePrize prize
+            {
+                get { return _prize; }
+                set { _prize = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

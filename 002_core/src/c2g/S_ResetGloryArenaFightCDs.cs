@@ -1,0 +1,33 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_ResetGloryArenaFightCDs
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private core.ProtoEnum.WorldServerResult _result = default(core.ProtoEnum.WorldServerResult);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.WorldServerResult))]
+            public core.ProtoEnum.WorldServerResult result
+            {
+                get { return _result; }
+                set { _result = value; }
+            }
+            private int _restTimes = default(int);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"restTimes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int restTimes
+            {
+                get { return _restTimes; }
+                set { _restTimes = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

@@ -1,0 +1,47 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_SynthesisRune
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private core.ProtoEnum.GeneralErrorResult _res = default(core.ProtoEnum.GeneralErrorResult);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"res", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.GeneralErrorResult))]
+            public core.ProtoEnum.GeneralErrorResult res
+            {
+                get { return _res; }
+                set { _res = value; }
+            }
+            private int _runeId = default(int);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"runeId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int runeId
+            {
+                get { return _runeId; }
+                set { _runeId = value; }
+            }
+            private int _count = default(int);
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int count
+            {
+                get { return _count; }
+                set { _count = value; }
+            }
+            private readonly global::System.Collections.Generic.List<core.UniformItem.data> _currMaterial = new global::System.Collections.Generic.List<core.UniformItem.data>();
+            [global::ProtoBuf.ProtoMember(4, Name=@"currMaterial", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.UniformItem.data> currMaterial
+            {
+                get { return _currMaterial; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

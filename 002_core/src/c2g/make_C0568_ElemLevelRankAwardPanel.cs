@@ -1,0 +1,34 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_ElemLevelRankAwardPanel
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private int _elementLevelID = default(int);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"elementLevelID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int elementLevelID
+            {
+                get { return _elementLevelID; }
+                set { _elementLevelID = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+    public class make_C0568_ElemLevelRankAwardPanel
+    {
+        public static NetworkPacket Make(int _elementLevelID)
+        {
+            C_ElemLevelRankAwardPanel.data body = new C_ElemLevelRankAwardPanel.data();
+            body.elementLevelID = _elementLevelID;
+            return NetworkPacket.Create(0x05, 0x68, body);
+        }
+    }
+}

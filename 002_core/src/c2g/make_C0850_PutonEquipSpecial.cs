@@ -1,0 +1,54 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_PutonEquipSpecial
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private long _sid = default(long);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"sid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long sid
+            {
+                get { return _sid; }
+                set { _sid = value; }
+            }
+            private long _cardSid = default(long);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"cardSid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long cardSid
+            {
+                get { return _cardSid; }
+                set { _cardSid = value; }
+            }
+            private int _cellIndex = default(int);
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"cellIndex", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int cellIndex
+            {
+                get { return _cellIndex; }
+                set { _cellIndex = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+
+    public class make_C0850_PutonEquipSpecial
+    {
+        public static NetworkPacket Make(long _sid, long _cardSid, int _cellIndex)
+        {
+            C_PutonEquipSpecial.data body = new C_PutonEquipSpecial.data();
+            body.sid = _sid;
+            body.cardSid = _cardSid;
+            body.cellIndex = _cellIndex;
+            return NetworkPacket.Create(0x08, 0x50, body);
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

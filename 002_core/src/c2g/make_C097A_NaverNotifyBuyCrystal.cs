@@ -1,0 +1,45 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_NaverNotifyBuyCrystal
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private string _productId = "";
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"productId", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string productId
+            {
+                get { return _productId; }
+                set { _productId = value; }
+            }
+            private string _orderID = "";
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"orderID", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string orderID
+            {
+                get { return _orderID; }
+                set { _orderID = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+
+    public class make_C097A_NaverNotifyBuyCrystal
+    {
+        public static NetworkPacket Make(string _productId, string _orderID)
+        {
+            C_NaverNotifyBuyCrystal.data body = new C_NaverNotifyBuyCrystal.data();
+            body.productId = _productId;
+            body.orderID = _orderID;
+            return NetworkPacket.Create(0x09, 0x7A, body);
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

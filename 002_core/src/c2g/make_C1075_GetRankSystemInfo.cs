@@ -1,0 +1,36 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_GetRankSystemInfo
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private core.ProtoEnum.RankSystemType _type = default(core.ProtoEnum.RankSystemType);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.RankSystemType))]
+            public core.ProtoEnum.RankSystemType type
+            {
+                get { return _type; }
+                set { _type = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+
+    public class make_C1075_GetRankSystemInfo
+    {
+        public static NetworkPacket Make(core.ProtoEnum.RankSystemType _type)
+        {
+            C_GetRankSystemInfo.data body = new C_GetRankSystemInfo.data();
+            body.type = _type;
+            return NetworkPacket.Create(0x10, 0x75, body);
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

@@ -1,0 +1,36 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_JinBiaoSaiFightDetail
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private int _groupNo = default(int);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"groupNo", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int groupNo
+            {
+                get { return _groupNo; }
+                set { _groupNo = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+
+    public class make_C1517_JinBiaoSaiFightDetail
+    {
+        public static NetworkPacket Make(int _groupNo)
+        {
+            C_JinBiaoSaiFightDetail.data body = new C_JinBiaoSaiFightDetail.data();
+            body.groupNo = _groupNo;
+            return NetworkPacket.Create(0x15, 0x17, body);
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

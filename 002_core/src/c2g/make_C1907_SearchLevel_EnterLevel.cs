@@ -1,0 +1,45 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_SearchLevel_EnterLevel
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private int _palaceId = default(int);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"palaceId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int palaceId
+            {
+                get { return _palaceId; }
+                set { _palaceId = value; }
+            }
+            private int _levelId = default(int);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"levelId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int levelId
+            {
+                get { return _levelId; }
+                set { _levelId = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+
+    public class make_C1907_SearchLevel_EnterLevel
+    {
+        public static NetworkPacket Make(int _palaceId, int _levelId)
+        {
+            C_SearchLevel_EnterLevel.data body = new C_SearchLevel_EnterLevel.data();
+            body.palaceId = _palaceId;
+            body.levelId = _levelId;
+            return NetworkPacket.Create(0x19, 0x07, body);
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>
+/// Does Unity's part: runs the frame loop, creates a GameObject holding Launch as the first scene
+/// holds it, and carries out one command a line from standard input or a file:
+/// wait SECONDS, click PATH, type PATH TEXT, dump, quit.
+/// </summary>
+public static class Program
+{
+    const float FrameSeconds = 1f / 30f;
+
+    static readonly BlockingCollection<string> commands = new BlockingCollection<string>();
+
+    public static int Main(string[] args)
+    {
+        TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+        Thread reader = new Thread(() =>
+        {
+            string line;
+            while ((line = input.ReadLine()) != null)
+            {
+                commands.Add(line);
+            }
+            commands.CompleteAdding();
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        Type launchType = Type.GetType("Launch, Game");
+        if (launchType == null)
+        {
+            Console.Error.WriteLine("host: the game has no Launch class in this build");
+            return 1;
+        }
+        GameObject launch = new GameObject("Launch");
+        launch.AddComponent(launchType);
+
+        double waitUntil = 0;
+        Stopwatch clock = Stopwatch.StartNew();
+        double last = 0;
+        while (true)
+        {
+            double now = clock.Elapsed.TotalSeconds;
+            HostLoop.RunFrame((float)(now - last));
+            last = now;
+            if (now >= waitUntil)
+            {
+                string line;
+                if (commands.TryTake(out line))
+                {
+                    if (!Run(line.Trim(), now, ref waitUntil))
+                    {
+                        return 0;
+                    }
+                }
+                else if (commands.IsCompleted)
+                {
+                    return 0;
+                }
+            }
+            Thread.Sleep((int)(FrameSeconds * 1000));
+        }
+    }
+
+    static bool Run(string line, double now, ref double waitUntil)
+    {
+        if (line.Length == 0 || line.StartsWith("#"))
+        {
+            return true;
+        }
+        string[] parts = line.Split(new[] { ' ' }, 2);
+        string verb = parts[0];
+        string rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+        Console.WriteLine("> " + line);
+        switch (verb)
+        {
+            case "quit":
+                return false;
+            case "wait":
+                waitUntil = now + double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture);
+                break;
+            case "click":
+                {
+                    GameObject target = GameObject.Find(rest);
+                    if (target == null)
+                    {
+                        Console.WriteLine("host: no object " + rest);
+                    }
+                    else
+                    {
+                        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    }
+                    break;
+                }
+            case "type":
+                {
+                    int split = rest.IndexOf(' ');
+                    string path = split < 0 ? rest : rest.Substring(0, split);
+                    string text = split < 0 ? string.Empty : rest.Substring(split + 1);
+                    GameObject target = GameObject.Find(path);
+                    UIInput field = target == null ? null : target.GetComponent<UIInput>();
+                    if (field == null)
+                    {
+                        Console.WriteLine("host: no input " + path);
+                    }
+                    else
+                    {
+                        field.value = text;
+                        field.Submit();
+                    }
+                    break;
+                }
+            case "dump":
+                Dump();
+                break;
+            default:
+                Console.WriteLine("host: unknown command " + verb);
+                break;
+        }
+        return true;
+    }
+
+    /// <summary>The screen: the active objects under UI Root with their labels' and inputs' text.</summary>
+    static void Dump()
+    {
+        GameObject root = GameObject.Find("UI Root");
+        if (root == null)
+        {
+            Console.WriteLine("host: no UI Root");
+            return;
+        }
+        StringBuilder screen = new StringBuilder();
+        DumpObject(root.transform, "UI Root", screen);
+        Console.Write(screen.ToString());
+    }
+
+    static void DumpObject(Transform node, string path, StringBuilder screen)
+    {
+        if (!node.gameObject.activeInHierarchy)
+        {
+            return;
+        }
+        string text = null;
+        UIInput field = node.GetComponent<UIInput>();
+        UILabel label = node.GetComponent<UILabel>();
+        if (field != null)
+        {
+            text = field.value;
+        }
+        else if (label != null)
+        {
+            text = label.text;
+        }
+        screen.Append(path);
+        if (!string.IsNullOrEmpty(text))
+        {
+            screen.Append(" = \"").Append(text.Replace("\n", "\\n")).Append('"');
+        }
+        screen.Append('\n');
+        for (int i = 0; i < node.childCount; i++)
+        {
+            Transform child = node.GetChild(i);
+            DumpObject(child, path + "/" + child.name, screen);
+        }
+    }
+}

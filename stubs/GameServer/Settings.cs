@@ -1,0 +1,83 @@
+// Stand-in for the game's servers: the stand-in's own settings (appsettings.json beside the program,
+// overridden by command-line arguments such as --gamePort 9101).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace GameServer
+{
+    public class Settings
+    {
+        public string host = "127.0.0.1";
+        public int centerPort = 9000;
+        public int gamePort = 9001;
+        public int serverId = 1;
+        public string serverName = "Local";
+        /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
+        public string clientVersion = string.Empty;
+        /// <summary> The salt the client's Account_MJ mixes into the login authcode. </summary>
+        public string loginSalt = string.Empty;
+        /// <summary> Game/Resources (tables); empty: found above the program's folder. </summary>
+        public string resources = string.Empty;
+        /// <summary> What a newly created role starts with. </summary>
+        public Dictionary<string, int> newPlayer = new Dictionary<string, int>();
+
+        public int NewPlayer(string key, int fallback)
+        {
+            int value;
+            return newPlayer.TryGetValue(key, out value) ? value : fallback;
+        }
+
+        public static Settings Load(string[] args)
+        {
+            Settings s = new Settings();
+            string file = Path.Combine(AppContext.BaseDirectory, "appsettings.json");
+            for (int i = 0; i + 1 < args.Length; i++)
+            {
+                if (args[i] == "--settings")
+                {
+                    file = args[i + 1];
+                }
+            }
+            Dictionary<string, JsonElement> values = new Dictionary<string, JsonElement>();
+            if (File.Exists(file))
+            {
+                values = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file));
+            }
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i].StartsWith("--"))
+                {
+                    values[args[i].Substring(2)] = JsonDocument.Parse(JsonSerializer.Serialize(args[i + 1])).RootElement;
+                }
+            }
+            foreach (KeyValuePair<string, JsonElement> kv in values)
+            {
+                switch (kv.Key)
+                {
+                    case "host": s.host = kv.Value.GetString(); break;
+                    case "centerPort": s.centerPort = Int(kv.Value); break;
+                    case "gamePort": s.gamePort = Int(kv.Value); break;
+                    case "serverId": s.serverId = Int(kv.Value); break;
+                    case "serverName": s.serverName = kv.Value.GetString(); break;
+                    case "clientVersion": s.clientVersion = kv.Value.GetString(); break;
+                    case "loginSalt": s.loginSalt = kv.Value.GetString(); break;
+                    case "resources": s.resources = kv.Value.GetString(); break;
+                    case "newPlayer":
+                        foreach (JsonProperty p in kv.Value.EnumerateObject())
+                        {
+                            s.newPlayer[p.Name] = Int(p.Value);
+                        }
+                        break;
+                }
+            }
+            return s;
+        }
+
+        private static int Int(JsonElement e)
+        {
+            return e.ValueKind == JsonValueKind.String ? int.Parse(e.GetString()) : e.GetInt32();
+        }
+    }
+}

@@ -1,2 +1,0 @@
-// Stand-in for the NGUI toolkit.
-namespace AnimationOrTween.Stub { }

@@ -1,0 +1,42 @@
+// Stand-in for the NGUI toolkit: TweenPosition, which moves its object (local position, or world
+// position when worldSpace).
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from;
+
+    public Vector3 to;
+
+    public bool worldSpace = false;
+
+    public Vector3 value
+    {
+        get { return worldSpace ? transform.position : transform.localPosition; }
+        set
+        {
+            if (worldSpace) transform.position = value;
+            else transform.localPosition = value;
+        }
+    }
+
+    protected override void OnUpdate(float factor, bool isFinished)
+    {
+        value = from * (1f - factor) + to * factor;
+    }
+
+    // Moves go from where it is to pos (local) over duration seconds.
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition comp = Begin<TweenPosition>(go, duration);
+        comp.worldSpace = false;
+        comp.from = comp.value;
+        comp.to = pos;
+        if (duration <= 0f)
+        {
+            comp.Sample(1f, true);
+            comp.enabled = false;
+        }
+        return comp;
+    }
+}

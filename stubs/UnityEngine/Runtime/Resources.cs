@@ -1,0 +1,230 @@
+// Stand-in for the Unity engine: Resources (text files under HostLoop.ResourcesRoot; any other asset is a blank placeholder), TextAsset and AssetBundle.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] m_Bytes;
+
+        public TextAsset() { m_Bytes = new byte[0]; }
+
+        internal TextAsset(byte[] bytes) { m_Bytes = bytes ?? new byte[0]; }
+
+        public byte[] bytes { get { return m_Bytes; } }
+
+        public string text
+        {
+            get
+            {
+                int skip = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(m_Bytes, skip, m_Bytes.Length - skip);
+            }
+        }
+
+        public override string ToString() { return text; }
+    }
+
+    public sealed class Resources
+    {
+        static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+
+        // The file for a resource path: "Config/Config" finds Config/Config.txt (any extension).
+        static string FindFile(string path)
+        {
+            string root = HostLoop.ResourcesRoot;
+            string rel = path.Replace('\\', '/').TrimStart('/');
+            string full = Path.Combine(root, rel.Replace('/', Path.DirectorySeparatorChar));
+            string dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            string baseName = Path.GetFileName(full);
+            if (File.Exists(full)) return full;
+            foreach (string f in Directory.GetFiles(dir, baseName + ".*"))
+            {
+                if (f.EndsWith(".meta", StringComparison.OrdinalIgnoreCase)) continue;
+                if (string.Equals(Path.GetFileNameWithoutExtension(f), baseName, StringComparison.Ordinal)) return f;
+            }
+            return null;
+        }
+
+        static bool IsImage(string file)
+        {
+            string ext = Path.GetExtension(file).ToLowerInvariant();
+            return ext == ".png" || ext == ".jpg" || ext == ".jpeg";
+        }
+
+        // The type an untyped load of a missing asset stands for, read from its folder names.
+        static Type GuessType(string path)
+        {
+            string p = path.ToLowerInvariant();
+            if (p.Contains("material")) return typeof(Material);
+            if (p.StartsWith("shader") || p.Contains("/shader")) return typeof(Shader);
+            if (p.Contains("texture")) return typeof(Texture2D);
+            if (p.Contains("sound") || p.Contains("audio") || p.Contains("music")) return typeof(AudioClip);
+            return typeof(GameObject);
+        }
+
+        internal static Object Placeholder(string name, Type type)
+        {
+            if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                GameObject go = new GameObject(name, true);
+                go.m_IsPlaceholder = true;
+                return go;
+            }
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject go = (GameObject)Placeholder(name, typeof(GameObject));
+                return go.GetComponent(type);
+            }
+            if (type == typeof(Texture) || type == typeof(Texture2D)) { Texture2D t = new Texture2D(0, 0); t.name = name; return t; }
+            if (type == typeof(Shader)) return Shader.Find(name);
+            if (type == typeof(Material)) { Material m = new Material((Shader)null); m.name = name; return m; }
+            if (type == typeof(TextAsset)) return null;
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            Object o;
+            try
+            {
+                o = (Object)Activator.CreateInstance(type, true);
+            }
+            catch (MissingMethodException)
+            {
+                return null;
+            }
+            o.name = name;
+            return o;
+        }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (path == null) return null;
+            Type type = systemTypeInstance ?? typeof(Object);
+            string key = path + "|" + type.FullName;
+            Object cached;
+            if (s_Cache.TryGetValue(key, out cached) && cached) return cached;
+            Object result = LoadUncached(path, type);
+            if ((object)result != null) s_Cache[key] = result;
+            return result;
+        }
+
+        static Object LoadUncached(string path, Type type)
+        {
+            string name = Path.GetFileName(path.Replace('\\', '/').TrimEnd('/'));
+            string file = FindFile(path);
+            if (file != null)
+            {
+                byte[] bytes = File.ReadAllBytes(file);
+                if (IsImage(file) && (type == typeof(Object) || type == typeof(Texture) || type == typeof(Texture2D)))
+                {
+                    Texture2D t = new Texture2D(0, 0);
+                    t.LoadImage(bytes);
+                    t.name = name;
+                    return t;
+                }
+                if (type == typeof(Object) || type == typeof(TextAsset))
+                {
+                    TextAsset ta = new TextAsset(bytes);
+                    ta.name = name;
+                    return ta;
+                }
+            }
+            if (type == typeof(TextAsset)) return null;
+            if (type == typeof(Object)) type = GuessType(path);
+            return Placeholder(name, type);
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+
+
+
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            return new AsyncOperation();
+        }
+    }
+
+    // A bundle of assets; no bundle file is read: every asset asked for is a blank placeholder.
+    public sealed class AssetBundle : Object
+    {
+        readonly Dictionary<string, Object> m_Loaded = new Dictionary<string, Object>();
+
+        public Object mainAsset { get { return LoadAsset(name, typeof(GameObject)); } }
+
+        public static AssetBundle LoadFromFile(string path)
+        {
+            if (!File.Exists(path)) return null;
+            AssetBundle b = new AssetBundle();
+            b.name = Path.GetFileNameWithoutExtension(path);
+            return b;
+        }
+
+        public static AssetBundle LoadFromMemory(byte[] binary)
+        {
+            if (binary == null || binary.Length == 0) return null;
+            return new AssetBundle();
+        }
+
+
+        public bool Contains(string name) { return true; }
+
+        public Object Load(string name) { return LoadAsset(name, typeof(Object)); }
+        public Object Load(string name, Type type) { return LoadAsset(name, type); }
+        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
+        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
+
+        public Object LoadAsset(string name, Type type)
+        {
+            if (type == null || type == typeof(Object)) type = typeof(GameObject);
+            string key = name + "|" + type.FullName;
+            Object o;
+            if (m_Loaded.TryGetValue(key, out o) && o) return o;
+            o = Resources.Placeholder(Path.GetFileName(name ?? ""), type);
+            if ((object)o != null) m_Loaded[key] = o;
+            return o;
+        }
+
+
+        public AssetBundleRequest LoadAssetAsync(string name, Type type)
+        {
+            AssetBundleRequest r = new AssetBundleRequest();
+            r.m_Asset = LoadAsset(name, type);
+            return r;
+        }
+
+        public AssetBundleRequest LoadAsync(string name, Type type) { return LoadAssetAsync(name, type); }
+
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            if (unloadAllLoadedObjects)
+                foreach (Object o in m_Loaded.Values) if (o) Engine.DestroyNow(o);
+            m_Loaded.Clear();
+            m_Destroyed = true;
+        }
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        internal Object m_Asset;
+        public Object asset { get { return m_Asset; } }
+    }
+
+    public sealed class Caching
+    {
+        public static bool enabled { get { return true; } }
+        public static bool ready { get { return true; } }
+
+        public static bool CleanCache()
+        {
+            WWW.ClearBundleCache();
+            return true;
+        }
+    }
+}
