@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -38,6 +39,8 @@ public static class Program
             Console.Error.WriteLine("host: the game has no Launch class in this build");
             return 1;
         }
+        Dictionary<string, string> scenes = ReadScenes(Path.Combine(AppContext.BaseDirectory, "Scenes.txt"));
+        HostLoop.SceneLoaded = name => AddSceneObject(scenes, name);
         GameObject launch = new GameObject("Launch");
         launch.AddComponent(launchType);
 
@@ -65,6 +68,36 @@ public static class Program
                 }
             }
             Thread.Sleep((int)(FrameSeconds * 1000));
+        }
+    }
+
+    /// <summary>Scene name, tab, the class of the stage object that scene holds; one a line.</summary>
+    static Dictionary<string, string> ReadScenes(string path)
+    {
+        Dictionary<string, string> scenes = new Dictionary<string, string>();
+        foreach (string line in File.ReadAllLines(path))
+        {
+            string[] cells = line.Split('\t');
+            if (cells.Length == 2 && !line.StartsWith("#"))
+            {
+                scenes[cells[0]] = cells[1];
+            }
+        }
+        return scenes;
+    }
+
+    /// <summary>Scenes are not written: a loaded scene gets the one object it holds, its stage.</summary>
+    static void AddSceneObject(Dictionary<string, string> scenes, string sceneName)
+    {
+        string stageClass;
+        if (!scenes.TryGetValue(sceneName, out stageClass) && !scenes.TryGetValue("*", out stageClass))
+        {
+            return;
+        }
+        Type stageType = string.IsNullOrEmpty(stageClass) ? null : Type.GetType(stageClass + ", Game");
+        if (stageType != null)
+        {
+            new GameObject(stageClass).AddComponent(stageType);
         }
     }
 
@@ -104,7 +137,8 @@ public static class Program
                     string path = split < 0 ? rest : rest.Substring(0, split);
                     string text = split < 0 ? string.Empty : rest.Substring(split + 1);
                     GameObject target = GameObject.Find(path);
-                    UIInput field = target == null ? null : target.GetComponent<UIInput>();
+                    UIInput[] fields = target == null ? new UIInput[0] : target.GetComponents<UIInput>();
+                    UIInput field = fields.Length > 0 ? fields[0] : null;
                     if (field == null)
                     {
                         Console.WriteLine("host: no input " + path);
@@ -146,16 +180,17 @@ public static class Program
         {
             return;
         }
+        // GetComponents: GetComponent on a placeholder object would add the component.
         string text = null;
-        UIInput field = node.GetComponent<UIInput>();
-        UILabel label = node.GetComponent<UILabel>();
-        if (field != null)
+        UIInput[] fields = node.GetComponents<UIInput>();
+        UILabel[] labels = node.GetComponents<UILabel>();
+        if (fields.Length > 0)
         {
-            text = field.value;
+            text = fields[0].value;
         }
-        else if (label != null)
+        else if (labels.Length > 0)
         {
-            text = label.text;
+            text = labels[0].text;
         }
         screen.Append(path);
         if (!string.IsNullOrEmpty(text))

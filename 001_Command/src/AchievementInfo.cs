@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using core;
-using config;
 /// <summary>
 /// One achievement as shown in the list: the stage on display, its claim state, progress text and
 /// description.

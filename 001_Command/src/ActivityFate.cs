@@ -230,7 +230,7 @@ public class ActivityFate : ActivitySubWindow
             // can add draws. In that case only the out-of-times notice is shown and no shop link
             // is given.
             if(_info.FateDrawCardNumAdd == RefVIP.GetRefVIPInfo(RefVIP.vip.Count - 1).FateDrawCardNumAdd) {
-                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("$ActFate_TimesOutTip"), null, null);
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("$ActFate_TimesOutTip"), (EventDelegate.Callback)null, null);
             } else {
                 BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("FateDrawNotEnough"), GameMessage.GetLang("Cancel"), GameMessage.GetLang("OK"), () =>
                 {
@@ -253,7 +253,7 @@ public class ActivityFate : ActivitySubWindow
         {
             RefVIP _info = PluginSingleton<PlayerInforMgr>.Instance.GetVipInfo();
             if(_info.FateDrawCardNumAdd == RefVIP.GetRefVIPInfo(RefVIP.vip.Count - 1).FateDrawCardNumAdd) {
-                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("$ActFate_TimesOutTip"), null, null);
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("$ActFate_TimesOutTip"), (EventDelegate.Callback)null, null);
             } else {
                 BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("FateDrawNotEnough"), GameMessage.GetLang("Cancel"), GameMessage.GetLang("OK"), () =>
                 {

@@ -485,7 +485,7 @@ public class ActivityTreasure : ActivitySubWindow
         // picking.
         if (PluginSingleton<DailyRefreshValueMgr>.Instance.GetDailyRefreshValue(DailyRefresh_ValueType.TreasureKingSelectTimes) >= PluginSingleton<GeneralDefine>.Instance.TreasureSelectTimes)
         {
-            BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("TreasureKingNoTime"), null, null);
+            BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("TreasureKingNoTime"), (EventDelegate.Callback)null, null);
             return;
         }
         if (!PluginSingleton<PlayerInforMgr>.Instance.CheckConsumeCrystal(PluginSingleton<GeneralDefine>.Instance.TreasureRefreshCost, true))
@@ -639,7 +639,7 @@ public class TreasureSelectProxy : UIGroup
         // the pick.
         if (PluginSingleton<DailyRefreshValueMgr>.Instance.GetDailyRefreshValue(DailyRefresh_ValueType.TreasureKingSelectTimes) >= PluginSingleton<GeneralDefine>.Instance.TreasureSelectTimes)
         {
-            BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("TreasureKingNoTime"), null, null);
+            BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("TreasureKingNoTime"), (EventDelegate.Callback)null, null);
             return;
         }
 

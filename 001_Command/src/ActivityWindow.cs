@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using c2g.Activity;
 using c2g;
 using CrystalNetClient;
-using ProtoTypeConvert;
 using core;
 using core.ProtoEnum;
-using c2g.UnLockFunction;
 
 
 //活动信息
@@ -812,7 +809,7 @@ public class ActivityWindow : BaseWindowWrapper<ActivityWindow>
     {
         if (PluginSingleton<VersionMgr>.Instance.enActNotice)
         {
-            OnTimeMsg.UnregisterMsg(OnTimeMsgType.OnSecond, ShowActNotice);
+            OnTimeMsg.UnregisterMsg(OnTimeMsgType.Second, ShowActNotice);
             ActNoticeWindow.instance.SetType();
         }
     }

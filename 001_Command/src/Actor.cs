@@ -84,15 +84,15 @@ public class Actor : BaseObject
         atkSpeedRate = 1f + value;
         if (actorView.GetAnimation()["Attack_1"] != null)
         {
-            actorView.GetAnimation().ChangeAnimationSpeed("Attack_1", 1f + value);
+            Unity.ChangeAnimationSpeed(actorView.GetAnimation(), "Attack_1", 1f + value);
         }
         if (actorView.GetAnimation()["Attack_2"] != null)
         {
-            actorView.GetAnimation().ChangeAnimationSpeed("Attack_2", 1f + value);
+            Unity.ChangeAnimationSpeed(actorView.GetAnimation(), "Attack_2", 1f + value);
         }
         if (actorView.GetAnimation()["Critical_1"] != null)
         {
-            actorView.GetAnimation().ChangeAnimationSpeed("Critical_1", 1f + value);
+            Unity.ChangeAnimationSpeed(actorView.GetAnimation(), "Critical_1", 1f + value);
         }
     }
 

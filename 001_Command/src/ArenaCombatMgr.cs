@@ -3,7 +3,6 @@ using core;
 using c2g;
 using System;
 using System.Collections.Generic;
-using Feast.Event;
 using NetworkPacket = CrystalNetClient.NetworkPacket;
 using FightResult = core.ProtoEnum.FightResult;
 using GeneralErrorResult = core.ProtoEnum.GeneralErrorResult;

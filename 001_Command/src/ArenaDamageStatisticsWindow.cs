@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Engine;
 using UnityEngine;
-using Engine.Utility;
 using System;
 using c2g;
 using core;

@@ -121,7 +121,7 @@ public class ArenaDungeon : BaseArenaDungeon
         Quaternion _winQuat = new Quaternion(0f, 1f, 0f, 0f);
         Vector3 _centerPos = Singleton<ObjectControlMgr>.Instance.GetStandCenterPos(_winPlayer.position, _winQuat, _winPlayer.standIndex);
         // Snapshot of the winners taken before the victory commands run.
-        extraObjList = new Dictionary<int, BaseFightObj>(ObjectControlMgr.inst.attackObjList);
+        extraObjList = new Dictionary<int, BaseFightObj>(ObjectControlMgr.Instance.attackObjList);
         foreach (BaseFightObj _obj in Singleton<ObjectControlMgr>.Instance.attackObjList.Values)
         {
             _obj.buffMgr.ClearAllBuff();
@@ -196,13 +196,13 @@ public class ArenaDungeon : BaseArenaDungeon
         // overwritten.
         if (!started || ended) { return; }
         Vector3 _centerPos = Vector3.zero;
-        foreach (BaseObject _baseObject in ObjectViewMgr.inst.objectViewList.Values)
+        foreach (BaseObject _baseObject in ObjectViewMgr.Instance.objectViewList.Values)
         {
             _centerPos += _baseObject.position;
         }
         // Divides by the view count; this relies on at least one view existing while the fight
         // runs.
-        _centerPos = _centerPos / ObjectViewMgr.inst.objectViewList.Count;
+        _centerPos = _centerPos / ObjectViewMgr.Instance.objectViewList.Count;
         cameraOffsetGo.transform.position = _centerPos;
     }
 }

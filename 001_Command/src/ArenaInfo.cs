@@ -14,7 +14,7 @@ public class ArenaInfo
     public int teamLevel;
     public int vipLevel;
     public int fightPower;
-    public int score;
+    public long score;
     public bool isSelf;
 
     public void SetData(core.FriendInfo.data _data)
@@ -45,12 +45,15 @@ public class ArenaInfo
 
     public bool IsSelf()
     {
-        return cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.cid;
+        return cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
     }
 
+    /// <summary>
+    /// Arena opponents by ranking, best (lowest number) first.
+    /// </summary>
     public static int AscendingOrder(core.ArenaPlayerInfo.data _a, core.ArenaPlayerInfo.data _b)
     {
-        return 0;
+        return _a.ranking.CompareTo(_b.ranking);
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using c2g;
 /// <summary>
 /// Client-side state for the ranked arena: the player's own arena info, the refresh allowance,
 /// opponents, fight records and the current and backup leaderboards. Handlers overwrite this state
@@ -131,7 +132,7 @@ public class ArenaMgr : Singleton<ArenaMgr>
             recordList.Add(info);
             // The flag is set only for a record newer than the saved marker that also has result 1
             // and fightType 1.
-            if (infoData.saveTime > saveTime && info.result == 1 && info.fightType == 1)
+            if (infoData.saveTime > saveTime && (int)info.result == 1 && (int)info.fightType == 1)
             {
                 needShowRecordFlag = true;
             }

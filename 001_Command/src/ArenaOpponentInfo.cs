@@ -3,18 +3,9 @@ using System.Collections.Generic;
 /// <summary>
 /// A player as a ranking or an arena opponent list shows it.
 /// </summary>
-public class ArenaOpponentInfo
+public class ArenaOpponentInfo : ArenaInfo
 {
-    public long cid;
-    public int serverId;
-    public string name = string.Empty;
-    public string guildName = string.Empty;
-    public int icon;
-    public int teamLevel;
-    public int fightPower;
     public int ranking;
-    public long score;
-    public bool isSelf;
     public bool isFightToday;
     public int lastFightResult;
     public int winTime;
@@ -29,15 +20,24 @@ public class ArenaOpponentInfo
         icon = _data.icon;
         name = _data.name;
         fightPower = _data.fightPower;
-        isSelf = cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.cid;
+        isSelf = cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
     }
 
     /// <summary>
-    /// An arena opponent; the record carries no more than the player id yet.
+    /// An arena opponent or a row of the arena ranking.
     /// </summary>
     public void SetData(core.ArenaPlayerInfo.data _data)
     {
-        isSelf = cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.cid;
+        cid = _data.cid;
+        serverId = _data.serverId;
+        name = _data.name;
+        guildName = _data.guildName;
+        icon = _data.icon;
+        teamLevel = _data.teamLevel;
+        fightPower = _data.fightPower;
+        ranking = _data.ranking;
+        score = _data.score;
+        isSelf = cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
     }
 
     public void SetData(core.ArenaPlayerInfo.data _data, int _ranking)
@@ -50,7 +50,7 @@ public class ArenaOpponentInfo
     {
         cid = _data.cid;
         serverId = _data.serverId;
-        isSelf = cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.cid;
+        isSelf = cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
     }
 
     /// <summary>

@@ -4,7 +4,6 @@ using c2g;
 using core;
 using core.ProtoEnum;
 using CrystalNetClient;
-using RoleLogicData;
 
 /// <summary>
 /// 竞技场记录

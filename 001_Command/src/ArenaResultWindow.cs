@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using c2g;
-using Core.GameWorld;
 using core;
 using core.ProtoEnum;
 

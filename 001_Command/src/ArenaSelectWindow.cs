@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using core;
 using core.ProtoEnum;
 using UnityEngine;
-using Engine;
-using Engine.Utility;
 
 /// <summary>
 /// 竞技场选择窗口

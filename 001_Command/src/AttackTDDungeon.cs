@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using core;
 using core.ProtoEnum;
-using dbc;
 
 /// <summary>
 ///上阵副本
@@ -86,21 +85,21 @@ public class AttackTDDungeon : BaseArenaDungeon
         yield return CoDelegator.Coroutine(CreatBattle(defendBattleTwo, FightGroupType.DEFEND));
         curDefenseIndex = 2;
         yield return CoDelegator.Coroutine(CreatBattle(defendBattleThree, FightGroupType.DEFEND));
-        foreach (BaseFightObj fightObj in ObjectControlMgr.inst.attackObjList.Values)
+        foreach (BaseFightObj fightObj in ObjectControlMgr.Instance.attackObjList.Values)
         {
             if (fightObj != null)
             {
                 // Attackers start under manual control and defenders fight on their own.
                 fightObj.ai.autoCastSkill = false;
-                fightObj.ai.autoSelect = false;
+                ((PlayerAI)fightObj.ai).autoSelect = false;
             }
         }
-        foreach (BaseFightObj fightObj in ObjectControlMgr.inst.defendObjList.Values)
+        foreach (BaseFightObj fightObj in ObjectControlMgr.Instance.defendObjList.Values)
         {
             if (fightObj != null)
             {
                 fightObj.ai.autoCastSkill = true;
-                fightObj.ai.autoSelect=false;
+                ((PlayerAI)fightObj.ai).autoSelect=false;
             }
         }
         GameObject collider = GameObject.Find("G_Collider");
@@ -176,25 +175,25 @@ public class AttackTDDungeon : BaseArenaDungeon
             if (teamIndex == 0)
             {
                 int getTeamSkillId = _cardInfo.cardData.LeaderSkillID;
-                ObjectControlMgr.inst.SetTeamSkillId(_groupType, getTeamSkillId, _cardInfo.leaderSkillLv);
+                ObjectControlMgr.Instance.SetTeamSkillId(_groupType, getTeamSkillId, _cardInfo.leaderSkillLv);
             }
             int standId = sortList.IndexOf(_cardInfo);
-            int teamSkillId = ObjectControlMgr.inst.GetTeamSkillId(_groupType);
-            int teamSkilllv = ObjectControlMgr.inst.GetTeamSkillLv(_groupType);
+            int teamSkillId = ObjectControlMgr.Instance.GetTeamSkillId(_groupType);
+            int teamSkilllv = ObjectControlMgr.Instance.GetTeamSkillLv(_groupType);
 
             PlayerFightObj fightObj = new PlayerFightObj();
-            fightObj.Init(SidCreatMgr.inst.GetSid(), _groupType, _cardInfo, teamIndex, teamIndex == 0,
+            fightObj.Init(SidCreatMgr.Instance.GetSid(), _groupType, _cardInfo, teamIndex, teamIndex == 0,
                 standId, teamSkillId, teamSkilllv, _groupType == FightGroupType.ATTACK ? attackBuff : defenseBuff);
             fightObj.ai.autoCastSkill = true;
-            fightObj.ai.autoSelect = true;
+            ((PlayerAI)fightObj.ai).autoSelect = true;
             fightObj.ai.needNotice = true;
             fightObj.CreatPosName = _groupType == FightGroupType.ATTACK ? attackPos : defensePosList[curDefenseIndex];
             fightObj.group = _groupType == FightGroupType.ATTACK ? fightObj.group : curDefenseIndex;
             Vector3 euler = PluginSingleton<MobRefreshMgr>.Instance.GetEularByID(dungeonId, fightObj.CreatPosName);
             Quaternion rotation = Quaternion.Euler(euler);
             Vector3 centerPos = PluginSingleton<MobRefreshMgr>.Instance.GetPosByName(fightObj.CreatPosName);
-            Vector3 creatPos = ObjectControlMgr.inst.GetStandPos(centerPos, rotation, standId, GeneralDefine.inst.StandRadius);
-            ObjectControlMgr.inst.AddObj(fightObj, _groupType);
+            Vector3 creatPos = ObjectControlMgr.Instance.GetStandPos(centerPos, rotation, standId, GeneralDefine.inst.StandRadius);
+            ObjectControlMgr.Instance.AddObj(fightObj, _groupType);
             //广播给玩家
             Send.SendMsg(SendType.RefreshPlayerView, new object[] { fightObj.sid, fightObj.teamIndex, _cardInfo, _groupType });
             //广播给观察
@@ -242,18 +241,18 @@ public class AttackTDDungeon : BaseArenaDungeon
             CreatLineup(dieObj);
             return;
         }
-        int teamSkillId = ObjectControlMgr.inst.GetTeamSkillId(dieObj.fightGroupType);
-        int teamSkilllv = ObjectControlMgr.inst.GetTeamSkillLv(dieObj.fightGroupType);
+        int teamSkillId = ObjectControlMgr.Instance.GetTeamSkillId(dieObj.fightGroupType);
+        int teamSkilllv = ObjectControlMgr.Instance.GetTeamSkillLv(dieObj.fightGroupType);
 
         PlayerFightObj fightObj = new PlayerFightObj();
-        fightObj.Init(SidCreatMgr.inst.GetSid(), dieObj.fightGroupType, _lineupInfo, (dieObj as PlayerFightObj).teamIndex, false,
+        fightObj.Init(SidCreatMgr.Instance.GetSid(), dieObj.fightGroupType, _lineupInfo, (dieObj as PlayerFightObj).teamIndex, false,
             (dieObj as PlayerFightObj).standIndex, teamSkillId, teamSkilllv, dieObj.fightGroupType == FightGroupType.ATTACK ? attackBuff : defenseBuff);
         fightObj.ai.autoCastSkill = true;
-        fightObj.ai.autoSelect = true;
+        ((PlayerAI)fightObj.ai).autoSelect = true;
         fightObj.CreatPosName = (dieObj as PlayerFightObj).CreatPosName;
         Vector3 position = dieObj.position;
         Vector3 euler = dieObj.eulerAngles;
-        ObjectControlMgr.inst.AddObj(fightObj, dieObj.fightGroupType);
+        ObjectControlMgr.Instance.AddObj(fightObj, dieObj.fightGroupType);
 
         Send.SendMsg(SendType.RefreshReserve, new object[] { attackLineup, defendLineup });
         Send.SendMsg(SendType.RefreshPlayerView, new object[] { fightObj.sid, fightObj.teamIndex, _lineupInfo, dieObj.fightGroupType });
@@ -268,7 +267,7 @@ public class AttackTDDungeon : BaseArenaDungeon
         // The reserve takes over the fallen unit's auto settings and target, so manual control
         // continues seamlessly.
         fightObj.ai.autoCastSkill = (dieObj.ai as PlayerAI).autoCastSkill;
-        fightObj.ai.autoSelect = (dieObj.ai as PlayerAI).autoSelect;
+        ((PlayerAI)fightObj.ai).autoSelect = (dieObj.ai as PlayerAI).autoSelect;
         fightObj.ai.selectTarget = (dieObj.ai as PlayerAI).selectTarget;
     }
 
@@ -324,12 +323,12 @@ public class AttackTDDungeon : BaseArenaDungeon
             return;
         }
         Quaternion _winQuat = new Quaternion(0f, 1f, 0f, 0f);
-        Vector3 _centerPos = ObjectControlMgr.inst.GetStandCenterPos(_winPlayer.position, _winQuat, _winPlayer.standIndex);
-        extraObjList = new Dictionary<int, BaseFightObj>(ObjectControlMgr.inst.attackObjList);
-        foreach (BaseFightObj _obj in ObjectControlMgr.inst.attackObjList.Values)
+        Vector3 _centerPos = ObjectControlMgr.Instance.GetStandCenterPos(_winPlayer.position, _winQuat, _winPlayer.standIndex);
+        extraObjList = new Dictionary<int, BaseFightObj>(ObjectControlMgr.Instance.attackObjList);
+        foreach (BaseFightObj _obj in ObjectControlMgr.Instance.attackObjList.Values)
         {
             _obj.skillInfoMng.castSkillId = 0;
-            Vector3 _winPos = ObjectControlMgr.inst.GetStandPos(_centerPos, _winQuat, (_obj as PlayerFightObj).standIndex, GeneralDefine.inst.StandRadius);
+            Vector3 _winPos = ObjectControlMgr.Instance.GetStandPos(_centerPos, _winQuat, (_obj as PlayerFightObj).standIndex, GeneralDefine.inst.StandRadius);
             _obj.commandMng.Push(new Command.Stop(0.5f));
             _obj.commandMng.Push(new Command.Move(_winPos, 0f, 0, false, false));
             _obj.commandMng.Push(new Command.Victory(_winQuat));
@@ -363,7 +362,7 @@ public class AttackTDDungeon : BaseArenaDungeon
         List<core.TDMineInfo.tdCardInfo> cards = new List<core.TDMineInfo.tdCardInfo>();
         // Reports the health every defending NPC has left, dead ones included, so the next raid
         // can restore it.
-        foreach (var p in ObjectControlMgr.inst.defendObjList.Values)
+        foreach (var p in ObjectControlMgr.Instance.defendObjList.Values)
         {
             if (p.roleType != RoleType.ROLE_NPC)
                 continue;

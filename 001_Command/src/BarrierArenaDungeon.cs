@@ -24,7 +24,7 @@ public class BarrierArenaDungeon : ArenaDungeon
     protected override void EndDungeon()
     {
         // The call-mate warning handler is removed so it does not fire after this battle.
-        core.Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
+        Send.UnregisterMsg(SendType.BeginFight, OnBeginFight);
         if (Singleton<ArenaCombatMgr>.Instance.winnerCid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id)
         {
             Singleton<ArenaCombatMgr>.Instance.Winner = FightGroupType.ATTACK;

@@ -346,7 +346,7 @@ public class BaseDungeon
     /// 当副本赢了以后，播放1秒动画
     /// </summary>
     /// <returns></returns>
-    protected IEnumerator DelayHandle(EventDelegate.Callback func, bool _win)
+    protected IEnumerator DelayHandle(EventDelegate.Callback func, bool _win = false)
     {
         yield return new WaitForSeconds(delayTime);
 

@@ -179,7 +179,7 @@ public class BossLevelResultWindow : BaseWindowWrapper<BossLevelResultWindow>
     } 
 
 
-    public void OpenBossLevelResult(c2g.S_CommitBossFight.data _data, bool _win)
+    public void OpenBossLevelResult(c2g.S_CommitBossFight.data _data, bool _win = false)
     {
         var refCard = RefCard.GetCardData(Singleton<CombatMgr>.Instance.bossRefID);
         damage.text = _data.damage.ToString();

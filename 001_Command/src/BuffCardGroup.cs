@@ -1,4 +1,3 @@
-using Common;
 using core;
 using UnityEngine;
 

@@ -396,7 +396,7 @@ public class BuffObj
         switch(refBuffInfo.BuffType)
         {
             case BuffType.Poison:
-                AttackResultInfo attackResult = castObj.skillInfoMng.GetBuffResult(targetObj, refBuffInfo, buffLevel); //此处的伤害变化需要与叠加次数乘积 
+                AttackResultInfo attackResult = castObj.skillInfoMng.GetBuffResult(targetObj, refBuffInfo, buffLevel, true); //此处的伤害变化需要与叠加次数乘积 
                 // Periodic damage scales with layers. A tick of 120 at 3 layers deals 360.
                 attackResult.resultValue = attackResult.resultValue * layers;
 
@@ -491,7 +491,7 @@ public class BuffObj
                 BaseFightObj castObj = Singleton<ObjectControlMgr>.Instance.GetObject(castSid);
                 if (castObj != null)
                 {
-                    float dataBase = castObj.skillInfoMng.GetSourceValue(refBuffInfo.SourceType, targetObj);
+                    float dataBase = castObj.skillInfoMng.GetSourceValue(refBuffInfo.SourceType, targetObj, 0f);
                     // The shield holds the flat value plus the caster-sourced base times the
                     // proportion. For example, 100 + 2000 * 0.1 = 300. Layers are not applied.
                     // With no live caster, the shield keeps the old remainNum.

@@ -6,7 +6,6 @@ using UnityEngine;
 using CrystalNetClient;
 using System.Collections;
 using System.Collections.Generic;
-using UI;
 
 public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 {
@@ -888,33 +887,33 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 
         // These stats are scaled by card level, so a crit of 250 at level 40 shows as 250 / 100 ×
         // 40 = 100.
-        lblCrit.text = (currentCard.GetTotalCrit() / 100f * currentCard.level).ToString("F0");
-        lblCritResist.text = (currentCard.GetTotalTenacity() / 100f * currentCard.level).ToString("F0");
-        lblDodge.text = (currentCard.GetTotalDodge() / 100f * currentCard.level).ToString("F0");
-        lblHit.text = (currentCard.GetTotalHit() / 100f * currentCard.level).ToString("F0");
-        lblParry.text = (currentCard.GetTotalParry() / 100f * currentCard.level).ToString("F0");
-        lblPenetrate.text = (currentCard.GetTotalPenetrate() / 100f * currentCard.level).ToString("F0");
+        lblCrit.text = (currentCard.GetTotalCrit(TeamType.Normal) / 100f * currentCard.level).ToString("F0");
+        lblCritResist.text = (currentCard.GetTotalTenacity(TeamType.Normal) / 100f * currentCard.level).ToString("F0");
+        lblDodge.text = (currentCard.GetTotalDodge(TeamType.Normal) / 100f * currentCard.level).ToString("F0");
+        lblHit.text = (currentCard.GetTotalHit(TeamType.Normal) / 100f * currentCard.level).ToString("F0");
+        lblParry.text = (currentCard.GetTotalParry(TeamType.Normal) / 100f * currentCard.level).ToString("F0");
+        lblPenetrate.text = (currentCard.GetTotalPenetrate(TeamType.Normal) / 100f * currentCard.level).ToString("F0");
 
         float addition;
-        addition = currentCard.GetAdditionHp();
+        addition = currentCard.GetAdditionHp(TeamType.Normal);
         // Bonus labels are cleared when the value is zero or negative, so only positive bonuses
         // are shown.
         lblMaxHp_Add.text = addition > 0 ? string.Format("+{0:F0}", addition) : string.Empty;
-        addition = currentCard.GetAdditionAtk();
+        addition = currentCard.GetAdditionAtk(TeamType.Normal);
         lblAtk_Add.text = addition > 0 ? string.Format("+{0:F0}", addition) : string.Empty;
-        addition = currentCard.GetAdditionDef();
+        addition = currentCard.GetAdditionDef(TeamType.Normal);
         lblDef_Add.text = addition > 0 ? string.Format("+{0:F0}", addition) : string.Empty;
-        addition = currentCard.GetAdditionCritLevel();
+        addition = currentCard.GetAdditionCritLevel(TeamType.Normal);
         lblCrit_Add.text = addition > 0 ? string.Format("+{0:F0}", addition) : string.Empty;
-        addition = currentCard.GetAdditionTenacityLevel();
+        addition = currentCard.GetAdditionTenacityLevel(TeamType.Normal);
         lblCritResist_Add.text = addition > 0 ? string.Format("+{0:F0}", addition) : string.Empty;
-        addition = currentCard.GetAdditionHitLevel();
+        addition = currentCard.GetAdditionHitLevel(TeamType.Normal);
         lblHit_Add.text = addition > 0 ? string.Format("+{0:F0}", addition) : string.Empty;
-        addition = currentCard.GetAdditionDodgeLevel();
+        addition = currentCard.GetAdditionDodgeLevel(TeamType.Normal);
         lblDodge_Add.text = addition > 0 ? string.Format("+{0:F0}", addition) : string.Empty;
-        addition = currentCard.GetAdditionParryLevel();
+        addition = currentCard.GetAdditionParryLevel(TeamType.Normal);
         lblParry_Add.text = addition > 0 ? string.Format("+{0:F0}", addition) : string.Empty;
-        addition = currentCard.GetAdditionPenetrateLevel();
+        addition = currentCard.GetAdditionPenetrateLevel(TeamType.Normal);
         lblPenetrate_Add.text = addition > 0 ? string.Format("+{0:F0}", addition) : string.Empty;
 
         cardIntroduce.text = currentCard.cardData.GetDescription();
@@ -1416,7 +1415,7 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
     {
         RefreshName();
         cardLevel.text = currentCard.level.ToString();
-        cardPower.text = currentCard.GetCardPower().ToString();
+        cardPower.text = currentCard.GetCardPower(TeamType.Normal).ToString();
         lblExp.text = currentCard.exp + "/" + RefCardExp.GetUpgradeExp(currentCard.level);
     }
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using c2g;
-using crystal;
 using core;
-using crystal.request;
 
 /// <summary>
 /// Notice shown when the card collection is full, offering recycle, buy-space and upgrade routes

@@ -66,6 +66,20 @@ public class CardTeamMgr : PluginSingleton<CardTeamMgr>
         Fill(team.recordBattle, _battle);
         Fill(team.recordReserve, _reserve);
         Fill(team.recordCheer, _cheer);
+        team.MarkSaved();
+    }
+
+    /// <summary>
+    /// The same from another team's GetBattle, GetReserve and GetCheer (sids, 0 for an empty slot).
+    /// </summary>
+    public void SetTeam(TeamType _type, List<long> _battle, List<long> _reserve, List<core.CheerCard.data> _cheer)
+    {
+        List<long> cheerSids = new List<long>();
+        foreach (core.CheerCard.data cheer in _cheer)
+        {
+            cheerSids.Add(cheer.sId);
+        }
+        SetTeam(_type, ToCards(_battle), ToCards(_reserve), ToCards(cheerSids));
     }
 
     static void Fill(List<CardInfo> _slots, List<CardInfo> _cards)

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using c2g;
-using GameEnum;
 using core;
 
 /// <summary>

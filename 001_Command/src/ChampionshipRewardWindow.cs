@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Module.Log;
-using UIInfo;
 
 /// <summary>
 /// Description: 金标赛结算奖励界面.

@@ -2,6 +2,7 @@ using c2g;
 using core;
 using System;
 using System.Collections.Generic;
+using ProtoEnum = core.ProtoEnum;
 
 public class ChatMgr : Singleton<ChatMgr>
 {
@@ -105,7 +106,7 @@ public class ChatMgr : Singleton<ChatMgr>
         }
         else
         {
-            GameMessage.ShowSystemNotice(GameMessage.GetLang("NoEnough_Crystal"));
+            GameMessage.ShowSystemNotice(GameMessage.GetLang("NoEnough_Crystal"), MessageWindowType.SystemPrompt);
         }
     }
 

@@ -1,10 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using NetworkModule;
 using core;
-using com.game.vo;
-using com.game.Public.Message;
 
 
 public class ClimbTowerReward : BaseWindowWrapper<ClimbTowerReward>

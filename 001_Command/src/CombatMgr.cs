@@ -586,7 +586,7 @@ public class CombatMgr : Singleton<CombatMgr> {
 
     }
 
-    public  void Send_Fight(int _level, bool _useTempTeam)
+    public  void Send_Fight(int _level, bool _useTempTeam = false)
     {
         // When CheckLimitCard returns true, no request is sent and useTempTeam keeps its previous
         // value.

@@ -1,14 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum DownLoadState
-{
-    WaitDownLoad,
-    DownLoading,
-    Finish,
-    Fail
-}
-
 public class DownLoadWindow : BaseWindowWrapper<DownLoadWindow>
 {
     #region const
@@ -101,7 +93,7 @@ public class DownLoadWindow : BaseWindowWrapper<DownLoadWindow>
         lblDownLoadNum.gameObject.SetActive(false);
 
         //先取消随机文字显示
-        OnTimeMsg.UnregisterMsg(OnTimeMsgType.EOnTimeMsg_Second, OnUpdateLoadingText);
+        OnTimeMsg.UnregisterMsg(OnTimeMsgType.Second, OnUpdateLoadingText);
 
         switch (state)
         {
@@ -116,7 +108,7 @@ public class DownLoadWindow : BaseWindowWrapper<DownLoadWindow>
                 lblTip.text = GameMessage.GetLang("FirstLoadingRes");
 
                 //开始随机提示文字
-                OnTimeMsg.RegisterMsg(OnTimeMsgType.EOnTimeMsg_Second, OnUpdateLoadingText);
+                OnTimeMsg.RegisterMsg(OnTimeMsgType.Second, OnUpdateLoadingText);
                 break;
             case DownLoadState.Finish:
                 btnFinish.gameObject.SetActive(true);

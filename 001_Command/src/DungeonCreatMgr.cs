@@ -517,7 +517,7 @@ public class DungeonCreatMgr : Singleton<DungeonCreatMgr>
                 RefEndlessLevel.GetIsSingular(refEndlessLevel.ID, refEndlessLevel.Group);
             Singleton<StageMgr>.Instance.LoadStage(GameStage.Combat, refLevel.SceneName, false);
         }
-        else if (VersionMgr.enActivityTowerBossImmunity)
+        else if (VersionMgr.Instance.enActivityTowerBossImmunity)
         {
             // The activity tower always builds a CombinationDungeon. It sets no bossLevel, so the
             // value left from the last battle stays in place.

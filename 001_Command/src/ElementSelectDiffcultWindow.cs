@@ -65,7 +65,7 @@ public class ElementSelectDiffcultWindow : BaseWindowWrapper<ElementSelectDiffcu
 	{
 		base.OnOpen();
 		this.RefreshWnd();
-		WinMsg.SendMsg ((WinMsgType)CmdCommonGroup._12547_GuideConditionEvent, new object[]{"ElementSelect"});
+		WinMsg.SendMsg (WinMsgType.GuideTrigger, new object[]{"ElementSelect"});
 	}
 
 	protected override void OnClose()

@@ -73,7 +73,7 @@ public class ElementSelectWindow : BaseWindowWrapper<ElementSelectWindow>
 			Singleton<ElementLevelMgr>.Instance.DoCheckHasReward();
 		}
 		PluginSingleton<UnlockFunctionMgr>.Instance.FinishUnlock(UnlockType.Element);
-		WinMsg.SendMsg ((WinMsgType)CmdCommonGroup._12547_GuideConditionEvent, new object[]{UnlockType.Element.ToString()});
+		WinMsg.SendMsg (WinMsgType.GuideTrigger, new object[]{UnlockType.Element.ToString()});
 	}
 
 	protected override void OnClose()

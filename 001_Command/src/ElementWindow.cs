@@ -289,7 +289,7 @@ public class ElementWindow : BaseWindowWrapper<ElementWindow>
 		// slots 2 and 3.
 		for (int j = currentLevel.Monsters.Count; j < mobList.Count; j++)
 		{
-			mobList[j].SetGroupValue(null);
+			mobList[j].SetGroupValue(null, false);
 		}
 		List<RewardStruct> cardChipRewardList = Singleton<ElementLevelMgr>.Instance.GetCardChipRewardList(curElementLevel);
 		for (int k = 0; k < cardChipRewardList.Count; k++)

@@ -1,3 +1,4 @@
+using UnityEngine;
 /// <summary>
 /// 套装信息界面
 /// </summary>

@@ -37,6 +37,14 @@ public class FollowGameObject : MonoBehaviour
     }
 
     /// <summary>
+    /// Starts following _obj (null stops following).
+    /// </summary>
+    public void SetFollowObject(GameObject _obj)
+    {
+        followObj = _obj;
+    }
+
+    /// <summary>
     /// Places the object at the followed object's position plus offset, then moves it by
     /// localOffset.
     /// </summary>

@@ -9,7 +9,7 @@ public class FontToolTips : Singleton<FontToolTips>
 {
     GameObject fontTip = null;
     UISprite tipsBg = null;
-    public UILabel tipsLabel = null;
+    public UILabelEx tipsLabel = null;
     TweenAlpha tweenTip = null;
 
     public FontToolTips()
@@ -54,7 +54,7 @@ public class FontToolTips : Singleton<FontToolTips>
             return;
         fontTip = NGUITools.AddChild(WindowManager.Instance.gameObject, _assetPrefab);
         tipsBg = fontTip.GetChildControl<UISprite>("Spt_MainBg");
-        tipsLabel = fontTip.GetChildControl<UILabel>("Spt_MainBg/Lbl_Tips");
+        tipsLabel = fontTip.GetChildControl<UILabelEx>("Spt_MainBg/Lbl_Tips");
         fontTip.SetActive(false);
     }
 

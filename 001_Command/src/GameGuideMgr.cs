@@ -545,7 +545,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
     /// </summary>
     /// <param name="_groupID"></param>
     /// <param name="_finish"></param>
-    public void FinishGuideGroup(int _groupID, bool _finish)
+    public void FinishGuideGroup(int _groupID, bool _finish = true)
     {
         // Group 0 means "none" and is ignored.
         if (_groupID == 0) return;

@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
+using c2g;
+using CrystalNetClient;
 
 /// <summary>
 /// The player's settings kept on the game server: client data slots (eGameSetting), head icons
-/// and borders, and the rename and purchase-limit counters, filled from the server's replies.
-/// The first commit names no request message for client data, icons, borders or renames, so the
-/// Send methods log the request and send nothing until those messages are defined.
+/// and borders, and the rename and purchase-limit counters, filled from the server's replies
+/// (main id 0x0b).
 /// </summary>
 public class GameSettingMgr : PluginSingleton<GameSettingMgr>
 {
@@ -45,13 +46,27 @@ public class GameSettingMgr : PluginSingleton<GameSettingMgr>
     /// </summary>
     public Dictionary<eGameSetting, string> clientData = new Dictionary<eGameSetting, string>();
 
+    const int Main = 0x0b;
+
     public void Init()
     {
         Release();
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(Main, 3, OnQueryClientData, true);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(Main, 4, OnGetPlayerBorderList, true);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(Main, 5, OnChangePlayerName, true);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(Main, 6, OnBuyGridLimit, true);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(Main, 8, OnChangePlayerIcon, true);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(Main, 9, OnHeaderIconList, true);
     }
 
     public void Release()
     {
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(Main, 3, OnQueryClientData);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(Main, 4, OnGetPlayerBorderList);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(Main, 5, OnChangePlayerName);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(Main, 6, OnBuyGridLimit);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(Main, 8, OnChangePlayerIcon);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(Main, 9, OnHeaderIconList);
         borderList.Clear();
         headerIconList.Clear();
         clientData.Clear();
@@ -59,6 +74,66 @@ public class GameSettingMgr : PluginSingleton<GameSettingMgr>
         hasBuyCardLimitNum = 0;
         hasBuyEquipLimitNum = 0;
         hasBuyGemLimitNum = 0;
+    }
+
+    void OnQueryClientData(NetworkPacket _msg)
+    {
+        S_QueryClientData.data data = _msg.GetPacketData<S_QueryClientData.data>();
+        clientData[(eGameSetting)data.type] = data.value;
+    }
+
+    void OnGetPlayerBorderList(NetworkPacket _msg)
+    {
+        S_GetPlayerBorderList.data data = _msg.GetPacketData<S_GetPlayerBorderList.data>();
+        borderList.Clear();
+        borderList.AddRange(data.borderList);
+    }
+
+    /// <summary>
+    /// An accepted rename counts; the new name itself arrives with the player's name change.
+    /// </summary>
+    void OnChangePlayerName(NetworkPacket _msg)
+    {
+        S_ChangePlayerName.data data = _msg.GetPacketData<S_ChangePlayerName.data>();
+        if (data.ret == core.ProtoEnum.SettingResult.SUCCESS)
+            changeNameNum = data.changeNameNum;
+    }
+
+    /// <summary>
+    /// Counts the storage purchases of each kind.
+    /// </summary>
+    void OnBuyGridLimit(NetworkPacket _msg)
+    {
+        S_BuyGridLimit.data data = _msg.GetPacketData<S_BuyGridLimit.data>();
+        if (data.ret != core.ProtoEnum.SettingResult.SUCCESS)
+            return;
+        switch (data.type)
+        {
+            case core.ProtoEnum.SettingType.BuyMyCardLimit:
+                hasBuyCardLimitNum = data.buyNum;
+                break;
+            case core.ProtoEnum.SettingType.BuyMyEquipLimit:
+                hasBuyEquipLimitNum = data.buyNum;
+                break;
+            case core.ProtoEnum.SettingType.BuyMyGemLimit:
+                hasBuyGemLimitNum = data.buyNum;
+                break;
+        }
+    }
+
+    void OnChangePlayerIcon(NetworkPacket _msg)
+    {
+        S_ChangePlayerIcon.data data = _msg.GetPacketData<S_ChangePlayerIcon.data>();
+        if (data.ret == core.ProtoEnum.SettingResult.SUCCESS)
+            PluginSingleton<PlayerInforMgr>.Instance.playerInfo.iconId = data.iconId;
+    }
+
+    void OnHeaderIconList(NetworkPacket _msg)
+    {
+        S_HeaderIconList.data data = _msg.GetPacketData<S_HeaderIconList.data>();
+        List<int> list = GetHeaderIconList((byte)data.iconType);
+        list.Clear();
+        list.AddRange(data.iconList);
     }
 
     public List<int> GetHeaderIconList(byte _iconType)
@@ -75,26 +150,26 @@ public class GameSettingMgr : PluginSingleton<GameSettingMgr>
     public void SendUpdateClientData(eGameSetting _setting, string _value)
     {
         clientData[_setting] = _value;
-        Debug.LogWarning("GameSettingMgr: no message defined to update client data " + _setting);
+        Session.session.Send(make_C0b02_UpdateClientData.Make((int)_setting, _value));
     }
 
     public void SendRequestClientData(eGameSetting _setting)
     {
-        Debug.LogWarning("GameSettingMgr: no message defined to request client data " + _setting);
+        Session.session.Send(make_C0b03_QueryClientData.Make((int)_setting));
     }
 
     public void Send_GetPlayerBorderList()
     {
-        Debug.LogWarning("GameSettingMgr: no message defined to request the border list");
+        Session.session.Send(make_C0b04_GetPlayerBorderList.Make());
     }
 
     public void SendChangePlayerName(string _name)
     {
-        Debug.LogWarning("GameSettingMgr: no message defined to change the name");
+        Session.session.Send(make_C0b05_ChangePlayerName.Make(_name));
     }
 
     public void SendChangePlayerIcon(int _iconId)
     {
-        Debug.LogWarning("GameSettingMgr: no message defined to change the icon");
+        Session.session.Send(make_C0b08_ChangePlayerIcon.Make(_iconId));
     }
 }

@@ -30,4 +30,25 @@ public class GemAttrBase : UIGroup
             attrValue.color = color;
         }
     }
+
+    /// <summary>
+    /// The row with its name and value wrapped in an NGUI colour tag (e.g. "[00FF00]"); an empty
+    /// tag leaves the labels' own colour.
+    /// </summary>
+    public void SetGroup(AttrInfo _attr, string _color)
+    {
+        SetGroup(_attr, false);
+        if (string.IsNullOrEmpty(_color) || _attr == null)
+        {
+            return;
+        }
+        if (attrName != null)
+        {
+            attrName.text = _attr.GetName().FormatColorString(_color);
+        }
+        if (attrValue != null)
+        {
+            attrValue.text = _attr.GetValue(_attr.AttrValue, true).FormatColorString(_color);
+        }
+    }
 }

@@ -168,7 +168,7 @@ public class GenderDungeon : EndlessDungeon
         }
         else
         {
-            ActivityTowerProgressInfo pinfo = PluginSingleton<ActivityTowerMgr>.Instance.progressInfo;
+            TowerLevelInfo pinfo = PluginSingleton<ActivityTowerMgr>.Instance.progressInfo;
             foreach (int buffId in pinfo.buffIds)
             {
                 RefEndlessStarSkill refSkill = RefEndlessStarSkill.GetRef(buffId);

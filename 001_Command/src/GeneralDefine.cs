@@ -409,14 +409,14 @@ public class GeneralDefine : PluginSingleton<GeneralDefine>
         return GetListItem("RefineLevelIcon", _refineLevel);
     }
 
-    public static string GetEqTypeIconName(int _index)
+    public static string GetEqTypeIconName(EquipType _index)
     {
-        return GetListItem("EqTypeIconName", _index);
+        return GetListItem("EqTypeIconName", (int)_index);
     }
 
-    public static string GetTDRewardIcon(int _type)
+    public static string GetTDRewardIcon(MineType _type)
     {
-        return GetListItem("TDRewardIcon", _type);
+        return GetListItem("TDRewardIcon", (int)_type);
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using UnityEngine;
 public class GuardianTrainProxy : SubWindow
 {
     public class MonsterSkillGroup : UIGroup

@@ -7,8 +7,8 @@ public class Guild
 {
     public long sid;
     public int rank;
-    public string name;
-    public string masterName;
+    public string name = string.Empty;
+    public string masterName = string.Empty;
     public int icon;
     public long score;
     public RefGuildLevel guildLevel;
@@ -20,6 +20,21 @@ public class Guild
         name = _data.name;
         icon = _data.icon;
         score = _data.hisDonate;
+    }
+
+    /// <summary>
+    /// A guild of the guild rank list: the score is its member count, shown against the capacity
+    /// of its level.
+    /// </summary>
+    public virtual void SetData(core.GuildInfo.data _data)
+    {
+        sid = _data.sid;
+        rank = _data.rank;
+        name = _data.name;
+        masterName = _data.masterName;
+        icon = _data.icon;
+        score = _data.memberCnt;
+        guildLevel = RefGuildLevel.GetGuildLevelInfo(_data.level);
     }
 
     /// <summary>

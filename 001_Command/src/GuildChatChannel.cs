@@ -1,5 +1,6 @@
 using UnityEngine;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// Guild tab; differs from the base only in its voice cooldown.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using FightResult = core.ProtoEnum.FightResult;
 
 /// <summary>
 /// Guild final battle between players; counts defending players killed and reports that count with

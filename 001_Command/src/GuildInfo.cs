@@ -1,17 +1,22 @@
 /// <summary>
 /// The player's own guild (GuildMgr.guildInfo) or a guild another window shows.
 /// </summary>
-public class GuildInfo
+public class GuildInfo : Guild
 {
-    public long sid;
     public int serverId;
-    public string name = string.Empty;
-    public string masterName = string.Empty;
     public string desc = string.Empty;
-    public int icon;
-    public int rank;
-    public long score;
-    public long donate;
+    /// <summary>The guild's donation points to spend (the guild windows pass it as an int count).</summary>
+    public int donate;
     public long historyDonate;
-    public RefGuildLevel guildLevel;
+    public int memberCnt;
+
+    public override void SetData(core.GuildInfo.data _data)
+    {
+        base.SetData(_data);
+        serverId = _data.serverId;
+        desc = _data.desc;
+        donate = (int)_data.donate;
+        historyDonate = _data.historyDonate;
+        memberCnt = _data.memberCnt;
+    }
 }

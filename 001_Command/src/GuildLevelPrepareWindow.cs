@@ -225,7 +225,7 @@ public class GuildLevelPrepareWindow : BaseWindowWrapper<GuildLevelPrepareWindow
                 for (int k = num; k < mobListView.Length; ++k)
                 {
                     int index = mobListView.Length - 1 - k;
-                    mobListView[index].SetGroupValue(null);
+                    mobListView[index].SetGroupValue(null, false);
                 }
                 break;
             }
@@ -320,7 +320,7 @@ public class GuildLevelPrepareWindow : BaseWindowWrapper<GuildLevelPrepareWindow
             if (teamMember == null)
             {
                 teamMember = new UITeamCardGroup();
-                teamMember.InitGroup(CardPoolManager.Instance.RequireCard(battlePosList[_index].gameObject));
+                teamMember.InitGroup(CardPoolManager.Instance.RequireCard(battlePosList[_index].gameObject, true));
             }
 
             if (_group != null)
@@ -361,7 +361,7 @@ public class GuildLevelPrepareWindow : BaseWindowWrapper<GuildLevelPrepareWindow
             if (teamMember == null)
             {
                 teamMember = new UITeamCardGroup();
-                teamMember.InitGroup(CardPoolManager.Instance.RequireCard(reservePosList[_index].gameObject));
+                teamMember.InitGroup(CardPoolManager.Instance.RequireCard(reservePosList[_index].gameObject, true));
             }
 
             if (_group != null)
@@ -533,14 +533,14 @@ public class GuildLevelPrepareWindow : BaseWindowWrapper<GuildLevelPrepareWindow
                      delegate() { },
                      delegate()
                      {
-                         CombatMgr.Instance.Send_BeginFightGuildLevel(levelInfo.dungeonLevelData.ID);
+                         CombatMgr.Instance.Send_BeginFightGuildLevel(levelInfo.dungeonLevelData.ID, CardTeamMgr.Instance.guildTeam.IsExistMercenaryCard());
                      }
                 );
                 return;
             }
         }
 
-        CombatMgr.Instance.Send_BeginFightGuildLevel(levelInfo.dungeonLevelData.ID);
+        CombatMgr.Instance.Send_BeginFightGuildLevel(levelInfo.dungeonLevelData.ID, CardTeamMgr.Instance.guildTeam.IsExistMercenaryCard());
     }
 
 
@@ -596,6 +596,6 @@ public class GuildLevelPrepareWindow : BaseWindowWrapper<GuildLevelPrepareWindow
         // DateTime.Now each frame, so changing the device clock shifts the remaining time.
         dueTime = DateTime.Now.AddSeconds(_guildLevel.dungeonLevelData.PrepareTime);
 
-        WindowManager.Instance.OpenAndRecordAllOpen(instance);
+        WindowManager.Instance.OpenAndRecordAllOpen<GuildLevelPrepareWindow>(instance);
     }
 }

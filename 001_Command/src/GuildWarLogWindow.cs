@@ -238,7 +238,7 @@ public class UIPlayerFightGroup : UIGroup
         // Clicks on the player panels are cleared, so they do nothing in this list.
         attacker.groupButton.onClick.Clear();
         // 玩家2信息
-        RefIcon.SetSprite(defendTag, _record.result == 1 ? "ArenaWin" : "ArenaLose");
+        RefIcon.SetSprite(defendTag, (int)_record.result == 1 ? "ArenaWin" : "ArenaLose");
         defender.SetGroupValue(_record.ourInfo);
         defender.groupButton.onClick.Clear();
         // Naming rows 1e15 minus saveTime makes newer records sort first when the table orders by

@@ -290,7 +290,7 @@ public class HonorArenaMgr : Singleton<HonorArenaMgr>
             ArenaRecordInfo info = new ArenaRecordInfo();
             info.SetData(infoData);
             this.recordList.Add(info);
-            if (infoData.saveTime > saveTime && info.result == 1 && info.fightType == 1)
+            if (infoData.saveTime > saveTime && (int)info.result == 1 && (int)info.fightType == 1)
             {
                 this.needShowRecordFlag = true;
             }

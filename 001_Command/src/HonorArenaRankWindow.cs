@@ -85,7 +85,7 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
 
         // The countdown updates once a minute, so the shown time may lag the real end by up to a
         // minute.
-        OnTimeMsg.RegisterMsg(OnTimeMsgType.MIN, RefreshRestTime);
+        OnTimeMsg.RegisterMsg(OnTimeMsgType.Minute, RefreshRestTime);
     }
 
     protected override void OnPreClose()
@@ -93,7 +93,7 @@ public class HonorArenaRankWindow : BaseWindowWrapper<HonorArenaRankWindow>
         base.OnPreClose();
 
         // Only the timer is unregistered here; the packet handlers stay registered after close.
-        OnTimeMsg.UnregisterMsg(OnTimeMsgType.MIN, RefreshRestTime);
+        OnTimeMsg.UnregisterMsg(OnTimeMsgType.Minute, RefreshRestTime);
     }
 
     protected override void OnOpen()

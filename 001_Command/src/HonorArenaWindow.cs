@@ -118,7 +118,7 @@ public class HonorArenaWindow : BaseWindowWrapper<HonorArenaWindow>
 
 		// Drives both cooldown labels and the challenge button state every second while the window
 		// is open.
-		OnTimeMsg.RegisterMsg(OnTimeMsgType.OneSecond, RefreshRestTime);
+		OnTimeMsg.RegisterMsg(OnTimeMsgType.Second, RefreshRestTime);
 	}
 
 	protected override void OnPreClose()
@@ -131,7 +131,7 @@ public class HonorArenaWindow : BaseWindowWrapper<HonorArenaWindow>
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(STOC_Code.SC_GloryArena, (int)c2g.GloryArenaCmd.S_ResetGloryArenaFightCD, ResetGloryArenaFightCD);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(STOC_Code.SC_Cardteam, (int)c2g.CardTeamCmd.S_GetCardTeam, OnGetCardTeam);
 
-		OnTimeMsg.UnregisterMsg(OnTimeMsgType.OneSecond, RefreshRestTime);
+		OnTimeMsg.UnregisterMsg(OnTimeMsgType.Second, RefreshRestTime);
 	}
 
 	protected override void OnOpen()

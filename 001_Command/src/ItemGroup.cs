@@ -104,7 +104,7 @@ public class ItemGroup : UIGroup
     /// Builds a fresh RewardStruct from type, id and count, so any equipment or gem detail is
     /// absent and the related markers stay blank.
     /// </summary>
-    protected void SetGroupValue(GameMessage.PrizeType _type, int _id, int _showCount, bool isShowX = false)
+    protected void SetGroupValue(PrizeType _type, int _id, int _showCount, bool isShowX = false)
     {
         itemData = new RewardStruct(_type, _id, _showCount);
         SetGroupValue(itemData, isShowX);
@@ -114,7 +114,7 @@ public class ItemGroup : UIGroup
     /// A null struct clears the slot and returns before sid is updated, leaving sid at its old
     /// value.
     /// </summary>
-    public virtual void SetGroupValue(RewardStruct _struct, bool isShowX)
+    public virtual void SetGroupValue(RewardStruct _struct, bool isShowX = false)
     {
         itemData = _struct;
         if (_struct == null)
@@ -137,7 +137,7 @@ public class ItemGroup : UIGroup
         SetMultiple(itemData.multiple);
     }
 
-    protected virtual void SetIcon(GameMessage.PrizeType _type, int _id)
+    protected virtual void SetIcon(PrizeType _type, int _id)
     {
         // Chips use the Advanced sprite type and other items Sliced, for both the icon and its
         // background.
@@ -156,7 +156,7 @@ public class ItemGroup : UIGroup
         RefIcon.SetSprite(sptMark, string.Empty);
         switch (_type)
         {
-            case GameMessage.PrizeType.PRIZE_EQUIPMENT:
+            case PrizeType.PRIZE_EQUIPMENT:
                 if (sptRefineLvl != null)
                 {
                     if (itemData.equipInfo != null)
@@ -175,7 +175,7 @@ public class ItemGroup : UIGroup
                     }
                 }
                 break;
-            case GameMessage.PrizeType.PRIZE_EQUIPMENT_FRAGMENT:
+            case PrizeType.PRIZE_EQUIPMENT_FRAGMENT:
                 if (sptSuitTag != null)
                 {
                     RefEquipChip chipref = RefEquipChip.GetRef(_id);
@@ -188,7 +188,7 @@ public class ItemGroup : UIGroup
                     }
                 }
                 break;
-            case GameMessage.PrizeType.PRIZE_MARK_CHIP:
+            case PrizeType.PRIZE_MARK_CHIP:
                 if (sptMark != null)
                 {
                     RefBorder marktmp = RefBorder.GetBorder(_id);
@@ -201,22 +201,22 @@ public class ItemGroup : UIGroup
                     }
                 }
                 break;
-            case GameMessage.PrizeType.PRIZE_CORP_SKILL:
+            case PrizeType.PRIZE_CORP_SKILL:
                 // Both dimensions scale from normalHeight, so with a factor of 0.5 and a 100-pixel
                 // prefab the icon becomes 50 by 50.
                 itemSprite.width = (int)(normalHeight * PluginSingleton<GeneralDefine>.Instance.TeamExpSpriteWidth);
                 itemSprite.height = (int)(normalHeight * PluginSingleton<GeneralDefine>.Instance.TeamExpSpriteHeight);
                 break;
-            case GameMessage.PrizeType.PRIZE_VIP_EXP:
+            case PrizeType.PRIZE_VIP_EXP:
                 itemSprite.width = (int)(normalHeight * PluginSingleton<GeneralDefine>.Instance.VipExpSpriteWidth);
                 itemSprite.height = (int)(normalHeight * PluginSingleton<GeneralDefine>.Instance.VipExpSpriteHeight);
                 break;
-            case GameMessage.PrizeType.Gem:
+            case PrizeType.Gem:
                 // Gems, equipment, fragments, mark chips and the draw types keep whatever icon
                 // size they already have; only the default branch restores the prefab size.
                 break;
-            case GameMessage.PrizeType.PRIZE_YUNYING_DRAW_ITEM:
-            case GameMessage.PrizeType.PRIZE_YUNYING_DRAW_CHIP:
+            case PrizeType.PRIZE_YUNYING_DRAW_ITEM:
+            case PrizeType.PRIZE_YUNYING_DRAW_CHIP:
                 // Draw items take their icon from the guardian table, replacing the icon set
                 // above.
                 RefIcon.SetSprite(itemSprite, RefGuardian.GetGuardian(_id).icon);
@@ -251,7 +251,7 @@ public class ItemGroup : UIGroup
         // The normal background is set first; only equipment and equipment fragments replace it
         // with a quality background.
         RefIcon.SetSprite(itemBg, PluginSingleton<GeneralDefine>.Instance.QualityNormalBg);
-        if (itemData.ItemType == GameMessage.PrizeType.Gem)
+        if (itemData.ItemType == PrizeType.Gem)
         {
             // Gem quality comes from the gem's level, not from the quality argument.
             RefGem gem = RefGem.GetRef(itemData.ItemID, true);
@@ -272,7 +272,7 @@ public class ItemGroup : UIGroup
             {
                 lblESLV.gameObject.SetActive(false);
             }
-            if(itemData.ItemType== GameMessage.PrizeType.PRIZE_EQUIPMENT || itemData.ItemType == GameMessage.PrizeType.PRIZE_EQUIPMENT_FRAGMENT)
+            if(itemData.ItemType== PrizeType.PRIZE_EQUIPMENT || itemData.ItemType == PrizeType.PRIZE_EQUIPMENT_FRAGMENT)
             {
                 RefIcon.SetSprite(itemBg, PluginSingleton<GeneralDefine>.Instance.GetQualityBgIcon(_quality));
             }
@@ -296,7 +296,7 @@ public class ItemGroup : UIGroup
         }
         // The experience marker only changes for gems with instance data, so on other items it
         // keeps its last state.
-        if (itemData.ItemType!= GameMessage.PrizeType.Gem || itemData.gem == null)
+        if (itemData.ItemType!= PrizeType.Gem || itemData.gem == null)
         {
             return;
         }
@@ -367,7 +367,7 @@ public class ItemGroup : UIGroup
     }
 
     //点击显示详细
-    public void UseItemTips(UIWidget.Pivot _pivot)
+    public void UseItemTips(UIWidget.Pivot _pivot = UIWidget.Pivot.Center)
     {
         pivot = _pivot;
         useItemTips = true;
@@ -390,7 +390,7 @@ public class ItemGroup : UIGroup
 
     protected virtual void OpenItemView()
     {
-        if (itemData.ItemType == GameMessage.PrizeType.Item)
+        if (itemData.ItemType == PrizeType.Item)
         {
             RefItem item = RefItem.GetRefItem(itemData.ItemID);
             // Only the first entry of the item's reward list is shown.
@@ -410,10 +410,10 @@ public class ItemGroup : UIGroup
 
     public void SetRareEffect(BaseWindow window)
     {
-        if (itemData.ItemType == GameMessage.PrizeType.Card || itemData.ItemType == GameMessage.PrizeType.PRIZE_CARD_FRAGMENT)
+        if (itemData.ItemType == PrizeType.Card || itemData.ItemType == PrizeType.PRIZE_CARD_FRAGMENT)
         {
             RefCard card = null;
-            if (itemData.ItemType == GameMessage.PrizeType.Card)
+            if (itemData.ItemType == PrizeType.Card)
             {
                 card = RefCard.GetCardData(itemData.ItemID);
             }
@@ -494,15 +494,15 @@ public class BagItemGroup : ItemGroup
             {
                 // Equipment, gems and cards are treated as single pieces and hide their count
                 // unless _alwaysShowNum is set.
-                bool isActive = _info.ItemType != GameMessage.PrizeType.PRIZE_EQUIPMENT &&
-                    _info.ItemType != GameMessage.PrizeType.Gem &&
-                    _info.ItemType != GameMessage.PrizeType.Card;
+                bool isActive = _info.ItemType != PrizeType.PRIZE_EQUIPMENT &&
+                    _info.ItemType != PrizeType.Gem &&
+                    _info.ItemType != PrizeType.Card;
                 itemNumber.gameObject.SetActive(isActive);
             }
         }
         switch (_info.ItemType)
         {
-            case GameMessage.PrizeType.PRIZE_EQUIPMENT:
+            case PrizeType.PRIZE_EQUIPMENT:
                 if (lblEquipLevel != null)
                 {
                     bool isActive = _info.equipInfo != null && _info.equipInfo.enhanceLevel != 0;
@@ -515,7 +515,7 @@ public class BagItemGroup : ItemGroup
                     sptEquip.gameObject.SetActive(_info.equipInfo != null && _info.equipInfo.equipCardId != 0);
                 }
                 break;
-            case GameMessage.PrizeType.Gem:
+            case PrizeType.Gem:
                 if(sptEquip != null && _info.gem != null)
                 {
                     sptEquip.gameObject.SetActive(_info.gem.equipedCardSid != 0);
@@ -544,7 +544,7 @@ public class BagItemGroup : ItemGroup
         parent.name = _info.GetSortNum().ToString();
     }
 
-    public void SetData(GameMessage.PrizeType _prizeType, int _itemId, int _count)
+    public void SetData(PrizeType _prizeType, int _itemId, int _count = 0)
     {
         RewardStruct _info = new RewardStruct(_prizeType, _itemId, _count);
         SetData(_info);
@@ -605,7 +605,7 @@ public class BagItemGroup : ItemGroup
             return;
         }
         // Equipment worn by a card never shows the new marker.
-        if(itemData.ItemType == GameMessage.PrizeType.PRIZE_EQUIPMENT && itemData.equipInfo != null && itemData.equipInfo.equipCardId != 0)
+        if(itemData.ItemType == PrizeType.PRIZE_EQUIPMENT && itemData.equipInfo != null && itemData.equipInfo.equipCardId != 0)
         {
             sptNew.gameObject.SetActive(false);
             return;
@@ -634,7 +634,7 @@ public class RewardItemGroup : BagItemGroup
     /// </summary>
     protected override void OpenItemTip()
     {
-        if (itemData.ItemType == GameMessage.PrizeType.PRIZE_CARD_FRAGMENT)
+        if (itemData.ItemType == PrizeType.PRIZE_CARD_FRAGMENT)
         {
             RefCardChip refChip = RefCardChip.GetRefCardChip(itemData.ItemID);
             int serveCnt = PluginSingleton<ItemMgr>.Instance.GetCardChipCount(itemData.ItemID);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using FightResult = core.ProtoEnum.FightResult;
 
 /// <summary>
 /// Ladder arena duel; battleIndex is stored from the constructor.

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using Engine.Utility;
 using UnityEngine;
 using c2g;
 
@@ -163,22 +162,22 @@ public class Launch : MonoBehaviour
             Session.TimerInSecond();
         }
 
-        OnTimeMsg.SendMsg(OnTimeMsgType.SECOND, OnTimeMsgType.SECOND);
+        OnTimeMsg.SendMsg(OnTimeMsgType.Second, OnTimeMsgType.Second);
 
         // Counts locally from the base, e.g. base 23:59:59 makes the next tick send MINUTE, HOUR
         // and DAY together.
         if (++timerBaseSecond == 60)
         {
             timerBaseSecond = 0;
-            OnTimeMsg.SendMsg(OnTimeMsgType.MINUTE, OnTimeMsgType.MINUTE);
+            OnTimeMsg.SendMsg(OnTimeMsgType.Minute, OnTimeMsgType.Minute);
             if (++timerBaseMinute == 60)
             {
                 timerBaseMinute = 0;
-                OnTimeMsg.SendMsg(OnTimeMsgType.HOUR, OnTimeMsgType.HOUR);
+                OnTimeMsg.SendMsg(OnTimeMsgType.Hour, OnTimeMsgType.Hour);
                 if (++timerBaseHour == 24)
                 {
                     timerBaseHour = 0;
-                    OnTimeMsg.SendMsg(OnTimeMsgType.DAY, OnTimeMsgType.DAY);
+                    OnTimeMsg.SendMsg(OnTimeMsgType.Day, OnTimeMsgType.Day);
                 }
             }
         }

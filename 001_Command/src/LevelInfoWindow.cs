@@ -625,7 +625,7 @@ public class LevelInfoWindow : BaseWindowWrapper<LevelInfoWindow>
         // goes through the hire window rather than being sent directly.
         if (PluginSingleton<VersionMgr>.Instance.CanOpenFriendLeader && !PluginSingleton<VersionMgr>.Instance.openMainFriendLeader)
         {
-            if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(isOpenPanel: true))
+            if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(true))
             {
                 return;
             }
@@ -633,7 +633,7 @@ public class LevelInfoWindow : BaseWindowWrapper<LevelInfoWindow>
             return;
         }
 
-        if (PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(isOpenList: true))
+        if (PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(true))
         {
             return;
         }
@@ -643,7 +643,7 @@ public class LevelInfoWindow : BaseWindowWrapper<LevelInfoWindow>
 
     protected void OnCallFriendClick()
     {
-        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(isOpenPanel: true))
+        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(true))
         {
             return;
         }
@@ -668,12 +668,12 @@ public class LevelInfoWindow : BaseWindowWrapper<LevelInfoWindow>
             return;
         }
 
-        if (PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(isOpenList: true))
+        if (PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(true))
         {
             return;
         }
 
-        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(isOpenPanel: true))
+        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(true))
         {
             return;
         }
@@ -693,12 +693,12 @@ public class LevelInfoWindow : BaseWindowWrapper<LevelInfoWindow>
             return;
         }
 
-        if (PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(isOpenList: true))
+        if (PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(true))
         {
             return;
         }
 
-        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(isOpenPanel: true))
+        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(true))
         {
             return;
         }
@@ -738,12 +738,12 @@ public class LevelInfoWindow : BaseWindowWrapper<LevelInfoWindow>
             return;
         }
 
-        if (PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(isOpenList: true))
+        if (PluginSingleton<ItemMgr>.Instance.CheckEquipLimit(true))
         {
             return;
         }
 
-        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(isOpenPanel: true))
+        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(true))
         {
             return;
         }
@@ -813,7 +813,7 @@ public class LevelInfoWindow : BaseWindowWrapper<LevelInfoWindow>
             return;
         }
 
-        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(isOpenPanel: true))
+        if (PluginSingleton<CardListMgr>.Instance.CheckLimitCard(true))
         {
             return;
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DeltaTime;
 /// <summary>
 /// Back input closes this window only while it is open; the handler is added on pre-open and
 /// removed on pre-close so it never outlives the window.

@@ -1,8 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using com.game.sound;
 using System.Collections.Generic;
-using com.game.Public.Message;
 
 public class LoadingWindow : BaseWindowWrapper<LoadingWindow>
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DeltaTime;
-using Logic;
 
 public class LoseWindow : BaseWindowWrapper<LoseWindow> {
     public UIButton btn_Return;
@@ -64,7 +62,7 @@ public class LoseWindow : BaseWindowWrapper<LoseWindow> {
     {
         MainWindow.instance.ReturnCityMainWindow();
         EventDelegate.Add(PlayerResourceBarWindow.instance.OnOpenCallBack, delegate {
-            MainWindow.instance.OpenHeroWindowEvent(Logic.CardDetailType.StarLevel);
+            MainWindow.instance.OpenHeroWindowEvent(CardDetailType.StarLevel);
         }, true);
     }
 
@@ -72,7 +70,7 @@ public class LoseWindow : BaseWindowWrapper<LoseWindow> {
     {
         MainWindow.instance.ReturnCityMainWindow();
         EventDelegate.Add(PlayerResourceBarWindow.instance.OnOpenCallBack, delegate {
-            MainWindow.instance.OpenHeroWindowEvent(Logic.CardDetailType.PromoteStarLevel);
+            MainWindow.instance.OpenHeroWindowEvent(CardDetailType.PromoteStarLevel);
         }, true);
     }
 
@@ -147,11 +145,11 @@ public class LoseWindow : BaseWindowWrapper<LoseWindow> {
     /// </summary>
     void LevelFailedMsg()
     {
-        string preKey = "LevelFailed" + Logic.PluginSingleton<Logic.PlayerInforMgr>.Instance.playerInfo.id;
+        string preKey = "LevelFailed" + PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
         int index = 1;
         
         // The message always carries 1, not the saved counter.
-        Logic.WinMsg.SendMsg(Logic.WinMsgType.LevelFailed, new object[] { index});
+        WinMsg.SendMsg(WinMsgType.LevelFailed, new object[] { index});
         if(!LocalSave.HasKey(preKey))
         {
             LocalSave.SetInt(preKey, index);
@@ -182,43 +180,43 @@ public class LoseWindow : BaseWindowWrapper<LoseWindow> {
     protected void OneMoreTimeEvent()
     {
         // A team level of 6 or below ignores retry entirely, including the back key.
-        if(Logic.PluginSingleton<Logic.PlayerInforMgr>.Instance.playerInfo.teamLevel <= 6)
+        if(PluginSingleton<PlayerInforMgr>.Instance.playerInfo.teamLevel <= 6)
         {
             return;
         }
-        switch(Logic.Singleton<Logic.CombatMgr>.Instance.dungeonType)
+        switch(Singleton<CombatMgr>.Instance.dungeonType)
         {
             // Each dungeon type cancels the battle and reopens its own preparation window as the
             // callback; the arena does nothing, and an unknown type is only logged.
-            case Logic.DungeonType.Plot:
-                Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
+            case DungeonType.Plot:
+                Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
                 break;
-            case Logic.DungeonType.Crusade:
-                Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
+            case DungeonType.Crusade:
+                Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
                 break;
-            case Logic.DungeonType.ClimbingTower:
-                if (Logic.Singleton<Logic.CombatMgr>.Instance.isEndless)
+            case DungeonType.ClimbingTower:
+                if (Singleton<CombatMgr>.Instance.isEndless)
                 {
-                    Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareWindow>});
+                    Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareWindow>});
                 }
                 else
                 {
-                    Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareEnWindow> });
+                    Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<ClimbTowerPrepareEnWindow> });
                 }
 				break;
-			case Logic.DungeonType.ChampionShip:
-                    Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
+			case DungeonType.ChampionShip:
+                    Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<CombatWindow>});
                 break;
-            case Logic.DungeonType.TimeDimension:
-                Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>});
+            case DungeonType.TimeDimension:
+                Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<TDTeamWindow>});
 				break;
-			case Logic.DungeonType.CarnivalBattle:
-                    Logic.Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<TDStealWindow>});
+			case DungeonType.CarnivalBattle:
+                    Send.SendMsg(SendType.ReturnCity, new object[] { (Action)WindowManager.Instance.OpenRecordAndCloseAll<TDStealWindow>});
 				break;
-            case Logic.DungeonType.Arene:
+            case DungeonType.Arene:
                 break;
             default:
-                UnityEngine.Debug.LogError("未处理:" + Logic.Singleton<Logic.CombatMgr>.Instance.dungeonType);
+                UnityEngine.Debug.LogError("未处理:" + Singleton<CombatMgr>.Instance.dungeonType);
                 break;
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using crystal;
 using c2g;
 using core;
 using ProtoEnum = core.ProtoEnum;

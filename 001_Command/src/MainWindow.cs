@@ -405,7 +405,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		OnUpdateGuardian(null);
 		toggleFunction.value = true;
 		UIWidgetEffect.BeginEffect(this, "UI_LevelButton", level.gameObject, false);
-		BaseWindowWrapper<WallpaperInfoWindow>.instance.OnSetSwitch(isOpen: true);
+		BaseWindowWrapper<WallpaperInfoWindow>.instance.OnSetSwitch(true);
 		if (!BaseWindowWrapper<WallpaperInfoWindow>.instance.hasOpen && BaseWindowWrapper<WallpaperInfoWindow>.instance.OnGetToShowCount() > 0)
 		{
 			BaseWindowWrapper<WallpaperInfoWindow>.Open();
@@ -471,8 +471,8 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		{
 			roleArray[i].SetCardGroupValue(null, 0);
 		}
-		UIEffectControl.Instance.ShadeNGUI(enable: false);
-		BaseWindowWrapper<WallpaperInfoWindow>.instance.OnSetSwitch(isOpen: false);
+		UIEffectControl.Instance.ShadeNGUI(false);
+		BaseWindowWrapper<WallpaperInfoWindow>.instance.OnSetSwitch(false);
 		BaseWindowWrapper<WallpaperInfoWindow>.instance.OnClearList();
 		if (!Singleton<ShopBuyCrystalMgr>.Instance.isFirstBuyCrystal && PluginSingleton<VersionMgr>.Instance.oenFirstBuy)
 		{
@@ -557,7 +557,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
 	private void UnlockEffectFirst()
 	{
-		UIEffectControl.Instance.ShadeNGUI(enable: true);
+		UIEffectControl.Instance.ShadeNGUI(true);
 		switch (currentUnlock)
 		{
 		case UnlockType.Arena:
@@ -635,7 +635,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		case UnlockType.TeamPosition4:
 			break;
 		}
-		UIEffectControl.Instance.ShadeNGUI(enable: false);
+		UIEffectControl.Instance.ShadeNGUI(false);
 		WinMsg.SendMsg(WinMsgType.WM_UnlockFunction, currentUnlock.ToString());
 		CheckEffectView();
 	}
@@ -858,7 +858,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		btn_Boss.isEnabled = Singleton<BossLevelMgr>.Instance.BossCount + Singleton<BossLevelMgr>.Instance.PrizeCount > 0 && flag;
 		if (Singleton<BossLevelMgr>.Instance.BossCount > 0 && flag)
 		{
-			UIWidgetEffect.BeginEffect(this, "UI_BossEffect_1", btn_Boss.gameObject, autoHide: false);
+			UIWidgetEffect.BeginEffect(this, "UI_BossEffect_1", btn_Boss.gameObject);
 		}
 		else
 		{
@@ -887,7 +887,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 			int @int = LocalSave.GetInt("GuildLevelButton");
 			if (@int < 3)
 			{
-				TimerCallBack.StartTimer("GuildLevelButton", 3f, bLoop: true, GuildLevelButton);
+				TimerCallBack.StartTimer("GuildLevelButton", 3f, true, true, GuildLevelButton);
 			}
 		}
 	}
@@ -956,7 +956,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 	{
 		if (_open)
 		{
-			UIWidgetEffect uIWidgetEffect = UIWidgetEffect.BeginEffect(this, "UI_choukadibu", divination.gameObject, autoHide: false);
+			UIWidgetEffect uIWidgetEffect = UIWidgetEffect.BeginEffect(this, "UI_choukadibu", divination.gameObject);
 			uIWidgetEffect.transform.localScale *= 0.8f;
 			uIWidgetEffect = UIWidgetEffect.BeginEffect(this, "UI_choukaqiu", divination.transform.GetChild(0).gameObject);
 			uIWidgetEffect.transform.localScale *= 0.8f;

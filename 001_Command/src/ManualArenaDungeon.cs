@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using TJArenaFightResult = core.ProtoEnum.TJArenaFightResult;
 
 /// <summary>
 /// Arena where attacking players have auto-cast and auto-select turned off so they are controlled

@@ -1,3 +1,4 @@
+using UnityEngine;
 /// <summary>
 /// Shows the two incomes from a card return; MercenaryRewardView fills the labels before opening.
 /// </summary>

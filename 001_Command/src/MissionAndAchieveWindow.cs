@@ -585,7 +585,7 @@ public class MissionAndAchieveWindow : BaseWindowWrapper<MissionAndAchieveWindow
     #region 等级变化
     void OnTeamLevelChange(CrystalNetClient.NetworkPacket _msg)
     {
-        BaseWindowWrapper<LevelUpWindow>.instance.OpenLevelChangeWindow();
+        BaseWindowWrapper<LevelUpWindow>.instance.OpenLevelChangeWindow(null);
     }
     #endregion
 

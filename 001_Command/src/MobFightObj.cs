@@ -1,6 +1,5 @@
 using System;
 
-using Shared;
 
 using Random = UnityEngine.Random;
 using System.Collections.Generic;

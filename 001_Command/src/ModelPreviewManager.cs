@@ -143,7 +143,7 @@ public class ModelPreviewManager : MonoBehaviour
     }
 
 
-    public void SetPreviewModifier(float _modifier)
+    public void SetPreviewModifier(float _modifier = 1f)
     {
         // Affects only previews created after this call.
         rtModifier = _modifier * PluginSingleton<QualitySetting>.Instance.qualityRatio;

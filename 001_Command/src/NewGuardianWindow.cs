@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using BaseCardInfo = CardInfo;
 
 /// <summary>
 /// Main guardian screen: a left-hand list mixes owned guardians and collectable fragments, and the

@@ -1,27 +1,6 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The timer messages. Launch sends SECOND every second and MINUTE, HOUR and DAY when they roll
-/// over; the other spellings of a tick are the same message.
-/// </summary>
-public enum OnTimeMsgType
-{
-    SECOND,
-    MINUTE,
-    HOUR,
-    DAY,
-    FIVE_SECOND,
-    OneHundredMS,
-    UPDATE_LOADING_TIP,
-
-    Second = SECOND,
-    OnSecond = SECOND,
-    OneSecond = SECOND,
-    EOnTimeMsg_Second = SECOND,
-    MIN = MINUTE,
-}
-
-/// <summary>
 /// Timer message bus: listeners register by OnTimeMsgType and SendMsg calls every listener of
 /// that type with the sender's arguments.
 /// </summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using core;
 using ProtoBuf;
 using UnityEngine;
+using FightResult = core.ProtoEnum.FightResult;
 
 public class PauseWindow : BaseWindowWrapper<PauseWindow>
 {

@@ -303,7 +303,7 @@ public class PlayerAI : BaseAI
         // then runs.
         if (needNotice)
         {
-            float noticeTime = obj.combatType == CombatType.Defend ? PluginSingleton<GeneralDefine>.Instance.DefendNoticeTime : PluginSingleton<GeneralDefine>.Instance.NormalNoticeTime;
+            float noticeTime = obj.combatType == CombatType.def ? PluginSingleton<GeneralDefine>.Instance.DefendNoticeTime : PluginSingleton<GeneralDefine>.Instance.NormalNoticeTime;
             obj.commandMng.PushFront(new Command.Stop(noticeTime));
         }
 

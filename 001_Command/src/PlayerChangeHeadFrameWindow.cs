@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using CrystalNetClient;
-using com.game.Public.Message;
 
 public class PlayerChangeHeadFrameWindow : BaseWindowWrapper<PlayerChangeHeadFrameWindow>
 {

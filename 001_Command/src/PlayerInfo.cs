@@ -24,7 +24,11 @@ public class PlayerInfo
     public int flameGold = 0;
     public int fame = 0;
     public int evolveStone = 0;
+    // Guardian training material (PrizeType.GuardianMat).
+    public int guardian = 0;
     public long initCardSid = 0;
+    /// <summary>Whether the world boss is fought automatically (set once the server confirms).</summary>
+    public bool worldBossAutoFight = false;
 
     /// <summary>
     /// The VIP level's table row (level 0 until the role data arrives).
@@ -55,6 +59,7 @@ public class PlayerInfo
         flameGold = _data.flameGold;
         fame = _data.fame;
         evolveStone = _data.evolveStone;
+        guardian = _data.guardian;
         initCardSid = _data.initCardSid;
         vipLevel = RefVIP.GetRefVIPInfo(_data.vipLevel);
     }

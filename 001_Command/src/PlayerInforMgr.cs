@@ -129,6 +129,7 @@ public class PlayerInforMgr : PluginSingleton<PlayerInforMgr>
             case PrizeType.ExpDust: playerInfo.expDust = data.value; break;
             case PrizeType.FlameGold: playerInfo.flameGold = data.value; break;
             case PrizeType.PetSoul: playerInfo.petSoul = data.value; break;
+            case PrizeType.GuardianMat: playerInfo.guardian = data.value; break;
             case PrizeType.TeamExp: playerInfo.exp = data.value; break;
             case PrizeType.VipExp: vipExp = data.value; break;
         }
@@ -253,6 +254,7 @@ public class PlayerInforMgr : PluginSingleton<PlayerInforMgr>
             case PrizeType.ExpDust: have = playerInfo.expDust; break;
             case PrizeType.FlameGold: have = playerInfo.flameGold; break;
             case PrizeType.PetSoul: have = playerInfo.petSoul; break;
+            case PrizeType.GuardianMat: have = playerInfo.guardian; break;
             default: have = int.MaxValue; break;
         }
         if (have >= _count)

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// 私聊聊天世界.wei

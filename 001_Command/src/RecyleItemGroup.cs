@@ -24,7 +24,7 @@ public class RecyleItemGroup : RecyleItemBase
     /// The count shows only for chips; a selected count above the total leaves the previous label
     /// text unchanged. Example: 3 selected of 10 shows yellow "3" then white "/10".
     /// </summary>
-    public void SetCount(int total, int _selected)
+    public void SetCount(int total, int _selected = 0)
     {
         bool chip = recyleItem.item.IsChip();
         lblItemNum.SetActive(chip);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UI;
 
 /// <summary>
 ///角色结算信息

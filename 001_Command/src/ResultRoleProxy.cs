@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Logic;
 public class ResultRoleProxy {
     private UISprite roleIcon;
     private UILabelEx lblLv;

@@ -254,7 +254,7 @@ public class RichRiskWindow : BaseWindowWrapper<RichRiskWindow> {
     protected override void OnOpen()
     {
         base.OnOpen();
-        UIWidgetEffect.BeginEffect(this, "UI_RichRisk_Map", uiPrefab, true).ForceBringToFront();
+        UIWidgetEffect.BeginEffect(this, "UI_RichRisk_Map", uiPrefab, true).ForceBringToFront(10);
         RefreshRichRiskInfo();
         RefreshMapView();
         RefreshCurrentNode(false);

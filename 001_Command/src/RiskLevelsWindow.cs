@@ -1169,7 +1169,7 @@ public class RiskLevelsWindow : BaseWindowWrapper<RiskLevelsWindow>
 
         private void OpenLevel()
         {
-            DefaultOpen.OpenLevelPrepareWindow((int)sid);
+            DefaultOpen.OpenLevelPrepareWindow((int)sid, null);
         }
     }
 

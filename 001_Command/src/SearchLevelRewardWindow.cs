@@ -1,6 +1,5 @@
 using c2g;
 using core;
-using crystal;
 using CrystalNetClient;
 using System;
 using System.Collections.Generic;

@@ -72,7 +72,7 @@ public class SellMoneyWindow : BaseWindowWrapper<SellMoneyWindow>
             // Null entries are skipped when sending.
             if(ItemInfo != null)
             {
-                Launch.session.Send(make_C0805_UseItem.Make(ItemInfo.refItem.ID, ItemInfo.count));
+                Launch.session.Send(c2g.make_C0805_UseItem.Make(ItemInfo.refItem.ID, ItemInfo.count));
             }
         }
         DoClose();

@@ -87,7 +87,7 @@ public class ServerConstMgr : Singleton<ServerConstMgr>
     public void Send_QueryDBConst()
     {
         // Sends the last known version so the server can tell how stale the client is.
-        Launch.session.Send(make_C1101_QueryDBConstGame.Make(version));
+        Launch.session.Send(c2g.make_C1101_QueryDBConstGame.Make(version));
     }
 
 }

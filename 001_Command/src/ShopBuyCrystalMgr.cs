@@ -3,7 +3,6 @@ using core;
 using UnityEngine;
 using System.Collections.Generic;
 using c2g;
-using config;
 
 /// <summary>
 /// 购买水晶管理器

@@ -50,7 +50,7 @@ public class ShopBuyCrystalWindow : BaseWindowWrapper<ShopBuyCrystalWindow>
         // on close.
         if (isBindPro)
         {
-            OnTimeMsg.UnregisterMsg(OnTimeMsgType.SECOND, UpdateBySecond);
+            OnTimeMsg.UnregisterMsg(OnTimeMsgType.Second, UpdateBySecond);
             isBindPro = false;
         }
     }
@@ -258,12 +258,12 @@ public class ShopBuyCrystalWindow : BaseWindowWrapper<ShopBuyCrystalWindow>
         // Registers the timer only when some row counts down, and drops it when none does.
         if (!isBindPro && countDownList.Count > 0)
         {
-            OnTimeMsg.RegisterMsg(OnTimeMsgType.SECOND, UpdateBySecond);
+            OnTimeMsg.RegisterMsg(OnTimeMsgType.Second, UpdateBySecond);
             isBindPro = true;
         }
         if (isBindPro && countDownList.Count <= 0)
         {
-            OnTimeMsg.UnregisterMsg(OnTimeMsgType.SECOND, UpdateBySecond);
+            OnTimeMsg.UnregisterMsg(OnTimeMsgType.Second, UpdateBySecond);
             isBindPro = false;
         }
 

@@ -92,11 +92,11 @@ public class ShopItemGroup : UIGroup
             case StoreType.STORE_CARD:
                 // In card and equipment stores the main item kind sorts first with prefix 0; the
                 // unpadded id makes later order textual.
-                int tmpSortIndex = goods.item.uniformData.ItemType == GameMessage.PrizeType.Card ? 0 : 1;
+                int tmpSortIndex = goods.item.uniformData.ItemType == PrizeType.Card ? 0 : 1;
                 this.parent.name = string.Format("{0}{1}", tmpSortIndex, _goods.uniqueId);
                 break;
             case StoreType.STORE_EQUIP:
-                int sortIndex = goods.item.uniformData.ItemType == GameMessage.PrizeType.PRIZE_EQUIPMENT ? 0 : 1;
+                int sortIndex = goods.item.uniformData.ItemType == PrizeType.PRIZE_EQUIPMENT ? 0 : 1;
                 this.parent.name = string.Format("{0}{1}", sortIndex, _goods.uniqueId);
                 break;
             default:

@@ -3,16 +3,6 @@ using CrystalNetClient;
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum MarketTab
-{
-    None,
-    GoldShop,
-    MagicBox,
-    Shop,
-    Limited,
-    Equip
-}
-
 public class ShopMarketWindow : BaseWindowWrapper<ShopMarketWindow>
 {
     UIButton btnRecharge;

@@ -20,6 +20,17 @@ public class SkillInfoMng
 
 	public Action castEndCallBack;
 
+	public SkillInfoMng(BaseFightObj _caster)
+	{
+		caster = _caster;
+		skillActualInfoList = new Dictionary<int, SkillActualInfo>();
+		containSkillList = new Dictionary<CastConditions, bool>();
+		foreach (CastConditions condition in Enum.GetValues(typeof(CastConditions)))
+		{
+			containSkillList[condition] = false;
+		}
+	}
+
     #region  技能添加与移除
     public void AddOneSkill(int skillId, int lv)
 	{

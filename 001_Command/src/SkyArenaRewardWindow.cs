@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using PldRole;
 using core;
 using core.ProtoEnum;
 using c2g;

@@ -32,7 +32,7 @@ public class SuitPartGroup : ItemGroup
         this.lblNum = _parent.GetChildControl<UILabelEx>("Lbl_Num");
     }
 
-    public override void SetGroupValue(RewardStruct _struct, bool isShowX)
+    public override void SetGroupValue(RewardStruct _struct, bool isShowX = false)
     {
         base.SetGroupValue(_struct, isShowX);
         if (_struct != null)

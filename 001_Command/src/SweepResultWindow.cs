@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using core;
 using System.Collections.Generic;
-using team;
 using c2g;
 
 public class SweepResultWindow : BaseWindowWrapper<SweepResultWindow>

@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 //系统聊天频道
 public class SystemChatChannel : ChatChannel

@@ -58,14 +58,14 @@ public class TDDefenceWindow : BaseWindowWrapper<TDDefenceWindow>
 
     protected override void OnPreOpen()
     {
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)Command.CardModule, (ushort)CardModuleCommand.S_CardInfo,
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)CrystalNetDefine.ProtocolType.CARDS, (ushort)CardModuleCommand.S_CardInfo,
             OnGetCardInfoResult);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)Command.CardModule, (ushort)CardModuleCommand.S_DelCard, OnDeleteCardResult);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)Command.CardModule, (ushort)CardModuleCommand.S2C_AddCard, OnAddCard);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)CrystalNetDefine.ProtocolType.CARDS, (ushort)CardModuleCommand.S_DelCard, OnDeleteCardResult);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)CrystalNetDefine.ProtocolType.CARDS, (ushort)CardModuleCommand.S2C_AddCard, OnAddCard);
 
         EventDelegate.Add(Launch.OnClickReturn, CloseHandle);
 
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)Command.Guild_FightTD, 
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((ushort)PT_Major.GUILD_TD, 
             (ushort)Guild_FightTDCommand.S_GuildTD_MineGarrsion, S1215_GuildTD_MineGarrsion);
 
         // Packet handlers are registered before base.OnPreOpen, and all of them are removed in
@@ -89,10 +89,10 @@ public class TDDefenceWindow : BaseWindowWrapper<TDDefenceWindow>
     protected override void OnPreClose()
     {
         base.OnPreClose();
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)Command.CardModule, (ushort)CardModuleCommand.S_CardInfo, OnGetCardInfoResult);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)Command.CardModule, (ushort)CardModuleCommand.S2C_AddCard, OnAddCard);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)Command.CardModule, (ushort)CardModuleCommand.S_DelCard, OnDeleteCardResult);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)Command.Guild_FightTD, 
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)CrystalNetDefine.ProtocolType.CARDS, (ushort)CardModuleCommand.S_CardInfo, OnGetCardInfoResult);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)CrystalNetDefine.ProtocolType.CARDS, (ushort)CardModuleCommand.S2C_AddCard, OnAddCard);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)CrystalNetDefine.ProtocolType.CARDS, (ushort)CardModuleCommand.S_DelCard, OnDeleteCardResult);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((ushort)PT_Major.GUILD_TD, 
             (ushort)Guild_FightTDCommand.S_GuildTD_MineGarrsion, S1215_GuildTD_MineGarrsion);
 
         EventDelegate.Remove(Launch.OnClickReturn, CloseHandle);
@@ -146,7 +146,7 @@ public class TDDefenceWindow : BaseWindowWrapper<TDDefenceWindow>
             if (cardGroup == null)
             {
                 cardGroup = new UITeamCardGroup();
-                cardGroup.InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(battlePosition[_index].gameObject));
+                cardGroup.InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(battlePosition[_index].gameObject, true));
             }
 
             if (_group != null)

@@ -185,16 +185,16 @@ public class TDInfoWindow : BaseWindowWrapper<TDInfoWindow>
     {
         base.OnPreOpen();
 
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTDInfo_16, S1210_GuildTDInfo);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_UpdateFightTimes_17, S1211_GuildTD_UpdateFightTimes);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_BuyFightTimes_18, S1212_GuildTD_BuyFightTimes);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_MineGarrsion_21, S1215_GuildTD_MineGarrsion);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_AcceptMinePrize_24, S1218_GuildTD_AcceptMinePrize);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_AddOrUpdateMine_26, S121a_GuildTD_AddOrUpdateMine);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_SearchAtkMine_22, S1216_GuildTD_SearchAtkMine);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_SearchOpenMine_23, S1217_GuildTD_SearchOpenMine);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GetRecordList_35, OnGetRecordList);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)Command.Currency, (int)CurrencySubCmd.Update_3, OnCurrencyChange);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTDInfo_16, S1210_GuildTDInfo);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_UpdateFightTimes_17, S1211_GuildTD_UpdateFightTimes);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_BuyFightTimes_18, S1212_GuildTD_BuyFightTimes);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_MineGarrsion_21, S1215_GuildTD_MineGarrsion);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_AcceptMinePrize_24, S1218_GuildTD_AcceptMinePrize);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_AddOrUpdateMine_26, S121a_GuildTD_AddOrUpdateMine);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_SearchAtkMine_22, S1216_GuildTD_SearchAtkMine);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_SearchOpenMine_23, S1217_GuildTD_SearchOpenMine);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GetRecordList_35, OnGetRecordList);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)G2C_MODULE.CURRENCY, (int)CurrencySubCmd.Update_3, OnCurrencyChange);
 
         WinMsg.RegisterMsg(WinMsgType.TDMineGoDefend, OnTDMineGoDefend);
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
@@ -213,16 +213,16 @@ public class TDInfoWindow : BaseWindowWrapper<TDInfoWindow>
     {
         base.OnPreClose();
 
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTDInfo_16, S1210_GuildTDInfo);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_UpdateFightTimes_17, S1211_GuildTD_UpdateFightTimes);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_BuyFightTimes_18, S1212_GuildTD_BuyFightTimes);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_MineGarrsion_21, S1215_GuildTD_MineGarrsion);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_AcceptMinePrize_24, S1218_GuildTD_AcceptMinePrize);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_AddOrUpdateMine_26, S121a_GuildTD_AddOrUpdateMine);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_SearchAtkMine_22, S1216_GuildTD_SearchAtkMine);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GuildTD_SearchOpenMine_23, S1217_GuildTD_SearchOpenMine);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.GuildTD, (int)GuildTDSubCmd.GetRecordList_35, OnGetRecordList);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)Command.Currency, (int)CurrencySubCmd.Update_3, OnCurrencyChange);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTDInfo_16, S1210_GuildTDInfo);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_UpdateFightTimes_17, S1211_GuildTD_UpdateFightTimes);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_BuyFightTimes_18, S1212_GuildTD_BuyFightTimes);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_MineGarrsion_21, S1215_GuildTD_MineGarrsion);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_AcceptMinePrize_24, S1218_GuildTD_AcceptMinePrize);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_AddOrUpdateMine_26, S121a_GuildTD_AddOrUpdateMine);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_SearchAtkMine_22, S1216_GuildTD_SearchAtkMine);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GuildTD_SearchOpenMine_23, S1217_GuildTD_SearchOpenMine);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)PT_Major.GUILD_TD, (int)GuildTDSubCmd.GetRecordList_35, OnGetRecordList);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)G2C_MODULE.CURRENCY, (int)CurrencySubCmd.Update_3, OnCurrencyChange);
 
         WinMsg.UnregisterMsg(WinMsgType.TDMineGoDefend, OnTDMineGoDefend);
         EventDelegate.Remove(Launch.OnClickReturn, OnReturn);

@@ -127,7 +127,7 @@ public class TDRecordWindow : BaseWindowWrapper<TDRecordWindow> {
             // saveTime is in milliseconds and is turned into seconds before the int cast.
             recordTime.text = TimeUtil.TimeStampToMaxDesc((int)(_record.saveTime / 1000), PluginSingleton<VersionMgr>.Instance.Now);
 
-            RefIcon.SetSprite(matchResult, _record.result == 1 ? "ArenaWin" : "ArenaLose");
+            RefIcon.SetSprite(matchResult, (int)_record.result == 1 ? "ArenaWin" : "ArenaLose");
             RefIcon.SetSprite(matchType, _record.fightType == 0 ? "ArenaAtk" : "ArenaDef");
             // Subtracting from a fixed 10^15 makes newer saves produce smaller names. For example,
             // saveTime 1700000000000 gives 998300000000000. Since every value has the same digit

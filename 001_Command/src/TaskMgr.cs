@@ -70,7 +70,7 @@ public class TaskMgr : Singleton<TaskMgr>
         int count = 0;
         foreach (Task task in tasks.Values)
         {
-            if (task.CheckShowCondition() && task.GetState() == TaskStateType.Reach)
+            if (task.CheckShowCondition() && task.GetState() == TaskStateType.Reward)
                 count++;
         }
         return count;

@@ -140,7 +140,7 @@ public class TeachWindow : BaseWindowWrapper<TeachWindow>
 
         sptBg.gameObject.SetActive(false);
 
-		ModelPreviewManager.Instance.DestroyModelPreview(preview, null);
+		ModelPreviewManager.Instance.DestroyModelPreview(preview, null, null);
 		preview = null;
 
 		roleLeft.mainTexture = roleRight.mainTexture = null;

@@ -5,7 +5,7 @@ using System;
 /// and the countdown texts of the windows. VersionMgr sets the server's zone offsets and the
 /// local clock's offset from the server when the server version arrives.
 /// </summary>
-public class TimeUtil
+public static class TimeUtil
 {
     public static readonly DateTime dt_1970 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
@@ -97,7 +97,7 @@ public class TimeUtil
     /// <summary>
     /// A duration as "hh:mm", e.g. 3725 → "01:02".
     /// </summary>
-    public static string SecondsToTime_HourMin(double _sec)
+    public static string SecondsToTime_HourMin(this double _sec)
     {
         long total = _sec > 0 ? (long)_sec : 0;
         return string.Format("{0:D2}:{1:D2}", total / 3600, total % 3600 / 60);
@@ -148,6 +148,14 @@ public class TimeUtil
     {
         string format = _european ? "dd/MM/yyyy HH:mm" : "yyyy/MM/dd HH:mm";
         return _begin.ToString(format) + " - " + _end.ToString(format);
+    }
+
+    /// <summary>
+    /// The same period from begin and end times in seconds since 1970 (UTC).
+    /// </summary>
+    public static string GetActivityTime(long _begin, long _end, bool _european)
+    {
+        return GetActivityTime(FromUTC(_begin * 1000L), FromUTC(_end * 1000L), _european);
     }
 
     /// <summary>

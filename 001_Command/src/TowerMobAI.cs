@@ -93,7 +93,7 @@ public class TowerMobAI : MobAI
         {
             skillId = obj.activeSkillId;
         }
-        ObjectControlMgr.inst.CastChooseTarget(obj, skillId);
+        ObjectControlMgr.Instance.CastChooseTarget(obj, skillId);
     }
 
     public void SetTarget(BaseFightObj _target)

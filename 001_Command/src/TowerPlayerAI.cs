@@ -28,7 +28,7 @@ public class TowerPlayerAI : PlayerAI
         {
             maxDefenseNum++;
         }
-        if (_obj.combatType == core.CombatType.DOUBLE)
+        if (_obj.combatType == CombatType.def)
         {
             maxDefenseNum++;
         }

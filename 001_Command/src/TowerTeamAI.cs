@@ -54,7 +54,7 @@ public class TowerTeamAI
         inRangeMobList.Clear();
         // Mobs are the defending group here; the copy keeps the scan stable if the dictionary
         // changes.
-        List<BaseFightObj> mobList = new List<BaseFightObj>(ObjectControlMgr.inst.defendObjList.Values);
+        List<BaseFightObj> mobList = new List<BaseFightObj>(ObjectControlMgr.Instance.defendObjList.Values);
         for (int i = 0; i < mobList.Count; i++)
         {
             BaseFightObj _mobObj = mobList[i];

@@ -38,7 +38,7 @@ public class TrialReadyWindow : BaseWindowWrapper<TrialReadyWindow>
             parent = _parent;
             openHeroLvLabel = parent.GetChildControl<UILabel>("Lbl_OpenLevel");
             noHeroBgSprite = parent.GetChildControl<UISprite>("Spt_Bg");
-            heroView.InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(parent));
+            heroView.InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(parent, true));
         }
 
         public void RefreshUI(int _index, CardInfo _cardInfo)
@@ -153,7 +153,7 @@ public class TrialReadyWindow : BaseWindowWrapper<TrialReadyWindow>
             currentRefLv = _refLv;
 
             // Opens together with the resource bar so both are recorded as one open set.
-            WindowManager.Instance.OpenAndRecordAllOpen(TrialReadyWindow.instance, PlayerResourceBarWindow.instance);
+            WindowManager.Instance.OpenAndRecordAllOpen<TrialReadyWindow>(TrialReadyWindow.instance, PlayerResourceBarWindow.instance);
             RefreshBaseUI();
             RefreshHeroTeamUI();
         }

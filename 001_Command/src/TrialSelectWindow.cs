@@ -6,7 +6,6 @@ using CrystalNetClient;
 using c2g;
 
 using TipsType = BaseWindowWrapper<TipsWindow>;
-using FPS;
 
 public partial class TrialSelectWindow : BaseWindowWrapper<TrialSelectWindow>
 {

@@ -21,9 +21,9 @@ public class UILabelEx : UILabel
         }
     }
 
-    public void SetActive(bool _active)
+    public void SetActive(bool b)
     {
-        gameObject.SetActive(_active);
+        gameObject.SetActive(b);
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Network;
 using UnityEngine;
 
 /// <summary>
@@ -45,7 +44,7 @@ public class UIRoleExp : UIGroup
     /// 设置卡片属性
     /// </summary>
     /// <param name="_data"></param>
-    public void SetGroupValue(core.CardTeamUpdateInfo.msg _data)
+    public void SetGroupValue(core.CardTeamUpdateInfo.msg _data = null)
     {
         // A null message hides the panel and sets sid to 0 before anything reads the card.
         sid = _data != null ? _data.sId : 0;

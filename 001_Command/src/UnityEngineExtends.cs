@@ -113,6 +113,21 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Removes the component from its object (the object stays).
+        /// </summary>
+        public static void Destroy(this Component _comp)
+        {
+            if (_comp != null)
+                Object.Destroy(_comp);
+        }
+
+        public static void DestroyImmediate(this Component _comp)
+        {
+            if (_comp != null)
+                Object.DestroyImmediate(_comp);
+        }
+
+        /// <summary>
         /// A copy of the prefab as a child of _parent (NGUITools.AddChild).
         /// </summary>
         public static GameObject AddChild(this GameObject _parent, GameObject _prefab)
@@ -139,6 +154,15 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// The text wrapped in an NGUI colour tag, e.g. "Hi".FormatColorString("[00FF00]") gives
+        /// "[00FF00]Hi[-]".
+        /// </summary>
+        public static string FormatColorString(this string _text, string _color)
+        {
+            return _color + _text + "[-]";
+        }
+
+        /// <summary>
         /// Gives an orthographic (UI) camera the extra height a screen narrower than the design
         /// ratio needs, so the whole design width stays visible; with no extra height, and for a
         /// perspective camera, nothing changes.
@@ -148,6 +172,117 @@ namespace UnityEngine
             if (_cam == null || !_cam.orthographic || _deltaHeight == 0f)
                 return;
             _cam.orthographicSize = 1f + _deltaHeight;
+        }
+
+        /// <summary>
+        /// Shows the icon with this id (a row of the icon table, or else a sprite name) on the
+        /// sprite; an empty id clears it.
+        /// </summary>
+        public static void SetSprite(this UISprite _sprite, string _iconId)
+        {
+            RefIcon.SetSprite(_sprite, _iconId);
+        }
+
+        public static void SetSprite(this UISprite _sprite, int _iconId)
+        {
+            RefIcon.SetSprite(_sprite, _iconId);
+        }
+
+        /// <summary>
+        /// Runs _action each time the tweens on the object (and below it when _includeChildren)
+        /// have all finished: it is bound to the tweener that ends last (largest delay plus
+        /// duration), replacing what an earlier call bound there.
+        /// </summary>
+        public static void TweenFinishAction(this GameObject _go, bool _includeChildren, EventDelegate.Callback _action)
+        {
+            if (_go == null)
+                return;
+
+            UITweener[] tweens = _includeChildren ? _go.GetComponentsInChildren<UITweener>(true) : _go.GetComponents<UITweener>();
+            UITweener last = null;
+            for (int i = 0; i < tweens.Length; i++)
+            {
+                if (last == null || tweens[i].delay + tweens[i].duration > last.delay + last.duration)
+                    last = tweens[i];
+            }
+            if (last == null)
+            {
+                // Nothing to wait for.
+                if (_action != null)
+                    _action();
+                return;
+            }
+            EventDelegate.Set(last.onFinished, _action);
+        }
+
+        /// <summary>
+        /// Stops the widget effect playing on this object (UIWidgetEffect.BeginEffect).
+        /// </summary>
+        public static void StopEffect(this GameObject _go)
+        {
+            UIWidgetEffect.StopEffect(_go);
+        }
+
+        /// <summary>
+        /// The position, in the local space of _trans's parent (what localPosition uses), of the
+        /// point _percent (0..1) along the widget: from its left edge to its right edge when
+        /// _horizontal, from its bottom edge to its top edge when _vertical. An axis not computed
+        /// keeps _trans's own coordinate.
+        /// </summary>
+        public static Vector3 CulculateWidgetPercentPosition(this Transform _trans, UIWidget _widget, float _percent, bool _horizontal = true, bool _vertical = false)
+        {
+            if (_trans == null || _widget == null)
+                return _trans == null ? Vector3.zero : _trans.localPosition;
+
+            // Corners: 0 bottom-left, 1 top-left, 2 top-right, 3 bottom-right.
+            Vector3[] corners = _widget.worldCorners;
+            Vector3 world = _trans.position;
+            if (_horizontal)
+                world.x = Mathf.Lerp(corners[0].x, corners[2].x, _percent);
+            if (_vertical)
+                world.y = Mathf.Lerp(corners[0].y, corners[2].y, _percent);
+            return _trans.parent == null ? world : _trans.parent.InverseTransformPoint(world);
+        }
+
+        /// <summary>
+        /// The colour with its alpha replaced.
+        /// </summary>
+        public static Color SetAlpha(this Color _color, float _alpha)
+        {
+            _color.a = _alpha;
+            return _color;
+        }
+
+        /// <summary>
+        /// The first T on the transform or the nearest object above it; null when none.
+        /// </summary>
+        public static T FindInParents<T>(this Transform _trans) where T : Component
+        {
+            return NGUITools.FindInParents<T>(_trans);
+        }
+
+        /// <summary>
+        /// The first T on the object or the nearest object above it; null when none.
+        /// </summary>
+        public static T GetComponentUpwards<T>(this GameObject _go) where T : Component
+        {
+            return NGUITools.FindInParents<T>(_go);
+        }
+
+        /// <summary>
+        /// The model row with this id (RefModel.GetModel), e.g. a card's ModelID.GetModel().
+        /// </summary>
+        public static RefModel GetModel(this int _modelId)
+        {
+            return RefModel.GetModel(_modelId);
+        }
+
+        /// <summary>
+        /// The quality of the item of this prize type and id (RefUniformItem.GetItemQuality).
+        /// </summary>
+        public static int GetItemQuality(this PrizeType _type, int _id)
+        {
+            return RefUniformItem.GetItemQuality(_type, _id);
         }
     }
 }

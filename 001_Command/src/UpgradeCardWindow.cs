@@ -794,7 +794,7 @@ public class UpgradeCardWindow : BaseWindowWrapper<UpgradeCardWindow>
                 }      
                 break;
             default:
-                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(result.result.ToString(), null, null);
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(result.result.ToString(), (EventDelegate.Callback)null, null);
                 break;
         }
     }

@@ -109,7 +109,7 @@ public class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
         tablist[UpgradeType.UPGRADE_GUARDIAN].SetTag(effectCnt);
     }
 
-    public void OpenWindow(UpgradeType _type, long _sid)
+    public void OpenWindow(UpgradeType _type, long _sid = 0)
     {
         tablist.TryGetValue(_type, out currentTab);
         // The sid is kept on the tab and used once when the tab opens, then cleared.

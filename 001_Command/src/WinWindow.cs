@@ -277,7 +277,7 @@ public class WinWindow : BaseWindowWrapper<WinWindow>
         {
             if (Singleton<BossLevelMgr>.Instance.newBossCount > 0)
             {
-                BossAppearWindow.instance.OpenBossAppear();
+                BossAppearWindow.instance.OpenBossAppear(false);
             }
         }
         else if (Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.Name_Towerclimb || Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType == DungeonType.Name_ActivityTower)

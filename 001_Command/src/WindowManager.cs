@@ -592,7 +592,7 @@ public class WindowManager : MonoBehaviour
                     // request with the id and count from the message.
                     BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(string.Format(GameMessage.GetLang("USE_ACTIVITY_ITEM_TIP"), 999), () =>
                     {
-                        Launch.session.Send(make_C0805_UseItem.Make(_id, _count));
+                        Launch.session.Send(c2g.make_C0805_UseItem.Make(_id, _count));
                     }, UnityEngineExtends.DoNothing);
                 }
                 break;
@@ -643,7 +643,7 @@ public class WindowManager : MonoBehaviour
                          UnityEngineExtends.DoNothing, () => { DefaultOpen.OpenRecyleWindow(Recyle_Type.SoulStone); });
                     break;
                 case PrizeType.PRIZE_EQUIPFRAGMENT:
-                    BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("NoEnough_EvolveStone"), null, null);
+                    BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("NoEnough_EvolveStone"), (EventDelegate.Callback)null, null);
                     break;
                 case PrizeType.PRIZE_REPUTATION:
                     BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("NoEnough_Fame"), GameMessage.GetLang("Cancel"), GameMessage.GetLang("GotoNow"),
@@ -841,7 +841,7 @@ public class WindowManager : MonoBehaviour
                 Debug.LogWarning(_msg);
                 break;
             case MessageWindowType.MsgBox:
-                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(_msg, null, null);
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(_msg, (EventDelegate.Callback)null, null);
                 break;
             case MessageWindowType.PopupNotice:
                 BaseWindowWrapper<CenterTipsWindow>.instance.AddFadeTips(Color.white, _msg);
@@ -857,11 +857,7 @@ public class WindowManager : MonoBehaviour
                 // the tip text. Fewer than two pieces throws IndexOutOfRangeException.
                 string[] infoArr = _msg.Split(new string[] { Define.CHAR_NOTICE_SEPRATE }, System.StringSplitOptions.RemoveEmptyEntries);
                 {
-                    AchieveReachTipsWindow.Tip tip1 = new AchieveReachTipsWindow.Tip
-                    {
-                        name = infoArr[0],
-                        tips = infoArr[1]
-                    };
+                    AchieveReachTipsWindow.Tip tip1 = new AchieveReachTipsWindow.Tip(infoArr[0], infoArr[1]);
                     BaseWindowWrapper<AchieveReachTipsWindow>.instance.AddLabelTips(tip1);
                 }
                 break;

@@ -213,7 +213,7 @@ public class WorldBossMgr : Singleton<WorldBossMgr>
     public void Init()
     {
         //register to the time counter
-        OnTimeMsg.RegisterMsg(OnTimeMsgType.OnSecond, new BroadcastCallBack(ReviveTimer));
+        OnTimeMsg.RegisterMsg(OnTimeMsgType.Second, new BroadcastCallBack(ReviveTimer));
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(7, 1, new ProtolHandler.NetMessageHandler(Receive_QueryWorldBossInfo), true);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(7, 2, new ProtolHandler.NetMessageHandler(Receive_FightWorldBoss), true);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(7, 3, new ProtolHandler.NetMessageHandler(Receive_WorldBossInspiring), true);
@@ -246,7 +246,7 @@ public class WorldBossMgr : Singleton<WorldBossMgr>
     /// </summary>
     public void Clear()
     {
-        OnTimeMsg.UnregisterMsg(OnTimeMsgType.OnSecond, new BroadcastCallBack(ReviveTimer));
+        OnTimeMsg.UnregisterMsg(OnTimeMsgType.Second, new BroadcastCallBack(ReviveTimer));
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(7, 1, new ProtolHandler.NetMessageHandler(Receive_QueryWorldBossInfo));
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(7, 2, new ProtolHandler.NetMessageHandler(Receive_FightWorldBoss));
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(7, 3, new ProtolHandler.NetMessageHandler(Receive_WorldBossInspiring));
@@ -685,7 +685,7 @@ public class WorldBossMgr : Singleton<WorldBossMgr>
             if (tmpInfo.status == FetchStatus.CAN_FETCH)
                 rewardCanFetchCount++;
         }
-        PluginSingleton<ChallengeMgr>.Instance.SetRedTag(ChallengeType.ChallengeType_WorldBoss, rewardCanFetchCount);
+        PluginSingleton<ChallengeMgr>.Instance.SetRedTag(ChallengeWindow.ChallengeType.WorldBoss, rewardCanFetchCount);
     }
 
     /// <summary>

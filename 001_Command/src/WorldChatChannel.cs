@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using c2g;
 using UnityEngine;
 using core;
+using ProtoEnum = core.ProtoEnum;
 
 /// <summary>
 /// World tab: free message counter, system notices and, under a version flag, a sub-channel picker.

@@ -1,6 +1,7 @@
 using core;
 using c2g;
 using Crystal;
+using GC = Crystal.GC;
 
 using System;
 using System.Collections.Generic;

@@ -166,4 +166,8 @@ public enum DungeonType
     guildFightFinal,
     guildLevel,
     guildPlunder,
+    ChampionShip,
+    TimeDimension,
+    CarnivalBattle,
+    Arene,
 }

@@ -124,7 +124,7 @@ public class EndlessLevelMgr : PluginSingleton<EndlessLevelMgr>
             curSweepStartLevel = progressInfo.data.beginSweepLevel + 1;
         }
 
-        PluginSingleton<ChallengeMgr>.Instance.SetRedTag(ChallengeType.Endless, progressInfo.data.resetCount);
+        PluginSingleton<ChallengeMgr>.Instance.SetRedTag(ChallengeWindow.ChallengeType.Endless, progressInfo.data.resetCount);
     }
 
     void OnS0546_QueryEndlessRankingList(CrystalNetClient.NetworkPacket _msg)

@@ -264,7 +264,7 @@ public class GameMessage : PluginSingleton<GameMessage>
     /// </summary>
     /// <param name="msg"></param>
     /// <param name="messageType"></param>
-    public static void ShowSystemNotice(string msg, MessageWindowType messageType)
+    public static void ShowSystemNotice(string msg, MessageWindowType messageType = MessageWindowType.PopupNotice)
     {
         WinMsg.SendMsg(WinMsgType.ShowMessage, new object[] {msg, messageType });
     }
@@ -274,7 +274,7 @@ public class GameMessage : PluginSingleton<GameMessage>
     /// </summary>
     /// <param name="msg"></param>
     /// <param name="messageType"></param>
-    public static void ShowSystemNoticeEx(string msg, MessageWindowType messageType)
+    public static void ShowSystemNoticeEx(string msg, MessageWindowType messageType = MessageWindowType.PopupNotice)
     {
         // Text that is not a language id passes through GetLang unchanged, so both ids and plain
         // text are accepted.

@@ -107,9 +107,39 @@ public class GemInfo
         return next;
     }
 
+    /// <summary>
+    /// The attributes the gem gives in the slot it is set into (by that slot's type).
+    /// </summary>
     public List<AttrInfo> GetSelfAttrs()
     {
-        return new List<AttrInfo>();
+        if (refData == null)
+            return new List<AttrInfo>();
+        return refData.GetArenaAttrs(RefGem.SlotIndexArena(equipedIdx));
+    }
+
+    /// <summary>
+    /// Experience this gem gives when spent on _target: its total experience, nothing when it
+    /// shares no element with the target.
+    /// </summary>
+    public int GetSpendExp(GemInfo _target)
+    {
+        if (refData == null)
+            return 0;
+        if (_target != null && _target.refData != null && refData.Type != null && _target.refData.Type != null)
+        {
+            bool shared = false;
+            foreach (ElementType t in refData.Type)
+            {
+                if (_target.refData.Type.Contains(t))
+                {
+                    shared = true;
+                    break;
+                }
+            }
+            if (!shared)
+                return 0;
+        }
+        return Math.Max(exp, refData.BeseExp);
     }
 
     /// <summary>

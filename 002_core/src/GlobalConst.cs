@@ -551,6 +551,28 @@ public enum TaskInfo
 	MonthCardCrystal2,
 	MonthCardCrystal3,
 	CompleteHellLevel,
+	DailyGeneralChallenge,
+	DailyHeroChallenge,
+	DailyCrossSpaceRace,
+	DailyOfferings,
+	DailyBossChallenge,
+	DailyRmbBet,
+	WorldBossFighting,
+	TowerCount,
+	StrengthenTreasure,
+	Gear,
+	MonthCard,
+	FundTask,
+	GoldTree,
+	BuyGoldCount,
+	StrengthenSkill,
+	OpenChest,
+	SpectrumArena,
+	SpectrumAltar,
+	BlackMarket,
+	Share,
+	GiftCoin,
+	PopToBuyActivity,
 }
 
 public enum TaskType
@@ -597,6 +619,9 @@ public enum TaskStateType
 	Received,
 	Reward,
 	Success,
+	未达成 = UnReach,
+	已完成 = Reach,
+	已领取 = Recieved,
 }
 
 public enum PickUpType
@@ -1335,6 +1360,16 @@ public enum MarketTab
 	Limited,
 	SecretEquipment,
 	Recyle,
+	VIP,
+	HonorShop,
+	Item,
+	eGem,
+	GoldShop = Gold,
+	Shop = Secret,
+	Mysteryshop = Secret,
+	Black = Secret,
+	Equip = SecretEquipment,
+	Vip = VIP,
 }
 
 public enum MessageWindowType
@@ -1488,6 +1523,9 @@ public enum OnTimeMsgType
 	Minute,
 	Hour,
 	Day,
+	FIVE_SECOND,
+	OneHundredMS,
+	UPDATE_LOADING_TIP,
 }
 
 public enum PageVisitType
@@ -1587,7 +1625,6 @@ public enum PrizeType
 	EquipmentStuff,
 	FUELNUM,
 	GemCertificate,
-	GetItemQuality,
 	GuardianRope,
 	Honor,
 	ITEM_TYPE_ACCESSORY_CHIP,
@@ -1671,6 +1708,14 @@ public enum PrizeType
 	prizeIsExpDust,
 	prizeIsMoney,
 	PRIZE_TYPE_EQUIPMENT_CHIP,
+	PRIZE_EQUIPMENT = Equip,
+	PRIZE_EQUIPMENT_FRAGMENT = Equipchip,
+	PRIZE_CARD_FRAGMENT = Cardchip,
+	PRIZE_MARK_CHIP = IconBorder,
+	PRIZE_CORP_SKILL = TeamExp,
+	PRIZE_VIP_EXP = VipExp,
+	PRIZE_YUNYING_DRAW_ITEM = Guardian,
+	PRIZE_YUNYING_DRAW_CHIP = GuardianChip,
 }
 
 public enum RandomCard_Type
@@ -1755,6 +1800,7 @@ public enum RichRiskBuffType
 	MultiplePrize,
 	MultipleScore,
 	Coin,
+	Dice,
 }
 
 public enum RoleType

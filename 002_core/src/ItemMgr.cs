@@ -789,7 +789,7 @@ public class ItemMgr : PluginSingleton<ItemMgr>
     /// Currency types go to the player info check; everything else is compared with the owned
     /// count, plus universal cards for the given star level.
     /// </summary>
-    public static bool CheckItemCount(PrizeType _type, int _count, int _id, bool _pop = true, int _starLevel = 0)
+    public static bool CheckItemCount(PrizeType _type, int _count, int _id = 0, bool _pop = true, int _starLevel = 0)
     {
         if (PluginSingleton<GeneralDefine>.Instance.IsCurrency(_type))
         {

@@ -1,4 +1,3 @@
-using Sphere;
 
 /// <summary>
 /// 返回Action结果

@@ -18,7 +18,7 @@ public enum ActivityProtocol
     RichRisk_PlayerInfo = 0x43,
     RichRisk_ReceiveReward_R = 0x48,
     RichRisk_RankList = 0x4a,
-    RichRisk_NodeChanged = 0x4b, // no other source
+    RichRisk_NodeChanged = 0x46,
 }
 public enum AlienMessage
 {
@@ -110,8 +110,8 @@ public enum EGuild
 {
     _Guild = 0x10,
     DelMember = 0x17,
-    DissoveGuild = 0x18, // no other source
-    LeaveGuild = 0x19, // no other source
+    DissoveGuild = 0x1a, // no other source (0x18 and 0x19 are the member and log lists)
+    LeaveGuild = 0x1b, // no other source
 }
 public enum EventCompetitionCmd
 {
@@ -210,7 +210,7 @@ public enum GuildMsgType
 public enum GuildTDSubCmd
 {
     GuildTDInfo_16 = 0x10,
-    GetRecordList_35 = 0x11,
+    GetRecordList_35 = 0x23, // the defence record list that TDRecordWindow takes as (18, 35)
     GuildTD_UpdateFightTimes_17 = 0x11,
     GuildTD_BuyFightTimes_18 = 0x12,
     GuildTD_MineGarrsion_21 = 0x15,
@@ -222,9 +222,9 @@ public enum GuildTDSubCmd
 public enum GuildWar
 {
     OwnStrongHoldInfoUpdate = 0x23,
-    GuildWarUpdate = 0x24, // no other source
-    QueryAllStrongHoldList = 0x25, // no other source
-    QueryGuildWarInfo = 0x26, // no other source
+    GuildWarUpdate = 0x11, // the war info update that the sign and plunder windows take as (10, 17)
+    QueryAllStrongHoldList = 0x12, // no other source (0x24 and 0x25 are the point team lists)
+    QueryGuildWarInfo = 0x10, // the war info reply that the sign and plunder windows take as (10, 16)
 }
 public enum Guild_FightTDCommand
 {
@@ -377,6 +377,7 @@ public enum PT_Major
 {
     GUILD = 0x10,
     GUILD_MERCENARY = 0x11,
+    GUILD_TD = 0x12, // the guild tower-defence (mine) messages, registered elsewhere as 18
 }
 public enum PackageMsgType
 {

@@ -15,12 +15,13 @@ public class RefAchievement : RefBase
     public List<int> ThreeArgsList;
     public List<int> Process;
     public List<int> PrizeIDList;
-    public int AchieveType;
+    public AchieveType AchieveType;
     public List<int> ConditionPreLevelId;
     public List<int> ConditionList;
     public TaskType TaskType;
     public int Days;
     public string Description;
+    public string Title;
 
     public static Dictionary<int, RefAchievement> achievement = new Dictionary<int, RefAchievement>();
 
@@ -33,6 +34,7 @@ public class RefAchievement : RefBase
     {
         base.LoadByLine(_value, _line);
         Description = GetString("Description");
+        Title = GetString("Title");
         ID = GetInt("ID");
         Icon = GetString("Icon");
         AchieveName = GetString("AchieveName");
@@ -42,7 +44,7 @@ public class RefAchievement : RefBase
         ThreeArgsList = GetList<int>("ThreeArgsList", typeof(int));
         Process = GetList<int>("Process", typeof(int));
         PrizeIDList = GetList<int>("PrizeIDList", typeof(int));
-        AchieveType = GetInt("AchieveType");
+        AchieveType = (AchieveType)(int)GetEnum("AchieveType", typeof(AchieveType));
         ConditionPreLevelId = GetList<int>("ConditionPreLevelId", typeof(int));
         ConditionList = GetList<int>("ConditionList", typeof(int));
         TaskType = (TaskType)(int)GetEnum("TaskType", typeof(TaskType));
@@ -61,13 +63,28 @@ public class RefAchievement : RefBase
         return RefLanguage.GetLang(Description);
     }
 
-    public string GetRUDescription(int _arg0)
+    /// <summary>
+    /// The description in the Russian plural form for _count: language ids Description_1 (one),
+    /// Description_2 (few) and Description_5 (many); the plain description when the form has no text.
+    /// </summary>
+    public string GetRUDescription(int _count)
     {
-        return string.Empty;
+        int n = System.Math.Abs(_count);
+        string suffix;
+        if (n % 10 == 1 && n % 100 != 11)
+            suffix = "_1";
+        else if (n % 10 >= 2 && n % 10 <= 4 && (n % 100 < 12 || n % 100 > 14))
+            suffix = "_2";
+        else
+            suffix = "_5";
+        string key = Description + suffix;
+        if (RefLanguage.language.ContainsKey(key))
+            return RefLanguage.GetLang(key);
+        return GetDescription();
     }
 
     public string GetTitle()
     {
-        return string.Empty;
+        return RefLanguage.GetLang(Title);
     }
 }

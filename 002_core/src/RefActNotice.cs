@@ -7,7 +7,7 @@ using UnityEngine;
 public class RefActNotice : RefBase
 {
     public int ID;
-    public int act_ID;
+    public string act_ID;
     public string pic_url;
     public string key;
 
@@ -22,7 +22,7 @@ public class RefActNotice : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
-        act_ID = GetInt("act_ID");
+        act_ID = GetString("act_ID");
         pic_url = GetString("pic_url");
         key = GetString("key");
     }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class RefActivity : RefBase
 {
     public int ID;
-    public int Type;
+    public ActivityType Type;
 
     public static Dictionary<int, RefActivity> activity = new Dictionary<int, RefActivity>();
 
@@ -20,7 +20,7 @@ public class RefActivity : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
-        Type = GetInt("Type");
+        Type = (ActivityType)(int)GetEnum("Type", typeof(ActivityType));
     }
 
     public static RefActivity GetRef(int _arg0)

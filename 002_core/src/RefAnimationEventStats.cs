@@ -7,6 +7,8 @@ using UnityEngine;
 public class RefAnimationEventStats : RefBase
 {
     public int ID;
+    public float CastTime;
+    public string SkillIcon;
 
     public static Dictionary<int, RefAnimationEventStats> animationEventStats = new Dictionary<int, RefAnimationEventStats>();
 
@@ -19,13 +21,25 @@ public class RefAnimationEventStats : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        CastTime = GetFloat("CastTime");
+        SkillIcon = GetString("SkillIcon");
     }
 
-    public static void GetCastTime(int _arg0)
+    /// <summary>
+    /// Seconds the active skill of card _cardId takes to cast (0 when the card has no row).
+    /// </summary>
+    public static float GetCastTime(int _cardId)
     {
+        RefAnimationEventStats r = null;
+        return animationEventStats.TryGetValue(_cardId, out r) ? r.CastTime : 0f;
     }
 
-    public static void GetSkillIcon(int _arg0)
+    /// <summary>
+    /// Icon of the active skill of card _cardId shown on its cast bar.
+    /// </summary>
+    public static string GetSkillIcon(int _cardId)
     {
+        RefAnimationEventStats r = null;
+        return animationEventStats.TryGetValue(_cardId, out r) ? r.SkillIcon : string.Empty;
     }
 }

@@ -7,6 +7,7 @@ using UnityEngine;
 public class RefAppStoreId : RefBase
 {
     public int ID;
+    public int AppId;
 
     public static Dictionary<int, RefAppStoreId> appStoreId = new Dictionary<int, RefAppStoreId>();
 
@@ -19,10 +20,15 @@ public class RefAppStoreId : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        AppId = GetInt("AppId");
     }
 
-    public static int GetAPPId(int _arg0)
+    /// <summary>
+    /// The store app id of row _id (0 when there is none).
+    /// </summary>
+    public static int GetAPPId(int _id)
     {
-        return 0;
+        RefAppStoreId r = null;
+        return appStoreId.TryGetValue(_id, out r) ? r.AppId : 0;
     }
 }

@@ -8,7 +8,7 @@ public class RefArenaRankingPrize : RefBase
 {
     public int ID;
     public int MailID;
-    public RefArenaRankingPrize Ranking;
+    public int Ranking;
     public int MaxRanking;
 
     public static Dictionary<int, RefArenaRankingPrize> arenaRankingPrize = new Dictionary<int, RefArenaRankingPrize>();
@@ -23,7 +23,7 @@ public class RefArenaRankingPrize : RefBase
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
         MailID = GetInt("MailID");
-        // Ranking (RefArenaRankingPrize) is not a column.
+        Ranking = GetInt("Ranking");
         MaxRanking = GetInt("MaxRanking");
     }
 }

@@ -31,31 +31,51 @@ public class RefAssetVersion : RefBase
         Priority = GetInt("Priority");
     }
 
+    private string url = string.Empty;
+    private bool fromInstal = false;
+
+    /// <summary>
+    /// The asset's path relative to the asset root, e.g. "ui/main.unity3d"; the key of the entry in
+    /// RefAssetVersionMgr.assetVersions and the short url of its download.
+    /// </summary>
     public string GetPath()
     {
-        return string.Empty;
+        return Path;
     }
 
+    /// <summary>
+    /// Where the asset is loaded from: the install folder or a download mirror.
+    /// </summary>
     public string GetUrl()
     {
-        return string.Empty;
+        return url;
     }
 
-    public void SetUrl(int _arg0)
+    public void SetUrl(string _url)
     {
+        url = _url;
     }
 
+    /// <summary>
+    /// Whether the row names an asset at all (rows with an empty path are ignored).
+    /// </summary>
     public bool Enable()
     {
-        return false;
+        return !string.IsNullOrEmpty(Path);
     }
 
+    /// <summary>
+    /// Whether the asset is already here: shipped with the install, or downloaded in this run.
+    /// </summary>
     public bool IsDownloadedWWW()
     {
-        return false;
+        if (fromInstal)
+            return true;
+        return WWWDownloadUtilty.Instance != null && WWWDownloadUtilty.Instance.GetCachedWWW(GetPath()) != null;
     }
 
-    public void SetFromInstal(bool _arg0)
+    public void SetFromInstal(bool _fromInstal)
     {
+        fromInstal = _fromInstal;
     }
 }

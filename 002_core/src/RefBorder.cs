@@ -9,7 +9,7 @@ public class RefBorder : RefBase
     public string IconID;
     public int MarkID;
     public bool ShowInLock;
-    public long ID;
+    public int ID;
     public string BorderName;
     public string Name;
     public string Description;
@@ -29,7 +29,7 @@ public class RefBorder : RefBase
         IconID = GetString("IconID");
         MarkID = GetInt("MarkID");
         ShowInLock = GetBool("ShowInLock");
-        ID = (long)GetInt("ID");
+        ID = GetInt("ID");
         BorderName = GetString("BorderName");
     }
 

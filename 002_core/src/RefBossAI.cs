@@ -7,10 +7,11 @@ using UnityEngine;
 public class RefBossAI : RefBase
 {
     public int ID;
+    public int AIGroup;
     public int nextCommandDelay;
-    public string commandType;
+    public CommmandType commandType;
     public int paramOne;
-    public int paramTwo;
+    public string paramTwo;
     public int Duration;
     public string EffectName;
     public string AlertEffectName;
@@ -30,19 +31,30 @@ public class RefBossAI : RefBase
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
         nextCommandDelay = GetInt("nextCommandDelay");
-        commandType = GetString("commandType");
+        AIGroup = GetInt("AIGroup");
+        commandType = (CommmandType)(int)GetEnum("commandType", typeof(CommmandType));
         paramOne = GetInt("paramOne");
-        paramTwo = GetInt("paramTwo");
+        paramTwo = GetString("paramTwo");
         Duration = GetInt("Duration");
         EffectName = GetString("EffectName");
         AlertEffectName = GetString("AlertEffectName");
-        // AlertEffectPos (AlertEffectPos) is not a column.
+        AlertEffectPos = (AlertEffectPos)(int)GetEnum("AlertEffectPos", typeof(AlertEffectPos));
         AlertEffectScale = GetInt("AlertEffectScale");
         SkillAudio = GetString("SkillAudio");
     }
 
-    public static List<RefBossAI> GetBossAIList(int _arg0)
+    /// <summary>
+    /// The commands of boss AI group _group, in ID order.
+    /// </summary>
+    public static List<RefBossAI> GetBossAIList(int _group)
     {
-        return new List<RefBossAI>(bossAI.Values);
+        List<RefBossAI> result = new List<RefBossAI>();
+        foreach (RefBossAI r in bossAI.Values)
+        {
+            if (r.AIGroup == _group)
+                result.Add(r);
+        }
+        result.Sort((a, b) => a.ID.CompareTo(b.ID));
+        return result;
     }
 }

@@ -11,7 +11,7 @@ public class RefBossLevel : RefBase
     public int Energy;
     public int ElementType;
     public int SingleReward;
-    public List<int> BossBirthPos;
+    public string BossBirthPos;
     public int GrowDodge;
     public int GrowPercision;
     public int GrowParry;
@@ -22,6 +22,7 @@ public class RefBossLevel : RefBase
     public string StaticPos;
     public string BirthPos;
     public string SceneName;
+    public string Name;
 
     public static Dictionary<int, RefBossLevel> bossLevel = new Dictionary<int, RefBossLevel>();
 
@@ -34,11 +35,12 @@ public class RefBossLevel : RefBase
     {
         base.LoadByLine(_value, _line);
         BOSSID = GetInt("BOSSID");
+        Name = GetString("Name");
         RecommendFightPower = GetString("RecommendFightPower");
         Energy = GetInt("Energy");
         ElementType = GetInt("ElementType");
         SingleReward = GetInt("SingleReward");
-        BossBirthPos = GetList<int>("BossBirthPos", typeof(int));
+        BossBirthPos = GetString("BossBirthPos");
         GrowDodge = GetInt("GrowDodge");
         GrowPercision = GetInt("GrowPercision");
         GrowParry = GetInt("GrowParry");
@@ -58,7 +60,14 @@ public class RefBossLevel : RefBase
         return _ref;
     }
 
-    public void BossLevelName()
+    /// <summary>
+    /// The boss level's name: its Name text, else the name of its boss card.
+    /// </summary>
+    public string BossLevelName()
     {
+        if (!string.IsNullOrEmpty(Name))
+            return RefLanguage.GetLang(Name);
+        RefCard card = RefCard.GetCardData(BOSSID);
+        return card != null ? card.GetName() : string.Empty;
     }
 }

@@ -7,6 +7,8 @@ using UnityEngine;
 public class RefBreakSkill : RefBase
 {
     public int ID;
+    public int SkillID;
+    public int BreakLevel;
     public int ExtraSkill;
     public List<int> CostItemList;
     public List<int> CostCountList;
@@ -22,15 +24,23 @@ public class RefBreakSkill : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        SkillID = GetInt("SkillID");
+        BreakLevel = GetInt("BreakLevel");
         ExtraSkill = GetInt("ExtraSkill");
         CostItemList = GetList<int>("CostItemList", typeof(int));
         CostCountList = GetList<int>("CostCountList", typeof(int));
     }
 
-    public static RefBreakSkill GetBreakSkill(int _arg0, int _arg1)
+    /// <summary>
+    /// Break level _breakLevel of skill _skillId, or null.
+    /// </summary>
+    public static RefBreakSkill GetBreakSkill(int _skillId, int _breakLevel)
     {
-        RefBreakSkill _ref = null;
-        breakSkill.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefBreakSkill r in breakSkill.Values)
+        {
+            if (r.SkillID == _skillId && r.BreakLevel == _breakLevel)
+                return r;
+        }
+        return null;
     }
 }

@@ -13,21 +13,26 @@ public class RefBuffInfo : RefBase
     public int CoverageType;
     public int CoverageValue;
     public int BuffLevel;
-    public int EffectType;
+    public EffectType EffectType;
     public int FixedValue;
+    public int FixedValueUp;
+    public int Proportion;
+    public int ProportionUp;
+    public int ExtraProportion;
+    public int ExtraProportionUp;
     public List<int> ImmuneList;
     public List<MarkType> ImmuneMarkList;
-    public int ElementType;
+    public ElementType ElementType;
     public int Interval;
     public int EndTriggerSkill;
     public int DurationTime;
     public int DurationTimeUp;
     public string EffectName;
-    public List<int> EffectPos;
+    public int EffectPos;
     public int PerforParamOne;
     public int PerforParamTwo;
     public int PerforParamThree;
-    public float MaxLayers;
+    public int MaxLayers;
     public SourceType SourceType;
 
     public static Dictionary<int, RefBuffInfo> buffInfo = new Dictionary<int, RefBuffInfo>();
@@ -41,27 +46,32 @@ public class RefBuffInfo : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
-        // BuffType (BuffType) is not a column.
+        BuffType = (BuffType)(int)GetEnum("BuffType", typeof(BuffType));
         MarkType = (MarkType)(int)GetEnum("MarkType", typeof(MarkType));
         BuffId = GetInt("BuffId");
         CoverageType = GetInt("CoverageType");
         CoverageValue = GetInt("CoverageValue");
         BuffLevel = GetInt("BuffLevel");
-        EffectType = GetInt("EffectType");
+        EffectType = (EffectType)GetInt("EffectType");
         FixedValue = GetInt("FixedValue");
+        FixedValueUp = GetInt("FixedValueUp");
+        Proportion = GetInt("Proportion");
+        ProportionUp = GetInt("ProportionUp");
+        ExtraProportion = GetInt("ExtraProportion");
+        ExtraProportionUp = GetInt("ExtraProportionUp");
         ImmuneList = GetList<int>("ImmuneList", typeof(int));
         ImmuneMarkList = GetList<MarkType>("ImmuneMarkList", typeof(MarkType));
-        ElementType = GetInt("ElementType");
+        ElementType = (ElementType)(int)GetEnum("ElementType", typeof(ElementType));
         Interval = GetInt("Interval");
         EndTriggerSkill = GetInt("EndTriggerSkill");
         DurationTime = GetInt("DurationTime");
         DurationTimeUp = GetInt("DurationTimeUp");
         EffectName = GetString("EffectName");
-        EffectPos = GetList<int>("EffectPos", typeof(int));
+        EffectPos = GetInt("EffectPos");
         PerforParamOne = GetInt("PerforParamOne");
         PerforParamTwo = GetInt("PerforParamTwo");
         PerforParamThree = GetInt("PerforParamThree");
-        MaxLayers = GetFloat("MaxLayers");
+        MaxLayers = GetInt("MaxLayers");
         SourceType = (SourceType)(int)GetEnum("SourceType", typeof(SourceType));
     }
 
@@ -72,18 +82,32 @@ public class RefBuffInfo : RefBase
         return _ref;
     }
 
-    public int GetProportion(int _arg0)
+    /// <summary>
+    /// Ratio (in ten-thousandths) at buff level _level: the level-1 value plus the step per level.
+    /// </summary>
+    public int GetProportion(int _level)
     {
-        return 0;
+        return Proportion + ProportionUp * LevelSteps(_level);
     }
 
-    public int GetFixedValue(int _arg0)
+    /// <summary>
+    /// Fixed value at buff level _level: the level-1 value plus the step per level.
+    /// </summary>
+    public int GetFixedValue(int _level)
     {
-        return 0;
+        return FixedValue + FixedValueUp * LevelSteps(_level);
     }
 
-    public int GetExtraProportion(int _arg0)
+    /// <summary>
+    /// Extra ratio (in ten-thousandths) at buff level _level.
+    /// </summary>
+    public int GetExtraProportion(int _level)
     {
-        return 0;
+        return ExtraProportion + ExtraProportionUp * LevelSteps(_level);
+    }
+
+    static int LevelSteps(int _level)
+    {
+        return _level > 1 ? _level - 1 : 0;
     }
 }

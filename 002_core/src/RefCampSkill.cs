@@ -12,6 +12,7 @@ public class RefCampSkill : RefBase
     public int ObtainedCount;
     public string Description;
     public string Name;
+    public string Icon;
 
     public static Dictionary<int, RefCampSkill> campSkill = new Dictionary<int, RefCampSkill>();
 
@@ -24,6 +25,7 @@ public class RefCampSkill : RefBase
     {
         base.LoadByLine(_value, _line);
         Name = GetString("Name");
+        Icon = GetString("Icon");
         Description = GetString("Description");
         ID = GetInt("ID");
         BuffLevel = GetInt("BuffLevel");
@@ -36,8 +38,9 @@ public class RefCampSkill : RefBase
         return RefLanguage.GetLang(Description);
     }
 
-    public void GetIconId()
+    public string GetIconId()
     {
+        return Icon;
     }
 
     public string GetName()

@@ -98,11 +98,14 @@ public class RefDataMgr
         Load("RefGuide", RefGuide.guide);
         Load("RefGuildBuildingLevel", RefGuildBuildingLevel.guildBuildingLevel);
         yield return null;
+        Load("RefGuildDungeon", RefGuildDungeon.guildDungeon);
+        Load("RefGuildDungeonLevel", RefGuildDungeonLevel.guildDungeonLevel);
         Load("RefGuildFinalGuildPrize", RefGuildFinalGuildPrize.guildPrizeMap);
         Load("RefGuildFinalSinglePrize", RefGuildFinalSinglePrize.singlePrizeMap);
         Load("RefGuildJobInfo", RefGuildJobInfo.guildJobInfo);
         Load("RefGuildLevel", RefGuildLevel.guildLevel);
         Load("RefGuildSingleRankPrize", RefGuildSingleRankPrize.guildSingleRankPrize);
+        Load("RefGuildStrongHold", RefGuildStrongHold.strongHold);
         Load("RefGuildStrongHoldQuality", RefGuildStrongHoldQuality.strongHoldQuality);
         Load("RefGuildWarRankPrize", RefGuildWarRankPrize.guildWarRankPrize);
         Load("RefHelpSystem", RefHelpSystem.helpsystem);
@@ -155,6 +158,7 @@ public class RefDataMgr
         Load("RefStorylineData", RefStorylineData.storyline);
         Load("RefSuitAttribute", RefSuitAttribute.suitAttribute);
         Load("RefTDMine", RefTDMine.tDMine);
+        Load("RefTask", RefTask.task);
         Load("RefTJArenaGift", RefTJArenaGift.tJArenaGift);
         Load("RefTJArenaGrade", RefTJArenaGrade.tJArenaGrade);
         Load("RefTeach", RefTeach.teach);
@@ -162,6 +166,7 @@ public class RefDataMgr
         Load("RefTreasureCount", RefTreasureCount.treasureCount);
         yield return null;
         Load("RefTreasureHunt", RefTreasureHunt.treasurehunt);
+        Load("RefTrial", RefTrial.trial);
         Load("RefTrialScoreRankPrize", RefTrialScoreRankPrize.trialScoreRankPrize);
         Load("RefTrialStarAddition", RefTrialStarAddition.trialStarAddition);
         Load("RefUniformItem", RefUniformItem.uniformItem);

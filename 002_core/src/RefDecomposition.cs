@@ -7,6 +7,7 @@ using UnityEngine;
 public class RefDecomposition : RefBase
 {
     public int ID;
+    public int DcCost;
 
     public static Dictionary<int, RefDecomposition> decomposition = new Dictionary<int, RefDecomposition>();
 
@@ -19,6 +20,7 @@ public class RefDecomposition : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        DcCost = GetInt("DcCost");
     }
 
     public static RefDecomposition GetRef(int _arg0)
@@ -28,8 +30,11 @@ public class RefDecomposition : RefBase
         return _ref;
     }
 
+    /// <summary>
+    /// Gold that decomposing costs.
+    /// </summary>
     public int GetDcCost()
     {
-        return 0;
+        return DcCost;
     }
 }

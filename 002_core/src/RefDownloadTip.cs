@@ -23,9 +23,14 @@ public class RefDownloadTip : RefBase
         Tip = GetString("Tip");
     }
 
+    /// <summary>
+    /// A row picked at random (null when the table is empty).
+    /// </summary>
     public static RefDownloadTip RandomTips()
     {
-        RefDownloadTip _ref = null;
-        return _ref;
+        if (downloadTip.Count == 0)
+            return null;
+        List<RefDownloadTip> rows = new List<RefDownloadTip>(downloadTip.Values);
+        return rows[UnityEngine.Random.Range(0, rows.Count)];
     }
 }

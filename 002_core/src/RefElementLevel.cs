@@ -30,7 +30,7 @@ public class RefElementLevel : RefBase
     {
         base.LoadByLine(_value, _line);
         Group = GetInt("Group");
-        // Element (ElementType) is not a column.
+        Element = (ElementType)(int)GetEnum("Element", typeof(ElementType));
         Diff = GetInt("Diff");
         RewardIDList = GetList<int>("RewardIDList", typeof(int));
         LvLimit = GetInt("LvLimit");
@@ -38,7 +38,10 @@ public class RefElementLevel : RefBase
         LevelID = GetInt("LevelID");
     }
 
-    public static void GetRef(int _arg0)
+    public static RefElementLevel GetRef(int _id)
     {
+        RefElementLevel _ref = null;
+        elementLevels.TryGetValue(_id, out _ref);
+        return _ref;
     }
 }

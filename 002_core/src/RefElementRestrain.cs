@@ -7,6 +7,10 @@ using UnityEngine;
 public class RefElementRestrain : RefBase
 {
     public int ID;
+    public ElementType AttackElement;
+    public ElementType DefendElement;
+    /// <summary> Damage factor in ten-thousandths: above 10000 the attacker restrains. </summary>
+    public int Restrain;
 
     public static Dictionary<int, RefElementRestrain> elementRestrain = new Dictionary<int, RefElementRestrain>();
 
@@ -19,10 +23,24 @@ public class RefElementRestrain : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        AttackElement = (ElementType)(int)GetEnum("AttackElement", typeof(ElementType));
+        DefendElement = (ElementType)(int)GetEnum("DefendElement", typeof(ElementType));
+        Restrain = GetInt("Restrain");
     }
 
-    public static float GetValue(int _arg0, int _arg1)
+    /// <summary>
+    /// Damage factor of an attacker of element _attack on a target of element _defend; a pair
+    /// with no row is an even match (1).
+    /// </summary>
+    public static float GetValue(ElementType _attack, ElementType _defend)
     {
-        return 0;
+        foreach (RefElementRestrain row in elementRestrain.Values)
+        {
+            if (row.AttackElement == _attack && row.DefendElement == _defend)
+            {
+                return row.Restrain / 10000f;
+            }
+        }
+        return 1f;
     }
 }

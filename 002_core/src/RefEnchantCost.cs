@@ -7,6 +7,7 @@ using UnityEngine;
 public class RefEnchantCost : RefBase
 {
     public int ID;
+    public CardQuality_Type Quality;
     public int HighCostItem;
     public int SuperCostItem;
     public int HighCostCount;
@@ -26,6 +27,7 @@ public class RefEnchantCost : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        Quality = (CardQuality_Type)(int)GetEnum("Quality", typeof(CardQuality_Type));
         HighCostItem = GetInt("HighCostItem");
         SuperCostItem = GetInt("SuperCostItem");
         HighCostCount = GetInt("HighCostCount");
@@ -35,10 +37,16 @@ public class RefEnchantCost : RefBase
         Crystal = GetInt("Crystal");
     }
 
-    public static RefEnchantCost EnchantCost(int _arg0)
+    /// <summary>
+    /// The enchanting cost of equipment of quality _quality, or null.
+    /// </summary>
+    public static RefEnchantCost EnchantCost(CardQuality_Type _quality)
     {
-        RefEnchantCost _ref = null;
-        enchantCost.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefEnchantCost r in enchantCost.Values)
+        {
+            if (r.Quality == _quality)
+                return r;
+        }
+        return null;
     }
 }

@@ -7,8 +7,9 @@ using UnityEngine;
 public class RefEnchantValue : RefBase
 {
     public int ID;
-    public int cardQuality_Type;
-    public int enchantBufferType;
+    public int unlockLevel;
+    public CardQuality_Type cardQuality_Type;
+    public BuffType enchantBufferType;
     public List<int> valueList;
 
     public static Dictionary<int, RefEnchantValue> enchantValue = new Dictionary<int, RefEnchantValue>();
@@ -22,13 +23,24 @@ public class RefEnchantValue : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
-        cardQuality_Type = GetInt("cardQuality_Type");
-        enchantBufferType = GetInt("enchantBufferType");
+        unlockLevel = GetInt("unlockLevel");
+        cardQuality_Type = (CardQuality_Type)(int)GetEnum("cardQuality_Type", typeof(CardQuality_Type));
+        enchantBufferType = (BuffType)(int)GetEnum("enchantBufferType", typeof(BuffType));
         valueList = GetList<int>("valueList", typeof(int));
     }
 
-    public static List<RefEnchantValue> GetEnchantValue(int _arg0, int _arg1)
+    /// <summary>
+    /// The colour limits of the enchant slot unlocked at _unlockLevel for equipment of quality
+    /// _quality, one row per attribute.
+    /// </summary>
+    public static List<RefEnchantValue> GetEnchantValue(int _unlockLevel, CardQuality_Type _quality)
     {
-        return new List<RefEnchantValue>(enchantValue.Values);
+        List<RefEnchantValue> result = new List<RefEnchantValue>();
+        foreach (RefEnchantValue r in enchantValue.Values)
+        {
+            if (r.unlockLevel == _unlockLevel && r.cardQuality_Type == _quality)
+                result.Add(r);
+        }
+        return result;
     }
 }

@@ -10,6 +10,8 @@ public class RefEndlessStarSkill : RefBase
     public int ID;
     public string Description;
     public string Name;
+    public string Icon;
+    public string BgIcon;
 
     public static Dictionary<int, RefEndlessStarSkill> endlessStarSkill = new Dictionary<int, RefEndlessStarSkill>();
 
@@ -22,6 +24,8 @@ public class RefEndlessStarSkill : RefBase
     {
         base.LoadByLine(_value, _line);
         Name = GetString("Name");
+        Icon = GetString("Icon");
+        BgIcon = GetString("BgIcon");
         Description = GetString("Description");
         SkillId = GetInt("SkillId");
         ID = GetInt("ID");
@@ -34,12 +38,14 @@ public class RefEndlessStarSkill : RefBase
         return _ref;
     }
 
-    public void GetBgIconId()
+    public string GetBgIconId()
     {
+        return BgIcon;
     }
 
-    public void GetIconId()
+    public string GetIconId()
     {
+        return Icon;
     }
 
     public string GetDesc()

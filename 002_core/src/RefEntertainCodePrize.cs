@@ -29,12 +29,20 @@ public class RefEntertainCodePrize : RefBase
         PrizeId = GetInt("PrizeId");
     }
 
-    public static void GetNormalLimit()
+    /// <summary>
+    /// How many players may use the code (setting EntertainCodeNormalLimit of the General table).
+    /// </summary>
+    public static int GetNormalLimit()
     {
+        return RefGeneral.GetIntValue("EntertainCodeNormalLimit");
     }
 
-    public static void GetLevelTenLimit()
+    /// <summary>
+    /// How many users of the code past level ten count (setting EntertainCodeLevelTenLimit).
+    /// </summary>
+    public static int GetLevelTenLimit()
     {
+        return RefGeneral.GetIntValue("EntertainCodeLevelTenLimit");
     }
 
     public static RefEntertainCodePrize GetRef(int _arg0)

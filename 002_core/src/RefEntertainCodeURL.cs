@@ -7,6 +7,7 @@ using UnityEngine;
 public class RefEntertainCodeURL : RefBase
 {
     public int ID;
+    public string URL;
 
     public static Dictionary<int, RefEntertainCodeURL> entertainCodeURL = new Dictionary<int, RefEntertainCodeURL>();
 
@@ -19,10 +20,15 @@ public class RefEntertainCodeURL : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        URL = GetString("URL");
     }
 
-    public static string GetURL(int _arg0)
+    /// <summary>
+    /// The address of row _id (1 iPhone, 2 Android); empty when there is none.
+    /// </summary>
+    public static string GetURL(int _id)
     {
-        return string.Empty;
+        RefEntertainCodeURL r = null;
+        return entertainCodeURL.TryGetValue(_id, out r) ? r.URL : string.Empty;
     }
 }

@@ -44,11 +44,17 @@ public class RefEquipChip : RefBase
         return _ref;
     }
 
-    public static RefEquipChip GetEquipChipByEquipId(int _arg0)
+    /// <summary>
+    /// The chip row that merges into equipment _equipId, or null.
+    /// </summary>
+    public static RefEquipChip GetEquipChipByEquipId(int _equipId)
     {
-        RefEquipChip _ref = null;
-        equipChip.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefEquipChip r in equipChip.Values)
+        {
+            if (r.EquipID == _equipId)
+                return r;
+        }
+        return null;
     }
 
     public string GetName()

@@ -9,19 +9,20 @@ public class RefEquipInfo : RefBase
     public int ID;
     public int SuitID;
     public int EquipId;
-    public List<int> AttributeType;
-    public List<int> BaseValue;
+    public List<BuffType> AttributeType;
+    public List<float> BaseValue;
     public string Icon;
-    public int Quality;
+    public CardQuality_Type Quality;
     public int ConnectionID;
     public string Name;
-    public IEnumerable<float> UpValue;
+    public List<float> UpValue;
     public int DecompositionID;
-    public EquipInfo Index;
-    public string RaiseToRedID;
+    public EquipType Index;
+    public int RaiseToRedID;
     public List<int> WashTypes;
     public List<int> RefineID;
     public string Description;
+    public int SoulStone;
 
     public static Dictionary<int, RefEquipInfo> equipInfo = new Dictionary<int, RefEquipInfo>();
 
@@ -37,18 +38,19 @@ public class RefEquipInfo : RefBase
         ID = GetInt("ID");
         SuitID = GetInt("SuitID");
         EquipId = GetInt("EquipId");
-        AttributeType = GetList<int>("AttributeType", typeof(int));
-        BaseValue = GetList<int>("BaseValue", typeof(int));
+        AttributeType = GetList<BuffType>("AttributeType", typeof(BuffType));
+        BaseValue = GetList<float>("BaseValue", typeof(float));
         Icon = GetString("Icon");
-        Quality = GetInt("Quality");
+        Quality = (CardQuality_Type)GetInt("Quality");
         ConnectionID = GetInt("ConnectionID");
         Name = GetString("Name");
-        // UpValue (IEnumerable<float>) is not a column.
+        UpValue = GetList<float>("UpValue", typeof(float));
         DecompositionID = GetInt("DecompositionID");
-        // Index (EquipInfo) is not a column.
-        RaiseToRedID = GetString("RaiseToRedID");
+        Index = (EquipType)GetInt("Index");
+        RaiseToRedID = GetInt("RaiseToRedID");
         WashTypes = GetList<int>("WashTypes", typeof(int));
         RefineID = GetList<int>("RefineID", typeof(int));
+        SoulStone = GetInt("SoulStone");
     }
 
     public static RefEquipInfo GetRefEquip(int _arg0)
@@ -68,8 +70,41 @@ public class RefEquipInfo : RefBase
         return RefLanguage.GetLang(Description);
     }
 
+    /// <summary>
+    /// The first refine row of the equipment (0 when it cannot be refined).
+    /// </summary>
     public int GetFirstRefineId()
     {
-        return 0;
+        return RefineID != null && RefineID.Count > 0 ? RefineID[0] : 0;
+    }
+
+    /// <summary>
+    /// The base attributes, one "name+value" a line.
+    /// </summary>
+    public string GetAttrs()
+    {
+        return GetAttrLines(BaseValue);
+    }
+
+    /// <summary>
+    /// The growth per enhance level of each attribute, one "name+value" a line.
+    /// </summary>
+    public string GetAttrUp()
+    {
+        return GetAttrLines(UpValue);
+    }
+
+    string GetAttrLines(List<float> _values)
+    {
+        System.Text.StringBuilder sb = new System.Text.StringBuilder();
+        for (int i = 0; i < AttributeType.Count; i++)
+        {
+            AttrInfo attr = new AttrInfo();
+            attr.SetValue(AttributeType[i], _values != null && i < _values.Count ? _values[i] : 0f);
+            if (sb.Length > 0)
+                sb.Append('\n');
+            sb.Append(attr.GetDesc());
+        }
+        return sb.ToString();
     }
 }

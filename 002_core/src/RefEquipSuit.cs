@@ -8,6 +8,7 @@ public class RefEquipSuit : RefBase
 {
     public int ID;
     public List<int> EquipList;
+    public List<int> UniqueEquipList;
     public string Name;
 
     public static Dictionary<int, RefEquipSuit> equipSuit = new Dictionary<int, RefEquipSuit>();
@@ -23,6 +24,7 @@ public class RefEquipSuit : RefBase
         Name = GetString("Name");
         ID = GetInt("ID");
         EquipList = GetList<int>("EquipList", typeof(int));
+        UniqueEquipList = GetList<int>("UniqueEquipList", typeof(int));
     }
 
     public static RefEquipSuit GetRefEquipSuit(int _arg0)
@@ -37,7 +39,16 @@ public class RefEquipSuit : RefBase
         return RefLanguage.GetLang(Name);
     }
 
-    public void GetSuitEquipList(bool _arg0)
+    /// <summary>
+    /// The suit's parts as equipment lines: the unique (TianRare) parts when _unique, else the
+    /// normal ones.
+    /// </summary>
+    public List<RewardStruct> GetSuitEquipList(bool _unique)
     {
+        List<int> ids = _unique && UniqueEquipList.Count > 0 ? UniqueEquipList : EquipList;
+        List<RewardStruct> result = new List<RewardStruct>();
+        for (int i = 0; i < ids.Count; i++)
+            result.Add(new RewardStruct(PrizeType.Equip, ids[i], 0));
+        return result;
     }
 }

@@ -3,13 +3,15 @@ using UnityEngine;
 
 /// <summary>
 /// One row of the EquipWashConditions table, keyed by ID; the loader fills it and the static dictionary holds every row.
+/// A row says what a wash type (WashType) requires: VIP level, team level and the equipment qualities it may wash.
 /// </summary>
 public class RefEquipWashConditions : RefBase
 {
     public int ID;
+    public EquipWashType WashType;
     public int VipLevel;
     public int TeamLevel;
-    public List<int> Qualities;
+    public List<CardQuality_Type> Qualities;
 
     public static Dictionary<int, RefEquipWashConditions> equipWashConditions = new Dictionary<int, RefEquipWashConditions>();
 
@@ -22,15 +24,22 @@ public class RefEquipWashConditions : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        WashType = (EquipWashType)(int)GetEnum("WashType", typeof(EquipWashType));
         VipLevel = GetInt("VipLevel");
         TeamLevel = GetInt("TeamLevel");
-        Qualities = GetList<int>("Qualities", typeof(int));
+        Qualities = GetList<CardQuality_Type>("Qualities", typeof(CardQuality_Type));
     }
 
-    public static RefEquipWashConditions GetEquipWashConditions(int _arg0)
+    /// <summary>
+    /// The conditions row of the wash type, or null when the type has none.
+    /// </summary>
+    public static RefEquipWashConditions GetEquipWashConditions(EquipWashType _washType)
     {
-        RefEquipWashConditions _ref = null;
-        equipWashConditions.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefEquipWashConditions r in equipWashConditions.Values)
+        {
+            if (r.WashType == _washType)
+                return r;
+        }
+        return null;
     }
 }

@@ -9,7 +9,8 @@ public class RefEquipWashCost : RefBase
     public int ID;
     public int Gold;
     public int Crystal;
-    public int WashType;
+    public EquipWashType WashType;
+    public int CostItemNum;
 
     public static Dictionary<int, RefEquipWashCost> eqwashcost = new Dictionary<int, RefEquipWashCost>();
 
@@ -29,18 +30,28 @@ public class RefEquipWashCost : RefBase
         ID = GetInt("ID");
         Gold = GetInt("Gold");
         Crystal = GetInt("Crystal");
-        WashType = GetInt("WashType");
+        WashType = (EquipWashType)(int)GetEnum("WashType", typeof(EquipWashType));
+        CostItemNum = GetInt("CostItemNum");
     }
 
-    public static RefEquipWashCost GetEquipWashCost(int _arg0)
+    /// <summary>
+    /// The cost row of the wash type, or null.
+    /// </summary>
+    public static RefEquipWashCost GetEquipWashCost(EquipWashType _washType)
     {
-        RefEquipWashCost _ref = null;
-        eqwashcost.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefEquipWashCost r in eqwashcost.Values)
+        {
+            if (r.WashType == _washType)
+                return r;
+        }
+        return null;
     }
 
+    /// <summary>
+    /// Wash items one roll of this type uses (column CostItemNum).
+    /// </summary>
     public int GetCostItemNum()
     {
-        return 0;
+        return CostItemNum;
     }
 }

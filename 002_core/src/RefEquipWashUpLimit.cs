@@ -7,6 +7,8 @@ using UnityEngine;
 public class RefEquipWashUpLimit : RefBase
 {
     public int ID;
+    public BuffType BuffType;
+    public int Level;
     public int Uplimit;
 
     public static Dictionary<int, RefEquipWashUpLimit> equipWashUpLimit = new Dictionary<int, RefEquipWashUpLimit>();
@@ -20,13 +22,25 @@ public class RefEquipWashUpLimit : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        BuffType = (BuffType)(int)GetEnum("BuffType", typeof(BuffType));
+        Level = GetInt("Level");
         Uplimit = GetInt("Uplimit");
     }
 
-    public static RefEquipWashUpLimit GetEquipWashUpLimit(int _arg0, int _arg1)
+    /// <summary>
+    /// The cap of a washed attribute for an equipment of enhance level _level: the row of that
+    /// attribute with the highest Level not above _level (null when there is none).
+    /// </summary>
+    public static RefEquipWashUpLimit GetEquipWashUpLimit(BuffType _buffType, int _level)
     {
-        RefEquipWashUpLimit _ref = null;
-        equipWashUpLimit.TryGetValue(_arg0, out _ref);
-        return _ref;
+        RefEquipWashUpLimit best = null;
+        foreach (RefEquipWashUpLimit r in equipWashUpLimit.Values)
+        {
+            if (r.BuffType != _buffType || r.Level > _level)
+                continue;
+            if (best == null || r.Level > best.Level)
+                best = r;
+        }
+        return best;
     }
 }

@@ -6,12 +6,12 @@ using UnityEngine;
 /// </summary>
 public class RefGoodsInfo : RefBase
 {
-    public int GoodsType;
+    public PrizeType GoodsType;
     public int GoodsID;
     public int ID;
     public int Price;
     public int Discount;
-    public int DiscountType;
+    public DiscountType DiscountType;
     public PrizeType MoneyType;
 
     public static Dictionary<int, RefGoodsInfo> goodsInfo = new Dictionary<int, RefGoodsInfo>();
@@ -24,12 +24,12 @@ public class RefGoodsInfo : RefBase
     public override void LoadByLine(Dictionary<string, string> _value, int _line)
     {
         base.LoadByLine(_value, _line);
-        GoodsType = GetInt("GoodsType");
+        GoodsType = (PrizeType)(int)GetEnum("GoodsType", typeof(PrizeType));
         GoodsID = GetInt("GoodsID");
         ID = GetInt("ID");
         Price = GetInt("Price");
         Discount = GetInt("Discount");
-        DiscountType = GetInt("DiscountType");
+        DiscountType = (DiscountType)GetInt("DiscountType");
         MoneyType = (PrizeType)(int)GetEnum("MoneyType", typeof(PrizeType));
     }
 

@@ -12,8 +12,9 @@ public class RefGuardian : RefBase
     public List<int> TeamBaseValue;
     public List<int> TeamBuffUnlockGrade;
     public int ID;
-    public List<int> GrowBounsDic;
-    public List<int> GrowBounsProportionDic;
+    public Dictionary<BuffType, int> GrowBounsDic = new Dictionary<BuffType, int>();
+    public Dictionary<BuffType, int> GrowBounsProportionDic = new Dictionary<BuffType, int>();
+    public string Effect;
     public string Model;
     public List<int> TeamGrowthValue;
     public string icon;
@@ -38,8 +39,9 @@ public class RefGuardian : RefBase
         TeamBaseValue = GetList<int>("TeamBaseValue", typeof(int));
         TeamBuffUnlockGrade = GetList<int>("TeamBuffUnlockGrade", typeof(int));
         ID = GetInt("ID");
-        GrowBounsDic = GetList<int>("GrowBounsDic", typeof(int));
-        GrowBounsProportionDic = GetList<int>("GrowBounsProportionDic", typeof(int));
+        GrowBounsDic = GetBuffDic("GrowBounsType", "GrowBounsValue");
+        GrowBounsProportionDic = GetBuffDic("GrowBounsProportionType", "GrowBounsProportionValue");
+        Effect = GetString("Effect");
         Model = GetString("Model");
         TeamGrowthValue = GetList<int>("TeamGrowthValue", typeof(int));
         icon = GetString("icon");
@@ -54,14 +56,40 @@ public class RefGuardian : RefBase
         return _ref;
     }
 
-    public Dictionary<BuffType, int> GetCurGrowUpAttrDic(int _arg0, int _arg1)
+    // Pairs the attribute types of column _typeKey with the values of column _valueKey.
+    Dictionary<BuffType, int> GetBuffDic(string _typeKey, string _valueKey)
     {
-        return default(Dictionary<BuffType, int>);
+        Dictionary<BuffType, int> dic = new Dictionary<BuffType, int>();
+        List<BuffType> types = GetList<BuffType>(_typeKey, typeof(BuffType));
+        List<int> nums = GetList<int>(_valueKey, typeof(int));
+        for (int i = 0; i < types.Count; i++)
+            dic[types[i]] = i < nums.Count ? nums[i] : 0;
+        return dic;
     }
 
-    public Dictionary<BuffType, int> GetCurGrowUpAttrProportionDic(int _arg0, int _arg1)
+    /// <summary>
+    /// Fixed attributes at guardian level _level with growth rate _growthRate (1/10000): each
+    /// growth bonus times the rate, per level.
+    /// </summary>
+    public Dictionary<BuffType, int> GetCurGrowUpAttrDic(int _growthRate, int _level)
     {
-        return default(Dictionary<BuffType, int>);
+        return ScaleDic(GrowBounsDic, _growthRate, _level);
+    }
+
+    /// <summary>
+    /// Ratio attributes (1/10000) at guardian level _level with growth rate _growthRate.
+    /// </summary>
+    public Dictionary<BuffType, int> GetCurGrowUpAttrProportionDic(int _growthRate, int _level)
+    {
+        return ScaleDic(GrowBounsProportionDic, _growthRate, _level);
+    }
+
+    static Dictionary<BuffType, int> ScaleDic(Dictionary<BuffType, int> _bonus, int _growthRate, int _level)
+    {
+        Dictionary<BuffType, int> dic = new Dictionary<BuffType, int>();
+        foreach (KeyValuePair<BuffType, int> pair in _bonus)
+            dic[pair.Key] = (int)((long)pair.Value * _growthRate * _level / 10000);
+        return dic;
     }
 
     public string GetName()

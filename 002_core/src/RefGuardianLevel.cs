@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// One row of the GuardianLevel table, keyed by ID; the loader fills it and the static dictionary holds every row.
+/// One row of the GuardianLevel table, keyed by ID (the level); the loader fills it and the static dictionary holds every row.
+/// UpgradeExp is the experience from this level to the next; UnlockSkillCount how many passive skills are open at this level.
 /// </summary>
 public class RefGuardianLevel : RefBase
 {
@@ -11,6 +12,7 @@ public class RefGuardianLevel : RefBase
     public int Grade;
     public int StarLevel;
     public int UpgradeExp;
+    public int UnlockSkillCount;
     public string Name;
 
     public static Dictionary<int, RefGuardianLevel> guardianLevelMap = new Dictionary<int, RefGuardianLevel>();
@@ -29,27 +31,67 @@ public class RefGuardianLevel : RefBase
         Grade = GetInt("Grade");
         StarLevel = GetInt("StarLevel");
         UpgradeExp = GetInt("UpgradeExp");
+        UnlockSkillCount = GetInt("UnlockSkillCount");
     }
 
-    public static int GetSkillUnlockLevel(int _arg0)
+    /// <summary>
+    /// The lowest level at which the _index-th passive skill (from 1) is open; 0 when no level opens it.
+    /// </summary>
+    public static int GetSkillUnlockLevel(int _index)
     {
-        return 0;
+        int level = 0;
+        foreach (RefGuardianLevel r in guardianLevelMap.Values)
+        {
+            if (r.UnlockSkillCount >= _index && (level == 0 || r.Level < level))
+                level = r.Level;
+        }
+        return level;
     }
 
-    public static RefGuardianLevel GetGuardianLevel(int _arg0)
+    public static RefGuardianLevel GetGuardianLevel(int _level)
     {
         RefGuardianLevel _ref = null;
-        guardianLevelMap.TryGetValue(_arg0, out _ref);
-        return _ref;
+        if (guardianLevelMap.TryGetValue(_level, out _ref) && _ref.Level == _level)
+            return _ref;
+        foreach (RefGuardianLevel r in guardianLevelMap.Values)
+        {
+            if (r.Level == _level)
+                return r;
+        }
+        return null;
     }
 
-    public static int GetTotalExp(int _arg0)
+    /// <summary>
+    /// Total experience from level 1 to the start of _level.
+    /// </summary>
+    public static int GetTotalExp(int _level)
     {
-        return 0;
+        int total = 0;
+        foreach (RefGuardianLevel r in guardianLevelMap.Values)
+        {
+            if (r.Level < _level)
+                total += r.UpgradeExp;
+        }
+        return total;
     }
 
-    public static void GetLevelByExp(int _arg0)
+    /// <summary>
+    /// The level reached with _totalExp experience counted from level 1.
+    /// </summary>
+    public static int GetLevelByExp(int _totalExp)
     {
+        List<RefGuardianLevel> levels = new List<RefGuardianLevel>(guardianLevelMap.Values);
+        levels.Sort((a, b) => a.Level.CompareTo(b.Level));
+        int level = levels.Count > 0 ? levels[0].Level : 1;
+        int total = 0;
+        for (int i = 0; i < levels.Count - 1; i++)
+        {
+            total += levels[i].UpgradeExp;
+            if (_totalExp < total)
+                break;
+            level = levels[i + 1].Level;
+        }
+        return level;
     }
 
     public string GetName()

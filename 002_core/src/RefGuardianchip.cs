@@ -7,6 +7,7 @@ using UnityEngine;
 public class RefGuardianchip : RefBase
 {
     public int ID;
+    public string Name;
     public int BeastSoul;
     public string Description;
 
@@ -21,6 +22,7 @@ public class RefGuardianchip : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        Name = GetString("Name");
         BeastSoul = GetInt("BeastSoul");
         Description = GetString("Description");
     }
@@ -32,8 +34,14 @@ public class RefGuardianchip : RefBase
         return _ref;
     }
 
+    /// <summary>
+    /// The chip's name: its Name text, else the name of its guardian (chip id is the guardian id).
+    /// </summary>
     public string GetGuardianChipName()
     {
-        return string.Empty;
+        if (!string.IsNullOrEmpty(Name))
+            return RefLanguage.GetLang(Name);
+        RefGuardian guardian = RefGuardian.GetGuardian(ID);
+        return guardian != null ? guardian.GetName() : string.Empty;
     }
 }

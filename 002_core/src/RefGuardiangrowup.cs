@@ -7,6 +7,8 @@ using UnityEngine;
 public class RefGuardiangrowup : RefBase
 {
     public int ID;
+    public int Rating;
+    public int GrowLevel;
     public int NeedLevel;
     public List<int> costItemList;
     public List<int> costItemCount;
@@ -24,6 +26,8 @@ public class RefGuardiangrowup : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        Rating = GetInt("Rating");
+        GrowLevel = GetInt("GrowLevel");
         NeedLevel = GetInt("NeedLevel");
         costItemList = GetList<int>("costItemList", typeof(int));
         costItemCount = GetList<int>("costItemCount", typeof(int));
@@ -31,10 +35,16 @@ public class RefGuardiangrowup : RefBase
         GrowthRate = GetInt("GrowthRate");
     }
 
-    public static RefGuardiangrowup getGuardiangrowupBylevel(int _arg0, int _arg1)
+    /// <summary>
+    /// The growth row of grow level _growLevel for guardians of rating _rating (null past the top).
+    /// </summary>
+    public static RefGuardiangrowup getGuardiangrowupBylevel(int _growLevel, int _rating)
     {
-        RefGuardiangrowup _ref = null;
-        guardiangrowup.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefGuardiangrowup r in guardiangrowup.Values)
+        {
+            if (r.GrowLevel == _growLevel && r.Rating == _rating)
+                return r;
+        }
+        return null;
     }
 }

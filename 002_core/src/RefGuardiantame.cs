@@ -7,6 +7,8 @@ using UnityEngine;
 public class RefGuardiantame : RefBase
 {
     public int ID;
+    public int Rating;
+    public int TameLevel;
     public int NeedGrowLevel;
     public List<int> costItemList;
     public List<int> costItemCount;
@@ -23,16 +25,24 @@ public class RefGuardiantame : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        Rating = GetInt("Rating");
+        TameLevel = GetInt("TameLevel");
         NeedGrowLevel = GetInt("NeedGrowLevel");
         costItemList = GetList<int>("costItemList", typeof(int));
         costItemCount = GetList<int>("costItemCount", typeof(int));
         ShieldAddition = GetInt("ShieldAddition");
     }
 
-    public static RefGuardiantame OnGetGuardiantameByLv(int _arg0, int _arg1)
+    /// <summary>
+    /// The taming row of tame level _tameLevel for guardians of rating _rating (null past the top).
+    /// </summary>
+    public static RefGuardiantame OnGetGuardiantameByLv(int _rating, int _tameLevel)
     {
-        RefGuardiantame _ref = null;
-        guardiantame.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefGuardiantame r in guardiantame.Values)
+        {
+            if (r.TameLevel == _tameLevel && r.Rating == _rating)
+                return r;
+        }
+        return null;
     }
 }

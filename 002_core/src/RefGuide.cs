@@ -7,13 +7,13 @@ using UnityEngine;
 public class RefGuide : RefBase
 {
     public int ID;
-    public int BeginContidion;
+    public WinMsgType BeginContidion;
     public string BeginConditionValue;
     public WinMsgType EndContidion;
-    public int EndContidionValue;
+    public string EndContidionValue;
     public int BaseID;
     public int RestrictLevel;
-    public List<int> GuideType;
+    public List<GuideType> GuideType;
     public string ClickWindow;
     public string ClickWidget;
     public int NextID;
@@ -34,13 +34,13 @@ public class RefGuide : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
-        BeginContidion = GetInt("BeginContidion");
+        BeginContidion = (WinMsgType)(int)GetEnum("BeginContidion", typeof(WinMsgType));
         BeginConditionValue = GetString("BeginConditionValue");
         EndContidion = (WinMsgType)(int)GetEnum("EndContidion", typeof(WinMsgType));
-        EndContidionValue = GetInt("EndContidionValue");
+        EndContidionValue = GetString("EndContidionValue");
         BaseID = GetInt("BaseID");
         RestrictLevel = GetInt("RestrictLevel");
-        GuideType = GetList<int>("GuideType", typeof(int));
+        GuideType = GetList<GuideType>("GuideType", typeof(GuideType));
         ClickWindow = GetString("ClickWindow");
         ClickWidget = GetString("ClickWidget");
         NextID = GetInt("NextID");

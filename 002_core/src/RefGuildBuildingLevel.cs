@@ -7,8 +7,12 @@ using UnityEngine;
 public class RefGuildBuildingLevel : RefBase
 {
     public int ID;
+    public GuildBuildingType Type;
+    public int Level;
+    public int UpgradeDonate;
     public int SkillID;
     public int BuffLevel;
+    public int RewardID;
 
     public static Dictionary<int, RefGuildBuildingLevel> guildBuildingLevel = new Dictionary<int, RefGuildBuildingLevel>();
 
@@ -21,7 +25,11 @@ public class RefGuildBuildingLevel : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        Type = (GuildBuildingType)(int)GetEnum("Type", typeof(GuildBuildingType));
+        Level = GetInt("Level");
+        UpgradeDonate = GetInt("UpgradeDonate");
         SkillID = GetInt("SkillID");
         BuffLevel = GetInt("BuffLevel");
+        RewardID = GetInt("RewardID");
     }
 }

@@ -8,7 +8,7 @@ public class RefGuildSingleRankPrize : RefBase
 {
     public int ID;
     public int MailID;
-    public RefArenaRankingPrize RankLowerLimit;
+    public int RankLowerLimit;
     public int RankUpperLimit;
 
     public static Dictionary<int, RefGuildSingleRankPrize> guildSingleRankPrize = new Dictionary<int, RefGuildSingleRankPrize>();
@@ -23,7 +23,7 @@ public class RefGuildSingleRankPrize : RefBase
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
         MailID = GetInt("MailID");
-        // RankLowerLimit (RefArenaRankingPrize) is not a column.
+        RankLowerLimit = GetInt("RankLowerLimit");
         RankUpperLimit = GetInt("RankUpperLimit");
     }
 }

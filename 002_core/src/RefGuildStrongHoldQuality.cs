@@ -11,6 +11,9 @@ public class RefGuildStrongHoldQuality : RefBase
     public int RewardID;
     public string Icon;
     public string Score;
+    public int DefenderCount;
+    public int SignupCount;
+    public int SignupCostDonate;
 
     public static Dictionary<int, RefGuildStrongHoldQuality> strongHoldQuality = new Dictionary<int, RefGuildStrongHoldQuality>();
 
@@ -27,5 +30,8 @@ public class RefGuildStrongHoldQuality : RefBase
         RewardID = GetInt("RewardID");
         Icon = GetString("Icon");
         Score = GetString("Score");
+        DefenderCount = GetInt("DefenderCount");
+        SignupCount = GetInt("SignupCount");
+        SignupCostDonate = GetInt("SignupCostDonate");
     }
 }

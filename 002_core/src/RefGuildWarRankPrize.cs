@@ -8,7 +8,7 @@ public class RefGuildWarRankPrize : RefBase
 {
     public int ID;
     public int MailID;
-    public RefArenaRankingPrize RankLowerLimit;
+    public int RankLowerLimit;
     public int RankUpperLimit;
 
     public static Dictionary<int, RefGuildWarRankPrize> guildWarRankPrize = new Dictionary<int, RefGuildWarRankPrize>();
@@ -23,7 +23,7 @@ public class RefGuildWarRankPrize : RefBase
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
         MailID = GetInt("MailID");
-        // RankLowerLimit (RefArenaRankingPrize) is not a column.
+        RankLowerLimit = GetInt("RankLowerLimit");
         RankUpperLimit = GetInt("RankUpperLimit");
     }
 }

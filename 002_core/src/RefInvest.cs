@@ -7,6 +7,8 @@ using UnityEngine;
 public class RefInvest : RefBase
 {
     public int ID;
+    public int Level;
+    public int Earnings;
 
     public static Dictionary<int, RefInvest> invest = new Dictionary<int, RefInvest>();
 
@@ -19,17 +21,25 @@ public class RefInvest : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        Level = GetInt("Level");
+        Earnings = GetInt("Earnings");
     }
 
-    public static RefInvest GetLevel(int _arg0)
+    /// <summary>
+    /// Team level at which step _id of the plan pays out (0 when there is no such step).
+    /// </summary>
+    public static int GetLevel(int _id)
     {
-        RefInvest _ref = null;
-        invest.TryGetValue(_arg0, out _ref);
-        return _ref;
+        RefInvest r = null;
+        return invest.TryGetValue(_id, out r) ? r.Level : 0;
     }
 
-    public static int GetEarnings(int _arg0)
+    /// <summary>
+    /// What step _id of the plan pays out.
+    /// </summary>
+    public static int GetEarnings(int _id)
     {
-        return 0;
+        RefInvest r = null;
+        return invest.TryGetValue(_id, out r) ? r.Earnings : 0;
     }
 }

@@ -7,9 +7,10 @@ using UnityEngine;
 public class RefInvestmentreward : RefBase
 {
     public int ID;
-    public string day;
+    public Investment_Type type;
+    public int day;
     public int rewardID;
-    public string vipLv;
+    public int vipLv;
     public int price;
 
     public static Dictionary<int, RefInvestmentreward> investmentreward = new Dictionary<int, RefInvestmentreward>();
@@ -23,20 +24,38 @@ public class RefInvestmentreward : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
-        day = GetString("day");
+        type = (Investment_Type)(int)GetEnum("type", typeof(Investment_Type));
+        day = GetInt("day");
         rewardID = GetInt("rewardID");
-        vipLv = GetString("vipLv");
+        vipLv = GetInt("vipLv");
         price = GetInt("price");
     }
 
-    public static RefInvestmentreward GetDayReward(Investment_Type _arg0, int _arg1)
+    /// <summary>
+    /// The reward of day _day of an investment of kind _type, or null.
+    /// </summary>
+    public static RefInvestmentreward GetDayReward(Investment_Type _type, int _day)
     {
-        RefInvestmentreward _ref = null;
-        investmentreward.TryGetValue((int)_arg0, out _ref);
-        return _ref;
+        foreach (RefInvestmentreward r in investmentreward.Values)
+        {
+            if (r.type == _type && r.day == _day)
+                return r;
+        }
+        return null;
     }
 
-    public static void GetDayRewardList(Investment_Type _arg0)
+    /// <summary>
+    /// Every day's reward of an investment of kind _type, by day.
+    /// </summary>
+    public static List<RefInvestmentreward> GetDayRewardList(Investment_Type _type)
     {
+        List<RefInvestmentreward> result = new List<RefInvestmentreward>();
+        foreach (RefInvestmentreward r in investmentreward.Values)
+        {
+            if (r.type == _type)
+                result.Add(r);
+        }
+        result.Sort((a, b) => a.day.CompareTo(b.day));
+        return result;
     }
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class RefItem : RefBase
 {
     public int LimitLevel;
-    public int ItemUseType;
+    public ItemUseType ItemUseType;
     public int ID;
     public bool CanUse;
     public List<int> RewardList;
@@ -29,7 +29,7 @@ public class RefItem : RefBase
         Description = GetString("Description");
         Name = GetString("Name");
         LimitLevel = GetInt("LimitLevel");
-        ItemUseType = GetInt("ItemUseType");
+        ItemUseType = (ItemUseType)(int)GetEnum("ItemUseType", typeof(ItemUseType));
         ID = GetInt("ID");
         CanUse = GetBool("CanUse");
         RewardList = GetList<int>("RewardList", typeof(int));

@@ -24,7 +24,10 @@ public class RefLevel : RefBase
     public float LevelPosX;
     public float LevelPosY;
     public string Name;
+    public string Intro;
+    public string HellConditionIntro;
     public bool Repeated;
+    public CampType UseCampType;
 
     public static Dictionary<int, RefLevel> level = new Dictionary<int, RefLevel>();
 
@@ -37,7 +40,10 @@ public class RefLevel : RefBase
     {
         base.LoadByLine(_value, _line);
         Repeated = GetBool("Repeated");
+        UseCampType = (CampType)(int)GetEnum("UseCampType", typeof(CampType));
         Name = GetString("Name");
+        Intro = GetString("Intro");
+        HellConditionIntro = GetString("HellConditionIntro");
         ID = GetInt("ID");
         MobSkillList = GetList<int>("MobSkillList", typeof(int));
         ElementType = GetInt("ElementType");
@@ -69,11 +75,19 @@ public class RefLevel : RefBase
         return RefLanguage.GetLang(Name);
     }
 
-    public void GetHellConditionIntro()
+    /// <summary>
+    /// Text of the conditions a hell level sets.
+    /// </summary>
+    public string GetHellConditionIntro()
     {
+        return RefLanguage.GetLang(HellConditionIntro);
     }
 
-    public void GetIntro()
+    /// <summary>
+    /// Text introducing the level.
+    /// </summary>
+    public string GetIntro()
     {
+        return RefLanguage.GetLang(Intro);
     }
 }

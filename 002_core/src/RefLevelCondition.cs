@@ -7,8 +7,9 @@ using UnityEngine;
 public class RefLevelCondition : RefBase
 {
     public int ID;
-    public string Condition;
-    public List<int> ArgumentList;
+    public string Comment;
+    public LevelCondition Condition;
+    public List<string> ArgumentList;
     public bool GiveStar;
     public bool FailCondition;
 
@@ -23,8 +24,9 @@ public class RefLevelCondition : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
-        Condition = GetString("Condition");
-        ArgumentList = GetList<int>("ArgumentList", typeof(int));
+        Comment = GetString("Comment");
+        Condition = (LevelCondition)(int)GetEnum("Condition", typeof(LevelCondition));
+        ArgumentList = GetList<string>("ArgumentList", typeof(string));
         GiveStar = GetBool("GiveStar");
         FailCondition = GetBool("FailCondition");
     }
@@ -36,8 +38,11 @@ public class RefLevelCondition : RefBase
         return _ref;
     }
 
+    /// <summary>
+    /// Text of the condition: the language id Comment formatted with ArgumentList.
+    /// </summary>
     public string GetComment()
     {
-        return string.Empty;
+        return RefLanguage.GetLang(Comment, ArgumentList.ToArray());
     }
 }

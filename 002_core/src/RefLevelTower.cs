@@ -12,6 +12,7 @@ public class RefLevelTower : RefBase
     public List<int> ConditionIDList;
     public int ID;
     public int Group;
+    public EndlessType EndlessType;
     public bool IsBoss;
     public int ShowLevel;
     public int ActivityCount;
@@ -32,6 +33,7 @@ public class RefLevelTower : RefBase
         ConditionIDList = GetList<int>("ConditionIDList", typeof(int));
         ID = GetInt("ID");
         Group = GetInt("Group");
+        EndlessType = (EndlessType)(int)GetEnum("EndlessType", typeof(EndlessType));
         IsBoss = GetBool("IsBoss");
         ShowLevel = GetInt("ShowLevel");
         ActivityCount = GetInt("ActivityCount");
@@ -44,9 +46,17 @@ public class RefLevelTower : RefBase
         return _ref;
     }
 
-    public static bool IsLastLayer(int _arg0)
+    /// <summary>
+    /// Whether level _id is the top layer of the tower (no level has a higher id).
+    /// </summary>
+    public static bool IsLastLayer(int _id)
     {
-        return false;
+        foreach (RefLevelTower r in towerLevels.Values)
+        {
+            if (r.ID > _id)
+                return false;
+        }
+        return true;
     }
 
     public static RefLevelTower Get(int _arg0)
@@ -56,17 +66,55 @@ public class RefLevelTower : RefBase
         return _ref;
     }
 
-    public static void GetEndlessType(int _arg0, int _arg1)
+    /// <summary>
+    /// Kind of the level _id (of group _group); an id with no row takes the kind of the first
+    /// row of its group.
+    /// </summary>
+    public static EndlessType GetEndlessType(int _id, int _group)
     {
+        RefLevelTower _ref = null;
+        if (towerLevels.TryGetValue(_id, out _ref))
+        {
+            return _ref.EndlessType;
+        }
+        foreach (RefLevelTower row in towerLevels.Values)
+        {
+            if (row.Group == _group)
+            {
+                return row.EndlessType;
+            }
+        }
+        return (EndlessType)0;
     }
 
-    public static bool GetIsSingular(int _arg0, int _arg1)
+    /// <summary>
+    /// Whether level _id is an odd layer (1st, 3rd, ...) of its group _group, counting the
+    /// group's levels in id order.
+    /// </summary>
+    public static bool GetIsSingular(int _id, int _group)
     {
-        return false;
+        int index = 0;
+        foreach (RefLevelTower r in towerLevels.Values)
+        {
+            if (r.Group == _group && r.ID <= _id)
+                index++;
+        }
+        return index % 2 == 1;
     }
 
-    public List<RefEndlessStarSkill> GetBuffList(int _arg0)
+    /// <summary>
+    /// The star buffs offered after clearing this level with _star stars (column BuffList1,
+    /// BuffList2, ... of RefEndlessStarSkill ids).
+    /// </summary>
+    public List<RefEndlessStarSkill> GetBuffList(int _star)
     {
-        return new List<RefEndlessStarSkill>();
+        List<RefEndlessStarSkill> result = new List<RefEndlessStarSkill>();
+        foreach (int id in GetList<int>("BuffList" + _star, typeof(int)))
+        {
+            RefEndlessStarSkill skill = RefEndlessStarSkill.GetRef(id);
+            if (skill != null)
+                result.Add(skill);
+        }
+        return result;
     }
 }

@@ -11,6 +11,8 @@ public class RefMail : RefBase
     public int MailType;
     public int PickUpTimeLimit;
     public int ReadRemainTime;
+    public string Title;
+    public string MessageContent;
 
     public static Dictionary<int, RefMail> mail = new Dictionary<int, RefMail>();
 
@@ -27,6 +29,8 @@ public class RefMail : RefBase
         MailType = GetInt("MailType");
         PickUpTimeLimit = GetInt("PickUpTimeLimit");
         ReadRemainTime = GetInt("ReadRemainTime");
+        Title = GetString("Title");
+        MessageContent = GetString("MessageContent");
     }
 
     public static RefMail GetRef(int _arg0)
@@ -36,11 +40,13 @@ public class RefMail : RefBase
         return _ref;
     }
 
-    public void GetMessageContent()
+    public string GetMessageContent()
     {
+        return RefLanguage.GetLang(MessageContent);
     }
 
-    public void GetTitle()
+    public string GetTitle()
     {
+        return RefLanguage.GetLang(Title);
     }
 }

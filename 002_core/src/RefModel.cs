@@ -54,6 +54,6 @@ public class RefModel : RefBase
 
     public string GetIconID()
     {
-        return string.Empty;
+        return IconID;
     }
 }

@@ -8,11 +8,11 @@ public class RefMonsterDrop : RefBase
 {
     public int ID;
     public List<int> GiveBloodHpPer;
-    public List<int> BloodType;
+    public List<BloodType> BloodType;
     public List<int> BloodHealNum;
     public List<int> BloodNum;
     public List<int> GiveEnergyHpPer;
-    public List<int> EnergyType;
+    public List<EnergyType> EnergyType;
     public List<int> EnergyRecoveryNum;
     public List<int> EnergyNum;
 
@@ -28,11 +28,11 @@ public class RefMonsterDrop : RefBase
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
         GiveBloodHpPer = GetList<int>("GiveBloodHpPer", typeof(int));
-        BloodType = GetList<int>("BloodType", typeof(int));
+        BloodType = GetList<BloodType>("BloodType", typeof(BloodType));
         BloodHealNum = GetList<int>("BloodHealNum", typeof(int));
         BloodNum = GetList<int>("BloodNum", typeof(int));
         GiveEnergyHpPer = GetList<int>("GiveEnergyHpPer", typeof(int));
-        EnergyType = GetList<int>("EnergyType", typeof(int));
+        EnergyType = GetList<EnergyType>("EnergyType", typeof(EnergyType));
         EnergyRecoveryNum = GetList<int>("EnergyRecoveryNum", typeof(int));
         EnergyNum = GetList<int>("EnergyNum", typeof(int));
     }

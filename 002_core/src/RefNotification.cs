@@ -8,6 +8,7 @@ public class RefNotification : RefBase
 {
     public long ID;
     public bool State;
+    public string Title;
 
     public static Dictionary<int, RefNotification> notification = new Dictionary<int, RefNotification>();
 
@@ -26,9 +27,11 @@ public class RefNotification : RefBase
         base.LoadByLine(_value, _line);
         ID = (long)GetInt("ID");
         State = GetBool("State");
+        Title = GetString("Title");
     }
 
-    public void GetTitle()
+    public string GetTitle()
     {
+        return RefLanguage.GetLang(Title);
     }
 }

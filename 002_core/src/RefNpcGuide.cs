@@ -7,7 +7,7 @@ using UnityEngine;
 public class RefNpcGuide : RefBase
 {
     public WinMsgType BeginCondition;
-    public int BeginConditionValue;
+    public string BeginConditionValue;
     public int GuideGroupID;
     public int ID;
     public int PreID;
@@ -24,7 +24,7 @@ public class RefNpcGuide : RefBase
     {
         base.LoadByLine(_value, _line);
         BeginCondition = (WinMsgType)(int)GetEnum("BeginCondition", typeof(WinMsgType));
-        BeginConditionValue = GetInt("BeginConditionValue");
+        BeginConditionValue = GetString("BeginConditionValue");
         GuideGroupID = GetInt("GuideGroupID");
         ID = GetInt("ID");
         PreID = GetInt("PreID");

@@ -7,7 +7,7 @@ using UnityEngine;
 public class RefPlayerAdditionBuff : RefBase
 {
     public int ID;
-    public int IconId;
+    public string IconId;
     public string Name;
     public string Introduce;
     public string Describe;
@@ -23,7 +23,7 @@ public class RefPlayerAdditionBuff : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
-        IconId = GetInt("IconId");
+        IconId = GetString("IconId");
         Name = GetString("Name");
         Introduce = GetString("Introduce");
         Describe = GetString("Describe");

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class RefProduce : RefBase
 {
-    public string DungeonType;
+    public DungeonType DungeonType;
     public string BgIcon;
     public int ID;
     public string Description;
@@ -22,7 +22,7 @@ public class RefProduce : RefBase
     {
         base.LoadByLine(_value, _line);
         Description = GetString("Description");
-        DungeonType = GetString("DungeonType");
+        DungeonType = (DungeonType)GetEnum("DungeonType", typeof(DungeonType));
         BgIcon = GetString("BgIcon");
         ID = GetInt("ID");
     }

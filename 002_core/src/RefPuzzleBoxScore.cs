@@ -9,6 +9,8 @@ public class RefPuzzleBoxScore : RefBase
     public int ID;
     public int rewardID;
     public int needScore;
+    public core.ProtoEnum.PuzzleColor color;
+    public int index;
 
     public static Dictionary<int, RefPuzzleBoxScore> puzzleBoxScore = new Dictionary<int, RefPuzzleBoxScore>();
 
@@ -23,12 +25,20 @@ public class RefPuzzleBoxScore : RefBase
         ID = GetInt("ID");
         rewardID = GetInt("rewardID");
         needScore = GetInt("needScore");
+        color = (core.ProtoEnum.PuzzleColor)(int)GetEnum("color", typeof(core.ProtoEnum.PuzzleColor));
+        index = GetInt("index");
     }
 
-    public static RefPuzzleBoxScore GetPuzzleBoxScore(int _arg0, int _arg1)
+    /// <summary>
+    /// The chest _index (0 first) of the score track of _color; null when the table has none.
+    /// </summary>
+    public static RefPuzzleBoxScore GetPuzzleBoxScore(core.ProtoEnum.PuzzleColor _color, int _index)
     {
-        RefPuzzleBoxScore _ref = null;
-        puzzleBoxScore.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefPuzzleBoxScore box in puzzleBoxScore.Values)
+        {
+            if (box.color == _color && box.index == _index)
+                return box;
+        }
+        return null;
     }
 }

@@ -7,6 +7,7 @@ using UnityEngine;
 public class RefRandomCard : RefBase
 {
     public int ID;
+    public RandomCard_Type Type;
     public int OneCost;
     public int TenCost;
     public int CostItemID;
@@ -24,6 +25,7 @@ public class RefRandomCard : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        Type = (RandomCard_Type)(int)GetEnum("Type", typeof(RandomCard_Type));
         OneCost = GetInt("OneCost");
         TenCost = GetInt("TenCost");
         CostItemID = GetInt("CostItemID");
@@ -31,10 +33,16 @@ public class RefRandomCard : RefBase
         ExtraExpDust = GetInt("ExtraExpDust");
     }
 
-    public static RefRandomCard GetRandomCardInfo(int _arg0)
+    /// <summary>
+    /// The draw settings of a draw kind (column Type), or null.
+    /// </summary>
+    public static RefRandomCard GetRandomCardInfo(RandomCard_Type _type)
     {
-        RefRandomCard _ref = null;
-        randomCard.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefRandomCard r in randomCard.Values)
+        {
+            if (r.Type == _type)
+                return r;
+        }
+        return null;
     }
 }

@@ -7,6 +7,8 @@ using UnityEngine;
 public class RefRandomCount : RefBase
 {
     public int ID;
+    public List<int> CountList;
+    public List<int> DiscountList;
 
     public static Dictionary<int, RefRandomCount> randomCount = new Dictionary<int, RefRandomCount>();
 
@@ -19,6 +21,8 @@ public class RefRandomCount : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        CountList = GetList<int>("CountList", typeof(int));
+        DiscountList = GetList<int>("DiscountList", typeof(int));
     }
 
     public static RefRandomCount GetRef(int _arg0)
@@ -28,8 +32,22 @@ public class RefRandomCount : RefBase
         return _ref;
     }
 
-    public int GetDiscount(int _arg0)
+    /// <summary>
+    /// Discount (in tenths, 10 = full price) of goods sold in a stack of _count: the entry of the
+    /// largest CountList value not above _count.
+    /// </summary>
+    public int GetDiscount(int _count)
     {
-        return 0;
+        int discount = 10;
+        int best = int.MinValue;
+        for (int i = 0; i < CountList.Count && i < DiscountList.Count; i++)
+        {
+            if (CountList[i] <= _count && CountList[i] > best)
+            {
+                best = CountList[i];
+                discount = DiscountList[i];
+            }
+        }
+        return discount;
     }
 }

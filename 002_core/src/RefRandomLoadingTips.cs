@@ -7,6 +7,7 @@ using UnityEngine;
 public class RefRandomLoadingTips : RefBase
 {
     public int ID;
+    public string Tips;
 
     public static Dictionary<int, RefRandomLoadingTips> randomLoadingTips = new Dictionary<int, RefRandomLoadingTips>();
 
@@ -19,16 +20,25 @@ public class RefRandomLoadingTips : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        Tips = GetString("Tips");
     }
 
+    /// <summary>
+    /// A row picked at random (null when the table is empty).
+    /// </summary>
     public static RefRandomLoadingTips RandomTips()
     {
-        RefRandomLoadingTips _ref = null;
-        return _ref;
+        if (randomLoadingTips.Count == 0)
+            return null;
+        List<RefRandomLoadingTips> rows = new List<RefRandomLoadingTips>(randomLoadingTips.Values);
+        return rows[UnityEngine.Random.Range(0, rows.Count)];
     }
 
+    /// <summary>
+    /// The language id of the tip.
+    /// </summary>
     public string GetTips()
     {
-        return string.Empty;
+        return Tips;
     }
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class RefRankSystem : RefBase
 {
     public int ID;
-    public ProtoEnum.RankSystemType RankType;
+    public core.ProtoEnum.RankSystemType RankType;
     public UnlockType UnlockType;
     public string GroupName;
     public string GroupIcon;
@@ -25,7 +25,7 @@ public class RefRankSystem : RefBase
         base.LoadByLine(_value, _line);
         Name = GetString("Name");
         ID = GetInt("ID");
-        // RankType (ProtoEnum.RankSystemType) is not a column.
+        RankType = (core.ProtoEnum.RankSystemType)(int)GetEnum("RankType", typeof(core.ProtoEnum.RankSystemType));
         UnlockType = (UnlockType)(int)GetEnum("UnlockType", typeof(UnlockType));
         GroupName = GetString("GroupName");
         GroupIcon = GetString("GroupIcon");

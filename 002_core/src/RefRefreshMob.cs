@@ -8,9 +8,9 @@ public class RefRefreshMob : RefBase
 {
     public int ID;
     public List<int> MobID;
-    public float CreatWave;
+    public int CreatWave;
     public int CreatDelay;
-    public List<int> Pos;
+    public List<string> Pos;
     public int Group;
     public int DungeonID;
 
@@ -26,9 +26,9 @@ public class RefRefreshMob : RefBase
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
         MobID = GetList<int>("MobID", typeof(int));
-        CreatWave = GetFloat("CreatWave");
+        CreatWave = GetInt("CreatWave");
         CreatDelay = GetInt("CreatDelay");
-        Pos = GetList<int>("Pos", typeof(int));
+        Pos = GetList<string>("Pos", typeof(string));
         Group = GetInt("Group");
         DungeonID = GetInt("DungeonID");
     }

@@ -55,11 +55,49 @@ public class RefReward : RefBase
         return result;
     }
 
+    /// <summary>
+    /// The reward lines that _match keeps (all of them when _match is null).
+    /// </summary>
+    public static List<RewardStruct> GetRewardList(int _id, System.Predicate<RewardStruct> _match)
+    {
+        List<RewardStruct> result = GetRewardList(_id);
+        if (_match != null)
+            result = result.FindAll(_match);
+        return result;
+    }
+
+    /// <summary>
+    /// Reward lines of the prizes a fight gave (type, id and amount each).
+    /// </summary>
+    public static List<RewardStruct> GetRewardList(List<core.FightPrize.data> _prizes)
+    {
+        List<RewardStruct> result = new List<RewardStruct>();
+        for (int i = 0; i < _prizes.Count; i++)
+            result.Add(new RewardStruct((PrizeType)_prizes[i].prizeType, _prizes[i].prizeID, _prizes[i].amount));
+        return result;
+    }
+
     public static List<RewardStruct> GetRewardList(List<int> _ids)
     {
         List<RewardStruct> result = new List<RewardStruct>();
         for (int i = 0; i < _ids.Count; i++)
             result.AddRange(GetRewardList(_ids[i]));
+        return result;
+    }
+
+    /// <summary>
+    /// Reward lines of items the server sent (RefUniformItem id and count each); unknown ids are skipped.
+    /// </summary>
+    public static List<RewardStruct> GetRewardList(List<core.UniformItem.data> _items)
+    {
+        List<RewardStruct> result = new List<RewardStruct>();
+        for (int i = 0; i < _items.Count; i++)
+        {
+            RefUniformItem item = RefUniformItem.GetRef(_items[i].itemID);
+            if (item == null)
+                continue;
+            result.Add(new RewardStruct(item, _items[i].count));
+        }
         return result;
     }
 
@@ -91,9 +129,32 @@ public class RefReward : RefBase
         return result;
     }
 
+    //道具奖励(不含货币)
+    public static List<RewardStruct> GetItemRewardList(List<RewardStruct> _list)
+    {
+        List<RewardStruct> result = new List<RewardStruct>();
+        for (int i = 0; i < _list.Count; i++)
+        {
+            if (!IsCurrency(_list[i].ItemType))
+                result.Add(_list[i]);
+        }
+        return result;
+    }
+
     public static int GetTotalItemNum(int _id, PrizeType _type)
     {
         return GetValue(GetReward(_id), _type);
+    }
+
+    /// <summary>
+    /// Total of one kind over several rewards.
+    /// </summary>
+    public static int GetTotalItemNum(List<int> _ids, PrizeType _type)
+    {
+        int total = 0;
+        for (int i = 0; i < _ids.Count; i++)
+            total += GetValue(GetReward(_ids[i]), _type);
+        return total;
     }
 
     public static int GetValue(int _id, PrizeType _type)
@@ -137,6 +198,6 @@ public class RefReward : RefBase
 
     static bool IsCurrency(PrizeType _type)
     {
-        return _type == PrizeType.Dollar || _type == PrizeType.Gold || _type == PrizeType.Crystal || _type == PrizeType.Fame;
+        return PluginSingleton<GeneralDefine>.Instance.IsCurrency(_type);
     }
 }

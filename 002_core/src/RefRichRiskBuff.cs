@@ -12,7 +12,7 @@ public class RefRichRiskBuff : RefBase
     public int Quality;
     public string BuffDesc;
     public string BuffName;
-    public int BuffType;
+    public RichRiskBuffType BuffType;
     public int Value;
 
     public static Dictionary<int, RefRichRiskBuff> richRiskBuff = new Dictionary<int, RefRichRiskBuff>();
@@ -31,7 +31,7 @@ public class RefRichRiskBuff : RefBase
         Quality = GetInt("Quality");
         BuffDesc = GetString("BuffDesc");
         BuffName = GetString("BuffName");
-        BuffType = GetInt("BuffType");
+        BuffType = (RichRiskBuffType)GetInt("BuffType");
         Value = GetInt("Value");
     }
 

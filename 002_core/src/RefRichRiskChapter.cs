@@ -9,6 +9,7 @@ public class RefRichRiskChapter : RefBase
     public int ID;
     public string ChapterTitle;
     public string ChapterDesc;
+    public int RewardId;
 
     public static Dictionary<int, RefRichRiskChapter> richRiskChapter = new Dictionary<int, RefRichRiskChapter>();
 
@@ -23,6 +24,7 @@ public class RefRichRiskChapter : RefBase
         ID = GetInt("ID");
         ChapterTitle = GetString("ChapterTitle");
         ChapterDesc = GetString("ChapterDesc");
+        RewardId = GetInt("RewardId");
     }
 
     public static RefRichRiskChapter GetRichRiskChapter(int _arg0)

@@ -7,6 +7,9 @@ using UnityEngine;
 public class RefRichRiskReward : RefBase
 {
     public int ID;
+    public int RewardId;
+    public int MinLevel;
+    public int MaxLevel;
     public List<int> PrizeList;
     public List<int> PrizeMaxList;
     public List<int> PrizeMinList;
@@ -21,16 +24,26 @@ public class RefRichRiskReward : RefBase
     public override void LoadByLine(Dictionary<string, string> _value, int _line)
     {
         base.LoadByLine(_value, _line);
+        RewardId = GetInt("RewardId");
+        MinLevel = GetInt("MinLevel");
+        MaxLevel = GetInt("MaxLevel");
         ID = GetInt("ID");
         PrizeList = GetList<int>("PrizeList", typeof(int));
         PrizeMaxList = GetList<int>("PrizeMaxList", typeof(int));
         PrizeMinList = GetList<int>("PrizeMinList", typeof(int));
     }
 
-    public static RefRichRiskReward GetNodeReward(int _arg0, int _arg1)
+    /// <summary>
+    /// The end reward of chapter reward group _rewardId for a team of level _teamLevel (the row
+    /// whose MinLevel..MaxLevel holds it; MaxLevel 0 means no upper bound).
+    /// </summary>
+    public static RefRichRiskReward GetNodeReward(int _rewardId, int _teamLevel)
     {
-        RefRichRiskReward _ref = null;
-        richRiskReward.TryGetValue(_arg0, out _ref);
-        return _ref;
+        foreach (RefRichRiskReward r in richRiskReward.Values)
+        {
+            if (r.RewardId == _rewardId && _teamLevel >= r.MinLevel && (r.MaxLevel == 0 || _teamLevel <= r.MaxLevel))
+                return r;
+        }
+        return null;
     }
 }

@@ -10,9 +10,11 @@ public class RefTDMine : RefBase
     public int Time;
     public int OutputNumber;
     public int Power;
-    public int Type;
+    public MineType Type;
+    public string Icon;
     public int Level;
     public int Gate;
+    public bool IsElite;
 
     public static Dictionary<int, RefTDMine> tDMine = new Dictionary<int, RefTDMine>();
 
@@ -33,14 +35,25 @@ public class RefTDMine : RefBase
         Time = GetInt("Time");
         OutputNumber = GetInt("OutputNumber");
         Power = GetInt("Power");
-        Type = GetInt("Type");
+        Type = (MineType)GetInt("Type");
+        IsElite = GetBool("IsElite");
+        Icon = GetString("Icon");
         Level = GetInt("Level");
         Gate = GetInt("Gate");
     }
 
-    public static List<RefTDMine> GetRefTDMineList(MineType _arg0, bool _arg1)
+    /// <summary>
+    /// The mines of kind _type, elite or not.
+    /// </summary>
+    public static List<RefTDMine> GetRefTDMineList(MineType _type, bool _elite)
     {
-        return new List<RefTDMine>(tDMine.Values);
+        List<RefTDMine> result = new List<RefTDMine>();
+        foreach (RefTDMine r in tDMine.Values)
+        {
+            if (r.Type == _type && r.IsElite == _elite)
+                result.Add(r);
+        }
+        return result;
     }
 
     public static RefTDMine GetRef(int _arg0)

@@ -6,13 +6,15 @@ using UnityEngine;
 /// </summary>
 public class RefTeach : RefBase
 {
-    public int TeachCommand;
+    public TeachCommand TeachCommand;
     public int ID;
-    public int DialogueType;
+    public int TeachGroup;
+    public DialogueType DialogueType;
     public int TalkCard;
-    public int EndType;
-    public int TriggerType;
+    public EndType EndType;
+    public TriggerType TriggerType;
     public int TriggerParam;
+    public string CommandParam;
 
     public static Dictionary<int, RefTeach> teach = new Dictionary<int, RefTeach>();
 
@@ -24,21 +26,34 @@ public class RefTeach : RefBase
     public override void LoadByLine(Dictionary<string, string> _value, int _line)
     {
         base.LoadByLine(_value, _line);
-        TeachCommand = GetInt("TeachCommand");
+        TeachCommand = (TeachCommand)(int)GetEnum("TeachCommand", typeof(TeachCommand));
         ID = GetInt("ID");
-        DialogueType = GetInt("DialogueType");
+        TeachGroup = GetInt("TeachGroup");
+        DialogueType = (DialogueType)(int)GetEnum("DialogueType", typeof(DialogueType));
         TalkCard = GetInt("TalkCard");
-        EndType = GetInt("EndType");
-        TriggerType = GetInt("TriggerType");
+        EndType = (EndType)(int)GetEnum("EndType", typeof(EndType));
+        TriggerType = (TriggerType)(int)GetEnum("TriggerType", typeof(TriggerType));
         TriggerParam = GetInt("TriggerParam");
+        CommandParam = GetString("CommandParam");
     }
 
-    public static List<RefTeach> GetTeachList(int _arg0)
+    /// <summary>
+    /// The steps of teaching group _group, in ID order.
+    /// </summary>
+    public static List<RefTeach> GetTeachList(int _group)
     {
-        return new List<RefTeach>(teach.Values);
+        List<RefTeach> result = new List<RefTeach>();
+        foreach (RefTeach r in teach.Values)
+        {
+            if (r.TeachGroup == _group)
+                result.Add(r);
+        }
+        result.Sort((a, b) => a.ID.CompareTo(b.ID));
+        return result;
     }
 
-    public void GetCommandParam()
+    public string GetCommandParam()
     {
+        return CommandParam;
     }
 }

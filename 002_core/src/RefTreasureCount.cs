@@ -7,6 +7,7 @@ using UnityEngine;
 public class RefTreasureCount : RefBase
 {
     public int ID;
+    public int AddNum;
 
     public static Dictionary<int, RefTreasureCount> treasureCount = new Dictionary<int, RefTreasureCount>();
 
@@ -19,9 +20,15 @@ public class RefTreasureCount : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        AddNum = GetInt("AddNum");
     }
 
-    public static void GetCurAddNum(int _arg0)
+    /// <summary>
+    /// How many treasure counts group _group adds (rows keyed by group).
+    /// </summary>
+    public static int GetCurAddNum(int _group)
     {
+        RefTreasureCount r = null;
+        return treasureCount.TryGetValue(_group, out r) ? r.AddNum : 0;
     }
 }

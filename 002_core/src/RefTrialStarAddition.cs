@@ -7,6 +7,8 @@ using UnityEngine;
 public class RefTrialStarAddition : RefBase
 {
     public int ID;
+    public int StarCount;
+    public int Addition;
 
     public static Dictionary<int, RefTrialStarAddition> trialStarAddition = new Dictionary<int, RefTrialStarAddition>();
 
@@ -19,10 +21,26 @@ public class RefTrialStarAddition : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        StarCount = GetInt("StarCount");
+        Addition = GetInt("Addition");
     }
 
-    public static int GetHeroStarAddtion(int _arg0)
+    /// <summary>
+    /// Bonus (1/100 percent) a team with _totalStar stars gets: the row with the highest
+    /// StarCount not above it (0 below the first row).
+    /// </summary>
+    public static int GetHeroStarAddtion(int _totalStar)
     {
-        return 0;
+        int best = int.MinValue;
+        int addition = 0;
+        foreach (RefTrialStarAddition r in trialStarAddition.Values)
+        {
+            if (r.StarCount <= _totalStar && r.StarCount > best)
+            {
+                best = r.StarCount;
+                addition = r.Addition;
+            }
+        }
+        return addition;
     }
 }

@@ -15,32 +15,32 @@ public class RefVIP : RefBase
     public int DailyEliteLevelResetRepeatLimit;
     public bool IsMaxLv;
     public int SearchLevelFetchTreasureCount;
-    public string DailyFrequencyBuyEnergy;
+    public int DailyFrequencyBuyEnergy;
     public int TDActivityBuyTimes;
     public int SearchLevelFetchRewardCount;
     public int DailyRichRiskBuyDiceLimit;
-    public string FateDrawCardNumAdd;
+    public int FateDrawCardNumAdd;
     public int OpenMine_LimitNum;
     public int Amount;
     public int DailyHellLevelRepeatLimit;
     public int PrivateGiftID;
-    public string DailyFrequencyBuyMoney;
-    public string DailyReceiveActivityLimit;
-    public string EndlessRefreshCount;
+    public int DailyFrequencyBuyMoney;
+    public int DailyReceiveActivityLimit;
+    public int EndlessRefreshCount;
     public bool ImmediateEndlessCleanSweep;
-    public string DailyTrialLevelRepeatLimit;
-    public string DailySecretStoreMaxRefresh;
-    public string DailyGoldStoreMaxRefresh;
-    public string PrivilegePhysicalDan;
-    public string PrivilegeSliverChests;
-    public string PrivilegeGoldChests;
+    public int DailyTrialLevelRepeatLimit;
+    public int DailySecretStoreMaxRefresh;
+    public int DailyGoldStoreMaxRefresh;
+    public int PrivilegePhysicalDan;
+    public int PrivilegeSliverChests;
+    public int PrivilegeGoldChests;
     public int DailyFreeWorldChatCount;
     public bool WorldBossEnableAutoRevive;
     public bool WorldBossEnableAutoFight;
     public int DailyFreeLevelSweep;
-    public string ElementLevelCount;
-    public string DailyFrequencyBuySkillPoint;
-    public string DailyTJArenaChallengeCount;
+    public int ElementLevelCount;
+    public int DailyFrequencyBuySkillPoint;
+    public int DailyTJArenaChallengeCount;
     public int TJArenaGoldRewardRate;
     public bool DailyTJArenaAddSweep;
     public bool ElementLevelSweep;
@@ -77,32 +77,32 @@ public class RefVIP : RefBase
         DailyEliteLevelResetRepeatLimit = GetInt("DailyEliteLevelResetRepeatLimit");
         IsMaxLv = GetBool("IsMaxLv");
         SearchLevelFetchTreasureCount = GetInt("SearchLevelFetchTreasureCount");
-        DailyFrequencyBuyEnergy = GetString("DailyFrequencyBuyEnergy");
+        DailyFrequencyBuyEnergy = GetInt("DailyFrequencyBuyEnergy");
         TDActivityBuyTimes = GetInt("TDActivityBuyTimes");
         SearchLevelFetchRewardCount = GetInt("SearchLevelFetchRewardCount");
         DailyRichRiskBuyDiceLimit = GetInt("DailyRichRiskBuyDiceLimit");
-        FateDrawCardNumAdd = GetString("FateDrawCardNumAdd");
+        FateDrawCardNumAdd = GetInt("FateDrawCardNumAdd");
         OpenMine_LimitNum = GetInt("OpenMine_LimitNum");
         Amount = GetInt("Amount");
         DailyHellLevelRepeatLimit = GetInt("DailyHellLevelRepeatLimit");
         PrivateGiftID = GetInt("PrivateGiftID");
-        DailyFrequencyBuyMoney = GetString("DailyFrequencyBuyMoney");
-        DailyReceiveActivityLimit = GetString("DailyReceiveActivityLimit");
-        EndlessRefreshCount = GetString("EndlessRefreshCount");
+        DailyFrequencyBuyMoney = GetInt("DailyFrequencyBuyMoney");
+        DailyReceiveActivityLimit = GetInt("DailyReceiveActivityLimit");
+        EndlessRefreshCount = GetInt("EndlessRefreshCount");
         ImmediateEndlessCleanSweep = GetBool("ImmediateEndlessCleanSweep");
-        DailyTrialLevelRepeatLimit = GetString("DailyTrialLevelRepeatLimit");
-        DailySecretStoreMaxRefresh = GetString("DailySecretStoreMaxRefresh");
-        DailyGoldStoreMaxRefresh = GetString("DailyGoldStoreMaxRefresh");
-        PrivilegePhysicalDan = GetString("PrivilegePhysicalDan");
-        PrivilegeSliverChests = GetString("PrivilegeSliverChests");
-        PrivilegeGoldChests = GetString("PrivilegeGoldChests");
+        DailyTrialLevelRepeatLimit = GetInt("DailyTrialLevelRepeatLimit");
+        DailySecretStoreMaxRefresh = GetInt("DailySecretStoreMaxRefresh");
+        DailyGoldStoreMaxRefresh = GetInt("DailyGoldStoreMaxRefresh");
+        PrivilegePhysicalDan = GetInt("PrivilegePhysicalDan");
+        PrivilegeSliverChests = GetInt("PrivilegeSliverChests");
+        PrivilegeGoldChests = GetInt("PrivilegeGoldChests");
         DailyFreeWorldChatCount = GetInt("DailyFreeWorldChatCount");
         WorldBossEnableAutoRevive = GetBool("WorldBossEnableAutoRevive");
         WorldBossEnableAutoFight = GetBool("WorldBossEnableAutoFight");
         DailyFreeLevelSweep = GetInt("DailyFreeLevelSweep");
-        ElementLevelCount = GetString("ElementLevelCount");
-        DailyFrequencyBuySkillPoint = GetString("DailyFrequencyBuySkillPoint");
-        DailyTJArenaChallengeCount = GetString("DailyTJArenaChallengeCount");
+        ElementLevelCount = GetInt("ElementLevelCount");
+        DailyFrequencyBuySkillPoint = GetInt("DailyFrequencyBuySkillPoint");
+        DailyTJArenaChallengeCount = GetInt("DailyTJArenaChallengeCount");
         TJArenaGoldRewardRate = GetInt("TJArenaGoldRewardRate");
         DailyTJArenaAddSweep = GetBool("DailyTJArenaAddSweep");
         ElementLevelSweep = GetBool("ElementLevelSweep");
@@ -121,35 +121,90 @@ public class RefVIP : RefBase
         CanEndlessCleanSweep = GetBool("CanEndlessCleanSweep");
     }
 
-    public static RefVIP GetRefFromPrivilegeGiftGood(int _arg0)
+    /// <summary>
+    /// The VIP level whose private gift is the goods _giftId.
+    /// </summary>
+    public static RefVIP GetRefFromPrivilegeGiftGood(int _giftId)
+    {
+        foreach (RefVIP r in vip.Values)
+        {
+            if (r.PrivateGiftID == _giftId)
+                return r;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The row of the player's current VIP level.
+    /// </summary>
+    public static RefVIP GetRefVIPInfo()
+    {
+        return PluginSingleton<PlayerInforMgr>.Instance.GetVipInfo();
+    }
+
+    /// <summary>
+    /// The row of VIP level _vipLevel (null past the top level).
+    /// </summary>
+    public static RefVIP GetRefVIPInfo(int _vipLevel)
     {
         RefVIP _ref = null;
-        vip.TryGetValue(_arg0, out _ref);
-        return _ref;
+        if (vip.TryGetValue(_vipLevel, out _ref) && _ref.VIPLevel == _vipLevel)
+            return _ref;
+        foreach (RefVIP r in vip.Values)
+        {
+            if (r.VIPLevel == _vipLevel)
+                return r;
+        }
+        return null;
     }
 
-    public static RefVIP GetRefVIPInfo(int _arg0 = 0)
+    /// <summary>
+    /// The lowest VIP level above _vip that fetches more big treasures a day.
+    /// </summary>
+    public static RefVIP GetNextVipLevelBig(RefVIP _vip)
     {
-        RefVIP _ref = null;
-        vip.TryGetValue(_arg0, out _ref);
-        return _ref;
+        return FindNext(_vip, r => r.SearchLevelFetchTreasureCount > _vip.SearchLevelFetchTreasureCount);
     }
 
-    public static void GetNextVipLevelBig(RefVIP _arg0)
+    /// <summary>
+    /// The lowest VIP level above _vip that fetches more small rewards a day.
+    /// </summary>
+    public static RefVIP GetNextVipLevelSmall(RefVIP _vip)
     {
+        return FindNext(_vip, r => r.SearchLevelFetchRewardCount > _vip.SearchLevelFetchRewardCount);
     }
 
-    public static void GetNextVipLevelSmall(RefVIP _arg0)
-    {
-    }
-
+    /// <summary>
+    /// The lowest VIP level that may sweep the endless tower.
+    /// </summary>
     public static int GetEndlessSweepUnlockLevel()
     {
-        return 0;
+        RefVIP r = FindNext(null, v => v.CanEndlessCleanSweep);
+        return r != null ? r.VIPLevel : 0;
     }
 
+    /// <summary>
+    /// The lowest VIP level that may finish an endless sweep at once.
+    /// </summary>
     public static int GetImmediateCleanEndlessSweep()
     {
-        return 0;
+        RefVIP r = FindNext(null, v => v.ImmediateEndlessCleanSweep);
+        return r != null ? r.VIPLevel : 0;
+    }
+
+    // The lowest level above _from (any level when _from is null) that _match accepts.
+    static RefVIP FindNext(RefVIP _from, System.Predicate<RefVIP> _match)
+    {
+        RefVIP best = null;
+        foreach (RefVIP r in vip.Values)
+        {
+            if (_from != null && r.VIPLevel <= _from.VIPLevel)
+                continue;
+            if (!_match(r))
+                continue;
+            if (best == null || r.VIPLevel < best.VIPLevel)
+                best = r;
+        }
+        return best;
     }
 }

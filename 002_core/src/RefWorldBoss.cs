@@ -7,6 +7,10 @@ using UnityEngine;
 public class RefWorldBoss : RefBase
 {
     public int ID;
+    public int WeeklyHeroID;
+    public int WeeklySkillID;
+    public int DailyHeroID;
+    public int DailySkillID;
     public string StaticPos;
     public string BirthPos;
     public int BOSSID;
@@ -14,7 +18,7 @@ public class RefWorldBoss : RefBase
     public List<int> KillRewards;
     public List<int> RankingRange;
     public List<int> RankingRewards;
-    public List<int> BossBirthPos;
+    public string BossBirthPos;
 
     public static Dictionary<int, RefWorldBoss> worldBoss = new Dictionary<int, RefWorldBoss>();
 
@@ -27,6 +31,10 @@ public class RefWorldBoss : RefBase
     {
         base.LoadByLine(_value, _line);
         ID = GetInt("ID");
+        WeeklyHeroID = GetInt("WeeklyHeroID");
+        WeeklySkillID = GetInt("WeeklySkillID");
+        DailyHeroID = GetInt("DailyHeroID");
+        DailySkillID = GetInt("DailySkillID");
         StaticPos = GetString("StaticPos");
         BirthPos = GetString("BirthPos");
         BOSSID = GetInt("BOSSID");
@@ -34,16 +42,32 @@ public class RefWorldBoss : RefBase
         KillRewards = GetList<int>("KillRewards", typeof(int));
         RankingRange = GetList<int>("RankingRange", typeof(int));
         RankingRewards = GetList<int>("RankingRewards", typeof(int));
-        BossBirthPos = GetList<int>("BossBirthPos", typeof(int));
+        BossBirthPos = GetString("BossBirthPos");
     }
 
-    public static int GetWeeklySkillId(int _arg0)
+    /// <summary>
+    /// The skill the weekly hero _heroId gives (0 when no row names it).
+    /// </summary>
+    public static int GetWeeklySkillId(int _heroId)
     {
+        foreach (RefWorldBoss r in worldBoss.Values)
+        {
+            if (r.WeeklyHeroID == _heroId)
+                return r.WeeklySkillID;
+        }
         return 0;
     }
 
-    public static int GetDailySkillId(int _arg0)
+    /// <summary>
+    /// The skill the daily hero _heroId gives (0 when no row names it).
+    /// </summary>
+    public static int GetDailySkillId(int _heroId)
     {
+        foreach (RefWorldBoss r in worldBoss.Values)
+        {
+            if (r.DailyHeroID == _heroId)
+                return r.DailySkillID;
+        }
         return 0;
     }
 

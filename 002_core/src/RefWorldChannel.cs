@@ -23,8 +23,11 @@ public class RefWorldChannel : RefBase
         ID = GetInt("ID");
     }
 
-    public static void GetRefWorldChannel(int _arg0)
+    public static RefWorldChannel GetRefWorldChannel(int _arg0)
     {
+        RefWorldChannel _ref = null;
+        refWorldChannel.TryGetValue(_arg0, out _ref);
+        return _ref;
     }
 
     public string GetName()

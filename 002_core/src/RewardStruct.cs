@@ -17,6 +17,8 @@ public class RewardStruct
     public RefUniformItem uniformData;
     public EquipInfo equipInfo;
     public GemInfo gem;
+    // The lines a bundle holds (a server-configured reward, ConfRewardInfo), shown when it is opened.
+    public List<RewardStruct> subItemList = new List<RewardStruct>();
 
     public RewardStruct()
     {
@@ -47,7 +49,7 @@ public class RewardStruct
         if (_equip != null && _equip.refEquip != null)
         {
             ItemID = _equip.refEquip.EquipId;
-            quality = _equip.refEquip.Quality;
+            quality = (int)_equip.refEquip.Quality;
         }
         SetUniform(RefUniformItem.GetRef(ItemType, ItemID, false));
     }
@@ -64,6 +66,34 @@ public class RewardStruct
         SetUniform(RefUniformItem.GetRef(ItemType, ItemID, false));
     }
 
+    /// <summary>
+    /// A stack of guardian chips the player holds.
+    /// </summary>
+    public RewardStruct(GuardianChip _chip, int _count = -1)
+    {
+        ItemType = PrizeType.GuardianChip;
+        if (_chip != null)
+        {
+            ItemID = _chip.chipId;
+        }
+        count = _count >= 0 ? _count : (_chip != null ? _chip.count : 0);
+        SetUniform(RefUniformItem.GetRef(ItemType, ItemID, false));
+    }
+
+    /// <summary>
+    /// An owned guardian.
+    /// </summary>
+    public RewardStruct(GuardianInfo _guardian, int _count = 1)
+    {
+        ItemType = PrizeType.Guardian;
+        count = _count;
+        if (_guardian != null && _guardian.guardian != null)
+        {
+            ItemID = _guardian.guardian.ID;
+        }
+        SetUniform(RefUniformItem.GetRef(ItemType, ItemID, false));
+    }
+
     public RewardStruct(RefCard _card, int _count = 1)
     {
         ItemType = PrizeType.Card;
@@ -71,6 +101,20 @@ public class RewardStruct
         if (_card != null)
         {
             ItemID = _card.ID;
+        }
+        SetUniform(RefUniformItem.GetRef(ItemType, ItemID, false));
+    }
+
+    /// <summary>
+    /// An owned stack of guardian chips: the whole stack's count.
+    /// </summary>
+    public RewardStruct(GuardianChip _chip)
+    {
+        ItemType = PrizeType.GuardianChip;
+        if (_chip != null)
+        {
+            ItemID = _chip.chipId;
+            count = _chip.count;
         }
         SetUniform(RefUniformItem.GetRef(ItemType, ItemID, false));
     }
@@ -84,6 +128,12 @@ public class RewardStruct
         ItemType = _uniform.ItemType;
         ItemID = _uniform.ItemID;
         itemName = RefUniformItem.GetItemName(_uniform.ItemType, _uniform.ItemID);
+        ConfRewardInfo conf = _uniform as ConfRewardInfo;
+        if (conf != null)
+        {
+            itemName = conf.rewardName;
+            subItemList = conf.rewardList;
+        }
     }
 
     /// <summary>

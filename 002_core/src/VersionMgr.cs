@@ -1,4 +1,3 @@
-using com.valralor;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -325,6 +324,15 @@ public class VersionMgr : PluginSingleton<VersionMgr>
     public bool openAutoCloseEffect;
 
     public bool enFaceBook;
+
+    /// <summary>
+    /// Whether the cheat check uses the Facebook release's settings (CheckCheatMgr): true in a
+    /// release with Facebook.
+    /// </summary>
+    public static bool hasFBCheckCheat
+    {
+        get { return PluginSingleton<VersionMgr>.Instance.enFaceBook; }
+    }
 
     public bool enFacebookFriend;
 

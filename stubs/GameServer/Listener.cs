@@ -93,7 +93,7 @@ namespace GameServer
         /// </summary>
         protected void On(string request, Handler handler)
         {
-            foreach (Type t in typeof(Listener).Assembly.GetTypes())
+            foreach (Type t in typeof(NetworkPacket).Assembly.GetTypes())
             {
                 if (t.Name.StartsWith("make_" + builderPrefix) && t.Name.EndsWith("_" + request) && t.Name.Length == 11 + request.Length)
                 {

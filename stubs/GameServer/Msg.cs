@@ -16,7 +16,7 @@ namespace GameServer
         /// <summary> The nested `data` class of a message, e.g. "c2g.S_RoleList"; null if not written yet. </summary>
         public static Type DataType(string message)
         {
-            Type t = typeof(Msg).Assembly.GetType(message + "+data");
+            Type t = typeof(NetworkPacket).Assembly.GetType(message + "+data");
             if (t == null)
             {
                 Report("message class " + message + " is not written yet");

@@ -33,6 +33,8 @@ public abstract class UITweener : MonoBehaviour
 
     public float duration = 1f;
 
+    public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+
     // Tweens are played by group (UIPlayTween); 0 is the default group.
     public int tweenGroup = 0;
 
@@ -151,7 +153,7 @@ public abstract class UITweener : MonoBehaviour
             const float pi2 = Mathf.PI * 2f;
             val = val - Mathf.Sin(val * pi2) / pi2;
         }
-        OnUpdate(val, isFinished);
+        OnUpdate(animationCurve != null ? animationCurve.Evaluate(val) : val, isFinished);
     }
 
     public void PlayForward() { Play(true); }

@@ -14,6 +14,14 @@ namespace c2a
             {
                 get { return _servers; }
             }
+            private string _recommendServerIDs = "";
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"recommendServerIDs", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string recommendServerIDs
+            {
+                get { return _recommendServerIDs; }
+                set { _recommendServerIDs = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -30,6 +30,13 @@ namespace c2g
             {
                 get { return _sweepPrizeList; }
             }
+            private int _sweepAmount = 0;
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"sweepAmount", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int sweepAmount
+            {
+                get { return _sweepAmount; }
+                set { _sweepAmount = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

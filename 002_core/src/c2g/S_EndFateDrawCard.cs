@@ -16,6 +16,14 @@ namespace c2g
                 get { return _ret; }
                 set { _ret = value; }
             }
+            private core.FateDrawInfo.data _info = null;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"info", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(null)]
+            public core.FateDrawInfo.data info
+            {
+                get { return _info; }
+                set { _info = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -16,6 +16,30 @@ namespace c2g
                 get { return _ret; }
                 set { _ret = value; }
             }
+            private core.FateDrawInfo.data _info = null;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"info", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(null)]
+            public core.FateDrawInfo.data info
+            {
+                get { return _info; }
+                set { _info = value; }
+            }
+            private core.UniformItem.data _award = null;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"award", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(null)]
+            public core.UniformItem.data award
+            {
+                get { return _award; }
+                set { _award = value; }
+            }
+            private int _mutiPos = default(int);
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"mutiPos", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int mutiPos
+            {
+                get { return _mutiPos; }
+                set { _mutiPos = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -16,6 +16,12 @@ namespace c2g
                 get { return _result; }
                 set { _result = value; }
             }
+            private readonly global::System.Collections.Generic.List<core.GuildBuildingInfo.data> _buildingList = new global::System.Collections.Generic.List<core.GuildBuildingInfo.data>();
+            [global::ProtoBuf.ProtoMember(2, Name=@"buildingList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.GuildBuildingInfo.data> buildingList
+            {
+                get { return _buildingList; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

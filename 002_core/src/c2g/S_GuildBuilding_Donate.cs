@@ -24,6 +24,20 @@ namespace c2g
                 get { return _donate; }
                 set { _donate = value; }
             }
+            private core.GuildBuildingInfo.data _building = null;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"building", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public core.GuildBuildingInfo.data building
+            {
+                get { return _building; }
+                set { _building = value; }
+            }
+            private core.BuildingDonateTimes.data _donateTimes = null;
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"donateTimes", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public core.BuildingDonateTimes.data donateTimes
+            {
+                get { return _donateTimes; }
+                set { _donateTimes = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -22,6 +22,13 @@ namespace c2g
             {
                 get { return _prize; }
             }
+            private int _mineId = 0;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"mineId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int mineId
+            {
+                get { return _mineId; }
+                set { _mineId = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -16,6 +16,20 @@ namespace c2g
                 get { return _result; }
                 set { _result = value; }
             }
+            private c2g.S_GuildTD_AddOrUpdateMine.mineInfo _info = null;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"info", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public c2g.S_GuildTD_AddOrUpdateMine.mineInfo info
+            {
+                get { return _info; }
+                set { _info = value; }
+            }
+            private int _searchTimes = 0;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"searchTimes", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int searchTimes
+            {
+                get { return _searchTimes; }
+                set { _searchTimes = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -16,6 +16,13 @@ namespace c2g
                 get { return _result; }
                 set { _result = value; }
             }
+            private c2g.S_GuildTD_AddOrUpdateMine.mineInfo _info = null;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"info", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public c2g.S_GuildTD_AddOrUpdateMine.mineInfo info
+            {
+                get { return _info; }
+                set { _info = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -16,6 +16,12 @@ namespace c2g
                 get { return _ret; }
                 set { _ret = value; }
             }
+            private readonly global::System.Collections.Generic.List<core.SimpleFightReview.data> _recordList = new global::System.Collections.Generic.List<core.SimpleFightReview.data>();
+            [global::ProtoBuf.ProtoMember(2, Name=@"recordList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.SimpleFightReview.data> recordList
+            {
+                get { return _recordList; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -24,6 +24,12 @@ namespace c2g
                 get { return _id; }
                 set { _id = value; }
             }
+            private readonly global::System.Collections.Generic.List<core.GWFinalMatchInfo.guildInfo> _guildList = new global::System.Collections.Generic.List<core.GWFinalMatchInfo.guildInfo>();
+            [global::ProtoBuf.ProtoMember(3, Name=@"guildList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.GWFinalMatchInfo.guildInfo> guildList
+            {
+                get { return _guildList; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -30,6 +30,61 @@ namespace c2g
                 get { return _id; }
                 set { _id = value; }
             }
+            private int _quality = 0;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"quality", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int quality
+            {
+                get { return _quality; }
+                set { _quality = value; }
+            }
+            private int _state = 0;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"state", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int state
+            {
+                get { return _state; }
+                set { _state = value; }
+            }
+            private long _guildID = 0;
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"guildID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public long guildID
+            {
+                get { return _guildID; }
+                set { _guildID = value; }
+            }
+            private string _ownerGuildName = string.Empty;
+            [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"ownerGuildName", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public string ownerGuildName
+            {
+                get { return _ownerGuildName; }
+                set { _ownerGuildName = value; }
+            }
+            private int _serverId = 0;
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"serverId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int serverId
+            {
+                get { return _serverId; }
+                set { _serverId = value; }
+            }
+            private readonly global::System.Collections.Generic.List<long> _signGuildList = new global::System.Collections.Generic.List<long>();
+            [global::ProtoBuf.ProtoMember(7, Name=@"signGuildList", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public global::System.Collections.Generic.List<long> signGuildList
+            {
+                get { return _signGuildList; }
+            }
+            private int _garrisonCount = 0;
+            [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"garrisonCount", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int garrisonCount
+            {
+                get { return _garrisonCount; }
+                set { _garrisonCount = value; }
+            }
+            private core.ArenaPlayerInfo.data _challenger = null;
+            [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"challenger", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public core.ArenaPlayerInfo.data challenger
+            {
+                get { return _challenger; }
+                set { _challenger = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

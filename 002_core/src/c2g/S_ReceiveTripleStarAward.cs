@@ -16,6 +16,20 @@ namespace c2g
                 get { return _success; }
                 set { _success = value; }
             }
+            private int _sceneId = 0;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"sceneId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int sceneId
+            {
+                get { return _sceneId; }
+                set { _sceneId = value; }
+            }
+            private int _star = 0;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"star", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int star
+            {
+                get { return _star; }
+                set { _star = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

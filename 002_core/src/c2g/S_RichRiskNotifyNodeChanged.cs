@@ -16,6 +16,13 @@ namespace c2g
                 get { return _node; }
                 set { _node = value; }
             }
+            private core.RichRisk.NodeInfo _info = null;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"info", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public core.RichRisk.NodeInfo info
+            {
+                get { return _info; }
+                set { _info = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -24,6 +24,13 @@ namespace c2g
                 get { return _prize; }
                 set { _prize = value; }
             }
+            private core.RichRisk.Node _dest = null;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"dest", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public core.RichRisk.Node dest
+            {
+                get { return _dest; }
+                set { _dest = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -34,6 +34,22 @@ namespace c2g
                 get { return _itemList; }
                 set { _itemList = value; }
             }
+            private int _freeNum = default(int);
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"freeNum", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int freeNum
+            {
+                get { return _freeNum; }
+                set { _freeNum = value; }
+            }
+            private int _huntNum = default(int);
+            [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"huntNum", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int huntNum
+            {
+                get { return _huntNum; }
+                set { _huntNum = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

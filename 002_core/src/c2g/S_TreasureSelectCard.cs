@@ -16,6 +16,27 @@ namespace c2g
                 get { return _success; }
                 set { _success = value; }
             }
+            private int _index = 0;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"index", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int index
+            {
+                get { return _index; }
+                set { _index = value; }
+            }
+            private int _score = 0;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"score", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int score
+            {
+                get { return _score; }
+                set { _score = value; }
+            }
+            private int _group = 0;
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"group", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int group
+            {
+                get { return _group; }
+                set { _group = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

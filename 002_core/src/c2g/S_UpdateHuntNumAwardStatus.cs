@@ -10,6 +10,12 @@ namespace c2g
         [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
         public class data : global::ProtoBuf.IExtensible
         {
+            private readonly global::System.Collections.Generic.List<core.HuntNumAward.data> _numAwards = new global::System.Collections.Generic.List<core.HuntNumAward.data>();
+            [global::ProtoBuf.ProtoMember(1, Name=@"numAwards", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.HuntNumAward.data> numAwards
+            {
+                get { return _numAwards; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

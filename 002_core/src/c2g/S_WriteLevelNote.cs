@@ -16,6 +16,13 @@ namespace c2g
                 get { return _result; }
                 set { _result = value; }
             }
+            private int _levelId = 0;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"levelId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int levelId
+            {
+                get { return _levelId; }
+                set { _levelId = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -17,10 +17,10 @@ namespace c2g
                 get { return _fightID; }
                 set { _fightID = value; }
             }
-            private core.ProtoEnum.FightResult _result = default(core.ProtoEnum.FightResult);
+            private core.ProtoEnum.TJArenaFightResult _result = default(core.ProtoEnum.TJArenaFightResult);
             [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"result", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.FightResult))]
-            public core.ProtoEnum.FightResult result
+            [global::System.ComponentModel.DefaultValue(default(core.ProtoEnum.TJArenaFightResult))]
+            public core.ProtoEnum.TJArenaFightResult result
             {
                 get { return _result; }
                 set { _result = value; }
@@ -38,7 +38,7 @@ namespace c2g
     }
     public class make_C0673_CommitTJArenaFightResult
     {
-        public static NetworkPacket Make(long _fightID, core.ProtoEnum.FightResult _result, global::System.Collections.Generic.List<core.FightCheck.data> _checks)
+        public static NetworkPacket Make(long _fightID, core.ProtoEnum.TJArenaFightResult _result, global::System.Collections.Generic.List<core.FightCheck.data> _checks)
         {
             C_CommitTJArenaFightResult.data body = new C_CommitTJArenaFightResult.data();
             body.fightID = _fightID;

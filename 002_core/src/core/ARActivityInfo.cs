@@ -32,6 +32,14 @@ namespace core
                 get { return _recharge; }
                 set { _recharge = value; }
             }
+            private string _title = "";
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"title", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string title
+            {
+                get { return _title; }
+                set { _title = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

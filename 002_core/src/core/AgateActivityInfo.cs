@@ -16,6 +16,30 @@ namespace core
                 get { return _endTime; }
                 set { _endTime = value; }
             }
+            private int _beginTime = default(int);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"beginTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int beginTime
+            {
+                get { return _beginTime; }
+                set { _beginTime = value; }
+            }
+            private string _title = "";
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"title", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string title
+            {
+                get { return _title; }
+                set { _title = value; }
+            }
+            private int _awardAid = default(int);
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"awardAid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int awardAid
+            {
+                get { return _awardAid; }
+                set { _awardAid = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

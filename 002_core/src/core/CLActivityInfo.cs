@@ -64,6 +64,22 @@ namespace core
                 get { return _lotteryUsed; }
                 set { _lotteryUsed = value; }
             }
+            private string _title = "";
+            [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"title", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string title
+            {
+                get { return _title; }
+                set { _title = value; }
+            }
+            private int _pondNum = default(int);
+            [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"pondNum", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int pondNum
+            {
+                get { return _pondNum; }
+                set { _pondNum = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

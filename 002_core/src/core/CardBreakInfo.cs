@@ -40,6 +40,30 @@ namespace core
                 get { return _proQuality; }
                 set { _proQuality = value; }
             }
+            private int _breakType = default(int);
+            [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"breakType", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int breakType
+            {
+                get { return _breakType; }
+                set { _breakType = value; }
+            }
+            private int _breakPro = default(int);
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"breakPro", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int breakPro
+            {
+                get { return _breakPro; }
+                set { _breakPro = value; }
+            }
+            private int _proValue = default(int);
+            [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"proValue", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int proValue
+            {
+                get { return _proValue; }
+                set { _proValue = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -180,6 +180,89 @@ namespace core
         [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"guildInfo")]
         public class guildInfo : global::ProtoBuf.IExtensible
         {
+            private long _sid = 0;
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"sid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public long sid
+            {
+                get { return _sid; }
+                set { _sid = value; }
+            }
+            private int _serverId = 0;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"serverId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int serverId
+            {
+                get { return _serverId; }
+                set { _serverId = value; }
+            }
+            private string _name = string.Empty;
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public string name
+            {
+                get { return _name; }
+                set { _name = value; }
+            }
+            private string _masterName = string.Empty;
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"masterName", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public string masterName
+            {
+                get { return _masterName; }
+                set { _masterName = value; }
+            }
+            private int _icon = 0;
+            [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"icon", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int icon
+            {
+                get { return _icon; }
+                set { _icon = value; }
+            }
+            private int _level = 0;
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"level", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int level
+            {
+                get { return _level; }
+                set { _level = value; }
+            }
+            private int _rank = 0;
+            [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"rank", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int rank
+            {
+                get { return _rank; }
+                set { _rank = value; }
+            }
+            private long _score = 0;
+            [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"score", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public long score
+            {
+                get { return _score; }
+                set { _score = value; }
+            }
+            private readonly global::System.Collections.Generic.List<core.GWFinalMatchInfo.qualityCount> _qualityCounts = new global::System.Collections.Generic.List<core.GWFinalMatchInfo.qualityCount>();
+            [global::ProtoBuf.ProtoMember(9, Name=@"qualityCounts", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.GWFinalMatchInfo.qualityCount> qualityCounts
+            {
+                get { return _qualityCounts; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"qualityCount")]
+        public class qualityCount : global::ProtoBuf.IExtensible
+        {
+            private int _type = 0;
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"type", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int type
+            {
+                get { return _type; }
+                set { _type = value; }
+            }
+            private int _count = 0;
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int count
+            {
+                get { return _count; }
+                set { _count = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

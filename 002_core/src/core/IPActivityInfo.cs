@@ -48,6 +48,30 @@ namespace core
                 get { return _fetchedTotal; }
                 set { _fetchedTotal = value; }
             }
+            private int _beginTime = default(int);
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"beginTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int beginTime
+            {
+                get { return _beginTime; }
+                set { _beginTime = value; }
+            }
+            private int _endTime = default(int);
+            [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"endTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int endTime
+            {
+                get { return _endTime; }
+                set { _endTime = value; }
+            }
+            private string _title = "";
+            [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"title", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string title
+            {
+                get { return _title; }
+                set { _title = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -16,6 +16,22 @@ namespace core
                 get { return _itemId; }
                 set { _itemId = value; }
             }
+            private int _count = default(int);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"count", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int count
+            {
+                get { return _count; }
+                set { _count = value; }
+            }
+            private long _gainTimeS = default(long);
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"gainTimeS", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long gainTimeS
+            {
+                get { return _gainTimeS; }
+                set { _gainTimeS = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -40,6 +40,20 @@ namespace core
                 get { return _endTime; }
                 set { _endTime = value; }
             }
+            private long _refreshTime = default(long);
+            [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"refreshTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(long))]
+            public long refreshTime
+            {
+                get { return _refreshTime; }
+                set { _refreshTime = value; }
+            }
+            private readonly global::System.Collections.Generic.List<core.JinBiaoSai.rewardInfo> _rewards = new global::System.Collections.Generic.List<core.JinBiaoSai.rewardInfo>();
+            [global::ProtoBuf.ProtoMember(6, Name=@"rewards", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.JinBiaoSai.rewardInfo> rewards
+            {
+                get { return _rewards; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

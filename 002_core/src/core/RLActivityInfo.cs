@@ -8,18 +8,18 @@ namespace core
         [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
         public class data : global::ProtoBuf.IExtensible
         {
-            private long _beginTime = default(long);
+            private int _beginTime = default(int);
             [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"beginTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-            [global::System.ComponentModel.DefaultValue(default(long))]
-            public long beginTime
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int beginTime
             {
                 get { return _beginTime; }
                 set { _beginTime = value; }
             }
-            private long _endTime = default(long);
+            private int _endTime = default(int);
             [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"endTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-            [global::System.ComponentModel.DefaultValue(default(long))]
-            public long endTime
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int endTime
             {
                 get { return _endTime; }
                 set { _endTime = value; }
@@ -63,6 +63,22 @@ namespace core
             {
                 get { return _state; }
                 set { _state = value; }
+            }
+            private string _title = "";
+            [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"title", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string title
+            {
+                get { return _title; }
+                set { _title = value; }
+            }
+            private int _pondNum = default(int);
+            [global::ProtoBuf.ProtoMember(9, IsRequired = false, Name=@"pondNum", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int pondNum
+            {
+                get { return _pondNum; }
+                set { _pondNum = value; }
             }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -176,6 +176,14 @@ namespace core
                 get { return _vipLevel; }
                 set { _vipLevel = value; }
             }
+            private int _guardian = default(int);
+            [global::ProtoBuf.ProtoMember(22, IsRequired = false, Name=@"guardian", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int guardian
+            {
+                get { return _guardian; }
+                set { _guardian = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

@@ -48,6 +48,28 @@ namespace core
                 get { return _lastRefID; }
                 set { _lastRefID = value; }
             }
+            private bool _isFlash = default(bool);
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"isFlash", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(default(bool))]
+            public bool isFlash
+            {
+                get { return _isFlash; }
+                set { _isFlash = value; }
+            }
+            private readonly global::System.Collections.Generic.List<int> _rewardIDs = new global::System.Collections.Generic.List<int>();
+            [global::ProtoBuf.ProtoMember(7, Name=@"rewardIDs", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public global::System.Collections.Generic.List<int> rewardIDs
+            {
+                get { return _rewardIDs; }
+            }
+            private int _rewardPos = default(int);
+            [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"rewardPos", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int rewardPos
+            {
+                get { return _rewardPos; }
+                set { _rewardPos = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
@@ -79,6 +101,68 @@ namespace core
             {
                 get { return _maxHp; }
                 set { _maxHp = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"levelInfo")]
+        public class levelInfo : global::ProtoBuf.IExtensible
+        {
+            private int _refId = default(int);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"refId", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int refId
+            {
+                get { return _refId; }
+                set { _refId = value; }
+            }
+            private int _order = default(int);
+            [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"order", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int order
+            {
+                get { return _order; }
+                set { _order = value; }
+            }
+            private bool _isSearched = default(bool);
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"isSearched", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(default(bool))]
+            public bool isSearched
+            {
+                get { return _isSearched; }
+                set { _isSearched = value; }
+            }
+            private bool _isCleared = default(bool);
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"isCleared", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(default(bool))]
+            public bool isCleared
+            {
+                get { return _isCleared; }
+                set { _isCleared = value; }
+            }
+            private int _curHp = default(int);
+            [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"curHp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int curHp
+            {
+                get { return _curHp; }
+                set { _curHp = value; }
+            }
+            private int _totalHp = default(int);
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"totalHp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int totalHp
+            {
+                get { return _totalHp; }
+                set { _totalHp = value; }
+            }
+            private readonly global::System.Collections.Generic.List<core.SearchLevelInfo.mobInfo> _mobs = new global::System.Collections.Generic.List<core.SearchLevelInfo.mobInfo>();
+            [global::ProtoBuf.ProtoMember(7, Name=@"mobs", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.SearchLevelInfo.mobInfo> mobs
+            {
+                get { return _mobs; }
             }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

@@ -17,6 +17,10 @@ namespace UnityEngine
             set { s_ResourcesRoot = value; }
         }
 
+        // Called with a scene's name when it has loaded: scenes are not written, so the Host puts in
+        // the objects a scene holds.
+        public static Action<string> SceneLoaded;
+
         // Runs one frame: pending Starts, FixedUpdate, Update, coroutines, Invokes, LateUpdate, end of frame, destroys.
         public static void RunFrame(float deltaSeconds)
         {

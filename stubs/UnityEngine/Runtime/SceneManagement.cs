@@ -38,8 +38,9 @@ namespace UnityEngine
                 if (!r.Additive) Engine.UnloadScene();
                 int index = Application.LevelIndex(r.Name);
                 if (!r.Additive) Application.SetLoadedLevel(r.Name);
-                r.Op.m_IsDone = true;
                 Debug.Log("Scene loaded: " + r.Name);
+                if (HostLoop.SceneLoaded != null) HostLoop.SceneLoaded(r.Name);
+                r.Op.m_IsDone = true;
                 Engine.Broadcast("OnLevelWasLoaded", index);
             }
         }

@@ -37,7 +37,7 @@ namespace UnityEngine
                 Finish(File.ReadAllBytes(cacheFile), null, null);
                 return;
             }
-            Task.Run(() => Fetch(postData, headers));
+            System.Threading.Tasks.Task.Run(() => Fetch(postData, headers));
         }
 
         static string BundleCacheDir { get { return Path.Combine(Application.temporaryCachePath, "bundles"); } }
@@ -77,7 +77,7 @@ namespace UnityEngine
         }
 
 
-        async Task Fetch(byte[] postData, Dictionary<string, string> headers)
+        async System.Threading.Tasks.Task Fetch(byte[] postData, Dictionary<string, string> headers)
         {
             try
             {

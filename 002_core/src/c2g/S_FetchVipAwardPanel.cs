@@ -1,0 +1,37 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_FetchVipAwardPanel
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private core.VipActivityInfo.data _info = null;
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"info", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue(null)]
+            public core.VipActivityInfo.data info
+            {
+                get { return _info; }
+                set { _info = value; }
+            }
+            private readonly global::System.Collections.Generic.List<core.VipGiftAward.data> _welfareList = new global::System.Collections.Generic.List<core.VipGiftAward.data>();
+            [global::ProtoBuf.ProtoMember(2, Name=@"welfareList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.VipGiftAward.data> welfareList
+            {
+                get { return _welfareList; }
+            }
+            private readonly global::System.Collections.Generic.List<core.VipGiftAward.data> _honorList = new global::System.Collections.Generic.List<core.VipGiftAward.data>();
+            [global::ProtoBuf.ProtoMember(3, Name=@"honorList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.VipGiftAward.data> honorList
+            {
+                get { return _honorList; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

@@ -1,0 +1,23 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_GuildTD_MineInfo
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private readonly global::System.Collections.Generic.List<int> _sweepList = new global::System.Collections.Generic.List<int>();
+            [global::ProtoBuf.ProtoMember(1, Name=@"sweepList", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public global::System.Collections.Generic.List<int> sweepList
+            {
+                get { return _sweepList; }
+            }
+
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_LoadManualData
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private readonly global::System.Collections.Generic.List<int> _unlockCards = new global::System.Collections.Generic.List<int>();
+            [global::ProtoBuf.ProtoMember(1, Name=@"unlockCards", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public global::System.Collections.Generic.List<int> unlockCards
+            {
+                get { return _unlockCards; }
+            }
+            private readonly global::System.Collections.Generic.List<int> _unlockEquips = new global::System.Collections.Generic.List<int>();
+            [global::ProtoBuf.ProtoMember(2, Name=@"unlockEquips", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public global::System.Collections.Generic.List<int> unlockEquips
+            {
+                get { return _unlockEquips; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}

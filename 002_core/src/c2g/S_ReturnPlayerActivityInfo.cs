@@ -1,0 +1,31 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+namespace c2g
+{
+    public class S_ReturnPlayerActivityInfo
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private string _name = "";
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string name
+            {
+                get { return _name; }
+                set { _name = value; }
+            }
+            private readonly global::System.Collections.Generic.List<core.ReturnPlayerAward.data> _awardList = new global::System.Collections.Generic.List<core.ReturnPlayerAward.data>();
+            [global::ProtoBuf.ProtoMember(2, Name=@"awardList", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.ReturnPlayerAward.data> awardList
+            {
+                get { return _awardList; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

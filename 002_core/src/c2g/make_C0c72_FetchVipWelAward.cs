@@ -1,0 +1,27 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_FetchVipWelAward
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+
+    public class make_C0c72_FetchVipWelAward
+    {
+        public static NetworkPacket Make()
+        {
+            C_FetchVipWelAward.data body = new C_FetchVipWelAward.data();
+            return NetworkPacket.Create(0x0c, 0x72, body);
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021

@@ -1,0 +1,26 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_QueryGuildDungeonList
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+    public class make_C10a0_QueryGuildDungeonList
+    {
+        public static NetworkPacket Make()
+        {
+            C_QueryGuildDungeonList.data body = new C_QueryGuildDungeonList.data();
+            return NetworkPacket.Create(0x10, 0xa0, body);
+        }
+    }
+}

@@ -1,0 +1,33 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_OutBattle
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private long _sid = default(long);
+            [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"sid", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public long sid
+            {
+                get { return _sid; }
+                set { _sid = value; }
+            }
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+    public class make_C11a8_OutBattle
+    {
+        public static NetworkPacket Make(long _sid)
+        {
+            C_OutBattle.data body = new C_OutBattle.data();
+            body.sid = _sid;
+            return NetworkPacket.Create(0x11, 0xa8, body);
+        }
+    }
+}

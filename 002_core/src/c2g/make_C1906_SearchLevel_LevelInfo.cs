@@ -1,0 +1,27 @@
+#pragma warning disable CS1591, CS0612, CS3021
+using ProtoBuf;
+using System;
+using CrystalNetClient;
+namespace c2g
+{
+    public class C_SearchLevel_LevelInfo
+    {
+        [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
+        public class data : global::ProtoBuf.IExtensible
+        {
+            private global::ProtoBuf.IExtension extensionObject;
+            global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+            { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        }
+    }
+
+    public class make_C1906_SearchLevel_LevelInfo
+    {
+        public static NetworkPacket Make()
+        {
+            C_SearchLevel_LevelInfo.data body = new C_SearchLevel_LevelInfo.data();
+            return NetworkPacket.Create(0x19, 0x06, body);
+        }
+    }
+}
+#pragma warning restore CS1591, CS0612, CS3021
