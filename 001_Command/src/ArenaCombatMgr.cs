@@ -425,7 +425,7 @@ public class ArenaCombatMgr : Singleton<ArenaCombatMgr>  {
 			    var myChampionshipInfo = ChampionshipMgr.Instance.playerInfo;
                 // The championship fight has no server fight id here; the room number plus the
                 // group number is passed as the id instead, e.g. room 3 and group 2 give 5.
-                long customerId = myChampionshipInfo.roomNo + myChampionshipInfo.groupNo;
+                long customerId = myChampionshipInfo.roomNo + (int)myChampionshipInfo.groupNo;
 			    RecordArenaOpponent(customerId, ArenaMgr.Instance.playerArenaInfo, PluginSingleton<CardTeamMgr>.Instance.arenaTeam, PluginSingleton<GuildDonateMgr>.Instance.GetPVPAdditionSkillID(),
 			                    PluginSingleton<GuardianMgr>.Instance.battleGuardianInfo, assistInfo, cardTeam, assistInfo.pvpBuilding, assistInfo.guardianInfo);
 				IntoChampionshipDungenon();

@@ -420,7 +420,7 @@ public class ArenaPrepareWindow : BaseWindowWrapper<ArenaPrepareWindow>
                     {
                         battleTeam[posIndex] = new UITeamCardGroup();
                         battleTeam[posIndex].SetTeamType(TeamType.Team_Arena);
-                        battleTeam[posIndex].InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(battlePos[posIndex].gameObject));
+                        battleTeam[posIndex].InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(battlePos[posIndex].gameObject, true));
                     }
                     battleTeam[posIndex].SetCardGroupValue(cardInfo);
                 }
@@ -452,7 +452,7 @@ public class ArenaPrepareWindow : BaseWindowWrapper<ArenaPrepareWindow>
                 	{
                     	reserveTeam[posIndex] = new UITeamCardGroup();
                     	reserveTeam[posIndex].SetTeamType(TeamType.Team_Arena);
-                    	reserveTeam[posIndex].InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(reservePos[posIndex].gameObject));
+                    	reserveTeam[posIndex].InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(reservePos[posIndex].gameObject, true));
                 	}
                 	reserveTeam[posIndex].SetCardGroupValue(cardInfo);
 				}

@@ -494,7 +494,7 @@ public class ChampionshipMgr : Singleton<ChampionshipMgr>
             }
             else
             {
-                BaseWindowWrapper<ArenaDamageStatisticsWindow>.instance.OpenRecoredInfo(data.fightDetail);
+                BaseWindowWrapper<ArenaDamageStatisticsWindow>.instance.OpenRecoredInfo(data.fightDetail, true);
             }
         }
         else

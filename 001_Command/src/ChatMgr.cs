@@ -44,6 +44,33 @@ public class ChatMgr : Singleton<ChatMgr>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(1, 5, OnUniverseMessage);
     }
 
+    /// <summary>
+    /// Forgets the chat of the last account (on a new login): every channel's history starts empty
+    /// with no unread messages, and the system notices, private-chat target and duplicate check are
+    /// reset.
+    /// </summary>
+    public void ClearChatData()
+    {
+        chatChannelsDict.Clear();
+        newChatCount.Clear();
+        foreach (ProtoEnum.ChatType type in Enum.GetValues(typeof(ProtoEnum.ChatType)))
+        {
+            chatChannelsDict[type] = new List<ChatInfo>();
+            newChatCount[type] = 0;
+        }
+        worldChannelsDict.Clear();
+        foreach (int channel in RefWorldChannel.refWorldChannel.Keys)
+        {
+            worldChannelsDict[channel] = new List<ChatInfo>();
+        }
+        systemNotice.Clear();
+        chatInfos.Clear();
+        strHash.Clear();
+        privateChatObj = null;
+        remainWorldChatTimes = 0;
+        isNeedRefresh = false;
+    }
+
     public int GetNewChatCount()
     {
         int newChat = 0;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Proto;
 
 /// <summary>
 /// Milestone reward list for every tower floor; rows come from a hidden template and are reused

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Proto;
 
 /// <summary>
 /// Reward screen with two tabs: the rewards for the current five-floor stage, and the weekly

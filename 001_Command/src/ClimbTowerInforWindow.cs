@@ -62,7 +62,7 @@ public class ClimbTowerInforWindow : BaseWindowWrapper<ClimbTowerInforWindow>
         for (int i = 0; i < 5; ++i)
         {
             string strPath = string.Format("LevelPoint/Level{0}", i + 1);
-            LevelUIGroup group = new LevelUIGroup(this, i);
+            LevelUIGroup group = new LevelUIGroup(this, i, TowerEntranceType.ET_Endless);
             group.InitGroup(uiPrefab.GetChildControl<Transform>(strPath).gameObject);
             levelGroups[i] = group;
         }

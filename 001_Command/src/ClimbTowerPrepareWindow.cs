@@ -314,11 +314,11 @@ public class ClimbTowerPrepareWindow : BaseWindowWrapper<ClimbTowerPrepareWindow
         // entered.
         if (entranceType == TowerEntranceType.Endless)
         {
-            PluginSingleton<CardTeamMgr>.Instance.endlessTeam.SaveTeamMembers(UnityEngineExtends.DoNothing);
+            PluginSingleton<CardTeamMgr>.Instance.endlessTeam.SaveTeamMembers(UnityEngineExtends.DoNothing, false);
         }
         else
         {
-            PluginSingleton<CardTeamMgr>.Instance.towerTeam.SaveTeamMembers(UnityEngineExtends.DoNothing);
+            PluginSingleton<CardTeamMgr>.Instance.towerTeam.SaveTeamMembers(UnityEngineExtends.DoNothing, false);
         }
     }
 
@@ -532,7 +532,7 @@ public class ClimbTowerPrepareWindow : BaseWindowWrapper<ClimbTowerPrepareWindow
         {
             // The team is saved first and the enter request is sent from the save callback, so the
             // server sees the current lineup.
-            PluginSingleton<CardTeamMgr>.Instance.endlessTeam.SaveTeamMembers(Singleton<CombatMgr>.Instance.Send_EnterEndlesslevel);
+            PluginSingleton<CardTeamMgr>.Instance.endlessTeam.SaveTeamMembers(Singleton<CombatMgr>.Instance.Send_EnterEndlesslevel, false);
         }
         else
         {
@@ -543,7 +543,7 @@ public class ClimbTowerPrepareWindow : BaseWindowWrapper<ClimbTowerPrepareWindow
                 return;
             }
 
-            PluginSingleton<CardTeamMgr>.Instance.towerTeam.SaveTeamMembers(Singleton<CombatMgr>.Instance.Send_EnterTowerlevel);
+            PluginSingleton<CardTeamMgr>.Instance.towerTeam.SaveTeamMembers(Singleton<CombatMgr>.Instance.Send_EnterTowerlevel, false);
         }
     }
 

@@ -90,7 +90,7 @@ public class DebugLang : MonoBehaviour {
         {
             // One button plays both the named sound and the named effect.
             SoundManager.instance.PlaySound(soundName, 0f);
-            UIEffectControl.Instance.PlayLocateEffect(effectName);
+            UIEffectControl.Instance.PlayLocateEffect(effectName, 0f, null, Vector3.zero);
         }
     }
 

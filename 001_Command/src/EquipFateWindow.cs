@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Assertions;
-using UnityEngine.UI;
 
 /// <summary>
 /// Window listing the characters tied to one item, marking which are unlocked; SetData fills it and

@@ -3,8 +3,6 @@ using core;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Assertions;
-using UnityEngine.UI;
 
 /// <summary>
 /// Offers to turn an item refined to level 5 into its higher-grade version, shows costs and

@@ -28,9 +28,10 @@ public class FilterWord : PluginSingleton<FilterWord>
     }
 
     /// <summary>
-    /// True when the text holds a blocked word; with _showTip the player is told so.
+    /// True when the text holds a blocked word; with _showTip the player is told so (callers that show
+    /// their own message leave it off).
     /// </summary>
-    public bool CheckInvaild(string _text, bool _showTip)
+    public bool CheckInvaild(string _text, bool _showTip = false)
     {
         if (string.IsNullOrEmpty(_text))
             return false;

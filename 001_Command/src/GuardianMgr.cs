@@ -25,8 +25,12 @@ public class GuardianMgr : PluginSingleton<GuardianMgr>
     /// </summary>
     public GuardianInfo curGuardianInfo;
 
+    GuardianInfo battleGuardian;
+
     /// <summary>
-    /// The guardian in battle, whose team buff the player's teams get.
+    /// The guardian in battle, whose team buff the player's teams get: the owned guardian whose
+    /// status is 1; while none is, the one last set here (the login reset sets a blank one, whose
+    /// data is null: no guardian).
     /// </summary>
     public GuardianInfo battleGuardianInfo
     {
@@ -39,7 +43,11 @@ public class GuardianMgr : PluginSingleton<GuardianMgr>
                     return info;
                 }
             }
-            return null;
+            return battleGuardian;
+        }
+        set
+        {
+            battleGuardian = value;
         }
     }
 

@@ -17,6 +17,6 @@ public class GuildFinalPlayerGroup : PlayerRankGroup
 
     public void OnPlayerClick()
     {
-        BaseWindowWrapper<CheckOtherTeamWindow>.instance.OpenAssignTeam(playerGroup.playerInfo, TeamType.TEAM_TYPE_ATTACK);
+        BaseWindowWrapper<CheckOtherTeamWindow>.instance.OpenAssignTeam((ArenaOpponentInfo)playerGroup.playerInfo, TeamType.TEAM_TYPE_ATTACK);
     }
 }

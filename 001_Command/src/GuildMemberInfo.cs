@@ -7,7 +7,7 @@ public class GuildMemberInfo : ArenaInfo
     public int lastOnlineTime;
     public long todayDonate;
     public long recentDonate;
-    public long leftDonate;
+    public int leftDonate;
     public int todayJoinWarCount;
     public System.DateTime joinTime;
     public RefGuildJobInfo jobInfo;

@@ -715,6 +715,30 @@ public partial class HappySevenWindow : BaseWindowWrapper<HappySevenWindow>
         }
     }
 
+    /// <summary>
+    /// Each day button shows its red tag when one of that day's tasks has a prize to pick up, and
+    /// its lock while the activity has not reached that day yet.
+    /// </summary>
+    void RefreshDayRedTags()
+    {
+        int curDay = PluginSingleton<ActivityMgr>.Instance.sevenDayInfo.day;
+        foreach (KeyValuePair<SeventDay, UILabelEx> pair in dayRedTags)
+        {
+            bool hasPrize = false;
+            List<AchievementInfo> dayTasks = GetEveryDayTask(activityTasks, (int)pair.Key);
+            for (int i = 0; i < dayTasks.Count; i++)
+            {
+                if (dayTasks[i].CheckHasPrize())
+                {
+                    hasPrize = true;
+                    break;
+                }
+            }
+            pair.Value.gameObject.SetActive(hasPrize);
+            dayLockTags[pair.Key].gameObject.SetActive((int)pair.Key > curDay);
+        }
+    }
+
     void SetDaysTge(SeventDay _days)
     {
         switch (_days)

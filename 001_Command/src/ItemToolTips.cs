@@ -32,6 +32,18 @@ public class ItemToolTips : Singleton<ItemToolTips>
     }
 
     /// <summary>
+    /// The same tip with its icon given by icon table id.
+    /// </summary>
+    public void ShowItemTips(GameObject _parent, UIWidget.Pivot _pivot, int _iconId, string _name, string _sub, string _desc)
+    {
+        ShowItemTips(_parent, _pivot, string.Empty, _name, _sub, _desc);
+        if (_parent != null && sptIcon != null)
+        {
+            RefIcon.SetSprite(sptIcon, _iconId);
+        }
+    }
+
+    /// <summary>
     /// A null _parent hides the tip.
     /// </summary>
     public void ShowItemTips(GameObject _parent, UIWidget.Pivot _pivot, string _icon, string _name, string _sub, string _desc)

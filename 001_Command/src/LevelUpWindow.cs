@@ -157,7 +157,7 @@ public class LevelUpWindow : BaseWindowWrapper<LevelUpWindow>
 
     public void OpenLevelChangeWindow(EventDelegate.Callback _closeCall)
     {
-        S_TeamLevelChange.data data = PluginSingleton<PlayerInforMgr>.Instance.upgradeData;
+        c2g.S_TeamLevelChange.data data = PluginSingleton<PlayerInforMgr>.Instance.upgradeData;
         // The window opens before the labels are filled; the close callback is added only after
         // DoOpen.
         DoOpen();

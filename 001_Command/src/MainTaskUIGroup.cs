@@ -83,7 +83,7 @@ public class MainTaskUIGroup : UIGroup
                 {
                     // SecondArgsList is indexed by achieve.index, which must be in range for this
                     // achievement's list.
-                    DefaultOpen.OpenLevelPrepareWindow(RefLevel.GetRefLevel(achieve.refData.SecondArgsList[achieve.index]));
+                    DefaultOpen.OpenLevelPrepareWindow(RefLevel.GetRefLevel(achieve.refData.SecondArgsList[achieve.index]), null);
                 }break;
             case Achievement.ClimbLevel:        // 前往：爬塔关卡
                 {

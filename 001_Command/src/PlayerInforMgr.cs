@@ -197,8 +197,16 @@ public class PlayerInforMgr : PluginSingleton<PlayerInforMgr>
     /// </summary>
     public int GetTotalBattleNumber()
     {
+        return GetTotalBattleNumber(playerInfo.teamLevel);
+    }
+
+    /// <summary>
+    /// Number of battle slots open at a team level (at most 4), e.g. another player's.
+    /// </summary>
+    public static int GetTotalBattleNumber(int _teamLevel)
+    {
         int count = 0;
-        while (count < 4 && playerInfo.teamLevel >= RefTeamexp.GetOpenBattleLevel(count + 1))
+        while (count < 4 && _teamLevel >= RefTeamexp.GetOpenBattleLevel(count + 1))
             count++;
         return count;
     }
@@ -208,8 +216,17 @@ public class PlayerInforMgr : PluginSingleton<PlayerInforMgr>
     /// </summary>
     public int GetTotalLittleFriend()
     {
+        return GetTotalLittleFriend(playerInfo.teamLevel);
+    }
+
+    /// <summary>
+    /// Number of reserve (little friend) slots open at a team level (at most 3), e.g. another
+    /// player's or the level before a level-up.
+    /// </summary>
+    public static int GetTotalLittleFriend(int _teamLevel)
+    {
         int count = 0;
-        while (count < 3 && playerInfo.teamLevel >= RefTeamexp.GetOpenLittleFriendLevel(count + 1))
+        while (count < 3 && _teamLevel >= RefTeamexp.GetOpenLittleFriendLevel(count + 1))
             count++;
         return count;
     }

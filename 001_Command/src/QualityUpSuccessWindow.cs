@@ -58,8 +58,8 @@ public class QualityUpSuccessWindow : BaseWindowWrapper<QualityUpSuccessWindow>
         beforeCardInfo.quality -= 1;
         beforeCardInfo.RefreshPassive();
         beforeCardInfo.RefreshRune();
-        int beforePower = beforeCardInfo.GetCardPower();
-        int afterPower = afterCardInfo.GetCardPower();
+        int beforePower = beforeCardInfo.GetCardPower(TeamType.Normal);
+        int afterPower = afterCardInfo.GetCardPower(TeamType.Normal);
         // Min and max keep the before score from ever showing higher than the after score.
         lblScoreBrfore.text = Mathf.Min(beforePower, afterPower).ToString();
         lblScoreAfter.text = Mathf.Max(beforePower, afterPower).ToString();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using config;
 using c2g;
 using core;
 

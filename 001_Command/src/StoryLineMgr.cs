@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using config;
 
 /// <summary>
 /// Plays each level's story dialogue at battle begin, boss and end, and saves the last played story

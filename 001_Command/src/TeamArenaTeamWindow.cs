@@ -255,7 +255,7 @@ public class TeamArenaTeamWindow : BaseWindowWrapper<TeamArenaTeamWindow>
                 cardGroup = new UITeamCardGroup();
                 // The slot's card object is taken from the pool and only when the slot was empty.
                 // An occupied slot reuses its object.
-                cardGroup.InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(battlePosition[_index].gameObject));
+                cardGroup.InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(battlePosition[_index].gameObject, true));
             }
             if (null != _group)
                 _group.SetCheckSprite("SelectIcon");
@@ -299,7 +299,7 @@ public class TeamArenaTeamWindow : BaseWindowWrapper<TeamArenaTeamWindow>
             if (cardGroup == null)
             {
                 cardGroup = new UITeamCardGroup();
-                cardGroup.InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(reservePosition[_index].gameObject));
+                cardGroup.InitGroup(Singleton<CardPoolManager>.Instance.RequireCard(reservePosition[_index].gameObject, true));
             }
             if (null != _group)
                 _group.SetCheckSprite("SelectIcon");

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.game.vo;
-using com.game.Public.Misc;
-using com.game.Public.Message;
+using c2g;
 
 
 public class TowerRebackListWindow : BaseWindowWrapper<TowerRebackListWindow>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using core;
-using UnityEngine.Events;
 using CrystalNetClient;
 using c2g;
 

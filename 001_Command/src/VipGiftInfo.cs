@@ -9,6 +9,8 @@ public class VipGiftInfo
     public FetchStatus status;
     public int price;
     public int rebatePrice;
+    // The gift's award id; its low three digits are the VIP level (2005 is level 5).
+    public int rewardID;
     public List<RewardStruct> rwdItemList = new List<RewardStruct>();
 
     public VipGiftInfo(core.VipGiftAward.data _data)
@@ -17,6 +19,7 @@ public class VipGiftInfo
         status = (FetchStatus)_data.status;
         price = _data.price;
         rebatePrice = _data.rebatePrice;
+        rewardID = _data.rewardID;
         rwdItemList = ActivityMgr.ToRewardList(_data.itemList);
     }
 

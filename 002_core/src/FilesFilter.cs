@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using System.IO;
 using UnityEngine;
-using UnityEditor;
 [ExecuteInEditMode]
 public class FilesFilter : PluginSingleton<FilesFilter>
 {

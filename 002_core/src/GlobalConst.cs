@@ -1957,13 +1957,14 @@ public enum SeventDay
 	Fifth_Day,
 	Sixth_Day,
 	Seventh_Day,
-	SEVEN_DAY_FIVE,
-	SEVEN_DAY_FOUR,
-	SEVEN_DAY_ONE,
-	SEVEN_DAY_SEVEN,
-	SEVEN_DAY_SIX,
-	SEVEN_DAY_THREE,
-	SEVEN_DAY_TWO,
+	// The day buttons' names for the same days: HappySevenWindow casts the day number (1..7) to it.
+	SEVEN_DAY_ONE = First_Day,
+	SEVEN_DAY_TWO = Senond_Day,
+	SEVEN_DAY_THREE = Third_Day,
+	SEVEN_DAY_FOUR = Fourth_Day,
+	SEVEN_DAY_FIVE = Fifth_Day,
+	SEVEN_DAY_SIX = Sixth_Day,
+	SEVEN_DAY_SEVEN = Seventh_Day,
 }
 
 public enum StandType

@@ -39,6 +39,14 @@ public class RewardStruct
     }
 
     /// <summary>
+    /// The same line from a row's sid (UIGroup.sid is a long that holds the item id).
+    /// </summary>
+    public RewardStruct(PrizeType _type, long _itemID, int _count = 0)
+        : this(_type, (int)_itemID, _count)
+    {
+    }
+
+    /// <summary>
     /// An owned equipment: the line points at it so its enhance level and attributes can be shown.
     /// </summary>
     public RewardStruct(EquipInfo _equip, int _count = 1)

@@ -480,7 +480,7 @@ public class TThirdPlatform : MonoBehaviour, IThirdPlatform
                 // Key 4 carries an address string, not a number, so it is passed to the socket
                 // client and not stored in configValueMap.
                 Debug.LogError("ipv6set:" + result[1]);
-                CrystalNetClient.SocketClient.GetIPv6CallBack(result[1]);
+                CrystalNetClient.NetworkClient.GetIPv6CallBack(result[1]);
                 break;
             default:
                 break;

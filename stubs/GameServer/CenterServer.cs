@@ -17,23 +17,23 @@ namespace GameServer
         public CenterServer(Settings _settings) : base("center", "A")
         {
             settings = _settings;
-            On(0xf1, 0x00, "ServerList", OnServerList);
-            On(0xf1, 0x03, "ClientVersion", OnClientVersion);
-            On(0xf1, 0x50, "Login", OnLogin);
-            On(0xf1, 0x53, "AccountRemove", OnAccountRemove);
-            On(0xf1, 0x60, "UsernameCheck", OnUsernameCheck);
-            On(0xf1, 0x70, "UserRegistration", OnUserRegistration);
-            On(0xff, 0xfd, "HeartBeat", OnHeartBeat);
+            On("ServerList", OnServerList);
+            On("ClientVersion", OnClientVersion);
+            On("Login", OnLogin);
+            On("AccountRemove", OnAccountRemove);
+            On("UsernameCheck", OnUsernameCheck);
+            On("UserRegistration", OnUserRegistration);
+            On("HeartBeat", OnHeartBeat);
         }
 
         private void OnClientVersion(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2a.C_ClientVersion");
+            c2a.C_ClientVersion.data req = packet.GetPacketData<c2a.C_ClientVersion.data>();
             // The remote tables (asset versions, feature switches, announcement) are the shipped
             // Data/<name>.txt where one exists; otherwise empty and the client keeps its own.
-            conn.Reply(packet, "c2a.R_ClientVersion", new
+            conn.Reply(packet, new c2a.R_ClientVersion.data
             {
-                clientVer = string.IsNullOrEmpty(settings.clientVersion) ? (string)req.version : settings.clientVersion,
+                clientVer = string.IsNullOrEmpty(settings.clientVersion) ? req.version : settings.clientVersion,
                 assetPath = string.Empty,
                 assetversion = Tables.Text("RefAssetVersion"),
                 versionconstant = Tables.Text("versionconstant"),
@@ -43,36 +43,41 @@ namespace GameServer
 
         private void OnUsernameCheck(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2a.C_UsernameCheck");
-            conn.Reply(packet, "c2a.R_UsernameCheck", new { available = !Store.accounts.ContainsKey(Key((string)req.username)) });
+            c2a.C_UsernameCheck.data req = packet.GetPacketData<c2a.C_UsernameCheck.data>();
+            conn.Reply(packet, new c2a.R_UsernameCheck.data { available = !Store.accounts.ContainsKey(Key(req.username)) });
         }
 
         private void OnUserRegistration(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2a.C_UserRegistration");
-            string username = req.username;
-            if (username.Length < 6 || string.IsNullOrEmpty((string)req.pwd) || Store.accounts.ContainsKey(Key(username)))
+            c2a.C_UserRegistration.data req = packet.GetPacketData<c2a.C_UserRegistration.data>();
+            string username = req.username ?? string.Empty;
+            if (username.Length < 6 || string.IsNullOrEmpty(req.pwd) || Store.accounts.ContainsKey(Key(username)))
             {
                 // RegUserResult names only Success; a taken name is refused the way the
                 // registration window reads it: the name check reply (RepeatAccount).
-                conn.Send(0xf1, 0x60, "c2a.R_UsernameCheck", new { available = false });
+                conn.Send(0xf1, 0x60, new c2a.R_UsernameCheck.data { available = false });
                 return;
             }
             Store.AddAccount(Key(username), username, req.pwd, req.deviceid);
             Console.WriteLine("  registered " + username);
-            conn.Reply(packet, "c2a.R_UserRegistration", new { result = "Success" });
+            conn.Reply(packet, new c2a.R_UserRegistration.data { result = core.ProtoEnum.RegUserResult.Success });
         }
 
         private void OnLogin(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2a.C_Login");
+            c2a.C_Login.data req = packet.GetPacketData<c2a.C_Login.data>();
             string username = req.username;
-            string authcode = req.authcode;
+            string authcode = req.authcode ?? string.Empty;
             Account account;
             if (string.IsNullOrEmpty(username))
             {
                 // Fast (device) login: the authcode is the device id, or "old_new" when it changed.
                 string device = authcode.Contains("_") ? authcode.Substring(0, authcode.IndexOf('_')) : authcode;
+                if (device.Length == 0)
+                {
+                    conn.Reply(packet, new c2a.R_Login.data { result = core.ProtoEnum.LoginResult.NoSuchUser });
+                    return;
+                }
                 if (!Store.accounts.TryGetValue("device:" + device, out account))
                 {
                     account = Store.AddAccount("device:" + device, string.Empty, string.Empty, device);
@@ -82,65 +87,66 @@ namespace GameServer
             {
                 if (!Store.accounts.TryGetValue(Key(username), out account))
                 {
-                    conn.Reply(packet, "c2a.R_Login", new { result = "NoSuchUsername" });
+                    conn.Reply(packet, new c2a.R_Login.data { result = core.ProtoEnum.LoginResult.NoSuchUsername });
                     return;
                 }
                 // The client sends sha256(user + md5(pwd) + md5(user + salt)); registration stored md5(pwd).
                 string expected = Sha256(username + account.pwdMd5 + Md5(username + settings.loginSalt));
                 if (!string.Equals(expected, authcode, StringComparison.OrdinalIgnoreCase))
                 {
-                    conn.Reply(packet, "c2a.R_Login", new { result = "PasswordMismatching" });
+                    conn.Reply(packet, new c2a.R_Login.data { result = core.ProtoEnum.LoginResult.PasswordMismatching });
                     return;
                 }
             }
             Connection old;
             if (online.TryGetValue(account.uid, out old) && old != conn)
             {
-                old.Send(0xf1, 0x51, "c2a.R_Kickout", new { ko = "DuplicatedLogin" });
+                old.Send(0xf1, 0x51, new c2a.R_Kickout.data { ko = core.ProtoEnum.KickOutType.DuplicatedLogin });
             }
             online[account.uid] = conn;
             conn.account = account;
             account.sessionCode = Guid.NewGuid().ToString("N");
             Console.WriteLine("  login uid " + account.uid + " " + username);
-            conn.Reply(packet, "c2a.R_Login", new { result = "Success", uid = account.uid, sessionCode = account.sessionCode, status = 0 });
+            conn.Reply(packet, new c2a.R_Login.data { result = core.ProtoEnum.LoginResult.Success, uid = account.uid, sessionCode = account.sessionCode, status = 0 });
         }
 
         private void OnServerList(Connection conn, NetworkPacket packet)
         {
-            conn.Reply(packet, "c2a.R_ServerList", new
+            // One game server: this stand-in's own, at the address and port it listens on. Its load
+            // follows the number of players online against the configured capacity.
+            int onlineCount = Store.OnlineCount();
+            core.ProtoEnum.ServerLoadState load = onlineCount < settings.serverCapacity / 2 ? core.ProtoEnum.ServerLoadState.ServerLoadStateFine
+                : onlineCount < settings.serverCapacity ? core.ProtoEnum.ServerLoadState.Busy : core.ProtoEnum.ServerLoadState.Fire;
+            c2a.R_ServerList.data reply = new c2a.R_ServerList.data { recommendServerIDs = settings.serverId + ";" };
+            reply.servers.Add(new core.ServerInfo.data
             {
-                servers = new[]
-                {
-                    new
-                    {
-                        id = settings.serverId,
-                        name = settings.serverName,
-                        number = settings.serverId.ToString(),
-                        ip = settings.host,
-                        port = settings.gamePort.ToString(),
-                        status = "ServerStatusLoadNormal",
-                        load = "ServerLoadStateFine",
-                    },
-                },
-                recommendServerIDs = settings.serverId.ToString(),
+                id = settings.serverId,
+                name = settings.serverName,
+                number = settings.serverId.ToString(),
+                ip = settings.host,
+                port = settings.gamePort.ToString(),
+                status = core.ProtoEnum.ServerStatus.ServerStatusLoadNormal,
+                load = load,
+                openTime = Program.OpenTime,
             });
+            conn.Reply(packet, reply);
         }
 
         private void OnAccountRemove(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2a.C_AccountRemove");
+            c2a.C_AccountRemove.data req = packet.GetPacketData<c2a.C_AccountRemove.data>();
             Account account;
-            if (Store.accounts.TryGetValue("device:" + (string)req.deviceid, out account))
+            if (Store.accounts.TryGetValue("device:" + req.deviceid, out account))
             {
-                Store.accounts.Remove("device:" + (string)req.deviceid);
+                Store.accounts.Remove("device:" + req.deviceid);
                 Store.accountsByUid.Remove(account.uid);
             }
-            conn.Reply(packet, "c2a.R_AccountRemove", new { ret = "GE_Result" });
+            conn.Reply(packet, new c2a.R_AccountRemove.data { ret = core.ProtoEnum.GeneralErrorResult.GE_Result });
         }
 
         private void OnHeartBeat(Connection conn, NetworkPacket packet)
         {
-            conn.Reply(packet, "c2a.C_HeartBeat", null);
+            conn.Reply(packet, new c2a.C_HeartBeat.data());
         }
 
         protected override void Closed(Connection conn)

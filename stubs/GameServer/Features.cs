@@ -1,5 +1,7 @@
 // Stand-in for the game server: the requests the city and the feature windows send (cards and
-// their team, bag lists, mail, chat, tasks, arena), answered from the player's stored state.
+// their teams, daily counters, level progress, maze, bag lists, mail, chat, tasks, achievements,
+// arenas, server constants, the crystal shop), answered from the player's stored state and the
+// shipped tables.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,156 +11,460 @@ namespace GameServer
 {
     public partial class GameServerStub
     {
-        private void RegisterFeatures()
-        {
-            On(0x03, 0x01, "CardList", OnCardList);
-            On(0x08, 0x01, "ItemList", OnItemList);
-            On(0x08, 0x11, "EquipchipList", (c, p) => c.Reply(p, "c2g.S_EquipchipList", new { list = new object[0] }));
-            On(0x08, 0x31, "CardchipList", (c, p) => c.Reply(p, "c2g.S_CardchipList", new { list = new object[0] }));
-            On(0x08, 0x45, "EquipList", (c, p) => c.Reply(p, "c2g.S_EquipList", new { lst = new object[0] }));
-            On(0x08, 0x61, "RuneList", (c, p) => c.Reply(p, "c2g.S_RuneList", new { lst = new object[0] }));
-            On(0x02, 0x30, "LoadMailList", OnLoadMailList);
-            On(0x02, 0x32, "PickUpMail", OnPickUpMail);
-            On(0x02, 0x34, "PickUpAllMail", OnPickUpAllMail);
-            On(0x02, 0x14, "QueryRemainWorldChatFreeTimes", OnQueryRemainWorldChatFreeTimes);
-            On(0x02, 0x15, "Chat", OnChat);
-            On(0x02, 0x18, "LoadRecentChatRecords", OnLoadRecentChatRecords);
-            On(0x02, 0x46, "LoadTaskList", (c, p) => c.Reply(p, "c2g.S_LoadTaskList", new { taskList = new object[0] }));
-            On(0x02, 0x49, "LoadAchieveList", (c, p) => c.Reply(p, "c2g.S_LoadAchieveList", new { achieveList = new object[0] }));
-            On(0x02, 0x4b, "LoadAchievePrizeList", (c, p) => c.Reply(p, "c2g.S_LoadAchievePrizeList", new { prizeList = new object[0] }));
-            On(0x02, 0x4e, "LoadAchievePrizeLogList", (c, p) => c.Reply(p, "c2g.S_LoadAchievePrizeLogList", new { prizeLogList = new object[0] }));
-            On(0x06, 0x01, "QueryPlayerArenaInfo", OnQueryPlayerArenaInfo);
-            On(0x03, 0x08, "GetCardTeam", OnGetCardTeam);
-            On(0x11, 0x01, "QueryDBConstGame", OnQueryDBConstGame);
-        }
-
-        /// <summary>
-        /// A team of the player by the client's TeamType number: the card sids in battle (the normal
-        /// team starts with the chosen starting card); no reserve or cheer cards are kept.
-        /// </summary>
-        private void OnGetCardTeam(Connection conn, NetworkPacket packet)
-        {
-            dynamic req = Msg.Read(packet, "c2g.C_GetCardTeam");
-            int type = req.type;
-            List<long> battle;
-            if (conn.player == null || !conn.player.teams.TryGetValue(type, out battle))
-            {
-                battle = new List<long>();
-            }
-            conn.Reply(packet, "c2g.S_GetCardTeam", new { type = type, battle = battle, reserve = new long[0], cheer = new long[0] });
-        }
-
-        private void OnQueryDBConstGame(Connection conn, NetworkPacket packet)
-        {
-            // This server sets no server-side constants: version 1, no values.
-            conn.Reply(packet, "c2g.S_QueryDBConstGame", new { version = 1, values = new string[0] });
-        }
+        // PrizeType numbers of the client (GlobalConst.cs) for S_PlayerMoneyChange.
+        private const int PrizeGold = 2;
+        private const int PrizeCrystal = 4;
 
         private readonly List<Connection> online = new List<Connection>();
 
+        private void RegisterFeatures()
+        {
+            On("CardList", OnCardList);
+            On("CardInfo", OnCardInfo);
+            On("GetCardTeam", OnGetCardTeam);
+            On("UpdateCardTeam", OnUpdateCardTeam);
+            On("AllRefreshDailyValue", OnAllRefreshDailyValue);
+            On("QuerySpecialMoneyRefreshInfo", OnQuerySpecialMoneyRefreshInfo);
+            On("LevelProgressList", OnLevelProgressList);
+            On("SearchLevel_PlayerInfo", OnSearchLevelPlayerInfo);
+            On("LoadManualData", OnLoadManualData);
+            On("ItemList", OnItemList);
+            On("EquipchipList", (c, p) => c.Reply(p, new c2g.S_EquipchipList.data()));
+            On("CardchipList", (c, p) => c.Reply(p, new c2g.S_CardchipList.data()));
+            On("EquipList", (c, p) => c.Reply(p, new c2g.S_EquipList.data()));
+            On("RuneList", (c, p) => c.Reply(p, new c2g.S_RuneList.data()));
+            On("LoadMailList", OnLoadMailList);
+            On("PickUpMail", OnPickUpMail);
+            On("PickUpAllMail", OnPickUpAllMail);
+            On("QueryRemainWorldChatFreeTimes", OnQueryRemainWorldChatFreeTimes);
+            On("Chat", OnChat);
+            On("LoadRecentChatRecords", OnLoadRecentChatRecords);
+            On("LoadTaskList", OnLoadTaskList);
+            On("PickUpTaskPrize", OnPickUpTaskPrize);
+            // No achievement table ships, so no achievement is ever reached or rewarded.
+            On("LoadAchieveList", (c, p) => c.Reply(p, new c2g.S_LoadAchieveList.data()));
+            On("LoadAchievePrizeList", (c, p) => c.Reply(p, new c2g.S_LoadAchievePrizeList.data()));
+            On("LoadAchievePrizeLogList", (c, p) => c.Reply(p, new c2g.S_LoadAchievePrizeLogList.data()));
+            On("QueryPlayerArenaInfo", OnQueryPlayerArenaInfo);
+            On("GetGloryArenaInfo", OnGetGloryArenaInfo);
+            On("LadderArena_QueryInfo", OnLadderArenaQueryInfo);
+            On("QueryDBConstGame", OnQueryDBConstGame);
+            On("CrystalGoodsList", OnCrystalGoodsList);
+            On("RequestBuyCrystal", OnRequestBuyCrystal);
+            On("NotifyBuyCrystal", OnNotifyBuyCrystal);
+        }
+
+        // ---------------------------------------------------------------- cards and teams
+
+        private static core.CardInfo.data CardInfo(Player p, Card card)
+        {
+            return new core.CardInfo.data { sId = card.sid, cid = p.id, refId = card.cardId, level = card.level, exp = card.exp, starLevel = card.starLevel, quality = card.quality };
+        }
+
+        /// <summary> The card list (3/1); the normal team (3/8) follows, as the client never asks for it and needs the cards first. </summary>
         private void OnCardList(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
             if (p == null)
             {
-                conn.Reply(packet, "c2g.S_CardList", new { success = false });
+                conn.Reply(packet, new c2g.S_CardList.data { success = false });
                 return;
             }
-            conn.Reply(packet, "c2g.S_CardList", new
+            c2g.S_CardList.data reply = new c2g.S_CardList.data { success = true };
+            reply.cards.AddRange(p.cards.Select(card => CardInfo(p, card)));
+            conn.Reply(packet, reply);
+            conn.Send(0x03, 0x08, GetCardTeam(p, 0));
+        }
+
+        private void OnCardInfo(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardInfo.data req = packet.GetPacketData<c2g.C_CardInfo.data>();
+            Card card = conn.player == null ? null : conn.player.cards.FirstOrDefault(c => c.sid == req.sid);
+            if (card != null)
             {
-                success = true,
-                cards = p.cards.Select(card => new { sId = card.sid, cid = p.id, refId = card.cardId, level = card.level }).ToList(),
+                conn.Reply(packet, new c2g.S_CardInfo.data { card = CardInfo(conn.player, card) });
+            }
+        }
+
+        private static Team StoredTeam(Player p, int type)
+        {
+            Team team;
+            return p != null && p.teams.TryGetValue(type, out team) ? team : new Team();
+        }
+
+        private static c2g.S_GetCardTeam.data GetCardTeam(Player p, int type)
+        {
+            Team team = StoredTeam(p, type);
+            c2g.S_GetCardTeam.data reply = new c2g.S_GetCardTeam.data { type = type };
+            reply.battle.AddRange(team.battle);
+            reply.reserve.AddRange(team.reserve);
+            reply.cheer.AddRange(team.cheer);
+            return reply;
+        }
+
+        private void OnGetCardTeam(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_GetCardTeam.data req = packet.GetPacketData<c2g.C_GetCardTeam.data>();
+            conn.Reply(packet, GetCardTeam(conn.player, req.type));
+        }
+
+        /// <summary>
+        /// A team saved from the team window (C0309): kept if every sid is one of the player's cards,
+        /// no card is placed twice and cheer cards sit only in open cheer slots; the stored team is
+        /// answered either way (S_UpdateCardTeam 3/9).
+        /// </summary>
+        private void OnUpdateCardTeam(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_UpdateCardTeam.data req = packet.GetPacketData<c2g.C_UpdateCardTeam.data>();
+            Player p = conn.player;
+            if (p == null)
+            {
+                return;
+            }
+            HashSet<long> owned = new HashSet<long>(p.cards.Select(c => c.sid));
+            List<long> all = req.battle.Concat(req.reserve).Concat(req.cheer).Where(sid => sid != 0).ToList();
+            List<int> openCheer = OpenCheerSlots(p);
+            bool cheerOk = true;
+            for (int i = 0; i < req.cheer.Count; i++)
+            {
+                if (req.cheer[i] != 0 && !openCheer.Contains(i))
+                {
+                    cheerOk = false;
+                }
+            }
+            bool ok = all.All(owned.Contains) && all.Distinct().Count() == all.Count && req.battle.Any(sid => sid != 0) && cheerOk;
+            if (ok)
+            {
+                Team team = new Team();
+                team.battle.AddRange(req.battle);
+                team.reserve.AddRange(req.reserve);
+                team.cheer.AddRange(req.cheer);
+                p.teams[req.type] = team;
+            }
+            else
+            {
+                Console.WriteLine("  team " + req.type + " refused: cards not owned, repeated, none in battle or in a closed cheer slot");
+            }
+            Team stored = StoredTeam(p, req.type);
+            c2g.S_UpdateCardTeam.data reply = new c2g.S_UpdateCardTeam.data { type = req.type };
+            reply.battle.AddRange(stored.battle);
+            reply.reserve.AddRange(stored.reserve);
+            reply.cheer.AddRange(stored.cheer);
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Cheer slots open to the player: slot i opens at team level 40 + 12 i (the levels the team
+        /// window checks against), and slots bought with C4501.
+        /// </summary>
+        private static List<int> OpenCheerSlots(Player p)
+        {
+            List<int> slots = new List<int>();
+            for (int i = 0; i < 4; i++)
+            {
+                if (p.teamLevel >= 40 + 12 * i || p.boughtCheer.Contains(i))
+                {
+                    slots.Add(i);
+                }
+            }
+            return slots;
+        }
+
+        private static c2g.S_CheerUnlockList.data CheerUnlockList(Player p)
+        {
+            c2g.S_CheerUnlockList.data reply = new c2g.S_CheerUnlockList.data();
+            reply.cheerNos.AddRange(OpenCheerSlots(p));
+            return reply;
+        }
+
+        // ---------------------------------------------------------------- daily values, levels, maze
+
+        /// <summary> The daily counters start again at local midnight. </summary>
+        private static void ResetDaily(Player p)
+        {
+            if (p.dailyDay != DateTime.Today)
+            {
+                p.daily.Clear();
+                p.levelAttempts.Clear();
+                p.mazeEnergy = -1;
+                p.worldChatFreeTimes = 10;
+                p.dailyDay = DateTime.Today;
+            }
+        }
+
+        /// <summary> Seconds to local midnight, when the day's counters and buys start again. </summary>
+        private static long SecondsToMidnight()
+        {
+            return (long)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds;
+        }
+
+        private void OnAllRefreshDailyValue(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_AllRefreshDailyValue.data reply = new c2g.S_AllRefreshDailyValue.data();
+            if (conn.player != null)
+            {
+                ResetDaily(conn.player);
+                foreach (KeyValuePair<int, int> kv in conn.player.daily)
+                {
+                    reply.values.Add(new core.DailyRefreshValue.data { type = kv.Key, value = kv.Value });
+                }
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private void OnQuerySpecialMoneyRefreshInfo(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_QuerySpecialMoneyRefreshInfo.data req = packet.GetPacketData<c2g.C_QuerySpecialMoneyRefreshInfo.data>();
+            c2g.S_QuerySpecialMoneyRefreshInfo.data reply = new c2g.S_QuerySpecialMoneyRefreshInfo.data();
+            if (conn.player != null)
+            {
+                ResetDaily(conn.player);
+                // Buys of the day are kept among the daily counters under 1000 + the refresh type.
+                int bought;
+                conn.player.daily.TryGetValue(1000 + (int)req.type, out bought);
+                reply.infos.Add(new core.MoneyRefreshData.data { type = (int)req.type, buyTimes = bought, nextRefreshTime = SecondsToMidnight() });
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private void OnLevelProgressList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_LevelProgressList.data reply = new c2g.S_LevelProgressList.data();
+            Player p = conn.player;
+            if (p != null)
+            {
+                ResetDaily(p);
+                foreach (KeyValuePair<int, int> kv in p.levelStars)
+                {
+                    int attempts;
+                    p.levelAttempts.TryGetValue(kv.Key, out attempts);
+                    reply.progressList.Add(new core.LevelProgress.data { levelId = kv.Key, evaluate = kv.Value, attempts = attempts });
+                }
+                // Sweeps a day: the VIP level's row of RefVIP (none: no sweeps).
+                Dictionary<string, string> vip = Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString());
+                reply.freeSweepAmount = Tables.Int(vip, "CanEndlessCleanSweep", 0);
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The maze (search level) state: the day's energy, refilled each day from the settings. </summary>
+        private void OnSearchLevelPlayerInfo(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            if (p == null)
+            {
+                conn.Reply(packet, new c2g.S_SearchLevel_PlayerInfo.data());
+                return;
+            }
+            ResetDaily(p);
+            if (p.mazeEnergy < 0)
+            {
+                p.mazeEnergy = settings.mazeEnergy;
+            }
+            conn.Reply(packet, new c2g.S_SearchLevel_PlayerInfo.data
+            {
+                info = new core.SearchLevelInfo.info { levelPos = 0, curEnergy = p.mazeEnergy, sumEnergy = settings.mazeEnergy },
             });
+        }
+
+        /// <summary> The card manual: the card kinds the player has owned. </summary>
+        private void OnLoadManualData(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_LoadManualData.data reply = new c2g.S_LoadManualData.data();
+            if (conn.player != null)
+            {
+                reply.unlockCards.AddRange(conn.player.cards.Select(c => c.cardId).Distinct());
+            }
+            conn.Reply(packet, reply);
         }
 
         private void OnItemList(Connection conn, NetworkPacket packet)
         {
-            Dictionary<int, int> items = conn.player == null ? new Dictionary<int, int>() : conn.player.items;
-            conn.Reply(packet, "c2g.S_ItemList", new { list = items.Select(kv => new { itemId = kv.Key, count = kv.Value }).ToList() });
+            c2g.S_ItemList.data reply = new c2g.S_ItemList.data();
+            if (conn.player != null)
+            {
+                reply.list.AddRange(conn.player.items.Where(kv => kv.Value > 0).Select(kv => new core.ItemInfo.data { itemId = kv.Key, count = kv.Value }));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Gives the player a RefReward row: item 1 is gold and item 2 crystal (as RefLanguage names
+        /// them), pushed to the client as money changes (2/3); other items go to the bag.
+        /// </summary>
+        private static void GiveReward(Connection conn, int rewardId)
+        {
+            Player p = conn.player;
+            Dictionary<string, string> row = Tables.Row("RefReward", "ID", rewardId.ToString());
+            if (row == null)
+            {
+                return;
+            }
+            string[] ids = row["ItemList"].Split(',');
+            string[] counts = row["ItemCountList"].Split(',');
+            for (int i = 0; i < ids.Length && i < counts.Length; i++)
+            {
+                int id, count;
+                if (!int.TryParse(ids[i], out id) || !int.TryParse(counts[i], out count))
+                {
+                    continue;
+                }
+                if (id == 1)
+                {
+                    p.money += count;
+                    conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
+                }
+                else if (id == 2)
+                {
+                    p.crystal += count;
+                    conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
+                }
+                else
+                {
+                    int have;
+                    p.items.TryGetValue(id, out have);
+                    p.items[id] = have + count;
+                }
+            }
+        }
+
+        // ---------------------------------------------------------------- mail
+
+        private static core.MailInfo.data MailInfo(Mail m)
+        {
+            core.MailInfo.data info = new core.MailInfo.data
+            {
+                sId = m.sId,
+                mailId = m.mailId,
+                mailType = m.mailType,
+                title = m.title,
+                senderName = m.senderName,
+                messageContent = m.messageContent,
+                sendTime = m.sendTime,
+                pickUpTime = m.pickUpTime,
+                pickUpTimeLimit = m.pickUpTimeLimit,
+                readRemainTime = m.readRemainTime,
+                prizeId = m.prizeId,
+            };
+            Dictionary<string, string> reward = Tables.Row("RefReward", "ID", m.prizeId.ToString());
+            if (reward != null)
+            {
+                info.itemIdList.AddRange(reward["ItemList"].Split(',').Where(x => x.Length > 0).Select(int.Parse));
+                info.itemCountList.AddRange(reward["ItemCountList"].Split(',').Where(x => x.Length > 0).Select(int.Parse));
+            }
+            return info;
+        }
+
+        /// <summary> Mails not yet taken and not past their pick-up limit. </summary>
+        private static IEnumerable<Mail> OpenMails(Player p)
+        {
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            return p.mails.Where(m => !m.pickedUp && (m.pickUpTimeLimit == 0 || m.sendTime + m.pickUpTimeLimit * 1000L > now));
         }
 
         private void OnLoadMailList(Connection conn, NetworkPacket packet)
         {
-            List<Mail> mails = conn.player == null ? new List<Mail>() : conn.player.mails;
-            conn.Reply(packet, "c2g.S_LoadMailList", new
+            c2g.S_LoadMailList.data reply = new c2g.S_LoadMailList.data();
+            if (conn.player != null)
             {
-                mailList = mails.Where(m => !m.pickedUp).Select(m => new
-                {
-                    sId = m.sId,
-                    title = m.title,
-                    senderName = m.senderName,
-                    messageContent = m.messageContent,
-                    sendTime = m.sendTime,
-                }).ToList(),
-            });
+                reply.mailList.AddRange(OpenMails(conn.player).Select(MailInfo));
+            }
+            conn.Reply(packet, reply);
         }
 
         private void OnPickUpMail(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2g.C_PickUpMail");
-            long sid = Msg.Get<long>(req, "sid", 0L);
-            Mail mail = conn.player == null ? null : conn.player.mails.FirstOrDefault(m => m.sId == sid && !m.pickedUp);
+            c2g.C_PickUpMail.data req = packet.GetPacketData<c2g.C_PickUpMail.data>();
+            Mail mail = conn.player == null ? null : OpenMails(conn.player).FirstOrDefault(m => m.sId == req.sid);
             if (mail != null)
             {
                 mail.pickedUp = true;
+                mail.pickUpTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                GiveReward(conn, mail.prizeId);
             }
-            conn.Reply(packet, "c2g.S_PickUpMail", new { success = mail != null, sId = sid });
+            conn.Reply(packet, new c2g.S_PickUpMail.data { success = mail != null, sId = req.sid, pickUpTime = mail == null ? 0 : mail.pickUpTime });
         }
 
         private void OnPickUpAllMail(Connection conn, NetworkPacket packet)
         {
-            List<long> sids = new List<long>();
+            c2g.S_PickUpAllMail.data reply = new c2g.S_PickUpAllMail.data();
             if (conn.player != null)
             {
-                foreach (Mail m in conn.player.mails.Where(m => !m.pickedUp))
+                foreach (Mail m in OpenMails(conn.player).ToList())
                 {
                     m.pickedUp = true;
-                    sids.Add(m.sId);
+                    m.pickUpTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                    GiveReward(conn, m.prizeId);
+                    reply.sIds.Add(m.sId);
                 }
             }
-            conn.Reply(packet, "c2g.S_PickUpAllMail", new { success = sids.Count > 0, sIds = sids });
+            reply.success = reply.sIds.Count > 0;
+            conn.Reply(packet, reply);
         }
+
+        // ---------------------------------------------------------------- chat
 
         private void OnQueryRemainWorldChatFreeTimes(Connection conn, NetworkPacket packet)
         {
-            conn.Reply(packet, "c2g.S_QueryRemainWorldChatFreeTimes", new { times = conn.player == null ? 0 : conn.player.worldChatFreeTimes });
+            if (conn.player != null)
+            {
+                ResetDaily(conn.player);
+            }
+            conn.Reply(packet, new c2g.S_QueryRemainWorldChatFreeTimes.data { times = conn.player == null ? 0 : conn.player.worldChatFreeTimes });
         }
 
         /// <summary>
-        /// A chat line: kept, answered, and passed (S_ChatNotify 2/22) to every player online for the
-        /// world channel, to sender and addressee for a private line, to the sender otherwise.
+        /// A chat line: kept, answered, and passed (S_ChatNotify 2/16) to every player online for the
+        /// world channel, to the guild's members online for the guild channel, to sender and
+        /// addressee for a private line.
         /// </summary>
         private void OnChat(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2g.C_Chat");
+            c2g.C_Chat.data req = packet.GetPacketData<c2g.C_Chat.data>();
             Player p = conn.player;
-            if (p == null)
+            int type = (int)req.chatType;
+            Player to = type == 4 ? Store.players.Values.FirstOrDefault(x => x.id == req.toCId) : null;
+            bool ok = p != null && !string.IsNullOrEmpty(req.content)
+                && (type == 2 || (type == 3 && p.guildSid != 0) || (type == 4 && to != null && !to.blacklist.Contains(p.id)));
+            if (!ok)
             {
-                conn.Reply(packet, "c2g.S_Chat", new { success = false });
+                conn.Reply(packet, new c2g.S_Chat.data { success = false });
                 return;
             }
+            ResetDaily(p);
+            Guild guild;
+            Store.guilds.TryGetValue(p.guildSid, out guild);
             Chat chat = new Chat
             {
-                chatType = Convert.ToInt32(req.chatType),
+                chatType = type,
                 senderId = p.id,
                 senderName = p.name,
+                senderIcon = p.iconId,
+                senderLevel = p.teamLevel,
+                senderVipLevel = p.vipLevel,
+                senderBorderId = p.borderId,
+                senderGuildName = guild == null ? string.Empty : guild.name,
+                senderServerId = p.serverId,
                 toCId = req.toCId,
+                guildSid = p.guildSid,
                 message = req.content,
                 sendTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             };
             Store.chats.Add(chat);
-            if (chat.chatType == 2 && p.worldChatFreeTimes > 0)
+            if (type == 2 && p.worldChatFreeTimes > 0)
             {
                 p.worldChatFreeTimes--;
             }
-            conn.Reply(packet, "c2g.S_Chat", new { success = true });
-            object info = new { chatInfo = ChatInfo(chat) };
+            conn.Reply(packet, new c2g.S_Chat.data { success = true });
+            c2g.S_ChatNotify.data notify = new c2g.S_ChatNotify.data { chatInfo = ChatInfo(chat) };
             foreach (Connection other in OnlineConnections())
             {
-                bool to = chat.chatType == 2 || other == conn || (chat.chatType == 4 && other.player.id == chat.toCId);
-                if (to)
+                bool send = type == 2 || other == conn
+                    || (type == 3 && other.player.guildSid == chat.guildSid)
+                    || (type == 4 && other.player.id == chat.toCId);
+                if (send && !other.player.blacklist.Contains(p.id))
                 {
-                    other.Send(0x02, 0x16, "c2g.S_ChatNotify", info);
+                    other.Send(0x02, 0x16, notify);
                 }
             }
         }
@@ -166,21 +472,228 @@ namespace GameServer
         private void OnLoadRecentChatRecords(Connection conn, NetworkPacket packet)
         {
             long id = conn.player == null ? -1 : conn.player.id;
-            conn.Reply(packet, "c2g.S_LoadRecentChatRecords", new
+            c2g.S_LoadRecentChatRecords.data reply = new c2g.S_LoadRecentChatRecords.data();
+            reply.chatInfoList.AddRange(Store.chats.Where(c => c.chatType == 4 && (c.senderId == id || c.toCId == id)).Select(ChatInfo));
+            conn.Reply(packet, reply);
+        }
+
+        private static core.ChatInfo.data ChatInfo(Chat c)
+        {
+            return new core.ChatInfo.data
             {
-                chatInfoList = Store.chats.Where(c => c.chatType == 4 && (c.senderId == id || c.toCId == id)).Select(ChatInfo).ToList(),
+                chatType = c.chatType,
+                message = c.message,
+                sendTime = c.sendTime,
+                senderName = c.senderName,
+                senderId = c.senderId,
+                senderIcon = c.senderIcon,
+                senderLevel = c.senderLevel,
+                senderVipLevel = c.senderVipLevel,
+                senderBorderId = c.senderBorderId,
+                senderGuildName = c.senderGuildName,
+                senderServerId = c.senderServerId,
+            };
+        }
+
+        // ---------------------------------------------------------------- tasks
+
+        /// <summary> The RefTask rows open at the player's team level, with the player's counts. </summary>
+        private void OnLoadTaskList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_LoadTaskList.data reply = new c2g.S_LoadTaskList.data();
+            Player p = conn.player;
+            if (p != null)
+            {
+                foreach (Dictionary<string, string> row in Tables.Rows("RefTask"))
+                {
+                    int id = Tables.Int(row, "ID", 0);
+                    if (Tables.Int(row, "OpenLevel", 1) > p.teamLevel)
+                    {
+                        continue;
+                    }
+                    int count;
+                    p.taskCount.TryGetValue(id, out count);
+                    reply.taskList.Add(new core.TaskInfo.data { taskId = id, completeCount = count, isPickUp = p.taskPickedUp.Contains(id) });
+                }
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> A task's prize (its RefTask PrizeID in RefReward), once, when its Count is reached. </summary>
+        private void OnPickUpTaskPrize(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_PickUpTaskPrize.data req = packet.GetPacketData<c2g.C_PickUpTaskPrize.data>();
+            Player p = conn.player;
+            Dictionary<string, string> row = Tables.Row("RefTask", "ID", req.taskId.ToString());
+            int count = 0;
+            if (p != null)
+            {
+                p.taskCount.TryGetValue(req.taskId, out count);
+            }
+            bool ok = p != null && row != null && !p.taskPickedUp.Contains(req.taskId) && count >= Tables.Int(row, "Count", 1);
+            if (ok)
+            {
+                p.taskPickedUp.Add(req.taskId);
+                GiveReward(conn, Tables.Int(row, "PrizeID", 0));
+            }
+            conn.Reply(packet, new c2g.S_PickUpTaskPrize.data { success = ok, taskId = req.taskId });
+        }
+
+        // ---------------------------------------------------------------- arenas
+
+        /// <summary> A player's arena standing: the rank among this server's players by arena score. </summary>
+        private void OnQueryPlayerArenaInfo(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_QueryPlayerArenaInfo.data req = packet.GetPacketData<c2g.C_QueryPlayerArenaInfo.data>();
+            long cid = req.cid != 0 ? req.cid : (conn.player == null ? 0 : conn.player.id);
+            Player target;
+            if (!Store.players.TryGetValue(cid, out target))
+            {
+                conn.Reply(packet, new c2g.S_QueryPlayerArenaInfo.data { cId = cid });
+                return;
+            }
+            ResetDaily(target);
+            List<Player> ranked = Store.players.Values.Where(x => x.serverId == target.serverId).OrderByDescending(x => x.arenaScore).ThenBy(x => x.id).ToList();
+            int fights;
+            target.daily.TryGetValue(2000, out fights);
+            conn.Reply(packet, new c2g.S_QueryPlayerArenaInfo.data
+            {
+                cId = cid,
+                score = target.arenaScore,
+                ranking = ranked.IndexOf(target) + 1,
+                todayFightCount = fights,
             });
         }
 
-        private static object ChatInfo(Chat c)
+        /// <summary>
+        /// The glory arena runs in weeks from Monday: sign-up (rank registration) Monday and Tuesday,
+        /// fights until Saturday, final on Sunday. switchtime: seconds to the next stage.
+        /// </summary>
+        private void OnGetGloryArenaInfo(Connection conn, NetworkPacket packet)
         {
-            return new { chatType = c.chatType, message = c.message, sendTime = c.sendTime, senderName = c.senderName };
+            DateTime now = DateTime.Now;
+            int day = ((int)now.DayOfWeek + 6) % 7; // Monday 0
+            core.ProtoEnum.GloryArenaStatus status;
+            int stageEndDay;
+            if (day < 2)
+            {
+                status = core.ProtoEnum.GloryArenaStatus.REGISTER_RANK;
+                stageEndDay = 2;
+            }
+            else if (day < 6)
+            {
+                status = core.ProtoEnum.GloryArenaStatus.GloryArenaFighting;
+                stageEndDay = 6;
+            }
+            else
+            {
+                status = core.ProtoEnum.GloryArenaStatus.GloryArenaFighting_Final;
+                stageEndDay = 7;
+            }
+            DateTime stageEnd = now.Date.AddDays(stageEndDay - day);
+            DateTime investEnd = now.Date.AddDays(6 - day);
+            conn.Reply(packet, new c2g.S_GetGloryArenaInfo.data
+            {
+                status = status,
+                switchtime = (int)(stageEnd - now).TotalSeconds,
+                investtime = Math.Max(0, (int)(investEnd - now).TotalSeconds),
+            });
         }
 
-        private void OnQueryPlayerArenaInfo(Connection conn, NetworkPacket packet)
+        /// <summary>
+        /// The ladder arena: seasons of settings.ladderSeasonDays follow each other from the server's
+        /// opening (state 1: open); the player's score and rank among this server's players.
+        /// </summary>
+        private void OnLadderArenaQueryInfo(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2g.C_QueryPlayerArenaInfo");
-            conn.Reply(packet, "c2g.S_QueryPlayerArenaInfo", new { cId = (long)req.cid });
+            Player p = conn.player;
+            long length = Math.Max(1, settings.ladderSeasonDays) * 86400L;
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            int season = (int)((now - Program.OpenTime) / length) + 1;
+            long begin = Program.OpenTime + (season - 1) * length;
+            c2g.S_LadderArena_Info.data reply = new c2g.S_LadderArena_Info.data
+            {
+                season = new core.LadderSeasonInfo.data { season = season, state = 1, beginTime = begin, endTime = begin + length },
+            };
+            if (p != null)
+            {
+                List<Player> ranked = Store.players.Values.Where(x => x.serverId == p.serverId).OrderByDescending(x => x.ladderScore).ThenBy(x => x.id).ToList();
+                Guild guild;
+                Store.guilds.TryGetValue(p.guildSid, out guild);
+                reply.ladderInfo = new core.LadderPlayerInfo.data
+                {
+                    cid = p.id,
+                    serverId = p.serverId,
+                    name = p.name,
+                    guildName = guild == null ? string.Empty : guild.name,
+                    icon = p.iconId,
+                    borderId = p.borderId,
+                    teamLevel = p.teamLevel,
+                    vipLevel = p.vipLevel,
+                    ranking = ranked.IndexOf(p) + 1,
+                    score = p.ladderScore,
+                };
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private void OnQueryDBConstGame(Connection conn, NetworkPacket packet)
+        {
+            // This server sets no server-side constants: the client's version is confirmed, no values.
+            c2g.C_QueryDBConstGame.data req = packet.GetPacketData<c2g.C_QueryDBConstGame.data>();
+            conn.Reply(packet, new c2g.S_QueryDBConstGame.data { version = req.version });
+        }
+
+        // ---------------------------------------------------------------- crystal shop
+
+        /// <summary> The crystal goods of the settings, with how often the player has been paid for each. </summary>
+        private void OnCrystalGoodsList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_CrystalGoodsList.data reply = new c2g.S_CrystalGoodsList.data { serverTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+            int sort = 0;
+            foreach (CrystalGoods g in settings.crystalGoods)
+            {
+                reply.list.Add(new core.CrystalGoodsInfo.data
+                {
+                    goodsId = g.goodsId,
+                    title = g.title,
+                    amount = g.amount,
+                    price = g.price,
+                    buyedCount = conn.player == null ? 0 : conn.player.orders.Count(o => o.paid && o.goodsId == g.goodsId),
+                    eventRemainTime = -1,
+                    sortId = ++sort,
+                });
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A purchase request opens an unpaid order and answers (9/0x72) with its id, so the client
+        /// hands the payment to the platform. Crystal is only granted on a confirmed payment, which
+        /// this server cannot verify: nothing is granted here.
+        /// </summary>
+        private void OnRequestBuyCrystal(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RequestBuyCrystal.data req = packet.GetPacketData<c2g.C_RequestBuyCrystal.data>();
+            if (conn.player == null || !settings.crystalGoods.Any(g => g.goodsId == req.goodsId))
+            {
+                conn.Reply(packet, new c2g.S_RequestBuyCrystal.data { res = 0, goodsId = req.goodsId });
+                return;
+            }
+            Order order = Store.AddOrder(conn.player, req.goodsId);
+            Console.WriteLine("  order " + order.orderId + " for goods " + req.goodsId + " opened (unpaid)");
+            conn.Reply(packet, new c2g.S_RequestBuyCrystal.data { res = 1, goodsId = req.goodsId, orderId = order.orderId });
+        }
+
+        /// <summary>
+        /// The client's report of a store payment. No store can confirm it to this server, so the
+        /// order stays unpaid and the answer is a failure (res 0); no crystal is granted.
+        /// </summary>
+        private void OnNotifyBuyCrystal(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_NotifyBuyCrystal.data req = packet.GetPacketData<c2g.C_NotifyBuyCrystal.data>();
+            Console.WriteLine("  payment report for order " + req.orderID + " not confirmed by any store: unpaid");
+            conn.Reply(packet, new c2g.S_NotifyBuyCrystal.data { res = 0 });
         }
 
         private List<Connection> OnlineConnections()

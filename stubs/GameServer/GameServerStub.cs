@@ -12,72 +12,73 @@ namespace GameServer
     public partial class GameServerStub : Listener
     {
         private readonly Settings settings;
-        private readonly long openServer = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
         public GameServerStub(Settings _settings) : base("game", "C")
         {
             settings = _settings;
-            On(0x14, 0x01, "GetDynamicKey", OnGetDynamicKey);
-            On(0x14, 0x02, "SendAppSign", OnSendAppSign);
+            On("GetDynamicKey", OnGetDynamicKey);
+            On("SendAppSign", OnSendAppSign);
             On("EnterGame", OnEnterGame);
-            On(0x01, 0x02, "ServerVersion", OnServerVersion);
-            On(0x02, 0x01, "RequireRoleList", OnRequireRoleList);
+            On("ServerVersion", OnServerVersion);
+            On("RequireRoleList", OnRequireRoleList);
             On("CreateNickName", OnCreateNickName);
-            On(0x02, 0x19, "LoadClientGuide", OnLoadClientGuide);
-            On(0x02, 0x1a, "SaveClientGuide", OnSaveClientGuide);
-            On(0x01, 0x06, "SendLoginMessage", OnSendLoginMessage);
-            On(0xff, 0xfe, "HeartBeat", OnHeartBeat);
+            On("LoadClientGuide", OnLoadClientGuide);
+            On("SaveClientGuide", OnSaveClientGuide);
+            On("SendLoginMessage", OnSendLoginMessage);
+            On("HeartBeat", OnHeartBeat);
             On("Logout", OnLogout);
             RegisterFeatures();
+            RegisterSocial();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
         {
             // No app signature or cheat check: the client enters the game straight away.
-            conn.Reply(packet, "c2g.S_GetDynamicKey", new { needSign = false, needCheatCheck = false, dynamicKey = string.Empty, dynamicCheckKey = string.Empty });
+            conn.Reply(packet, new c2g.S_GetDynamicKey.data { needSign = false, needCheatCheck = false, dynamicKey = string.Empty, dynamicCheckKey = string.Empty });
         }
 
         private void OnSendAppSign(Connection conn, NetworkPacket packet)
         {
-            conn.Reply(packet, "c2g.S_SendAppSign", new { success = true });
+            // Only sent when a signature was asked for, which this server never does.
+            c2g.C_SendAppSign.data req = packet.GetPacketData<c2g.C_SendAppSign.data>();
+            conn.Reply(packet, new c2g.S_SendAppSign.data { success = conn.account != null && conn.account.uid == req.uid });
         }
 
         private void OnEnterGame(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2g.C_EnterGame");
-            long uid = Msg.Get<long>(req, "uid", 0L);
-            string sessionCode = Msg.Get<string>(req, "sessionCode", string.Empty);
+            c2g.C_EnterGame.data req = packet.GetPacketData<c2g.C_EnterGame.data>();
             Account account;
-            if (!Store.accountsByUid.TryGetValue(uid, out account) || string.IsNullOrEmpty(sessionCode) || account.sessionCode != sessionCode)
+            if (!Store.accountsByUid.TryGetValue(req.uid, out account) || string.IsNullOrEmpty(req.sessionCode) || account.sessionCode != req.sessionCode
+                || (req.selectServer != 0 && req.selectServer != settings.serverId))
             {
-                // Not the session the center handed out: the client logs in again.
-                conn.Reply(packet, "c2g.S_EnterGame", new { result = "LR_ReAuth" });
+                // Not the session the center handed out (or another server's): the client logs in again.
+                conn.Reply(packet, new c2g.S_EnterGame.data { result = core.ProtoEnum.LoginResult.LR_ReAuth });
                 return;
             }
             foreach (Connection other in OnlineConnections().Where(c => c != conn && c.account == account))
             {
                 // The same account entered again elsewhere: the older client is told and let go.
-                other.Send(0x01, 0x51, "c2g.S_Kickout", new { ko = "DuplicatedLogin" });
+                other.Send(0x01, 0x51, new c2g.S_Kickout.data { ko = core.ProtoEnum.KickOutType.DuplicatedLogin });
                 Closed(other);
                 other.player = null;
                 other.account = null;
             }
             conn.account = account;
-            Console.WriteLine("  enter uid " + uid + " server " + settings.serverId);
-            conn.Reply(packet, "c2g.S_EnterGame", new { result = "LR_Success" });
+            Console.WriteLine("  enter uid " + req.uid + " server " + settings.serverId);
+            conn.Reply(packet, new c2g.S_EnterGame.data { result = core.ProtoEnum.LoginResult.LR_Success });
         }
 
         private void OnServerVersion(Connection conn, NetworkPacket packet)
         {
             TimeZoneInfo zone = TimeZoneInfo.Local;
             DateTime now = DateTime.Now;
-            conn.Reply(packet, "c2g.S_ServerVersion", new
+            conn.Reply(packet, new c2g.S_ServerVersion.data
             {
                 rev = 1,
                 time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
                 dstOffset = zone.IsDaylightSavingTime(now) ? (int)(zone.GetUtcOffset(now) - zone.BaseUtcOffset).TotalMilliseconds : 0,
                 timezoneRawOffset = (int)zone.BaseUtcOffset.TotalMilliseconds,
-                openServer = openServer,
+                openServer = Program.OpenTime,
             });
         }
 
@@ -85,20 +86,24 @@ namespace GameServer
         {
             if (conn.account == null)
             {
-                conn.Reply(packet, "c2g.S_RoleList", new { success = false });
+                conn.Reply(packet, new c2g.S_RoleList.data { success = false });
                 return;
             }
-            Player p = Store.FindPlayer(conn.account.uid, settings.serverId);
-            SendRoleList(conn, p);
+            SendRoleList(conn, Store.FindPlayer(conn.account.uid, settings.serverId));
         }
 
-        /// <summary> The role list (2/1): the client copies the role into its player info and enters the city. </summary>
+        /// <summary>
+        /// The role list (2/1): with a role, the client copies it into its player info and enters the
+        /// city; with none, it opens role creation. The cheer slots open to the role follow it (0x45/0).
+        /// </summary>
         private void SendRoleList(Connection conn, Player p)
         {
+            c2g.S_RoleList.data reply = new c2g.S_RoleList.data { success = true };
             if (p != null)
             {
                 conn.player = p;
                 p.online = true;
+                p.lastLogin = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 lock (online)
                 {
                     if (!online.Contains(conn))
@@ -106,13 +111,18 @@ namespace GameServer
                         online.Add(conn);
                     }
                 }
+                reply.roles.Add(RoleInfo(p));
             }
-            conn.Send(0x02, 0x01, "c2g.S_RoleList", new { success = true, roles = p == null ? new object[0] : new object[] { RoleInfo(p) } });
+            conn.Send(0x02, 0x01, reply);
+            if (p != null)
+            {
+                conn.Send(0x45, 0x00, CheerUnlockList(p));
+            }
         }
 
-        private static object RoleInfo(Player p)
+        private static core.RoleInfo.data RoleInfo(Player p)
         {
-            return new
+            return new core.RoleInfo.data
             {
                 id = p.id,
                 name = p.name,
@@ -123,66 +133,68 @@ namespace GameServer
                 money = p.money,
                 crystal = p.crystal,
                 activity = p.activity,
+                soulStone = p.soulStone,
+                skillPoint = p.skillPoint,
+                friendPoint = p.friendPoint,
                 initCardSid = p.initCardSid,
                 vipLevel = p.vipLevel,
+                guardian = p.guardian,
             };
         }
 
         private void OnCreateNickName(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2g.C_CreateNickName");
+            c2g.C_CreateNickName.data req = packet.GetPacketData<c2g.C_CreateNickName.data>();
             if (conn.account == null)
             {
                 return;
             }
-            // The request carries the typed name and the chosen starting character (CreateRoleWindow).
-            string name = (FirstField<string>(req, string.Empty) ?? string.Empty).Trim();
-            if (Store.FindPlayer(conn.account.uid, settings.serverId) != null)
+            Player existing = Store.FindPlayer(conn.account.uid, settings.serverId);
+            if (existing != null)
             {
-                SendRoleList(conn, Store.FindPlayer(conn.account.uid, settings.serverId));
+                // One role a server: the one there is.
+                SendRoleList(conn, existing);
                 return;
             }
+            // The request carries the typed name and the chosen starting character (a RefCard id).
+            string name = (req.name ?? string.Empty).Trim();
             if (name.Length == 0 || Store.NameTaken(name))
             {
                 // "Existed": the client's code for a name that is already taken.
-                conn.Send(0x01, 0x04, "c2g.S_SystemMessage", new { key = "Existed" });
+                conn.Send(0x01, 0x04, new c2g.S_SystemMessage.data { key = "Existed" });
                 return;
             }
-            Player p = Store.AddPlayer(conn.account.uid, settings.serverId, name, settings);
-            // The chosen starting character (a RefCard id, sent as iconId) is the role's icon and
-            // its first card, which leads the normal team.
-            int cardId = FirstField<int>(req, 0);
-            if (cardId > 0)
+            Dictionary<string, string> cardRow = Tables.Row("RefCard", "ID", req.iconId.ToString());
+            if (cardRow == null)
             {
+                // Not a starting character of this build's tables: the first card of RefCard.
+                cardRow = Tables.Rows("RefCard").FirstOrDefault();
+            }
+            Player p = Store.AddPlayer(conn.account.uid, settings.serverId, name, settings);
+            if (cardRow != null)
+            {
+                int cardId = Tables.Int(cardRow, "ID", 0);
                 p.iconId = cardId;
                 Card card = Store.AddCard(p, cardId);
                 p.initCardSid = card.sid;
-                p.teams[0] = new List<long> { card.sid };
+                Team normal = new Team();
+                normal.battle.Add(card.sid);
+                p.teams[0] = normal;
             }
-            Console.WriteLine("  created role " + p.id + " " + name);
-            SendRoleList(conn, p);
-        }
-
-        /// <summary> The first field of the given type in a request, whatever the message helpers named it. </summary>
-        private static T FirstField<T>(object req, T fallback)
-        {
-            if (req != null)
+            // The welcome mail of RefMail (its first row).
+            Dictionary<string, string> mailRow = Tables.Rows("RefMail").FirstOrDefault();
+            if (mailRow != null)
             {
-                foreach (System.Reflection.PropertyInfo prop in req.GetType().GetProperties())
-                {
-                    if (prop.PropertyType == typeof(T))
-                    {
-                        return (T)prop.GetValue(req);
-                    }
-                }
+                Store.AddMail(p, Tables.Int(mailRow, "ID", 0));
             }
-            return fallback;
+            Console.WriteLine("  created role " + p.id + " " + name + " with card " + p.iconId);
+            SendRoleList(conn, p);
         }
 
         private void OnLoadClientGuide(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
-            conn.Reply(packet, "c2g.S_LoadClientGuide", new
+            conn.Reply(packet, new c2g.S_LoadClientGuide.data
             {
                 groupId = p == null ? 0 : p.guideGroup,
                 triggerList = p == null ? string.Empty : p.guideTriggers,
@@ -192,25 +204,31 @@ namespace GameServer
 
         private void OnSaveClientGuide(Connection conn, NetworkPacket packet)
         {
-            dynamic req = Msg.Read(packet, "c2g.C_SaveClientGuide");
+            c2g.C_SaveClientGuide.data req = packet.GetPacketData<c2g.C_SaveClientGuide.data>();
             if (conn.player != null)
             {
                 conn.player.guideGroup = req.group;
-                conn.player.guideFinished = req.finishList;
-                conn.player.guideTriggers = req.triggerList;
+                conn.player.guideFinished = req.finishList ?? string.Empty;
+                conn.player.guideTriggers = req.triggerList ?? string.Empty;
             }
-            conn.Reply(packet, "c2g.C_SaveClientGuide", null);
+            conn.Reply(packet, new c2g.C_SaveClientGuide.data());
         }
 
         private void OnSendLoginMessage(Connection conn, NetworkPacket packet)
         {
-            // No after-login notices on this server.
-            conn.Reply(packet, "c2g.S_SendLoginMessage", new { messages = new string[0] });
+            // The after-login notice is the shipped announcement (Data/announcement.txt), if any.
+            c2g.S_SendLoginMessage.data reply = new c2g.S_SendLoginMessage.data();
+            string notice = Tables.Text("announcement");
+            if (notice.Length != 0)
+            {
+                reply.messages.Add(notice);
+            }
+            conn.Reply(packet, reply);
         }
 
         private void OnHeartBeat(Connection conn, NetworkPacket packet)
         {
-            conn.Reply(packet, "c2g.C_HeartBeat", null);
+            conn.Reply(packet, new c2g.C_HeartBeat.data());
         }
 
         private void OnLogout(Connection conn, NetworkPacket packet)

@@ -47,16 +47,16 @@ namespace GameServer
             }
         }
 
-        /// <summary> Sends a message built by name (see Msg.Make) under the given id. </summary>
-        public void Send(int main, int sub, string message, object fields)
+        /// <summary> Sends a message (the nested `data` object of one of the client's message classes) under the given id. </summary>
+        public void Send(int main, int sub, object body)
         {
-            Send(Msg.Packet(main, sub, message, fields));
+            Send(NetworkPacket.Create((ushort)main, (ushort)sub, body));
         }
 
         /// <summary> Answers a request under the request's own id. </summary>
-        public void Reply(NetworkPacket request, string message, object fields)
+        public void Reply(NetworkPacket request, object body)
         {
-            Send(request.mainType, request.subType, message, fields);
+            Send(request.mainType, request.subType, body);
         }
     }
 

@@ -7,6 +7,9 @@ namespace GameServer
 {
     public static class Program
     {
+        /// <summary> When this server opened (unix seconds): the server list's open time, seasons count from it. </summary>
+        public static readonly long OpenTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
         public static void Main(string[] args)
         {
             Settings settings = Settings.Load(args);

@@ -7,6 +7,14 @@ using System.Text.Json;
 
 namespace GameServer
 {
+    public class CrystalGoods
+    {
+        public int goodsId;
+        public int amount;
+        public int price;
+        public string title;
+    }
+
     public class Settings
     {
         public string host = "127.0.0.1";
@@ -14,6 +22,14 @@ namespace GameServer
         public int gamePort = 9001;
         public int serverId = 1;
         public string serverName = "Local";
+        /// <summary> Players online at which the server list shows the server busy (half: fine). </summary>
+        public int serverCapacity = 1000;
+        /// <summary> Length of a ladder arena season in days; seasons follow each other from the server's opening. </summary>
+        public int ladderSeasonDays = 14;
+        /// <summary> Energy of the maze (search level) a player starts each day with. </summary>
+        public int mazeEnergy = 10;
+        /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
+        public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
         public string clientVersion = string.Empty;
         /// <summary> The salt the client's Account_MJ mixes into the login authcode. </summary>
@@ -64,6 +80,21 @@ namespace GameServer
                     case "clientVersion": s.clientVersion = kv.Value.GetString(); break;
                     case "loginSalt": s.loginSalt = kv.Value.GetString(); break;
                     case "resources": s.resources = kv.Value.GetString(); break;
+                    case "serverCapacity": s.serverCapacity = Int(kv.Value); break;
+                    case "ladderSeasonDays": s.ladderSeasonDays = Int(kv.Value); break;
+                    case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
+                    case "crystalGoods":
+                        foreach (JsonElement g in kv.Value.EnumerateArray())
+                        {
+                            s.crystalGoods.Add(new CrystalGoods
+                            {
+                                goodsId = Int(g.GetProperty("goodsId")),
+                                amount = Int(g.GetProperty("amount")),
+                                price = Int(g.GetProperty("price")),
+                                title = g.GetProperty("title").GetString(),
+                            });
+                        }
+                        break;
                     case "newPlayer":
                         foreach (JsonProperty p in kv.Value.EnumerateObject())
                         {

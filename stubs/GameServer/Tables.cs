@@ -39,25 +39,8 @@ namespace GameServer
         /// <summary> The row of table `name` whose column `key` equals `value`; null if none (or no table). </summary>
         public static Dictionary<string, string> Row(string name, string key, string value)
         {
-            string file = Path.Combine(Root, "Data", name + ".txt");
-            if (Root.Length == 0 || !File.Exists(file))
+            foreach (Dictionary<string, string> row in Rows(name))
             {
-                return null;
-            }
-            string[] lines = File.ReadAllLines(file);
-            if (lines.Length == 0)
-            {
-                return null;
-            }
-            string[] columns = lines[0].Split('\t');
-            for (int i = 1; i < lines.Length; i++)
-            {
-                string[] cells = lines[i].Split('\t');
-                Dictionary<string, string> row = new Dictionary<string, string>();
-                for (int c = 0; c < columns.Length; c++)
-                {
-                    row[columns[c].Trim()] = c < cells.Length ? cells[c].Trim() : string.Empty;
-                }
                 string cell;
                 if (row.TryGetValue(key, out cell) && cell == value)
                 {
@@ -65,6 +48,38 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary> All rows of table `name` in file order (none if it is not shipped). </summary>
+        public static List<Dictionary<string, string>> Rows(string name)
+        {
+            List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
+            string file = Path.Combine(Root, "Data", name + ".txt");
+            if (Root.Length == 0 || !File.Exists(file))
+            {
+                return rows;
+            }
+            string[] lines = File.ReadAllLines(file);
+            if (lines.Length == 0)
+            {
+                return rows;
+            }
+            string[] columns = lines[0].Split('\t');
+            for (int i = 1; i < lines.Length; i++)
+            {
+                if (lines[i].Trim().Length == 0)
+                {
+                    continue;
+                }
+                string[] cells = lines[i].Split('\t');
+                Dictionary<string, string> row = new Dictionary<string, string>();
+                for (int c = 0; c < columns.Length; c++)
+                {
+                    row[columns[c].Trim()] = c < cells.Length ? cells[c].Trim() : string.Empty;
+                }
+                rows.Add(row);
+            }
+            return rows;
         }
 
         /// <summary> An integer cell of a row (the first number of a list such as "1,5"); fallback if missing. </summary>

@@ -49,8 +49,26 @@ namespace CrystalNetClient
             }
         }
 
+        /// <summary>
+        /// The server address the platform SDK gives on an IPv6-only network (its config key
+        /// OP_SET_IPV6_ADDRESS); while set, connections dial it in place of the host name.
+        /// </summary>
+        public static string ipv6Address = string.Empty;
+
+        /// <summary>
+        /// Called with the address the platform SDK resolved for the servers on an IPv6-only network.
+        /// </summary>
+        public static void GetIPv6CallBack(string _address)
+        {
+            ipv6Address = _address ?? string.Empty;
+        }
+
         public void Connect(string host, int port)
         {
+            if (!string.IsNullOrEmpty(ipv6Address))
+            {
+                host = ipv6Address;
+            }
             closed = false;
             thread = new Thread(() => Run(host, port));
             thread.IsBackground = true;

@@ -92,9 +92,9 @@ namespace core
                 get { return _recentDonate; }
                 set { _recentDonate = value; }
             }
-            private long _leftDonate = 0;
+            private int _leftDonate = 0;
             [global::ProtoBuf.ProtoMember(13, IsRequired = false, Name=@"leftDonate", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-            public long leftDonate
+            public int leftDonate
             {
                 get { return _leftDonate; }
                 set { _leftDonate = value; }

@@ -8,16 +8,16 @@ namespace core
         [global::System.Serializable, global::ProtoBuf.ProtoContract(Name = @"data")]
         public class data : global::ProtoBuf.IExtensible
         {
-            private long _beginTime = 0;
+            private int _beginTime = 0;
             [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"beginTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-            public long beginTime
+            public int beginTime
             {
                 get { return _beginTime; }
                 set { _beginTime = value; }
             }
-            private long _endTime = 0;
+            private int _endTime = 0;
             [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"endTime", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-            public long endTime
+            public int endTime
             {
                 get { return _endTime; }
                 set { _endTime = value; }
@@ -28,6 +28,13 @@ namespace core
             {
                 get { return _multipleCard; }
                 set { _multipleCard = value; }
+            }
+            private string _title = "";
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"title", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public string title
+            {
+                get { return _title; }
+                set { _title = value; }
             }
 
             private global::ProtoBuf.IExtension extensionObject;

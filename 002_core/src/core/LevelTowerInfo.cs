@@ -36,6 +36,19 @@ namespace core
                 get { return _usedRevive; }
                 set { _usedRevive = value; }
             }
+            private readonly global::System.Collections.Generic.List<core.EndlessCardInfo.data> _card = new global::System.Collections.Generic.List<core.EndlessCardInfo.data>();
+            [global::ProtoBuf.ProtoMember(5, Name=@"card", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            public global::System.Collections.Generic.List<core.EndlessCardInfo.data> card
+            {
+                get { return _card; }
+            }
+            private int _nextBossHp = 0;
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"nextBossHp", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            public int nextBossHp
+            {
+                get { return _nextBossHp; }
+                set { _nextBossHp = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

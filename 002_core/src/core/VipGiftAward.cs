@@ -46,6 +46,14 @@ namespace core
                 get { return _rebatePrice; }
                 set { _rebatePrice = value; }
             }
+            private int _rewardID = default(int);
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"rewardID", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int rewardID
+            {
+                get { return _rewardID; }
+                set { _rewardID = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

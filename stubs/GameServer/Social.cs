@@ -1,0 +1,309 @@
+// Stand-in for the game server: friends (main 0x44) and guilds (main 0x10), kept between the
+// players of this server in memory.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CrystalNetClient;
+
+namespace GameServer
+{
+    public partial class GameServerStub
+    {
+        private void RegisterSocial()
+        {
+            On("FriendList", OnFriendList);
+            On("FriendRequestList", OnFriendRequestList);
+            On("RequireRecommendedList", OnRequireRecommendedList);
+            On("RequestAddFriend", OnRequestAddFriend);
+            On("ResponseAddFriend", OnResponseAddFriend);
+            On("DelFriend", OnDelFriend);
+            On("DelFriendRequest", OnDelFriendRequest);
+            On("GetGuildInfo", OnGetGuildInfo);
+            On("GetGuildListShortInfo", OnGetGuildListShortInfo);
+            On("CreateGuild", OnCreateGuild);
+            On("RequestJoinGuild", OnRequestJoinGuild);
+        }
+
+        // ---------------------------------------------------------------- friends
+
+        private static core.FriendInfo.data FriendInfo(Player p)
+        {
+            return new core.FriendInfo.data { cid = p.id, name = p.name, teamLevel = p.teamLevel, addTime = (int)p.createTime };
+        }
+
+        private static IEnumerable<Player> Players(IEnumerable<long> ids)
+        {
+            foreach (long id in ids)
+            {
+                Player p;
+                if (Store.players.TryGetValue(id, out p))
+                {
+                    yield return p;
+                }
+            }
+        }
+
+        private Connection ConnectionOf(long playerId)
+        {
+            return OnlineConnections().FirstOrDefault(c => c.player.id == playerId);
+        }
+
+        private void OnFriendList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_FriendList.data reply = new c2g.S_FriendList.data();
+            if (conn.player != null)
+            {
+                reply.friendList.AddRange(Players(conn.player.friends).Select(FriendInfo));
+                reply.blackList.AddRange(Players(conn.player.blacklist).Select(FriendInfo));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private void OnFriendRequestList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_FriendRequestList.data reply = new c2g.S_FriendRequestList.data();
+            if (conn.player != null)
+            {
+                reply.reqList.AddRange(Players(conn.player.friendRequests).Select(FriendInfo));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> Up to ten other players of this server, nearest in team level first, who are not yet friends. </summary>
+        private void OnRequireRecommendedList(Connection conn, NetworkPacket packet)
+        {
+            Player me = conn.player;
+            c2g.S_RefreshRecommendedFriends.data reply = new c2g.S_RefreshRecommendedFriends.data();
+            if (me != null)
+            {
+                reply.recommendedList.AddRange(Store.players.Values
+                    .Where(x => x.id != me.id && x.serverId == me.serverId && !me.friends.Contains(x.id) && !me.blacklist.Contains(x.id))
+                    .OrderBy(x => Math.Abs(x.teamLevel - me.teamLevel)).ThenByDescending(x => x.online)
+                    .Take(10).Select(FriendInfo));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> A friend request by name: the addressee gets it (44/09) now or in the request list. </summary>
+        private void OnRequestAddFriend(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RequestAddFriend.data req = packet.GetPacketData<c2g.C_RequestAddFriend.data>();
+            Player me = conn.player;
+            Player to = Store.FindPlayerByName((req.name ?? string.Empty).Trim());
+            if (me == null || to == null || to == me || me.friends.Contains(to.id) || to.blacklist.Contains(me.id))
+            {
+                // Nobody of that name (or already a friend): the client's message for it.
+                conn.Send(0x01, 0x04, new c2g.S_SystemMessage.data { key = to == null ? "NoSuchUser" : "Existed" });
+                return;
+            }
+            if (!to.friendRequests.Contains(me.id))
+            {
+                to.friendRequests.Add(me.id);
+                Connection other = ConnectionOf(to.id);
+                if (other != null)
+                {
+                    other.Send(0x44, 0x09, new c2g.S_AddFriendRequstInfo.data { info = FriendInfo(me) });
+                }
+            }
+            conn.Reply(packet, new c2g.S_RequestAddFriend.data { name = to.name });
+        }
+
+        /// <summary> An answer to a friend request (result 1: accepted): both become friends (44/08) and the request goes (44/0c). </summary>
+        private void OnResponseAddFriend(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_ResponseAddFriend.data req = packet.GetPacketData<c2g.C_ResponseAddFriend.data>();
+            Player me = conn.player;
+            Player from;
+            if (me == null || !me.friendRequests.Contains(req.cid) || !Store.players.TryGetValue(req.cid, out from))
+            {
+                return;
+            }
+            me.friendRequests.Remove(req.cid);
+            conn.Send(0x44, 0x0c, new c2g.S_DelFriendRequestInfo.data { cid = req.cid });
+            if (req.result == 1)
+            {
+                if (!me.friends.Contains(from.id))
+                {
+                    me.friends.Add(from.id);
+                }
+                if (!from.friends.Contains(me.id))
+                {
+                    from.friends.Add(me.id);
+                }
+                conn.Send(0x44, 0x08, new c2g.S_AddFriendInfo.data { info = FriendInfo(from) });
+                Connection other = ConnectionOf(from.id);
+                if (other != null)
+                {
+                    other.Send(0x44, 0x08, new c2g.S_AddFriendInfo.data { info = FriendInfo(me) });
+                }
+            }
+        }
+
+        private void OnDelFriend(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_DelFriend.data req = packet.GetPacketData<c2g.C_DelFriend.data>();
+            Player me = conn.player;
+            Player other;
+            if (me == null || !me.friends.Remove(req.cid))
+            {
+                return;
+            }
+            conn.Send(0x44, 0x0b, new c2g.S_DelFriendInfo.data { cid = req.cid });
+            if (Store.players.TryGetValue(req.cid, out other) && other.friends.Remove(me.id))
+            {
+                Connection c = ConnectionOf(other.id);
+                if (c != null)
+                {
+                    c.Send(0x44, 0x0b, new c2g.S_DelFriendInfo.data { cid = me.id });
+                }
+            }
+        }
+
+        private void OnDelFriendRequest(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_DelFriendRequest.data req = packet.GetPacketData<c2g.C_DelFriendRequest.data>();
+            if (conn.player != null && conn.player.friendRequests.Remove(req.cid))
+            {
+                conn.Send(0x44, 0x0c, new c2g.S_DelFriendRequestInfo.data { cid = req.cid });
+            }
+        }
+
+        // ---------------------------------------------------------------- guilds
+
+        /// <summary> Guild levels of RefGuildLevel (1..5 shipped): the highest whose upgrade value the donations reach. </summary>
+        private static int GuildLevel(Guild g)
+        {
+            int level = 1;
+            long need = 0;
+            foreach (Dictionary<string, string> row in Tables.Rows("RefGuildLevel").OrderBy(r => Tables.Int(r, "Level", 0)))
+            {
+                if (g.donate >= need)
+                {
+                    level = Tables.Int(row, "Level", level);
+                }
+                int up = Tables.Int(row, "UpgradeValue", 0);
+                if (up == 0)
+                {
+                    break;
+                }
+                need = up;
+            }
+            return level;
+        }
+
+        private static string MasterName(Guild g)
+        {
+            Player master;
+            return Store.players.TryGetValue(g.masterId, out master) ? master.name : string.Empty;
+        }
+
+        /// <summary> The player's guild (16/19); a guild sid of 0 tells the client it has none. </summary>
+        private void OnGetGuildInfo(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            Guild g;
+            if (p == null || !Store.guilds.TryGetValue(p.guildSid, out g))
+            {
+                conn.Reply(packet, new c2g.S_GetGuildInfo.data { guild = new core.GuildInfo.data { sid = 0 } });
+                return;
+            }
+            List<Guild> ranked = Store.guilds.Values.OrderByDescending(x => x.donate).ThenBy(x => x.sid).ToList();
+            int job;
+            g.members.TryGetValue(p.id, out job);
+            int joined;
+            g.joinTime.TryGetValue(p.id, out joined);
+            conn.Reply(packet, new c2g.S_GetGuildInfo.data
+            {
+                guild = new core.GuildInfo.data
+                {
+                    sid = g.sid,
+                    serverId = p.serverId,
+                    name = g.name,
+                    masterName = MasterName(g),
+                    desc = g.desc,
+                    icon = g.icon,
+                    level = GuildLevel(g),
+                    rank = ranked.IndexOf(g) + 1,
+                    donate = g.donate,
+                    historyDonate = g.donate,
+                    memberCnt = g.members.Count,
+                },
+                member = new core.GuildMemberInfo.data
+                {
+                    cid = p.id,
+                    name = p.name,
+                    icon = p.iconId,
+                    borderId = p.borderId,
+                    teamLevel = p.teamLevel,
+                    vipLevel = p.vipLevel,
+                    job = job,
+                    isOnline = true,
+                    joinTime = joined,
+                },
+            });
+        }
+
+        private void OnGetGuildListShortInfo(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.S_GetGuildListShortInfo.data reply = new c2g.S_GetGuildListShortInfo.data();
+            foreach (Guild g in Store.guilds.Values.OrderByDescending(x => x.donate).ThenBy(x => x.sid))
+            {
+                reply.guildList.Add(new core.GuildJoinInfo.data
+                {
+                    sid = g.sid,
+                    name = g.name,
+                    icon = g.icon,
+                    level = GuildLevel(g),
+                    desc = g.desc,
+                    memberCnt = g.members.Count,
+                    masterName = MasterName(g),
+                    hasRequest = p != null && g.requests.Contains(p.id),
+                });
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> A new guild with the player as master; refused when the name is taken or the player has a guild. </summary>
+        private void OnCreateGuild(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CreateGuild.data req = packet.GetPacketData<c2g.C_CreateGuild.data>();
+            Player p = conn.player;
+            string name = (req.name ?? string.Empty).Trim();
+            bool ok = p != null && p.guildSid == 0 && name.Length > 0
+                && !Store.guilds.Values.Any(g => string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase));
+            if (ok)
+            {
+                Guild g = Store.AddGuild(p, name, req.icon);
+                Console.WriteLine("  guild " + g.sid + " " + name + " created by " + p.name);
+            }
+            conn.Reply(packet, new c2g.S_CreateGuild.data { reason = ok ? core.ProtoEnum.GuildCreateResult.SUCCESS : core.ProtoEnum.GuildCreateResult.FAILURE_DOCUMENTTAKEN });
+        }
+
+        /// <summary> A join request, kept for the guild's master; refused to a player who has a guild. </summary>
+        private void OnRequestJoinGuild(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RequestJoinGuild.data req = packet.GetPacketData<c2g.C_RequestJoinGuild.data>();
+            Player p = conn.player;
+            Guild g;
+            core.ProtoEnum.GuildJoinResult result;
+            if (p == null || !Store.guilds.TryGetValue(req.guildID, out g))
+            {
+                result = core.ProtoEnum.GuildJoinResult.FAILURE_DOCUMENTTAKEN;
+            }
+            else if (p.guildSid != 0)
+            {
+                result = core.ProtoEnum.GuildJoinResult.FAILURE_ALREADYJOIN;
+            }
+            else
+            {
+                if (!g.requests.Contains(p.id))
+                {
+                    g.requests.Add(p.id);
+                }
+                result = core.ProtoEnum.GuildJoinResult.SUCCESS;
+            }
+            conn.Reply(packet, new c2g.S_RequestJoinGuild.data { result = result, guildID = req.guildID });
+        }
+    }
+}
