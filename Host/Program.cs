@@ -39,7 +39,7 @@ public static class Program
             Console.Error.WriteLine("host: the game has no Launch class in this build");
             return 1;
         }
-        Dictionary<string, string> scenes = ReadScenes(Path.Combine(AppContext.BaseDirectory, "Scenes.txt"));
+        Dictionary<string, string[]> scenes = ReadScenes(Path.Combine(AppContext.BaseDirectory, "Scenes.txt"));
         HostLoop.SceneLoaded = name => AddSceneObject(scenes, name);
         GameObject launch = new GameObject("Launch");
         launch.AddComponent(launchType);
@@ -71,29 +71,35 @@ public static class Program
         }
     }
 
-    /// <summary>Scene name, tab, the class of the stage object that scene holds; one a line.</summary>
-    static Dictionary<string, string> ReadScenes(string path)
+    /// <summary>Scene name, tab, the class of the stage object that scene holds, then (tab-separated) the names
+    /// of the scene's other objects; one scene a line.</summary>
+    static Dictionary<string, string[]> ReadScenes(string path)
     {
-        Dictionary<string, string> scenes = new Dictionary<string, string>();
+        Dictionary<string, string[]> scenes = new Dictionary<string, string[]>();
         foreach (string line in File.ReadAllLines(path))
         {
             string[] cells = line.Split('\t');
-            if (cells.Length == 2 && !line.StartsWith("#"))
+            if (cells.Length >= 2 && !line.StartsWith("#"))
             {
-                scenes[cells[0]] = cells[1];
+                scenes[cells[0]] = cells;
             }
         }
         return scenes;
     }
 
-    /// <summary>Scenes are not written: a loaded scene gets the one object it holds, its stage.</summary>
-    static void AddSceneObject(Dictionary<string, string> scenes, string sceneName)
+    /// <summary>Scenes are not written: a loaded scene gets its named (empty) objects, then its stage.</summary>
+    static void AddSceneObject(Dictionary<string, string[]> scenes, string sceneName)
     {
-        string stageClass;
-        if (!scenes.TryGetValue(sceneName, out stageClass) && !scenes.TryGetValue("*", out stageClass))
+        string[] cells;
+        if (!scenes.TryGetValue(sceneName, out cells) && !scenes.TryGetValue("*", out cells))
         {
             return;
         }
+        for (int i = 2; i < cells.Length; i++)
+        {
+            new GameObject(cells[i]);
+        }
+        string stageClass = cells[1];
         Type stageType = string.IsNullOrEmpty(stageClass) ? null : Type.GetType(stageClass + ", Game");
         if (stageType != null)
         {
@@ -120,7 +126,7 @@ public static class Program
                 break;
             case "click":
                 {
-                    GameObject target = GameObject.Find(rest);
+                    GameObject target = FindShown(rest);
                     if (target == null)
                     {
                         Console.WriteLine("host: no object " + rest);
@@ -133,12 +139,18 @@ public static class Program
                 }
             case "type":
                 {
-                    int split = rest.IndexOf(' ');
-                    string path = split < 0 ? rest : rest.Substring(0, split);
-                    string text = split < 0 ? string.Empty : rest.Substring(split + 1);
-                    GameObject target = GameObject.Find(path);
-                    UIInput[] fields = target == null ? new UIInput[0] : target.GetComponents<UIInput>();
-                    UIInput field = fields.Length > 0 ? fields[0] : null;
+                    // Paths hold spaces ("UI Root/..."): the path is the shortest head before a space that names an input.
+                    string path = rest;
+                    string text = string.Empty;
+                    UIInput field = null;
+                    for (int split = rest.IndexOf(' '); split >= 0 && field == null; split = rest.IndexOf(' ', split + 1))
+                    {
+                        path = rest.Substring(0, split);
+                        text = rest.Substring(split + 1);
+                        GameObject target = FindShown(path);
+                        UIInput[] fields = target == null ? new UIInput[0] : target.GetComponents<UIInput>();
+                        field = fields.Length > 0 ? fields[0] : null;
+                    }
                     if (field == null)
                     {
                         Console.WriteLine("host: no input " + path);
@@ -158,6 +170,27 @@ public static class Program
                 break;
         }
         return true;
+    }
+
+    /// <summary>The active object at PATH; unlike GameObject.Find it makes no child of a placeholder.</summary>
+    static GameObject FindShown(string path)
+    {
+        string[] names = path.Split('/');
+        GameObject found = GameObject.Find(names[0]);
+        for (int i = 1; i < names.Length && found != null; i++)
+        {
+            Transform parent = found.transform;
+            found = null;
+            for (int c = 0; c < parent.childCount && found == null; c++)
+            {
+                Transform child = parent.GetChild(c);
+                if (child.name == names[i] && child.gameObject.activeInHierarchy)
+                {
+                    found = child.gameObject;
+                }
+            }
+        }
+        return found;
     }
 
     /// <summary>The screen: the active objects under UI Root with their labels' and inputs' text.</summary>

@@ -435,7 +435,7 @@ public class LoginMgr : Singleton<LoginMgr>
 			if (PluginSingleton<VersionMgr>.Instance.thirdplatformserverlist && DebugBasic.forceShowServer)
 			{
 				serverInfo.status = ServerStatus.ServerStatusLoadNormal;
-				serverInfo.load = ServerLoadState.ServerLoadStateFine;
+				serverInfo.load = ServerLoadState.Smooth;
 			}
 			this.newestServerId = num;
 			// Add throws on a duplicate id; the keys come from the same dictionary, so ids repeat

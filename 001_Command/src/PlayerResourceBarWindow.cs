@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class PlayerResourceBarWindow : BaseWindowWrapper<PlayerResourceBarWindow>
+public partial class PlayerResourceBarWindow : BaseWindowWrapper<PlayerResourceBarWindow>
 {
     public ToggleWindow currentType;
 

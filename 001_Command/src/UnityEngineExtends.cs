@@ -46,8 +46,7 @@ namespace UnityEngine
             if (_go == null)
                 return null;
 
-            T[] all = _go.GetComponentsInChildren<T>(true);
-            return all.Length > 0 ? all[0] : null;
+            return _go.GetComponentInChildren<T>(true);
         }
 
         public static T GetComponentInChildrenFast<T>(this Component _comp) where T : Component

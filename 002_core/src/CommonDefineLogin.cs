@@ -29,8 +29,8 @@ public enum LoginStyle
     ReloginSDK,
     Fast,
     Logined,
-    Normal,
-    ReLogin,
+    Normal = NONE,
+    ReLogin = ReloginSDK,
 }
 
 /// <summary>

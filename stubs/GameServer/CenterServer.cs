@@ -115,7 +115,7 @@ namespace GameServer
             // One game server: this stand-in's own, at the address and port it listens on. Its load
             // follows the number of players online against the configured capacity.
             int onlineCount = Store.OnlineCount();
-            core.ProtoEnum.ServerLoadState load = onlineCount < settings.serverCapacity / 2 ? core.ProtoEnum.ServerLoadState.ServerLoadStateFine
+            core.ProtoEnum.ServerLoadState load = onlineCount < settings.serverCapacity / 2 ? core.ProtoEnum.ServerLoadState.Smooth
                 : onlineCount < settings.serverCapacity ? core.ProtoEnum.ServerLoadState.Busy : core.ProtoEnum.ServerLoadState.Fire;
             c2a.R_ServerList.data reply = new c2a.R_ServerList.data { recommendServerIDs = settings.serverId + ";" };
             reply.servers.Add(new core.ServerInfo.data

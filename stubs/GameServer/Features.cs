@@ -26,6 +26,7 @@ namespace GameServer
             On("AllRefreshDailyValue", OnAllRefreshDailyValue);
             On("QuerySpecialMoneyRefreshInfo", OnQuerySpecialMoneyRefreshInfo);
             On("LevelProgressList", OnLevelProgressList);
+            On("QueryEndlessInfo", OnQueryEndlessInfo);
             On("SearchLevel_PlayerInfo", OnSearchLevelPlayerInfo);
             On("LoadManualData", OnLoadManualData);
             On("ItemList", OnItemList);
@@ -100,6 +101,18 @@ namespace GameServer
             reply.reserve.AddRange(team.reserve);
             reply.cheer.AddRange(team.cheer);
             return reply;
+        }
+
+        /// <summary> The endless tower as the player left it (05/40); nothing is swept here. </summary>
+        private void OnQueryEndlessInfo(Connection conn, NetworkPacket packet)
+        {
+            core.EndlessLevelInfo.data info = new core.EndlessLevelInfo.data();
+            info.currentLevel = conn.player.endlessLevel;
+            info.level = conn.player.endlessLevel;
+            info.resetCount = conn.player.endlessResets;
+            c2g.S_QueryEndlessInfo.data reply = new c2g.S_QueryEndlessInfo.data();
+            reply.info = info;
+            conn.Reply(packet, reply);
         }
 
         private void OnGetCardTeam(Connection conn, NetworkPacket packet)

@@ -109,6 +109,9 @@ namespace GameServer
         public int friendPoint;
         public int guardian;
         public long initCardSid;
+        /// <summary> The endless tower: the level reached and the resets used today. </summary>
+        public int endlessLevel;
+        public int endlessResets;
         public long lastLogin;
         public long createTime;
         public List<Card> cards = new List<Card>();

@@ -1,10 +1,11 @@
 // Stand-in for the NGUI toolkit: UITweener, the base of the tweens. While enabled, a tween moves its
 // factor from 0 to 1 (or back) over duration seconds after delay, applying from..to to its value
-// each frame; a Once tween then runs onFinished and disables itself.
+// each frame; a Once tween then runs onFinished and disables itself. Not abstract here, so a
+// placeholder prefab can hold a tween of no particular kind where its code asks for a UITweener.
 using System.Collections.Generic;
 using UnityEngine;
 
-public abstract class UITweener : MonoBehaviour
+public class UITweener : MonoBehaviour
 {
     public enum Method
     {
@@ -185,7 +186,7 @@ public abstract class UITweener : MonoBehaviour
         enabled = true;
     }
 
-    protected abstract void OnUpdate(float factor, bool isFinished);
+    protected virtual void OnUpdate(float factor, bool isFinished) { }
 
     // The tween of type T on go (one of group 0, added when there is none), set to play from its
     // start over duration seconds, once.

@@ -74,6 +74,12 @@ namespace UnityEngine
             }
             s_Behaviours.Add(mb);
             if (c.m_GameObject.activeInHierarchy) Activate(mb);
+            else if (c.m_GameObject.m_IsPlaceholder && !c.m_GameObject.m_IsAsset)
+            {
+                // A component a placeholder makes stands for one its prefab held, which woke when the prefab was instantiated.
+                mb.m_Awoken = true;
+                Messages.Call(mb, "Awake");
+            }
         }
 
         internal static void Track(MonoBehaviour mb) { s_Behaviours.Add(mb); }

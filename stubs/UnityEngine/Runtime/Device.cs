@@ -56,14 +56,14 @@ namespace UnityEngine
         public static string deviceModel { get { return "Desktop"; } }
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 
-        // A stable id for this machine and user (like Unity's, it stays the same between runs).
+        // A stable id for this machine and user profile (like Unity's, it stays the same between runs).
         public static string deviceUniqueIdentifier
         {
             get
             {
                 if (s_DeviceId == null)
                 {
-                    string seed = Environment.MachineName + "|" + Environment.UserName;
+                    string seed = Environment.MachineName + "|" + Environment.UserName + "|" + Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
                     using (System.Security.Cryptography.SHA1 sha = System.Security.Cryptography.SHA1.Create())
                     {
                         byte[] h = sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(seed));

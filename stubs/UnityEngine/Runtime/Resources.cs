@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources (text files under HostLoop.ResourcesRoot; any other asset is a blank placeholder), TextAsset and AssetBundle.
+// Stand-in for the Unity engine: Resources (text files under HostLoop.ResourcesRoot, prefabs from their .prefab lists, ScriptableObjects from .asset lists; any other asset is a blank placeholder), TextAsset and AssetBundle.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -128,6 +128,10 @@ namespace UnityEngine
                     t.name = name;
                     return t;
                 }
+                if (file.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase) && (type == typeof(Object) || type == typeof(GameObject)))
+                    return LoadPrefab(name, file);
+                if (file.EndsWith(".asset", StringComparison.OrdinalIgnoreCase) && !typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject))
+                    return LoadAsset(name, file);
                 if (type == typeof(Object) || type == typeof(TextAsset))
                 {
                     TextAsset ta = new TextAsset(bytes);
@@ -138,6 +142,69 @@ namespace UnityEngine
             if (type == typeof(TextAsset)) return null;
             if (type == typeof(Object)) type = GuessType(path);
             return Placeholder(name, type);
+        }
+
+        // A prefab file lists its objects one a line: the path from the prefab's root, then the components it holds, split by tabs.
+        // A component may name the objects its fields point at: "SoundManager audioBg=Sound/Bg" (the field gets that object's
+        // component of the field's type). The prefab stays a placeholder, so what its list leaves out is made when the code asks.
+        static GameObject LoadPrefab(string name, string file)
+        {
+            GameObject root = (GameObject)Placeholder(name, typeof(GameObject));
+            foreach (string line in File.ReadAllLines(file))
+            {
+                if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
+                string[] cells = line.Split('\t');
+                GameObject go = PrefabObject(root, cells[0]);
+                for (int i = 1; i < cells.Length; i++)
+                {
+                    string[] words = cells[i].Trim().Split(' ');
+                    Component c = go.AddComponent(FindType(words[0]));
+                    for (int w = 1; w < words.Length; w++)
+                    {
+                        string[] pair = words[w].Split('=');
+                        System.Reflection.FieldInfo f = c.GetType().GetField(pair[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                        GameObject target = PrefabObject(root, pair[1]);
+                        f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)target : target.GetComponent(f.FieldType));
+                    }
+                }
+            }
+            return root;
+        }
+
+        // A ScriptableObject asset file names its class on the first line, then sets one field a line (name, tab, value).
+        static Object LoadAsset(string name, string file)
+        {
+            string[] lines = File.ReadAllLines(file);
+            int first = 0;
+            while (lines[first].Trim().Length == 0 || lines[first].StartsWith("#")) first++;
+            ScriptableObject asset = ScriptableObject.CreateInstance(FindType(lines[first].Trim()));
+            asset.name = name;
+            for (int i = first + 1; i < lines.Length; i++)
+            {
+                string[] cells = lines[i].Split('\t');
+                if (cells.Length < 2 || lines[i].StartsWith("#")) continue;
+                System.Reflection.FieldInfo f = asset.GetType().GetField(cells[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                string v = cells[1].Trim();
+                if (f.FieldType == typeof(bool)) f.SetValue(asset, v == "1" || string.Equals(v, "true", StringComparison.OrdinalIgnoreCase));
+                else f.SetValue(asset, Convert.ChangeType(v, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+            }
+            return asset;
+        }
+
+        static GameObject PrefabObject(GameObject root, string path)
+        {
+            int slash = path.IndexOf('/');
+            return slash < 0 ? root : root.transform.Find(path.Substring(slash + 1)).gameObject;
+        }
+
+        static Type FindType(string name)
+        {
+            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+                if (t != null) return t;
+            }
+            throw new TypeLoadException("prefab component " + name + " is in no loaded assembly");
         }
 
         public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }

@@ -19,8 +19,6 @@ namespace core.ProtoEnum
       Busy = 4,
             [global::ProtoBuf.ProtoEnum(Name=@"Fire", Value=5)]
       Fire = 5,
-            [global::ProtoBuf.ProtoEnum(Name=@"ServerLoadStateFine", Value=6)]
-      ServerLoadStateFine = 6,
             [global::ProtoBuf.ProtoEnum(Name=@"Smooth", Value=7)]
       Smooth = 7
     }
