@@ -1389,7 +1389,6 @@ public enum MessageWindowType
 	BattleResultTips,
 	ChatDetailMessage,
 	ChatMessage,
-	Console,
 	DESCRIPTION,
 	Dialog,
 	ErrorTip,
@@ -1399,17 +1398,12 @@ public enum MessageWindowType
 	MWT_YELLOW,
 	MessageWindowType_ERR,
 	Modal,
-	MsgBox,
 	NORMAL_MSG,
-	NPCGuide,
 	NormalTop,
 	Notice,
 	OK,
 	OneBtn,
-	Plugin,
 	PopMessage,
-	PopupNotice,
-	ReachTip,
 	Red,
 	RedSmallTipsDisplayForTenSecond,
 	RedSmallTipsDisplayForThreeSecond,
@@ -1417,7 +1411,13 @@ public enum MessageWindowType
 	System,
 	SystemNotice,
 	Tips,
-	UniverseMessage,
+	Plugin = Log,
+	Console = Warning,
+	MsgBox = SystemPrompt,
+	PopupNotice = FlyUp,
+	UniverseMessage = Wallpaper,
+	NPCGuide = NpcPrompt,
+	ReachTip = Achievement,
 }
 
 public enum MinePointStatus
@@ -1463,7 +1463,7 @@ public enum MonthCardType
 	SuperCard,
 	MonthAndWeekCard,
 	MonthCard,
-	REC_TYPE_BUY,
+	REC_TYPE_BUY = NONE,
 }
 
 public enum MonthType

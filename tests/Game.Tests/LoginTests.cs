@@ -9,15 +9,6 @@ namespace Game.Tests
     /// </summary>
     public class LoginTests
     {
-        const string ToCreateRole =
-            "wait 8\n" +
-            "click UI Root/GameLoginWindow/Btn_ChangeSever\n" +
-            "wait 2\n" +
-            "click UI Root/SeverListWindow/ServerGrid/server2147483646\n" +
-            "wait 1\n" +
-            "click UI Root/GameLoginWindow/Btn_Login\n" +
-            "wait 4\n";
-
         [Fact]
         public void StartEntersTheLoginStageWithTheServerFromTheList()
         {
@@ -35,17 +26,23 @@ namespace Game.Tests
         {
             Servers.Start();
 
-            string screen = Servers.RunHost(ToCreateRole +
+            string screen = Servers.RunHost(
+                "wait 8\nclick UI Root/GameLoginWindow/Btn_ChangeSever\nwait 2\n" +
+                "click UI Root/SeverListWindow/ServerGrid/server2147483646\nwait 1\n" +
+                "click UI Root/GameLoginWindow/Btn_Login\nwait 4\n" +
                 "click UI Root/CreateRoleWindow/Btn_Begin\nwait 1\ndump\n" +
                 "type UI Root/CreateRoleWindow/Ipt_InputName Tester7\n" +
-                "click UI Root/CreateRoleWindow/Btn_Begin\nwait 6\ndump\n");
+                "click UI Root/CreateRoleWindow/Btn_Begin\nwait 6\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\ndump\n");
 
             // The client refuses the empty name itself; the typed one is the role the server keeps.
             Assert.Contains("UI Root/CreateRoleWindow/Lbl_Tpis = \"$nameempty\"", screen);
             GameServer.Player player = Store.FindPlayerByName("Tester7");
             Assert.NotNull(player);
-            Assert.Contains("Group_Gold/Lbl_Value = \"" + player.money + "\"", screen);
-            Assert.Contains("Group_Crystal/Lbl_Value = \"" + player.crystal + "\"", screen);
+            Assert.Contains("Container_Main/Group_Player/Lbl_Name = \"Tester7\"", screen);
+            Assert.Contains("Container_Main/Group_Player/Lbl_Lv = \"" + player.teamLevel + "\"", screen);
+            Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"" + player.money + "\"", screen);
+            Assert.Contains("Container_Main/Group_Crystal/Lbl_Value = \"" + player.crystal + "\"", screen);
         }
 
         [Fact]
@@ -53,14 +50,15 @@ namespace Game.Tests
         {
             Servers.Start();
             string home = Servers.NewHome();
-            Servers.RunHost(ToCreateRole + "type UI Root/CreateRoleWindow/Ipt_InputName Again8\nclick UI Root/CreateRoleWindow/Btn_Begin\nwait 6\n", home);
+            Servers.RunHost(Servers.ToCity("Again8"), home);
             int players = Store.players.Count;
 
-            string screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\ndump\n", home);
+            string screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\ndump\n", home);
 
             Assert.Equal(players, Store.players.Count);
             Assert.DoesNotContain("UI Root/CreateRoleWindow", screen);
-            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Group_Gold/Lbl_Value", screen);
+            Assert.Contains("Container_Main/Group_Player/Lbl_Name = \"Again8\"", screen);
         }
     }
 }

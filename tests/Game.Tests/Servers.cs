@@ -80,6 +80,18 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>A new device account: the server from the list, a role of this name, the main city.</summary>
+        public static string ToCity(string roleName)
+        {
+            return "wait 8\n" +
+                "click UI Root/GameLoginWindow/Btn_ChangeSever\nwait 2\n" +
+                "click UI Root/SeverListWindow/ServerGrid/server2147483646\nwait 1\n" +
+                "click UI Root/GameLoginWindow/Btn_Login\nwait 4\n" +
+                "type UI Root/CreateRoleWindow/Ipt_InputName " + roleName + "\n" +
+                "click UI Root/CreateRoleWindow/Btn_Begin\nwait 6\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n";
+        }
+
         public static string NewHome()
         {
             string home = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));

@@ -1,0 +1,80 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The city's windows, opened as a player opens them, showing what the server sent.</summary>
+    public class WindowTests
+    {
+        const string Function = "click UI Root/MainWindow/Tge_Function/";
+
+        [Fact]
+        public void CardTeamShowsTheTeamTheServerSent()
+        {
+            Servers.Start();
+
+            string screen = Servers.RunHost(Servers.ToCity("Team1") + Function + "PanelHorizontal/Function/Btn_Team\nwait 4\ndump\n");
+
+            Assert.Contains("UI Root/CardTeamWindow/Team/Battle1/OwnCard/Lbl_Level = \"Lv.1\"", screen);
+        }
+
+        [Fact]
+        public void TasksShowTheDailyTaskAndItsPrizes()
+        {
+            Servers.Start();
+
+            string screen = Servers.RunHost(Servers.ToCity("Task1") + Function + "PanelVertical/Function/Btn_Task\nwait 4\ndump\n");
+
+            Assert.Contains("UISv_DailyTask/Panel/UIGrid/1_0000000001/Lbl_Now = \"0/3\"", screen);
+            Assert.Contains("TaskReward(Clone)/Lbl_Num = \"100\"", screen);
+        }
+
+        [Fact]
+        public void FriendsWindowShowsTheFriendCount()
+        {
+            Servers.Start();
+
+            string screen = Servers.RunHost(Servers.ToCity("Friend1") + Function + "PanelHorizontal/Function/Btn_Friend\nwait 4\ndump\n");
+
+            Assert.Contains("UI Root/FriendsWindow/Content_Friends/Content_FriendsList/Lbl_FriendsNum = \"0/50\"", screen);
+        }
+
+        [Fact]
+        public void WorldChatMessageComesBackFromTheServer()
+        {
+            Servers.Start();
+
+            string screen = Servers.RunHost(Servers.ToCity("Chat1") +
+                "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat\nwait 3\n" +
+                "type UI Root/ChatWindow/Group_World/Ipt_NewName Hello city\n" +
+                "click UI Root/ChatWindow/Group_World/Btn_Send\nwait 3\ndump\n");
+
+            Assert.Contains("/Lbl_Content = \"[38210c]Hello city[-]\"", screen);
+            Assert.Contains("/Prefab_PlayerGroup/Lbl_Name = \"Chat1\"", screen);
+        }
+
+        [Fact]
+        public void GuildIsCreatedFromTheQueryWindow()
+        {
+            Servers.Start();
+
+            string screen = Servers.RunHost(Servers.ToCity("Guildy1") + Function + "PanelHorizontal/Function/Btn_Guild\nwait 3\n" +
+                "type UI Root/GuildQueryWindow/Container_Create/Ipt_GuildName Guild7\n" +
+                "click UI Root/GuildQueryWindow/Container_Create/Btn_Create\nwait 4\ndump\n");
+
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]CreateGuildSuccess[-]\"", screen);
+        }
+
+        [Fact]
+        public void CrystalPurchaseEndsUnpaid()
+        {
+            Servers servers = Servers.Start();
+
+            string screen = Servers.RunHost(Servers.ToCity("Buyer1") +
+                "click UI Root/PlayerResourceBarWindow/Container_Main/Group_Crystal/Btn_Add\nwait 3\n" +
+                "click UI Root/ShopBuyCrystalWindow/UISv_Item/Panel/UIGrid/ShopItem_Template(Clone)/Btn_Buy\nwait 4\ndump\n");
+
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]Payment was not completed.[-]\"", screen);
+            Assert.Equal(servers.settings.newPlayer["crystal"], GameServer.Store.FindPlayerByName("Buyer1").crystal);
+        }
+    }
+}
