@@ -213,24 +213,7 @@ public class LadderArenaMgr : PluginSingleton<LadderArenaMgr>
     {
         otherPlayerInfo = _info;
 
-        Dictionary<long, CardInfo> cards = new Dictionary<long, CardInfo>();
-        foreach (core.CardInfo.data data in _cardList)
-        {
-            CardInfo card = new CardInfo();
-            card.SetData(data, true);
-            List<EquipInfo> equips = new List<EquipInfo>();
-            foreach (core.EquipInfo.data equipData in _equipList)
-            {
-                if (equipData.equipCardId == data.sId)
-                {
-                    EquipInfo equip = new EquipInfo();
-                    equip.SetData(equipData);
-                    equips.Add(equip);
-                }
-            }
-            card.RefreshExtraEquips(equips);
-            cards[card.sId] = card;
-        }
+        Dictionary<long, CardInfo> cards = OtherPlayerTeamData.BuildCards(_cardList, _equipList);
 
         otherTeamList = NewTeams(TeamType.ArenaLadder1);
         int perTeam = _teamList.Count / TeamCount;

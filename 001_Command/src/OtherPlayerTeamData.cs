@@ -41,7 +41,21 @@ public class OtherPlayerTeamData
             fightInfo.SetData(_player, _guildPVPLv, _guardian);
         }
 
-        // Each card wears the equipment whose equipCardId is its sid.
+        Dictionary<long, CardInfo> cards = BuildCards(_cardList, _equipList);
+
+        teamData = new CardTeamData();
+        teamData.type = teamType;
+        Fill(teamData.recordBattle, _battle, cards);
+        Fill(teamData.recordReserve, _reserve, cards);
+        Fill(teamData.recordCheer, _cheer, cards);
+        teamData.MarkSaved();
+    }
+
+    /// <summary>
+    /// Another player's cards by sid, each wearing the equipment whose equipCardId is its sid.
+    /// </summary>
+    public static Dictionary<long, CardInfo> BuildCards(List<core.CardInfo.data> _cardList, List<core.EquipInfo.data> _equipList)
+    {
         Dictionary<long, CardInfo> cards = new Dictionary<long, CardInfo>();
         foreach (core.CardInfo.data data in _cardList)
         {
@@ -60,13 +74,7 @@ public class OtherPlayerTeamData
             card.RefreshExtraEquips(equips);
             cards[card.sId] = card;
         }
-
-        teamData = new CardTeamData();
-        teamData.type = teamType;
-        Fill(teamData.recordBattle, _battle, cards);
-        Fill(teamData.recordReserve, _reserve, cards);
-        Fill(teamData.recordCheer, _cheer, cards);
-        teamData.MarkSaved();
+        return cards;
     }
 
     /// <summary>

@@ -55,9 +55,7 @@ public class RefEndlessLevel : RefBase
 
     public static RefEndlessLevel Get(int _arg0)
     {
-        RefEndlessLevel _ref = null;
-        endlessLevels.TryGetValue(_arg0, out _ref);
-        return _ref;
+        return GetRef(_arg0);
     }
 
     /// <summary>

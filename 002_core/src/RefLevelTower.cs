@@ -61,9 +61,7 @@ public class RefLevelTower : RefBase
 
     public static RefLevelTower Get(int _arg0)
     {
-        RefLevelTower _ref = null;
-        towerLevels.TryGetValue(_arg0, out _ref);
-        return _ref;
+        return GetRef(_arg0);
     }
 
     /// <summary>
