@@ -1,6 +1,7 @@
 /// <summary>
 /// Element of a card or skill; tables name them (ElementID, AtkCheckType).
-/// Member order sets the values (0, 1, 2 ...).
+/// Member order sets the values (0, 1, 2 ...); none is another name for None (no element, the
+/// card list's "all elements" filter).
 /// </summary>
 public enum ElementType
 {
@@ -27,5 +28,5 @@ public enum ElementType
     WOOD,
     Water_active,
     Wind_active,
-    none,
+    none = None,
 }

@@ -8,13 +8,18 @@ namespace Game.Tests
         const string Function = "click UI Root/MainWindow/Tge_Function/";
 
         [Fact]
-        public void CardTeamShowsTheTeamTheServerSent()
+        public void CardTeamShowsTheTeamAndCardsTheServerSent()
         {
             Servers.Start();
 
             string screen = Servers.RunHost(Servers.ToCity("Team1") + Function + "PanelHorizontal/Function/Btn_Team\nwait 4\ndump\n");
 
             Assert.Contains("UI Root/CardTeamWindow/Team/Battle1/OwnCard/Lbl_Level = \"Lv.1\"", screen);
+            // The card list (WrapCardListViewer) shows the one card the server gave, in its first row.
+            const string Row = "UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card1/";
+            Assert.Contains(Row + "Lbl_Name = \"Card_1030_Name\"", screen);
+            Assert.Contains(Row + "Lbl_Level = \"Lv.1\"", screen);
+            Assert.DoesNotContain("UISv_CardList/Panel/UIGrid/Card2", screen);
         }
 
         [Fact]
