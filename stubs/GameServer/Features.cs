@@ -303,7 +303,8 @@ namespace GameServer
 
         /// <summary>
         /// Gives the player a RefReward row: item 1 is gold and item 2 crystal (as RefLanguage names
-        /// them), pushed to the client as money changes (2/3); other items go to the bag.
+        /// them), pushed to the client as money changes (2/3); other items go to the bag, pushed as
+        /// added items (8/2).
         /// </summary>
         private static void GiveReward(Connection conn, int rewardId)
         {
@@ -337,6 +338,7 @@ namespace GameServer
                     int have;
                     p.items.TryGetValue(id, out have);
                     p.items[id] = have + count;
+                    conn.Send(0x08, 0x02, new c2g.S_AddItem.data { itemId = id, gainTimeS = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), count = count });
                 }
             }
         }
@@ -368,11 +370,11 @@ namespace GameServer
             return info;
         }
 
-        /// <summary> Mails not yet taken and not past their pick-up limit. </summary>
+        /// <summary> Mails not yet taken and not past their pick-up limit (hours, as the client reads it). </summary>
         private static IEnumerable<Mail> OpenMails(Player p)
         {
             long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-            return p.mails.Where(m => !m.pickedUp && (m.pickUpTimeLimit == 0 || m.sendTime + m.pickUpTimeLimit * 1000L > now));
+            return p.mails.Where(m => !m.pickedUp && (m.pickUpTimeLimit == 0 || m.sendTime + m.pickUpTimeLimit * 3600000L > now));
         }
 
         private void OnLoadMailList(Connection conn, NetworkPacket packet)
