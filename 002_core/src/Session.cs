@@ -10,7 +10,8 @@ using UnityEngine;
 /// queued and handed on by DiapatchAllMessage on the frame loop, so every callback and packet
 /// handler runs on the main thread.
 /// A packet sent while the socket is not up waits in the send list (WaitCount) until
-/// EnterGamePackage sends it; ClearSendPackage drops it.
+/// EnterGamePackage sends it; ClearSendPackage drops it. A send on a session that was logged out
+/// connects it again to the server it last connected to.
 /// </summary>
 public class Session
 {
@@ -50,6 +51,8 @@ public class Session
     public bool isEndPointArrive = false;
 
     private NetworkClient client;
+    private string lastIp;
+    private string lastPort;
     private readonly List<NetworkPacket> sendList = new List<NetworkPacket>();
 
     private struct NetEvent
@@ -96,6 +99,8 @@ public class Session
     public void Connect(string ip, string _port)
     {
         Close();
+        lastIp = ip;
+        lastPort = _port;
         int portNumber;
         if (!int.TryParse(_port, out portNumber))
         {
@@ -121,7 +126,8 @@ public class Session
     }
 
     /// <summary>
-    /// Sends now when the socket is up; otherwise the packet waits in the send list.
+    /// Sends now when the socket is up; otherwise the packet waits in the send list, and a
+    /// logged-out session connects again (onConnectCallback then sends what waits).
     /// </summary>
     public void Send(NetworkPacket packet)
     {
@@ -136,6 +142,10 @@ public class Session
         else
         {
             sendList.Add(packet);
+            if (client == null && lastIp != null)
+            {
+                Connect(lastIp, lastPort);
+            }
         }
     }
 

@@ -233,6 +233,8 @@ namespace GameServer
 
         private void OnLogout(Connection conn, NetworkPacket packet)
         {
+            // The client's handlers of 01/52 read no field: the reply only says the player is out.
+            conn.Reply(packet, new c2g.C_Logout.data());
             Closed(conn);
             conn.player = null;
             conn.account = null;

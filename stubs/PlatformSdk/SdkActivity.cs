@@ -25,9 +25,13 @@ namespace com.unity3d.player
             UnityPlayer.UnitySendMessage(Receiver, "OnLoginCallBack", SystemInfo.deviceUniqueIdentifier);
         }
 
-        /// <summary> Logging out or switching account signs in again with the same device account. </summary>
+        /// <summary>
+        /// Logging out or switching account: the SDK first reports the logout to the game, then
+        /// signs in again with the same device account.
+        /// </summary>
         public void processSDKReLogin(int isSwitchAccount)
         {
+            UnityPlayer.UnitySendMessage(Receiver, "OnLogoutAccountCallBack", SystemInfo.deviceUniqueIdentifier);
             processSDKLogin();
         }
 

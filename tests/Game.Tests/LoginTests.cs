@@ -60,5 +60,28 @@ namespace Game.Tests
             Assert.DoesNotContain("UI Root/CreateRoleWindow", screen);
             Assert.Contains("Container_Main/Group_Player/Lbl_Name = \"Again8\"", screen);
         }
+
+        [Fact]
+        public void LogoutFromTheCityReturnsToTheLoginWindowAndLogsInToTheSameRole()
+        {
+            Servers.Start();
+
+            string screen = Servers.RunHost(Servers.ToCity("Back9") +
+                "click UI Root/PlayerResourceBarWindow/Container_Main/Group_Player\nwait 2\n" +
+                "click UI Root/PlayerDetialWindow/Btn_Logout\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 8\ndump\n" +
+                "click UI Root/GameLoginWindow/Btn_ReLogin\nwait 3\n" +
+                "click UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\ndump\n");
+
+            // The first dump is the login window with the server from the list; the second is the
+            // city again, on the role the server kept for the account.
+            string[] dumps = screen.Split(new[] { "> dump" }, System.StringSplitOptions.None);
+            Assert.Equal(3, dumps.Length);
+            Assert.Contains("UI Root/GameLoginWindow/Lbl_ServerName = \"1       Local\"", dumps[1]);
+            Assert.DoesNotContain("\nUI Root/PlayerResourceBarWindow\n", dumps[1]);
+            Assert.Contains("Container_Main/Group_Player/Lbl_Name = \"Back9\"", dumps[2]);
+            Assert.DoesNotContain("UI Root/CreateRoleWindow", dumps[2]);
+        }
     }
 }
