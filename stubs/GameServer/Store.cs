@@ -158,7 +158,9 @@ namespace GameServer
         private static long nextMailSid = 1;
         private static long nextOrder = 1;
         private static long nextUid = 10000;
-        private static long nextPlayerId = 1000000;
+        // Role ids carry a seven-digit prefix, which the client drops where it shows an id
+        // (PlayerDetialWindow: 100000112345 shows as "12345").
+        private static long nextPlayerId = 100000110000;
         private static long nextSid = 1;
 
         public static Account AddAccount(string key, string username, string pwdMd5, string deviceid)
