@@ -47,6 +47,9 @@ namespace GameServer
             On("LoadAchievePrizeList", (c, p) => c.Reply(p, new c2g.S_LoadAchievePrizeList.data()));
             On("LoadAchievePrizeLogList", (c, p) => c.Reply(p, new c2g.S_LoadAchievePrizeLogList.data()));
             On("QueryPlayerArenaInfo", OnQueryPlayerArenaInfo);
+            On("RefreshArenaDefenders", OnRefreshArenaDefenders);
+            // The server keeps no arena fights, so no player has a fight to review.
+            On("QueryArenaFightReviewList", (c, p) => c.Reply(p, new c2g.S_QueryArenaFightReviewList.data()));
             On("GetGloryArenaInfo", OnGetGloryArenaInfo);
             On("LadderArena_QueryInfo", OnLadderArenaQueryInfo);
             On("QueryDBConstGame", OnQueryDBConstGame);
@@ -578,6 +581,49 @@ namespace GameServer
                 ranking = ranked.IndexOf(target) + 1,
                 todayFightCount = fights,
             });
+        }
+
+        /// <summary>
+        /// The arena opponents (06/21): the three players ranked just above the player on this server
+        /// (below, where too few are above). A refresh (reload false) uses one of the day's three,
+        /// counted among the daily counters under 2001.
+        /// </summary>
+        private void OnRefreshArenaDefenders(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RefreshArenaDefenders.data req = packet.GetPacketData<c2g.C_RefreshArenaDefenders.data>();
+            Player p = conn.player;
+            c2g.S_RefreshArenaDefenders.data reply = new c2g.S_RefreshArenaDefenders.data();
+            if (p != null)
+            {
+                ResetDaily(p);
+                int used;
+                p.daily.TryGetValue(2001, out used);
+                if (!req.reload && used < 3) p.daily[2001] = ++used;
+                reply.refreshCount = used;
+                List<Player> ranked = Store.players.Values.Where(x => x.serverId == p.serverId).OrderByDescending(x => x.arenaScore).ThenBy(x => x.id).ToList();
+                int own = ranked.IndexOf(p);
+                List<Player> others = ranked.Where(x => x != p).ToList();
+                int first = Math.Max(0, Math.Min(own - 3, others.Count - 3));
+                foreach (Player o in others.Skip(first).Take(3))
+                {
+                    Guild guild;
+                    Store.guilds.TryGetValue(o.guildSid, out guild);
+                    reply.defenders.Add(new core.ArenaPlayerInfo.data
+                    {
+                        cid = o.id,
+                        serverId = o.serverId,
+                        name = o.name,
+                        guildName = guild == null ? string.Empty : guild.name,
+                        icon = o.iconId,
+                        borderId = o.borderId,
+                        teamLevel = o.teamLevel,
+                        vipLevel = o.vipLevel,
+                        ranking = ranked.IndexOf(o) + 1,
+                        score = o.arenaScore,
+                    });
+                }
+            }
+            conn.Reply(packet, reply);
         }
 
         /// <summary>

@@ -65,14 +65,14 @@ public class UIPanel : UIRect
         return new Vector2(Screen.width, Screen.height);
     }
 
-    // Centre of what the panel shows, in its local space.
+    // Centre of what the panel shows, in its local space; scrolling moves it by the clip offset.
     internal Vector2 viewCenter
     {
         get
         {
             if (mClipping != UIDrawCall.Clipping.None)
                 return new Vector2(mClipRange.x + mClipOffset.x, mClipRange.y + mClipOffset.y);
-            return Vector2.zero;
+            return mClipOffset;
         }
     }
 
