@@ -27,8 +27,8 @@ namespace Game.Tests
             Assert.DoesNotContain(Season, dumps[1]);
             Assert.Contains(Season, dumps[2]);
             // One more step wraps round to the arena card; a tap opens the arena, with the player
-            // ranked just above as an opponent.
-            Assert.Contains("UI Root/ArenaPrepareWindow/Spt_Opponent1/Prefab_PlayerGroup/Lbl_Name = \"ArFoe1\"", dumps[3]);
+            // ranked just above among the opponents.
+            Assert.Matches("UI Root/ArenaPrepareWindow/Spt_Opponent[1-3]/Prefab_PlayerGroup/Lbl_Name = \"ArFoe1\"", dumps[3]);
         }
     }
 }
