@@ -6,7 +6,7 @@ using CrystalNetClient;
 /// <summary>
 /// The player's settings kept on the game server: client data slots (eGameSetting), head icons
 /// and borders, and the rename and purchase-limit counters, filled from the server's replies
-/// (main id 0x0b).
+/// (main id 0x0b); it sets the card, equipment and gem limits from the purchases.
 /// </summary>
 public class GameSettingMgr : PluginSingleton<GameSettingMgr>
 {
@@ -57,6 +57,7 @@ public class GameSettingMgr : PluginSingleton<GameSettingMgr>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(Main, 6, OnBuyGridLimit, true);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(Main, 8, OnChangePlayerIcon, true);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(Main, 9, OnHeaderIconList, true);
+        SetGridLimits();
     }
 
     public void Release()
@@ -119,6 +120,23 @@ public class GameSettingMgr : PluginSingleton<GameSettingMgr>
                 hasBuyGemLimitNum = data.buyNum;
                 break;
         }
+        SetGridLimits();
+    }
+
+    /// <summary>
+    /// The room for cards, equipment and gems: the starting room (RefFactor OwnLimitCard,
+    /// OwnLimitEquip, OwnLimitGem) and what each purchase adds (the same key with "Add").
+    /// </summary>
+    void SetGridLimits()
+    {
+        PluginSingleton<CardListMgr>.Instance.limitCardNum = GridLimit("OwnLimitCard", hasBuyCardLimitNum);
+        PluginSingleton<ItemMgr>.Instance.limitEquipNum = GridLimit("OwnLimitEquip", hasBuyEquipLimitNum);
+        PluginSingleton<ItemMgr>.Instance.limitGemNum = GridLimit("OwnLimitGem", hasBuyGemLimitNum);
+    }
+
+    static int GridLimit(string _key, int _buyNum)
+    {
+        return RefFactor.GetRefFactor(_key).Value + _buyNum * RefFactor.GetRefFactor(_key + "Add").Value;
     }
 
     void OnChangePlayerIcon(NetworkPacket _msg)

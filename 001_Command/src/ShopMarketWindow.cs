@@ -496,15 +496,15 @@ public class ShopMarketWindow : BaseWindowWrapper<ShopMarketWindow>
         switch (_type)
         {
             case MarketTab.Shop:
-                return StoreType.Secret;//   Top-secret stores
+                return StoreType.SecretStore;//   Top-secret stores
             case MarketTab.MagicBox:
-                return StoreType.Treasure;// treasure
+                return StoreType.MagicBox;// treasure
             case MarketTab.GoldShop:
-                return StoreType.Gold;// Gold store
+                return StoreType.GoldStore;// Gold store
             case MarketTab.Equip:
-                return StoreType.SecretEquip;// Hidden equipment dealers
+                return StoreType.EquipStore;// Hidden equipment dealers
             default:
-                return StoreType.Secret;
+                return StoreType.SecretStore;
         }
     }
 
@@ -513,13 +513,13 @@ public class ShopMarketWindow : BaseWindowWrapper<ShopMarketWindow>
     {
         switch (_storeType)
         {
-            case StoreType.Secret:
+            case StoreType.SecretStore:
                 return MarketTab.Shop;
-            case StoreType.Treasure:
+            case StoreType.MagicBox:
                 return MarketTab.MagicBox;
-            case StoreType.Gold:
+            case StoreType.GoldStore:
                 return MarketTab.GoldShop;
-            case StoreType.SecretEquip:
+            case StoreType.EquipStore:
                 return MarketTab.Equip;
             default:
                 return MarketTab.Shop;

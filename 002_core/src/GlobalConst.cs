@@ -1361,10 +1361,11 @@ public enum MarketTab
 	SecretEquipment,
 	Recyle,
 	VIP,
-	HonorShop,
 	Item,
 	eGem,
 	GoldShop = Gold,
+	// The market (商会) that DefaultOpen opens by default: the window's own default tab.
+	HonorShop = Gold,
 	Shop = Secret,
 	Mysteryshop = Secret,
 	Black = Secret,

@@ -29,6 +29,7 @@ namespace GameServer
             On("Logout", OnLogout);
             RegisterFeatures();
             RegisterSocial();
+            RegisterShop();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)

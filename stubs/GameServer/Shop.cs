@@ -1,0 +1,198 @@
+// Stand-in for the game server: the shops of the market window (goods from RefGoodsInfo, bought with
+// gold or crystal), buying gold with crystal (RefSacrificeInfo) and buying stamina with crystal
+// (RefCrystalPrice), each checked against the player's money and the day's buys.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CrystalNetClient;
+
+namespace GameServer
+{
+    public partial class GameServerStub
+    {
+        // PrizeType.Activity of the client; daily counter keys beside the ones of Features.cs.
+        private const int PrizeActivity = 5;
+        private const int DailySacrifice = 3001;
+        private const int DailyGoodsBought = 4000;
+
+        private void RegisterShop()
+        {
+            On("StoreGoodsList", OnStoreGoodsList);
+            On("QueryStoreRefreshInfo", (c, p) => c.Reply(p, new c2g.S_QueryStoreRefreshInfo.data { storeType = p.GetPacketData<c2g.C_QueryStoreRefreshInfo.data>().storeType }));
+            // No time-limited goods are on sale.
+            On("GetTimeLimitStore", (c, p) => c.Reply(p, new c2g.S_GetTimeLimitStore.data()));
+            On("BuyStoreGoods", OnBuyStoreGoods);
+            On("LoadSacrificeList", OnLoadSacrificeList);
+            On("Sacrifice", OnSacrifice);
+            On("BuyActivity", OnBuyActivity);
+        }
+
+        /// <summary> The goods of a store: the RefGoodsInfo rows of that StoreType, one of each, sold out once bought today. </summary>
+        private static core.StoreGoodsInfo.data GoodsInfo(Player p, Dictionary<string, string> row)
+        {
+            int id = Tables.Int(row, "ID", 0);
+            int bought;
+            p.daily.TryGetValue(DailyGoodsBought + id, out bought);
+            return new core.StoreGoodsInfo.data { uniqueId = id, id = id, count = bought > 0 ? 0 : 1, isDailyRefresh = true };
+        }
+
+        private static List<Dictionary<string, string>> StoreRows(int storeType)
+        {
+            return Tables.Rows("RefGoodsInfo").Where(r => Tables.Int(r, "StoreType", 0) == storeType).ToList();
+        }
+
+        private void OnStoreGoodsList(Connection conn, NetworkPacket packet)
+        {
+            int storeType = packet.GetPacketData<c2g.C_StoreGoodsList.data>().storeType;
+            c2g.S_StoreGoodsList.data reply = new c2g.S_StoreGoodsList.data { storeType = storeType };
+            if (conn.player != null)
+            {
+                ResetDaily(conn.player);
+                reply.list.AddRange(StoreRows(storeType).Select(r => GoodsInfo(conn.player, r)));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A buy (9/18): the goods at goodsIdx of the store must be the one named and not sold out; the
+        /// price (Discount if set, else Price, times the count) is taken from the money it is priced in
+        /// (2/3), the item goes into the bag (8/2), the answer carries the count left and the goods row
+        /// is sent again (9/11).
+        /// </summary>
+        private void OnBuyStoreGoods(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_BuyStoreGoods.data req = packet.GetPacketData<c2g.C_BuyStoreGoods.data>();
+            Player p = conn.player;
+            List<Dictionary<string, string>> rows = StoreRows(req.storeType);
+            Dictionary<string, string> row = req.goodsIdx >= 0 && req.goodsIdx < rows.Count ? rows[req.goodsIdx] : null;
+            c2g.S_BuyStoreGoods.data reply = new c2g.S_BuyStoreGoods.data { storeType = req.storeType, uniqueId = req.uniqueId, res = (core.ProtoEnum.StoreBuyResult)1 };
+            if (p == null || row == null || Tables.Int(row, "ID", 0) != req.uniqueId)
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            ResetDaily(p);
+            core.StoreGoodsInfo.data info = GoodsInfo(p, row);
+            int discount = Tables.Int(row, "Discount", 0);
+            int price = (discount == 0 ? Tables.Int(row, "Price", 0) : discount) * info.count;
+            bool gold = row["MoneyType"] == "Gold";
+            if (info.count == 0 || req.buyCount != info.count || (gold ? p.money : p.crystal) < price || (!gold && row["MoneyType"] != "Crystal") || row["GoodsType"] != "Item")
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            if (gold)
+            {
+                p.money -= price;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
+            }
+            else
+            {
+                p.crystal -= price;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
+            }
+            int itemId = Tables.Int(row, "GoodsID", 0);
+            int have;
+            p.items.TryGetValue(itemId, out have);
+            p.items[itemId] = have + info.count;
+            conn.Send(0x08, 0x02, new c2g.S_AddItem.data { itemId = itemId, gainTimeS = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), count = info.count });
+            p.daily[DailyGoodsBought + info.uniqueId] = 1;
+            info = GoodsInfo(p, row);
+            reply.res = core.ProtoEnum.StoreBuyResult.SSB_SUCCESS;
+            reply.goodsCount = info.count;
+            conn.Reply(packet, reply);
+            conn.Send(0x09, 0x11, new c2g.S_UpdateStoreGoodsInfo.data { storeType = req.storeType, uniqueId = info.uniqueId, info = info });
+        }
+
+        /// <summary> Gold buys of the day and those left: the VIP level's MaxSacrificeCount (RefVIP). </summary>
+        private static c2g.S_LoadSacrificeList.data SacrificeList(Player p)
+        {
+            int done;
+            p.daily.TryGetValue(DailySacrifice, out done);
+            int max = Tables.Int(Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString()), "MaxSacrificeCount", 0);
+            return new c2g.S_LoadSacrificeList.data { buyTimes = done, surplusTimes = Math.Max(0, max - done) };
+        }
+
+        private void OnLoadSacrificeList(Connection conn, NetworkPacket packet)
+        {
+            if (conn.player != null)
+            {
+                ResetDaily(conn.player);
+            }
+            conn.Reply(packet, conn.player == null ? new c2g.S_LoadSacrificeList.data() : SacrificeList(conn.player));
+        }
+
+        /// <summary>
+        /// A gold buy (2/72): the day's next RefSacrificeInfo row (FrequencyID = buys + 1, the last row
+        /// past the table) gives its CrystalCost and GoldCount, plus team level x BuyGoldFactor / 10000
+        /// (RefFactor) as the window shows; no critical hits are rolled.
+        /// </summary>
+        private void OnSacrifice(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.S_Sacrifice.data reply = new c2g.S_Sacrifice.data { res = (core.ProtoEnum.GeneralErrorResult)1 };
+            if (p == null)
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            ResetDaily(p);
+            c2g.S_LoadSacrificeList.data list = SacrificeList(p);
+            List<Dictionary<string, string>> rows = Tables.Rows("RefSacrificeInfo");
+            Dictionary<string, string> row = Tables.Row("RefSacrificeInfo", "FrequencyID", (list.buyTimes + 1).ToString()) ?? rows.LastOrDefault();
+            int cost = Tables.Int(row, "CrystalCost", 0);
+            if (row == null || list.surplusTimes <= 0 || p.crystal < cost)
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            int gold = Tables.Int(row, "GoldCount", 0) + p.teamLevel * (Tables.Int(Tables.Row("RefFactor", "ID", "BuyGoldFactor"), "Value", 0) / 10000);
+            p.crystal -= cost;
+            p.money += gold;
+            p.daily[DailySacrifice] = list.buyTimes + 1;
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
+            reply.res = core.ProtoEnum.GeneralErrorResult.OK;
+            reply.sacrificeInfo = new core.SacrificeInfo.data { goldCount = gold };
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A stamina buy (2/28, count times): each at the RefCrystalPrice row of the day's buys so far
+        /// (BuyEnergyPrice crystal for BuyEnergy stamina), within the VIP level's
+        /// DailyFrequencyBuyEnergy (RefVIP). The client reads no answer: crystal and stamina are pushed
+        /// (2/3) and the day's buys (4/12, as the special money query answers them).
+        /// </summary>
+        private void OnBuyActivity(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            if (p == null)
+            {
+                return;
+            }
+            ResetDaily(p);
+            const int power = 2;
+            int bought;
+            p.daily.TryGetValue(1000 + power, out bought);
+            int max = Tables.Int(Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString()), "DailyFrequencyBuyEnergy", 0);
+            for (int i = 0; i < packet.GetPacketData<c2g.C_BuyActivity.data>().count && bought < max; i++)
+            {
+                Dictionary<string, string> row = Tables.Row("RefCrystalPrice", "Index", bought.ToString()) ?? Tables.Rows("RefCrystalPrice").LastOrDefault();
+                int price = Tables.Int(row, "BuyEnergyPrice", 0);
+                if (row == null || p.crystal < price)
+                {
+                    break;
+                }
+                p.crystal -= price;
+                p.activity += Tables.Int(row, "BuyEnergy", 0);
+                bought++;
+            }
+            p.daily[1000 + power] = bought;
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeActivity, value = p.activity });
+            c2g.S_QuerySpecialMoneyRefreshInfo.data info = new c2g.S_QuerySpecialMoneyRefreshInfo.data();
+            info.infos.Add(new core.MoneyRefreshData.data { type = power, buyTimes = bought, nextRefreshTime = SecondsToMidnight() });
+            conn.Send(0x04, 0x12, info);
+        }
+    }
+}
