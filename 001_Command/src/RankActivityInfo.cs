@@ -34,6 +34,7 @@ public class RankActivityInfo
             info.teamLevel = d.teamLv;
             info.fightPower = d.fightPower;
             info.guildName = d.guildName;
+            info.isSelf = d.cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
             rankList.Add(info);
         }
         rewardList.Clear();

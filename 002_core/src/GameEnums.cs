@@ -188,9 +188,9 @@ public enum UpgradeType
     Gem = 2,
     Guardian = 3,
     Inherit = 4,
-    CARD_STRENGTHEN,
-    UPGRADE_GUARDIAN,
-    Upgrade_Card,
+    CARD_STRENGTHEN = Card,
+    UPGRADE_GUARDIAN = Guardian,
+    Upgrade_Card = Card,
 }
 
 public enum UseItemRefType

@@ -1732,10 +1732,10 @@ public enum RandomCard_Type
 	Fire,
 	Wind,
 	KrActivity,
-	RCT_Activity,
-	RCT_Normal,
-	RCT_Rare,
-	RCT_Special,
+	RCT_Activity = Activity,
+	RCT_Normal = Normal,
+	RCT_Rare = Rare,
+	RCT_Special = Special,
 }
 
 public enum RandomChestType

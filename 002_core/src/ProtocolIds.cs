@@ -11,7 +11,7 @@ public enum AccountMessageType
 }
 public enum ActivityCmd
 {
-    ActivityCmd_S2C_ChallengeRank = 0x75,
+    ActivityCmd_S2C_ChallengeRank = 0x73,
 }
 public enum ActivityProtocol
 {
@@ -26,7 +26,7 @@ public enum AlienMessage
 }
 public enum ArenaCmd
 {
-    GetScoreRank = 0x75,
+    GetScoreRank = 0x05,
 }
 public enum ArenaSubProto
 {
@@ -263,7 +263,7 @@ public enum MessageType
 public enum ModuleID
 {
     ModuleID_Activity = 0x10,
-    ModuleID_Arena = 0x10,
+    ModuleID_Arena = 0x06,
     ModuleID_ClimbingTower = 0x10,
     ModuleID_Guild = 0x10,
     ModuleID_LadderArena = 0x10,

@@ -30,6 +30,9 @@ namespace GameServer
             RegisterFeatures();
             RegisterSocial();
             RegisterShop();
+            RegisterRank();
+            RegisterSign();
+            RegisterHero();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)

@@ -147,7 +147,11 @@ namespace UnityEngine
         AnimationState Find(string name)
         {
             foreach (AnimationState s in States) if (s.name == name) return s;
-            return null;
+            if (m_GameObject == null || !m_GameObject.m_IsPlaceholder) return null;
+            // Missing art: a blank placeholder model holds a blank clip of every name asked for.
+            AnimationState blank = new AnimationState(this, new AnimationClip { name = name }, name);
+            States.Add(blank);
+            return blank;
         }
 
         public AnimationState this[string name]

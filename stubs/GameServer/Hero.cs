@@ -1,0 +1,136 @@
+// Stand-in for the game server: the card draw (divination, main 0x03): the draw state a player
+// sees and draws paid with gold or crystal (or free) from the shipped RefRandomCard settings,
+// each card picked at random from the shipped RefCard rows and added to the player's cards.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CrystalNetClient;
+
+namespace GameServer
+{
+    public partial class GameServerStub
+    {
+        /// <summary> Player id -> free draws used today per draw type (0 gold, 1 crystal), and the day. </summary>
+        private static readonly Dictionary<long, Dictionary<int, int>> freeDraws = new Dictionary<long, Dictionary<int, int>>();
+        private static readonly Dictionary<long, DateTime> freeDrawDay = new Dictionary<long, DateTime>();
+        private static readonly Random drawRandom = new Random();
+
+        private void RegisterHero()
+        {
+            On("DrawRandomCardInfo", OnDrawRandomCardInfo);
+            On("DrawRandomCards", OnDrawRandomCards);
+        }
+
+        /// <summary> The RefRandomCard row of a draw request type (the client's type + 1 is its RandomCard_Type). </summary>
+        private static Dictionary<string, string> DrawRow(int type)
+        {
+            return Tables.Rows("RefRandomCard").FirstOrDefault(r =>
+            {
+                RandomCard_Type t;
+                return Enum.TryParse(r["Type"], out t) && (int)t == type + 1;
+            });
+        }
+
+        private static Dictionary<int, int> FreeDrawsToday(Player p)
+        {
+            DateTime day;
+            if (!freeDrawDay.TryGetValue(p.id, out day) || day != DateTime.Today)
+            {
+                freeDrawDay[p.id] = DateTime.Today;
+                freeDraws[p.id] = new Dictionary<int, int>();
+            }
+            return freeDraws[p.id];
+        }
+
+        private static int Used(Dictionary<int, int> used, int type)
+        {
+            int n;
+            used.TryGetValue(type, out n);
+            return n;
+        }
+
+        private static c2g.S_DrawRandomCardInfo.data DrawInfo(Player p)
+        {
+            Dictionary<int, int> used = FreeDrawsToday(p);
+            // Free draws come back at local midnight; while some are left there is nothing to wait for.
+            Dictionary<string, string> gold = DrawRow(0), crystal = DrawRow(1);
+            int goldUsed = Used(used, 0), crystalUsed = Used(used, 1);
+            core.RandomCardInfo.data info = new core.RandomCardInfo.data
+            {
+                goldFreeDraw = goldUsed,
+                goldFreeDrawRemainTime = goldUsed < Tables.Int(gold, "FreeTimes", 0) ? 0 : (int)SecondsToMidnight(),
+                crystalFreeDraw = crystalUsed,
+                crystalFreeDrawRemainTime = crystalUsed < Tables.Int(crystal, "FreeTimes", 0) ? 0 : (int)SecondsToMidnight(),
+                magicDiscount = 100,
+            };
+            return new c2g.S_DrawRandomCardInfo.data { randomCardInfo = info };
+        }
+
+        private void OnDrawRandomCardInfo(Connection conn, NetworkPacket packet)
+        {
+            if (conn.player != null)
+            {
+                conn.Reply(packet, DrawInfo(conn.player));
+            }
+        }
+
+        /// <summary>
+        /// A draw (C0322): one card, or ten, each a random RefCard row shown in the card manual, added
+        /// to the player's cards (pushed as 3/4). A free single draw counts against the row's
+        /// FreeTimes a day; otherwise OneCost/TenCost of the row's cost item (RefUniformItem: Gold or
+        /// Crystal) is taken (pushed as 2/3). Types without a row, or too little money: kNotActive.
+        /// </summary>
+        private void OnDrawRandomCards(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_DrawRandomCards.data req = packet.GetPacketData<c2g.C_DrawRandomCards.data>();
+            Player p = conn.player;
+            Dictionary<string, string> row = DrawRow(req.type);
+            List<int> pool = Tables.Rows("RefCard").Where(r => r["IsShowCardManual"] == "1").Select(r => int.Parse(r["ID"])).ToList();
+            c2g.S_DrawRandomCards.data reply = new c2g.S_DrawRandomCards.data { type = req.type, once = req.once };
+            if (p == null || row == null || pool.Count == 0)
+            {
+                reply.res = core.ProtoEnum.GeneralErrorResult.kNotActive;
+                conn.Reply(packet, reply);
+                return;
+            }
+            Dictionary<int, int> used = FreeDrawsToday(p);
+            bool free = req.free && req.once && Used(used, req.type) < Tables.Int(row, "FreeTimes", 0);
+            if (free)
+            {
+                used[req.type] = Used(used, req.type) + 1;
+            }
+            else
+            {
+                int cost = Tables.Int(row, req.once ? "OneCost" : "TenCost", 0);
+                Dictionary<string, string> costItem = Tables.Row("RefUniformItem", "UniformID", row["CostItemID"]);
+                string kind = costItem == null ? string.Empty : costItem["ItemType"];
+                if (kind == "Gold" && p.money >= cost)
+                {
+                    p.money -= cost;
+                    conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
+                }
+                else if (kind == "Crystal" && p.crystal >= cost)
+                {
+                    p.crystal -= cost;
+                    conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
+                }
+                else
+                {
+                    reply.res = core.ProtoEnum.GeneralErrorResult.kNotActive;
+                    conn.Reply(packet, reply);
+                    return;
+                }
+            }
+            for (int i = 0; i < (req.once ? 1 : 10); i++)
+            {
+                Card card = Store.AddCard(p, pool[drawRandom.Next(pool.Count)]);
+                conn.Send(0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, card) });
+                // Prize type 8: a card (the client's FightPrize reading).
+                reply.cards.Add(new core.FightPrize.data { prizeType = 8, amount = 1, prizeID = card.cardId });
+                Console.WriteLine("  drew card " + card.cardId + " (sid " + card.sid + ")");
+            }
+            conn.Reply(packet, reply);
+            conn.Send(0x03, 0x20, DrawInfo(p));
+        }
+    }
+}

@@ -1,0 +1,91 @@
+// Stand-in for the game server: the ranking lists (team level, arena) of this server's players,
+// and the boss levels a player holds (none: bosses come from level fights, which are not answered).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CrystalNetClient;
+
+namespace GameServer
+{
+    public partial class GameServerStub
+    {
+        private void RegisterRank()
+        {
+            On("OpenLvCompetitionUI", OnOpenLvCompetitionUI);
+            On("QueryArenaRankingList", OnQueryArenaRankingList);
+            // Bosses are found in level fights and prizes come from beaten bosses; no fight is
+            // answered, so the player holds none of either.
+            On("BossLevelList", (c, p) => c.Reply(p, new c2g.S_BossLevelList.data()));
+            On("BossLevelListForRewards", (c, p) => c.Reply(p, new c2g.S_BossLevelListForRewards.data()));
+        }
+
+        private static List<Player> ServerPlayers(Player p)
+        {
+            return Store.players.Values.Where(x => x.serverId == p.serverId).ToList();
+        }
+
+        /// <summary>
+        /// The team level ranking (10/71): this server's players by team level (then experience),
+        /// answered as the competition info (10/73, type 1) the client reads it from.
+        /// </summary>
+        private void OnOpenLvCompetitionUI(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.S_CompetitionInfo.data reply = new c2g.S_CompetitionInfo.data { type = 1 };
+            if (p != null)
+            {
+                List<Player> ranked = ServerPlayers(p).OrderByDescending(x => x.teamLevel).ThenByDescending(x => x.exp).ThenBy(x => x.id).ToList();
+                for (int i = 0; i < ranked.Count; i++)
+                {
+                    Player o = ranked[i];
+                    Guild guild;
+                    Store.guilds.TryGetValue(o.guildSid, out guild);
+                    reply.rankList.Add(new core.ActivityRankPlayer.data
+                    {
+                        cid = o.id,
+                        name = o.name,
+                        icon = o.iconId,
+                        rank = i + 1,
+                        score = o.teamLevel,
+                        teamLv = o.teamLevel,
+                        guildName = guild == null ? string.Empty : guild.name,
+                    });
+                }
+                reply.myRank = ranked.IndexOf(p) + 1;
+                reply.myScore = p.teamLevel;
+            }
+            conn.Send(0x10, 0x73, reply);
+        }
+
+        /// <summary> The arena ranking (06/05): this server's players by arena score, as 06/01 ranks them. </summary>
+        private void OnQueryArenaRankingList(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.S_QueryArenaRankingList.data reply = new c2g.S_QueryArenaRankingList.data();
+            if (p != null)
+            {
+                List<Player> ranked = ServerPlayers(p).OrderByDescending(x => x.arenaScore).ThenBy(x => x.id).ToList();
+                for (int i = 0; i < ranked.Count; i++)
+                {
+                    Player o = ranked[i];
+                    Guild guild;
+                    Store.guilds.TryGetValue(o.guildSid, out guild);
+                    reply.current.Add(new core.ArenaPlayerInfo.data
+                    {
+                        cid = o.id,
+                        serverId = o.serverId,
+                        name = o.name,
+                        guildName = guild == null ? string.Empty : guild.name,
+                        icon = o.iconId,
+                        borderId = o.borderId,
+                        teamLevel = o.teamLevel,
+                        vipLevel = o.vipLevel,
+                        ranking = i + 1,
+                        score = o.arenaScore,
+                    });
+                }
+            }
+            conn.Reply(packet, reply);
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The city's ranking window, driven as a player drives it.</summary>
+    public class RankTests
+    {
+        const string Rank = "UI Root/AllRankWindow/";
+
+        [Fact]
+        public void RankingsListTheServersPlayersWithThePlayersOwnRank()
+        {
+            Servers.Start();
+            Servers.RunHost(Servers.ToCity("RkFoe1"));
+
+            string screen = Servers.RunHost(Servers.ToCity("Rank1") +
+                "click UI Root/MainWindow/Btn_Rank\nwait 3\ndump\n" +
+                "click " + Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Now\nwait 3\ndump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, System.StringSplitOptions.None);
+
+            GameServer.Player me = Store.FindPlayerByName("Rank1");
+            List<GameServer.Player> players = Store.players.Values.Where(p => p.serverId == me.serverId).ToList();
+            string levelTop = players.OrderByDescending(p => p.teamLevel).ThenByDescending(p => p.exp).ThenBy(p => p.id).First().name;
+            string arenaTop = players.OrderByDescending(p => p.arenaScore).ThenBy(p => p.id).First().name;
+
+            // The team level list opens first: the server's best player heads it, and the player,
+            // the newest role at the starting level, stands last.
+            Assert.Contains(Rank + "Lbl_RankTitle = \"等级排行\"", dumps[1]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_TeamLevel/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + levelTop + "\"", dumps[1]);
+            Assert.Contains(Rank + "Lbl_MyRank = \"排名：" + players.Count + "\"", dumps[1]);
+            // The arena tab asks for the arena list, headed by the best arena score.
+            Assert.Contains(Rank + "Lbl_RankTitle = \"竞技场排行\"", dumps[2]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + arenaTop + "\"", dumps[2]);
+        }
+    }
+}
