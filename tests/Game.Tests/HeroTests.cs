@@ -16,7 +16,7 @@ namespace Game.Tests
                 Function + "PanelVertical/Function/Btn_Cultivate\nwait 3\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 Function + "PanelHorizontal/Function/Btn_Divination\nwait 3\ndump\n" +
-                "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/Btn_DrawOnce\nwait 8\ndump\n");
+                "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/Btn_DrawOnce\nwait 12\ndump\n");
 
             // The cultivate button opens the card level-up tab, listing the one card the server gave.
             Assert.Contains("UI Root/UpgradeCardWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", screen);
