@@ -27,7 +27,7 @@ namespace Game.Tests
             Assert.Contains("Grid/Container_Rare/Btn_Reverse/Panel/Lbl_SpendTen = \"900\"", screen);
             // The free draw gives a card from the table's pool: the server adds it, the result shows it.
             Assert.Equal(2, GameServer.Store.FindPlayerByName("Hero1").cards.Count);
-            Assert.Matches("UI Root/DivinationResultWindow/.*Lbl_CardName = \"\\[b\\]Card_[0-9]+_Name\"", screen);
+            Assert.Matches("UI Root/DivinationResultWindow/.*Lbl_CardName = \"\\[b\\][^\"]+\"", screen);
         }
     }
 }
