@@ -29,6 +29,7 @@ namespace GameServer
             On("Logout", OnLogout);
             RegisterFeatures();
             RegisterSocial();
+            RegisterActivity();
             RegisterShop();
             RegisterRank();
             RegisterSign();

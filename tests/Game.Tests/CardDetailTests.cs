@@ -1,0 +1,31 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The card detail window, opened from the city's Hero button, showing the card the server gave.</summary>
+    public class CardDetailTests
+    {
+        [Fact]
+        public void HeroButtonShowsTheServersCardWithItsTableValues()
+        {
+            Servers.Start();
+
+            string screen = Servers.RunHost(Servers.ToCity("Detail1") +
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 3\ndump\n" +
+                "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n");
+
+            // The hero tab: the server's one card (RefCard 1030) at level 1 with no exp; RefCardExp gives 50 to level 2.
+            const string Hero = "UI Root/CardDetailWindow/Container_Hero/";
+            Assert.Contains(Hero + "Lbl_CardName = \"[FFFFFF]Card_1030_Name+1\"", screen);
+            Assert.Contains(Hero + "Lbl_CardLevel = \"1\"", screen);
+            Assert.Contains(Hero + "Lbl_CardExp = \"0/50\"", screen);
+            Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Lbl_CardAmount = \"[00FF00]1[-]/100\"", screen);
+            Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card1/Lbl_Level = \"Lv.1\"", screen);
+            // The detail tab: base plus growth times level (RefCard MaxHp 1000 + 50.5, Attack 100 + 10.5, Defense 50 + 5.2).
+            const string Attribute = "UI Root/CardDetailWindow/Container_Detail/Container_Attribute/";
+            Assert.Contains(Attribute + "Lbl_LiveValue = \"1050\"", screen);
+            Assert.Contains(Attribute + "Lbl_ATKValue = \"110\"", screen);
+            Assert.Contains(Attribute + "Lbl_DefValue = \"55\"", screen);
+        }
+    }
+}
