@@ -606,21 +606,7 @@ namespace GameServer
                 int first = Math.Max(0, Math.Min(own - 3, others.Count - 3));
                 foreach (Player o in others.Skip(first).Take(3))
                 {
-                    Guild guild;
-                    Store.guilds.TryGetValue(o.guildSid, out guild);
-                    reply.defenders.Add(new core.ArenaPlayerInfo.data
-                    {
-                        cid = o.id,
-                        serverId = o.serverId,
-                        name = o.name,
-                        guildName = guild == null ? string.Empty : guild.name,
-                        icon = o.iconId,
-                        borderId = o.borderId,
-                        teamLevel = o.teamLevel,
-                        vipLevel = o.vipLevel,
-                        ranking = ranked.IndexOf(o) + 1,
-                        score = o.arenaScore,
-                    });
+                    reply.defenders.Add(ArenaPlayer(o, ranked.IndexOf(o) + 1));
                 }
             }
             conn.Reply(packet, reply);

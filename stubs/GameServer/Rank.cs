@@ -57,6 +57,26 @@ namespace GameServer
             conn.Send(0x10, 0x73, reply);
         }
 
+        /// <summary> A player as the arena lists show one, at this ranking. </summary>
+        private static core.ArenaPlayerInfo.data ArenaPlayer(Player o, int ranking)
+        {
+            Guild guild;
+            Store.guilds.TryGetValue(o.guildSid, out guild);
+            return new core.ArenaPlayerInfo.data
+            {
+                cid = o.id,
+                serverId = o.serverId,
+                name = o.name,
+                guildName = guild == null ? string.Empty : guild.name,
+                icon = o.iconId,
+                borderId = o.borderId,
+                teamLevel = o.teamLevel,
+                vipLevel = o.vipLevel,
+                ranking = ranking,
+                score = o.arenaScore,
+            };
+        }
+
         /// <summary> The arena ranking (06/05): this server's players by arena score, as 06/01 ranks them. </summary>
         private void OnQueryArenaRankingList(Connection conn, NetworkPacket packet)
         {
@@ -68,21 +88,7 @@ namespace GameServer
                 for (int i = 0; i < ranked.Count; i++)
                 {
                     Player o = ranked[i];
-                    Guild guild;
-                    Store.guilds.TryGetValue(o.guildSid, out guild);
-                    reply.current.Add(new core.ArenaPlayerInfo.data
-                    {
-                        cid = o.id,
-                        serverId = o.serverId,
-                        name = o.name,
-                        guildName = guild == null ? string.Empty : guild.name,
-                        icon = o.iconId,
-                        borderId = o.borderId,
-                        teamLevel = o.teamLevel,
-                        vipLevel = o.vipLevel,
-                        ranking = i + 1,
-                        score = o.arenaScore,
-                    });
+                    reply.current.Add(ArenaPlayer(o, i + 1));
                 }
             }
             conn.Reply(packet, reply);
