@@ -72,7 +72,7 @@ public static class Program
     }
 
     /// <summary>Scene name, tab, the class of the stage object that scene holds, then (tab-separated) the names
-    /// of the scene's other objects; one scene a line.</summary>
+    /// of the scene's other objects (with a tag and components, NAME:TAG:COMPONENT;...); one scene a line.</summary>
     static Dictionary<string, string[]> ReadScenes(string path)
     {
         Dictionary<string, string[]> scenes = new Dictionary<string, string[]>();
@@ -97,7 +97,18 @@ public static class Program
         }
         for (int i = 2; i < cells.Length; i++)
         {
-            new GameObject(cells[i]);
+            // NAME, or NAME:TAG:COMPONENT;COMPONENT (assembly-qualified type names) for an object
+            // whose components the game reads, such as the tagged main camera.
+            string[] parts = cells[i].Split(':');
+            GameObject go = new GameObject(parts[0]);
+            if (parts.Length == 3)
+            {
+                go.tag = parts[1];
+                foreach (string component in parts[2].Split(';'))
+                {
+                    go.AddComponent(Type.GetType(component, true));
+                }
+            }
         }
         string stageClass = cells[1];
         Type stageType = string.IsNullOrEmpty(stageClass) ? null : Type.GetType(stageClass + ", Game");

@@ -218,8 +218,8 @@ public class BaseFightObj
     }
 
     /// <summary>
-    /// Stat and AI setup runs before the skill, buff and command managers are created. Setters in
-    /// InitFightProp that use those managers would fail at this point.
+    /// Stat and AI setup runs before the buff and command managers are created; the skill manager,
+    /// which the HP setter in InitFightProp uses, comes first and then takes the skills it listed.
     /// </summary>
     public virtual void Init(int _sid, int _cardId)
     {
@@ -233,8 +233,9 @@ public class BaseFightObj
         }
         sid = _sid;
         cardId = _cardId;
-        Start();
         skillInfoMng = new SkillInfoMng(this);
+        Start();
+        skillInfoMng.AddSkillList(skillIdList, skillLvList);
         buffMgr = new BuffMgr();
         commandMng = new CommandMng(this);
     }
@@ -265,8 +266,6 @@ public class BaseFightObj
         maxHpPer = 0;
 
         maxHP = baseMaxHP * (1 + maxHpPer);
-        // skillInfoMng does not exist yet when this runs from Init, because it is created after
-        // Start.
         CurHP = maxHP;
         maxEnergy = 100;
         curEnergy = 0;

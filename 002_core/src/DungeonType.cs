@@ -109,7 +109,6 @@ public enum DungeonType
     Name_ElementLevel,
     Name_Relic,
     Name_Towerclimb,
-    Normal,
     NormalDefault,
     NormalDungeon,
     NormalGuide,
@@ -170,4 +169,5 @@ public enum DungeonType
     TimeDimension,
     CarnivalBattle,
     Arene,
+    Normal = NORMAL,
 }

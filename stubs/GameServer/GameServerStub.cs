@@ -30,6 +30,7 @@ namespace GameServer
             RegisterFeatures();
             RegisterSocial();
             RegisterActivity();
+            RegisterFight();
             RegisterShop();
             RegisterRank();
             RegisterSign();

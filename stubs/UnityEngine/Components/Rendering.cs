@@ -264,7 +264,12 @@ namespace UnityEngine
 
         public Material[] sharedMaterials
         {
-            get { return (Material[])m_Materials.Clone(); }
+            get
+            {
+                // Missing art: a blank placeholder model's renderer holds one blank material.
+                if (m_Materials.Length == 0 && m_GameObject != null && m_GameObject.m_IsPlaceholder) m_Materials = new Material[] { new Material((Shader)null) };
+                return (Material[])m_Materials.Clone();
+            }
             set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
         }
 
