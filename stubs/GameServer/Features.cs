@@ -304,6 +304,36 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
+        /// <summary> Puts items into the player's bag, pushed as added items (8/2). </summary>
+        private static void AddItem(Connection conn, int id, int count)
+        {
+            int have;
+            conn.player.items.TryGetValue(id, out have);
+            conn.player.items[id] = have + count;
+            conn.Send(0x08, 0x02, new c2g.S_AddItem.data { itemId = id, gainTimeS = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), count = count });
+        }
+
+        /// <summary> Takes a price in gold or crystal when the player has it, pushing the new amount (2/3). </summary>
+        private static bool Pay(Connection conn, bool gold, int price)
+        {
+            Player p = conn.player;
+            if ((gold ? p.money : p.crystal) < price)
+            {
+                return false;
+            }
+            if (gold)
+            {
+                p.money -= price;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
+            }
+            else
+            {
+                p.crystal -= price;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
+            }
+            return true;
+        }
+
         /// <summary>
         /// Gives the player a RefReward row: item 1 is gold and item 2 crystal (as RefLanguage names
         /// them), pushed to the client as money changes (2/3); other items go to the bag, pushed as
@@ -338,10 +368,7 @@ namespace GameServer
                 }
                 else
                 {
-                    int have;
-                    p.items.TryGetValue(id, out have);
-                    p.items[id] = have + count;
-                    conn.Send(0x08, 0x02, new c2g.S_AddItem.data { itemId = id, gainTimeS = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), count = count });
+                    AddItem(conn, id, count);
                 }
             }
         }

@@ -10,9 +10,8 @@ namespace GameServer
 {
     public partial class GameServerStub
     {
-        /// <summary> Player id -> free draws used today per draw type (0 gold, 1 crystal), and the day. </summary>
-        private static readonly Dictionary<long, Dictionary<int, int>> freeDraws = new Dictionary<long, Dictionary<int, int>>();
-        private static readonly Dictionary<long, DateTime> freeDrawDay = new Dictionary<long, DateTime>();
+        /// <summary> Daily counter key of the free draws used today, plus the draw type (0 gold, 1 crystal). </summary>
+        private const int DailyFreeDraw = 5000;
         private static readonly Random drawRandom = new Random();
 
         private void RegisterHero()
@@ -31,30 +30,19 @@ namespace GameServer
             });
         }
 
-        private static Dictionary<int, int> FreeDrawsToday(Player p)
+        private static int FreeDrawsUsed(Player p, int type)
         {
-            DateTime day;
-            if (!freeDrawDay.TryGetValue(p.id, out day) || day != DateTime.Today)
-            {
-                freeDrawDay[p.id] = DateTime.Today;
-                freeDraws[p.id] = new Dictionary<int, int>();
-            }
-            return freeDraws[p.id];
-        }
-
-        private static int Used(Dictionary<int, int> used, int type)
-        {
+            ResetDaily(p);
             int n;
-            used.TryGetValue(type, out n);
+            p.daily.TryGetValue(DailyFreeDraw + type, out n);
             return n;
         }
 
         private static c2g.S_DrawRandomCardInfo.data DrawInfo(Player p)
         {
-            Dictionary<int, int> used = FreeDrawsToday(p);
             // Free draws come back at local midnight; while some are left there is nothing to wait for.
             Dictionary<string, string> gold = DrawRow(0), crystal = DrawRow(1);
-            int goldUsed = Used(used, 0), crystalUsed = Used(used, 1);
+            int goldUsed = FreeDrawsUsed(p, 0), crystalUsed = FreeDrawsUsed(p, 1);
             core.RandomCardInfo.data info = new core.RandomCardInfo.data
             {
                 goldFreeDraw = goldUsed,
@@ -93,28 +81,17 @@ namespace GameServer
                 conn.Reply(packet, reply);
                 return;
             }
-            Dictionary<int, int> used = FreeDrawsToday(p);
-            bool free = req.free && req.once && Used(used, req.type) < Tables.Int(row, "FreeTimes", 0);
+            bool free = req.free && req.once && FreeDrawsUsed(p, req.type) < Tables.Int(row, "FreeTimes", 0);
             if (free)
             {
-                used[req.type] = Used(used, req.type) + 1;
+                p.daily[DailyFreeDraw + req.type] = FreeDrawsUsed(p, req.type) + 1;
             }
             else
             {
                 int cost = Tables.Int(row, req.once ? "OneCost" : "TenCost", 0);
                 Dictionary<string, string> costItem = Tables.Row("RefUniformItem", "UniformID", row["CostItemID"]);
                 string kind = costItem == null ? string.Empty : costItem["ItemType"];
-                if (kind == "Gold" && p.money >= cost)
-                {
-                    p.money -= cost;
-                    conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
-                }
-                else if (kind == "Crystal" && p.crystal >= cost)
-                {
-                    p.crystal -= cost;
-                    conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
-                }
-                else
+                if ((kind != "Gold" && kind != "Crystal") || !Pay(conn, kind == "Gold", cost))
                 {
                     reply.res = core.ProtoEnum.GeneralErrorResult.kNotActive;
                     conn.Reply(packet, reply);

@@ -76,26 +76,12 @@ namespace GameServer
             int discount = Tables.Int(row, "Discount", 0);
             int price = (discount == 0 ? Tables.Int(row, "Price", 0) : discount) * info.count;
             bool gold = row["MoneyType"] == "Gold";
-            if (info.count == 0 || req.buyCount != info.count || (gold ? p.money : p.crystal) < price || (!gold && row["MoneyType"] != "Crystal") || row["GoodsType"] != "Item")
+            if (info.count == 0 || req.buyCount != info.count || (!gold && row["MoneyType"] != "Crystal") || row["GoodsType"] != "Item" || !Pay(conn, gold, price))
             {
                 conn.Reply(packet, reply);
                 return;
             }
-            if (gold)
-            {
-                p.money -= price;
-                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
-            }
-            else
-            {
-                p.crystal -= price;
-                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
-            }
-            int itemId = Tables.Int(row, "GoodsID", 0);
-            int have;
-            p.items.TryGetValue(itemId, out have);
-            p.items[itemId] = have + info.count;
-            conn.Send(0x08, 0x02, new c2g.S_AddItem.data { itemId = itemId, gainTimeS = DateTimeOffset.UtcNow.ToUnixTimeSeconds(), count = info.count });
+            AddItem(conn, Tables.Int(row, "GoodsID", 0), info.count);
             p.daily[DailyGoodsBought + info.uniqueId] = 1;
             info = GoodsInfo(p, row);
             reply.res = core.ProtoEnum.StoreBuyResult.SSB_SUCCESS;
