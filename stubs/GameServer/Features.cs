@@ -598,7 +598,7 @@ namespace GameServer
                 return;
             }
             ResetDaily(target);
-            List<Player> ranked = Store.players.Values.Where(x => x.serverId == target.serverId).OrderByDescending(x => x.arenaScore).ThenBy(x => x.id).ToList();
+            List<Player> ranked = ArenaRanked(target);
             int fights;
             target.daily.TryGetValue(2000, out fights);
             conn.Reply(packet, new c2g.S_QueryPlayerArenaInfo.data
@@ -627,7 +627,7 @@ namespace GameServer
                 p.daily.TryGetValue(2001, out used);
                 if (!req.reload && used < 3) p.daily[2001] = ++used;
                 reply.refreshCount = used;
-                List<Player> ranked = Store.players.Values.Where(x => x.serverId == p.serverId).OrderByDescending(x => x.arenaScore).ThenBy(x => x.id).ToList();
+                List<Player> ranked = ArenaRanked(p);
                 int own = ranked.IndexOf(p);
                 List<Player> others = ranked.Where(x => x != p).ToList();
                 int first = Math.Max(0, Math.Min(own - 3, others.Count - 3));
@@ -691,7 +691,7 @@ namespace GameServer
             };
             if (p != null)
             {
-                List<Player> ranked = Store.players.Values.Where(x => x.serverId == p.serverId).OrderByDescending(x => x.ladderScore).ThenBy(x => x.id).ToList();
+                List<Player> ranked = ServerPlayers(p).OrderByDescending(x => x.ladderScore).ThenBy(x => x.id).ToList();
                 Guild guild;
                 Store.guilds.TryGetValue(p.guildSid, out guild);
                 reply.ladderInfo = new core.LadderPlayerInfo.data

@@ -57,6 +57,12 @@ namespace GameServer
             conn.Send(0x10, 0x73, reply);
         }
 
+        /// <summary> This server's players in arena order: by arena score, then the older role first. </summary>
+        private static List<Player> ArenaRanked(Player p)
+        {
+            return ServerPlayers(p).OrderByDescending(x => x.arenaScore).ThenBy(x => x.id).ToList();
+        }
+
         /// <summary> A player as the arena lists show one, at this ranking. </summary>
         private static core.ArenaPlayerInfo.data ArenaPlayer(Player o, int ranking)
         {
@@ -77,14 +83,14 @@ namespace GameServer
             };
         }
 
-        /// <summary> The arena ranking (06/05): this server's players by arena score, as 06/01 ranks them. </summary>
+        /// <summary> The arena ranking (06/05): this server's players in arena order. </summary>
         private void OnQueryArenaRankingList(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
             c2g.S_QueryArenaRankingList.data reply = new c2g.S_QueryArenaRankingList.data();
             if (p != null)
             {
-                List<Player> ranked = ServerPlayers(p).OrderByDescending(x => x.arenaScore).ThenBy(x => x.id).ToList();
+                List<Player> ranked = ArenaRanked(p);
                 for (int i = 0; i < ranked.Count; i++)
                 {
                     Player o = ranked[i];
