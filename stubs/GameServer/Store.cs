@@ -65,7 +65,7 @@ namespace GameServer
         public List<long> cheer = new List<long>();
     }
 
-    public class Guild
+    public partial class Guild
     {
         public long sid;
         public string name;
@@ -90,7 +90,7 @@ namespace GameServer
         public bool paid;
     }
 
-    public class Player
+    public partial class Player
     {
         public long id;
         public long uid;
