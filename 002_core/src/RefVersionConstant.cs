@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// One row of the VersionConstant table, keyed by ID; the loader fills it and the static dictionary holds every row.
+/// One row of the VersionConstant table, keyed by ID (the switch's name); the loader fills it and the static dictionary holds every row.
 /// </summary>
 public class RefVersionConstant : RefBase
 {
-    public int ID;
+    public string ID;
     public int Value;
 
     public static Dictionary<int, RefVersionConstant> versionConstant = new Dictionary<int, RefVersionConstant>();
@@ -19,7 +19,7 @@ public class RefVersionConstant : RefBase
     public override void LoadByLine(Dictionary<string, string> _value, int _line)
     {
         base.LoadByLine(_value, _line);
-        ID = GetInt("ID");
+        ID = GetString("ID");
         Value = GetInt("Value");
     }
 }
