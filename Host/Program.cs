@@ -204,7 +204,8 @@ public static class Program
         return found;
     }
 
-    /// <summary>The screen: the active objects under UI Root with their labels' and inputs' text.</summary>
+    /// <summary>The screen: the active objects under UI Root with their labels' and inputs' text, then the
+    /// labels the last frame's OnGUI drew (the debug overlay) under their own heading.</summary>
     static void Dump()
     {
         GameObject root = GameObject.Find("UI Root");
@@ -215,6 +216,14 @@ public static class Program
         }
         StringBuilder screen = new StringBuilder();
         DumpObject(root.transform, "UI Root", screen);
+        if (HostLoop.GuiLabels.Count > 0)
+        {
+            screen.Append("OnGUI:\n");
+            foreach (string label in HostLoop.GuiLabels)
+            {
+                screen.Append("  ").Append(label.Replace("\n", "\\n")).Append('\n');
+            }
+        }
         Console.Write(screen.ToString());
     }
 

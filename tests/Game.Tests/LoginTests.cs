@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Text.RegularExpressions;
 using GameServer;
 using Xunit;
 
@@ -24,7 +26,7 @@ namespace Game.Tests
         [Fact]
         public void NewPlayerCreatesTheRoleTypedInAndReachesTheCity()
         {
-            Servers.Start();
+            Servers servers = Servers.Start();
 
             string screen = Servers.RunHost(
                 "wait 8\nclick UI Root/GameLoginWindow/Btn_ChangeSever\nwait 2\n" +
@@ -43,6 +45,17 @@ namespace Game.Tests
             Assert.Contains("Container_Main/Group_Player/Lbl_Lv = \"" + player.teamLevel + "\"", screen);
             Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"" + player.money + "\"", screen);
             Assert.Contains("Container_Main/Group_Crystal/Lbl_Value = \"" + player.crystal + "\"", screen);
+
+            // The Debug object the start made is kept into the city, and DebugBasic's overlay shows
+            // the frames counted each second, the version, the platform and both servers used.
+            Assert.Contains("\nOnGUI:\n", screen);
+            string overlay = screen.Substring(screen.LastIndexOf("\nOnGUI:\n"));
+            Match fps = Regex.Match(overlay, @"FPS:([0-9.]+)");
+            Assert.True(float.Parse(fps.Groups[1].Value, CultureInfo.InvariantCulture) > 0f);
+            Assert.Contains("Version:1.0.0", overlay);
+            Assert.Contains("Platform:(android|", overlay);
+            Assert.Contains("CenterServerIP:(" + servers.settings.host + ")", overlay);
+            Assert.Contains("GameServerIP:(" + servers.settings.host + ")", overlay);
         }
 
         [Fact]

@@ -64,6 +64,7 @@ namespace UnityEngine
                 MonoBehaviour mb = p.Value as MonoBehaviour;
                 if (mb != null) Engine.Track(mb);
             }
+            if (srcGo.m_IsAsset && srcGo.m_DontDestroy) Object.DontDestroyOnLoad(clone);
             if (wantActive) clone.SetActive(true);
             if (srcComp != null) return map[srcComp];
             return clone;

@@ -21,7 +21,10 @@ namespace UnityEngine
         // the objects a scene holds.
         public static Action<string> SceneLoaded;
 
-        // Runs one frame: pending Starts, FixedUpdate, Update, coroutines, Invokes, LateUpdate, end of frame, destroys.
+        // The text of the GUI.Label calls the last frame's OnGUI drew, in the order drawn.
+        public static IList<string> GuiLabels { get { return GUI.s_Labels.AsReadOnly(); } }
+
+        // Runs one frame: pending Starts, FixedUpdate, Update, coroutines, Invokes, LateUpdate, OnGUI, end of frame, destroys.
         public static void RunFrame(float deltaSeconds)
         {
             Engine.RunFrame(deltaSeconds);
@@ -299,6 +302,8 @@ namespace UnityEngine
             Invokes.Run();
             RunStarts();
             CallAll("LateUpdate");
+            GUI.BeginFrame();
+            CallAll("OnGUI");
             Coroutines.RunEndOfFrame();
             RunDestroys();
         }

@@ -1,5 +1,7 @@
-// Stand-in for the Unity engine: the immediate-mode GUI (OnGUI is never called: nothing is drawn and no control is clicked).
+// Stand-in for the Unity engine: the immediate-mode GUI (OnGUI is called once a frame; GUI.Label records the text it draws
+// that frame, nothing else is drawn and no control is clicked).
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -122,10 +124,14 @@ namespace UnityEngine
         public static bool enabled { get; set; }
         public static int depth { get; set; }
 
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-        public static void Label(Rect position, GUIContent content) { }
-        public static void Label(Rect position, GUIContent content, GUIStyle style) { }
+        internal static readonly List<string> s_Labels = new List<string>();
+
+        internal static void BeginFrame() { s_Labels.Clear(); }
+
+        public static void Label(Rect position, string text) { s_Labels.Add(text); }
+        public static void Label(Rect position, string text, GUIStyle style) { s_Labels.Add(text); }
+        public static void Label(Rect position, GUIContent content) { s_Labels.Add(content.text); }
+        public static void Label(Rect position, GUIContent content, GUIStyle style) { s_Labels.Add(content.text); }
         public static void Label(Rect position, Texture image) { }
         public static void Label(Rect position, Texture image, GUIStyle style) { }
         public static void Box(Rect position, string text) { }

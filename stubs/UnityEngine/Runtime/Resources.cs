@@ -147,6 +147,7 @@ namespace UnityEngine
         // A prefab file lists its objects one a line: the path from the prefab's root, then the components it holds, split by tabs.
         // A component may name the objects its fields point at: "SoundManager audioBg=Sound/Bg" (the field gets that object's
         // component of the field's type). The prefab stays a placeholder, so what its list leaves out is made when the code asks.
+        // "DontDestroyOnLoad" in place of a component keeps the prefab's copies across scene loads.
         static GameObject LoadPrefab(string name, string file)
         {
             GameObject root = (GameObject)Placeholder(name, typeof(GameObject));
@@ -158,6 +159,11 @@ namespace UnityEngine
                 for (int i = 1; i < cells.Length; i++)
                 {
                     string[] words = cells[i].Trim().Split(' ');
+                    if (words[0] == "DontDestroyOnLoad")
+                    {
+                        go.m_DontDestroy = true;
+                        continue;
+                    }
                     Component c = go.AddComponent(FindType(words[0]));
                     for (int w = 1; w < words.Length; w++)
                     {
