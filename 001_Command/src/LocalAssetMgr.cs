@@ -135,6 +135,10 @@ public class LocalAssetMgr : PluginSingleton<LocalAssetMgr>
 
         GameObject go = UnityEngine.Object.Instantiate(prefab) as GameObject;
         go.name = _name;
+        // The model child (named like the model) plays the clips: it takes their events' receiver.
+        Transform model = go.transform.Find(_name);
+        if (model != null)
+            Send.SendMsg(SendType.AddAnimEventRec, model.gameObject);
         return go;
     }
 

@@ -71,6 +71,7 @@ public class NormalDungeon : BaseDungeon
 
         PluginSingleton<CardTeamMgr>.Instance.normalTeam.ResetSaveTeam();
         started = true;
+        Send.SendMsg(SendType.Logic_StartBattle, true);
     }
     /// <summary>
     /// 保存上阵雇佣兵

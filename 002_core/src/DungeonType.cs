@@ -105,11 +105,9 @@ public enum DungeonType
     NORMAL,
     NORMAL_HARD,
     Name_ActivityTower,
-    Name_Challenge,
     Name_ElementLevel,
     Name_Relic,
     Name_Towerclimb,
-    NormalDefault,
     NormalDungeon,
     NormalGuide,
     NormalLevel,
@@ -170,4 +168,6 @@ public enum DungeonType
     CarnivalBattle,
     Arene,
     Normal = NORMAL,
+    NormalDefault = NORMAL,
+    Name_Challenge = NORMAL,
 }

@@ -160,7 +160,6 @@ public enum ReqType
     NorifyMultiCast,
     NotifyCastSkillEnd,
     NotifyChangeFocus,
-    AnimEndEvent,
     ButtonCastSkill,
     CAMERA_MOVE,
     ChangeLeader,
@@ -174,14 +173,9 @@ public enum ReqType
     HERO_MOVE,
     HERO_RUN,
     HIT_GROUND,
-    MULTI_CAST,
     MouseCastSkill,
     Move,
-    MoveBackStartPos,
-    NotifyMultiCast,
     SELECT_OBJ,
-    Skill,
-    SkillCast,
     SkillSuccess,
     SwitchLeader,
     TDCameraMove,
@@ -191,7 +185,14 @@ public enum ReqType
     TDQuickWaveMsg,
     TDShowAll,
     TDTeamMove,
-    TEACH_COM_STOP,
+    // The views' names of the notices the logic listens for (one value each).
+    MoveBackStartPos = NotifyStop,
+    TEACH_COM_STOP = NotifyStop,
+    SkillCast = NotifyCastSkillSuccess,
+    NotifyMultiCast = NorifyMultiCast,
+    MULTI_CAST = NorifyMultiCast,
+    AnimEndEvent = NotifyCastSkillEnd,
+    Skill = ButtonCastSkill,
 }
 
 
@@ -494,13 +495,14 @@ public enum SourceType
 	TargetMaxHp,
 	TargetCurHp,
 	DamageValue,
-	CasterAttack,
-	CasterDefence,
-	CasterHp,
-	CasterMaxHp,
-	SpecialValue,
-	TargetDefence,
-	TargetHp,
+	// The combat code's names of the sources above (one value each).
+	CasterAttack = SelfAttack,
+	CasterDefence = SelfDefense,
+	CasterHp = SelfCurHp,
+	CasterMaxHp = SelfMaxHp,
+	SpecialValue = DamageValue,
+	TargetDefence = TargetDefense,
+	TargetHp = TargetCurHp,
 }
 
 public enum SignetSlotType
@@ -650,15 +652,16 @@ public enum RangeType
 	Sector,
 	Line,
 	Eject,
-	ByTarget,
-	CircleRange,
 	DrectionHit,
-	LineRange,
 	RandomNExtend,
-	RangeType_Cir,
-	RangeType_Rec,
-	RangeType_Sec,
-	SectorRange,
+	// Other names of the ranges above (one value each).
+	ByTarget = Single,
+	CircleRange = Circle,
+	RangeType_Cir = Circle,
+	SectorRange = Sector,
+	RangeType_Sec = Sector,
+	LineRange = Line,
+	RangeType_Rec = Line,
 }
 
 public enum TeamType
@@ -1687,9 +1690,7 @@ public enum PrizeType
 	P_Equipment1,
 	P_Material,
 	P_Money,
-	PrizeExp,
 	PrizeItem,
-	PrizeMoney,
 	PrizeTypePoint,
 	PrizeType_Diamond,
 	PrizeType_RuneMess,
@@ -1717,6 +1718,9 @@ public enum PrizeType
 	PRIZE_VIP_EXP = VipExp,
 	PRIZE_YUNYING_DRAW_ITEM = Guardian,
 	PRIZE_YUNYING_DRAW_CHIP = GuardianChip,
+	// The result window's names of the prizes a fight gives (one value each).
+	PrizeMoney = Gold,
+	PrizeExp = TeamExp,
 }
 
 public enum RandomCard_Type
@@ -1812,16 +1816,17 @@ public enum RoleType
 	Mirror,
 	Boss,
 	Drone,
-	GENERAL,
-	PLAYER,
 	PartyCard,
-	Person,
-	Player,
-	ROLE_NPC,
-	Role,
 	RoleType_Leader,
-	RoleType_Player,
-	Self,
+	// Other names of the fighter a card or a monster makes (Normal: every fighter but a summon).
+	GENERAL = Normal,
+	PLAYER = Normal,
+	Person = Normal,
+	Player = Normal,
+	ROLE_NPC = Normal,
+	Role = Normal,
+	RoleType_Player = Normal,
+	Self = Normal,
 }
 
 public enum RuneEquipState

@@ -336,10 +336,10 @@ namespace GameServer
 
         /// <summary>
         /// Gives the player a RefReward row: item 1 is gold and item 2 crystal (as RefLanguage names
-        /// them), pushed to the client as money changes (2/3); other items go to the bag, pushed as
-        /// added items (8/2).
+        /// them), pushed to the client as money changes (2/3), item 3 team experience (RefUniformItem);
+        /// other items go to the bag, pushed as added items (8/2). Each is listed in prizes if given.
         /// </summary>
-        private static void GiveReward(Connection conn, int rewardId)
+        private static void GiveReward(Connection conn, int rewardId, List<core.FightPrize.data> prizes = null)
         {
             Player p = conn.player;
             Dictionary<string, string> row = Tables.Row("RefReward", "ID", rewardId.ToString());
@@ -366,9 +366,17 @@ namespace GameServer
                     p.crystal += count;
                     conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
                 }
+                else if (id == 3)
+                {
+                    AddTeamExp(conn, count);
+                }
                 else
                 {
                     AddItem(conn, id, count);
+                }
+                if (prizes != null)
+                {
+                    prizes.Add(new core.FightPrize.data { prizeType = id == 1 ? PrizeGold : id == 2 ? PrizeCrystal : id == 3 ? PrizeTeamExp : PrizeItem, prizeID = id, amount = count });
                 }
             }
         }

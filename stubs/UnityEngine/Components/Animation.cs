@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: legacy Animation, AnimationState and AnimationClip, and Animator; a clip plays for its length.
+// Stand-in for the Unity engine: legacy Animation, AnimationState and AnimationClip, and Animator; a clip plays for its length and
+// sends its events, by name, to the scripts on the animated object as its time passes them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,15 +11,83 @@ namespace UnityEngine
     public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
     public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1, BasedOnClipBounds = 2, BasedOnUserBounds = 3 }
 
+    // A call a clip makes at a time of its playback: the function of that name on the animated object's scripts, given the
+    // parameter its one argument's type asks for (float, int, string, object, or the event itself).
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public string stringParameter;
+        public float floatParameter;
+        public int intParameter;
+        public Object objectReferenceParameter;
+        public SendMessageOptions messageOptions;
+
+        internal object Argument(Type type)
+        {
+            if (type == typeof(float)) return floatParameter;
+            if (type == typeof(int)) return intParameter;
+            if (type == typeof(string)) return stringParameter;
+            if (type == typeof(AnimationEvent)) return this;
+            return objectReferenceParameter;
+        }
+    }
+
     public sealed class AnimationClip : Object
     {
         [SerializeField] internal float m_Length;
         [SerializeField] internal WrapMode m_WrapMode;
         [SerializeField] float m_FrameRate = 30f;
+        internal List<AnimationEvent> m_Events = new List<AnimationEvent>();
 
         public float length { get { return m_Length; } }
         public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
         public bool legacy { get; set; }
+
+        public AnimationEvent[] events
+        {
+            get { return m_Events.ToArray(); }
+            set { m_Events = new List<AnimationEvent>(value ?? new AnimationEvent[0]); m_Events.Sort((a, b) => a.time.CompareTo(b.time)); }
+        }
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            m_Events.Add(evt);
+            m_Events.Sort((a, b) => a.time.CompareTo(b.time));
+        }
+
+        // Missing art: the clips of the placeholder model (Resources/PlaceholderModel.txt, one a line: name, length in seconds,
+        // wrap mode, then its events as function@time or function@time=int parameter); any other name is a blank clip.
+        static Dictionary<string, string[]> s_Placeholder;
+
+        internal static AnimationClip Placeholder(string name)
+        {
+            if (s_Placeholder == null)
+            {
+                s_Placeholder = new Dictionary<string, string[]>();
+                TextAsset text = Resources.Load("PlaceholderModel", typeof(TextAsset)) as TextAsset;
+                if (text != null)
+                    foreach (string line in text.text.Split('\n'))
+                    {
+                        string[] cells = line.Trim().Split('\t');
+                        if (cells.Length >= 3 && !line.StartsWith("#")) s_Placeholder[cells[0]] = cells;
+                    }
+            }
+            AnimationClip clip = new AnimationClip { name = name };
+            string[] spec;
+            if (!s_Placeholder.TryGetValue(name, out spec)) return clip;
+            System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+            clip.m_Length = float.Parse(spec[1], inv);
+            clip.m_WrapMode = (WrapMode)Enum.Parse(typeof(WrapMode), spec[2]);
+            for (int i = 3; i < spec.Length; i++)
+            {
+                string[] at = spec[i].Split('@', '=');
+                AnimationEvent evt = new AnimationEvent { functionName = at[0], time = float.Parse(at[1], inv) };
+                if (at.Length > 2) evt.intParameter = int.Parse(at[2], inv);
+                clip.AddEvent(evt);
+            }
+            return clip;
+        }
     }
 
     // One clip's playback on an Animation; its time runs with the game clock while enabled.
@@ -32,6 +101,10 @@ namespace UnityEngine
         float m_Time;
         float m_LastSample;
         WrapMode m_WrapMode;
+        float m_Weight;
+        // Playback time up to which the clip's events were sent; each Start or Stop begins a new play.
+        float m_EventTime;
+        int m_Play;
 
         internal AnimationState(Animation owner, AnimationClip clip, string name)
         {
@@ -68,7 +141,8 @@ namespace UnityEngine
             set { Sync(); m_Enabled = value; }
         }
 
-        public float weight { get; set; }
+        // A played clip owns the pose (1), a stopped one none (0).
+        public float weight { get { return m_Weight; } set { m_Weight = value; } }
         public string name { get { return m_Name; } set { m_Name = value; } }
         public AnimationClip clip { get { return m_Clip; } }
         public float length { get { return m_Clip == null ? 0f : m_Clip.length; } }
@@ -84,7 +158,7 @@ namespace UnityEngine
         public float time
         {
             get { Sync(); return m_Time; }
-            set { Sync(); m_Time = value; }
+            set { Sync(); m_Time = value; m_EventTime = value - 1e-4f; }
         }
 
         public float normalizedTime
@@ -104,14 +178,62 @@ namespace UnityEngine
         {
             Sync();
             m_Enabled = true;
+            m_Weight = 1f;
             m_Time = m_Speed >= 0f ? 0f : length;
+            m_EventTime = -1f;
+            m_Play++;
         }
 
         internal void Stop()
         {
             Sync();
             m_Enabled = false;
+            m_Weight = 0f;
             m_Time = 0f;
+            m_Play++;
+        }
+
+        // Sends the events whose time the playback passed since the last call (each loop of a looping clip again), until
+        // one of them plays or stops this state.
+        internal void SendEvents(GameObject target)
+        {
+            if (m_Clip == null || m_Clip.m_Events.Count == 0 || !enabled || m_Speed < 0f) return;
+            float from = m_EventTime, to = time, len = length;
+            WrapMode w = EffectiveWrap;
+            bool loop = (w == WrapMode.Loop || w == WrapMode.PingPong) && len > 0f;
+            if (!loop) to = Mathf.Min(to, len);
+            if (to <= from) return;
+            m_EventTime = to;
+            int play = m_Play;
+            int firstLoop = loop ? Mathf.Max(0, Mathf.FloorToInt(from / len)) : 0;
+            int lastLoop = loop ? Mathf.FloorToInt(to / len) : 0;
+            for (int k = firstLoop; k <= lastLoop; k++)
+            {
+                foreach (AnimationEvent evt in m_Clip.m_Events.ToArray())
+                {
+                    float at = k * len + evt.time;
+                    if (at <= from || at > to) continue;
+                    Send(target, evt);
+                    if (play != m_Play) return;
+                }
+            }
+        }
+
+        static void Send(GameObject target, AnimationEvent evt)
+        {
+            bool any = false;
+            foreach (Component c in target.m_Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || mb.m_Destroyed || !mb.enabled) continue;
+                System.Reflection.MethodInfo m = Messages.FindMethod(mb.GetType(), evt.functionName, -1);
+                if (m == null) continue;
+                any = true;
+                System.Reflection.ParameterInfo[] ps = m.GetParameters();
+                Messages.Invoke(mb, m, ps.Length == 0 ? null : new object[] { evt.Argument(ps[0].ParameterType) });
+            }
+            if (!any && evt.messageOptions == SendMessageOptions.RequireReceiver)
+                Debug.LogError("AnimationEvent '" + evt.functionName + "' has no receiver on " + target.name + "!");
         }
     }
 
@@ -148,8 +270,8 @@ namespace UnityEngine
         {
             foreach (AnimationState s in States) if (s.name == name) return s;
             if (m_GameObject == null || !m_GameObject.m_IsPlaceholder) return null;
-            // Missing art: a blank placeholder model holds a blank clip of every name asked for.
-            AnimationState blank = new AnimationState(this, new AnimationClip { name = name }, name);
+            // Missing art: a blank placeholder model holds a clip of every name asked for (the placeholder model's, or blank).
+            AnimationState blank = new AnimationState(this, AnimationClip.Placeholder(name), name);
             States.Add(blank);
             return blank;
         }
@@ -262,9 +384,18 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return new List<AnimationState>(States).GetEnumerator(); }
 
+        public Animation() { Engine.AddTicker(this); }
+
         internal override void EngineEnable()
         {
             if (m_PlayAutomatically && m_Animation != null) Play();
+        }
+
+        // After the scripts' Update, as Unity samples legacy animation: the playing clips send the events they passed.
+        internal override void EngineTick(float deltaTime)
+        {
+            if (m_States == null) return;
+            foreach (AnimationState s in m_States.ToArray()) s.SendEvents(m_GameObject);
         }
     }
 

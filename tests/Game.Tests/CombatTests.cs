@@ -1,0 +1,104 @@
+using System;
+using System.Collections;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>A level's fight, run by the game's own rules from the tables' values, and what the server makes of its result.</summary>
+    public class CombatTests
+    {
+        const string Map = "UI Root/RiskLevelsWindow/UISv_Map/Panel_Normal/Scene_1/";
+        const string Win = "UI Root/WinWindow/";
+
+        [Fact]
+        public void TheFirstLevelsFightIsWonByItselfAndTheMapThenShowsItsStarsAndTheNextLevelOpen()
+        {
+            Servers.Start();
+            string screen = Servers.RunHost(Servers.ToCity("Combat1") +
+                "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
+                "click " + Map + "Level_101\nwait 2\n" +
+                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\ndump\n" +
+                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
+                "click " + Win + "Container_Btn/Btn_NextLevel\nwait 8\ndump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+
+            // The new role's card beats the level's monster with no loss: the server keeps 3 stars and
+            // gives the level's prize (RefReward 3: 100 gold, 50 team experience, 5 potions), the
+            // experience also to the card in battle.
+            Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
+            Assert.Contains(Win + "Container_Level/Lbl_Exp = \"[b]50\"", dumps[1]);
+            Assert.Contains(Win + "UISv_Reward/RoleList/UISpr_Role_0/UIPrg_Exp/Lbl_Content = \"[b]En_Exp +50\"", dumps[1]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[1]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"5\"", dumps[1]);
+            GameServer.Player player = GameServer.Store.FindPlayerByName("Combat1");
+            Assert.Equal(3, player.levelStars[101]);
+            // The map shows the chapter's stars won and the second level as the one to play; the
+            // level's energy (6) is taken and the prize's gold given.
+            Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox/Lbl_StarTag = \"3/3\"", dumps[2]);
+            Assert.Contains(Map + "Level_102/Spt_Select\n", dumps[2]);
+            Assert.Contains("Group_Strength/Lbl_Value = \"[FFFFFF]55[-]/61\"", dumps[2]);
+            Assert.Contains("Group_Gold/Lbl_Value = \"10100\"", dumps[2]);
+        }
+    
+        [Fact]
+        public void AnAttackLandsOnItsTargetAtItsClipsCastEventAndTheClipsEndLetsTheFighterAttackAgain()
+        {
+            HostLoop.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+            IEnumerator init = PluginSingleton<RefDataMgr>.Instance.Init();
+            while (init.MoveNext())
+            {
+            }
+            if (Launch.inst == null)
+            {
+                // The hits settle in a coroutine run on the Launch object, as in the game.
+                new GameObject("Launch").AddComponent<Launch>();
+            }
+            NormalDungeon dungeon = new NormalDungeon();
+            dungeon.Init(101, string.Empty, string.Empty);
+            dungeon.ReStart();
+            Singleton<DungeonMgr>.Instance.CurDungeon = dungeon;
+            ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
+            try
+            {
+                CardInfo card = new CardInfo();
+                card.SetRefData(1030, 1);
+                PlayerFightObj player = new PlayerFightObj();
+                player.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 0, true, 0, 0, 1);
+                MobFightObj mob = new MobFightObj();
+                mob.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1002);
+                MobFightObj other = new MobFightObj();
+                other.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1002);
+                fighters.AddObj(player, FightGroupType.Attack, false);
+                fighters.AddObj(mob, FightGroupType.Defend);
+                fighters.AddObj(other, FightGroupType.Defend);
+
+                // The card's normal attack (RefSkillInfo 1) starts: nothing lands before its clip casts.
+                player.InAttack = true;
+                player.DoAttack(mob, player.normalAttackId);
+                Assert.Equal(player.normalAttackId, player.skillInfoMng.castSkillId);
+                Assert.Equal(800f, mob.CurHP);
+
+                // The clip's cast event hits the one target (a single-target range) for the caster's
+                // attack less the target's defense (OnceFactor 10000: once), lessened by the target's
+                // defense share d as d/(1+d), within the random 5%.
+                Req.SendMsg(ReqType.SkillCast, player.sid);
+                float damage = (player.CurAtk - mob.baseDef) * (1 - mob.DefensePer / (1 + mob.DefensePer));
+                Assert.InRange(800f - mob.CurHP, (int)(damage * 0.95f), damage * 1.05f);
+                Assert.Equal(800f, other.CurHP);
+                Assert.False(player.skillInfoMng.CanCast(player.normalAttackId));
+
+                // The clip's end event ends the attack: the fighter's command may take the next one.
+                Req.SendMsg(ReqType.AnimEndEvent, player.sid);
+                Assert.False(player.InAttack);
+                Assert.Equal(0, player.skillInfoMng.castSkillId);
+            }
+            finally
+            {
+                fighters.Clear();
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+            }
+        }
+    }
+}
