@@ -10,7 +10,7 @@ using UnityEngine;
 /// <summary>
 /// Does Unity's part: runs the frame loop, creates a GameObject holding Launch as the first scene
 /// holds it, and carries out one command a line from standard input or a file:
-/// wait SECONDS, click PATH, type PATH TEXT, dump, quit.
+/// wait SECONDS, click PATH, press PATH, type PATH TEXT, dump, quit.
 /// </summary>
 public static class Program
 {
@@ -136,15 +136,22 @@ public static class Program
                 waitUntil = now + double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture);
                 break;
             case "click":
+            case "press":
                 {
                     GameObject target = FindShown(rest);
                     if (target == null)
                     {
                         Console.WriteLine("host: no object " + rest);
                     }
-                    else
+                    else if (verb == "click")
                     {
                         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                    }
+                    else
+                    {
+                        // A press and its release, as NGUI sends them to the object under the finger.
+                        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                        target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
                     }
                     break;
                 }

@@ -357,6 +357,7 @@ public class AllRankWindow : BaseWindowWrapper<AllRankWindow>
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)ModuleID.ModuleID_Rank, (int)RankCmd.BountySendUpInfoRank_S, GetRankSystemInfo);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)ModuleID.ModuleID_Rank, (int)RankCmd.BountyQueryRankInfo_S, GetRankSystemInfo);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)ModuleID.ModuleID_Guild, (int)GuildCmd.GetRelationRank, GetRankSystemInfo);
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x17, 0x16, GetRankSystemInfo);
 
 		RefreshTabList();
 		// RefreshTabList must run first, because the fallback below reads each group's active
@@ -425,6 +426,7 @@ public class AllRankWindow : BaseWindowWrapper<AllRankWindow>
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)ModuleID.ModuleID_Rank, (int)RankCmd.BountySendUpInfoRank_S, GetRankSystemInfo);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)ModuleID.ModuleID_Rank, (int)RankCmd.BountyQueryRankInfo_S, GetRankSystemInfo);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)ModuleID.ModuleID_Guild, (int)GuildCmd.GetRelationRank, GetRankSystemInfo);
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x17, 0x16, GetRankSystemInfo);
 	}
 	
 	protected override void OnClose()

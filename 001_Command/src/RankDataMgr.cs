@@ -207,6 +207,18 @@ public class RankDataMgr : Singleton<RankDataMgr>
             case ProtoEnum.RankSystemType.StatueTalentRank:
                 Send_QueryStatueList(DTStatueType.Talent);
                 break;
+            case ProtoEnum.RankSystemType.RankSystemType_Arena_Last_Three:
+                Send_QueryStatueList(DTStatueType.Arena);
+                break;
+            case ProtoEnum.RankSystemType.RankSystemType_Guild_Last_Three:
+                Send_QueryStatueList(DTStatueType.GuildWar);
+                break;
+            case ProtoEnum.RankSystemType.RankSystemType_Honor_Last_Three:
+                Send_QueryStatueList(DTStatueType.Honor);
+                break;
+            case ProtoEnum.RankSystemType.RankSystemType_Ladder_Last_Three:
+                Send_QueryStatueList(DTStatueType.Ladder);
+                break;
             case ProtoEnum.RankSystemType.Search:
                 Session.session.Send(make_C1075_GetRankSystemInfo.Make(_type));
                 break;

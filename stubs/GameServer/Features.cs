@@ -476,7 +476,8 @@ namespace GameServer
             c2g.C_Chat.data req = packet.GetPacketData<c2g.C_Chat.data>();
             Player p = conn.player;
             int type = (int)req.chatType;
-            Player to = type == 4 ? Store.players.Values.FirstOrDefault(x => x.id == req.toCId) : null;
+            // A private line names its addressee by id, or by name (toCId 0) as the chat window sends it.
+            Player to = type != 4 ? null : req.toCId != 0 ? Store.players.Values.FirstOrDefault(x => x.id == req.toCId) : Store.FindPlayerByName(req.tagName ?? string.Empty);
             bool ok = p != null && !string.IsNullOrEmpty(req.content)
                 && (type == 2 || (type == 3 && p.guildSid != 0) || (type == 4 && to != null && !to.blacklist.Contains(p.id)));
             if (!ok)
@@ -498,7 +499,7 @@ namespace GameServer
                 senderBorderId = p.borderId,
                 senderGuildName = guild == null ? string.Empty : guild.name,
                 senderServerId = p.serverId,
-                toCId = req.toCId,
+                toCId = to == null ? 0 : to.id,
                 guildSid = p.guildSid,
                 message = req.content,
                 sendTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),

@@ -28,6 +28,8 @@ namespace GameServer
         public int ladderSeasonDays = 14;
         /// <summary> Energy of the maze (search level) a player starts each day with. </summary>
         public int mazeEnergy = 10;
+        /// <summary> Friendly duels (another player's team) a player may fight each day. </summary>
+        public int friendFights = 3;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
@@ -83,6 +85,7 @@ namespace GameServer
                     case "serverCapacity": s.serverCapacity = Int(kv.Value); break;
                     case "ladderSeasonDays": s.ladderSeasonDays = Int(kv.Value); break;
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
+                    case "friendFights": s.friendFights = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {

@@ -1,5 +1,7 @@
 // Stand-in for the game server: friends (main 0x44) and guilds (main 0x10), kept between the
-// players of this server in memory.
+// players of this server in memory; another player's team (06/34) and friendly duels left (05/36);
+// the top three of the arena shown as statues and the comments written on them (0x17); the
+// player's call-friend code (02/2b).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +24,12 @@ namespace GameServer
             On("GetGuildListShortInfo", OnGetGuildListShortInfo);
             On("CreateGuild", OnCreateGuild);
             On("RequestJoinGuild", OnRequestJoinGuild);
+            On("QueryArenaTeamInfo", OnQueryArenaTeamInfo);
+            On("FriendFightNum", OnFriendFightNum);
+            On("QueryStatueList", OnQueryStatueList);
+            On("QueryStatueNoteList", OnQueryStatueNoteList);
+            On("WriteStatueNote", OnWriteStatueNote);
+            On("EntertainCode", OnEntertainCode);
         }
 
         // ---------------------------------------------------------------- friends
@@ -108,7 +116,7 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_RequestAddFriend.data { name = to.name });
         }
 
-        /// <summary> An answer to a friend request (result 1: accepted): both become friends (44/08) and the request goes (44/0c). </summary>
+        /// <summary> An answer to a friend request (result 0: accepted, as FriendMgr sends it): both become friends (44/08) and the request goes (44/0c). </summary>
         private void OnResponseAddFriend(Connection conn, NetworkPacket packet)
         {
             c2g.C_ResponseAddFriend.data req = packet.GetPacketData<c2g.C_ResponseAddFriend.data>();
@@ -120,7 +128,7 @@ namespace GameServer
             }
             me.friendRequests.Remove(req.cid);
             conn.Send(0x44, 0x0c, new c2g.S_DelFriendRequestInfo.data { cid = req.cid });
-            if (req.result == 1)
+            if (req.result == 0)
             {
                 if (!me.friends.Contains(from.id))
                 {
@@ -304,6 +312,126 @@ namespace GameServer
                 result = core.ProtoEnum.GuildJoinResult.SUCCESS;
             }
             conn.Reply(packet, new c2g.S_RequestJoinGuild.data { result = result, guildID = req.guildID });
+        }
+    
+        // ---------------------------------------------------------------- another player's team
+
+        /// <summary>
+        /// Another player's stored team of the type asked, with the cards in it; the reply carries the
+        /// server id the client asked with, under which it keeps the answer.
+        /// </summary>
+        private void OnQueryArenaTeamInfo(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_QueryArenaTeamInfo.data req = packet.GetPacketData<c2g.C_QueryArenaTeamInfo.data>();
+            c2g.S_QueryArenaTeamInfo.data reply = new c2g.S_QueryArenaTeamInfo.data { cid = req.cid, serverId = req.serverId, teamType = req.teamType };
+            Player o;
+            if (Store.players.TryGetValue(req.cid, out o))
+            {
+                Team team = StoredTeam(o, req.teamType);
+                reply.success = true;
+                reply.playerInfo = ArenaPlayer(o, ArenaRanked(o).IndexOf(o) + 1);
+                reply.battleList.AddRange(team.battle);
+                reply.reserveList.AddRange(team.reserve);
+                reply.cheerList.AddRange(team.cheer);
+                reply.cardList.AddRange(o.cards.Where(c => team.battle.Contains(c.sid) || team.reserve.Contains(c.sid) || team.cheer.Contains(c.sid)).Select(c => CardInfo(o, c)));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private const int DailyFriendFights = 6000;
+
+        /// <summary> Friendly duels left today (settings.friendFights a day); a duel (isFight) uses one. </summary>
+        private void OnFriendFightNum(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_FriendFightNum.data req = packet.GetPacketData<c2g.C_FriendFightNum.data>();
+            Player p = conn.player;
+            ResetDaily(p);
+            int used;
+            p.daily.TryGetValue(DailyFriendFights, out used);
+            if (req.isFight && used < settings.friendFights)
+            {
+                p.daily[DailyFriendFights] = ++used;
+            }
+            conn.Reply(packet, new c2g.S_FriendFightNum.data { fightNum = settings.friendFights - used });
+        }
+
+        // ---------------------------------------------------------------- statues and their comments
+
+        /// <summary> Comments by statue type and slot, in the order written. </summary>
+        private static readonly Dictionary<string, List<core.DTStatueNote.data>> statueNotes = new Dictionary<string, List<core.DTStatueNote.data>>();
+
+        private static List<core.DTStatueNote.data> StatueNotes(int type, int slot)
+        {
+            string key = type + "/" + slot;
+            List<core.DTStatueNote.data> notes;
+            if (!statueNotes.TryGetValue(key, out notes))
+            {
+                notes = new List<core.DTStatueNote.data>();
+                statueNotes[key] = notes;
+            }
+            return notes;
+        }
+
+        /// <summary>
+        /// The statues of a ranking: for the arena (type 1) the top three of this server in arena
+        /// order (slot = place, leader = a card of the normal team in battle); no other ranking keeps statues here.
+        /// </summary>
+        private void OnQueryStatueList(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_QueryStatueList.data req = packet.GetPacketData<c2g.C_QueryStatueList.data>();
+            c2g.S_QueryStatueList.data reply = new c2g.S_QueryStatueList.data { eStatueType = req.statueType };
+            if (req.statueType == 1)
+            {
+                List<Player> ranked = ArenaRanked(conn.player);
+                for (int i = 0; i < Math.Min(3, ranked.Count); i++)
+                {
+                    core.ArenaPlayerInfo.data o = ArenaPlayer(ranked[i], i + 1);
+                    Team team = StoredTeam(ranked[i], 0);
+                    Card leader = ranked[i].cards.FirstOrDefault(c => team.battle.Contains(c.sid));
+                    reply.vStatueList.Add(new core.DTStatueInfo.data
+                    {
+                        iSlot = i + 1,
+                        playerName = o.name,
+                        guildName = o.guildName,
+                        serverId = o.serverId,
+                        leaderCard = leader == null ? 0 : leader.cardId,
+                    });
+                }
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private void OnQueryStatueNoteList(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_QueryStatueNoteList.data req = packet.GetPacketData<c2g.C_QueryStatueNoteList.data>();
+            c2g.S_QueryStatueNoteList.data reply = new c2g.S_QueryStatueNoteList.data { eStatueType = req.statueType, iSlot = req.slot };
+            reply.vNoteList.AddRange(StatueNotes(req.statueType, req.slot));
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> A comment on a statue, kept under the writer's name. </summary>
+        private void OnWriteStatueNote(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_WriteStatueNote.data req = packet.GetPacketData<c2g.C_WriteStatueNote.data>();
+            List<core.DTStatueNote.data> notes = StatueNotes(req.statueType, req.slot);
+            notes.Add(new core.DTStatueNote.data { noteId = statueNotes.Values.Sum(n => n.Count) + 1, content = req.content, playerName = conn.player.name });
+            conn.Reply(packet, new c2g.S_WriteStatueNote.data { eResult = core.ProtoEnum.WrtieStatueNoteResult.WSNR_OK });
+        }
+
+        // ---------------------------------------------------------------- call friend
+
+        /// <summary>
+        /// The player's call-friend code (its role id in hexadecimal) and the RefEntertainCodePrize
+        /// prizes; no role has used a code (49/01 is not answered), so none is open to claim.
+        /// </summary>
+        private void OnEntertainCode(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_EntertainCode.data reply = new c2g.S_EntertainCode.data { code = conn.player.id.ToString("X") };
+            foreach (Dictionary<string, string> row in Tables.Rows("RefEntertainCodePrize"))
+            {
+                reply.rewardList.Add(new core.EntertainInfo.data { refId = Tables.Int(row, "ID", 0), available = false });
+            }
+            conn.Reply(packet, reply);
         }
     }
 }

@@ -46,7 +46,8 @@ public class UIInput : MonoBehaviour
         set { mDefaultText = value ?? ""; }
     }
 
-    // The text; a new value is validated (and cut to characterLimit) and reported to onChange.
+    // The text; a new value is validated (and cut to characterLimit), shown in the field's label
+    // and reported to onChange.
     public string value
     {
         get { return mValue; }
@@ -55,8 +56,17 @@ public class UIInput : MonoBehaviour
             string val = Validate(value);
             if (mValue == val) return;
             mValue = val;
+            UpdateLabel();
             if (EventDelegate.IsValid(onChange)) Run(onChange);
         }
+    }
+
+    // The label the field shows its text in (NGUI's prefab wires the field's child label); the
+    // default text while the field is empty.
+    void UpdateLabel()
+    {
+        UILabel[] labels = GetComponentsInChildren<UILabel>(true);
+        if (labels.Length > 0) labels[0].text = string.IsNullOrEmpty(mValue) ? mDefaultText : mValue;
     }
 
     // Whether the field has the keyboard focus.

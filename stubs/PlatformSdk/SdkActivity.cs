@@ -1,6 +1,7 @@
 // Stand-in for the platform SDK's Android activity: the methods CrystalForAndroid calls on
-// currentActivity. Sign-in, billing and statistics services are not rebuilt: sign-in answers with
-// the device's own account, billing always answers unpaid, the rest does nothing.
+// currentActivity. Sign-in, billing, sharing and statistics services are not rebuilt: sign-in answers
+// with the device's own account, billing always answers unpaid, a share always fails, the user
+// centre offers switching account, the rest does nothing.
 using UnityEngine;
 
 namespace com.unity3d.player
@@ -51,19 +52,26 @@ namespace com.unity3d.player
         {
         }
 
-        /// <summary> No user-centre entries. </summary>
+        /// <summary> The user centre's entries: switching account is the one this SDK runs. </summary>
+        static readonly string[] UserCenter = { "Switch account" };
+
         public int getSDKUserCenterAmount()
         {
-            return 0;
+            return UserCenter.Length;
         }
 
         public string getSDKUserCenterCententForIndex(int index)
         {
-            return string.Empty;
+            return index >= 0 && index < UserCenter.Length ? UserCenter[index] : string.Empty;
         }
 
+        /// <summary> Entry 0, switching account: the logout is reported, then the device signs in again. </summary>
         public void processSDKUserCenterForIndex(int index)
         {
+            if (index == 0)
+            {
+                processSDKReLogin(1);
+            }
         }
 
         /// <summary> 0: the SDK has no pay screen of its own; the game opens its shop window. </summary>
@@ -95,9 +103,16 @@ namespace com.unity3d.player
         {
         }
 
-        /// <summary> No configuration values and no asynchronous config answers. </summary>
+        /// <summary>
+        /// No configuration values. A share ("15_7..." from the task, level-up or card windows) cannot
+        /// reach the social network, so the SDK reports the share dialog as not shared ("0").
+        /// </summary>
         public string getSDKConfig(string configStr)
         {
+            if (configStr.StartsWith("15_7"))
+            {
+                UnityPlayer.UnitySendMessage(Receiver, "OnFBShareViewCallBack", "0");
+            }
             return string.Empty;
         }
 
