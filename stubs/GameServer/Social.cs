@@ -313,7 +313,7 @@ namespace GameServer
             }
             conn.Reply(packet, new c2g.S_RequestJoinGuild.data { result = result, guildID = req.guildID });
         }
-    
+
         // ---------------------------------------------------------------- another player's team
 
         /// <summary>

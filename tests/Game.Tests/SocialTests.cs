@@ -1,0 +1,224 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The social jobs, run as players run them: two roles who befriend and chat, one role's mail, voice, share and more.</summary>
+    public class SocialTests
+    {
+        const string Friends = "UI Root/FriendsWindow/Content_Friends/";
+
+        /// <summary>
+        /// A Host run given its commands a step at a time, so that two players can take turns on one
+        /// server; Done waits until the Host has carried out the step and returns what it printed.
+        /// </summary>
+        sealed class HostRun : IDisposable
+        {
+            const string EndOfStep = "> wait 0";
+            readonly Process process;
+            readonly StringBuilder output = new StringBuilder();
+            int sent;
+            int done;
+            int stepStart;
+
+            public HostRun()
+            {
+                string root = AppContext.BaseDirectory;
+                while (!File.Exists(Path.Combine(root, "Game.sln")))
+                {
+                    root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+                }
+                string configuration = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
+                ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(root, "Host", "bin", configuration, "net10.0", "Host.dll") + "\"");
+                start.RedirectStandardInput = true;
+                start.RedirectStandardOutput = true;
+                start.RedirectStandardError = true;
+                start.Environment["HOME"] = Servers.NewHome();
+                process = Process.Start(start);
+                DataReceivedEventHandler read = (s, e) =>
+                {
+                    lock (output)
+                    {
+                        output.AppendLine(e.Data);
+                        done += e.Data == EndOfStep ? 1 : 0;
+                    }
+                };
+                process.OutputDataReceived += read;
+                process.ErrorDataReceived += read;
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
+            }
+
+            public void Send(string commands)
+            {
+                lock (output)
+                {
+                    stepStart = output.Length;
+                }
+                sent++;
+                process.StandardInput.Write(commands + "wait 0\n");
+                process.StandardInput.Flush();
+            }
+
+            public string Done()
+            {
+                Stopwatch clock = Stopwatch.StartNew();
+                while (true)
+                {
+                    lock (output)
+                    {
+                        if (done >= sent)
+                        {
+                            return output.ToString(stepStart, output.Length - stepStart);
+                        }
+                        Assert.True(clock.Elapsed.TotalSeconds < 90, "the Host did not end its step:\n" + output);
+                    }
+                    Thread.Sleep(100);
+                }
+            }
+
+            public string Step(string commands)
+            {
+                Send(commands);
+                return Done();
+            }
+
+            public void Dispose()
+            {
+                process.StandardInput.Write("quit\n");
+                process.StandardInput.Close();
+                if (!process.WaitForExit(10000))
+                {
+                    process.Kill(true);
+                }
+                process.Dispose();
+            }
+        }
+
+        /// <summary>The screen of a step's last dump.</summary>
+        static string Screen(string step)
+        {
+            return step.Substring(step.LastIndexOf("> dump"));
+        }
+
+        [Fact]
+        public void TwoRolesBefriendByTypedNameChatAndOneDeletesTheOther()
+        {
+            Servers.Start();
+            using (HostRun a = new HostRun())
+            using (HostRun b = new HostRun())
+            {
+                a.Send(Servers.ToCity("SocAnn"));
+                b.Send(Servers.ToCity("SocBob"));
+                a.Done();
+                b.Done();
+                GameServer.Player ann = Store.FindPlayerByName("SocAnn");
+                GameServer.Player bob = Store.FindPlayerByName("SocBob");
+                string openFriends = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Friend\nwait 2\n";
+
+                // Ann adds Bob by the name she types.
+                string added = a.Step(openFriends + "click " + Friends + "Tge_AddFriends\nwait 1\n" +
+                    "type " + Friends + "Content_AddFriends/Input/Ipt_FriendName SocBob\n" +
+                    "click " + Friends + "Content_AddFriends/Input/Btn_AddFriend\nwait 1\ndump\n");
+                Assert.Contains(Friends + "Content_AddFriends/Input/Ipt_FriendName/Content = \"SocBob\"", added);
+                Assert.Contains(ann.id, bob.friendRequests);
+
+                // Bob accepts: Ann stands in his friend list, and her row shows her team.
+                string request = Friends + "Content_FriendsRequest/UIElsSv_FriendsRequest/Panel/UIGrid/" + (10000000000L - ann.createTime) + "/";
+                string accepted = b.Step(openFriends + "click " + Friends + "Tge_FriendsRequest\nwait 1\ndump\n" +
+                    "click " + request + "Btn_Accept\nwait 1\nclick " + Friends + "Tge_FriendsList\nwait 1\ndump\n");
+                Assert.Contains(request + "Lbl_Info = \"Lv.1 SocAnn\"", accepted);
+                string annRow = Friends + "Content_FriendsList/UIElsSv_FriendsList/Panel/UIGrid/" + (20000000000L - ann.createTime) + "/";
+                Assert.Contains(annRow + "Lbl_info = \"Lv.1 SocAnn\"", Screen(accepted));
+                string team = b.Step("click " + annRow + "Btn_Check\nwait 2\ndump\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
+                    openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n");
+                Assert.Contains("UI Root/CheckOtherTeamWindow/TeamRoleInfo_0/Lbl_Name = \"Card_1030_Name\"", team);
+                Assert.Contains("UI Root/CheckOtherTeamWindow/Btn_Fight/Lbl_Time = \"今日剩余次数 3\"", team);
+                // Bob writes to Ann from her row in his friend list.
+                string friendChat = b.Step("click " + annRow + "Btn_Chat\nwait 2\n" +
+                    "type UI Root/ChatWindow/Group_Private/Ipt_NewName Hello Ann\nclick UI Root/ChatWindow/Group_Private/Btn_Send\nwait 1\ndump\n");
+                Assert.Contains("/Lbl_Content = \"[38210c]Hello Ann[-]\"", Screen(friendChat));
+
+                // Ann, online, finds Bob in her friend list and answers him privately from the chat window.
+                string bobRow = Friends + "Content_FriendsList/UIElsSv_FriendsList/Panel/UIGrid/" + (20000000000L - bob.createTime) + "/";
+                string annFriends = a.Step("click " + Friends + "Tge_FriendsList\nwait 1\ndump\n");
+                Assert.Contains(bobRow + "Lbl_info = \"Lv.1 SocBob\"", annFriends);
+                string privateChat = a.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat\nwait 2\nclick UI Root/ChatWindow/Type/Btn_Private\nwait 1\n" +
+                    "click UI Root/ChatWindow/Group_Private/Btn_SellectChatRole\nclick UI Root/ChatWindow/Group_Private/Spt_ChatList/Btn_ChatRole1\n" +
+                    "type UI Root/ChatWindow/Group_Private/Ipt_NewName Hi Bob\nclick UI Root/ChatWindow/Group_Private/Btn_Send\nwait 1\ndump\n");
+                Assert.Contains("/Lbl_Content = \"[38210c]Hello Ann[-]\"", Screen(privateChat));
+                Assert.Contains("/Lbl_Content = \"[38210c]Hi Bob[-]\"", Screen(privateChat));
+                Assert.Contains("/Lbl_Content = \"[38210c]Hi Bob[-]\"", Screen(b.Step("dump\n")));
+
+                // Ann deletes Bob: both lists lose the friend.
+                string deleted = a.Step("click UI Root/ChatWindow/Btn_Close\nwait 1\n" + openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n" +
+                    "click " + Friends + "Content_FriendsList/Btn_Edit\nclick " + bobRow + "Btn_Delete\nwait 1\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\ndump\n");
+                Assert.DoesNotContain(bobRow, Screen(deleted));
+                Assert.Empty(ann.friends);
+                Assert.Empty(bob.friends);
+            }
+        }
+    
+        [Fact]
+        public void OneRoleTakesAllMailRecordsVoiceSharesCommentsShowsItsCallFriendCodeAndSwitchesAccount()
+        {
+            Servers.Start();
+            using (HostRun c = new HostRun())
+            {
+                c.Step(Servers.ToCity("SocCid"));
+                GameServer.Player me = Store.FindPlayerByName("SocCid");
+
+                // All mail prizes at once: the welcome mail's row goes and its prize is given.
+                string[] mail = c.Step("click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Mail\nwait 2\ndump\n" +
+                    "click UI Root/MailWindow/Btn_AllReceive\nwait 2\ndump\nclick UI Root/MailWindow/Btn_Return\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.Matches("UI Root/MailWindow/UISv_MailBox/Panel/UIGrid/[0-9]+/Btn_Function", mail[1]);
+                Assert.DoesNotMatch("UI Root/MailWindow/UISv_MailBox/Panel/UIGrid/[0-9]+/Btn_Function", mail[2]);
+                Assert.All(me.mails, m => Assert.True(m.pickedUp));
+                Assert.Equal(5, me.items[10]);
+
+                // A voice message, pressed and released: the voice service answers failed and the chat says so.
+                string voice = c.Step("click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat\nwait 2\n" +
+                    "press UI Root/ChatWindow/Group_World/Btn_RecordVoice\nwait 0.5\nclick UI Root/ChatWindow/Btn_Close\nwait 1\n");
+                Assert.Contains("录音发送失败...:voice service not available", voice);
+
+                // The daily share task's share: the platform reports it not shared.
+                string share = c.Step("click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Task\nwait 2\n" +
+                    "click UI Root/MissionAndAchieveWindow/Container_Daily/UISv_DailyTask/Panel/UIGrid/1_0000000003/Btn_Go\nwait 0.5\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n");
+                Assert.Contains("is_facebookShareDialog:0", share);
+
+                // A comment on the arena's top player, shown under the writer's name.
+                const string Top = "UI Root/AllRankWindow/UISv_Rank/RankSystem_ArenaTopThree/Panel/Top1/";
+                string[] comment = c.Step("click UI Root/MainWindow/Btn_Rank\nwait 2\n" +
+                    "click UI Root/AllRankWindow/UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Last_Three\nwait 2\ndump\n" +
+                    "click " + Top + "Btn_Comment\nwait 2\nclick UI Root/CommentWindow/Btn_AddComment\nwait 1\n" +
+                    "type UI Root/ChangeCommentWindow/Spt_EdgeMiddle Well fought\nclick UI Root/ChangeCommentWindow/Btn_Confirm\nwait 2\ndump\n" +
+                    "click UI Root/CommentWindow/Btn_Close\nwait 1\nclick UI Root/AllRankWindow/Btn_Close\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                string arenaTop = Store.players.Values.Where(p => p.serverId == me.serverId).OrderByDescending(p => p.arenaScore).ThenBy(p => p.id).First().name;
+                Assert.Contains(Top + "Lbl_Name = \"" + arenaTop + "\"", comment[1]);
+                Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Comment = \"Well fought\"", comment[2]);
+                Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Name = \"SocCid\"", comment[2]);
+
+                // The call-friend code in the activity window, which opens on its tab (first in the list), and its reward window.
+                string[] callFriend = c.Step("click UI Root/MainWindow/Btn_Activity\nwait 2\ndump\nclick UI Root/ActivityCallFriend/Btn_GetReward\nwait 1\ndump\n" +
+                    "click UI Root/CallFriendRewardWindow/Btn_Close\nwait 1\nclick UI Root/ActivityWindow/Btn_Close\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.Contains("UI Root/ActivityCallFriend/Lbl_Code = \"" + me.id.ToString("X") + "\"", callFriend[1]);
+                Assert.Contains("UI Root/CallFriendRewardWindow/UISv_Content/Panel/UIGrid/1_0000000001/Lbl_Name = \"召唤一位好友\"", callFriend[2]);
+
+                // The user centre's one entry switches account: back to the login window.
+                string[] userHome = c.Step("click UI Root/MainWindow/Btn_User\nwait 1\ndump\n" +
+                    "click UI Root/UserHomeWindow/UISv_Button/Panel/UIGrid/0/Btu_Butoon\nwait 4\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.Contains("UI Root/UserHomeWindow/UISv_Button/Panel/UIGrid/0/Btu_Butoon/Lbl_Content = \"Switch account\"", userHome[1]);
+                Assert.Contains("UI Root/GameLoginWindow/Btn_Login", userHome[2]);
+            }
+        }
+    }
+}
