@@ -143,7 +143,7 @@ public class GameSettingMgr : PluginSingleton<GameSettingMgr>
     {
         S_ChangePlayerIcon.data data = _msg.GetPacketData<S_ChangePlayerIcon.data>();
         if (data.ret == core.ProtoEnum.SettingResult.SUCCESS)
-            PluginSingleton<PlayerInforMgr>.Instance.playerInfo.iconId = data.iconId;
+            PluginSingleton<PlayerInforMgr>.Instance.ChangePlayerIcon(data.iconId);
     }
 
     void OnHeaderIconList(NetworkPacket _msg)

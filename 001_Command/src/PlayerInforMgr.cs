@@ -182,6 +182,16 @@ public class PlayerInforMgr : PluginSingleton<PlayerInforMgr>
             changePlayerNameEvent(data.name);
     }
 
+    /// <summary>
+    /// The head icon the server accepted; the windows showing it are told.
+    /// </summary>
+    public void ChangePlayerIcon(int _iconId)
+    {
+        playerInfo.iconId = _iconId;
+        if (changePlayerIconEvent != null)
+            changePlayerIconEvent(_iconId);
+    }
+
     // The border asked for by Send_ChangeIconBorder; applied when the server accepts it.
     int pendingBorderId = 0;
 

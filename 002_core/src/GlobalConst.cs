@@ -31,7 +31,6 @@ public enum StoreType
 	HERO_STORE,
 	HonorArena,
 	HonorPoint,
-	SHOP_TYPE_ARENA,
 	SHOP_TYPE_EVOLVE,
 	SHOP_TYPE_GUILD,
 	SHOP_TYPE_PET,
@@ -50,12 +49,13 @@ public enum StoreType
 	StoreGuild,
 	StoreType_FIFA,
 	StoreType_GloryArena,
-	StoreType_PVP,
 	StoreType_SecretTemple,
 	StoreType_VIP,
 	Team,
 	Treasure,
 	store_tjarean,
+	SHOP_TYPE_ARENA = ArenaStore,
+	StoreType_PVP = ArenaStore,
 }
 
 public enum MarkType
@@ -553,28 +553,28 @@ public enum TaskInfo
 	MonthCardCrystal2,
 	MonthCardCrystal3,
 	CompleteHellLevel,
-	DailyGeneralChallenge,
-	DailyHeroChallenge,
-	DailyCrossSpaceRace,
-	DailyOfferings,
-	DailyBossChallenge,
-	DailyRmbBet,
-	WorldBossFighting,
-	TowerCount,
-	StrengthenTreasure,
-	Gear,
-	MonthCard,
-	FundTask,
-	GoldTree,
-	BuyGoldCount,
-	StrengthenSkill,
-	OpenChest,
-	SpectrumArena,
-	SpectrumAltar,
-	BlackMarket,
-	Share,
-	GiftCoin,
-	PopToBuyActivity,
+	DailyGeneralChallenge = CompleteNormalLevel,
+	DailyHeroChallenge = CompleteEliteLevel,
+	DailyCrossSpaceRace = TryArena,
+	DailyOfferings = TryAugury,
+	DailyBossChallenge = HelpToKillBoss,
+	DailyRmbBet = PickUpActivity,
+	WorldBossFighting = TryWorldBoss,
+	TowerCount = CompleteEndlessLevel,
+	StrengthenTreasure = CompleteTestLevel,
+	Gear = ReinforceEquipment,
+	MonthCard = MonthCardCrystal,
+	FundTask = PermanentCardCrystal,
+	GoldTree = TryGoldTree,
+	BuyGoldCount = BuyGold,
+	StrengthenSkill = TalentUpgrade,
+	OpenChest = DustConsumption,
+	SpectrumArena = TjarenaWin,
+	SpectrumAltar = ElementWin,
+	BlackMarket = BuyingTime,
+	Share = FacebookShare,
+	GiftCoin = FacebookGift,
+	PopToBuyActivity = BuyPower,
 }
 
 public enum TaskType
@@ -610,20 +610,20 @@ public enum TaskStateType
 	/// sizing or loop bounds but is not a state.
 	/// </summary>
 	Count,
-	COMPLETE,
 	CanGet,
 	Complete,
-	FINISH,
-	GOT,
 	Locked,
-	NOREACH,
-	ONGOING,
-	Received,
-	Reward,
-	Success,
 	未达成 = UnReach,
 	已完成 = Reach,
 	已领取 = Recieved,
+	COMPLETE = Reach,
+	FINISH = Recieved,
+	GOT = Recieved,
+	NOREACH = UnReach,
+	ONGOING = UnReach,
+	Received = Recieved,
+	Reward = Reach,
+	Success = UnReach,
 }
 
 public enum PickUpType
@@ -1406,7 +1406,6 @@ public enum MessageWindowType
 	NormalTop,
 	Notice,
 	OK,
-	OneBtn,
 	PopMessage,
 	Red,
 	RedSmallTipsDisplayForTenSecond,
@@ -1422,6 +1421,7 @@ public enum MessageWindowType
 	UniverseMessage = Wallpaper,
 	NPCGuide = NpcPrompt,
 	ReachTip = Achievement,
+	OneBtn = SystemPrompt,
 }
 
 public enum MinePointStatus
@@ -1673,7 +1673,6 @@ public enum PrizeType
 	PRIZE_SILVER,
 	PRIZE_STONE,
 	PRIZE_TITLE,
-	PRIZE_TOKEN,
 	PRIZE_TYPE_CHIP,
 	PRIZE_UNBIND_GOLD,
 	PRIZE_USER,
@@ -1721,6 +1720,7 @@ public enum PrizeType
 	// The result window's names of the prizes a fight gives (one value each).
 	PrizeMoney = Gold,
 	PrizeExp = TeamExp,
+	PRIZE_TOKEN = Crystal,
 }
 
 public enum RandomCard_Type
@@ -2067,8 +2067,8 @@ public enum SysNoticeType
 	None,
 	Before_Game,
 	After_Game,
-	After_Version_Login,
-	NoticeOfBeforGame,
+	After_Version_Login = After_Game,
+	NoticeOfBeforGame = Before_Game,
 }
 
 public enum TagType

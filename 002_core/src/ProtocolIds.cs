@@ -561,7 +561,7 @@ public enum ShopMsgType
 {
     S0941_UPDATE_STORE_GOODS_INFO = 0x11,
     S0952_STORE_REFRESH_TIME = 0x52,
-    S0940_STORE_GOODS_LIST = 0x70,
+    S0940_STORE_GOODS_LIST = 0x10,
 }
 public enum TreasureKingActivityCmd
 {

@@ -552,11 +552,8 @@ public class ShopMarketMgr : PluginSingleton<ShopMarketMgr>
                 {
                     return;
                 }
-                // The server's remaining count replaces the local one instead of subtracting the
-                // quantity bought.
-                storeGoods.item.count = mdata.goodsCount; // 数量.
                 // Configured reward bundles show their sub-items in the reward popup; other goods
-                // show themselves.
+                // show themselves, with the count bought.
                 if (storeGoods.item.ItemType == PrizeType.ConfReward)
                 {
 					WinMsg.SendMsg(WinMsgType.GetReward, storeGoods.item.subItemList);
@@ -565,6 +562,9 @@ public class ShopMarketMgr : PluginSingleton<ShopMarketMgr>
                 {
                     WinMsg.SendMsg(WinMsgType.GetReward, storeGoods.item);
                 }
+                // The server's remaining count replaces the local one instead of subtracting the
+                // quantity bought.
+                storeGoods.item.count = mdata.goodsCount; // 数量.
 				break;
 			default:
 				GameMessage.ShowMessage(mdata.res.ToString());

@@ -1,5 +1,5 @@
 // Stand-in for the game server: the requests the city and the feature windows send (cards and
-// their teams, daily counters, level progress, maze, bag lists, mail, chat, tasks, achievements,
+// their teams, daily counters, level progress, maze, bag lists, mail, chat, tasks,
 // arenas, server constants, the crystal shop), answered from the player's stored state and the
 // shipped tables.
 using System;
@@ -42,10 +42,6 @@ namespace GameServer
             On("LoadRecentChatRecords", OnLoadRecentChatRecords);
             On("LoadTaskList", OnLoadTaskList);
             On("PickUpTaskPrize", OnPickUpTaskPrize);
-            // No achievement table ships, so no achievement is ever reached or rewarded.
-            On("LoadAchieveList", (c, p) => c.Reply(p, new c2g.S_LoadAchieveList.data()));
-            On("LoadAchievePrizeList", (c, p) => c.Reply(p, new c2g.S_LoadAchievePrizeList.data()));
-            On("LoadAchievePrizeLogList", (c, p) => c.Reply(p, new c2g.S_LoadAchievePrizeLogList.data()));
             On("QueryPlayerArenaInfo", OnQueryPlayerArenaInfo);
             On("RefreshArenaDefenders", OnRefreshArenaDefenders);
             // The server keeps no arena fights, so no player has a fight to review.
@@ -204,6 +200,8 @@ namespace GameServer
                 p.levelAttempts.Clear();
                 p.mazeEnergy = -1;
                 p.worldChatFreeTimes = 10;
+                p.taskCount.Clear();
+                p.taskPickedUp.Clear();
                 p.dailyDay = DateTime.Today;
             }
         }
@@ -334,6 +332,28 @@ namespace GameServer
             return true;
         }
 
+        /// <summary> The items (uniform id, count) of a RefReward row; none if there is no such row. </summary>
+        private static List<KeyValuePair<int, int>> RewardItems(int rewardId)
+        {
+            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
+            Dictionary<string, string> row = Tables.Row("RefReward", "ID", rewardId.ToString());
+            if (row == null)
+            {
+                return items;
+            }
+            string[] ids = row["ItemList"].Split(',');
+            string[] counts = row["ItemCountList"].Split(',');
+            for (int i = 0; i < ids.Length && i < counts.Length; i++)
+            {
+                int id, count;
+                if (int.TryParse(ids[i], out id) && int.TryParse(counts[i], out count))
+                {
+                    items.Add(new KeyValuePair<int, int>(id, count));
+                }
+            }
+            return items;
+        }
+
         /// <summary>
         /// Gives the player a RefReward row: item 1 is gold and item 2 crystal (as RefLanguage names
         /// them), pushed to the client as money changes (2/3), item 3 team experience (RefUniformItem);
@@ -342,20 +362,9 @@ namespace GameServer
         private static void GiveReward(Connection conn, int rewardId, List<core.FightPrize.data> prizes = null)
         {
             Player p = conn.player;
-            Dictionary<string, string> row = Tables.Row("RefReward", "ID", rewardId.ToString());
-            if (row == null)
+            foreach (KeyValuePair<int, int> item in RewardItems(rewardId))
             {
-                return;
-            }
-            string[] ids = row["ItemList"].Split(',');
-            string[] counts = row["ItemCountList"].Split(',');
-            for (int i = 0; i < ids.Length && i < counts.Length; i++)
-            {
-                int id, count;
-                if (!int.TryParse(ids[i], out id) || !int.TryParse(counts[i], out count))
-                {
-                    continue;
-                }
+                int id = item.Key, count = item.Value;
                 if (id == 1)
                 {
                     p.money += count;
@@ -551,13 +560,14 @@ namespace GameServer
 
         // ---------------------------------------------------------------- tasks
 
-        /// <summary> The RefTask rows open at the player's team level, with the player's counts. </summary>
+        /// <summary> The RefTask rows open at the player's team level, with the player's counts of the day. </summary>
         private void OnLoadTaskList(Connection conn, NetworkPacket packet)
         {
             c2g.S_LoadTaskList.data reply = new c2g.S_LoadTaskList.data();
             Player p = conn.player;
             if (p != null)
             {
+                ResetDaily(p);
                 foreach (Dictionary<string, string> row in Tables.Rows("RefTask"))
                 {
                     int id = Tables.Int(row, "ID", 0);
@@ -565,9 +575,7 @@ namespace GameServer
                     {
                         continue;
                     }
-                    int count;
-                    p.taskCount.TryGetValue(id, out count);
-                    reply.taskList.Add(new core.TaskInfo.data { taskId = id, completeCount = count, isPickUp = p.taskPickedUp.Contains(id) });
+                    reply.taskList.Add(TaskInfo(p, id));
                 }
             }
             conn.Reply(packet, reply);
@@ -589,6 +597,7 @@ namespace GameServer
             {
                 p.taskPickedUp.Add(req.taskId);
                 GiveReward(conn, Tables.Int(row, "PrizeID", 0));
+                conn.Send(0x02, 0x47, new c2g.S_UpdateTaskInfo.data { taskInfo = TaskInfo(p, req.taskId) });
             }
             conn.Reply(packet, new c2g.S_PickUpTaskPrize.data { success = ok, taskId = req.taskId });
         }
@@ -722,9 +731,11 @@ namespace GameServer
 
         private void OnQueryDBConstGame(Connection conn, NetworkPacket packet)
         {
-            // This server sets no server-side constants: the client's version is confirmed, no values.
+            // The game constants of the settings, in order; the client's version is confirmed.
             c2g.C_QueryDBConstGame.data req = packet.GetPacketData<c2g.C_QueryDBConstGame.data>();
-            conn.Reply(packet, new c2g.S_QueryDBConstGame.data { version = req.version });
+            c2g.S_QueryDBConstGame.data reply = new c2g.S_QueryDBConstGame.data { version = req.version };
+            reply.values.AddRange(settings.gameConstants);
+            conn.Reply(packet, reply);
         }
 
         // ---------------------------------------------------------------- crystal shop

@@ -35,6 +35,22 @@ namespace GameServer
             RegisterRank();
             RegisterSign();
             RegisterHero();
+            RegisterPlayer();
+            RegisterVip();
+            RegisterOnline();
+            RegisterAchieve();
+            RegisterChat();
+            RegisterMercenary();
+            RegisterStarReward();
+            RegisterWorldBoss();
+            RegisterGem();
+            RegisterGuardian();
+            RegisterGuildTD();
+            RegisterRichRisk();
+            RegisterPuzzle();
+            RegisterChampionship();
+            RegisterTrial();
+            RegisterElement();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
@@ -123,6 +139,7 @@ namespace GameServer
             if (p != null)
             {
                 conn.Send(0x45, 0x00, CheerUnlockList(p));
+                SendPlayerSettings(conn, p);
             }
         }
 

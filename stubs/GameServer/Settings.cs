@@ -40,6 +40,16 @@ namespace GameServer
         public string resources = string.Empty;
         /// <summary> What a newly created role starts with. </summary>
         public Dictionary<string, int> newPlayer = new Dictionary<string, int>();
+        /// <summary> Head icons (card ids) every player may pick (the icon list's system section). </summary>
+        public List<int> headIcons = new List<int>();
+        /// <summary> Head frames (RefBorder ids) a new role owns. </summary>
+        public List<int> borders = new List<int>();
+        /// <summary> Gift codes the server accepts, each with the RefReward prize it gives (once a player). </summary>
+        public Dictionary<string, int> giftCodes = new Dictionary<string, int>();
+        /// <summary> The game constants the client asks for (11/01), in order: entry i is constant i + 1. </summary>
+        public List<string> gameConstants = new List<string>();
+        /// <summary> The RefReward prize the first-purchase offer shows (given only for a paid first purchase). </summary>
+        public int firstRechargePrize;
 
         public int NewPlayer(string key, int fallback)
         {
@@ -86,6 +96,7 @@ namespace GameServer
                     case "ladderSeasonDays": s.ladderSeasonDays = Int(kv.Value); break;
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
                     case "friendFights": s.friendFights = Int(kv.Value); break;
+                    case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {
@@ -96,6 +107,30 @@ namespace GameServer
                                 price = Int(g.GetProperty("price")),
                                 title = g.GetProperty("title").GetString(),
                             });
+                        }
+                        break;
+                    case "headIcons":
+                        foreach (JsonElement e in kv.Value.EnumerateArray())
+                        {
+                            s.headIcons.Add(Int(e));
+                        }
+                        break;
+                    case "borders":
+                        foreach (JsonElement e in kv.Value.EnumerateArray())
+                        {
+                            s.borders.Add(Int(e));
+                        }
+                        break;
+                    case "giftCodes":
+                        foreach (JsonProperty p in kv.Value.EnumerateObject())
+                        {
+                            s.giftCodes[p.Name] = Int(p.Value);
+                        }
+                        break;
+                    case "gameConstants":
+                        foreach (JsonElement e in kv.Value.EnumerateArray())
+                        {
+                            s.gameConstants.Add(e.GetString());
                         }
                         break;
                     case "newPlayer":

@@ -1,6 +1,7 @@
-// Stand-in for the game server: the shops of the market window (goods from RefGoodsInfo, bought with
-// gold or crystal), buying gold with crystal (RefSacrificeInfo) and buying stamina with crystal
-// (RefCrystalPrice), each checked against the player's money and the day's buys.
+// Stand-in for the game server: the shops of the market window and the arena and ladder shops (goods
+// from RefGoodsInfo, bought with gold or crystal, restocked by a crystal refresh), buying gold with
+// crystal (RefSacrificeInfo) and buying stamina with crystal (RefCrystalPrice), each checked against
+// the player's money and the day's buys.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,11 +15,13 @@ namespace GameServer
         private const int PrizeActivity = 5;
         private const int DailySacrifice = 3001;
         private const int DailyGoodsBought = 4000;
+        private const int DailyStoreRefresh = 4500;
 
         private void RegisterShop()
         {
             On("StoreGoodsList", OnStoreGoodsList);
-            On("QueryStoreRefreshInfo", (c, p) => c.Reply(p, new c2g.S_QueryStoreRefreshInfo.data { storeType = p.GetPacketData<c2g.C_QueryStoreRefreshInfo.data>().storeType }));
+            On("QueryStoreRefreshInfo", OnQueryStoreRefreshInfo);
+            On("RefreshStoreGoods", OnRefreshStoreGoods);
             // No time-limited goods are on sale.
             On("GetTimeLimitStore", (c, p) => c.Reply(p, new c2g.S_GetTimeLimitStore.data()));
             On("BuyStoreGoods", OnBuyStoreGoods);
@@ -33,12 +36,21 @@ namespace GameServer
             int id = Tables.Int(row, "ID", 0);
             int bought;
             p.daily.TryGetValue(DailyGoodsBought + id, out bought);
-            return new core.StoreGoodsInfo.data { uniqueId = id, id = id, count = bought > 0 ? 0 : 1, isDailyRefresh = true };
+            // Goods of the limited stores are on sale until the day's end.
+            bool limited = RowStoreType(row) == (int)StoreType.LimitedLevelStore || RowStoreType(row) == (int)StoreType.LimitedStore;
+            return new core.StoreGoodsInfo.data { uniqueId = id, id = id, count = bought > 0 ? 0 : 1, isDailyRefresh = !limited, timeLeft = limited ? (int)SecondsToMidnight() : 0 };
+        }
+
+        /// <summary> The StoreType of a RefGoodsInfo row: the client's StoreType, by name or number. </summary>
+        private static int RowStoreType(Dictionary<string, string> row)
+        {
+            object type;
+            return Enum.TryParse(typeof(StoreType), row["StoreType"], out type) ? (int)(StoreType)type : 0;
         }
 
         private static List<Dictionary<string, string>> StoreRows(int storeType)
         {
-            return Tables.Rows("RefGoodsInfo").Where(r => Tables.Int(r, "StoreType", 0) == storeType).ToList();
+            return Tables.Rows("RefGoodsInfo").Where(r => RowStoreType(r) == storeType).ToList();
         }
 
         private void OnStoreGoodsList(Connection conn, NetworkPacket packet)
@@ -90,6 +102,67 @@ namespace GameServer
             conn.Send(0x09, 0x11, new c2g.S_UpdateStoreGoodsInfo.data { storeType = req.storeType, uniqueId = info.uniqueId, info = info });
         }
 
+        private static int StoreRefreshes(Player p, int storeType)
+        {
+            int done;
+            p.daily.TryGetValue(DailyStoreRefresh + storeType, out done);
+            return done;
+        }
+
+        private void OnQueryStoreRefreshInfo(Connection conn, NetworkPacket packet)
+        {
+            int storeType = packet.GetPacketData<c2g.C_QueryStoreRefreshInfo.data>().storeType;
+            if (conn.player != null)
+            {
+                ResetDaily(conn.player);
+            }
+            conn.Reply(packet, new c2g.S_QueryStoreRefreshInfo.data { storeType = storeType, currentRefreshTimes = conn.player == null ? 0 : StoreRefreshes(conn.player, storeType) });
+        }
+
+        /// <summary>
+        /// A store refresh (9/13) puts the goods sold out today back on sale. Crystal-priced refreshes
+        /// only: the day's RefCrystalPrice row (Index = refreshes so far) in the store's column, within
+        /// the VIP level's refreshes a day for the gold and secret stores (RefVIP); the goods list
+        /// follows (9/10).
+        /// </summary>
+        private void OnRefreshStoreGoods(Connection conn, NetworkPacket packet)
+        {
+            int storeType = packet.GetPacketData<c2g.C_RefreshStoreGoods.data>().storeType;
+            Player p = conn.player;
+            c2g.S_RefreshStoreGoods.data reply = new c2g.S_RefreshStoreGoods.data { storeType = storeType };
+            if (p == null)
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            ResetDaily(p);
+            int done = StoreRefreshes(p, storeType);
+            reply.currentRefreshTimes = done;
+            Dictionary<string, string> vip = Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString());
+            int max = storeType == (int)StoreType.GoldStore ? Tables.Int(vip, "DailyGoldStoreMaxRefresh", 0)
+                : storeType == (int)StoreType.SecretStore ? Tables.Int(vip, "DailySecretStoreMaxRefresh", 0) : int.MaxValue;
+            string column = storeType == (int)StoreType.GoldStore ? "RefreshGoldStorePrice"
+                : storeType == (int)StoreType.MagicBox ? "RefreshMagicBoxStorePrice"
+                : storeType == (int)StoreType.SecretStore || storeType == (int)StoreType.EquipStore ? "RefreshSecretStore" : null;
+            Dictionary<string, string> price = Tables.Row("RefCrystalPrice", "Index", done.ToString()) ?? Tables.Rows("RefCrystalPrice").LastOrDefault();
+            if (column == null || done >= max || price == null || !Pay(conn, false, Tables.Int(price, column, 0)))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            foreach (Dictionary<string, string> row in StoreRows(storeType))
+            {
+                p.daily.Remove(DailyGoodsBought + Tables.Int(row, "ID", 0));
+            }
+            p.daily[DailyStoreRefresh + storeType] = done + 1;
+            reply.success = true;
+            reply.currentRefreshTimes = done + 1;
+            conn.Reply(packet, reply);
+            c2g.S_StoreGoodsList.data list = new c2g.S_StoreGoodsList.data { storeType = storeType };
+            list.list.AddRange(StoreRows(storeType).Select(r => GoodsInfo(p, r)));
+            conn.Send(0x09, 0x10, list);
+        }
+
         /// <summary> Gold buys of the day and those left: the VIP level's MaxSacrificeCount (RefVIP). </summary>
         private static c2g.S_LoadSacrificeList.data SacrificeList(Player p)
         {
@@ -136,6 +209,8 @@ namespace GameServer
             p.crystal -= cost;
             p.money += gold;
             p.daily[DailySacrifice] = list.buyTimes + 1;
+            CountTask(conn, "BuyGold");
+            CountAchieve(conn, Achievement.VIP_ExtractSilver);
             conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
             conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
             reply.res = core.ProtoEnum.GeneralErrorResult.OK;
