@@ -1,9 +1,69 @@
 using System;
+using System.Net.Sockets;
+using CrystalNetClient;
 using GameServer;
 using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>
+    /// A bare connection to the game server stand-in, for its rules: a role made in an account the test
+    /// adds to the store, requests built by the client's own builders, replies read by their id.
+    /// </summary>
+    sealed class GameLink : IDisposable
+    {
+        readonly TcpClient tcp;
+        readonly NetworkStream stream;
+        public readonly GameServer.Player player;
+
+        public GameLink(Servers servers, string name)
+        {
+            Account account;
+            lock (Listener.Gate)
+            {
+                account = Store.AddAccount("link-" + name, name, string.Empty, string.Empty);
+                account.sessionCode = "link";
+            }
+            tcp = new TcpClient(servers.settings.host, servers.settings.gamePort);
+            stream = tcp.GetStream();
+            stream.ReadTimeout = 10000;
+            Request(c2g.make_C0200_EnterGame.Make(name, account.uid, "link", "", "", "", "", "", servers.settings.serverId), 0x02, 0x00);
+            Request(c2g.make_C0202_CreateNickName.Make(name, 1030), 0x02, 0x01);
+            player = Store.FindPlayerByName(name);
+        }
+
+        /// <summary>Sends the request and reads frames up to the first with the given id.</summary>
+        public NetworkPacket Request(NetworkPacket request, int main, int sub)
+        {
+            byte[] frame = request.ToFrame();
+            stream.Write(frame, 0, frame.Length);
+            return Next(main, sub);
+        }
+
+        public T Request<T>(NetworkPacket request, int main, int sub)
+        {
+            return Request(request, main, sub).GetPacketData<T>();
+        }
+
+        public NetworkPacket Next(int main, int sub)
+        {
+            while (true)
+            {
+                NetworkPacket packet = NetworkPacket.ReadFrame(stream);
+                Assert.NotNull(packet);
+                if (packet.mainType == main && packet.subType == sub)
+                {
+                    return packet;
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            tcp.Close();
+        }
+    }
+
     /// <summary>The player's details window: renaming, head icon and frame, notice, help and gift codes.</summary>
     public class PlayerTests
     {
@@ -62,6 +122,40 @@ namespace Game.Tests
             Assert.DoesNotContain("UI Root/ExchangeCodeWindow", dumps[6]);
             Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"10500\"", dumps[6]);
             Assert.Equal(3, player.items[10]);
+        }
+
+        [Fact]
+        public void GiftCodesRenamesIconsAndFramesFollowTheServersRules()
+        {
+            Servers servers = Servers.Start();
+            using (GameLink other = new GameLink(servers, "Rule2"))
+            using (GameLink link = new GameLink(servers, "Rule1"))
+            {
+                // A gift code of the settings once; again: used; another: wrong.
+                Assert.Equal(0, link.Request<c2g.S_GiftExchange.data>(c2g.make_C0b01_GiftExchange.Make("WELCOME"), 0x0b, 0x01).ret);
+                Assert.Equal(3, link.Request<c2g.S_GiftExchange.data>(c2g.make_C0b01_GiftExchange.Make("WELCOME"), 0x0b, 0x01).ret);
+                Assert.Equal(2, link.Request<c2g.S_GiftExchange.data>(c2g.make_C0b01_GiftExchange.Make("welcome"), 0x0b, 0x01).ret);
+
+                // The first rename is free, the next costs RenamePlayerCost (100) crystal, then there is
+                // none left; a name another player holds is refused.
+                Func<string, c2g.S_ChangePlayerName.data> rename = name => link.Request<c2g.S_ChangePlayerName.data>(c2g.make_C0b05_ChangePlayerName.Make(name), 0x0b, 0x05);
+                Assert.Equal(core.ProtoEnum.SettingResult.SUCCESS, rename("Rule1b").ret);
+                Assert.Equal(100, link.player.crystal);
+                c2g.S_ChangePlayerName.data paid = rename("Rule1c");
+                Assert.Equal(core.ProtoEnum.SettingResult.SUCCESS, paid.ret);
+                Assert.Equal(2, paid.changeNameNum);
+                Assert.Equal(0, link.player.crystal);
+                Assert.NotEqual(core.ProtoEnum.SettingResult.SUCCESS, rename("Rule1d").ret);
+                link.player.crystal = 500;
+                Assert.NotEqual(core.ProtoEnum.SettingResult.SUCCESS, rename("Rule2").ret);
+                Assert.Equal("Rule1c", link.player.name);
+
+                // A frame not owned (RefBorder 3) and an icon that is neither a system icon nor an
+                // owned card are refused.
+                Assert.NotEqual(core.ProtoEnum.SettingResult.SUCCESS, link.Request<c2g.S_ChangePlayerIconBorder.data>(c2g.make_C0b07_ChangeIconBorder.Make(3), 0x0b, 0x07).ret);
+                Assert.NotEqual(core.ProtoEnum.SettingResult.SUCCESS, link.Request<c2g.S_ChangePlayerIcon.data>(c2g.make_C0b08_ChangePlayerIcon.Make(1001), 0x0b, 0x08).ret);
+                Assert.Equal(core.ProtoEnum.SettingResult.SUCCESS, link.Request<c2g.S_ChangePlayerIcon.data>(c2g.make_C0b08_ChangePlayerIcon.Make(1030), 0x0b, 0x08).ret);
+            }
         }
     }
 }

@@ -109,5 +109,28 @@ namespace Game.Tests
             Assert.Contains("UI Root/FirstBuyWindow/UISv_Reward/Lbl_Crystal = \"60\"", dumps[9]);
             Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]Payment was not completed.[-]\"", dumps[10]);
         }
+
+        [Fact]
+        public void StoreRefreshesCostMoreEachTimeUpToTheVipLimitAndOnlyCrystalStoresRefresh()
+        {
+            Servers servers = Servers.Start();
+            using (GameLink link = new GameLink(servers, "Rule4"))
+            {
+                Func<StoreType, c2g.S_RefreshStoreGoods.data> refresh = type => link.Request<c2g.S_RefreshStoreGoods.data>(c2g.make_C0913_RefreshStoreGoods.Make((int)type), 0x09, 0x13);
+                // VIP 0 refreshes the gold store twice a day (RefVIP DailyGoldStoreMaxRefresh), for 10
+                // then 20 crystal (RefCrystalPrice RefreshGoldStorePrice by the day's refreshes).
+                Assert.True(refresh(StoreType.GoldStore).success);
+                Assert.Equal(90, link.player.crystal);
+                c2g.S_RefreshStoreGoods.data second = refresh(StoreType.GoldStore);
+                Assert.True(second.success);
+                Assert.Equal(2, second.currentRefreshTimes);
+                Assert.Equal(70, link.player.crystal);
+                Assert.False(refresh(StoreType.GoldStore).success);
+                Assert.Equal(2, link.Request<c2g.S_QueryStoreRefreshInfo.data>(c2g.make_C0912_QueryStoreRefreshInfo.Make((int)StoreType.GoldStore), 0x09, 0x12).currentRefreshTimes);
+                // The arena shop refreshes with fame, which this server does not keep: refused, nothing taken.
+                Assert.False(refresh(StoreType.ArenaStore).success);
+                Assert.Equal(70, link.player.crystal);
+            }
+        }
     }
 }

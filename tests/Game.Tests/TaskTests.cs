@@ -48,5 +48,53 @@ namespace Game.Tests
             Assert.Contains("GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"200\"", dumps[6]);
             Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"11500\"", dumps[6]);
         }
+
+        [Fact]
+        public void OnlineRewardsWaitTheirTimeInOrderAndAchievementStagesOpenTheirPrizesInTurn()
+        {
+            Servers servers = Servers.Start();
+            using (GameLink link = new GameLink(servers, "Rule3"))
+            {
+                // The first reward waits its OnlineSeconds: fetched early it is refused.
+                c2g.S_RefreshOnlineAwardInfo.data info = link.Request<c2g.S_RefreshOnlineAwardInfo.data>(c2g.make_C0c02_RefreshOnlineAwardInfo.Make(), 0x0c, 0x02);
+                Assert.Equal(1, info.nextAwardID);
+                Assert.InRange(info.remainTime, 1, 20);
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.kNotActive, link.Request<c2g.S_FetchOnlineAward.data>(c2g.make_C0c01_FetchOnlineAward.Make(1), 0x0c, 0x01).ret);
+                lock (GameServer.Listener.Gate)
+                {
+                    link.player.lastLogin -= 60;
+                }
+                // Its time passed: not another reward, then the first, and the second's wait begins.
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.kNotActive, link.Request<c2g.S_FetchOnlineAward.data>(c2g.make_C0c01_FetchOnlineAward.Make(2), 0x0c, 0x01).ret);
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.GR_OK, link.Request<c2g.S_FetchOnlineAward.data>(c2g.make_C0c01_FetchOnlineAward.Make(1), 0x0c, 0x01).ret);
+                info = link.Next(0x0c, 0x02).GetPacketData<c2g.S_RefreshOnlineAwardInfo.data>();
+                Assert.Equal(2, info.nextAwardID);
+                Assert.InRange(info.remainTime, 290, 300);
+
+                // Achievement 1 (gold buys, stages 1 and 5): each stage reached opens its own prize once.
+                lock (GameServer.Listener.Gate)
+                {
+                    link.player.crystal = 1000;
+                }
+                link.Request(c2g.make_C0272_Sacrifice.Make(), 0x02, 0x72);
+                c2g.S_LoadAchievePrizeList.data prizes = link.Request<c2g.S_LoadAchievePrizeList.data>(c2g.make_C024b_LoadAchievePrizeList.Make(), 0x02, 0x4b);
+                Assert.Equal(1, Assert.Single(prizes.prizeList).achieveCount);
+                for (int i = 0; i < 4; i++)
+                {
+                    link.Request(c2g.make_C0272_Sacrifice.Make(), 0x02, 0x72);
+                }
+                prizes = link.Request<c2g.S_LoadAchievePrizeList.data>(c2g.make_C024b_LoadAchievePrizeList.Make(), 0x02, 0x4b);
+                Assert.Equal(new[] { 1, 2 }, prizes.prizeList.ConvertAll(p => p.achieveCount).ToArray());
+                c2g.S_LoadAchieveList.data list = link.Request<c2g.S_LoadAchieveList.data>(c2g.make_C0249_LoadAchieveList.Make(), 0x02, 0x49);
+                Assert.Equal(1, list.achieveList[0].isCompleted);
+                Assert.Equal(5, list.achieveList[0].completeCount);
+
+                // A prize claimed once: a second claim of it is refused.
+                long sid = prizes.prizeList[1].sId;
+                Assert.True(link.Request<c2g.S_PickUpAchievePrize.data>(c2g.make_C024c_PickUpAchievePrize.Make(sid), 0x02, 0x4c).success);
+                Assert.False(link.Request<c2g.S_PickUpAchievePrize.data>(c2g.make_C024c_PickUpAchievePrize.Make(sid), 0x02, 0x4c).success);
+                Assert.Single(link.Request<c2g.S_LoadAchievePrizeLogList.data>(c2g.make_C024e_LoadAchievePrizeLogList.Make(), 0x02, 0x4e).prizeLogList);
+            }
+        }
     }
 }
