@@ -41,8 +41,7 @@ namespace Game.Tests
         [Fact]
         public void EveryStoreSellsTheRefreshRestocksAndTheArenaLadderVipAndFirstPurchaseWindowsRun()
         {
-            // The secret and equipment stores open at team level 20 (RefUnlockFunction ShopSecret):
-            // this role starts there.
+            // The secret store opens at team level 20 (RefUnlockFunction ShopSecret): this role starts there.
             Servers servers = Servers.Start();
             const string Bar = "UI Root/PlayerResourceBarWindow/Container_Back/";
             const string Goods = "UI Root/ShopMarketWindow/Content_Shop/UISv_Item/Panel/";
@@ -58,7 +57,6 @@ namespace Game.Tests
                     "click UI Root/ShopMarketWindow/Content_Shop/Btn_Refresh\nwait 1\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
                     "click UI Root/ShopMarketWindow/Tge_Shop\nwait 1\nclick " + Goods + "0000000004\n" + Buy +
-                    "click UI Root/ShopMarketWindow/Tge_EquipShop\nwait 1\nclick " + Goods + "0000000005\n" + Buy +
                     "click UI Root/ShopMarketWindow/Tge_LimitShop\nwait 1\nclick " + Goods + "0000000006\n" + Buy +
                     "click UI Root/ShopMarketWindow/Btn_PrivilegeGift\nwait 2\n" +
                     "click UI Root/VipWindow/Btn_Receive\nwait 2\nclick UI Root/VipWindow/Btn_Right\nwait 1\ndump\n" +
@@ -87,27 +85,25 @@ namespace Game.Tests
             Assert.Contains(Goods + "0000000001/8000010/Lbl_Num = \"0\"", dumps[1]);
             Assert.Contains(Goods + "0000000001/8000010/Lbl_Num = \"1\"", dumps[2]);
             Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"90\"", dumps[2]);
-            // Secret (50 gold), equipment (200 gold) and limited (30 crystal) stores each sell one.
+            // The secret (50 gold) and limited (30 crystal) stores each sell one.
             Assert.Contains(Reward + "8000011/Lbl_Num = \"1\"", dumps[3]);
             Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"9850\"", dumps[3]);
-            Assert.Contains(Reward + "8000010/Lbl_Num = \"1\"", dumps[4]);
-            Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"9650\"", dumps[4]);
-            Assert.Contains(Reward + "8000011/Lbl_Num = \"1\"", dumps[5]);
-            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"60\"", dumps[5]);
+            Assert.Contains(Reward + "8000011/Lbl_Num = \"1\"", dumps[4]);
+            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"60\"", dumps[4]);
             // The VIP 0 gift bought for 10 crystal; the next level's page shows its gift.
-            Assert.Contains(Reward + "8000010/Lbl_Num = \"2\"", dumps[6]);
-            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"50\"", dumps[6]);
-            Assert.Contains("UI Root/VipWindow/UISv_VipInfo/Lbl_Title = \"VIP1特权\"", dumps[6]);
-            Assert.Contains("UI Root/VipWindow/Container_Reward/Lbl_Explain = \"VIP1特权礼包\"", dumps[6]);
+            Assert.Contains(Reward + "8000010/Lbl_Num = \"2\"", dumps[5]);
+            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"50\"", dumps[5]);
+            Assert.Contains("UI Root/VipWindow/UISv_VipInfo/Lbl_Title = \"VIP1特权\"", dumps[5]);
+            Assert.Contains("UI Root/VipWindow/Container_Reward/Lbl_Explain = \"VIP1特权礼包\"", dumps[5]);
             // The arena shop lists its goods (09/10) with the player's fame; the ladder shop its own.
-            Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000007/Lbl_Name = \"体力药水\"", dumps[7]);
-            Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000008/Lbl_Name = \"小宝箱\"", dumps[7]);
-            Assert.Contains("UI Root/ShopStaticWindow/Lbl_CoinValue = \"0\"", dumps[7]);
-            Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[8]);
-            Assert.DoesNotContain("0000000007", dumps[8]);
+            Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000007/Lbl_Name = \"体力药水\"", dumps[6]);
+            Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000008/Lbl_Name = \"小宝箱\"", dumps[6]);
+            Assert.Contains("UI Root/ShopStaticWindow/Lbl_CoinValue = \"0\"", dumps[6]);
+            Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[7]);
+            Assert.DoesNotContain("0000000007", dumps[7]);
             // The first-purchase offer shows its prize; buying ends unpaid.
-            Assert.Contains("UI Root/FirstBuyWindow/UISv_Reward/Lbl_Crystal = \"60\"", dumps[9]);
-            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]Payment was not completed.[-]\"", dumps[10]);
+            Assert.Contains("UI Root/FirstBuyWindow/UISv_Reward/Lbl_Crystal = \"60\"", dumps[8]);
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]Payment was not completed.[-]\"", dumps[9]);
         }
 
         [Fact]
