@@ -35,6 +35,7 @@ namespace GameServer
             RegisterRank();
             RegisterSign();
             RegisterHero();
+            RegisterCard();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)

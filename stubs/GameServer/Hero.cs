@@ -1,6 +1,6 @@
 // Stand-in for the game server: the card draw (divination, main 0x03): the draw state a player
 // sees and draws paid with gold or crystal (or free) from the shipped RefRandomCard settings,
-// each card picked at random from the shipped RefCard rows and added to the player's cards.
+// each card the one of the shipped RefCard pool the player holds fewest of, added to the player's cards.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,6 @@ namespace GameServer
     {
         /// <summary> Daily counter key of the free draws used today, plus the draw type (0 gold, 1 crystal). </summary>
         private const int DailyFreeDraw = 5000;
-        private static readonly Random drawRandom = new Random();
 
         private void RegisterHero()
         {
@@ -28,6 +27,12 @@ namespace GameServer
                 RandomCard_Type t;
                 return Enum.TryParse(r["Type"], out t) && (int)t == type + 1;
             });
+        }
+
+        /// <summary> The pool card the player holds fewest of (the first in table order on a tie). </summary>
+        private static int DrawnCard(Player p, List<int> pool)
+        {
+            return pool.OrderBy(id => p.cards.Count(c => c.cardId == id)).First();
         }
 
         private static int FreeDrawsUsed(Player p, int type)
@@ -63,7 +68,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A draw (C0322): one card, or ten, each a random RefCard row shown in the card manual, added
+        /// A draw (C0322): one card, or ten, each the RefCard row shown in the card manual that the
+        /// player holds fewest of (first in table order on a tie), added
         /// to the player's cards (pushed as 3/4). A free single draw counts against the row's
         /// FreeTimes a day; otherwise OneCost/TenCost of the row's cost item (RefUniformItem: Gold or
         /// Crystal) is taken (pushed as 2/3). Types without a row, or too little money: kNotActive.
@@ -100,7 +106,7 @@ namespace GameServer
             }
             for (int i = 0; i < (req.once ? 1 : 10); i++)
             {
-                Card card = Store.AddCard(p, pool[drawRandom.Next(pool.Count)]);
+                Card card = Store.AddCard(p, DrawnCard(p, pool));
                 conn.Send(0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, card) });
                 // Prize type 8: a card (the client's FightPrize reading).
                 reply.cards.Add(new core.FightPrize.data { prizeType = 8, amount = 1, prizeID = card.cardId });

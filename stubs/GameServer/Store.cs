@@ -14,7 +14,7 @@ namespace GameServer
         public string sessionCode = string.Empty;
     }
 
-    public class Card
+    public partial class Card
     {
         public long sid;
         public int cardId;

@@ -1,0 +1,120 @@
+// Stand-in for the game server: a card's growth (main 0x03): levelling a card up by eating other
+// cards, computed from the shipped RefCardExp and RefGeneral values; the cost is taken, the eaten
+// cards removed and the changed card pushed back as the client reads it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CrystalNetClient;
+
+namespace GameServer
+{
+    public partial class Player
+    {
+        /// <summary> Experience dust, spent on a card's level instead of eaten cards. </summary>
+        public int expDust;
+    }
+
+    public partial class GameServerStub
+    {
+        private void RegisterCard()
+        {
+            On("CardRankUp", OnCardRankUp);
+        }
+
+        private static Card FindCard(Player p, long sid)
+        {
+            return p == null ? null : p.cards.FirstOrDefault(c => c.sid == sid);
+        }
+
+        private static bool InAnyTeam(Player p, long sid)
+        {
+            return p.teams.Values.Any(t => t.battle.Contains(sid) || t.reserve.Contains(sid) || t.cheer.Contains(sid));
+        }
+
+        private static float General(string key)
+        {
+            float value;
+            Dictionary<string, string> row = Tables.Row("RefGeneral", "Key", key);
+            return row != null && float.TryParse(row["Value"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : 0f;
+        }
+
+        /// <summary> RefCardExp: experience from each level to the next (a level past the table is never reached). </summary>
+        private static long UpExp(int level)
+        {
+            return Tables.Int(Tables.Row("RefCardExp", "Level", level.ToString()), "UpExp", int.MaxValue);
+        }
+
+        /// <summary> Experience from level 1 to the start of a level. </summary>
+        private static long TotalExp(int level)
+        {
+            long sum = 0;
+            for (int i = 1; i < level; i++)
+            {
+                sum += UpExp(i);
+            }
+            return sum;
+        }
+
+        /// <summary>
+        /// A card's level and experience after gaining some, as the client reads RefCardExp: the total
+        /// held at most one point short of the level after the team level, no level past HeroMaxLevel.
+        /// </summary>
+        private static void GainExp(Card card, int gain, int teamLevel)
+        {
+            long left = Math.Min(TotalExp(card.level) + card.exp + gain, TotalExp(teamLevel + 1) - 1);
+            int maxLevel = (int)General("HeroMaxLevel");
+            card.level = 1;
+            while (left >= UpExp(card.level) && card.level < maxLevel)
+            {
+                left -= UpExp(card.level);
+                card.level++;
+            }
+            card.exp = (int)left;
+        }
+
+        /// <summary> Experience a card gives when eaten: its RefCard CardExp plus EatCardExpFactor of all it holds. </summary>
+        private static int EatenExp(Card card)
+        {
+            return (int)(Tables.Int(Tables.Row("RefCard", "ID", card.cardId.ToString()), "CardExp", 0) + (TotalExp(card.level) + card.exp) * General("EatCardExpFactor"));
+        }
+
+        /// <summary>
+        /// A card levelled up (C0311) by eating other cards and/or spending experience dust: the
+        /// eaten cards must be the player's own, other than the card itself, the starting card or a
+        /// team member; the gold is the experience times GoldExpendFactor. Eaten cards are removed
+        /// (3/3), the card pushed (3/2), the gold and dust (2/3), then S_CardRankUp (3/17).
+        /// </summary>
+        private void OnCardRankUp(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardRankUp.data req = packet.GetPacketData<c2g.C_CardRankUp.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.sid);
+            List<Card> eaten = req.sidList.Distinct().Select(sid => FindCard(p, sid)).ToList();
+            if (card == null || eaten.Any(c => c == null || c == card || c.sid == p.initCardSid || InAnyTeam(p, c.sid))
+                || (eaten.Count == 0 && req.dustCount <= 0) || req.dustCount < 0 || p.expDust < req.dustCount)
+            {
+                Console.WriteLine("  card level-up refused: cards not the player's own, in a team, or no dust");
+                return;
+            }
+            int gain = eaten.Sum(EatenExp) + req.dustCount;
+            if (!Pay(conn, true, (int)(gain * General("GoldExpendFactor"))))
+            {
+                Console.WriteLine("  card level-up refused: not enough gold");
+                return;
+            }
+            foreach (Card c in eaten)
+            {
+                p.cards.Remove(c);
+                conn.Send(0x03, 0x03, new c2g.S_DelCard.data { success = true, sId = c.sid });
+            }
+            if (req.dustCount > 0)
+            {
+                p.expDust -= req.dustCount;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.ExpDust, value = p.expDust });
+            }
+            GainExp(card, gain, p.teamLevel);
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, new c2g.S_CardRankUp.data { result = core.ProtoEnum.RankUpResult.RankUpResult_Success, sId = card.sid });
+        }
+    }
+}
