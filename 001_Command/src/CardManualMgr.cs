@@ -215,9 +215,12 @@ public class CardManualMgr : PluginSingleton<CardManualMgr>
         return null;
     }
 
+    /// <summary>
+    /// The heroes of an element; ElementType.None (the "all elements" filter) gives every hero.
+    /// </summary>
     public List<CardManualData> GetTargetElementCardList(ElementType _element)
     {
-        return CardManualList.FindAll(d => d.refCard.ElementID == _element);
+        return CardManualList.FindAll(d => _element == ElementType.None || d.refCard.ElementID == _element);
     }
 
     public List<CardManualData> GetTargetCampCardList(List<CardManualData> _list, CampType _camp)

@@ -41,6 +41,8 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
 	private UIButton btnGuardian;
 
+	private UIButton btnAtlas;
+
 	private UIPanel vertical;
 
 	private UIGrid verticalGrid;
@@ -151,6 +153,8 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		EventDelegate.Set(buttonBag.onClick, new EventDelegate.Callback(DefaultOpen.OpenBagWindow));
 		EventDelegate.Set(btnRecyle.onClick, new EventDelegate.Callback(DefaultOpen.OpenRecyleWindow));
 		EventDelegate.Set(btnGuardian.onClick, new EventDelegate.Callback(DefaultOpen.OpenGuardianWindow));
+		btnAtlas = uiPrefab.GetChildControl<UIButton>("Tge_Function/PanelHorizontal/Function/Btn_Atlas");
+		EventDelegate.Set(btnAtlas.onClick, new EventDelegate.Callback(DefaultOpen.OpenAtlasWindow));
 		vertical = uiPrefab.GetChildControl<UIPanel>("Tge_Function/PanelVertical");
 		verticalGrid = uiPrefab.GetChildControl<UIGrid>("Tge_Function/PanelVertical/Function");
 		tagLabel[TagType.tag_cultivate] = uiPrefab.GetChildControl<UILabelEx>("Tge_Function/PanelVertical/Function/Btn_Cultivate/Lbl_Tag");

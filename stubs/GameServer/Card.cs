@@ -19,6 +19,7 @@ namespace GameServer
         private void RegisterCard()
         {
             On("CardRankUp", OnCardRankUp);
+            On("CardStarLevelUp", OnCardStarLevelUp);
         }
 
         private static Card FindCard(Player p, long sid)
@@ -29,6 +30,25 @@ namespace GameServer
         private static bool InAnyTeam(Player p, long sid)
         {
             return p.teams.Values.Any(t => t.battle.Contains(sid) || t.reserve.Contains(sid) || t.cheer.Contains(sid));
+        }
+
+        /// <summary> The player's cards of these sids that may be eaten: none missing or repeated, not the card itself, the starting card or a team member. </summary>
+        private static List<Card> EatenCards(Player p, Card card, IEnumerable<long> sids)
+        {
+            List<Card> eaten = sids.Select(sid => FindCard(p, sid)).ToList();
+            bool ok = card != null && eaten.Distinct().Count() == eaten.Count
+                && eaten.All(c => c != null && c != card && c.sid != p.initCardSid && !InAnyTeam(p, c.sid));
+            return ok ? eaten : null;
+        }
+
+        /// <summary> Removes eaten cards from the player (each pushed as 3/3). </summary>
+        private static void RemoveCards(Connection conn, List<Card> eaten)
+        {
+            foreach (Card c in eaten)
+            {
+                conn.player.cards.Remove(c);
+                conn.Send(0x03, 0x03, new c2g.S_DelCard.data { success = true, sId = c.sid });
+            }
         }
 
         private static float General(string key)
@@ -89,9 +109,8 @@ namespace GameServer
             c2g.C_CardRankUp.data req = packet.GetPacketData<c2g.C_CardRankUp.data>();
             Player p = conn.player;
             Card card = FindCard(p, req.sid);
-            List<Card> eaten = req.sidList.Distinct().Select(sid => FindCard(p, sid)).ToList();
-            if (card == null || eaten.Any(c => c == null || c == card || c.sid == p.initCardSid || InAnyTeam(p, c.sid))
-                || (eaten.Count == 0 && req.dustCount <= 0) || req.dustCount < 0 || p.expDust < req.dustCount)
+            List<Card> eaten = EatenCards(p, card, req.sidList);
+            if (eaten == null || (eaten.Count == 0 && req.dustCount <= 0) || req.dustCount < 0 || p.expDust < req.dustCount)
             {
                 Console.WriteLine("  card level-up refused: cards not the player's own, in a team, or no dust");
                 return;
@@ -102,11 +121,7 @@ namespace GameServer
                 Console.WriteLine("  card level-up refused: not enough gold");
                 return;
             }
-            foreach (Card c in eaten)
-            {
-                p.cards.Remove(c);
-                conn.Send(0x03, 0x03, new c2g.S_DelCard.data { success = true, sId = c.sid });
-            }
+            RemoveCards(conn, eaten);
             if (req.dustCount > 0)
             {
                 p.expDust -= req.dustCount;
@@ -115,6 +130,34 @@ namespace GameServer
             GainExp(card, gain, p.teamLevel);
             conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
             conn.Reply(packet, new c2g.S_CardRankUp.data { result = core.ProtoEnum.RankUpResult.RankUpResult_Success, sId = card.sid });
+        }
+
+        /// <summary>
+        /// A card's star raised (C0312): the RefStarLvlUpInfo row of the card's starting star (RefCard
+        /// StarLevel) and its star now gives the gold and the number of copies of the card eaten
+        /// (useID, cards as the level-up eats them); no star past the card's highest. The copies are
+        /// removed (3/3), the gold taken (2/3), the card pushed (3/2), then S_CardStarLevelUp (3/18).
+        /// </summary>
+        private void OnCardStarLevelUp(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardStarLevelUp.data req = packet.GetPacketData<c2g.C_CardStarLevelUp.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.sid);
+            List<Card> eaten = EatenCards(p, card, req.useID);
+            Dictionary<string, string> refCard = card == null ? null : Tables.Row("RefCard", "ID", card.cardId.ToString());
+            Dictionary<string, string> row = refCard == null ? null : Tables.Rows("RefStarLvlUpInfo").FirstOrDefault(r =>
+                Tables.Int(r, "InitStarLevel", 0) == Tables.Int(refCard, "StarLevel", 0) && Tables.Int(r, "StarLevel", 0) == card.starLevel);
+            string[] stars = refCard == null ? new string[0] : refCard["StarLevel"].Split(',');
+            if (row == null || eaten == null || eaten.Any(c => c.cardId != card.cardId) || eaten.Count < Tables.Int(row, "CardExpense", 0)
+                || card.starLevel >= int.Parse(stars[stars.Length - 1]) || !Pay(conn, true, Tables.Int(row, "GoldExpense", 0)))
+            {
+                Console.WriteLine("  star-up refused: no cost row, highest star, copies missing or not enough gold");
+                return;
+            }
+            RemoveCards(conn, eaten);
+            card.starLevel++;
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, new c2g.S_CardStarLevelUp.data { result = core.ProtoEnum.StarLevelUpResult.StarLevelUpResult_OK, sId = card.sid });
         }
     }
 }
