@@ -77,16 +77,20 @@ public class GuardianMgr : PluginSingleton<GuardianMgr>
     }
 
     #region 查询
+    /// <summary>
+    /// The guardian of the sid; sid 0 (none asked for) gives the one in battle, else the first, as
+    /// the guardian window marks it.
+    /// </summary>
     public GuardianInfo GetGuardianInfoBySid(long _sid)
     {
         foreach (GuardianInfo info in guardianSystem.guardianList)
         {
-            if (info.data.sid == _sid)
+            if (info.data.sid == _sid || (_sid == 0 && info.data.status == 1))
             {
                 return info;
             }
         }
-        return null;
+        return _sid == 0 && guardianSystem.guardianList.Count > 0 ? guardianSystem.guardianList[0] : null;
     }
 
     /// <summary>

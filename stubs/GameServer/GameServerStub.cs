@@ -36,6 +36,7 @@ namespace GameServer
             RegisterSign();
             RegisterHero();
             RegisterCard();
+            RegisterGuardian();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
