@@ -12,6 +12,8 @@ namespace GameServer
     {
         /// <summary> Experience dust, spent on a card's level instead of eaten cards. </summary>
         public int expDust;
+        /// <summary> The card kinds the player has owned (the card manual), in the order first owned. </summary>
+        public List<int> manualCards = new List<int>();
     }
 
     public partial class GameServerStub

@@ -289,7 +289,7 @@ namespace GameServer
             c2g.S_LoadManualData.data reply = new c2g.S_LoadManualData.data();
             if (conn.player != null)
             {
-                reply.unlockCards.AddRange(conn.player.cards.Select(c => c.cardId).Distinct());
+                reply.unlockCards.AddRange(conn.player.manualCards);
             }
             conn.Reply(packet, reply);
         }

@@ -292,6 +292,10 @@ namespace GameServer
             Dictionary<string, string> row = Tables.Row("RefCard", "ID", cardId.ToString());
             Card c = new Card { sid = nextSid++, cardId = cardId, level = Tables.Int(row, "CardLevel", 1), starLevel = Tables.Int(row, "StarLevel", 1) };
             p.cards.Add(c);
+            if (!p.manualCards.Contains(cardId))
+            {
+                p.manualCards.Add(cardId);
+            }
             return c;
         }
     }
