@@ -1,0 +1,110 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// A card's growth from a new role in the city, through the server: levelling a card up by
+    /// eating another, star up, fate, the card manual and the guardians. Each job is read from the
+    /// dump it ends in.
+    /// </summary>
+    public class CardTests
+    {
+        const string Function = "click UI Root/MainWindow/Tge_Function/";
+        const string Draw = Function + "PanelHorizontal/Function/Btn_Divination\nwait 3\n" +
+            "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/";
+        const string DrawEnd = "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\n" +
+            "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
+        const string Hero = Function + "PanelVertical/Function/Btn_Hero\nwait 3\n";
+        const string HeroClose = "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n";
+
+        /// <summary> The screens the Host printed, one a dump, in order. </summary>
+        static string[] Dumps(string output)
+        {
+            return Regex.Split(output, "^> dump\\r?$", RegexOptions.Multiline).Skip(1).ToArray();
+        }
+
+        /// <summary> Runs the commands for a new role the server's starting room gives this team level. </summary>
+        static string RunAtTeamLevel(int teamLevel, string commands)
+        {
+            GameServer.Settings settings = Servers.Start().settings;
+            int before = settings.NewPlayer("teamLevel", 1);
+            settings.newPlayer["teamLevel"] = teamLevel;
+            try
+            {
+                return Servers.RunHost(commands);
+            }
+            finally
+            {
+                settings.newPlayer["teamLevel"] = before;
+            }
+        }
+
+        [Fact]
+        public void ACardLevelsUpByEatingADrawnCardAndStarsUpByEatingACopy()
+        {
+            // A role at team level 20 (the starting room's setting): its starting card 1030 can rise
+            // past level 1. The free draw gives 1001, the pool card it holds fewest of.
+            string[] dumps = Dumps(RunAtTeamLevel(20, Servers.ToCity("Grow1") +
+                Draw + "Btn_DrawOnce\nwait 10\n" + DrawEnd +
+                Function + "PanelVertical/Function/Btn_Cultivate\nwait 3\n" +
+                "click UI Root/UpgradeCardWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 1\n" +
+                "click UI Root/UpgradeCardWindow/Content_UpGrade/Container_Select/Container_UseCard/Btn_QuickPutIn\nwait 1\n" +
+                "click UI Root/UpgradeCardWindow/Content_UpGrade/Container_Select/Container_UseCard/Btn_Upgrade\nwait 5\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                Draw + "Btn_DrawTen\nwait 12\n" + DrawEnd +
+                Hero + "click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade\nwait 7\ndump\n"));
+
+            // Upgrade: 1001 gives its CardExp (100): level 2 with 50 of 100 (RefCardExp); it is gone.
+            const string Select = "UI Root/UpgradeCardWindow/Content_UpGrade/Container_Select/";
+            Assert.Contains(Select + "BeforCardInfo/Lbl_RoleLevel = \"2\"", dumps[0]);
+            Assert.Contains(Select + "UIPrg_Exp = \"50/100\"", dumps[0]);
+            Assert.Contains("UI Root/UpgradeCardWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", dumps[0]);
+            // Star up: the ten draw holds a copy of 1030, eaten for its second star.
+            Assert.Contains("UI Root/StarUpSuccessWindow/After/Container_Star/Spt_Star2", dumps[1]);
+            Assert.DoesNotContain("UI Root/StarUpSuccessWindow/Before/Container_Star/Spt_Star2", dumps[1]);
+            Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Container_StarLevel/Spt_Star2", dumps[1]);
+            Assert.Equal(2, GameServer.Store.FindPlayerByName("Grow1").cards.Single(c => c.cardId == 1030).starLevel);
+        }
+
+        [Fact]
+        public void FateOpensWithItsPartnerInTheTeamTheManualMarksOwnedCardsAndAGuardianJoinsTheTeam()
+        {
+            Servers.Start();
+            string[] dumps = Dumps(Servers.RunHost(Servers.ToCity("Team17") +
+                Draw + "Btn_DrawOnce\nwait 10\n" + DrawEnd +
+                Hero + "dump\n" + HeroClose +
+                Function + "PanelHorizontal/Function/Btn_Team\nwait 3\n" +
+                "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\ndump\n" +
+                "click UI Root/CardTeamWindow/Btn_Save\nwait 2\n" +
+                Hero + "dump\n" + HeroClose +
+                Function + "PanelHorizontal/Function/Btn_Atlas\nwait 3\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                Function + "PanelHorizontal/Function/Btn_Guardian\nwait 3\n" +
+                "type UI Root/UpgradeGuardianNameWindow/Ipt_NewName Keeper\n" +
+                "click UI Root/UpgradeGuardianNameWindow/Btn_Sure\nwait 1\n" +
+                "click UI Root/GuardianWindow/Module_Guardian/Basis/Btn_On\nwait 1\ndump\n" +
+                "click UI Root/GuardianWindow/Btn_Close\nwait 2\n" +
+                Function + "PanelHorizontal/Function/Btn_Team\nwait 3\n" +
+                "click UI Root/CardTeamWindow/Tge_Table/Tge_TeamView\nwait 1\n" +
+                "click UI Root/CardTeamWindow/BattleView/Spt_Guardian\nwait 2\ndump\n"));
+
+            // Fate: 1030's bond with 1001 (RefCardFate) is shown closed, then opens with 1001 in the team.
+            const string FateNum = "UI Root/CardDetailWindow/Container_Hero/Container_Fate/Lbl_Num = ";
+            Assert.Contains(FateNum + "\"0/1\"", dumps[0]);
+            Assert.Contains("UI Root/FateTipWindow/Container_FateTip/Lbl_FateName = \"Fate_1_Name\"", dumps[1]);
+            Assert.Contains(FateNum + "\"1/1\"", dumps[2]);
+            // The manual: the Wei heroes, the two owned (1001 new, 1030) without the grey mask.
+            const string Manual = "UI Root/CardManualWindow/Container_Card/";
+            Assert.Contains(Manual + "Lbl_CollectNumber = \"2/6\"", dumps[3]);
+            string[] grey = Regex.Matches(dumps[3], "UIGrid/(\\d+)/Spt_Gray").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(new[] { "00000001", "00000002", "00000004", "00000005" }, grey);
+            Assert.Contains(Manual + "UISv_RoleContain/Panel/UIGrid/00000000/Spt_Sign_New", dumps[3]);
+            // Guardians: the first comes with the unlock, is named and goes into battle; the team shows it.
+            Assert.Contains("UI Root/GuardianWindow/Lbl_Name = \"Keeper\"", dumps[4]);
+            Assert.Contains("UI Root/CardTeamWindow/BattleView/Spt_Guardian", dumps[5]);
+            Assert.Contains("UI Root/TeamGuardianWindow/Teaminfor/TeamInfor1/Lbl_Effect = \"Prop_MaxHp:1.00 %\"", dumps[5]);
+        }
+    }
+}
