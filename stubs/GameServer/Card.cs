@@ -16,12 +16,19 @@ namespace GameServer
         public List<int> manualCards = new List<int>();
     }
 
+    public partial class Card
+    {
+        /// <summary> Levels of the card's passive skills (slots 1-4). </summary>
+        public int[] passiveSkillLv = { 1, 1, 1, 1 };
+    }
+
     public partial class GameServerStub
     {
         private void RegisterCard()
         {
             On("CardRankUp", OnCardRankUp);
             On("CardStarLevelUp", OnCardStarLevelUp);
+            On("UpgradeCardPassiveSkillLvl", OnUpgradeCardPassiveSkillLvl);
         }
 
         private static Card FindCard(Player p, long sid)
@@ -160,6 +167,39 @@ namespace GameServer
             card.starLevel++;
             conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
             conn.Reply(packet, new c2g.S_CardStarLevelUp.data { result = core.ProtoEnum.StarLevelUpResult.StarLevelUpResult_OK, sId = card.sid });
+        }
+
+        /// <summary>
+        /// A passive skill raised a level (C0314, slot passiveIdx 1-4): the card's RefCard
+        /// PassiveSkillID of the slot, its level plus the slot's start level (the client's
+        /// CardInfo.skillStartLevel) below the card's level; it costs RefSkillInfo UpgradeCost +
+        /// UpgradeCostUp x (level - 1) gold (2/3) and RefGeneral UpgradeSkillSPCost skill points
+        /// (2/10). The card is pushed (3/2), then S_UpgradeCardPassiveSkillLvl (3/20) with the levels.
+        /// </summary>
+        private void OnUpgradeCardPassiveSkillLvl(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_UpgradeCardPassiveSkillLvl.data req = packet.GetPacketData<c2g.C_UpgradeCardPassiveSkillLvl.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.sid);
+            int slot = req.passiveIdx - 1;
+            string[] skills = card == null ? new string[0] : Tables.Row("RefCard", "ID", card.cardId.ToString())["PassiveSkillID"].Split(',');
+            Dictionary<string, string> skill = slot >= 0 && slot < skills.Length && slot < card.passiveSkillLv.Length ? Tables.Row("RefSkillInfo", "SkillId", skills[slot]) : null;
+            int level = skill == null ? 0 : card.passiveSkillLv[slot];
+            int gold = Tables.Int(skill, "UpgradeCost", 0) + Tables.Int(skill, "UpgradeCostUp", 0) * (level - 1);
+            int points = (int)General("UpgradeSkillSPCost");
+            c2g.S_UpgradeCardPassiveSkillLvl.data reply = new c2g.S_UpgradeCardPassiveSkillLvl.data { sId = req.sid, res = core.ProtoEnum.GeneralErrorResult.kNotActive };
+            if (skill == null || level + global::CardInfo.skillStartLevel[slot] >= card.level || p.skillPoint < points || !Pay(conn, true, gold))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            p.skillPoint -= points;
+            conn.Send(0x02, 0x10, new c2g.S_PlayerSkillPointChange.data { skillPoint = p.skillPoint });
+            card.passiveSkillLv[slot]++;
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            reply.res = core.ProtoEnum.GeneralErrorResult.SUCCESS;
+            reply.passiveSkillLvls.AddRange(card.passiveSkillLv);
+            conn.Reply(packet, reply);
         }
     }
 }
