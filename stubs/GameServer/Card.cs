@@ -29,6 +29,7 @@ namespace GameServer
             On("CardRankUp", OnCardRankUp);
             On("CardStarLevelUp", OnCardStarLevelUp);
             On("UpgradeCardPassiveSkillLvl", OnUpgradeCardPassiveSkillLvl);
+            On("CardAwaken", OnCardAwaken);
         }
 
         private static Card FindCard(Player p, long sid)
@@ -200,6 +201,60 @@ namespace GameServer
             reply.res = core.ProtoEnum.GeneralErrorResult.SUCCESS;
             reply.passiveSkillLvls.AddRange(card.passiveSkillLv);
             conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A card awakened (C0316): its RefCard AwakenID row of RefQualityUpInfo asks for a star level,
+        /// a quality, evolution stones (item 100, as the card window counts them) and gold; the card
+        /// becomes its ConnectionID card (the awakened row). The costs are taken (8/2, 2/3), the card
+        /// pushed (3/2), then S_CardAwaken (3/22).
+        /// </summary>
+        private void OnCardAwaken(Connection conn, NetworkPacket packet)
+        {
+            const int EvolutionStone = 100;
+            c2g.C_CardAwaken.data req = packet.GetPacketData<c2g.C_CardAwaken.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.sid);
+            Dictionary<string, string> refCard = card == null ? null : Tables.Row("RefCard", "ID", card.cardId.ToString());
+            Dictionary<string, string> awake = Tables.Row("RefQualityUpInfo", "ID", Tables.Int(refCard, "AwakenID", 0).ToString());
+            int awakened = Tables.Int(refCard, "ConnectionID", 0);
+            int stones = 0;
+            if (p != null)
+            {
+                p.items.TryGetValue(EvolutionStone, out stones);
+            }
+            core.ProtoEnum.CardAwakenResult result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_SUCCESS;
+            if (awake == null || awakened == 0 || Tables.Int(refCard, "IsAwaken", 0) != 0)
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_FAILED;
+            }
+            else if (card.starLevel < Tables.Int(awake, "StarLevel", 0))
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_NOT_ENOUGH_STARLEVEL;
+            }
+            else if (Math.Max(1, card.quality) < Tables.Int(awake, "QualityLevel", 0))
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_NOT_ENOUGH_QUALITY;
+            }
+            else if (stones < Tables.Int(awake, "EvolutionStoneCount", 0))
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_NOT_ENOUGH_EVOLUTIONSTONE;
+            }
+            else if (!Pay(conn, true, Tables.Int(awake, "GoldCount", 0)))
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_NOT_ENOUGH_GOLD;
+            }
+            if (result == core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_SUCCESS)
+            {
+                int used = Tables.Int(awake, "EvolutionStoneCount", 0);
+                if (used > 0)
+                {
+                    AddItem(conn, EvolutionStone, -used);
+                }
+                card.cardId = awakened;
+                conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            }
+            conn.Reply(packet, new c2g.S_CardAwaken.data { result = result, sId = req.sid });
         }
     }
 }
