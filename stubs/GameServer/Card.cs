@@ -86,20 +86,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A card's level and experience after gaining some, as the client reads RefCardExp: the total
-        /// held at most one point short of the level after the team level, no level past HeroMaxLevel.
+        /// A card's level and experience after gaining some: held at most one point short of the
+        /// level after the team level (as the upgrade window caps it), the levels reached as a fight's
+        /// experience reaches them.
         /// </summary>
         private static void GainExp(Card card, int gain, int teamLevel)
         {
-            long left = Math.Min(TotalExp(card.level) + card.exp + gain, TotalExp(teamLevel + 1) - 1);
-            int maxLevel = (int)General("HeroMaxLevel");
-            card.level = 1;
-            while (left >= UpExp(card.level) && card.level < maxLevel)
-            {
-                left -= UpExp(card.level);
-                card.level++;
-            }
-            card.exp = (int)left;
+            long room = TotalExp(teamLevel + 1) - 1 - (TotalExp(card.level) + card.exp);
+            card.exp += (int)Math.Max(0, Math.Min(gain, room));
+            card.level = LevelUp(card.level, ref card.exp, "RefCardExp", "Level");
         }
 
         /// <summary> Experience a card gives when eaten: its RefCard CardExp plus EatCardExpFactor of all it holds. </summary>

@@ -254,7 +254,11 @@ namespace UnityEngine
 
         public Material sharedMaterial
         {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
+            get
+            {
+                Material[] materials = sharedMaterials;
+                return materials.Length > 0 ? materials[0] : null;
+            }
             set
             {
                 if (m_Materials.Length == 0) m_Materials = new Material[1];
