@@ -12,11 +12,11 @@ namespace Game.Tests
     public class CardTests
     {
         const string Function = "click UI Root/MainWindow/Tge_Function/";
-        const string Draw = Function + "PanelHorizontal/Function/Btn_Divination\nwait 3\n" +
+        const string Draw = Function + "PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
             "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/";
         const string DrawEnd = "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\n" +
             "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
-        const string Hero = Function + "PanelVertical/Function/Btn_Hero\nwait 3\n";
+        const string Hero = Function + "PanelVertical/Function/Btn_Hero\nwait 2\n";
         const string HeroClose = "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n";
 
         /// <summary> The screens the Host printed, one a dump, in order. </summary>
@@ -42,30 +42,49 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ACardLevelsUpByEatingADrawnCardAndStarsUpByEatingACopy()
+        public void ACardStarsUpAwakensLevelsUpByEatingCardsAndRaisesASkill()
         {
-            // A role at team level 20 (the starting room's setting): its starting card 1030 can rise
-            // past level 1. The free draw gives 1001, the pool card it holds fewest of.
+            // A role at team level 20 (the starting room's setting), so its starting card 1030 can
+            // rise past level 1. The ten draw gives the pool cards the player holds fewest of: every
+            // other pool card, then one more of each, a copy of 1030 among them.
             string[] dumps = Dumps(RunAtTeamLevel(20, Servers.ToCity("Grow1") +
-                Draw + "Btn_DrawOnce\nwait 10\n" + DrawEnd +
-                Function + "PanelVertical/Function/Btn_Cultivate\nwait 3\n" +
+                Draw + "Btn_DrawTen\nwait 10\n" + DrawEnd +
+                Hero + "click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade\nwait 5\ndump\n" +
+                "click UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 1\n" +
+                "click UI Root/CardDetailWindow/Container_Break/Container_Awake/Btn_WakeUp\nwait 5\ndump\n" +
+                HeroClose +
+                Function + "PanelVertical/Function/Btn_Cultivate\nwait 2\n" +
                 "click UI Root/UpgradeCardWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 1\n" +
                 "click UI Root/UpgradeCardWindow/Content_UpGrade/Container_Select/Container_UseCard/Btn_QuickPutIn\nwait 1\n" +
                 "click UI Root/UpgradeCardWindow/Content_UpGrade/Container_Select/Container_UseCard/Btn_Upgrade\nwait 5\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
-                Draw + "Btn_DrawTen\nwait 12\n" + DrawEnd +
-                Hero + "click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade\nwait 7\ndump\n"));
+                Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Skill\nwait 1\n" +
+                "click UI Root/CardDetailWindow/Container_Skill/Container_Skill/Btn_Upgrade\nwait 2\ndump\n"));
+            GameServer.Player player = GameServer.Store.FindPlayerByName("Grow1");
+            GameServer.Card card = player.cards.Single(c => c.sid == player.initCardSid);
 
-            // Upgrade: 1001 gives its CardExp (100): level 2 with 50 of 100 (RefCardExp); it is gone.
+            // Star up: the copy of 1030 is eaten for its second star.
+            Assert.Contains("UI Root/StarUpSuccessWindow/After/Container_Star/Spt_Star2", dumps[0]);
+            Assert.DoesNotContain("UI Root/StarUpSuccessWindow/Before/Container_Star/Spt_Star2", dumps[0]);
+            Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Container_StarLevel/Spt_Star2", dumps[0]);
+            // Awakening at two stars turns 1030 into 1130, whose stats the success window shows after 1030's.
+            const string Num = "UI Root/WakeUpSuccessWindow/Container_Num/";
+            Assert.Contains(Num + "Lbl_Atk = \"313\"", dumps[1]);
+            Assert.Contains(Num + "Lbl_AtkNext = \"413\"", dumps[1]);
+            Assert.Contains("UI Root/CardDetailWindow/Container_Break/Spt_WakeUpFinish", dumps[1]);
+            // Upgrade: the nine other cards give their CardExp (100 each): 900 reaches level 6 with
+            // 150 of its 300 (RefCardExp); they are gone.
             const string Select = "UI Root/UpgradeCardWindow/Content_UpGrade/Container_Select/";
-            Assert.Contains(Select + "BeforCardInfo/Lbl_RoleLevel = \"2\"", dumps[0]);
-            Assert.Contains(Select + "UIPrg_Exp = \"50/100\"", dumps[0]);
-            Assert.Contains("UI Root/UpgradeCardWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", dumps[0]);
-            // Star up: the ten draw holds a copy of 1030, eaten for its second star.
-            Assert.Contains("UI Root/StarUpSuccessWindow/After/Container_Star/Spt_Star2", dumps[1]);
-            Assert.DoesNotContain("UI Root/StarUpSuccessWindow/Before/Container_Star/Spt_Star2", dumps[1]);
-            Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Container_StarLevel/Spt_Star2", dumps[1]);
-            Assert.Equal(2, GameServer.Store.FindPlayerByName("Grow1").cards.Single(c => c.cardId == 1030).starLevel);
+            Assert.Contains(Select + "BeforCardInfo/Lbl_RoleLevel = \"6\"", dumps[2]);
+            Assert.Contains(Select + "UIPrg_Exp = \"150/300\"", dumps[2]);
+            Assert.Contains("UI Root/UpgradeCardWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", dumps[2]);
+            // The passive skill (slot 1, below the card's level) rises to level 2; the next costs 100 gold.
+            const string Skill = "UI Root/CardDetailWindow/Container_Skill/";
+            Assert.Contains(Skill + "Tge_Skill0/Lbl_Level = \"2\"", dumps[3]);
+            Assert.Contains(Skill + "Container_Skill/Btn_Upgrade/Lbl_Gold = \"100\"", dumps[3]);
+            Assert.Equal(new[] { 1130, 2, 6, 150, 2 }, new[] { card.cardId, card.starLevel, card.level, card.exp, card.passiveSkillLv[0] });
+            // Ten draw 9000, star up 300, awakening 100, 900 experience at GoldExpendFactor 0.5, skill 50.
+            Assert.Equal(100, player.money);
         }
 
         [Fact]
@@ -73,7 +92,7 @@ namespace Game.Tests
         {
             Servers.Start();
             string[] dumps = Dumps(Servers.RunHost(Servers.ToCity("Team17") +
-                Draw + "Btn_DrawOnce\nwait 10\n" + DrawEnd +
+                Draw + "Btn_DrawOnce\nwait 8\n" + DrawEnd +
                 Hero + "dump\n" + HeroClose +
                 Function + "PanelHorizontal/Function/Btn_Team\nwait 3\n" +
                 "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\ndump\n" +
