@@ -90,7 +90,7 @@ namespace GameServer
         /// level after the team level (as the upgrade window caps it), the levels reached as a fight's
         /// experience reaches them.
         /// </summary>
-        private static void GainExp(Card card, int gain, int teamLevel)
+        public static void GainExp(Card card, int gain, int teamLevel)
         {
             long room = TotalExp(teamLevel + 1) - 1 - (TotalExp(card.level) + card.exp);
             card.exp += (int)Math.Max(0, Math.Min(gain, room));
@@ -98,7 +98,7 @@ namespace GameServer
         }
 
         /// <summary> Experience a card gives when eaten: its RefCard CardExp plus EatCardExpFactor of all it holds. </summary>
-        private static int EatenExp(Card card)
+        public static int EatenExp(Card card)
         {
             return (int)(Tables.Int(Tables.Row("RefCard", "ID", card.cardId.ToString()), "CardExp", 0) + (TotalExp(card.level) + card.exp) * General("EatCardExpFactor"));
         }

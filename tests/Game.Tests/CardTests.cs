@@ -1,5 +1,10 @@
+using System;
+using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using GameServer;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -124,6 +129,38 @@ namespace Game.Tests
             Assert.Contains("UI Root/GuardianWindow/Lbl_Name = \"Keeper\"", dumps[4]);
             Assert.Contains("UI Root/CardTeamWindow/BattleView/Spt_Guardian", dumps[5]);
             Assert.Contains("UI Root/TeamGuardianWindow/Teaminfor/TeamInfor1/Lbl_Effect = \"Prop_MaxHp:1.00 %\"", dumps[5]);
+        }
+
+        [Fact]
+        public void TheUpgradesExperienceIsReadAsTheClientReadsItAndStopsShortOfTheLevelAfterTheTeamLevel()
+        {
+            Tables.Init(string.Empty);
+            HostLoop.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+            IEnumerator init = PluginSingleton<RefDataMgr>.Instance.Init();
+            while (init.MoveNext())
+            {
+            }
+
+            // A card eaten gives what the upgrade window counts for it: CardExp and a share of all it holds.
+            global::CardInfo eaten = new global::CardInfo();
+            eaten.SetRefData(1001);
+            eaten.level = 3;
+            eaten.exp = 20;
+            Assert.Equal(eaten.GetSpendExp(), GameServerStub.EatenExp(new Card { cardId = 1001, level = 3, exp = 20 }));
+
+            // Experience carries over several levels, leaving what the window's preview leaves.
+            Card card = new Card();
+            GameServerStub.GainExp(card, 900, 20);
+            Assert.Equal(RefCardExp.GetLevelByExp(900), card.level);
+            Assert.Equal(900 - RefCardExp.GetTotalExp(card.level), card.exp);
+
+            // Past the level after the team level it stops one point short, where the window shows Max.
+            card = new Card { level = 2, exp = 10 };
+            GameServerStub.GainExp(card, 10000, 3);
+            Assert.Equal(3, card.level);
+            Assert.Equal(RefCardExp.GetUpgradeExp(3) - 1, card.exp);
+            GameServerStub.GainExp(card, 100, 3);
+            Assert.Equal(new[] { 3, RefCardExp.GetUpgradeExp(3) - 1 }, new[] { card.level, card.exp });
         }
     }
 }
