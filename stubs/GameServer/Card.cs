@@ -1,6 +1,7 @@
 // Stand-in for the game server: a card's growth (main 0x03): levelling a card up by eating other
-// cards, computed from the shipped RefCardExp and RefGeneral values; the cost is taken, the eaten
-// cards removed and the changed card pushed back as the client reads it.
+// cards, star up, passive skill levels and awakening, computed from the shipped tables (RefCardExp,
+// RefGeneral, RefStarLvlUpInfo, RefSkillInfo, RefQualityUpInfo); the cost is taken, eaten cards
+// removed and the changed card pushed back as the client reads it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
