@@ -51,6 +51,7 @@ namespace GameServer
             RegisterChampionship();
             RegisterTrial();
             RegisterElement();
+            RegisterCard();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)

@@ -1,0 +1,256 @@
+// Stand-in for the game server: a card's growth (main 0x03): levelling a card up by eating other
+// cards, star up, passive skill levels and awakening, computed from the shipped tables (RefCardExp,
+// RefGeneral, RefStarLvlUpInfo, RefSkillInfo, RefQualityUpInfo); the cost is taken, eaten cards
+// removed and the changed card pushed back as the client reads it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CrystalNetClient;
+
+namespace GameServer
+{
+    public partial class Player
+    {
+        /// <summary> Experience dust, spent on a card's level instead of eaten cards. </summary>
+        public int expDust;
+        /// <summary> The card kinds the player has owned (the card manual), in the order first owned. </summary>
+        public List<int> manualCards = new List<int>();
+    }
+
+    public partial class Card
+    {
+        /// <summary> Levels of the card's passive skills (slots 1-4). </summary>
+        public int[] passiveSkillLv = { 1, 1, 1, 1 };
+    }
+
+    public partial class GameServerStub
+    {
+        private void RegisterCard()
+        {
+            On("CardRankUp", OnCardRankUp);
+            On("CardStarLevelUp", OnCardStarLevelUp);
+            On("UpgradeCardPassiveSkillLvl", OnUpgradeCardPassiveSkillLvl);
+            On("CardAwaken", OnCardAwaken);
+        }
+
+        private static Card FindCard(Player p, long sid)
+        {
+            return p == null ? null : p.cards.FirstOrDefault(c => c.sid == sid);
+        }
+
+        private static bool InAnyTeam(Player p, long sid)
+        {
+            return p.teams.Values.Any(t => t.battle.Contains(sid) || t.reserve.Contains(sid) || t.cheer.Contains(sid));
+        }
+
+        /// <summary> The player's cards of these sids that may be eaten: none missing or repeated, not the card itself, the starting card or a team member. </summary>
+        private static List<Card> EatenCards(Player p, Card card, IEnumerable<long> sids)
+        {
+            List<Card> eaten = sids.Select(sid => FindCard(p, sid)).ToList();
+            bool ok = card != null && eaten.Distinct().Count() == eaten.Count
+                && eaten.All(c => c != null && c != card && c.sid != p.initCardSid && !InAnyTeam(p, c.sid));
+            return ok ? eaten : null;
+        }
+
+        /// <summary> Removes eaten cards from the player (each pushed as 3/3). </summary>
+        private static void RemoveCards(Connection conn, List<Card> eaten)
+        {
+            foreach (Card c in eaten)
+            {
+                conn.player.cards.Remove(c);
+                conn.Send(0x03, 0x03, new c2g.S_DelCard.data { success = true, sId = c.sid });
+            }
+        }
+
+        private static float General(string key)
+        {
+            float value;
+            Dictionary<string, string> row = Tables.Row("RefGeneral", "Key", key);
+            return row != null && float.TryParse(row["Value"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : 0f;
+        }
+
+        /// <summary> RefCardExp: experience from each level to the next (a level past the table is never reached). </summary>
+        private static long UpExp(int level)
+        {
+            return Tables.Int(Tables.Row("RefCardExp", "Level", level.ToString()), "UpExp", int.MaxValue);
+        }
+
+        /// <summary> Experience from level 1 to the start of a level. </summary>
+        private static long TotalExp(int level)
+        {
+            long sum = 0;
+            for (int i = 1; i < level; i++)
+            {
+                sum += UpExp(i);
+            }
+            return sum;
+        }
+
+        /// <summary>
+        /// A card's level and experience after gaining some: held at most one point short of the
+        /// level after the team level (as the upgrade window caps it), the levels reached as a fight's
+        /// experience reaches them.
+        /// </summary>
+        public static void GainExp(Card card, int gain, int teamLevel)
+        {
+            long room = TotalExp(teamLevel + 1) - 1 - (TotalExp(card.level) + card.exp);
+            card.exp += (int)Math.Max(0, Math.Min(gain, room));
+            card.level = LevelUp(card.level, ref card.exp, "RefCardExp", "Level");
+        }
+
+        /// <summary> Experience a card gives when eaten: its RefCard CardExp plus EatCardExpFactor of all it holds. </summary>
+        public static int EatenExp(Card card)
+        {
+            return (int)(Tables.Int(Tables.Row("RefCard", "ID", card.cardId.ToString()), "CardExp", 0) + (TotalExp(card.level) + card.exp) * General("EatCardExpFactor"));
+        }
+
+        /// <summary>
+        /// A card levelled up (C0311) by eating other cards and/or spending experience dust: the
+        /// eaten cards must be the player's own, other than the card itself, the starting card or a
+        /// team member; the gold is the experience times GoldExpendFactor. Eaten cards are removed
+        /// (3/3), the card pushed (3/2), the gold and dust (2/3), then S_CardRankUp (3/17).
+        /// </summary>
+        private void OnCardRankUp(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardRankUp.data req = packet.GetPacketData<c2g.C_CardRankUp.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.sid);
+            List<Card> eaten = EatenCards(p, card, req.sidList);
+            if (eaten == null || (eaten.Count == 0 && req.dustCount <= 0) || req.dustCount < 0 || p.expDust < req.dustCount)
+            {
+                Console.WriteLine("  card level-up refused: cards not the player's own, in a team, or no dust");
+                return;
+            }
+            int gain = eaten.Sum(EatenExp) + req.dustCount;
+            if (!Pay(conn, true, (int)(gain * General("GoldExpendFactor"))))
+            {
+                Console.WriteLine("  card level-up refused: not enough gold");
+                return;
+            }
+            RemoveCards(conn, eaten);
+            if (req.dustCount > 0)
+            {
+                p.expDust -= req.dustCount;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.ExpDust, value = p.expDust });
+            }
+            GainExp(card, gain, p.teamLevel);
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, new c2g.S_CardRankUp.data { result = core.ProtoEnum.RankUpResult.RankUpResult_Success, sId = card.sid });
+        }
+
+        /// <summary>
+        /// A card's star raised (C0312): the RefStarLvlUpInfo row of the card's starting star (RefCard
+        /// StarLevel) and its star now gives the gold and the number of copies of the card eaten
+        /// (useID, cards as the level-up eats them); no star past the card's highest. The copies are
+        /// removed (3/3), the gold taken (2/3), the card pushed (3/2), then S_CardStarLevelUp (3/18).
+        /// </summary>
+        private void OnCardStarLevelUp(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardStarLevelUp.data req = packet.GetPacketData<c2g.C_CardStarLevelUp.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.sid);
+            List<Card> eaten = EatenCards(p, card, req.useID);
+            Dictionary<string, string> refCard = card == null ? null : Tables.Row("RefCard", "ID", card.cardId.ToString());
+            Dictionary<string, string> row = refCard == null ? null : Tables.Rows("RefStarLvlUpInfo").FirstOrDefault(r =>
+                Tables.Int(r, "InitStarLevel", 0) == Tables.Int(refCard, "StarLevel", 0) && Tables.Int(r, "StarLevel", 0) == card.starLevel);
+            string[] stars = refCard == null ? new string[0] : refCard["StarLevel"].Split(',');
+            if (row == null || eaten == null || eaten.Any(c => c.cardId != card.cardId) || eaten.Count < Tables.Int(row, "CardExpense", 0)
+                || card.starLevel >= int.Parse(stars[stars.Length - 1]) || !Pay(conn, true, Tables.Int(row, "GoldExpense", 0)))
+            {
+                Console.WriteLine("  star-up refused: no cost row, highest star, copies missing or not enough gold");
+                return;
+            }
+            RemoveCards(conn, eaten);
+            card.starLevel++;
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, new c2g.S_CardStarLevelUp.data { result = core.ProtoEnum.StarLevelUpResult.StarLevelUpResult_OK, sId = card.sid });
+        }
+
+        /// <summary>
+        /// A passive skill raised a level (C0314, slot passiveIdx 1-4): the card's RefCard
+        /// PassiveSkillID of the slot, its level plus the slot's start level (the client's
+        /// CardInfo.skillStartLevel) below the card's level; it costs RefSkillInfo UpgradeCost +
+        /// UpgradeCostUp x (level - 1) gold (2/3) and RefGeneral UpgradeSkillSPCost skill points
+        /// (2/10). The card is pushed (3/2), then S_UpgradeCardPassiveSkillLvl (3/20) with the levels.
+        /// </summary>
+        private void OnUpgradeCardPassiveSkillLvl(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_UpgradeCardPassiveSkillLvl.data req = packet.GetPacketData<c2g.C_UpgradeCardPassiveSkillLvl.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.sid);
+            int slot = req.passiveIdx - 1;
+            string[] skills = card == null ? new string[0] : Tables.Row("RefCard", "ID", card.cardId.ToString())["PassiveSkillID"].Split(',');
+            Dictionary<string, string> skill = slot >= 0 && slot < skills.Length && slot < card.passiveSkillLv.Length ? Tables.Row("RefSkillInfo", "SkillId", skills[slot]) : null;
+            int level = skill == null ? 0 : card.passiveSkillLv[slot];
+            int gold = Tables.Int(skill, "UpgradeCost", 0) + Tables.Int(skill, "UpgradeCostUp", 0) * (level - 1);
+            int points = (int)General("UpgradeSkillSPCost");
+            c2g.S_UpgradeCardPassiveSkillLvl.data reply = new c2g.S_UpgradeCardPassiveSkillLvl.data { sId = req.sid, res = core.ProtoEnum.GeneralErrorResult.kNotActive };
+            if (skill == null || level + global::CardInfo.skillStartLevel[slot] >= card.level || p.skillPoint < points || !Pay(conn, true, gold))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            p.skillPoint -= points;
+            conn.Send(0x02, 0x10, new c2g.S_PlayerSkillPointChange.data { skillPoint = p.skillPoint });
+            card.passiveSkillLv[slot]++;
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            reply.res = core.ProtoEnum.GeneralErrorResult.SUCCESS;
+            reply.passiveSkillLvls.AddRange(card.passiveSkillLv);
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A card awakened (C0316): its RefCard AwakenID row of RefQualityUpInfo asks for a star level,
+        /// a quality, evolution stones (item 100, as the card window counts them) and gold; the card
+        /// becomes its ConnectionID card (the awakened row). The costs are taken (8/2, 2/3), the card
+        /// pushed (3/2), then S_CardAwaken (3/22).
+        /// </summary>
+        private void OnCardAwaken(Connection conn, NetworkPacket packet)
+        {
+            const int EvolutionStone = 100;
+            c2g.C_CardAwaken.data req = packet.GetPacketData<c2g.C_CardAwaken.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.sid);
+            Dictionary<string, string> refCard = card == null ? null : Tables.Row("RefCard", "ID", card.cardId.ToString());
+            Dictionary<string, string> awake = Tables.Row("RefQualityUpInfo", "ID", Tables.Int(refCard, "AwakenID", 0).ToString());
+            int awakened = Tables.Int(refCard, "ConnectionID", 0);
+            int stones = 0;
+            if (p != null)
+            {
+                p.items.TryGetValue(EvolutionStone, out stones);
+            }
+            core.ProtoEnum.CardAwakenResult result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_SUCCESS;
+            if (awake == null || awakened == 0 || Tables.Int(refCard, "IsAwaken", 0) != 0)
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_FAILED;
+            }
+            else if (card.starLevel < Tables.Int(awake, "StarLevel", 0))
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_NOT_ENOUGH_STARLEVEL;
+            }
+            else if (Math.Max(1, card.quality) < Tables.Int(awake, "QualityLevel", 0))
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_NOT_ENOUGH_QUALITY;
+            }
+            else if (stones < Tables.Int(awake, "EvolutionStoneCount", 0))
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_NOT_ENOUGH_EVOLUTIONSTONE;
+            }
+            else if (!Pay(conn, true, Tables.Int(awake, "GoldCount", 0)))
+            {
+                result = core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_NOT_ENOUGH_GOLD;
+            }
+            if (result == core.ProtoEnum.CardAwakenResult.CARD_AWAKEN_SUCCESS)
+            {
+                int used = Tables.Int(awake, "EvolutionStoneCount", 0);
+                if (used > 0)
+                {
+                    AddItem(conn, EvolutionStone, -used);
+                }
+                card.cardId = awakened;
+                conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            }
+            conn.Reply(packet, new c2g.S_CardAwaken.data { result = result, sId = req.sid });
+        }
+    }
+}
