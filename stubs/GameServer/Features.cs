@@ -254,9 +254,12 @@ namespace GameServer
                     p.levelAttempts.TryGetValue(kv.Key, out attempts);
                     reply.progressList.Add(new core.LevelProgress.data { levelId = kv.Key, evaluate = kv.Value, attempts = attempts });
                 }
-                // Sweeps a day: the VIP level's row of RefVIP (none: no sweeps).
+                // Free sweeps a day: the VIP level's row of RefVIP; the sweeps done today (Fight.cs).
                 Dictionary<string, string> vip = Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString());
-                reply.freeSweepAmount = Tables.Int(vip, "CanEndlessCleanSweep", 0);
+                reply.freeSweepAmount = Tables.Int(vip, "DailyFreeLevelSweep", 0);
+                int sweeps;
+                p.daily.TryGetValue(DailySweeps, out sweeps);
+                reply.sweepAmount = sweeps;
             }
             conn.Reply(packet, reply);
         }

@@ -13,7 +13,7 @@ namespace Game.Tests
         const string Win = "UI Root/WinWindow/";
 
         [Fact]
-        public void TheFirstLevelsFightIsWonByItselfAndTheMapThenShowsItsStarsAndTheNextLevelOpen()
+        public void TheFirstLevelsFightIsWonByItselfTheMapThenShowsItsStarsAndTheNextLevelOpenAndItSweeps()
         {
             Servers.Start();
             string screen = Servers.RunHost(Servers.ToCity("Combat1") +
@@ -21,7 +21,9 @@ namespace Game.Tests
                 "click " + Map + "Level_101\nwait 2\n" +
                 "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\ndump\n" +
                 "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
-                "click " + Win + "Container_Btn/Btn_NextLevel\nwait 8\ndump\n");
+                "click " + Win + "Container_Btn/Btn_NextLevel\nwait 8\ndump\n" +
+                "click " + Map + "Level_101\nwait 2\n" +
+                "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_Sweeping\nwait 4\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
 
             // The new role's card beats the level's monster with no loss: the server keeps 3 stars and
@@ -29,7 +31,7 @@ namespace Game.Tests
             // experience also to the card in battle.
             Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
             Assert.Contains(Win + "Container_Level/Lbl_Exp = \"[b]50\"", dumps[1]);
-            Assert.Contains(Win + "UISv_Reward/RoleList/UISpr_Role_0/UIPrg_Exp/Lbl_Content = \"[b]En_Exp +50\"", dumps[1]);
+            Assert.Contains(Win + "UISv_Reward/RoleList/UISpr_Role_0/UIPrg_Exp/Lbl_Content = \"[b]经验 +50\"", dumps[1]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[1]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"5\"", dumps[1]);
             GameServer.Player player = GameServer.Store.FindPlayerByName("Combat1");
@@ -40,6 +42,17 @@ namespace Game.Tests
             Assert.Contains(Map + "Level_102/Spt_Select\n", dumps[2]);
             Assert.Contains("Group_Strength/Lbl_Value = \"[FFFFFF]55[-]/61\"", dumps[2]);
             Assert.Contains("Group_Gold/Lbl_Value = \"10100\"", dumps[2]);
+
+            // Won with 3 stars, the level sweeps: one sweep (a free one of the day) gives the level's
+            // prize again, its experience raising the team to level 2 (RefTeamexp: 100), and takes a try.
+            const string Sweep = "UI Root/SweepResultWindow/Panel/Table/2147483647/";
+            Assert.Contains(Sweep + "Lbl_SweepTime = \"第1次扫荡\"", dumps[3]);
+            Assert.Contains(Sweep + "Lbl_Gold = \"100\"", dumps[3]);
+            Assert.Contains(Sweep + "Lbl_Exp = \"50\"", dumps[3]);
+            Assert.Contains(Sweep + "Grid/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[3]);
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"2\"", dumps[3]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[3]);
+            Assert.Equal(2, player.teamLevel);
         }
     
         [Fact]
@@ -78,15 +91,15 @@ namespace Game.Tests
                 player.InAttack = true;
                 player.DoAttack(mob, player.normalAttackId);
                 Assert.Equal(player.normalAttackId, player.skillInfoMng.castSkillId);
-                Assert.Equal(800f, mob.CurHP);
+                Assert.Equal(mob.MaxHP, mob.CurHP);
 
                 // The clip's cast event hits the one target (a single-target range) for the caster's
                 // attack less the target's defense (OnceFactor 10000: once), lessened by the target's
                 // defense share d as d/(1+d), within the random 5%.
                 Req.SendMsg(ReqType.SkillCast, player.sid);
                 float damage = (player.CurAtk - mob.baseDef) * (1 - mob.DefensePer / (1 + mob.DefensePer));
-                Assert.InRange(800f - mob.CurHP, (int)(damage * 0.95f), damage * 1.05f);
-                Assert.Equal(800f, other.CurHP);
+                Assert.InRange(mob.MaxHP - mob.CurHP, (int)(damage * 0.95f), damage * 1.05f);
+                Assert.Equal(other.MaxHP, other.CurHP);
                 Assert.False(player.skillInfoMng.CanCast(player.normalAttackId));
 
                 // The clip's end event ends the attack: the fighter's command may take the next one.
