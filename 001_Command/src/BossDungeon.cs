@@ -14,7 +14,7 @@ public class BossDungeon : NormalDungeon {
 	public float defaultCameraUp;
 
     public BossDungeon(float _curBossHp, int _bossLevel) {
-		dungeonType = DungeonType.WorldBoss;
+		dungeonType = DungeonType.BossDungeon;
 		this.curBossHp = _curBossHp;
 		extraNum = 1;
 		this.bossLevel = _bossLevel;

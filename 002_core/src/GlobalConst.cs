@@ -390,7 +390,6 @@ public enum SendType
 	ShowClientTimerSmall,
 	SkillBoxStateChange,
 	SkillInterrupt,
-	StartBossween,
 	TDTowerDie,
 	TEACH_OPEN_START,
 	TIME_COUNT_DREAM_WAR,
@@ -400,6 +399,8 @@ public enum SendType
 	UIFocusShow,
 	UILOCKER_HIDE,
 	VictoryPoint,
+	// The boss dungeon's name of the start of its fight (one value).
+	StartBossween = BossDungeonStart,
 }
 
 public enum SettleType

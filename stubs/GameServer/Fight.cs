@@ -1,11 +1,33 @@
-// Stand-in for the game server: level fights (5/05 enter a level, 5/10 commit its result, 5/12 sweep a level).
+// Stand-in for the game server: level fights (5/05 enter a level, 5/10 commit its result, 5/12 sweep a level) and
+// boss levels (a boss found in a won level fight, 5/21 the bosses, 5/24 enter, 5/25 commit, 5/27 and 5/26 the prizes
+// of beaten bosses, 5/2a the damage rank).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using CrystalNetClient;
 
 namespace GameServer
 {
+    /// <summary> A boss a player found (a RefBossLevel row): its grade, the HP it has left and who hit it for how much. </summary>
+    public class Boss
+    {
+        public long sid;
+        public int refId;
+        public int grade;
+        public int hp;
+        public int attempts;
+        public DateTime expires;
+        public Dictionary<string, int> damage = new Dictionary<string, int>();
+    }
+
+    public partial class Player
+    {
+        public List<Boss> bosses = new List<Boss>();
+        /// <summary> Beaten bosses whose prize is not taken yet. </summary>
+        public List<Boss> bossPrizes = new List<Boss>();
+    }
+
     public partial class GameServerStub
     {
         // PrizeType numbers of the client (GlobalConst.cs) for a fight's prizes and S_PlayerMoneyChange.
@@ -13,12 +35,19 @@ namespace GameServer
         private const int PrizeItem = 7;
         // The day's level sweeps among the player's daily counters (a key beside the client's DailyRefresh_ValueType ones).
         private const int DailySweeps = 6000;
+        private static long nextBossSid = 1;
 
         private void RegisterFight()
         {
             On("EnterLevel", OnEnterLevel);
             On("CommitFight", OnCommitFight);
             On("CleanSweeping", OnCleanSweeping);
+            On("BossLevelList", OnBossLevelList);
+            On("BossLevelListForRewards", OnBossLevelListForRewards);
+            On("EnterBossLevel", OnEnterBossLevel);
+            On("CommitBossFight", OnCommitBossFight);
+            On("ReceiveBossLevelRewards", OnReceiveBossLevelRewards);
+            On("BossLevelDamageList", OnBossLevelDamageList);
         }
 
         /// <summary> Enters a level of RefLevel; the client builds its waves from its own tables. </summary>
@@ -54,6 +83,7 @@ namespace GameServer
                 ClearLevel(conn, row, reply.prizeList);
                 GiveCardExp(p, reply.prizeList.Where(x => x.prizeType == PrizeTeamExp).Sum(x => x.amount), reply.cardInfos);
                 PushLevelProgress(conn, req.levelID);
+                FindBoss(conn);
             }
             conn.Reply(packet, reply);
         }
@@ -153,6 +183,156 @@ namespace GameServer
                 info.currGrade = card.level;
                 cards.Add(info);
             }
+        }
+
+        // ---------------------------------------------------------------- boss levels
+
+        /// <summary>
+        /// A won level fight finds the boss of the first RefBossLevel row when the player holds none (pushed, 5/22):
+        /// its grade is the team level, its HP its card's MaxHp + GrowMaxHp x grade (as the client grows it), for a day.
+        /// </summary>
+        private static void FindBoss(Connection conn)
+        {
+            Player p = conn.player;
+            Dictionary<string, string> row = Tables.Rows("RefBossLevel").FirstOrDefault();
+            if (row == null || LiveBosses(p).Count > 0)
+            {
+                return;
+            }
+            Dictionary<string, string> card = Tables.Row("RefCard", "ID", Tables.Int(row, "BOSSID", 0).ToString());
+            Boss boss = new Boss { sid = nextBossSid++, refId = Tables.Int(row, "ID", 0), grade = p.teamLevel, expires = DateTime.Now.AddDays(1) };
+            boss.hp = (int)(Tables.Int(card, "MaxHp", 1) + double.Parse(card["GrowMaxHp"], CultureInfo.InvariantCulture) * boss.grade);
+            p.bosses.Add(boss);
+            conn.Send(0x05, 0x22, new c2g.S_BossLevelInfo.data { info = BossInfo(p, boss) });
+        }
+
+        /// <summary> The player's bosses that have not expired (the expired ones are dropped). </summary>
+        private static List<Boss> LiveBosses(Player p)
+        {
+            p.bosses.RemoveAll(b => b.expires <= DateTime.Now);
+            return p.bosses;
+        }
+
+        private static core.BossLevelInfo.data BossInfo(Player p, Boss b)
+        {
+            return new core.BossLevelInfo.data
+            {
+                sId = b.sid, refId = b.refId, bossGrade = b.grade, hp = b.hp, attempts = b.attempts, ownerId = p.id,
+                expiredTime = (long)(b.expires - DateTime.Now).TotalMilliseconds,
+            };
+        }
+
+        private static core.BossLevelInfoForPrize.data PrizeInfo(Player p, Boss b)
+        {
+            return new core.BossLevelInfoForPrize.data
+            {
+                sId = b.sid, refId = b.refId, bossGrade = b.grade, ownerId = p.id,
+                expiredTime = (long)(b.expires - DateTime.Now).TotalMilliseconds,
+            };
+        }
+
+        private void OnBossLevelList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_BossLevelList.data reply = new c2g.S_BossLevelList.data();
+            if (conn.player != null)
+            {
+                reply.infos.AddRange(LiveBosses(conn.player).Select(b => BossInfo(conn.player, b)));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private void OnBossLevelListForRewards(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_BossLevelListForRewards.data reply = new c2g.S_BossLevelListForRewards.data();
+            if (conn.player != null)
+            {
+                reply.infos.AddRange(conn.player.bossPrizes.Select(b => PrizeInfo(conn.player, b)));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> Enters a boss the player holds with the boss level's energy (taken, 2/3): its HP left and grade. </summary>
+        private void OnEnterBossLevel(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_EnterBossLevel.data req = packet.GetPacketData<c2g.C_EnterBossLevel.data>();
+            Player p = conn.player;
+            Boss boss = p == null ? null : LiveBosses(p).FirstOrDefault(b => b.sid == req.sid);
+            int energy = boss == null ? 0 : Tables.Int(Tables.Row("RefBossLevel", "ID", boss.refId.ToString()), "Energy", 0);
+            c2g.S_EnterBossLevel.data reply = new c2g.S_EnterBossLevel.data { sId = req.sid, res = core.ProtoEnum.GeneralErrorResult.kNotActive };
+            if (boss != null && p.activity >= energy)
+            {
+                p.activity -= energy;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeActivity, value = p.activity });
+                boss.attempts++;
+                reply.res = core.ProtoEnum.GeneralErrorResult.SUCCESS;
+                reply.bossHp = boss.hp;
+                reply.bossGrade = boss.grade;
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A boss fight's damage (at most the HP left) is taken from the boss and recorded for its rank. A beaten
+        /// boss leaves the list (5/23) for the prizes (5/28); one left standing is pushed again (5/22).
+        /// </summary>
+        private void OnCommitBossFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CommitBossFight.data req = packet.GetPacketData<c2g.C_CommitBossFight.data>();
+            Player p = conn.player;
+            Boss boss = p == null ? null : p.bosses.FirstOrDefault(b => b.sid == req.bossSid);
+            c2g.S_CommitBossFight.data reply = new c2g.S_CommitBossFight.data { success = boss != null };
+            if (boss != null)
+            {
+                reply.damage = Math.Max(0, Math.Min(req.damage, boss.hp));
+                boss.hp -= reply.damage;
+                int done;
+                boss.damage.TryGetValue(p.name, out done);
+                boss.damage[p.name] = done + reply.damage;
+                reply.bossHp = boss.hp;
+                if (boss.hp == 0)
+                {
+                    p.bosses.Remove(boss);
+                    p.bossPrizes.Add(boss);
+                    conn.Send(0x05, 0x23, new c2g.S_DelBossLevelInfo.data { sId = boss.sid });
+                    conn.Send(0x05, 0x28, new c2g.S_BossLevelInfoForPrize.data { info = PrizeInfo(p, boss) });
+                }
+                else
+                {
+                    conn.Send(0x05, 0x22, new c2g.S_BossLevelInfo.data { info = BossInfo(p, boss) });
+                }
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> A beaten boss's prize (its RefBossLevel SingleReward in RefReward), once (the prize leaves the list, 5/29). </summary>
+        private void OnReceiveBossLevelRewards(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_ReceiveBossLevelRewards.data req = packet.GetPacketData<c2g.C_ReceiveBossLevelRewards.data>();
+            Player p = conn.player;
+            Boss boss = p == null ? null : p.bossPrizes.FirstOrDefault(b => b.sid == req.sid);
+            c2g.S_ReceiveBossLevelRewards.data reply = new c2g.S_ReceiveBossLevelRewards.data { success = boss != null };
+            if (boss != null)
+            {
+                p.bossPrizes.Remove(boss);
+                reply.prizeList = Tables.Int(Tables.Row("RefBossLevel", "ID", boss.refId.ToString()), "SingleReward", 0);
+                GiveReward(conn, reply.prizeList);
+                conn.Send(0x05, 0x29, new c2g.S_DelBossLevelInfoForPrize.data { sId = boss.sid });
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The damage rank of a boss: who hit it, most damage first. </summary>
+        private void OnBossLevelDamageList(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_BossLevelDamageList.data req = packet.GetPacketData<c2g.C_BossLevelDamageList.data>();
+            Player p = conn.player;
+            Boss boss = p == null ? null : p.bosses.Concat(p.bossPrizes).FirstOrDefault(b => b.sid == req.sid);
+            c2g.S_BossLevelDamageList.data reply = new c2g.S_BossLevelDamageList.data();
+            if (boss != null)
+            {
+                reply.infos.AddRange(boss.damage.OrderByDescending(x => x.Value).Select(x => new core.BossLevelDamageInfo.data { playername = x.Key, damage = x.Value }));
+            }
+            conn.Reply(packet, reply);
         }
 
         /// <summary> Team experience: the team level rises by RefTeamexp (2/37), the experience is pushed (2/3). </summary>

@@ -1,5 +1,4 @@
-// Stand-in for the game server: the ranking lists (team level, arena) of this server's players,
-// and the boss levels a player holds (none: bosses come from level fights, which are not answered).
+// Stand-in for the game server: the ranking lists (team level, arena) of this server's players.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,10 +12,6 @@ namespace GameServer
         {
             On("OpenLvCompetitionUI", OnOpenLvCompetitionUI);
             On("QueryArenaRankingList", OnQueryArenaRankingList);
-            // Bosses are found in level fights and prizes come from beaten bosses; no fight is
-            // answered, so the player holds none of either.
-            On("BossLevelList", (c, p) => c.Reply(p, new c2g.S_BossLevelList.data()));
-            On("BossLevelListForRewards", (c, p) => c.Reply(p, new c2g.S_BossLevelListForRewards.data()));
         }
 
         private static List<Player> ServerPlayers(Player p)

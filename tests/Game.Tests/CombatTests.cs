@@ -13,18 +13,25 @@ namespace Game.Tests
         const string Win = "UI Root/WinWindow/";
 
         [Fact]
-        public void TheFirstLevelsFightIsWonByItselfTheMapThenShowsItsStarsAndTheNextLevelOpenAndItSweeps()
+        public void TheFirstLevelsFightIsWonByItselfItsBossFoughtTheMapShowsItsStarsAndTheNextLevelAndItSweeps()
         {
             Servers.Start();
             string screen = Servers.RunHost(Servers.ToCity("Combat1") +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
                 "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\ndump\n" +
-                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
-                "click " + Win + "Container_Btn/Btn_NextLevel\nwait 8\ndump\n" +
+                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 3\ndump\n" +
+                "click UI Root/BossAppearWindow/Btn_Go\nwait 10\n" +
+                "click UI Root/BossLevelWindow/Btn_Fight\nwait 3\ndump\n" +
+                "click UI Root/BossLevelInfoWindow/Btn_Fight\nwait 14\ndump\n" +
+                "click UI Root/BossLevelResultWindow/Container_Btn/Btn_Home\nwait 10\n" +
+                "click UI Root/MainWindow/Btn_Boss\nwait 3\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
+                "click UI Root/MainWindow/Btn_GuanQia\nwait 3\ndump\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
                 "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_Sweeping\nwait 4\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player player = GameServer.Store.FindPlayerByName("Combat1");
 
             // The new role's card beats the level's monster with no loss: the server keeps 3 stars and
             // gives the level's prize (RefReward 3: 100 gold, 50 team experience, 5 potions), the
@@ -34,27 +41,39 @@ namespace Game.Tests
             Assert.Contains(Win + "UISv_Reward/RoleList/UISpr_Role_0/UIPrg_Exp/Lbl_Content = \"[b]经验 +50\"", dumps[1]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[1]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"5\"", dumps[1]);
-            GameServer.Player player = GameServer.Store.FindPlayerByName("Combat1");
             Assert.Equal(3, player.levelStars[101]);
+
+            // The fight found a boss (RefBossLevel 901, its card's HP at grade 1: 250 + 40): the result
+            // chain shows it, its window lists it, its fight is won and commits the damage.
+            Assert.Contains("UI Root/BossAppearWindow/Btn_Go", dumps[2]);
+            Assert.Contains("UI Root/BossLevelInfoWindow/Lbl_BossName = \"水晶守卫\"", dumps[3]);
+            Assert.Contains("UI Root/BossLevelInfoWindow/UIPrg_BossHp/Lbl_Content = \"290/290\"", dumps[3]);
+            Assert.Contains("UI Root/BossLevelResultWindow/Lbl_Damage = \"290\"", dumps[4]);
+            Assert.Contains("UI Root/BossLevelResultWindow/Win_Title", dumps[4]);
+            // The beaten boss leaves its prize under the city's boss button.
+            Assert.Matches("UI Root/BossLevelWindow/UISv_MySelf/Panel/UIGrid/a[0-9]+/Lbl_Name = \"水晶守卫\"", dumps[5]);
+            Assert.Empty(player.bosses);
+            Assert.Single(player.bossPrizes);
+
             // The map shows the chapter's stars won and the second level as the one to play; the
-            // level's energy (6) is taken and the prize's gold given.
-            Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox/Lbl_StarTag = \"3/3\"", dumps[2]);
-            Assert.Contains(Map + "Level_102/Spt_Select\n", dumps[2]);
-            Assert.Contains("Group_Strength/Lbl_Value = \"[FFFFFF]55[-]/61\"", dumps[2]);
-            Assert.Contains("Group_Gold/Lbl_Value = \"10100\"", dumps[2]);
+            // level's (6) and the boss's (5) energy are taken and the prize's gold given.
+            Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox/Lbl_StarTag = \"3/3\"", dumps[6]);
+            Assert.Contains(Map + "Level_102/Spt_Select\n", dumps[6]);
+            Assert.Contains("Group_Strength/Lbl_Value = \"[FFFFFF]50[-]/61\"", dumps[6]);
+            Assert.Contains("Group_Gold/Lbl_Value = \"10100\"", dumps[6]);
 
             // Won with 3 stars, the level sweeps: one sweep (a free one of the day) gives the level's
             // prize again, its experience raising the team to level 2 (RefTeamexp: 100), and takes a try.
             const string Sweep = "UI Root/SweepResultWindow/Panel/Table/2147483647/";
-            Assert.Contains(Sweep + "Lbl_SweepTime = \"第1次扫荡\"", dumps[3]);
-            Assert.Contains(Sweep + "Lbl_Gold = \"100\"", dumps[3]);
-            Assert.Contains(Sweep + "Lbl_Exp = \"50\"", dumps[3]);
-            Assert.Contains(Sweep + "Grid/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[3]);
-            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"2\"", dumps[3]);
-            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[3]);
+            Assert.Contains(Sweep + "Lbl_SweepTime = \"第1次扫荡\"", dumps[7]);
+            Assert.Contains(Sweep + "Lbl_Gold = \"100\"", dumps[7]);
+            Assert.Contains(Sweep + "Lbl_Exp = \"50\"", dumps[7]);
+            Assert.Contains(Sweep + "Grid/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[7]);
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"2\"", dumps[7]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[7]);
             Assert.Equal(2, player.teamLevel);
         }
-    
+
         [Fact]
         public void AnAttackLandsOnItsTargetAtItsClipsCastEventAndTheClipsEndLetsTheFighterAttackAgain()
         {
