@@ -95,7 +95,7 @@ namespace GameServer
         {
             long room = TotalExp(teamLevel + 1) - 1 - (TotalExp(card.level) + card.exp);
             card.exp += (int)Math.Max(0, Math.Min(gain, room));
-            card.level = LevelUp(card.level, ref card.exp, "RefCardExp", "Level");
+            card.level = LevelUp(card.level, ref card.exp, "RefCardExp");
         }
 
         /// <summary> Experience a card gives when eaten: its RefCard CardExp plus EatCardExpFactor of all it holds. </summary>
