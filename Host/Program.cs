@@ -190,7 +190,7 @@ public static class Program
         return true;
     }
 
-    /// <summary>The active object at PATH; unlike GameObject.Find it makes no child of a placeholder.</summary>
+    /// <summary>The active object at PATH (a part may hold *); unlike GameObject.Find it makes no child of a placeholder.</summary>
     static GameObject FindShown(string path)
     {
         string[] names = path.Split('/');
@@ -202,13 +202,34 @@ public static class Program
             for (int c = 0; c < parent.childCount && found == null; c++)
             {
                 Transform child = parent.GetChild(c);
-                if (child.name == names[i] && child.gameObject.activeInHierarchy)
+                if (Matches(child.name, names[i]) && child.gameObject.activeInHierarchy)
                 {
                     found = child.gameObject;
                 }
             }
         }
         return found;
+    }
+
+    /// <summary>A name against a path part, where * stands for any text (names the game builds from the clock).</summary>
+    static bool Matches(string name, string pattern)
+    {
+        string[] parts = pattern.Split('*');
+        if (parts.Length == 1)
+        {
+            return name == pattern;
+        }
+        int at = 0;
+        for (int i = 0; i < parts.Length; i++)
+        {
+            int found = name.IndexOf(parts[i], at, StringComparison.Ordinal);
+            if (found < 0 || (i == 0 && found != 0))
+            {
+                return false;
+            }
+            at = found + parts[i].Length;
+        }
+        return parts[parts.Length - 1].Length == 0 || name.EndsWith(parts[parts.Length - 1], StringComparison.Ordinal);
     }
 
     /// <summary>The screen: the active objects under UI Root with their labels' and inputs' text, then the

@@ -739,7 +739,13 @@ public class ActivityMgr : PluginSingleton<ActivityMgr>
     void S0a04_UpdateLevelReward(NetworkPacket _msg)
     {
         S_UpdateLevelReward.data data = _msg.GetPacketData<S_UpdateLevelReward.data>();
-        if (data.reward != null)
+        if (data.reward == null)
+            return;
+        // Updated in place: the level reward window's rows hold these objects.
+        StageRewardInfo info;
+        if (levelRewardList.TryGetValue(data.reward.stage, out info))
+            SetStageReward(info, data.reward);
+        else
             levelRewardList[data.reward.stage] = ToStageReward(data.reward);
     }
 

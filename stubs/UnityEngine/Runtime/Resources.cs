@@ -146,8 +146,9 @@ namespace UnityEngine
 
         // A prefab file lists its objects one a line: the path from the prefab's root, then the components it holds, split by tabs.
         // A component may name the objects its fields point at: "SoundManager audioBg=Sound/Bg" (the field gets that object's
-        // component of the field's type). The prefab stays a placeholder, so what its list leaves out is made when the code asks.
-        // "DontDestroyOnLoad" in place of a component keeps the prefab's copies across scene loads.
+        // component of the field's type), or give a field its value: "UIToggle group=1". The prefab stays a placeholder, so what
+        // its list leaves out is made when the code asks. "DontDestroyOnLoad" in place of a component keeps the prefab's copies
+        // across scene loads.
         static GameObject LoadPrefab(string name, string file)
         {
             GameObject root = (GameObject)Placeholder(name, typeof(GameObject));
@@ -169,6 +170,11 @@ namespace UnityEngine
                     {
                         string[] pair = words[w].Split('=');
                         System.Reflection.FieldInfo f = c.GetType().GetField(pair[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                        if (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType))
+                        {
+                            f.SetValue(c, Convert.ChangeType(pair[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                            continue;
+                        }
                         GameObject target = PrefabObject(root, pair[1]);
                         f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)target : target.GetComponent(f.FieldType));
                     }
