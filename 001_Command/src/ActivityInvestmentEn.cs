@@ -344,8 +344,8 @@ public class ActivityInvestmentEn : ActivitySubWindow
 
     void OnBuy()
     {
-        // The purchase is sent only when the item count check for the price passes.
-        if (ItemMgr.CheckItemCount(PrizeType.Item, reward.price, 0, true))
+        // The purchase is sent only when the crystal for the price (Lbl_CrystalNeed) is there.
+        if (ItemMgr.CheckItemCount(PrizeType.Crystal, reward.price, 0, true))
         {
             PluginSingleton<ActivityMgr>.Instance.Send_C0cb8_BuyNewInvestmentFund(showType);
         }

@@ -1364,12 +1364,12 @@ public class ActivityMgr : PluginSingleton<ActivityMgr>
 
     public void Send_QueryFlameGoldRank()
     {
-        Send(make_C0cb8_QueryFlameGoldRank.Make());
+        Send(make_C0cbd_QueryFlameGoldRank.Make());
     }
 
     public void Send_QueryFlameGoldDamageRank()
     {
-        Send(make_C0cb6_QueryFlameGoldDamageRank.Make());
+        Send(make_C0cbb_QueryFlameGoldDamageRank.Make());
     }
 
     void OnFlameGoldPanel(NetworkPacket _msg)

@@ -1194,9 +1194,10 @@ public enum Investment_Type
 	Primary,
 	Intermediate,
 	Advanced,
-	high,
-	low,
-	secondary,
+	// Other names the new investment window gives the plans above.
+	low = Primary,
+	secondary = Intermediate,
+	high = Advanced,
 }
 
 public enum ItemUseType

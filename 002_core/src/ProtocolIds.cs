@@ -656,9 +656,10 @@ public static class ProtocolHandle
     public enum ACTIVITY_COMMAND
     {
         Activity_NewInvestment_I = 0xb5,
-        Flame_FlameGoldDpsRank = 0xb6, // no other source
-        Flame_FlameGoldPanel = 0xb7, // no other source
-        Flame_FlameGoldRank = 0xb8, // no other source
+        // Apart from the new investment's 0xb6 (fetch) and 0xb8 (buy), which the first commit names.
+        Flame_FlameGoldDpsRank = 0xbb, // no other source
+        Flame_FlameGoldPanel = 0xbc, // no other source
+        Flame_FlameGoldRank = 0xbd, // no other source
     }
     public enum BATTLE_COMMAND
     {

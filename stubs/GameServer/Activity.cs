@@ -30,6 +30,7 @@ namespace GameServer
             On("ReceiveLevelReward", OnReceiveLevelReward);
             On("OpenActivityPanel", OnOpenActivityPanel);
             On("FateDrawInfo", OnFateDrawInfo);
+            RegisterActivityWelfare();
         }
 
         // ---- the table ----

@@ -368,32 +368,38 @@ namespace GameServer
         /// </summary>
         private static void GiveReward(Connection conn, int rewardId, List<core.FightPrize.data> prizes = null)
         {
-            Player p = conn.player;
             foreach (KeyValuePair<int, int> item in RewardItems(rewardId))
             {
                 int id = item.Key, count = item.Value;
-                if (id == 1)
-                {
-                    p.money += count;
-                    conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
-                }
-                else if (id == 2)
-                {
-                    p.crystal += count;
-                    conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
-                }
-                else if (id == 3)
-                {
-                    AddTeamExp(conn, count);
-                }
-                else
-                {
-                    AddItem(conn, id, count);
-                }
+                GiveItem(conn, id, count);
                 if (prizes != null)
                 {
                     prizes.Add(new core.FightPrize.data { prizeType = id == 1 ? PrizeGold : id == 2 ? PrizeCrystal : id == 3 ? PrizeTeamExp : PrizeItem, prizeID = id, amount = count });
                 }
+            }
+        }
+
+        /// <summary> Gives one item of a prize: gold (1) and crystal (2) pushed as money changes, team experience (3), others into the bag. </summary>
+        private static void GiveItem(Connection conn, int id, int count)
+        {
+            Player p = conn.player;
+            if (id == 1)
+            {
+                p.money += count;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
+            }
+            else if (id == 2)
+            {
+                p.crystal += count;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
+            }
+            else if (id == 3)
+            {
+                AddTeamExp(conn, count);
+            }
+            else
+            {
+                AddItem(conn, id, count);
             }
         }
 

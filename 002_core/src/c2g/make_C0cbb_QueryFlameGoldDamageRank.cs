@@ -15,12 +15,12 @@ namespace c2g
         }
     }
 
-    public class make_C0cb6_QueryFlameGoldDamageRank
+    public class make_C0cbb_QueryFlameGoldDamageRank
     {
         public static NetworkPacket Make()
         {
             C_QueryFlameGoldDamageRank.data body = new C_QueryFlameGoldDamageRank.data();
-            return NetworkPacket.Create(0x0c, 0xb6, body);
+            return NetworkPacket.Create(0x0c, 0xbb, body);
         }
     }
 }

@@ -15,12 +15,12 @@ namespace c2g
         }
     }
 
-    public class make_C0cb8_QueryFlameGoldRank
+    public class make_C0cbd_QueryFlameGoldRank
     {
         public static NetworkPacket Make()
         {
             C_QueryFlameGoldRank.data body = new C_QueryFlameGoldRank.data();
-            return NetworkPacket.Create(0x0c, 0xb8, body);
+            return NetworkPacket.Create(0x0c, 0xbd, body);
         }
     }
 }
