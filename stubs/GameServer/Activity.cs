@@ -31,6 +31,7 @@ namespace GameServer
             On("OpenActivityPanel", OnOpenActivityPanel);
             On("FateDrawInfo", OnFateDrawInfo);
             RegisterActivityWelfare();
+            RegisterActivityRecharge();
         }
 
         // ---- the table ----

@@ -335,6 +335,7 @@ namespace GameServer
             {
                 p.crystal -= price;
                 conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
+                CrystalSpent(conn, price);
             }
             return true;
         }
