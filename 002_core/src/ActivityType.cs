@@ -75,4 +75,5 @@ public enum ActivityType
     eAT_Unfixed,
     eAT_Vip,
     eAT_WonderfulAct,
+    eAT_FateDrawCard,
 }

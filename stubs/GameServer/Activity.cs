@@ -2,7 +2,7 @@
 // client's 02/77 request) it answers the login prizes, then pushes each activity's icon (0c/11) and
 // the panel its window shows; the windows' requests and claims are answered from the row (Title,
 // Days from the server's start, Stages, Rewards as RefReward ids, Price) and the player's state.
-// Activity*.cs hold the activities by group; this file the login prizes, level rewards and fate draw.
+// Activity*.cs hold the activities by group; this file the login prizes and level rewards.
 using System;
 using System.Collections.Generic;
 using CrystalNetClient;
@@ -29,9 +29,9 @@ namespace GameServer
             On("RequireLevelReward", (c, p) => c.Reply(p, LevelRewards(c.player)));
             On("ReceiveLevelReward", OnReceiveLevelReward);
             On("OpenActivityPanel", OnOpenActivityPanel);
-            On("FateDrawInfo", OnFateDrawInfo);
             RegisterActivityWelfare();
             RegisterActivityRecharge();
+            RegisterActivityDraw();
         }
 
         // ---- the table ----
@@ -268,17 +268,6 @@ namespace GameServer
                 conn.Send(0x0a, 0x04, new c2g.S_UpdateLevelReward.data { reward = LevelReward(conn.player, ActivityId(row), req.level, rewardId) });
                 conn.Reply(packet, new c2g.S_LevelGift_Fetch.data { ret = core.ProtoEnum.LevelGiftResult.LevelGiftResult_Success, level = req.level });
             }
-        }
-
-        // ---- fate draw ----
-
-        /// <summary> The fate draw: no hero chosen, nothing drawn or refreshed, the VIP level's draws left. </summary>
-        private void OnFateDrawInfo(Connection conn, NetworkPacket packet)
-        {
-            core.FateDrawInfo.data info = new core.FateDrawInfo.data();
-            if (conn.player != null)
-                info.remainDrawNum = Tables.Int(Tables.Row("RefVIP", "VIPLevel", conn.player.vipLevel.ToString()), "FateDrawCardNumAdd", 0);
-            conn.Reply(packet, new c2g.S_FateDrawInfo.data { info = info });
         }
     }
 }

@@ -101,14 +101,14 @@ namespace GameServer
             return panel;
         }
 
-        /// <summary> The eight grids of a lottery: the first item of each reward of the row. </summary>
+        /// <summary> The grids of a lottery (numbered from 0): the first item of each reward of the row. </summary>
         private static List<core.DrawItem.data> DrawGrids(Dictionary<string, string> row)
         {
             List<core.DrawItem.data> grids = new List<core.DrawItem.data>();
             List<int> rewards = Ints(row, "Rewards");
             for (int i = 0; i < rewards.Count; i++)
             {
-                grids.Add(new core.DrawItem.data { gridNo = i + 1, pondNum = 1, item = RewardItems(rewards[i])[0] });
+                grids.Add(new core.DrawItem.data { gridNo = i, pondNum = 1, item = RewardItems(rewards[i])[0] });
             }
             return grids;
         }
@@ -229,9 +229,9 @@ namespace GameServer
                 return;
             }
             List<int> rewards = Ints(row, "Rewards");
-            int grid = activityRandom.Next(rewards.Count) + 1;
+            int grid = activityRandom.Next(rewards.Count);
             conn.player.activityCount[ActivityId(row)] = Count(conn.player, ActivityId(row)) + 1;
-            GiveReward(conn, rewards[grid - 1]);
+            GiveReward(conn, rewards[grid]);
             conn.Reply(packet, new c2g.S_SubmitConsumeLottery.data { ret = core.ProtoEnum.GeneralErrorResult.OK, grid = grid });
             conn.Send(0x47, 0x06, new c2g.S_UpdateConsumeLottery.data { info = ConsumeLotteryInfo(conn.player, row) });
         }

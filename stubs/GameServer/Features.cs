@@ -380,11 +380,19 @@ namespace GameServer
             }
         }
 
-        /// <summary> Gives one item of a prize: gold (1) and crystal (2) pushed as money changes, team experience (3), others into the bag. </summary>
+        /// <summary> Gives one item of a prize: gold (1) and crystal (2) pushed as money changes, team experience (3), cards (RefUniformItem Card) added (3/4), others into the bag. </summary>
         private static void GiveItem(Connection conn, int id, int count)
         {
             Player p = conn.player;
-            if (id == 1)
+            Dictionary<string, string> uniform = Tables.Row("RefUniformItem", "UniformID", id.ToString());
+            if (uniform != null && uniform["ItemType"] == "Card")
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    conn.Send(0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, Store.AddCard(p, Tables.Int(uniform, "ItemID", id))) });
+                }
+            }
+            else if (id == 1)
             {
                 p.money += count;
                 conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
