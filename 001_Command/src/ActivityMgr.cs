@@ -1598,6 +1598,8 @@ public class ActivityMgr : PluginSingleton<ActivityMgr>
             saltEquipInfo = data.info;
         saltEquipReward.Clear();
         saltEquipReward.AddRange(data.awardList);
+        // The salt equip window refreshes on this message.
+        WinMsg.SendMsg(WinMsgType.SATLEQUIPMENTREWARDGET);
     }
 
     void S0cf9_SamTradePanel(NetworkPacket _msg)

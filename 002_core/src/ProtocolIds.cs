@@ -119,7 +119,8 @@ public enum EventCompetitionCmd
 }
 public enum FightPowerCompeteCmd
 {
-    FightPowerCompeteOpen = 0x01, // no other source
+    // The answer to C4202 (PowerCompetitionClose), apart from the level competition's 0x01.
+    FightPowerCompeteOpen = 0x02, // no other source
 }
 public enum FunctionPacketOptCode
 {

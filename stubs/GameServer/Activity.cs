@@ -32,6 +32,7 @@ namespace GameServer
             RegisterActivityWelfare();
             RegisterActivityRecharge();
             RegisterActivityDraw();
+            RegisterActivityExchange();
         }
 
         // ---- the table ----

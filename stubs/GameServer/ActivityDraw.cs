@@ -272,13 +272,7 @@ namespace GameServer
             c2g.S_QueryTimeDivinationRank.data reply = new c2g.S_QueryTimeDivinationRank.data();
             if (row != null)
             {
-                List<int> rewards = Ints(row, "Rewards");
-                for (int i = 0; i < rewards.Count; i++)
-                {
-                    core.RankAward.data award = new core.RankAward.data { minRank = i + 1, maxRank = i + 1 };
-                    award.itemList.AddRange(RewardItems(rewards[i]));
-                    reply.rewards.Add(award);
-                }
+                reply.rewards.AddRange(RankAwards(row));
             }
             conn.Reply(packet, reply);
         }

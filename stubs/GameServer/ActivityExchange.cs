@@ -1,0 +1,239 @@
+// Stand-in for the game server: the activities that trade items or crystal for prizes (festival
+// collection, agate, salt equipment, trade club), those that only show a panel (the wonderful
+// activity's notice, the level tower's entry, the flame gold ranking), and the level and power
+// competitions' tabs. Items asked for are taken from the bag (8/3), prizes given as RefReward rows.
+using System.Collections.Generic;
+using System.Linq;
+using CrystalNetClient;
+
+namespace GameServer
+{
+    public partial class GameServerStub
+    {
+        private void RegisterActivityExchange()
+        {
+            activityPanels["eAT_Festival"] = (c, row) => c.Send(0x10, 0x40, FestivalCollectPanel(c.player, row));
+            On("FestivalCollect", (c, p) => { if (PlayerActivity(c, "eAT_Festival") != null) c.Reply(p, FestivalCollectPanel(c.player, ActivityRow("eAT_Festival"))); });
+            On("FestivalCollectRequest", OnFestivalCollectRequest);
+            activityPanels["eAT_Agate"] = (c, row) => c.Send(0x0c, 0xf7, AgatePanel(c.player, row));
+            On("AgateActivityBuy", OnAgateActivityBuy);
+            activityPanels["eAT_SaltEquip"] = (c, row) => c.Send(0x0c, 0xf5, SaltEquipPanel(c.player, row));
+            On("SaltEquipBuy", OnSaltEquipBuy);
+            activityPanels["eAT_SamTradeClub"] = (c, row) => c.Send(0x0c, 0xf9, SamTradePanel(c.player, row));
+            On("SamTradeExchange", OnSamTradeExchange);
+            activityPanels["eAT_WonderfulAct"] = (c, row) => c.Send(0x0c, 0x62, new c2g.S_WonderfulActivity.data { content = row["Title"] });
+            activityPanels["eAT_LevelTower"] = (c, row) => c.Send(0x05, 0x80, LevelTowerInfo(row));
+            On("QueryLevelTowerInfo", (c, p) => { if (PlayerActivity(c, "eAT_LevelTower") != null) c.Reply(p, LevelTowerInfo(ActivityRow("eAT_LevelTower"))); });
+            On("QueryLevelTowerRankingList", (c, p) => c.Reply(p, new c2g.S_QueryLevelTowerRankingList.data()));
+            activityPanels["eAT_FlameGold"] = (c, row) => c.Send(0x0c, 0xbc, FlameGoldPanel(row));
+            On("QueryFlameGoldRank", (c, p) => c.Reply(p, new c2g.S_QueryFlameGoldRank.data()));
+            On("QueryFlameGoldDamageRank", (c, p) => c.Reply(p, new c2g.S_QueryFlameGoldDamageRank.data()));
+            // The competitions' tabs show while their rows run (not over).
+            On("LvCompetitionClose", (c, p) => c.Reply(p, new c2g.S_LevelCompeteClose.data { over = PlayerActivity(c, "eAT_LevelRank") == null }));
+            On("PowerCompetitionClose", (c, p) => c.Reply(p, new c2g.S_FightPowerCompeteClose.data { over = PlayerActivity(c, "eAT_PowerRank") == null }));
+            On("OpenPowerCompetitionUI", OnOpenPowerCompetitionUI);
+        }
+
+        /// <summary> Rank prizes of a row: rank i + 1 gets Rewards[i]. </summary>
+        private static List<core.RankAward.data> RankAwards(Dictionary<string, string> row)
+        {
+            List<int> rewards = Ints(row, "Rewards");
+            List<core.RankAward.data> awards = new List<core.RankAward.data>();
+            for (int i = 0; i < rewards.Count; i++)
+            {
+                core.RankAward.data award = new core.RankAward.data { minRank = i + 1, maxRank = i + 1 };
+                award.itemList.AddRange(RewardItems(rewards[i]));
+                awards.Add(award);
+            }
+            return awards;
+        }
+
+        /// <summary> Takes items from the bag (8/3); false, taking none, when one is short. </summary>
+        private static bool TakeItems(Connection conn, List<core.UniformItem.data> items)
+        {
+            foreach (core.UniformItem.data item in items)
+            {
+                int have;
+                conn.player.items.TryGetValue(item.itemID, out have);
+                if (have < item.count)
+                {
+                    return false;
+                }
+            }
+            foreach (core.UniformItem.data item in items)
+            {
+                conn.player.items[item.itemID] -= item.count;
+                conn.Send(0x08, 0x03, new c2g.S_DelItem.data { itemId = item.itemID, count = item.count });
+            }
+            return true;
+        }
+
+        // ---- festival collection: exchange i takes the items of RefReward Stages[i] for RefReward Rewards[i], Price times ----
+
+        private static c2g.S_FestivalCollect.data FestivalCollectPanel(Player p, Dictionary<string, string> row)
+        {
+            c2g.S_FestivalCollect.data panel = new c2g.S_FestivalCollect.data { info = new core.FCActivityInfo.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), activityName = row["Title"] } };
+            List<int> needs = Ints(row, "Stages");
+            List<int> rewards = Ints(row, "Rewards");
+            int times = Tables.Int(row, "Price", 1);
+            for (int i = 0; i < needs.Count && i < rewards.Count; i++)
+            {
+                int done = Claimed(p, ActivityId(row)).Count(c => c == i + 1);
+                core.FCStatus.data status = new core.FCStatus.data { collectId = i + 1, times = done, maxTimes = times, remainTimes = times - done };
+                status.needItems.AddRange(RewardItems(needs[i]));
+                status.itemList.AddRange(RewardItems(rewards[i]));
+                panel.statusList.Add(status);
+            }
+            return panel;
+        }
+
+        private void OnFestivalCollectRequest(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_FestivalCollectRequest.data req = packet.GetPacketData<c2g.C_FestivalCollectRequest.data>();
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_Festival");
+            core.FCStatus.data status = row == null ? null : FestivalCollectPanel(conn.player, row).statusList.FirstOrDefault(s => s.collectId == req.collectId);
+            if (status == null || status.remainTimes <= 0 || !TakeItems(conn, status.needItems))
+            {
+                return;
+            }
+            Claimed(conn.player, ActivityId(row)).Add(req.collectId);
+            GiveReward(conn, Ints(row, "Rewards")[req.collectId - 1]);
+            conn.Send(0x10, 0x42, FestivalCollectPanel(conn.player, row));
+        }
+
+        // ---- agate: Rewards bought one after another, each for its Stages crystal ----
+
+        private static c2g.S_AgateActivityPanel.data AgatePanel(Player p, Dictionary<string, string> row)
+        {
+            List<int> prices = Ints(row, "Stages");
+            int bought = Claimed(p, ActivityId(row)).Count;
+            c2g.S_AgateActivityPanel.data panel = new c2g.S_AgateActivityPanel.data
+            {
+                // The next to buy; past the last, none (the window shows it sold out).
+                info = new core.AgateActivityInfo.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), title = row["Title"], awardAid = bought < prices.Count ? bought + 1 : 0 },
+            };
+            for (int i = 0; i < prices.Count; i++)
+            {
+                panel.awardList.Add(new core.AgateActivityAward.data { aid = i + 1, price = prices[i] });
+            }
+            return panel;
+        }
+
+        private void OnAgateActivityBuy(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_AgateActivityBuy.data req = packet.GetPacketData<c2g.C_AgateActivityBuy.data>();
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_Agate");
+            if (row == null || AgatePanel(conn.player, row).info.awardAid != req.aid || !Pay(conn, false, Ints(row, "Stages")[req.aid - 1]))
+            {
+                return;
+            }
+            ClaimStage(conn, ActivityId(row), req.aid, Ints(row, "Rewards")[req.aid - 1], true);
+            conn.Send(0x0c, 0xf7, AgatePanel(conn.player, row));
+        }
+
+        // ---- salt equipment: each of Rewards bought once for Price percent of its Stages crystal ----
+
+        private static c2g.S_SaltEquipPanel.data SaltEquipPanel(Player p, Dictionary<string, string> row)
+        {
+            List<int> prices = Ints(row, "Stages");
+            List<int> rewards = Ints(row, "Rewards");
+            c2g.S_SaltEquipPanel.data panel = new c2g.S_SaltEquipPanel.data { info = new core.SEActivityInfo.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), title = row["Title"] } };
+            for (int i = 0; i < prices.Count && i < rewards.Count; i++)
+            {
+                // Status 2: can be bought; 1: bought.
+                core.SEActivityAward.data award = new core.SEActivityAward.data
+                {
+                    awardID = i + 1,
+                    status = Claimed(p, ActivityId(row)).Contains(i + 1) ? 1 : 2,
+                    price = prices[i],
+                    rebatePrice = prices[i] * Tables.Int(row, "Price", 100) / 100,
+                    describe = row["Title"],
+                };
+                award.itemList.AddRange(RewardItems(rewards[i]));
+                panel.awardList.Add(award);
+            }
+            return panel;
+        }
+
+        private void OnSaltEquipBuy(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SaltEquipBuy.data req = packet.GetPacketData<c2g.C_SaltEquipBuy.data>();
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_SaltEquip");
+            core.SEActivityAward.data award = row == null ? null : SaltEquipPanel(conn.player, row).awardList.FirstOrDefault(a => a.awardID == req.awardID);
+            if (award == null || award.status != 2 || !Pay(conn, false, award.rebatePrice))
+            {
+                return;
+            }
+            ClaimStage(conn, ActivityId(row), req.awardID, Ints(row, "Rewards")[req.awardID - 1], true);
+            conn.Send(0x0c, 0xf5, SaltEquipPanel(conn.player, row));
+        }
+
+        // ---- trade club: trade i gives the first item of RefReward Rewards[i] for the items of RefReward Stages[i], Price times ----
+
+        private static c2g.S_SamTradePanel.data SamTradePanel(Player p, Dictionary<string, string> row)
+        {
+            List<int> needs = Ints(row, "Stages");
+            List<int> rewards = Ints(row, "Rewards");
+            c2g.S_SamTradePanel.data panel = new c2g.S_SamTradePanel.data { info = new core.SamTradeInfo.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), activityName = row["Title"] } };
+            for (int i = 0; i < needs.Count && i < rewards.Count; i++)
+            {
+                core.SamTradeReward.data trade = new core.SamTradeReward.data { aid = i + 1, useTimes = Claimed(p, ActivityId(row)).Count(c => c == i + 1), totalTimes = Tables.Int(row, "Price", 1) };
+                trade.conditon.AddRange(RewardItems(needs[i]));
+                trade.rewards.AddRange(RewardItems(rewards[i]));
+                panel.rewardList.Add(trade);
+            }
+            return panel;
+        }
+
+        private void OnSamTradeExchange(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SamTradeExchange.data req = packet.GetPacketData<c2g.C_SamTradeExchange.data>();
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_SamTradeClub");
+            core.SamTradeReward.data trade = row == null ? null : SamTradePanel(conn.player, row).rewardList.FirstOrDefault(t => t.aid == req.aid);
+            if (trade == null || trade.useTimes >= trade.totalTimes || !TakeItems(conn, trade.conditon))
+            {
+                return;
+            }
+            Claimed(conn.player, ActivityId(row)).Add(req.aid);
+            GiveItem(conn, trade.rewards[0].itemID, trade.rewards[0].count);
+            conn.Send(0x0c, 0xf9, SamTradePanel(conn.player, row));
+        }
+
+        // ---- panels only ----
+
+        /// <summary> The level tower's entry: the card that counts double (Stages[0]); the climb itself is the tower's fights. </summary>
+        private static c2g.S_QueryLevelTowerInfo.data LevelTowerInfo(Dictionary<string, string> row)
+        {
+            return new c2g.S_QueryLevelTowerInfo.data
+            {
+                towerInfo = new core.LevelTowerActivity.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), multipleCard = Ints(row, "Stages")[0], title = row["Title"] },
+                progress = new core.LevelTowerInfo.data(),
+            };
+        }
+
+        /// <summary> The flame gold ranking: the cards shown (Stages) and the rank prizes (Rewards); scores come from its fights, so nobody is ranked yet. </summary>
+        private static c2g.S_FlameGoldPanel.data FlameGoldPanel(Dictionary<string, string> row)
+        {
+            core.FGActivityInfo.data info = new core.FGActivityInfo.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), title = row["Title"], rankLimit = Ints(row, "Rewards").Count };
+            info.showCardId.AddRange(Ints(row, "Stages"));
+            c2g.S_FlameGoldPanel.data panel = new c2g.S_FlameGoldPanel.data { info = info };
+            panel.rankRewards.AddRange(RankAwards(row));
+            return panel;
+        }
+
+        /// <summary> The power competition (10/72, answered as 10/73 type 2): its rank prizes; the server holds no fight power, so nobody is ranked. </summary>
+        private void OnOpenPowerCompetitionUI(Connection conn, NetworkPacket packet)
+        {
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_PowerRank");
+            c2g.S_CompetitionInfo.data reply = new c2g.S_CompetitionInfo.data { type = 2 };
+            if (row != null)
+            {
+                reply.beginTime = (int)ActivityBegin(row);
+                reply.endTime = (int)ActivityEnd(row);
+                reply.title = row["Title"];
+                reply.rewardList.AddRange(RankAwards(row));
+            }
+            conn.Send(0x10, 0x73, reply);
+        }
+    }
+}
