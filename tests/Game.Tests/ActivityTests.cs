@@ -1,26 +1,223 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Text.RegularExpressions;
+using CrystalNetClient;
+
+
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The activity window opened from the city's activity button.</summary>
+    /// <summary>
+    /// The activity window opened from the city's activity button: the tabs of the activities the
+    /// server runs (its RefActivity rows), each tab's panel and its claim or draw through the server.
+    /// </summary>
     public class ActivityTests
     {
+        const string Tabs = "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*";
+
+        /// <summary>Opens the tab whose name ends in the activity's kind, then clicks a button of its window.</summary>
+        static string Claim(string tab, string window, string button, double wait = 1)
+        {
+            return Tabs + tab + "\nwait 0.7\nclick UI Root/" + window + "/" + button + "\nwait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n";
+        }
+
+        static void AssertTab(string screen, string kind, string title)
+        {
+            Assert.Matches("UI Root/ActivityWindow/UISv_ActivityList/Panel/[^/\\n]*" + kind + "/Background/Lbl_NewName = \"" + Regex.Escape(title) + "\"", screen);
+        }
+
+        static System.Collections.Generic.List<int> Claimed(GameServer.Player p, int activity)
+        {
+            System.Collections.Generic.List<int> list;
+            return p.activityClaimed.TryGetValue(activity, out list) ? list : new System.Collections.Generic.List<int>();
+        }
+
         [Fact]
-        public void ActivityWindowListsTheRunningActivitiesAndShowsTheFateDrawTheServerSent()
+        public void LoginPrizesAndGiftsAreTakenOnceAndTheFateDrawTurnsAPrizeForTheHeroTheSevenDayLoginGave()
+        {
+            Servers servers = Servers.Start();
+            const string Bar = "UI Root/PlayerResourceBarWindow/Container_Main/";
+
+            string screen = Servers.RunHost(Servers.ToCity("Act1") +
+                "click UI Root/MainWindow/Btn_Activity\nwait 3\ndump\n" +
+                Claim("eAT_SevenLogin", "ActivitySevenLogin", "UISv_Login/Panel/UIGrid/a0000000001/Btn_Get") +
+                Claim("eAT_LevelReward", "ActivityLevelReward", "UISv_Level/Panel/UIGrid/a0000000001/Btn_Get") +
+                Claim("eAT_Unfixed", "ActivityFestival", "UISv_Login/Panel/UIGrid/a0000000001/Btn_Get") +
+                Claim("eAT_ExclusiveActivity", "ActivityLimitGift", "Btn_Go") +
+                Claim("eAT_Vip", "ActivityVipGift", "Btn_Go") +
+                Claim("NewServerTheSeven", "ActivityNewServer", "Container_Info/Btn_Go") +
+                Claim("eAT_PlayerReturn", "ActivityPlayerReturn", "UISv_Reward/Panel/UIGrid/a0000000001/Btn_Get") +
+                Claim("eAT_QuickLevel", "ActivityQuickLevel", "Btn_Green") +
+                Claim("eAT_LevelUp", "ActivityInvestment", "Container_Before/Btn_Green") +
+                "click UI Root/ActivityInvestment/Container_After/UISv_List/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n" +
+                Claim("eAT_InvestmentEn", "ActivityInvestmentEn", "Container_Before/Btn_Green") +
+                "click UI Root/ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/a0000000001/Btn_Get\nwait 1.5\ndump\n" +
+                Claim("eAT_FateDrawCard", "ActivityFate", "Btn_Select") +
+                "click UI Root/FateSelectHeroWindow/UISv_CardList/Panel/UIGrid/Card1\n" +
+                "click UI Root/FateSelectHeroWindow/Btn_Go\nwait 2\n" +
+                "click UI Root/ActivityFate/Reward/Reward3/Back\nwait 2\ndump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+
+            // A tab for each activity the server runs, titled from its row (RefActivity Title, RefLanguage).
+            AssertTab(dumps[1], "eAT_SevenLogin", "七日登录");
+            AssertTab(dumps[1], "eAT_LevelReward", "等级奖励");
+            AssertTab(dumps[1], "eAT_Unfixed", "节日登录");
+            AssertTab(dumps[1], "eAT_ExclusiveActivity", "限时礼包");
+            AssertTab(dumps[1], "eAT_Vip", "VIP豪礼");
+            AssertTab(dumps[1], "NewServerTheSeven", "新服七日");
+            AssertTab(dumps[1], "eAT_PlayerReturn", "神龙回归");
+            AssertTab(dumps[1], "eAT_QuickLevel", "冲刺等级");
+            AssertTab(dumps[1], "eAT_LevelUp", "等级投资");
+            AssertTab(dumps[1], "eAT_InvestmentEn", "英雄投资");
+            AssertTab(dumps[1], "eAT_FateDrawCard", "命运抽牌");
+            AssertTab(dumps[1], "eAT_SingIn", "每日签到");
+
+            // Gold: seven-day login day 1 (RefReward 111: 1000 and card 1033), level 1, VIP 0, new server day 1,
+            // returning day 1 and sprint level (101: 1000 each). Crystal: festival day 1 (102: +20), the plan
+            // bought (-50) and its level 1 (RefInvest: +50), the new plan bought (RefInvestmentreward: -50)
+            // and its day 1 (102: +20).
+            Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 6000) + "\"", dumps[2]);
+            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"" + (servers.settings.newPlayer["crystal"] - 10) + "\"", dumps[2]);
+            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/b0000000001/RewardList/5000002/Lbl_Num = \"20\"", dumps[2]);
+            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/a0000000002/Btn_Get/Lbl_Content = \"$Win_ActivityReward_MissDay\"", dumps[2]);
+            GameServer.Player p = GameServer.Store.FindPlayerByName("Act1");
+            foreach (int activity in new[] { 1, 2, 1009, 1016 })
+            {
+                Assert.Equal(new[] { 1 }, Claimed(p, activity));
+            }
+            Assert.Equal(new[] { 0 }, Claimed(p, 1013));
+            // The exclusive gift's two potions went to the bag.
+            Assert.True(p.items[10] >= 2);
+
+            // The hero from the seven-day login (its max star 7) is chosen; the card turned at position 3 is one of the row's prizes.
+            Assert.Contains(p.cards, c => c.cardId == 1033);
+            Assert.Contains(3, p.fate.drawnAt);
+            Assert.Matches("UI Root/ActivityFate/Reward/Reward3/Front/[0-9]+/Lbl_Name = \"(金币|钻石|体力药水|小宝箱)\"", dumps[3]);
+            Assert.Contains("UI Root/ActivityFate/Lbl_Time = \"今日剩余次数 [FF0000]0[-]\"", dumps[3]);
+        }
+
+        [Fact]
+        public void DrawsTradesAndSpendingGiveTheirPrizesAndTheRechargeAndRankingPanelsShowTheServersStages()
         {
             Servers.Start();
 
-            const string Tabs = "UI Root/ActivityWindow/UISv_ActivityList/Panel/";
-            string screen = Servers.RunHost(Servers.ToCity("Act1") + "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
-                "click " + Tabs + "b0000000001eAT_FateDrawCard\nwait 2\ndump\n");
+            string screen = Servers.RunHost(Servers.ToCity("Act2") +
+                "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
+                Claim("CrystalDraw", "ActivityCrystalDraw", "Btn_Go", 1.5) + "dump\n" +
+                Claim("eAT_Turntable", "ActivityRuntableDraw", "Btn_DrawOnce", 1.5) +
+                Claim("eAT_TreasureHunt", "ActivitySearch", "Grid/Btn_DrawOnce", 1.5) +
+                Claim("eAT_ExclusiveActivity", "ActivityLimitGift", "Btn_Go") +
+                Claim("eAT_Festival", "ActivityCollect", "UISv_Reward/Panel/UIGrid/a0000000001/Btn_Get") +
+                Claim("eAT_SamTradeClub", "ActivityExchangeEn", "UISv_List/Panel/UIGrid/01/Btn_Exchange") +
+                Claim("eAT_AgateActivity", "ActivityBuy", "Btn_Buy") +
+                Claim("eAT_SaltEquip", "ActivityArmoryEn", "UISv_List/Panel/UIGrid/1/Btn_Buy") + "dump\n" +
+                Claim("eAT_ConsumeReward", "ActivityConsumeGift", "UISv_Reward/Panel/UIGrid/001000010/Btn_Get") +
+                Claim("eAT_ConsumeActivity", "ActivityConsumeDraw", "Btn_Go", 1.5) + "dump\n" +
+                Tabs + "eAT_AccumRecharge\nwait 2\ndump\n" +
+                Tabs + "eAT_CallFriend\nwait 2\ndump\n" +
+                Tabs + "eAT_RebateActivity\nwait 1\ndump\n" +
+                Claim("eAT_DrawCardActivity", "ActivityDivination", "Btn_DrawOnce", 2) + "dump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player p = GameServer.Store.FindPlayerByName("Act2");
 
-            // Fate draw and sign-in always stand; the server runs no login prize or level reward.
-            Assert.Contains(Tabs + "b0000000001eAT_FateDrawCard/Background/Lbl_NewName = \"命运抽牌\"", screen);
-            Assert.Contains(Tabs + "b0000000001eAT_SingIn/Background/Lbl_NewName = \"每日签到\"", screen);
-            Assert.DoesNotContain("eAT_SevenLogin", screen);
-            Assert.DoesNotContain("eAT_LevelReward", screen);
-            // The fate draw's tab shows the draws left that the server answered (none at VIP 0).
-            Assert.Contains("UI Root/ActivityFate/Lbl_Time = \"今日剩余次数 [FF0000]0[-]\"", screen);
+            // The day's free crystal draw is used: the next costs the row's Price.
+            Assert.Contains("UI Root/ActivityCrystalDraw/Btn_Go/Lbl_Cost = \"100\"", dumps[1]);
+            Assert.Contains("UI Root/GetRewardWindow", dumps[1]);
+            // The turntable's free draw counts in the day's counters; one hunt is counted.
+            Assert.Equal(1, p.daily[(int)DailyRefresh_ValueType.TURNTABLE]);
+            Assert.Equal(1, p.activityCount[2001]);
+
+            // Festival collection and trade club each took a potion (of the two the exclusive gift gave);
+            // agate (10 crystal) and salt equipment (half of 20) were bought: 20 crystal spent.
+            Assert.Contains("UI Root/ActivityArmoryEn/UISv_List/Panel/UIGrid/1/Btn_Buy/Lbl_Content = \"enArmoryHadBuy\"", dumps[2]);
+            foreach (int activity in new[] { 1010, 1025, 1022, 1023 })
+            {
+                Assert.Equal(new[] { 1 }, Claimed(p, activity));
+            }
+            // The 20 crystal spent reach the spending prize of 10 and two of the spending draws (one a 10): one drawn.
+            Assert.Equal(new[] { 1 }, Claimed(p, 1030));
+            Assert.Equal(1, p.activityCount[1008]);
+            Assert.Contains("UI Root/ActivityConsumeDraw/Information/Lbl_SurplusTime = \"[FEEA00]1[-][FEEA00]/5\"", dumps[3]);
+            Assert.Contains("UI Root/ActivityConsumeDraw/Lbl_Time = \"1\"", dumps[3]);
+
+            // Recharge stages stand unreached (no payment is confirmed); the window has closed the spending draw.
+            Assert.Contains("UI Root/ActivityRechargeGift/Information/Lbl_DiamondNumber = \"0\"", dumps[4]);
+            Assert.Matches("ActivityRechargeGift/UISv_Reward/Panel/UIGrid/[^/]+/Lbl_Text = \"累计充值60钻石\"", dumps[4]);
+            Assert.DoesNotContain("UI Root/ActivityConsumeDraw", dumps[4]);
+            // Calling friends shows the role's invitation code.
+            Assert.Contains("UI Root/ActivityCallFriend/Lbl_Code = \"" + p.id.ToString("X") + "\"", dumps[5]);
+            Assert.Contains("UI Root/ActivityRebateStore/Spt_LeftBg/Lbl_NewName = \"金币商店内全部商品8折\"", dumps[6]);
+            // The divination draw is the card draw of RefRandomCard's Activity row: a card is added and revealed.
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[7]);
+            Assert.Equal(2, p.cards.Count);
+        }
+
+        static void Receive(ushort main, ushort sub, object body)
+        {
+            PluginSingleton<ProtolHandler>.Instance.Dispatch(NetworkPacket.Create(main, sub, body));
+        }
+
+        [Fact]
+        public void AnIconPushShowsTheTabOfItsRowsKindAndMarksTheTodoOfTheNumberTheServerSent()
+        {
+            HostLoop.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
+            IEnumerator init = PluginSingleton<RefDataMgr>.Instance.Init();
+            while (init.MoveNext())
+            {
+            }
+            ActivityMgr activities = PluginSingleton<ActivityMgr>.Instance;
+            activities.Init();
+            try
+            {
+                // RefActivity 1029 is the fate draw; the server numbers its todo by the first commit's eAT_FateDraw.
+                Receive(0x0c, 0x11, new c2g.S_UpdateActivityIcon.data { activity = 1029, showType = core.ProtoEnum.IconShowType.IST_Forever, todoType = 27, hasTodo = true });
+                Assert.Equal(core.ProtoEnum.IconShowType.IST_Forever, activities.GetIconShowType(ActivityType.eAT_FateDrawCard));
+                Assert.True(activities.CheckHasActivityTODO(eActivityType.eAT_FateDrawCard));
+                // A push of an activity no row names changes no icon.
+                Receive(0x0c, 0x11, new c2g.S_UpdateActivityIcon.data { activity = 4242, showType = core.ProtoEnum.IconShowType.IST_Forever, todoType = 9, hasTodo = true });
+                Assert.Equal(core.ProtoEnum.IconShowType.Hide, activities.GetIconShowType(ActivityType.eAT_DrawCardActivity));
+            }
+            finally
+            {
+                activities.Clear();
+            }
+        }
+
+        [Fact]
+        public void ALevelRewardUpdateChangesTheStageTheWindowsRowHoldsAndAPickedLoginPrizeMovesTheDay()
+        {
+            ActivityMgr activities = PluginSingleton<ActivityMgr>.Instance;
+            activities.Init();
+            try
+            {
+                c2g.S_RequireLevelReward.data list = new c2g.S_RequireLevelReward.data();
+                list.rewardList.Add(new core.StageAwardInfo.data { stage = 5, lv = 5, rewardID = 101, status = 1 });
+                Receive(0x0a, 0x01, list);
+                StageRewardInfo row = activities.levelRewardList[5];
+                Receive(0x0a, 0x04, new c2g.S_UpdateLevelReward.data { reward = new core.StageAwardInfo.data { stage = 5, lv = 5, rewardID = 101, status = 2 } });
+                Assert.Same(row, activities.levelRewardList[5]);
+                Assert.Equal(FetchStatus.FetchStatus_Complete, row.status);
+
+                // Day 2 of the seven-day login, day 1 taken: picking day 2 up marks it and today's as taken.
+                c2g.S_LoginPrizeInfo.data prizes = new c2g.S_LoginPrizeInfo.data();
+                core.LoginPrizeInfo.data seven = new core.LoginPrizeInfo.data { id = 1 };
+                seven.prizeList.AddRange(new[] { 101, 102, 103 });
+                seven.pickedUp.Add(1);
+                seven.canPickUp.Add(1);
+                prizes.prizeInfoList.Add(seven);
+                Receive(0x02, 0x77, prizes);
+                Receive(0x02, 0x78, new c2g.S_PickUpLoginPrize.data { prizeId = 1, day = 2 });
+                Assert.Equal(new[] { 1, 1 }, activities.sevenLoginData.pickedUp);
+                Assert.Equal(new[] { 0 }, activities.sevenLoginData.canPickUp);
+                Assert.Null(activities.loginPrizes);
+            }
+            finally
+            {
+                activities.Clear();
+            }
         }
     }
 }
