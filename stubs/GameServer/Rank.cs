@@ -29,7 +29,7 @@ namespace GameServer
             c2g.S_CompetitionInfo.data reply = new c2g.S_CompetitionInfo.data { type = 1 };
             if (p != null)
             {
-                List<Player> ranked = ServerPlayers(p).OrderByDescending(x => x.teamLevel).ThenByDescending(x => x.exp).ThenBy(x => x.id).ToList();
+                List<Player> ranked = LevelOrder(p);
                 for (int i = 0; i < ranked.Count; i++)
                 {
                     Player o = ranked[i];
