@@ -207,8 +207,8 @@ namespace Game.Tests
                 Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Comment = \"Well fought\"", comment[2]);
                 Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Name = \"SocCid\"", comment[2]);
 
-                // The call-friend code in the activity window, which opens on its tab (first in the list), and its reward window.
-                string[] callFriend = c.Step("click UI Root/MainWindow/Btn_Activity\nwait 2\ndump\nclick UI Root/ActivityCallFriend/Btn_GetReward\nwait 1\ndump\n" +
+                // The call-friend code in the activity window, on its tab, and its reward window.
+                string[] callFriend = c.Step("click UI Root/MainWindow/Btn_Activity\nwait 2\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_CallFriend\nwait 1\ndump\nclick UI Root/ActivityCallFriend/Btn_GetReward\nwait 1\ndump\n" +
                     "click UI Root/CallFriendRewardWindow/Btn_Close\nwait 1\nclick UI Root/ActivityWindow/Btn_Close\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 Assert.Contains("UI Root/ActivityCallFriend/Lbl_Code = \"" + me.id.ToString("X") + "\"", callFriend[1]);
                 Assert.Contains("UI Root/CallFriendRewardWindow/UISv_Content/Panel/UIGrid/1_0000000001/Lbl_Name = \"召唤一位好友\"", callFriend[2]);
