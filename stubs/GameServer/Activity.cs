@@ -97,15 +97,12 @@ namespace GameServer
         }
 
         /// <summary> The items of a RefReward row, as the client's uniform items (ids are RefUniformItem ids). </summary>
-        private static List<core.UniformItem.data> RewardItems(int rewardId)
+        private static List<core.UniformItem.data> PrizeItems(int rewardId)
         {
             List<core.UniformItem.data> items = new List<core.UniformItem.data>();
-            Dictionary<string, string> row = Tables.Row("RefReward", "ID", rewardId.ToString());
-            List<int> ids = Ints(row, "ItemList");
-            List<int> counts = Ints(row, "ItemCountList");
-            for (int i = 0; i < ids.Count && i < counts.Count; i++)
+            foreach (KeyValuePair<int, int> item in RewardItems(rewardId))
             {
-                items.Add(new core.UniformItem.data { itemID = ids[i], count = counts[i] });
+                items.Add(new core.UniformItem.data { itemID = item.Key, count = item.Value });
             }
             return items;
         }
@@ -249,7 +246,7 @@ namespace GameServer
         private static core.StageAwardInfo.data LevelReward(Player p, int activity, int level, int rewardId)
         {
             core.StageAwardInfo.data stage = new core.StageAwardInfo.data { stage = level, lv = level, rewardID = rewardId, status = StageStatus(p, activity, level, p.teamLevel >= level) };
-            stage.itemList.AddRange(RewardItems(rewardId));
+            stage.itemList.AddRange(PrizeItems(rewardId));
             return stage;
         }
 

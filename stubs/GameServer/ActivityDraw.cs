@@ -181,7 +181,7 @@ namespace GameServer
             for (int i = 2; i < limits.Count && 6 + i < rewards.Count; i++)
             {
                 core.HuntNumAward.data award = new core.HuntNumAward.data { stage = limits[i], status = StageStatus(p, ActivityId(row), limits[i], Count(p, ActivityId(row)) >= limits[i]) };
-                award.itemList.AddRange(RewardItems(rewards[6 + i]));
+                award.itemList.AddRange(PrizeItems(rewards[6 + i]));
                 awards.Add(award);
             }
             return awards;
@@ -295,7 +295,7 @@ namespace GameServer
             info.refreshNum = round.refreshNum;
             for (int i = 0; i < round.rewards.Count; i++)
             {
-                core.UniformItem.data item = RewardItems(round.rewards[i])[0];
+                core.UniformItem.data item = PrizeItems(round.rewards[i])[0];
                 // A drawn prize tells the position it was turned at.
                 item.limit = round.drawnAt[i];
                 info.awardList.Add(item);
@@ -361,7 +361,7 @@ namespace GameServer
             int drawn = left[activityRandom.Next(left.Count)];
             round.drawnAt[drawn] = req.pos;
             GiveReward(conn, round.rewards[drawn]);
-            core.UniformItem.data award = RewardItems(round.rewards[drawn])[0];
+            core.UniformItem.data award = PrizeItems(round.rewards[drawn])[0];
             award.limit = req.pos;
             conn.Reply(packet, new c2g.S_FateDrawCard.data { ret = core.ProtoEnum.GeneralErrorResult.OK, info = FateInfo(conn.player), award = award });
         }

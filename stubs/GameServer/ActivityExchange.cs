@@ -42,7 +42,7 @@ namespace GameServer
             for (int i = 0; i < rewards.Count; i++)
             {
                 core.RankAward.data award = new core.RankAward.data { minRank = i + 1, maxRank = i + 1 };
-                award.itemList.AddRange(RewardItems(rewards[i]));
+                award.itemList.AddRange(PrizeItems(rewards[i]));
                 awards.Add(award);
             }
             return awards;
@@ -80,8 +80,8 @@ namespace GameServer
             {
                 int done = Claimed(p, ActivityId(row)).Count(c => c == i + 1);
                 core.FCStatus.data status = new core.FCStatus.data { collectId = i + 1, times = done, maxTimes = times, remainTimes = times - done };
-                status.needItems.AddRange(RewardItems(needs[i]));
-                status.itemList.AddRange(RewardItems(rewards[i]));
+                status.needItems.AddRange(PrizeItems(needs[i]));
+                status.itemList.AddRange(PrizeItems(rewards[i]));
                 panel.statusList.Add(status);
             }
             return panel;
@@ -149,7 +149,7 @@ namespace GameServer
                     rebatePrice = prices[i] * Tables.Int(row, "Price", 100) / 100,
                     describe = row["Title"],
                 };
-                award.itemList.AddRange(RewardItems(rewards[i]));
+                award.itemList.AddRange(PrizeItems(rewards[i]));
                 panel.awardList.Add(award);
             }
             return panel;
@@ -178,8 +178,8 @@ namespace GameServer
             for (int i = 0; i < needs.Count && i < rewards.Count; i++)
             {
                 core.SamTradeReward.data trade = new core.SamTradeReward.data { aid = i + 1, useTimes = Claimed(p, ActivityId(row)).Count(c => c == i + 1), totalTimes = Tables.Int(row, "Price", 1) };
-                trade.conditon.AddRange(RewardItems(needs[i]));
-                trade.rewards.AddRange(RewardItems(rewards[i]));
+                trade.conditon.AddRange(PrizeItems(needs[i]));
+                trade.rewards.AddRange(PrizeItems(rewards[i]));
                 panel.rewardList.Add(trade);
             }
             return panel;

@@ -45,7 +45,7 @@ namespace GameServer
         private static core.StageAwardInfo.data RechargeStage(int amount, int rewardId)
         {
             core.StageAwardInfo.data stage = new core.StageAwardInfo.data { stage = amount, lv = amount, rewardID = rewardId, status = 0 };
-            stage.itemList.AddRange(RewardItems(rewardId));
+            stage.itemList.AddRange(PrizeItems(rewardId));
             return stage;
         }
 
@@ -75,7 +75,7 @@ namespace GameServer
             for (int i = 0; i < amounts.Count && i < rewards.Count; i++)
             {
                 core.ORActivityAward.data award = new core.ORActivityAward.data { rewardID = rewards[i], stage = amounts[i], status = 0 };
-                award.itemList.AddRange(RewardItems(rewards[i]));
+                award.itemList.AddRange(PrizeItems(rewards[i]));
                 panel.awardList.Add(award);
             }
             return panel;
@@ -95,7 +95,7 @@ namespace GameServer
             for (int day = 1; day <= rewards.Count; day++)
             {
                 core.DailyRechargeAward.data award = new core.DailyRechargeAward.data { day = day, recharge = Ints(row, "Stages")[0], status = 0 };
-                award.itemList.AddRange(RewardItems(rewards[day - 1]));
+                award.itemList.AddRange(PrizeItems(rewards[day - 1]));
                 panel.awardList.Add(award);
             }
             return panel;
@@ -108,7 +108,7 @@ namespace GameServer
             List<int> rewards = Ints(row, "Rewards");
             for (int i = 0; i < rewards.Count; i++)
             {
-                grids.Add(new core.DrawItem.data { gridNo = i, pondNum = 1, item = RewardItems(rewards[i])[0] });
+                grids.Add(new core.DrawItem.data { gridNo = i, pondNum = 1, item = PrizeItems(rewards[i])[0] });
             }
             return grids;
         }

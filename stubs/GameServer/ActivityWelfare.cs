@@ -66,7 +66,7 @@ namespace GameServer
             int id = ActivityId(row);
             int rank = LevelOrder(p).IndexOf(p) + 1;
             core.QLActivityAward.data reward = new core.QLActivityAward.data { awardID = id, status = StageStatus(p, id, 0, p.teamLevel >= limits[0] && rank <= limits[1]) };
-            reward.itemList.AddRange(RewardItems(Ints(row, "Rewards")[0]));
+            reward.itemList.AddRange(PrizeItems(Ints(row, "Rewards")[0]));
             return reward;
         }
 
@@ -174,7 +174,7 @@ namespace GameServer
                 DateTime bought;
                 bool reached = p.plansBought.TryGetValue((int)PlanType(day), out bought) && (DateTime.Today - bought).Days + 1 >= dayIdx;
                 core.StageAwardInfo.data stage = new core.StageAwardInfo.data { stage = rewardId, lv = dayIdx, rewardID = rewardId, status = StageStatus(p, id, rewardId, reached) };
-                stage.itemList.AddRange(RewardItems(Tables.Int(day, "rewardID", 0)));
+                stage.itemList.AddRange(PrizeItems(Tables.Int(day, "rewardID", 0)));
                 panel.awardList.Add(stage);
             }
             return panel;
@@ -232,7 +232,7 @@ namespace GameServer
                 rewardGetBegin = (int)ActivityBegin(row),
                 rewardGetEnd = (int)ActivityEnd(row),
             };
-            panel.itemList.AddRange(RewardItems(Ints(row, "Rewards")[0]));
+            panel.itemList.AddRange(PrizeItems(Ints(row, "Rewards")[0]));
             return panel;
         }
 
@@ -270,10 +270,10 @@ namespace GameServer
             for (int i = 0; i < levels.Count && i < rewards.Count; i++)
             {
                 core.VipGiftAward.data welfare = new core.VipGiftAward.data { vipLevel = levels[i], rewardID = rewards[i] };
-                welfare.itemList.AddRange(RewardItems(rewards[i]));
+                welfare.itemList.AddRange(PrizeItems(rewards[i]));
                 panel.welfareList.Add(welfare);
                 core.VipGiftAward.data honor = new core.VipGiftAward.data { vipLevel = levels[i], rewardID = rewards[i], price = price * 2, rebatePrice = price };
-                honor.itemList.AddRange(RewardItems(rewards[i]));
+                honor.itemList.AddRange(PrizeItems(rewards[i]));
                 panel.honorList.Add(honor);
             }
             return panel;
@@ -324,7 +324,7 @@ namespace GameServer
                     achieveCount = levels[i],
                     curCount = Math.Min(p.teamLevel, levels[i]),
                 };
-                task.itemList.AddRange(RewardItems(rewards[i]));
+                task.itemList.AddRange(PrizeItems(rewards[i]));
                 panel.taskList.Add(task);
             }
             return panel;
@@ -355,7 +355,7 @@ namespace GameServer
             for (int day = 1; day <= rewards.Count; day++)
             {
                 core.ReturnPlayerAward.data award = new core.ReturnPlayerAward.data { dayIdx = day, status = StageStatus(p, ActivityId(row), day, LoginDay(p) >= day) };
-                award.itemList.AddRange(RewardItems(rewards[day - 1]));
+                award.itemList.AddRange(PrizeItems(rewards[day - 1]));
                 info.awardList.Add(award);
             }
             return info;

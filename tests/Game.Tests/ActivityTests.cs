@@ -75,7 +75,7 @@ namespace Game.Tests
             AssertTab(dumps[1], "eAT_FateDrawCard", "命运抽牌");
             AssertTab(dumps[1], "eAT_SingIn", "每日签到");
 
-            // Gold: seven-day login day 1 (RefReward 111: 1000 and card 1033), level 1, VIP 0, new server day 1,
+            // Gold: seven-day login day 1 (RefReward 2311: 1000 and card 1033), level 1, VIP 0, new server day 1,
             // returning day 1 and sprint level (101: 1000 each). Crystal: festival day 1 (102: +20), the plan
             // bought (-50) and its level 1 (RefInvest: +50), the new plan bought (RefInvestmentreward: -50)
             // and its day 1 (102: +20).
