@@ -15,7 +15,7 @@ public class ClimbTowerBuffWindow : BaseWindowWrapper<ClimbTowerBuffWindow>
     /// Holds a tower level id or an activity tower id, depending on entrance.
     /// </summary>
     private int endlessId;  //endlessId or activityTowerId
-    private TowerEntranceType entrance = TowerEntranceType.Tower;
+    private TowerEntranceType entrance = TowerEntranceType.Endless;
     WaitSelectProxy[] waitProxyList = new WaitSelectProxy[3];
     SelectProxy[] selectProxyList = new SelectProxy[4];
     private int curBuffNum;
@@ -52,7 +52,7 @@ public class ClimbTowerBuffWindow : BaseWindowWrapper<ClimbTowerBuffWindow>
             selectProxyList[i].Clear();
         }
 
-        if (entrance == TowerEntranceType.Tower)
+        if (entrance == TowerEntranceType.Endless)
         {
             RefEndlessLevel refEndless = RefEndlessLevel.GetRef(endlessId);
             if (null == refEndless)
@@ -223,7 +223,7 @@ public class WaitSelectProxy
 
     void OnSelectClick()
     {
-        if (entrance == TowerEntranceType.Tower)
+        if (entrance == TowerEntranceType.Endless)
         {
             Singleton<CombatMgr>.Instance.Send_SelectFightReward(levelId, refStarSkill.ID);
         }

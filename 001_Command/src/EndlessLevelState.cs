@@ -8,6 +8,7 @@ public enum EndlessLevelState
     Unlock = 2,
     Lock = 3,
     Faild = 4,
-    CanFight,
-    NotOver,
+    // The tower window's names of the floor to fight and of the floor lost on.
+    CanFight = Unlock,
+    NotOver = Faild,
 }

@@ -9,7 +9,6 @@ public enum BattleType
     SCENE_HUNT,
     Protect,
     PROTECT = Protect,
-    KillCount,
     TimeLimit,
     Survival,
     Boss,
@@ -28,4 +27,6 @@ public enum BattleType
     ActivityTower,
     TreasureMap,
     BlackMarket,
+    // The star bar's name of the cursed floor's kill count.
+    KillCount = Curse,
 }

@@ -1316,15 +1316,12 @@ public enum LevelCondition
 	EveryOneHpPerMore,
 	LimitDead,
 	Gender,
-	BattleTime,
 	DEAD_LESS,
 	GenderReward,
 	HP_MORE,
 	KillAllEnemy,
-	KillNum,
 	LegendCorpsDegree,
 	LimitHP,
-	ProtectHp,
 	RESERVE_NOT_DIE,
 	RestHeroNum,
 	RewardCountLimit,
@@ -1332,6 +1329,10 @@ public enum LevelCondition
 	TOTAL_HP_MORE,
 	TotalTime,
 	Unknown,
+	// The star bar's names of the tower's kill, time and protected-hero conditions.
+	KillNum = KillAllEnemy,
+	BattleTime = TotalTime,
+	ProtectHp = LimitHP,
 }
 
 public enum LevelType
@@ -2272,13 +2273,10 @@ public enum ToggleWindow
 public enum TowerEntranceType
 {
 	None,
-	Normal,
 	Activity,
-	AllHero,
 	BlackMarket,
 	Boss,
 	CHECK_POINT,
-	ET_Endless,
 	ET_EndlessActivity,
 	Endless,
 	Jump,
@@ -2286,6 +2284,10 @@ public enum TowerEntranceType
 	Tower,
 	TowerEntranceType_ActivityTower,
 	TowerEntranceType_SEVEN,
+	// The endless tower's other names (the level group's entrance, the dungeon's, the win window's).
+	Normal = Endless,
+	ET_Endless = Endless,
+	AllHero = Endless,
 }
 
 public enum TrialLevelType

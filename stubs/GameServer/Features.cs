@@ -26,7 +26,6 @@ namespace GameServer
             On("AllRefreshDailyValue", OnAllRefreshDailyValue);
             On("QuerySpecialMoneyRefreshInfo", OnQuerySpecialMoneyRefreshInfo);
             On("LevelProgressList", OnLevelProgressList);
-            On("QueryEndlessInfo", OnQueryEndlessInfo);
             On("SearchLevel_PlayerInfo", OnSearchLevelPlayerInfo);
             On("LoadManualData", OnLoadManualData);
             On("ItemList", OnItemList);
@@ -65,7 +64,7 @@ namespace GameServer
             };
         }
 
-        /// <summary> The card list (3/1); the normal team (3/8) follows, as the client never asks for it and needs the cards first. </summary>
+        /// <summary> The card list (3/1); the normal and endless teams (3/8) follow, as the client never asks for them and needs the cards first. </summary>
         private void OnCardList(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
@@ -78,6 +77,7 @@ namespace GameServer
             reply.cards.AddRange(p.cards.Select(card => CardInfo(p, card)));
             conn.Reply(packet, reply);
             conn.Send(0x03, 0x08, GetCardTeam(p, 0));
+            conn.Send(0x03, 0x08, GetCardTeam(p, (int)TeamType.EndLess));
         }
 
         private void OnCardInfo(Connection conn, NetworkPacket packet)
@@ -93,7 +93,8 @@ namespace GameServer
         private static Team StoredTeam(Player p, int type)
         {
             Team team;
-            return p != null && p.teams.TryGetValue(type, out team) ? team : new Team();
+            // A team of a type the player never set up is the normal team (the arenas' teams at first).
+            return p != null && (p.teams.TryGetValue(type, out team) || p.teams.TryGetValue(0, out team)) ? team : new Team();
         }
 
         private static c2g.S_GetCardTeam.data GetCardTeam(Player p, int type)
@@ -104,18 +105,6 @@ namespace GameServer
             reply.reserve.AddRange(team.reserve);
             reply.cheer.AddRange(team.cheer);
             return reply;
-        }
-
-        /// <summary> The endless tower as the player left it (05/40); nothing is swept here. </summary>
-        private void OnQueryEndlessInfo(Connection conn, NetworkPacket packet)
-        {
-            core.EndlessLevelInfo.data info = new core.EndlessLevelInfo.data();
-            info.currentLevel = conn.player.endlessLevel;
-            info.level = conn.player.endlessLevel;
-            info.resetCount = conn.player.endlessResets;
-            c2g.S_QueryEndlessInfo.data reply = new c2g.S_QueryEndlessInfo.data();
-            reply.info = info;
-            conn.Reply(packet, reply);
         }
 
         private void OnGetCardTeam(Connection conn, NetworkPacket packet)

@@ -1,0 +1,191 @@
+// Stand-in for the game server: the endless tower (climb tower) behind the Challenge button: the
+// player's floor (05/40, pushed again after each change), a floor's fight entered (05/43) and
+// committed (05/44: the floor's RefLevel prize), the star buff picked after it (05/45), the tower's
+// ranking (05/46) and the day's resets (05/4a, RefVIP EndlessRefreshCount a day).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CrystalNetClient;
+
+namespace GameServer
+{
+    public partial class Player
+    {
+        /// <summary> The last floor cleared since the tower was last reset (endlessLevel: the best ever). </summary>
+        public int endlessCurrent;
+        public bool endlessDead;
+        public List<int> endlessStars = new List<int>();
+        public List<int> endlessBuffs = new List<int>();
+    }
+
+    public partial class GameServerStub
+    {
+        // Daily counter (Player.daily) of the tower's resets used today.
+        private const int DailyEndlessResets = 6100;
+
+        private void RegisterEndless()
+        {
+            On("QueryEndlessInfo", OnQueryEndlessInfo);
+            On("EnterEndless", OnEnterEndless);
+            On("CommitEndlessFight", OnCommitEndlessFight);
+            On("SelectFightReward", OnSelectFightReward);
+            On("QueryEndlessRankingList", OnQueryEndlessRankingList);
+            On("ResetEndlessLevel", OnResetEndlessLevel);
+        }
+
+        /// <summary> A list column of a row ("1,5,10"); empty when missing. </summary>
+        private static List<int> Ints(Dictionary<string, string> row, string column)
+        {
+            List<int> list = new List<int>();
+            string cell;
+            if (row != null && row.TryGetValue(column, out cell))
+            {
+                foreach (string part in cell.Split(','))
+                {
+                    int value;
+                    if (int.TryParse(part, out value))
+                    {
+                        list.Add(value);
+                    }
+                }
+            }
+            return list;
+        }
+
+        private static Dictionary<string, string> EndlessFloor(int floor)
+        {
+            return Tables.Row("RefEndlessLevel", "ID", floor.ToString());
+        }
+
+        /// <summary> This server's players by the best floor reached, then the older role. </summary>
+        private static List<Player> EndlessRanked(Player p)
+        {
+            return ServerPlayers(p).OrderByDescending(x => x.endlessLevel).ThenBy(x => x.id).ToList();
+        }
+
+        private static core.EndlessLevelInfo.data EndlessInfo(Player p)
+        {
+            ResetDaily(p);
+            int used;
+            p.daily.TryGetValue(DailyEndlessResets, out used);
+            Dictionary<string, string> vip = Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString());
+            core.EndlessLevelInfo.data info = new core.EndlessLevelInfo.data
+            {
+                currentLevel = p.endlessCurrent,
+                level = p.endlessLevel,
+                rank = EndlessRanked(p).IndexOf(p) + 1,
+                resetCount = Math.Max(0, Tables.Int(vip, "EndlessRefreshCount", 0) - used),
+                isDead = p.endlessDead ? 1 : 0,
+            };
+            info.stars.AddRange(p.endlessStars);
+            info.buffIds.AddRange(p.endlessBuffs);
+            return info;
+        }
+
+        private void OnQueryEndlessInfo(Connection conn, NetworkPacket packet)
+        {
+            if (conn.player == null)
+            {
+                conn.Reply(packet, new c2g.S_QueryEndlessInfo.data { info = new core.EndlessLevelInfo.data() });
+                return;
+            }
+            conn.Reply(packet, new c2g.S_QueryEndlessInfo.data { info = EndlessInfo(conn.player) });
+        }
+
+        /// <summary> The next floor, while the last fight was not lost and the tower has one. </summary>
+        private void OnEnterEndless(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            int floor = p == null ? 0 : p.endlessCurrent + 1;
+            bool open = p != null && !p.endlessDead && EndlessFloor(floor) != null;
+            conn.Reply(packet, new c2g.S_EnterEndless.data { res = open ? core.ProtoEnum.EndlessResult.SUCCESS : default(core.ProtoEnum.EndlessResult), level = floor });
+        }
+
+        /// <summary>
+        /// A floor's result (res 0 won, 1 lost). A win clears the floor (best floor kept, its stars noted) and gives
+        /// the prize of its RefLevel row (RefReward); a loss ends the climb until the tower is reset.
+        /// </summary>
+        private void OnCommitEndlessFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CommitEndlessFight.data req = packet.GetPacketData<c2g.C_CommitEndlessFight.data>();
+            Player p = conn.player;
+            Dictionary<string, string> floor = EndlessFloor(req.levelID);
+            c2g.S_CommitEndlessFight.data reply = new c2g.S_CommitEndlessFight.data
+            {
+                success = p != null && floor != null && req.levelID == p.endlessCurrent + 1 && !p.endlessDead,
+            };
+            if (reply.success && req.res == 0)
+            {
+                p.endlessCurrent = req.levelID;
+                p.endlessLevel = Math.Max(p.endlessLevel, req.levelID);
+                p.endlessStars.Add(req.star);
+                Dictionary<string, string> level = Tables.Row("RefLevel", "ID", Tables.Int(floor, "LevelID", 0).ToString());
+                GiveReward(conn, Tables.Int(level, "Reward", 0), reply.prizeList);
+            }
+            else if (reply.success)
+            {
+                p.endlessDead = true;
+            }
+            if (reply.success)
+            {
+                conn.Send(0x05, 0x40, new c2g.S_QueryEndlessInfo.data { info = EndlessInfo(p) });
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> A star buff of the floor just cleared (its BuffList of the stars won), kept for the next floors. </summary>
+        private void OnSelectFightReward(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SelectFightReward.data req = packet.GetPacketData<c2g.C_SelectFightReward.data>();
+            Player p = conn.player;
+            Dictionary<string, string> floor = EndlessFloor(req.levelId);
+            int stars = p != null && p.endlessStars.Count > 0 ? p.endlessStars[p.endlessStars.Count - 1] : 0;
+            if (p == null || floor == null || req.levelId != p.endlessCurrent || !Ints(floor, "BuffList" + stars).Contains(req.skillId)
+                || p.endlessBuffs.Count >= p.endlessStars.Count)
+            {
+                return;
+            }
+            p.endlessBuffs.Add(req.skillId);
+            conn.Send(0x05, 0x40, new c2g.S_QueryEndlessInfo.data { info = EndlessInfo(p) });
+            conn.Reply(packet, new c2g.S_SelectFightReward.data { buffId = req.skillId });
+        }
+
+        private void OnQueryEndlessRankingList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_QueryEndlessRankingList.data reply = new c2g.S_QueryEndlessRankingList.data();
+            if (conn.player != null)
+            {
+                List<Player> ranked = EndlessRanked(conn.player);
+                for (int i = 0; i < ranked.Count; i++)
+                {
+                    core.ArenaPlayerInfo.data row = ArenaPlayer(ranked[i], i + 1);
+                    row.score = ranked[i].endlessLevel;
+                    reply.current.Add(row);
+                }
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The climb starts again from the first floor, within the day's resets; stars and buffs are dropped. </summary>
+        private void OnResetEndlessLevel(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            bool ok = p != null && EndlessInfo(p).resetCount > 0;
+            if (ok)
+            {
+                int used;
+                p.daily.TryGetValue(DailyEndlessResets, out used);
+                p.daily[DailyEndlessResets] = used + 1;
+                p.endlessCurrent = 0;
+                p.endlessDead = false;
+                p.endlessStars.Clear();
+                p.endlessBuffs.Clear();
+            }
+            conn.Reply(packet, new c2g.S_ResetEndlessLevel.data { success = ok });
+            if (ok)
+            {
+                conn.Send(0x05, 0x40, new c2g.S_QueryEndlessInfo.data { info = EndlessInfo(p) });
+            }
+        }
+    }
+}
