@@ -235,9 +235,10 @@ public enum WorldBossState
     Over = 3,
     End,
     Space,
-    WbState_Close,
-    WbState_Open,
-    WbState_WaitOpen,
+    // The manager's names: closed (ended or the boss dead), open, waiting to open.
+    WbState_Close = Close,
+    WbState_Open = Open,
+    WbState_WaitOpen = Space,
 }
 
 /// <summary>

@@ -30,6 +30,9 @@ namespace GameServer
         public int mazeEnergy = 10;
         /// <summary> Friendly duels (another player's team) a player may fight each day. </summary>
         public int friendFights = 3;
+        /// <summary> The world boss fights each day from worldBossBegin minutes after midnight for worldBossMinutes. </summary>
+        public int worldBossBegin = 0;
+        public int worldBossMinutes = 1440;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
