@@ -125,9 +125,10 @@ public class LocalAssetMgr : PluginSingleton<LocalAssetMgr>
     }
 
     /// <summary>
-    /// A copy of the mob's model, or the prefab itself when _instantiate is false.
+    /// A copy of the mob's model (the board's dice asks for one), or the prefab itself when
+    /// _instantiate is false.
     /// </summary>
-    public GameObject Load_Mob(string _name, bool _instantiate = false)
+    public GameObject Load_Mob(string _name, bool _instantiate = true)
     {
         GameObject prefab = LoadCached(mobs, Path_Mob + _name);
         if (prefab == null || !_instantiate)

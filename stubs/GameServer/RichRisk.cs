@@ -1,14 +1,216 @@
-// Stand-in for the game server: the board adventure (rich risk) as a new player starts it (17/43: no
-// score, dice or moves, no square reached). The rich risk work extends this.
+// Stand-in for the game server: the board adventure (rich risk). A chapter of RefRichRiskChapter lists
+// its squares in walking order in its Squares column (read by this server only: Start, Reward:event,
+// Lucky, End), laid along the board's rows (RefGeneral RichRiskMaxWidth), each leading to the next.
+// 17/40 the player's chapter and square; 17/43 the dice left (settings richRiskDice a day), the lucky
+// dice and the move waiting; 17/41 a roll (a free die, else one bought for RefCrystalPrice
+// BuyRichRiskDicePrice crystal within RefVIP DailyRichRiskBuyDiceLimit a day; a lucky die moves the
+// number asked); 17/42 the square the roll reaches: a reward square gives its event's RewardId (a
+// RefRichRiskEvent column read by this server only), a lucky square a lucky die, the end square the
+// chapter's prize (RefRichRiskReward of its RewardId and the team level, each item between its least
+// and most) and opens the next chapter.
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using CrystalNetClient;
 
 namespace GameServer
 {
+    public partial class Player
+    {
+        public int richChapter = 1;
+        public int richSquare;
+        public int richMove;
+        public int richLuckyDice;
+    }
+
     public partial class GameServerStub
     {
+        // DailyRefresh_ValueType.RichRiskBuyDiceTime_128: dice bought today, as the client reads it (04/01); the free
+        // dice rolled today are kept beside it.
+        private const int DailyRichRiskBought = 128;
+        private const int DailyRichRiskRolled = 6200;
+
+        private readonly Random richRiskDice = new Random();
+
         private void RegisterRichRisk()
         {
-            On("RichRiskPlayerInfo", (c, p) => c.Reply(p, new c2g.S_RichRiskPlayerInfo.data { rslt = core.ProtoEnum.RichRiskResult.Ok }));
+            On("RichRiskMap", OnRichRiskMap);
+            On("RichRiskPlayerInfo", (c, p) => c.Reply(p, RichRiskPlayerInfo(c.player)));
+            On("RichRiskDice", OnRichRiskDice);
+            On("RichRiskSelectDest", OnRichRiskSelectDest);
+        }
+
+        /// <summary> A chapter's squares in walking order: (kind, event id). </summary>
+        private static List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>> RichRiskSquares(int chapter)
+        {
+            List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>> squares = new List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>>();
+            Dictionary<string, string> row = Tables.Row("RefRichRiskChapter", "ID", chapter.ToString());
+            string cell;
+            if (row == null || !row.TryGetValue("Squares", out cell))
+            {
+                return squares;
+            }
+            foreach (string square in cell.Split(',').Where(s => s.Length > 0))
+            {
+                string[] parts = square.Split(':');
+                int eventId = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+                squares.Add(new KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>((core.ProtoEnum.RichRiskNodeType)Enum.Parse(typeof(core.ProtoEnum.RichRiskNodeType), parts[0]), eventId));
+            }
+            return squares;
+        }
+
+        /// <summary> The tile of the square at this place of the walk: along the first row, back along the next, and so on. </summary>
+        private static core.RichRisk.Node RichRiskTile(int index)
+        {
+            int width = Math.Max(1, Tables.Int(Tables.Row("RefGeneral", "Key", "RichRiskMaxWidth"), "Value", 1));
+            int y = index / width;
+            return new core.RichRisk.Node { x = y % 2 == 0 ? index % width : width - 1 - index % width, y = y };
+        }
+
+        private void OnRichRiskMap(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>> squares = p == null ? null : RichRiskSquares(p.richChapter);
+            if (squares == null || squares.Count == 0)
+            {
+                return;
+            }
+            c2g.S_RichRiskMap.data reply = new c2g.S_RichRiskMap.data
+            {
+                rslt = core.ProtoEnum.RichRiskResult.Success,
+                mapIndex = p.richChapter,
+                mapCount = Tables.Rows("RefRichRiskChapter").Count,
+                position = RichRiskTile(p.richSquare),
+            };
+            for (int i = 0; i < squares.Count; i++)
+            {
+                core.RichRisk.Node tile = RichRiskTile(i);
+                core.RichRisk.NodeInfo node = new core.RichRisk.NodeInfo { x = tile.x, y = tile.y, type = squares[i].Key, eventId = squares[i].Value };
+                if (i + 1 < squares.Count)
+                {
+                    node.nextList.Add(RichRiskTile(i + 1));
+                }
+                reply.nodes.Add(node);
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private c2g.S_RichRiskPlayerInfo.data RichRiskPlayerInfo(Player p)
+        {
+            c2g.S_RichRiskPlayerInfo.data info = new c2g.S_RichRiskPlayerInfo.data { rslt = core.ProtoEnum.RichRiskResult.Ok };
+            if (p != null)
+            {
+                ResetDaily(p);
+                int rolled;
+                p.daily.TryGetValue(DailyRichRiskRolled, out rolled);
+                info.dice = Math.Max(0, settings.richRiskDice - rolled);
+                info.luckyDice = p.richLuckyDice;
+                info.moveNumber = p.richMove;
+                info.position = RichRiskTile(p.richSquare);
+            }
+            return info;
+        }
+
+        /// <summary> A roll while no move waits and the chapter is not walked to its end. </summary>
+        private void OnRichRiskDice(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RichRiskDice.data req = packet.GetPacketData<c2g.C_RichRiskDice.data>();
+            Player p = conn.player;
+            if (p == null || p.richMove > 0 || p.richSquare >= RichRiskSquares(p.richChapter).Count - 1)
+            {
+                return;
+            }
+            ResetDaily(p);
+            int number;
+            if (req.lucky)
+            {
+                if (p.richLuckyDice <= 0 || req.number < 1 || req.number > 6)
+                {
+                    return;
+                }
+                p.richLuckyDice--;
+                number = req.number;
+            }
+            else
+            {
+                int rolled, bought;
+                p.daily.TryGetValue(DailyRichRiskRolled, out rolled);
+                p.daily.TryGetValue(DailyRichRiskBought, out bought);
+                if (rolled >= settings.richRiskDice)
+                {
+                    Dictionary<string, string> vip = Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString());
+                    int price = Tables.Int(Tables.Row("RefCrystalPrice", "Index", bought.ToString()), "BuyRichRiskDicePrice", int.MaxValue);
+                    if (bought >= Tables.Int(vip, "DailyRichRiskBuyDiceLimit", 0) || !Pay(conn, false, price))
+                    {
+                        return;
+                    }
+                    p.daily[DailyRichRiskBought] = bought + 1;
+                    conn.Send(0x04, 0x02, new c2g.S_UpdateDailyRefreshValue.data { value = new core.DailyRefreshValue.data { type = DailyRichRiskBought, value = bought + 1 } });
+                }
+                else
+                {
+                    p.daily[DailyRichRiskRolled] = rolled + 1;
+                }
+                number = richRiskDice.Next(1, 7);
+            }
+            p.richMove = number;
+            conn.Reply(packet, new c2g.S_RichRiskDice.data { rslt = core.ProtoEnum.RichRiskResult.Success, number = number });
+            conn.Send(0x17, 0x43, RichRiskPlayerInfo(p));
+        }
+
+        /// <summary> Moves to the square the waiting roll reaches (the end square when the roll goes past it) and gives what it holds. </summary>
+        private void OnRichRiskSelectDest(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RichRiskSelectDest.data req = packet.GetPacketData<c2g.C_RichRiskSelectDest.data>();
+            Player p = conn.player;
+            List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>> squares = p == null ? null : RichRiskSquares(p.richChapter);
+            if (p == null || p.richMove <= 0 || squares.Count == 0)
+            {
+                return;
+            }
+            int dest = Math.Min(p.richSquare + p.richMove, squares.Count - 1);
+            core.RichRisk.Node tile = RichRiskTile(dest);
+            if (tile.x != req.x || tile.y != req.y)
+            {
+                return;
+            }
+            p.richSquare = dest;
+            p.richMove = 0;
+            c2g.S_RichRiskSelectDest.data reply = new c2g.S_RichRiskSelectDest.data { rslt = core.ProtoEnum.RichRiskResult.Success, dest = tile };
+            switch (squares[dest].Key)
+            {
+                case core.ProtoEnum.RichRiskNodeType.Reward:
+                    reply.prize = Tables.Int(Tables.Row("RefRichRiskEvent", "ID", squares[dest].Value.ToString()), "RewardId", 0);
+                    GiveReward(conn, reply.prize);
+                    break;
+                case core.ProtoEnum.RichRiskNodeType.Lucky:
+                    p.richLuckyDice++;
+                    break;
+                case core.ProtoEnum.RichRiskNodeType.End:
+                    RichRiskChapterPrize(conn);
+                    if (Tables.Row("RefRichRiskChapter", "ID", (p.richChapter + 1).ToString()) != null)
+                    {
+                        p.richChapter++;
+                        p.richSquare = 0;
+                    }
+                    break;
+            }
+            conn.Reply(packet, reply);
+            conn.Send(0x17, 0x43, RichRiskPlayerInfo(p));
+        }
+
+        /// <summary> The chapter's prize for the team level: each item of its PrizeList between its least and most. </summary>
+        private void RichRiskChapterPrize(Connection conn)
+        {
+            Player p = conn.player;
+            int group = Tables.Int(Tables.Row("RefRichRiskChapter", "ID", p.richChapter.ToString()), "RewardId", 0);
+            Dictionary<string, string> row = Tables.Rows("RefRichRiskReward").FirstOrDefault(r => Tables.Int(r, "RewardId", -1) == group
+                && p.teamLevel >= Tables.Int(r, "MinLevel", 0) && (Tables.Int(r, "MaxLevel", 0) == 0 || p.teamLevel <= Tables.Int(r, "MaxLevel", 0)));
+            List<int> items = Ints(row, "PrizeList"), least = Ints(row, "PrizeMinList"), most = Ints(row, "PrizeMaxList");
+            for (int i = 0; i < items.Count && i < least.Count && i < most.Count; i++)
+            {
+                GiveItem(conn, items[i], richRiskDice.Next(least[i], most[i] + 1));
+            }
         }
     }
 }

@@ -33,6 +33,8 @@ namespace GameServer
         /// <summary> The world boss fights each day from worldBossBegin minutes after midnight for worldBossMinutes. </summary>
         public int worldBossBegin = 0;
         public int worldBossMinutes = 1440;
+        /// <summary> Free dice of the board adventure (rich risk) a player has each day. </summary>
+        public int richRiskDice = 5;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>

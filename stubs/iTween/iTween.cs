@@ -159,6 +159,16 @@ public class iTween : MonoBehaviour
         {
             go = ((Component)target).gameObject;
         }
+        else if (go == null && target != null)
+        {
+            // A plain object (a window's controller) gets the call on itself.
+            System.Reflection.MethodInfo m = target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (m != null)
+            {
+                m.Invoke(target, m.GetParameters().Length == 0 ? null : new object[] { param });
+            }
+            return;
+        }
         if (go == null)
         {
             go = gameObject;
