@@ -124,7 +124,6 @@ public enum DungeonType
     RelicArenaDefend,
     RelicArenaRobDefend,
     RunnyExpDungeon,
-    SEARCH_DUNGEON,
     SearchValue,
     SkyArenaForTD,
     SoulArenaOne,
@@ -171,4 +170,6 @@ public enum DungeonType
     // The camera's names of the two tower fights.
     Roguelike = Endless,
     RoguelikeElite = Tower,
+    // The maze fight's name of the combat window's search value.
+    SEARCH_DUNGEON = SearchValue,
 }

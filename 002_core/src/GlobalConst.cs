@@ -1031,8 +1031,9 @@ public enum GuildBuildingType
 	GBType_ArenaSchool,
 	GBType_WelfareHouse,
 	GBType_Shop,
-	COMBAT_TEAM,
-	GBT_Sanctuary,
+	// The maze fight's team (SearchDungeon reads it as a TeamType): the normal team, whose cards its commit lists.
+	COMBAT_TEAM = (int)TeamType.Normal,
+	GBT_Sanctuary = GBType_Shop + 2,
 	GBT_Statue,
 	GBT_Tower,
 	GemPool,

@@ -26,7 +26,6 @@ namespace GameServer
             On("AllRefreshDailyValue", OnAllRefreshDailyValue);
             On("QuerySpecialMoneyRefreshInfo", OnQuerySpecialMoneyRefreshInfo);
             On("LevelProgressList", OnLevelProgressList);
-            On("SearchLevel_PlayerInfo", OnSearchLevelPlayerInfo);
             On("LoadManualData", OnLoadManualData);
             On("ItemList", OnItemList);
             On("EquipchipList", (c, p) => c.Reply(p, new c2g.S_EquipchipList.data()));
@@ -255,26 +254,6 @@ namespace GameServer
                 reply.sweepAmount = sweeps;
             }
             conn.Reply(packet, reply);
-        }
-
-        /// <summary> The maze (search level) state: the day's energy, refilled each day from the settings. </summary>
-        private void OnSearchLevelPlayerInfo(Connection conn, NetworkPacket packet)
-        {
-            Player p = conn.player;
-            if (p == null)
-            {
-                conn.Reply(packet, new c2g.S_SearchLevel_PlayerInfo.data());
-                return;
-            }
-            ResetDaily(p);
-            if (p.mazeEnergy < 0)
-            {
-                p.mazeEnergy = settings.mazeEnergy;
-            }
-            conn.Reply(packet, new c2g.S_SearchLevel_PlayerInfo.data
-            {
-                info = new core.SearchLevelInfo.info { levelPos = 0, curEnergy = p.mazeEnergy, sumEnergy = settings.mazeEnergy },
-            });
         }
 
         /// <summary> The card manual: the card kinds the player has owned. </summary>

@@ -53,6 +53,7 @@ namespace GameServer
             RegisterElement();
             RegisterCard();
             RegisterEndless();
+            RegisterSearchLevel();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)

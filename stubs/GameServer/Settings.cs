@@ -26,8 +26,8 @@ namespace GameServer
         public int serverCapacity = 1000;
         /// <summary> Length of a ladder arena season in days; seasons follow each other from the server's opening. </summary>
         public int ladderSeasonDays = 14;
-        /// <summary> Energy of the maze (search level) a player starts each day with. </summary>
-        public int mazeEnergy = 10;
+        /// <summary> Energy of the maze (search level) a player starts each day with: the team's life for the day's maze fights. </summary>
+        public int mazeEnergy = 3000;
         /// <summary> Friendly duels (another player's team) a player may fight each day. </summary>
         public int friendFights = 3;
         /// <summary> The world boss fights each day from worldBossBegin minutes after midnight for worldBossMinutes. </summary>
