@@ -33,25 +33,6 @@ namespace GameServer
             On("ResetEndlessLevel", OnResetEndlessLevel);
         }
 
-        /// <summary> A list column of a row ("1,5,10"); empty when missing. </summary>
-        private static List<int> Ints(Dictionary<string, string> row, string column)
-        {
-            List<int> list = new List<int>();
-            string cell;
-            if (row != null && row.TryGetValue(column, out cell))
-            {
-                foreach (string part in cell.Split(','))
-                {
-                    int value;
-                    if (int.TryParse(part, out value))
-                    {
-                        list.Add(value);
-                    }
-                }
-            }
-            return list;
-        }
-
         private static Dictionary<string, string> EndlessFloor(int floor)
         {
             return Tables.Row("RefEndlessLevel", "ID", floor.ToString());
