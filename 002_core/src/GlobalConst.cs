@@ -1743,7 +1743,8 @@ public enum RandomCard_Type
 	RCT_Activity = Activity,
 	RCT_Normal = Normal,
 	RCT_Rare = Rare,
-	RCT_Special = Special,
+	// The magic draw's row (draw type 3, as the server counts the types).
+	RCT_Special = Magic,
 }
 
 public enum RandomChestType

@@ -56,7 +56,7 @@ namespace GameServer
             return n;
         }
 
-        private static c2g.S_DrawRandomCardInfo.data DrawInfo(Player p)
+        private c2g.S_DrawRandomCardInfo.data DrawInfo(Player p)
         {
             // Free draws come back at local midnight; while some are left there is nothing to wait for.
             Dictionary<string, string> gold = DrawRow(0), crystal = DrawRow(1);
@@ -69,6 +69,7 @@ namespace GameServer
                 crystalFreeDrawRemainTime = crystalUsed < Tables.Int(crystal, "FreeTimes", 0) ? 0 : (int)SecondsToMidnight(),
                 magicDiscount = 100,
             };
+            MagicDrawInfo(info);
             return new c2g.S_DrawRandomCardInfo.data { randomCardInfo = info };
         }
 
@@ -92,7 +93,7 @@ namespace GameServer
             c2g.C_DrawRandomCards.data req = packet.GetPacketData<c2g.C_DrawRandomCards.data>();
             Player p = conn.player;
             Dictionary<string, string> row = DrawRow(req.type);
-            List<int> pool = Tables.Rows("RefCard").Where(r => r["IsShowCardManual"] == "1").Select(r => int.Parse(r["ID"])).ToList();
+            List<int> pool = MagicDrawPool(req.type) ?? Tables.Rows("RefCard").Where(r => r["IsShowCardManual"] == "1").Select(r => int.Parse(r["ID"])).ToList();
             c2g.S_DrawRandomCards.data reply = new c2g.S_DrawRandomCards.data { type = req.type, once = req.once };
             if (p == null || row == null || pool.Count == 0)
             {

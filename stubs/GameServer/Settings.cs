@@ -35,6 +35,8 @@ namespace GameServer
         public int worldBossMinutes = 1440;
         /// <summary> Free dice of the board adventure (rich risk) a player has each day. </summary>
         public int richRiskDice = 5;
+        /// <summary> Days the special divination (the magic card draw) runs from the server's start. </summary>
+        public int magicDrawDays = 7;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
