@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using c2g;
 using Xunit;
 
 namespace Game.Tests
@@ -102,6 +104,130 @@ namespace Game.Tests
             Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[5]);
             Assert.Contains(p.cards, c => c.cardId == 1029);
             Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]Card_1029_Name\"", dumps[6]);
+        }
+        [Fact]
+        public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
+        {
+            Servers servers = Servers.Start();
+            using (GameLink first = new GameLink(servers, "Boss1"))
+            using (GameLink second = new GameLink(servers, "Boss2"))
+            {
+                // Other runs may have hit today's boss already: each attack takes 1552 of what is left.
+                long life = first.Request<S_QueryWorldBossInfo.data>(make_C0701_QueryWorldBossInfo.Make(), 0x07, 0x01).bossInfo.bossHp;
+                Assert.True(life > 0);
+                S_FightWorldBoss.data hit = first.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02);
+                Assert.Equal(Math.Min(life, 1552), hit.damage);
+                Assert.Equal(60, hit.fightCD);
+                life -= hit.damage;
+
+                // A second attack within the wait is refused and adds nothing.
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.kNoChallengeTimes, first.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02).res);
+                Assert.Equal(hit.damage, first.player.worldBossDamage);
+
+                // Attacks go on until one takes the last life: only that much counts, its attacker is the
+                // killer and gets the boss's kill mail (RefMail 3); the dead boss refuses attacks.
+                int mails = second.player.mails.Count;
+                S_FightWorldBoss.data last = null;
+                while (life > 0)
+                {
+                    second.player.worldBossNextFight = DateTime.MinValue;
+                    last = second.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02);
+                    Assert.Equal(Math.Min(life, 1552), last.damage);
+                    life -= last.damage;
+                }
+                Assert.True(last.gotKiller);
+                Assert.Equal(3, second.player.mails.Last().mailId);
+                Assert.Equal(mails + 1, second.player.mails.Count);
+                first.player.worldBossNextFight = DateTime.MinValue;
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.kNoHp, first.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02).res);
+
+                // The ranking lists the day's damage, the most first, the killer marked.
+                List<core.WorldBossDamageInfo.data> ranking = first.Request<S_WorldBossDamageList.data>(make_C0708_WorldBossDamageList.Make(), 0x07, 0x08).list;
+                Assert.Equal(ranking.OrderByDescending(d => d.damage).Select(d => d.playername), ranking.Select(d => d.playername));
+                Assert.Contains(ranking, d => d.playername == "Boss2" && d.isKiller && d.damage == second.player.worldBossDamage);
+
+                // A damage prize (RefWorldBossDamageReward) is open once the day's damage reaches it and is
+                // taken once.
+                List<core.WorldBossRewardStatus.data> prizes = first.Request<S_WorldBossDamageRewardPanel.data>(make_C1621_WorldBossDamageRewardPanel.Make(), 0x16, 0x21).status;
+                Assert.Equal(first.player.worldBossDamage >= 1000 ? 1 : 0, prizes.Single(s => s.damage == 1000).status);
+                Assert.Equal(0, prizes.Single(s => s.damage == 5000).status);
+                if (first.player.worldBossDamage >= 1000)
+                {
+                    int gold = first.player.money;
+                    Assert.Equal(core.ProtoEnum.GeneralErrorResult.kAlterationSucc, first.Request<S_GetWorldBossReward.data>(make_C1622_GetWorldBossReward.Make(1000), 0x16, 0x22).result);
+                    Assert.Equal(gold + 1000, first.player.money);
+                    Assert.NotEqual(core.ProtoEnum.GeneralErrorResult.kAlterationSucc, first.Request<S_GetWorldBossReward.data>(make_C1622_GetWorldBossReward.Make(1000), 0x16, 0x22).result);
+                }
+                Assert.NotEqual(core.ProtoEnum.GeneralErrorResult.kAlterationSucc, first.Request<S_GetWorldBossReward.data>(make_C1622_GetWorldBossReward.Make(5000), 0x16, 0x22).result);
+            }
+        }
+
+        [Fact]
+        public void TowerFloorsGoInOrderARollStopsAtTheBoardsEndAndAMazeStageClearsOnlyWithItsGuardsDown()
+        {
+            Servers servers = Servers.Start();
+            using (GameLink link = new GameLink(servers, "Climb1"))
+            {
+                GameServer.Player p = link.player;
+
+                // Only the floor after the last cleared is fought; a lost floor ends the climb until the
+                // day's reset (RefVIP EndlessRefreshCount: 1 at VIP 0), which starts again from the first.
+                Assert.Equal(1, link.Request<S_EnterEndless.data>(make_C0543_EnterEndless.Make(), 0x05, 0x43).level);
+                Assert.False(link.Request<S_CommitEndlessFight.data>(Commit(0, 2), 0x05, 0x44).success);
+                Assert.True(link.Request<S_CommitEndlessFight.data>(Commit(0, 1), 0x05, 0x44).success);
+                Assert.True(link.Request<S_CommitEndlessFight.data>(Commit(1, 2), 0x05, 0x44).success);
+                Assert.Equal(default(core.ProtoEnum.EndlessResult), link.Request<S_EnterEndless.data>(make_C0543_EnterEndless.Make(), 0x05, 0x43).res);
+                Assert.Equal(1, p.endlessLevel);
+                Assert.True(link.Request<S_ResetEndlessLevel.data>(make_C054a_ResetEndlessLevel.Make(), 0x05, 0x4a).success);
+                Assert.False(link.Request<S_ResetEndlessLevel.data>(make_C054a_ResetEndlessLevel.Make(), 0x05, 0x4a).success);
+                Assert.Equal(1, link.Request<S_EnterEndless.data>(make_C0543_EnterEndless.Make(), 0x05, 0x43).level);
+                Assert.Equal(core.ProtoEnum.EndlessResult.SUCCESS, link.Request<S_EnterEndless.data>(make_C0543_EnterEndless.Make(), 0x05, 0x43).res);
+
+                // A roll past the board's last square stops on it: the chapter's prize (RefRichRiskReward 1:
+                // 500 to 1000 gold, 10 to 20 crystal) and the next chapter from its start.
+                S_RichRiskMap.data board = link.Request<S_RichRiskMap.data>(make_C1740_RichRiskMap.Make(), 0x17, 0x40);
+                core.RichRisk.NodeInfo end = board.nodes.Single(n => n.type == core.ProtoEnum.RichRiskNodeType.End);
+                p.richSquare = board.nodes.Count - 2;
+                p.richLuckyDice = 1;
+                int gold = p.money, crystal = p.crystal;
+                Assert.Equal(6, link.Request<S_RichRiskDice.data>(make_C1741_RichRiskDice.Make(true, 6), 0x17, 0x41).number);
+                S_RichRiskSelectDest.data dest = link.Request<S_RichRiskSelectDest.data>(make_C1742_RichRiskSelectDest.Make(end.x, end.y), 0x17, 0x42);
+                Assert.Equal(end.x, dest.dest.x);
+                Assert.Equal(end.y, dest.dest.y);
+                Assert.InRange(p.money - gold, 500, 1000);
+                Assert.InRange(p.crystal - crystal, 10, 20);
+                Assert.Equal(2, p.richChapter);
+                Assert.Equal(2, link.Request<S_RichRiskMap.data>(make_C1740_RichRiskMap.Make(), 0x17, 0x40).mapIndex);
+
+                // A maze stage is fought only once searched; a fight that leaves a guard standing keeps
+                // the stage open with the guard's life left, the life the team lost comes off the energy.
+                List<core.SearchLevelInfo.levelInfo> stages = link.Request<S_SearchLevel_LevelInfo.data>(make_C1906_SearchLevel_LevelInfo.Make(), 0x19, 0x06).levels;
+                int level = stages[0].refId;
+                core.SearchLevelInfo.mobInfo guard = stages[0].mobs[0];
+                Assert.NotEqual(core.ProtoEnum.GeneralErrorResult.SUCCESS, link.Request<S_SearchLevel_EnterLevel.data>(make_C1907_SearchLevel_EnterLevel.Make(p.mazeId, level), 0x19, 0x07).result);
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.SUCCESS, link.Request<S_SearchLevel_OpenSmallLevel.data>(make_C1902_SearchLevel_OpenSmallLevel.Make(level), 0x19, 0x02).result);
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.SUCCESS, link.Request<S_SearchLevel_EnterLevel.data>(make_C1907_SearchLevel_EnterLevel.Make(p.mazeId, level), 0x19, 0x07).result);
+                S_SearchLevel_CommitFight.data fight = link.Request<S_SearchLevel_CommitFight.data>(MazeCommit(p.mazeId, level, 400, guard.refreshId, 100), 0x19, 0x08);
+                Assert.Equal(2600, fight.curEnergy);
+                Assert.Empty(fight.prizeList);
+                Assert.Equal(0, p.mazePos);
+                Assert.Equal(100, link.Request<S_SearchLevel_LevelInfo.data>(make_C1906_SearchLevel_LevelInfo.Make(), 0x19, 0x06).levels[0].mobs[0].curHp);
+                fight = link.Request<S_SearchLevel_CommitFight.data>(MazeCommit(p.mazeId, level, 100, guard.refreshId, 0), 0x19, 0x08);
+                Assert.Equal(2500, fight.curEnergy);
+                Assert.Equal(300, fight.prizeList.Single().amount);
+                Assert.Equal(1, p.mazePos);
+            }
+        }
+
+        static CrystalNetClient.NetworkPacket Commit(int res, int floor)
+        {
+            return make_C0544_CommitEndlessFight.Make(res, floor, 10, new List<long>(), new List<int>(), new List<int>(), new List<int>(), 1, new List<core.FightCheck.data>(), 0, 0);
+        }
+
+        static CrystalNetClient.NetworkPacket MazeCommit(int maze, int level, int lost, int guard, int guardLife)
+        {
+            List<core.SearchLevelInfo.mobInfo> mobs = new List<core.SearchLevelInfo.mobInfo> { new core.SearchLevelInfo.mobInfo { refreshId = guard, curHp = guardLife } };
+            return make_C1908_SearchLevel_CommitFight.Make(maze, level, lost, new List<core.FightCheck.data>(), new List<long>(), mobs);
         }
     }
 }
