@@ -121,10 +121,10 @@ namespace Game.Tests
             Assert.Contains(FateNum + "\"1/1\"", dumps[2]);
             // The manual: the Wei heroes, the two owned (1001 new, 1030) without the grey mask.
             const string Manual = "UI Root/CardManualWindow/Container_Card/";
-            Assert.Contains(Manual + "Lbl_CollectNumber = \"2/6\"", dumps[3]);
+            Assert.Contains(Manual + "Lbl_CollectNumber = \"2/7\"", dumps[3]);
             string[] grey = Regex.Matches(dumps[3], "UIGrid/(\\d+)/Spt_Gray").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-            Assert.Equal(new[] { "00000001", "00000002", "00000004", "00000005" }, grey);
-            Assert.Contains(Manual + "UISv_RoleContain/Panel/UIGrid/00000000/Spt_Sign_New", dumps[3]);
+            Assert.Equal(new[] { "00000000", "00000002", "00000003", "00000005", "00000006" }, grey);
+            Assert.Contains(Manual + "UISv_RoleContain/Panel/UIGrid/00000001/Spt_Sign_New", dumps[3]);
             // Guardians: the first comes with the unlock, is named and goes into battle; the team shows it.
             Assert.Contains("UI Root/GuardianWindow/Lbl_Name = \"Keeper\"", dumps[4]);
             Assert.Contains("UI Root/CardTeamWindow/BattleView/Spt_Guardian", dumps[5]);
