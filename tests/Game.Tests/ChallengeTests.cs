@@ -112,7 +112,9 @@ namespace Game.Tests
             using (GameLink first = new GameLink(servers, "Boss1"))
             using (GameLink second = new GameLink(servers, "Boss2"))
             {
-                // Other runs may have hit today's boss already: each attack takes 1552 of what is left.
+                // The Host run attacks the boss of the settings' server: these two fight another server's
+                // boss, whole at first; each attack takes 1552 of what is left.
+                first.player.serverId = second.player.serverId = servers.settings.serverId + 24;
                 long life = first.Request<S_QueryWorldBossInfo.data>(make_C0701_QueryWorldBossInfo.Make(), 0x07, 0x01).bossInfo.bossHp;
                 Assert.True(life > 0);
                 S_FightWorldBoss.data hit = first.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02);
