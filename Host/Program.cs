@@ -87,7 +87,10 @@ public static class Program
         return scenes;
     }
 
-    /// <summary>Scenes are not written: a loaded scene gets its named (empty) objects, then its stage.</summary>
+    /// <summary>Scenes are not written: a loaded scene gets its named (empty) objects, then its stage.
+    /// A name PARENT/CHILD puts the object under one made before it in that scene (the stage object
+    /// is made first, under its class name, so that the objects it finds among its children are there
+    /// when its Awake runs).</summary>
     static void AddSceneObject(Dictionary<string, string[]> scenes, string sceneName)
     {
         string[] cells;
@@ -95,26 +98,48 @@ public static class Program
         {
             return;
         }
+        string stageClass = cells[1];
+        Type stageType = string.IsNullOrEmpty(stageClass) ? null : Type.GetType(stageClass + ", Game");
+        Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+        GameObject stage = stageType == null ? null : new GameObject(stageClass);
+        if (stage != null)
+        {
+            made[stageClass] = stage;
+        }
         for (int i = 2; i < cells.Length; i++)
         {
             // NAME, or NAME:TAG:COMPONENT;COMPONENT (assembly-qualified type names) for an object
-            // whose components the game reads, such as the tagged main camera.
+            // whose components the game reads, such as the tagged main camera; a fourth part X,Y,Z
+            // places it (local position) where the game reads where it stands.
             string[] parts = cells[i].Split(':');
-            GameObject go = new GameObject(parts[0]);
-            if (parts.Length == 3)
+            int slash = parts[0].LastIndexOf('/');
+            GameObject go = new GameObject(parts[0].Substring(slash + 1));
+            if (slash > 0)
             {
-                go.tag = parts[1];
-                foreach (string component in parts[2].Split(';'))
+                go.transform.SetParent(made[parts[0].Substring(0, slash)].transform, false);
+            }
+            made[parts[0]] = go;
+            if (parts.Length >= 3)
+            {
+                if (parts[1].Length > 0)
+                {
+                    go.tag = parts[1];
+                }
+                foreach (string component in parts[2].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     go.AddComponent(Type.GetType(component, true));
                 }
             }
+            if (parts.Length == 4)
+            {
+                string[] xyz = parts[3].Split(',');
+                go.transform.localPosition = new Vector3(float.Parse(xyz[0], System.Globalization.CultureInfo.InvariantCulture),
+                    float.Parse(xyz[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xyz[2], System.Globalization.CultureInfo.InvariantCulture));
+            }
         }
-        string stageClass = cells[1];
-        Type stageType = string.IsNullOrEmpty(stageClass) ? null : Type.GetType(stageClass + ", Game");
-        if (stageType != null)
+        if (stage != null)
         {
-            new GameObject(stageClass).AddComponent(stageType);
+            stage.AddComponent(stageType);
         }
     }
 
@@ -190,19 +215,28 @@ public static class Program
         return true;
     }
 
-    /// <summary>The active object at PATH (a part may hold *); unlike GameObject.Find it makes no child of a placeholder.</summary>
+    /// <summary>The active object at PATH (a part may hold *); unlike GameObject.Find it makes no child of a placeholder.
+    /// NAME#N names the N-th active child called NAME (copies of one template share a name).</summary>
     static GameObject FindShown(string path)
     {
         string[] names = path.Split('/');
         GameObject found = GameObject.Find(names[0]);
         for (int i = 1; i < names.Length && found != null; i++)
         {
+            string name = names[i];
+            int nth = 1, n;
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n))
+            {
+                nth = n;
+                name = name.Substring(0, hash);
+            }
             Transform parent = found.transform;
             found = null;
             for (int c = 0; c < parent.childCount && found == null; c++)
             {
                 Transform child = parent.GetChild(c);
-                if (Matches(child.name, names[i]) && child.gameObject.activeInHierarchy)
+                if (Matches(child.name, name) && child.gameObject.activeInHierarchy && --nth == 0)
                 {
                     found = child.gameObject;
                 }

@@ -76,7 +76,7 @@ public class DailyRefreshValueMgr : PluginSingleton<DailyRefreshValueMgr>
         if (_value == null)
             return;
         dailyValues[_value.type] = _value.value;
-        WinMsg.SendMsg(WinMsgType.DailyRefreshValueUpdate, (DailyRefresh_ValueType)_value.type);
+        WinMsg.SendMsg(WinMsgType.DailyRefresh, (DailyRefresh_ValueType)_value.type, _value.value);
         WinMsg.SendMsg(WinMsgType.DailyChalengeCountUpdate, (DailyRefresh_ValueType)_value.type);
     }
 

@@ -206,7 +206,7 @@ public class GuildInfoWindow : BaseWindowWrapper<GuildInfoWindow>
 
 		WinMsg.RegisterMsg(WinMsgType.UpdateGuildMemberCount, RefreshGuildCount);
 
-		BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.Guild);
+		BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.GuildInfo);
 
 		PluginSingleton<GuildMgr>.Instance.Send_ReuireRequestInfo();
 		PluginSingleton<GuildMgr>.Instance.Send_ReuireMemberList();

@@ -15,7 +15,10 @@ public class UICutDown : MonoBehaviour
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     bool finished;
 
-    /// <summary>Starts (or restarts) the countdown of the label; one countdown a label.</summary>
+    /// <summary>
+    /// Starts (or restarts) the countdown of the label; one countdown a label. A countdown begun at
+    /// or after its due time shows zero and has nothing left to finish.
+    /// </summary>
     public static UICutDown Begin(UILabel _label, DateTime _dueTime, string _format = "{0}")
     {
         UICutDown cutDown = _label.gameObject.GetComponent<UICutDown>();
@@ -26,7 +29,7 @@ public class UICutDown : MonoBehaviour
         cutDown.label = _label;
         cutDown.dueTime = _dueTime;
         cutDown.format = _format;
-        cutDown.finished = false;
+        cutDown.finished = _dueTime <= DateTime.Now;
         cutDown.enabled = true;
         cutDown.Refresh();
         return cutDown;

@@ -12,7 +12,6 @@ public enum DailyRefresh_ValueType
     Crossed,
     DAILY_REFRESH_VALUE_OPEN_SEARCH_LEVEL_REWARD_TREASURE_COUNT,
     DAILY_REFRESH_VALUE_OPEN_SEARCH_LEVEL_TREASURE_COUNT,
-    DRT_dungeonChallengeTimes,
     DRVT_GUILD_BATTLE_CHALLENGE_COUNT,
     DRVT_GUILD_DUNGEON_VALUE,
     DRVT_GUILD_SALARY_TIMES,
@@ -20,7 +19,6 @@ public enum DailyRefresh_ValueType
     DRV_STATUE_VOTE_COUNT,
     DRValue_NormalTrainCount,
     DRValue_SpecialTrainCount,
-    DailyRefresh_GuildWelfareRwd,
     DailyRefresh_VoteValue,
     ELEMENTLEVEL_FIRE,
     ELEMENTLEVEL_GOLD,
@@ -28,11 +26,15 @@ public enum DailyRefresh_ValueType
     ELEMENTLEVEL_WOOD,
     Gold,
     GuildWarFighting,
-    Guild_Worship,
     ITEM_DONATE,
     RichRiskBuyDiceTime_128,
     TURNTABLE,
     TreasureKingSelectTimes,
     daily_refresh_type_jietobiaosai_signUp,
     eActivityItem,
+    // The welfare box's claims, the worships and the guild dungeon fights of the day under the names
+    // the main window, the member window and the guild level window read them by.
+    DailyRefresh_GuildWelfareRwd = DRVT_GUILD_SALARY_TIMES,
+    Guild_Worship = DRVT_WORSHIP_TIMES,
+    DRT_dungeonChallengeTimes = DRVT_GUILD_DUNGEON_VALUE,
 }

@@ -71,7 +71,6 @@ public enum DungeonType
     GoldHit,
     Guild,
     GuildActivity,
-    GuildAltar,
     GuildBattle,
     GuildBattlePVP1,
     GuildBattlePVP2,
@@ -170,4 +169,6 @@ public enum DungeonType
     BOSS = BossDungeon,
     Boss = BossDungeon,
     BossDefault = BossDungeon,
+    // The guild dungeon's fight as the combat window and camera name it (guild damage, reserves).
+    GuildAltar = GuildDungeon,
 }

@@ -376,7 +376,6 @@ public enum WinMsgType
     ShowFloat,
     ShowReceivedReward,
     ShowRewardItems,
-    ShowRewards,
     TaskGoBtnClicked,
     TextRiseUp,
     TopEquip,
@@ -413,4 +412,7 @@ public enum WinMsgType
     eMsgType_ItemNoEnough,
     eMsgType_PrizeTypeNoEnough,
     guideInitCardSlot,
+    // The reward window's message (a list of rewards shown in GetRewardWindow) as the guild welfare
+    // box and the ranking prizes send it.
+    ShowRewards = GetReward,
 }

@@ -52,6 +52,9 @@ namespace GameServer
             RegisterTrial();
             RegisterElement();
             RegisterCard();
+            RegisterGuild();
+            RegisterGuildWar();
+            RegisterGuildDungeon();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)

@@ -30,6 +30,8 @@ namespace GameServer
         public int mazeEnergy = 10;
         /// <summary> Friendly duels (another player's team) a player may fight each day. </summary>
         public int friendFights = 3;
+        /// <summary> Gold a guild mercenary's hire costs for each level of its card (its owner earns it). </summary>
+        public int guildMercenaryPrice = 100;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
@@ -97,6 +99,7 @@ namespace GameServer
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
                     case "friendFights": s.friendFights = Int(kv.Value); break;
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
+                    case "guildMercenaryPrice": s.guildMercenaryPrice = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {

@@ -178,25 +178,10 @@ namespace GameServer
 
         // ---------------------------------------------------------------- guilds
 
-        /// <summary> Guild levels of RefGuildLevel (1..5 shipped): the highest whose upgrade value the donations reach. </summary>
+        /// <summary> The guild's level (RefGuildLevel), raised by its upgrade (Guild.cs). </summary>
         private static int GuildLevel(Guild g)
         {
-            int level = 1;
-            long need = 0;
-            foreach (Dictionary<string, string> row in Tables.Rows("RefGuildLevel").OrderBy(r => Tables.Int(r, "Level", 0)))
-            {
-                if (g.donate >= need)
-                {
-                    level = Tables.Int(row, "Level", level);
-                }
-                int up = Tables.Int(row, "UpgradeValue", 0);
-                if (up == 0)
-                {
-                    break;
-                }
-                need = up;
-            }
-            return level;
+            return g.level;
         }
 
         private static string MasterName(Guild g)
@@ -208,87 +193,36 @@ namespace GameServer
         /// <summary> The player's guild (16/19); a guild sid of 0 tells the client it has none. </summary>
         private void OnGetGuildInfo(Connection conn, NetworkPacket packet)
         {
-            Player p = conn.player;
-            Guild g;
-            if (p == null || !Store.guilds.TryGetValue(p.guildSid, out g))
-            {
-                conn.Reply(packet, new c2g.S_GetGuildInfo.data { guild = new core.GuildInfo.data { sid = 0 } });
-                return;
-            }
-            List<Guild> ranked = Store.guilds.Values.OrderByDescending(x => x.donate).ThenBy(x => x.sid).ToList();
-            int job;
-            g.members.TryGetValue(p.id, out job);
-            int joined;
-            g.joinTime.TryGetValue(p.id, out joined);
-            conn.Reply(packet, new c2g.S_GetGuildInfo.data
-            {
-                guild = new core.GuildInfo.data
-                {
-                    sid = g.sid,
-                    serverId = p.serverId,
-                    name = g.name,
-                    masterName = MasterName(g),
-                    desc = g.desc,
-                    icon = g.icon,
-                    level = GuildLevel(g),
-                    rank = ranked.IndexOf(g) + 1,
-                    donate = g.donate,
-                    historyDonate = g.donate,
-                    memberCnt = g.members.Count,
-                },
-                member = new core.GuildMemberInfo.data
-                {
-                    cid = p.id,
-                    name = p.name,
-                    icon = p.iconId,
-                    borderId = p.borderId,
-                    teamLevel = p.teamLevel,
-                    vipLevel = p.vipLevel,
-                    job = job,
-                    isOnline = true,
-                    joinTime = joined,
-                },
-            });
+            SendGuildInfo(conn);
         }
 
         private void OnGetGuildListShortInfo(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
             c2g.S_GetGuildListShortInfo.data reply = new c2g.S_GetGuildListShortInfo.data();
-            foreach (Guild g in Store.guilds.Values.OrderByDescending(x => x.donate).ThenBy(x => x.sid))
-            {
-                reply.guildList.Add(new core.GuildJoinInfo.data
-                {
-                    sid = g.sid,
-                    name = g.name,
-                    icon = g.icon,
-                    level = GuildLevel(g),
-                    desc = g.desc,
-                    memberCnt = g.members.Count,
-                    masterName = MasterName(g),
-                    hasRequest = p != null && g.requests.Contains(p.id),
-                });
-            }
+            reply.guildList.AddRange(Store.guilds.Values.OrderByDescending(x => x.donate).ThenBy(x => x.sid).Select(g => JoinInfo(g, p)));
             conn.Reply(packet, reply);
         }
 
-        /// <summary> A new guild with the player as master; refused when the name is taken or the player has a guild. </summary>
+        /// <summary> A new guild with the player as master for CreateGuildCost gold; refused when the name is taken, the player has a guild or too little gold. </summary>
         private void OnCreateGuild(Connection conn, NetworkPacket packet)
         {
             c2g.C_CreateGuild.data req = packet.GetPacketData<c2g.C_CreateGuild.data>();
             Player p = conn.player;
             string name = (req.name ?? string.Empty).Trim();
             bool ok = p != null && p.guildSid == 0 && name.Length > 0
-                && !Store.guilds.Values.Any(g => string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase));
+                && !Store.guilds.Values.Any(g => string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase))
+                && Pay(conn, true, (int)General("CreateGuildCost", 0));
             if (ok)
             {
                 Guild g = Store.AddGuild(p, name, req.icon);
                 Console.WriteLine("  guild " + g.sid + " " + name + " created by " + p.name);
+                AddLog(g, "GuildLog_Create", p.name);
             }
             conn.Reply(packet, new c2g.S_CreateGuild.data { reason = ok ? core.ProtoEnum.GuildCreateResult.SUCCESS : core.ProtoEnum.GuildCreateResult.FAILURE_DOCUMENTTAKEN });
         }
 
-        /// <summary> A join request, kept for the guild's master; refused to a player who has a guild. </summary>
+        /// <summary> A join request, kept for the guild's master (told at once if online); refused to a player who has a guild. </summary>
         private void OnRequestJoinGuild(Connection conn, NetworkPacket packet)
         {
             c2g.C_RequestJoinGuild.data req = packet.GetPacketData<c2g.C_RequestJoinGuild.data>();
@@ -308,6 +242,7 @@ namespace GameServer
                 if (!g.requests.Contains(p.id))
                 {
                     g.requests.Add(p.id);
+                    TellJoinRequest(g, p);
                 }
                 result = core.ProtoEnum.GuildJoinResult.SUCCESS;
             }

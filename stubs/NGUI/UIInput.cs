@@ -94,11 +94,14 @@ public class UIInput : MonoBehaviour
         return sb.ToString();
     }
 
-    // Enter pressed in the field (the Host's `type` command): runs onSubmit while the field is active.
+    // Enter pressed in the field (the Host's `type` command): runs onSubmit while the field is active,
+    // then the field loses the focus as on a tap elsewhere (OnSelect(false) to its object).
     public void Submit()
     {
         if (!NGUITools.GetActive(this)) return;
         if (current == null) Run(onSubmit);
+        isSelected = false;
+        gameObject.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
     }
 
     void OnDisable()

@@ -78,9 +78,10 @@ public class UITweener : MonoBehaviour
         float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
         float time = ignoreTimeScale ? RealTime.time : Time.time;
 
+        // The first frame after Begin already moves the tween: the guild hub's camera turn is begun
+        // again every frame until it faces the building, and the building opens when it ends.
         if (!mStarted)
         {
-            delta = 0f;
             mStarted = true;
             mStartTime = time + delay;
         }

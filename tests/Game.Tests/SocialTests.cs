@@ -18,7 +18,7 @@ namespace Game.Tests
         /// A Host run given its commands a step at a time, so that two players can take turns on one
         /// server; Done waits until the Host has carried out the step and returns what it printed.
         /// </summary>
-        sealed class HostRun : IDisposable
+        internal sealed class HostRun : IDisposable
         {
             const string EndOfStep = "> wait 0";
             readonly Process process;
@@ -102,7 +102,7 @@ namespace Game.Tests
         }
 
         /// <summary>The screen of a step's last dump.</summary>
-        static string Screen(string step)
+        internal static string Screen(string step)
         {
             return step.Substring(step.LastIndexOf("> dump"));
         }

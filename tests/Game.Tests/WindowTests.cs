@@ -58,18 +58,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GuildIsCreatedFromTheQueryWindow()
-        {
-            Servers.Start();
-
-            string screen = Servers.RunHost(Servers.ToCity("Guildy1") + Function + "PanelHorizontal/Function/Btn_Guild\nwait 3\n" +
-                "type UI Root/GuildQueryWindow/Container_Create/Ipt_GuildName Guild7\n" +
-                "click UI Root/GuildQueryWindow/Container_Create/Btn_Create\nwait 4\ndump\n");
-
-            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]CreateGuildSuccess[-]\"", screen);
-        }
-
-        [Fact]
         public void CrystalPurchaseEndsUnpaid()
         {
             Servers servers = Servers.Start();

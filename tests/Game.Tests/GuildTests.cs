@@ -1,0 +1,291 @@
+using System;
+using System.Linq;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The guild, run as two players run it: a master and a member, from the city to each building of the guild's hall.</summary>
+    public class GuildTests
+    {
+        const string Query = "UI Root/GuildQueryWindow/";
+        const string Info = "UI Root/GuildInfoWindow/";
+        const string Manage = "UI Root/GuildManageWindow/";
+        const string Accept = "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n";
+        const string ToGuild = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Guild\nwait 4\n";
+        const string Back = "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
+
+        /// <summary>The dumps of a step, in order (index 1 is the first dump).</summary>
+        static string[] Dumps(string step)
+        {
+            return step.Split(new[] { "> dump" }, StringSplitOptions.None);
+        }
+
+        [Fact]
+        public void AMasterFoundsTheGuildTakesAMemberInAndRunsEachBuildingWithTheGuildsData()
+        {
+            Servers servers = Servers.Start();
+            // Three other guilds of the server, so that the finals have their four.
+            lock (Listener.Gate)
+            {
+                for (int i = 1; i <= 3; i++)
+                {
+                    Store.AddGuild(Store.AddPlayer(Store.AddAccount("guild-rival" + i, "GRival" + i, string.Empty, string.Empty).uid, servers.settings.serverId, "GRival" + i, servers.settings), "Rival" + i, 0);
+                }
+            }
+            using (SocialTests.HostRun a = new SocialTests.HostRun())
+            using (SocialTests.HostRun b = new SocialTests.HostRun())
+            {
+                // The master founds the guild with the third badge of GuildIconList; its cost in gold is taken.
+                a.Send(Servers.ToCity("GMaster") + ToGuild + "click " + Query + "Tge_CreateGuild\nwait 1\n" +
+                    "type " + Query + "Container_Create/Ipt_GuildName Lions\n" +
+                    "click " + Query + "Container_Create/UISv_SocietyBadge/Panel/UIGrid/Spt_GuldIconTemp(Clone)#3\n" +
+                    "click " + Query + "Container_Create/Btn_Create\nwait 2\ndump\n" + Accept);
+                b.Send(Servers.ToCity("GMember"));
+                string created = SocialTests.Screen(a.Done());
+                b.Done();
+                Assert.Equal(4, created.Split(new[] { "UISv_SocietyBadge/Panel/UIGrid/Spt_GuldIconTemp(Clone)/Spt_Icon" }, StringSplitOptions.None).Length - 1);
+                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]公会创建成功[-]\"", created);
+                Assert.Contains("Group_Gold/Lbl_Value = \"9500\"", created);
+                GameServer.Guild lions = Store.guilds.Values.Single(g => g.name == "Lions");
+                Assert.Equal(2, lions.icon);
+
+                // The member finds it by name and asks to join.
+                string found = SocialTests.Screen(b.Step(ToGuild + "type " + Query + "Container_Join/Ipt_SearchInput Lions\n" +
+                    "click " + Query + "Container_Join/Btn_SearchGuild\nwait 1\nclick " + Query + "Container_Join/2147483646/Btn_ApplyJoin\nwait 1\ndump\n"));
+                Assert.Contains(Query + "Container_Join/2147483646/Lbl_MasterName = \"GMaster\"", found);
+                GameServer.Player member = Store.FindPlayerByName("GMember");
+                Assert.Contains(member.id, lions.requests);
+
+                // In the guild's hall the master's hall building shows the guild; the request is accepted
+                // from the manage window, the member made an elder, the guild renamed and its notice set.
+                string[] master = Dumps(a.Step(ToGuild + "click GuildStage/BD_04\nwait 2\ndump\n" +
+                    "click " + Info + "GuildNotice/Panel/UIGrid/Btn_Manage\nwait 1\nclick " + Manage + "Btn_JoinAudit\nwait 1\ndump\n" +
+                    "click UI Root/GuildRequestWindow/UISv_Member/Panel/UIGrid/GuildMemberTemp(Clone)/Btn_Agree\nwait 1\n" +
+                    "click UI Root/GuildRequestWindow/Btn_Close\nwait 1\nclick " + Manage + "Btn_ManageMember\nwait 1\n" +
+                    "click UI Root/GuildMembersWindow/UISv_Member/Panel/UIGrid/000032147483646\nwait 1\n" +
+                    "click UI Root/GuildManageInfoWindow/Grid/Btn_Manage1\nwait 1\ndump\nclick UI Root/GuildMembersWindow/Btn_Close\nwait 1\n" +
+                    "click " + Manage + "Btn_ModifyName\nwait 1\ntype UI Root/GuildChangeNameWindow/Ipt_NewName Tigers\n" +
+                    "click UI Root/GuildChangeNameWindow/Btn_Sure\nwait 1\n" + Accept +
+                    "click " + Manage + "Btn_ModifyNotice\nwait 1\ntype UI Root/GuildChangeDescWindow/Spt_EdgeMiddle Welcome all\n" +
+                    "click UI Root/GuildChangeDescWindow/Btn_Confirm\nwait 1\nclick " + Manage + "Btn_Close\nwait 1\ndump\n"));
+                Assert.Contains(Info + "GuildInfor/Lbl_GuildName = \"Lions（1级）\"", master[1]);
+                Assert.Contains(Info + "UISv_Member/Panel/UIGrid/000012147483646/Lbl_Job = \"会长\"", master[1]);
+                Assert.Contains("UI Root/GuildRequestWindow/UISv_Member/Panel/UIGrid/GuildMemberTemp(Clone)/Lbl_Name = \"GMember\"", master[2]);
+                Assert.Contains("UI Root/GuildMembersWindow/UISv_Member/Panel/UIGrid/000022147483646/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", master[3]);
+                Assert.Contains(Info + "GuildInfor/Lbl_GuildMemNum = \"2/20\"", master[4]);
+                Assert.Contains(Info + "GuildInfor/Lbl_GuildName = \"Tigers（1级）\"", master[4]);
+                Assert.Contains(Info + "GuildNotice/Lbl_NoticeContain = \"Welcome all\"", master[4]);
+                Assert.Contains("GMember加入了公会", master[2] + master[3] + master[4] + string.Join("", lions.logs.Select(l => l.log)));
+
+                // The member garrisons a card as a guild mercenary, worships the master and greets the guild;
+                // meanwhile the master donates gold to the dungeon school twice and raises the guild a level.
+                b.Send(Back + ToGuild + "click GuildStage/BD_04\nwait 2\nclick " + Info + "GuildNotice/Panel/UIGrid/Btn_Friend\nwait 1\n" +
+                    "click UI Root/GuildMercenaryWindow/Container_My/Btn_Send\nwait 1\n" +
+                    "click UI Root/GuildSelectMercenaryWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 1\n" + Accept + "dump\n" +
+                    "click UI Root/GuildMercenaryWindow/Btn_Close\nwait 1\n" +
+                    "click " + Info + "UISv_Member/Panel/UIGrid/000012147483646/Btn_Worship\nwait 1\n" +
+                    "click UI Root/GuildWorshipWindow/Container_Worship1\nwait 1\ndump\n" + Back + ToGuild +
+                    "click UI Root/GuildStageWindow/Btn_Chat\nwait 2\ntype UI Root/ChatWindow/Group_Guild/Ipt_NewName Hello guild\n" +
+                    "click UI Root/ChatWindow/Group_Guild/Btn_Send\nwait 1\n");
+                const string Donate = "click UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate\nwait 1\n";
+                a.Send(Back + ToGuild + "click GuildStage/BD_01\nwait 2\n" + Donate + "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Donate + "dump\n" +
+                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Back + ToGuild + "click GuildStage/BD_04\nwait 2\n" +
+                    "click " + Info + "GuildNotice/Panel/UIGrid/Btn_Manage\nwait 1\nclick " + Manage + "Btn_GuildUpdate\nwait 1\n" +
+                    "click UI Root/GuildUpgradeWindow/Btn_Upgrade\nwait 1\nclick " + Manage + "Btn_Close\nwait 1\ndump\n");
+                string[] joined = Dumps(b.Done());
+                string[] donated = Dumps(a.Done());
+                Assert.Contains("UI Root/GuildMercenaryWindow/Container_My/Lbl_Num = \"[FFFFFF]1[-]/2\"", joined[1]);
+                Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Group_Strength/Lbl_Value = \"[00FF00]63[-]/61\"", joined[2]);
+                Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Lbl_BufLevel = \"Lv 2\"", donated[1]);
+                Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate/Lbl_T = \"[FFFFFF]1[-]/3\"", donated[1]);
+                Assert.Contains("Group_Gold/Lbl_Value = \"7500\"", donated[2]);
+                Assert.Contains(Info + "Group_Donate/Lbl_Value = \"1000\"", donated[2]);
+                Assert.Contains(Info + "GuildInfor/Lbl_GuildName = \"Tigers（2级）\"", donated[2]);
+                Assert.Contains(Info + "GuildInfor/Lbl_GuildMemNum = \"2/25\"", donated[2]);
+
+                // The master takes the worship's gold, reads the member's greeting and looks at the member's details.
+                string[] social = Dumps(a.Step("click " + Info + "GuildNotice/Panel/UIGrid/Btn_Worship\nwait 1\ndump\n" +
+                    "click UI Root/GuildWorshipInfoWindow/Btn_Confirm\nwait 1\nclick UI Root/GuildWorshipInfoWindow/Btn_Return\nwait 1\n" +
+                    "click " + Info + "UISv_Member/Panel/UIGrid/000022147483646\nwait 1\ndump\n" + Back + ToGuild +
+                    "click UI Root/GuildStageWindow/Btn_Chat\nwait 2\ndump\nclick UI Root/ChatWindow/Btn_Close\nwait 1\n"));
+                Assert.Contains("UI Root/GuildWorshipInfoWindow/Lbl_Reward = \"100\"", social[1]);
+                Assert.Contains("UI Root/ChatInfoWindow/Group_Info/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", social[2]);
+                Assert.Contains("/Lbl_Content = \"[38210c]Hello guild[-]\"", social[3]);
+                Assert.Contains("/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", social[3]);
+
+                // The welfare box; the war building's finals, of the server's first four guilds (1 against
+                // 4, 2 against 3): the plan, the master's guild's semifinal, its ranking, the guild's points
+                // and their (empty) fight log.
+                int rank;
+                lock (Listener.Gate)
+                {
+                    rank = Store.guilds.Values.OrderByDescending(g => g.level).ThenByDescending(g => g.donate).ThenBy(g => g.sid).ToList().IndexOf(lions);
+                }
+                string match = "UI Root/GuildWarFinalPlanWindow/" + (rank == 0 || rank == 3 ? "GuildList14/" : "GuildList23/");
+                string[] war = Dumps(a.Step("click UI Root/GuildStageWindow/BD_03/Btn_Get\nwait 1\ndump\nclick UI Root/GetRewardWindow/Btn_OK\nwait 1\n" +
+                    "click GuildStage/BD_02\nwait 2\ndump\nclick " + match + "Btn_ViewBattlefield\nwait 2\n" +
+                    "click UI Root/GuildWarFinalWindow/Info/Btn_Rank\nwait 1\ndump\nclick UI Root/GuildWarFinalRankWindow/Btn_Out\nwait 1\n" +
+                    "click UI Root/GuildWarFinalWindow/" + (rank < 2 ? "Container_HoldAttack" : "Container_HoldDefend") + "\nwait 2\ndump\n" +
+                    "click UI Root/GuildWarFinalPointWindow/Btn_Record\nwait 1\ndump\n"));
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"1000\"", war[1]);
+                Assert.InRange(rank, 0, 3);
+                Assert.Contains(match + (rank < 2 ? "Guild1" : "Guild2") + "/Lbl_Name = \"Tigers\"", war[2]);
+                Assert.Contains("UI Root/GuildWarFinalPlanWindow/GuildList23/Guild2/Lbl_Name", war[2]);
+                Assert.Contains("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player3", war[3]);
+                Assert.Contains("UI Root/GuildWarFinalPointWindow/Lbl_Title = \"Tigers\"", war[4]);
+                Assert.Contains("UI Root/GuildWarFinalPointWindow/UISv_Player/Panel/UIGrid/Player2", war[4]);
+                Assert.Contains("UI Root/GuildWarFinalLogWindow/UISv_RecordList", war[5]);
+
+                // The guild dungeon: the master opens it, takes its first level with the member's mercenary
+                // (hired for its price) and fights it to its result.
+                string[] dungeon = Dumps(a.Step("click GuildStage/BD_00\nwait 2\nclick UI Root/GuildDungeonWindow/UISv_Level/Panel/UIGrid/0001/Btn_Go\nwait 2\n" +
+                    "click UI Root/GuildLevelWindow/Btn_Start\nwait 1\nclick UI Root/OpenFunctionWindow/Btn_Sure\nwait 1\n" +
+                    "click UI Root/GuildLevelWindow/LevelPoint/Level1\nwait 2\nclick UI Root/GuildLevelPrepareWindow/Tge_CallFriend\nwait 1\n" +
+                    "click UI Root/GuildLevelPrepareWindow/UISv_CardList/PanelOther/UIGrid/Card1\nwait 1\ndump\n" +
+                    "click UI Root/GuildLevelPrepareWindow/Btn_Fight\nwait 1\n" + Accept + "wait 12\ndump\n"));
+                Assert.Contains("UI Root/GuildLevelPrepareWindow/RoleList/UISpr_Role_0/OwnCard/Lbl_Level = \"Lv.1\"", dungeon[1]);
+                Assert.Contains("UI Root/GuildLevelResultWindow/UIPrg_Progress/Lbl_ThisTime = \"+100.00%\"", dungeon[2]);
+                Mercenary hired = lions.mercenaries.Single();
+                Assert.Equal(member.id, hired.owner);
+                Assert.Equal(1, hired.hired);
+                Assert.Equal(hired.price, hired.income);
+            }
+        }
+
+        /// <summary>A role of its own guild (10/11), or one that asked to join a guild and was taken in (10/12, 10/21).</summary>
+        static GameServer.Guild Found(GameLink master, string name)
+        {
+            Assert.Equal(core.ProtoEnum.GuildCreateResult.SUCCESS, master.Request<c2g.S_CreateGuild.data>(c2g.make_C1011_CreateGuild.Make(name, 0), 0x10, 0x11).reason);
+            return Store.guilds.Values.Single(g => g.name == name);
+        }
+
+        static void Join(GameLink master, GameLink member, GameServer.Guild guild)
+        {
+            Assert.Equal(core.ProtoEnum.GuildJoinResult.SUCCESS, member.Request<c2g.S_RequestJoinGuild.data>(c2g.make_C1012_RequestJoinGuild.Make(guild.sid), 0x10, 0x12).result);
+            Assert.Equal(core.ProtoEnum.GuildJoinResult.SUCCESS, master.Request<c2g.S_AcceptRequest.data>(c2g.make_C1021_AcceptRequest.Make(member.player.id, true), 0x10, 0x21).result);
+        }
+
+        static bool Job(GameLink by, GameLink member, int job)
+        {
+            return by.Request<c2g.S_ChgMemberJob.data>(c2g.make_C1022_ChgMemberJob.Make(member.player.id, job), 0x10, 0x22).success;
+        }
+
+        [Fact]
+        public void JobsFollowTheJobTableAndAnAcceptedPlayersOtherRequestsGo()
+        {
+            Servers servers = Servers.Start();
+            GameLink[] x = new GameLink[5];
+            using (GameLink m = new GameLink(servers, "GJobM"))
+            using (GameLink o = new GameLink(servers, "GJobO"))
+            {
+                for (int i = 0; i < x.Length; i++)
+                {
+                    x[i] = new GameLink(servers, "GJob" + i);
+                }
+                try
+                {
+                    GameServer.Guild guild = Found(m, "JobGuild");
+                    GameServer.Guild other = Found(o, "JobOther");
+                    Assert.Equal(10000 - 500, m.player.money);
+                    x[0].Request<c2g.S_RequestJoinGuild.data>(c2g.make_C1012_RequestJoinGuild.Make(other.sid), 0x10, 0x12);
+                    for (int i = 0; i < x.Length; i++)
+                    {
+                        Join(m, x[i], guild);
+                    }
+                    // Taken in by one guild, the player's request to the other goes; a second answer finds none.
+                    Assert.DoesNotContain(x[0].player.id, other.requests);
+                    Assert.Equal(core.ProtoEnum.GuildJoinResult.FAILURE_DOCUMENTTAKEN, o.Request<c2g.S_AcceptRequest.data>(c2g.make_C1021_AcceptRequest.Make(x[0].player.id, true), 0x10, 0x21).result);
+
+                    // Three elders at most (JobAmount); only the master gives jobs.
+                    Assert.True(Job(m, x[0], 2) && Job(m, x[1], 2) && Job(m, x[2], 2));
+                    Assert.False(Job(m, x[3], 2));
+                    Assert.False(Job(x[0], x[3], 2));
+                    // An elder expels a member but not another elder; a member expels nobody.
+                    Assert.False(Job(x[0], x[1], 0));
+                    Assert.False(Job(x[4], x[3], 0));
+                    Assert.True(Job(x[0], x[3], 0));
+                    Assert.Equal(0, x[3].player.guildSid);
+                    Assert.False(guild.members.ContainsKey(x[3].player.id));
+                    // Handing the guild over: the new master's job, the old master a member.
+                    Assert.True(Job(m, x[4], 1));
+                    Assert.Equal(x[4].player.id, guild.masterId);
+                    Assert.Equal(1, guild.members[x[4].player.id]);
+                    Assert.Equal(3, guild.members[m.player.id]);
+                    Assert.False(Job(m, x[1], 0));
+                }
+                finally
+                {
+                    foreach (GameLink link in x)
+                    {
+                        link.Dispose();
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void DonationsRaiseBuildingsAndTheGuildWithinTheDaysLimitsAndDungeonFightsOnlyWearMonstersDown()
+        {
+            Servers servers = Servers.Start();
+            using (GameLink m = new GameLink(servers, "GDonM"))
+            using (GameLink x = new GameLink(servers, "GDonX"))
+            {
+                GameServer.Guild guild = Found(m, "DonGuild");
+                Join(m, x, guild);
+                int pve = (int)GuildBuildingType.Pve;
+                Func<c2g.S_GuildBuilding_Donate.data> donate = () => m.Request<c2g.S_GuildBuilding_Donate.data>(
+                    c2g.make_C1201_GuildBuilding_Donate.Make(pve, (int)PrizeType.Gold, new System.Collections.Generic.List<core.UniformItem.data>()), 0x12, 0x01);
+
+                // 1000 gold gives 500 points (Gold2DonateRate 2); the school rises at its UpgradeDonate
+                // with what is left over; three gold donations a day.
+                Assert.Equal(500, donate().donate);
+                c2g.S_GuildBuilding_Donate.data second = donate();
+                Assert.Equal(102, second.building.refId);
+                Assert.Equal(0, second.building.donate);
+                Assert.Equal(500, donate().building.donate);
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.kNotActive, donate().result);
+                Assert.Equal(10000 - 500 - 3000, m.player.money);
+                Assert.Equal(1500, guild.donate);
+                Assert.Equal(1500, m.player.guildContribution);
+
+                // The guild rises when its donations reach the level's UpgradeValue, raised by the master only.
+                Func<GameLink, core.ProtoEnum.GuildUpgradeResult> upgrade = link => link.Request<c2g.S_GuildLvUp.data>(c2g.make_C4a02_GuildLvUp.Make(), 0x4a, 0x02).result;
+                Assert.Equal(core.ProtoEnum.GuildUpgradeResult.GUR_NonLeaderUpgradeAndDestroy, upgrade(x));
+                Assert.Equal(core.ProtoEnum.GuildUpgradeResult.GUR_Succ, upgrade(m));
+                Assert.Equal(core.ProtoEnum.GuildUpgradeResult.GUR_NonDonate, upgrade(m));
+                Assert.Equal(2, guild.level);
+
+                // The member's garrisoned card is hired once, for its price, which its owner earns.
+                long card = x.player.cards[0].sid;
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.SUC, x.Request<c2g.S_GuildMercenaryGarrison.data>(c2g.make_C1131_GuildMercenaryGarrison.Make(card), 0x11, 0x31).result);
+                Assert.Equal(core.ProtoEnum.RestartGuildDungeon.RGD_SUCCESS, m.Request<c2g.S_RestartGuildDungeon.data>(c2g.make_C10b0_RestartGuildDungeon.Make(1), 0x10, 0xb0).result);
+                Assert.Equal(1500 - 100, guild.donate);
+                Func<core.ProtoEnum.GeneralErrorResult> enter = () => m.Request<c2g.S_EnterGuildLevel.data>(c2g.make_C10b1_EnterGuildLevel.Make(101), 0x10, 0xb1).result;
+                Func<long, core.ProtoEnum.GeneralErrorResult> begin = sid => m.Request<c2g.S_BeginFightGuildLevel.data>(c2g.make_C10b5_BeginFightGuildLevel.Make(101, sid), 0x10, 0xb5).result;
+                Func<int, c2g.S_CommitFightResult.data> commit = hp =>
+                {
+                    System.Collections.Generic.List<core.GuildLevelInfo.mobInfo> mobs = new System.Collections.Generic.List<core.GuildLevelInfo.mobInfo>();
+                    mobs.Add(new core.GuildLevelInfo.mobInfo { refreshId = 10101, curHp = hp });
+                    return m.Request<c2g.S_CommitFightResult.data>(c2g.make_C10b6_CommitFightResult.Make(101, 0, new System.Collections.Generic.List<long>(), new System.Collections.Generic.List<core.FightCheck.data>(), mobs), 0x10, 0xb6);
+                };
+                int gold = m.player.money;
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.SUCCESS, enter());
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.SUCCESS, begin(card));
+                Mercenary hired = guild.mercenaries.Single();
+                Assert.Equal(gold - hired.price, m.player.money);
+                Assert.Equal(hired.price, hired.income);
+                // A fight that reports more health than the monster has heals nothing.
+                Assert.Equal(0, commit(int.MaxValue).curProgress);
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.SUCCESS, enter());
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.kNoPower, begin(card));
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.SUCCESS, begin(0));
+                // Cleared, the level opens the boss (BossProgress) and is not entered again.
+                Assert.Equal(10000, commit(0).curProgress);
+                Assert.Equal((int)GuildLevelState.GLS_ACTIVE, guild.levels[102].state);
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.kNotActive, enter());
+                Assert.Equal(2, m.player.daily[(int)DailyRefresh_ValueType.DRVT_GUILD_DUNGEON_VALUE]);
+            }
+        }
+    }
+}
