@@ -5,7 +5,6 @@
 public enum ActivityType
 {
     ACTIVITY_TYPE_FLAMEGOLD,
-    AT_GUIDE_REWARD_COLUMNS,
     AT_GUILD_JOCKEY_CLUB,
     AccumRecharge,
     Activity,
@@ -76,4 +75,6 @@ public enum ActivityType
     eAT_Vip,
     eAT_WonderfulAct,
     eAT_FateDrawCard,
+    // The guild gift under the name its window closes by.
+    AT_GUIDE_REWARD_COLUMNS = AT_GUILD_JOCKEY_CLUB,
 }

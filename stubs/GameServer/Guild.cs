@@ -72,6 +72,8 @@ namespace GameServer
             On("GuildMercenaryList", OnGuildMercenaryList);
             On("GuildMercenaryGarrison", OnGuildMercenaryGarrison);
             On("GuildMercenaryGarrisonReturn", OnGuildMercenaryGarrisonReturn);
+            activityPanels["AT_GUILD_JOCKEY_CLUB"] = (c, row) => c.Send(0x0c, 0xe1, GuildRewardPanel(c.player, row));
+            On("BuyGuildReward", OnBuyGuildReward);
         }
 
         // ---------------------------------------------------------------- tables
@@ -670,7 +672,7 @@ namespace GameServer
             GiveReward(conn, rewardId);
             SetDaily(conn, key, taken + 1);
             c2g.S_GuildReceiveWelfare.data reply = new c2g.S_GuildReceiveWelfare.data { result = core.ProtoEnum.GeneralErrorResult.SUCCEED };
-            reply.items.AddRange(RewardItems(rewardId).Select(kv => new core.UniformItem.data { itemID = kv.Key, count = kv.Value }));
+            reply.items.AddRange(PrizeItems(rewardId));
             conn.Reply(packet, reply);
         }
 
@@ -847,6 +849,50 @@ namespace GameServer
                 g.mercenaries.Remove(m);
                 SendToGuild(g, 0x11, 0x34, new c2g.S_GuildMercenaryCardRemove.data { cardSid = m.cardSid });
             }
+        }
+
+        // ---------------------------------------------------------------- the guild gift
+
+        /// <summary>
+        /// The guild gift (the RefActivity row of type AT_GUILD_JOCKEY_CLUB): gift i from VIP level
+        /// Stages[i] for Price[i] crystal, its prize Rewards[i]; a member of a guild buys them in turn,
+        /// the next one on sale once the one before is bought (0c/e1).
+        /// </summary>
+        private static c2g.S_GuildRewardPanel.data GuildRewardPanel(Player p, Dictionary<string, string> row)
+        {
+            int id = ActivityId(row);
+            List<int> vips = Ints(row, "Stages"), rewards = Ints(row, "Rewards"), prices = Ints(row, "Price");
+            c2g.S_GuildRewardPanel.data panel = new c2g.S_GuildRewardPanel.data { info = new core.GuildRewardActivityInfo.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row) } };
+            int next = Claimed(p, id).Count;
+            for (int i = 0; i < rewards.Count; i++)
+            {
+                core.GuildRewardGift.data gift = new core.GuildRewardGift.data
+                {
+                    id = id,
+                    stage = i + 1,
+                    name = row["Title"] + "_" + (i + 1),
+                    price = i < prices.Count ? prices[i] : 0,
+                    vip = i < vips.Count ? vips[i] : 0,
+                    status = (int)(i < next ? FetchStatus.Fetched : i == next && p.guildSid != 0 ? FetchStatus.FS_CAN_FETCH : FetchStatus.FS_CAN_ACCEPT),
+                };
+                gift.itemList.AddRange(PrizeItems(rewards[i]));
+                panel.giftList.Add(gift);
+            }
+            return panel;
+        }
+
+        /// <summary> The gift on sale bought (0c/e2): its VIP level and crystal checked, its prize given; the panel follows. </summary>
+        private void OnBuyGuildReward(Connection conn, NetworkPacket packet)
+        {
+            Dictionary<string, string> row = PlayerActivity(conn, "AT_GUILD_JOCKEY_CLUB");
+            core.GuildRewardGift.data gift = row == null ? null : GuildRewardPanel(conn.player, row).giftList.FirstOrDefault(g => g.status == (int)FetchStatus.FS_CAN_FETCH);
+            if (gift != null && conn.player.vipLevel >= gift.vip && Pay(conn, false, gift.price))
+            {
+                Claimed(conn.player, gift.id).Add(gift.stage);
+                GiveReward(conn, Ints(row, "Rewards")[gift.stage - 1]);
+                conn.Send(0x0c, 0xe1, GuildRewardPanel(conn.player, row));
+            }
+            conn.Reply(packet, new c2g.C_BuyGuildReward.data());
         }
     }
 }

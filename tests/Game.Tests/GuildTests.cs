@@ -114,28 +114,38 @@ namespace Game.Tests
                 Assert.Contains("/Lbl_Content = \"[38210c]Hello guild[-]\"", social[3]);
                 Assert.Contains("/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", social[3]);
 
-                // The welfare box; the war building's finals, of the server's first four guilds (1 against
+                // The welfare box; the guild gift bought; the war building's finals, of the server's first four guilds (1 against
                 // 4, 2 against 3): the plan, the master's guild's semifinal, its ranking, the guild's points
                 // and their (empty) fight log.
                 int rank;
+                string opponent;
                 lock (Listener.Gate)
                 {
-                    rank = Store.guilds.Values.OrderByDescending(g => g.level).ThenByDescending(g => g.donate).ThenBy(g => g.sid).ToList().IndexOf(lions);
+                    System.Collections.Generic.List<GameServer.Guild> ranked = Store.guilds.Values.OrderByDescending(g => g.level).ThenByDescending(g => g.donate).ThenBy(g => g.sid).ToList();
+                    rank = ranked.IndexOf(lions);
+                    opponent = Store.players[ranked[3 - rank].masterId].name;
                 }
                 string match = "UI Root/GuildWarFinalPlanWindow/" + (rank == 0 || rank == 3 ? "GuildList14/" : "GuildList23/");
                 string[] war = Dumps(a.Step("click UI Root/GuildStageWindow/BD_03/Btn_Get\nwait 1\ndump\nclick UI Root/GetRewardWindow/Btn_OK\nwait 1\n" +
+                    "click UI Root/GuildStageWindow/BD_04/Btn_Get\nwait 1\ndump\nclick UI Root/GuildGiftWindow/Btn_Buy\nwait 1\ndump\n" +
+                    "click UI Root/GuildGiftWindow/Btn_Close\nwait 1\n" +
                     "click GuildStage/BD_02\nwait 2\ndump\nclick " + match + "Btn_ViewBattlefield\nwait 2\n" +
                     "click UI Root/GuildWarFinalWindow/Info/Btn_Rank\nwait 1\ndump\nclick UI Root/GuildWarFinalRankWindow/Btn_Out\nwait 1\n" +
                     "click UI Root/GuildWarFinalWindow/" + (rank < 2 ? "Container_HoldAttack" : "Container_HoldDefend") + "\nwait 2\ndump\n" +
                     "click UI Root/GuildWarFinalPointWindow/Btn_Record\nwait 1\ndump\n"));
                 Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"1000\"", war[1]);
+                Assert.Contains("UI Root/GuildGiftWindow/Lbl_NameTitle = \"公会礼包\"", war[2]);
+                Assert.Contains("UI Root/GuildGiftWindow/Btn_Buy/Lbl_NowPrice = \"20\"", war[2]);
+                Assert.Contains("UI Root/GuildGiftWindow/Lbl_NameTitle = \"豪华公会礼包\"", war[3]);
+                Assert.Equal(100 - 50 - 20, Store.FindPlayerByName("GMaster").crystal);
                 Assert.InRange(rank, 0, 3);
-                Assert.Contains(match + (rank < 2 ? "Guild1" : "Guild2") + "/Lbl_Name = \"Tigers\"", war[2]);
-                Assert.Contains("UI Root/GuildWarFinalPlanWindow/GuildList23/Guild2/Lbl_Name", war[2]);
-                Assert.Contains("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player3", war[3]);
-                Assert.Contains("UI Root/GuildWarFinalPointWindow/Lbl_Title = \"Tigers\"", war[4]);
-                Assert.Contains("UI Root/GuildWarFinalPointWindow/UISv_Player/Panel/UIGrid/Player2", war[4]);
-                Assert.Contains("UI Root/GuildWarFinalLogWindow/UISv_RecordList", war[5]);
+                Assert.Contains(match + (rank < 2 ? "Guild1" : "Guild2") + "/Lbl_Name = \"Tigers\"", war[4]);
+                Assert.Contains("UI Root/GuildWarFinalPlanWindow/GuildList23/Guild2/Lbl_Name", war[4]);
+                Assert.Matches("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", war[5]);
+                Assert.Matches("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"" + opponent + "\"", war[5]);
+                Assert.Contains("UI Root/GuildWarFinalPointWindow/Lbl_Title = \"Tigers\"", war[6]);
+                Assert.Matches("UI Root/GuildWarFinalPointWindow/UISv_Player/Panel/UIGrid/Player[0-9]/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", war[6]);
+                Assert.Contains("UI Root/GuildWarFinalLogWindow/UISv_RecordList", war[7]);
 
                 // The guild dungeon: the master opens it, takes its first level with the member's mercenary
                 // (hired for its price) and fights it to its result.

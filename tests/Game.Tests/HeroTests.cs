@@ -22,7 +22,7 @@ namespace Game.Tests
             Assert.Contains("UI Root/UpgradeCardWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", screen);
             // The draw window opens on the server's draw state: today's free draws (RefRandomCard FreeTimes) and costs.
             const string Normal = "UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/";
-            Assert.Contains(Normal + "Lbl_SpendOne = \"Free\"", screen);
+            Assert.Contains(Normal + "Lbl_SpendOne = \"免费\"", screen);
             Assert.Contains(Normal + "Lbl_SpendTen = \"9000\"", screen);
             Assert.Contains("Grid/Container_Rare/Btn_Reverse/Panel/Lbl_SpendTen = \"900\"", screen);
             // The free draw gives a card from the table's pool: the server adds it, the result shows it.
