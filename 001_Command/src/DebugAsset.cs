@@ -14,7 +14,7 @@ public class DebugAsset : MonoBehaviour
     public static bool LaunchStop = false;
     public static bool Use_WhiteList = false;
     public static bool Use_InstalAsset = true;
-    public static bool Use_DownloadAsset = false;
+    public static bool Use_DownloadAsset = true;
     public static bool UIPrb_Local = true;
 
     public static string Asset_Url = string.Empty;

@@ -117,6 +117,12 @@ public class EngineLaunch : Singleton<EngineLaunch>
 		// Once the endpoint has arrived, socket errors no longer trigger Retry.
 		Launch.MJSession.onSocketError.Clear();
 
+		// The client-version reply (ClientVersionMgr) brings the release switches, the asset
+		// versions and the download address that the local assets are read with below.
+		PluginSingleton<VersionMgr>.Instance.Send_CheckClientVersion();
+		while (string.IsNullOrEmpty(Singleton<ClientVersionMgr>.Instance.remoteVersion))
+			yield return null;
+
 		CoDelegator.Coroutine(PluginSingleton<LocalAssetMgr>.Instance.Init());
 		while (!PluginSingleton<LocalAssetMgr>.Instance.Inited)
 			yield return null;

@@ -26,8 +26,9 @@ public class GuideWindow : BaseWindowWrapper<GuideWindow>
         // the guide.
         if (clickCount >= 1)
         {
-            WinMsg.SendMsg((WinMsgType)WinMsgDef.WMSG_GUIDE_END, guide.ID);
+            // Closed before the end message, which may open this window again for the next step.
             DoClose();
+            WinMsg.SendMsg((WinMsgType)WinMsgDef.WMSG_GUIDE_END, guide.ID);
         }
     }
     public void OpenGuide(RefGuide _guide)

@@ -79,7 +79,7 @@ public class WindowManager : MonoBehaviour
         WinMsg.RegisterMsg(WinMsgType.ForceOpenWindow, ForceOpenWindow);
         WinMsg.RegisterMsg(WinMsgType.ForceCloseWindow, ForceCloseWindow);
         WinMsg.RegisterMsg(WinMsgType.OpenNpcGuideWindow, OpenNpcGuideWindow);
-        WinMsg.RegisterMsg(WinMsgType.OpenGuide, OpenGuideWindow);
+        WinMsg.RegisterMsg(WinMsgType.GuideBegin, OpenGuideWindow);
         WinMsg.RegisterMsg(WinMsgType.OpenWindow, OnOpenWindow);
         WinMsg.RegisterMsg(WinMsgType.EnterGameQQWindow, OnEnterGameQQWindow);
         WinMsg.RegisterMsg(WinMsgType.GetTencentPayBalance, OnGetTencentPayBalance);

@@ -1395,7 +1395,6 @@ public enum MessageWindowType
 	BattleResultTips,
 	ChatDetailMessage,
 	ChatMessage,
-	DESCRIPTION,
 	Dialog,
 	ErrorTip,
 	FLOAT_TEXT,
@@ -1422,6 +1421,8 @@ public enum MessageWindowType
 	PopupNotice = FlyUp,
 	UniverseMessage = Wallpaper,
 	NPCGuide = NpcPrompt,
+	// The NPC guide's hint (RefNpcGuide) shows as the NPC prompt.
+	DESCRIPTION = NpcPrompt,
 	ReachTip = Achievement,
 	OneBtn = SystemPrompt,
 }

@@ -65,13 +65,16 @@ public class RefAssetVersion : RefBase
     }
 
     /// <summary>
-    /// Whether the asset is already here: shipped with the install, or downloaded in this run.
+    /// Whether the asset is already here: shipped with the install, downloaded in this run, or
+    /// this version of it kept in the download cache from an earlier run.
     /// </summary>
     public bool IsDownloadedWWW()
     {
         if (fromInstal)
             return true;
-        return WWWDownloadUtilty.Instance != null && WWWDownloadUtilty.Instance.GetCachedWWW(GetPath()) != null;
+        if (WWWDownloadUtilty.Instance != null && WWWDownloadUtilty.Instance.GetCachedWWW(GetPath()) != null)
+            return true;
+        return !string.IsNullOrEmpty(url) && Caching.IsVersionCached(url, Version);
     }
 
     public void SetFromInstal(bool _fromInstal)

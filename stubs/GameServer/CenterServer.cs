@@ -17,6 +17,7 @@ namespace GameServer
         public CenterServer(Settings _settings) : base("center", "A")
         {
             settings = _settings;
+            AssetSource.Start(settings);
             On("ServerList", OnServerList);
             On("ClientVersion", OnClientVersion);
             On("Login", OnLogin);
@@ -30,12 +31,13 @@ namespace GameServer
         {
             c2a.C_ClientVersion.data req = packet.GetPacketData<c2a.C_ClientVersion.data>();
             // The remote tables (asset versions, feature switches, announcement) are the shipped
-            // Data/<name>.txt where one exists; otherwise empty and the client keeps its own.
+            // Data/<name>.txt where one exists (asset versions: the file the settings name);
+            // otherwise empty and the client keeps its own. Assets download from the asset source.
             conn.Reply(packet, new c2a.R_ClientVersion.data
             {
                 clientVer = string.IsNullOrEmpty(settings.clientVersion) ? req.version : settings.clientVersion,
-                assetPath = string.Empty,
-                assetversion = Tables.Text("RefAssetVersion"),
+                assetPath = AssetSource.Url(settings),
+                assetversion = AssetSource.VersionTable(settings),
                 versionconstant = Tables.Text("versionconstant"),
                 announcement = Tables.Text("announcement"),
             });

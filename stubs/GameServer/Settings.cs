@@ -34,6 +34,12 @@ namespace GameServer
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
         public string clientVersion = string.Empty;
+        /// <summary> Port of the asset download source on host (files of assetFolder over HTTP); 0: none. </summary>
+        public int assetPort = 9002;
+        /// <summary> Folder the asset source serves; empty: assets/ beside the program. </summary>
+        public string assetFolder = string.Empty;
+        /// <summary> File of the asset-version table the center reports; empty: the shipped Data/RefAssetVersion. </summary>
+        public string assetVersion = string.Empty;
         /// <summary> The salt the client's Account_MJ mixes into the login authcode. </summary>
         public string loginSalt = string.Empty;
         /// <summary> Game/Resources (tables); empty: found above the program's folder. </summary>
@@ -92,6 +98,9 @@ namespace GameServer
                     case "clientVersion": s.clientVersion = kv.Value.GetString(); break;
                     case "loginSalt": s.loginSalt = kv.Value.GetString(); break;
                     case "resources": s.resources = kv.Value.GetString(); break;
+                    case "assetPort": s.assetPort = Int(kv.Value); break;
+                    case "assetFolder": s.assetFolder = kv.Value.GetString(); break;
+                    case "assetVersion": s.assetVersion = kv.Value.GetString(); break;
                     case "serverCapacity": s.serverCapacity = Int(kv.Value); break;
                     case "ladderSeasonDays": s.ladderSeasonDays = Int(kv.Value); break;
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;

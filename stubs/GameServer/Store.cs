@@ -215,6 +215,7 @@ namespace GameServer
                 skillPoint = s.NewPlayer("skillPoint", 0),
                 friendPoint = s.NewPlayer("friendPoint", 0),
                 createTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                guideFinished = s.NewPlayer("guideDone", 0) != 0 ? AssetSource.GuideGroups() : string.Empty,
             };
             players[p.id] = p;
             return p;

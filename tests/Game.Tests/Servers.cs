@@ -25,6 +25,9 @@ namespace Game.Tests
         Servers()
         {
             settings = Settings.Load(new string[0]);
+            // The runs start from a new role in the city, which the new-player guide would lead; the
+            // server reports its groups done (VersionTests turns this off for the guide's own runs).
+            settings.newPlayer["guideDone"] = 1;
             Tables.Init(settings.resources);
             center = new CenterServer(settings);
             center.Start(settings.host, settings.centerPort);

@@ -305,5 +305,11 @@ namespace UnityEngine
             WWW.ClearBundleCache();
             return true;
         }
+
+        // Whether a download of this version of the url is kept (WWW.LoadFromCacheOrDownload).
+        public static bool IsVersionCached(string url, int version)
+        {
+            return System.IO.File.Exists(WWW.CacheFile(url, version));
+        }
     }
 }

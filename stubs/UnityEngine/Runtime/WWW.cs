@@ -53,11 +53,17 @@ namespace UnityEngine
 
         public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
         {
+            Directory.CreateDirectory(BundleCacheDir);
+            return new WWW(url, null, null, CacheFile(url, version));
+        }
+
+        // The file a versioned download of the url is kept in.
+        internal static string CacheFile(string url, int version)
+        {
             string name;
             using (SHA1 sha = SHA1.Create())
                 name = BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(url ?? ""))).Replace("-", "") + "_" + version;
-            Directory.CreateDirectory(BundleCacheDir);
-            return new WWW(url, null, null, Path.Combine(BundleCacheDir, name));
+            return Path.Combine(BundleCacheDir, name);
         }
 
         public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
