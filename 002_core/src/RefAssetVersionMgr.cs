@@ -17,6 +17,7 @@ public class RefAssetVersionMgr : PluginSingleton<RefAssetVersionMgr>
 
     public bool Inited = false;
     List<string> _cdnList = new List<string>();
+    string _cdnUrl = null;
     int _cdnIndex = 0;
     bool _isUsedAllCdn = false;
 
@@ -137,9 +138,15 @@ public class RefAssetVersionMgr : PluginSingleton<RefAssetVersionMgr>
 
     public string GetRemoteBasePath()
     {
-        // The mirror list is parsed lazily; an empty Asset_Url still yields one entry.
-        if (_cdnList.Count == 0)
-            GetCdnList(DebugAsset.Asset_Url);
+        // The mirror list is parsed lazily, and again once the version reply names other mirrors
+        // (the debug overlay asks from the first frame); an empty Asset_Url still yields one entry.
+        if (_cdnList.Count == 0 || _cdnUrl != DebugAsset.Asset_Url)
+        {
+            _cdnList.Clear();
+            _cdnIndex = 0;
+            _cdnUrl = DebugAsset.Asset_Url;
+            GetCdnList(_cdnUrl);
+        }
         string basePath = _cdnList[_cdnIndex] + GetPlatFormName() + "/";
         return basePath;
     }
