@@ -12,19 +12,6 @@ namespace Game.Tests
     /// </summary>
     public class VersionTests
     {
-        /// <summary>A new device account to the city, as Servers.ToCity, with the waits these runs need.</summary>
-        static string NewRole(string roleName, int waitAfterCreate)
-        {
-            return "wait 5\n" +
-                "click UI Root/GameLoginWindow/Btn_ChangeSever\nwait 1\n" +
-                "click UI Root/SeverListWindow/ServerGrid/server2147483646\nwait 1\n" +
-                "click UI Root/GameLoginWindow/Btn_Login\nwait 3\n" +
-                "type UI Root/CreateRoleWindow/Ipt_InputName " + roleName + "\n" +
-                "click UI Root/CreateRoleWindow/Btn_Begin\nwait " + waitAfterCreate + "\n";
-        }
-
-        const string BackToCity = "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
-
         /// <summary>An asset-version table as the center sends it (two lines before the column names).</summary>
         static string VersionReply(int version)
         {
@@ -33,8 +20,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ANewerAssetIsDownloadedAndKeptAndAnotherServerAssetVersionAsksForARestart()
+        public void ANewRoleDownloadsANewerAssetIsLedByTheGuideToItsDialogueAndRestartsOnAnotherAssetVersion()
         {
+            const string Back = "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
+            const string Line = "UI Root/DialogueGuideWindow/Lbl_Dialogue = ";
             Settings settings = Servers.Start().settings;
             string folder = Servers.NewHome();
             Directory.CreateDirectory(Path.Combine(folder, "android", "ui"));
@@ -44,13 +33,20 @@ namespace Game.Tests
             File.WriteAllText(Path.Combine(folder, "v3.txt"), VersionReply(3));
             settings.assetFolder = folder;
             settings.assetVersion = Path.Combine(folder, "v2.txt");
+            settings.newPlayer["guideDone"] = 0;
             try
             {
                 string home = Servers.NewHome();
-                System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(NewRole("Ver1", 3) + "dump\n" +
+                System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost("wait 5\n" +
+                    "click UI Root/GameLoginWindow/Btn_ChangeSever\nwait 1\n" +
+                    "click UI Root/SeverListWindow/ServerGrid/server2147483646\nwait 1\n" +
+                    "click UI Root/GameLoginWindow/Btn_Login\nwait 3\n" +
+                    "type UI Root/CreateRoleWindow/Ipt_InputName Ver1\n" +
+                    "click UI Root/CreateRoleWindow/Btn_Begin\nwait 3\ndump\n" +
                     "click UI Root/DownLoadWindow/Btn_StartDownLoad\nwait 2\ndump\n" +
-                    "click UI Root/DownLoadWindow/Btn_Finish\nwait 3\n" + BackToCity + "dump\nwait 11\ndump\n", home));
-                // The server's assets change while the new role plays: its next check reports them.
+                    "click UI Root/DownLoadWindow/Btn_Finish\nwait 3\n" + Back + "dump\n" +
+                    "click UI Root/GuideWindow/Container_Clone\nwait 1\ndump\nwait 8\ndump\n", home));
+                // The server's assets change while the new role plays: its next check in the city reports them.
                 for (int i = 0; i < 600 && Store.FindPlayerByName("Ver1") == null; i++)
                 {
                     Thread.Sleep(50);
@@ -63,85 +59,48 @@ namespace Game.Tests
                 Assert.Contains("UI Root/DownLoadWindow/Btn_StartDownLoad\n", dumps[1]);
                 Assert.Contains("UI Root/DownLoadWindow/Btn_Finish\n", dumps[2]);
                 Assert.DoesNotContain("UI Root/DownLoadWindow/Btn_Fail", dumps[2]);
-                Assert.Contains("UI Root/MainWindow/Btn_GuanQia\n", dumps[3]);
+                // In the city the guide's first step copies the city's hero button over its shade.
                 Assert.DoesNotContain("DownLoadWindow", dumps[3]);
                 Assert.DoesNotContain("游戏资源已更新", dumps[3]);
+                Assert.Contains("UI Root/GuideWindow/Guide_1001/Btn_Hero(Clone)", dumps[3]);
+                Assert.DoesNotContain("UI Root/MainWindow/Btn_Hero", dumps[3]);
+                Assert.DoesNotContain("Guide_1002", dumps[3]);
+                // A click moves on to the level button, with the NPC's hint; the server keeps the step.
+                Assert.Contains("UI Root/GuideWindow/Guide_1002/Btn_GuanQia(Clone)", dumps[4]);
+                Assert.DoesNotContain("UI Root/GuideWindow/Guide_1001/", dumps[4]);
+                Assert.Contains("UI Root/NpcGuideWindow/Lbl_Dialogue = \"点这里进入关卡，开始冒险。\"", dumps[4]);
+                GameServer.Player player = Store.FindPlayerByName("Ver1");
+                Assert.Equal(1002, player.guideGroup);
+                Assert.Equal("1001", player.guideFinished);
                 // Another asset version than the one the client started with: restart.
-                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]游戏资源已更新，请重新启动游戏。[-]\"", dumps[4]);
+                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]游戏资源已更新，请重新启动游戏。[-]\"", dumps[5]);
 
-                // The next start with the same assets: the downloaded version is kept, nothing to fetch.
+                // The next start with the assets of the download keeps them and resumes at the saved
+                // step, whose click leads to the talk.
                 settings.assetVersion = Path.Combine(folder, "v2.txt");
-                string again = Servers.RunHost("wait 5\nclick UI Root/GameLoginWindow/Btn_Login\nwait 3\ndump\n", home);
-                Assert.DoesNotContain("DownLoadWindow", again);
-                Assert.Contains("UI Root/ActSignWindow", again);
+                dumps = Servers.RunHost("wait 5\nclick UI Root/GameLoginWindow/Btn_Login\nwait 3\n" + Back + "dump\n" +
+                    "click UI Root/GuideWindow/Container_Clone\nwait 2\ndump\n" +
+                    "click UI Root/DialogueGuideWindow/Container\nwait 2\ndump\n" +
+                    "click UI Root/DialogueGuideWindow/Container\nwait 1\ndump\n", home).Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.DoesNotContain("DownLoadWindow", dumps[0] + dumps[1]);
+                Assert.Contains("UI Root/GuideWindow/Guide_1002/Btn_GuanQia(Clone)", dumps[1]);
+                Assert.DoesNotContain("Btn_Hero(Clone)", dumps[1]);
+                // The guide's last step is a talk: the player is named in the first line.
+                Assert.Contains(Line + "\"Ver1，欢迎来到主城。\"", dumps[2]);
+                Assert.Contains("UI Root/DialogueGuideWindow/Lbl_Dialogue/Lbl_RoleName = \"[FFFFFF]Ver1[-]\"", dumps[2]);
+                Assert.DoesNotContain("UI Root/GuideWindow/", dumps[2]);
+                Assert.Contains(Line + "\"英雄和关卡都在这里，出发吧！\"", dumps[3]);
+                // A click after the last line closes it and ends the guide.
+                Assert.DoesNotContain("DialogueGuideWindow", dumps[4]);
+                Assert.DoesNotContain("UI Root/GuideWindow", dumps[4]);
+                Assert.Equal("1001;1002;1003", player.guideFinished);
             }
             finally
             {
                 settings.assetFolder = string.Empty;
                 settings.assetVersion = string.Empty;
-            }
-        }
-
-        /// <summary>Runs the Host with the new roles led by the new-player guide, as the server reports none of it done.</summary>
-        static string RunGuided(string commands, string home = null)
-        {
-            Settings settings = Servers.Start().settings;
-            settings.newPlayer["guideDone"] = 0;
-            try
-            {
-                return Servers.RunHost(commands, home);
-            }
-            finally
-            {
                 settings.newPlayer["guideDone"] = 1;
             }
-        }
-
-        [Fact]
-        public void TheGuidePointsAtAButtonMovesOnAClickAndResumesAtTheSavedStep()
-        {
-            string home = Servers.NewHome();
-            string[] dumps = RunGuided(NewRole("Guide1", 3) + BackToCity + "dump\n" +
-                "click UI Root/GuideWindow/Container_Clone\nwait 1\ndump\n", home).Split(new[] { "> dump" }, StringSplitOptions.None);
-
-            // A new role in the city: the first step copies the city's hero button over the guide's shade
-            // (the button it names stands in the city; none is made up under another path).
-            Assert.Contains("UI Root/GuideWindow/Guide_1001/Btn_Hero(Clone)", dumps[1]);
-            Assert.DoesNotContain("UI Root/MainWindow/Btn_Hero", dumps[1]);
-            Assert.DoesNotContain("Guide_1002", dumps[1]);
-            // A click moves on to the level button, with the NPC's hint; the server keeps the step.
-            Assert.Contains("UI Root/GuideWindow/Guide_1002/Btn_GuanQia(Clone)", dumps[2]);
-            Assert.DoesNotContain("UI Root/GuideWindow/Guide_1001/", dumps[2]);
-            Assert.Contains("UI Root/NpcGuideWindow/Lbl_Dialogue = \"点这里进入关卡，开始冒险。\"", dumps[2]);
-            GameServer.Player player = Store.FindPlayerByName("Guide1");
-            Assert.Equal(1002, player.guideGroup);
-            Assert.Equal("1001", player.guideFinished);
-
-            // The next login resumes at the saved step.
-            string again = Servers.RunHost("wait 5\nclick UI Root/GameLoginWindow/Btn_Login\nwait 3\n" + BackToCity + "dump\n", home);
-            Assert.Contains("UI Root/GuideWindow/Guide_1002/Btn_GuanQia(Clone)", again);
-            Assert.DoesNotContain("Btn_Hero(Clone)", again);
-        }
-
-        [Fact]
-        public void TheGuidesDialogueShowsItsLinesAndClosesAtTheLast()
-        {
-            const string Line = "UI Root/DialogueGuideWindow/Lbl_Dialogue = ";
-            string[] dumps = RunGuided(NewRole("Talk1", 3) + BackToCity +
-                "click UI Root/GuideWindow/Container_Clone\nwait 1\n" +
-                "click UI Root/GuideWindow/Container_Clone\nwait 2\ndump\n" +
-                "click UI Root/DialogueGuideWindow/Container\nwait 2\ndump\n" +
-                "click UI Root/DialogueGuideWindow/Container\nwait 1\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
-
-            // The guide's last step is a talk: the player is named in the first line.
-            Assert.Contains(Line + "\"Talk1，欢迎来到主城。\"", dumps[1]);
-            Assert.Contains("UI Root/DialogueGuideWindow/Lbl_Dialogue/Lbl_RoleName = \"[FFFFFF]Talk1[-]\"", dumps[1]);
-            Assert.DoesNotContain("UI Root/GuideWindow/", dumps[1]);
-            Assert.Contains(Line + "\"英雄和关卡都在这里，出发吧！\"", dumps[2]);
-            // A click after the last line closes it and ends the guide.
-            Assert.DoesNotContain("DialogueGuideWindow", dumps[3]);
-            Assert.DoesNotContain("UI Root/GuideWindow", dumps[3]);
-            Assert.Equal("1001;1002;1003", Store.FindPlayerByName("Talk1").guideFinished);
         }
     }
 }
