@@ -365,7 +365,8 @@ namespace GameServer
         /// <summary>
         /// Gives the player a RefReward row: item 1 is gold and item 2 crystal (as RefLanguage names
         /// them), pushed to the client as money changes (2/3), item 3 team experience (RefUniformItem);
-        /// other items go to the bag, pushed as added items (8/2). Each is listed in prizes if given.
+        /// other items go where their RefUniformItem row says (Bag.cs Grant), pushed as the client
+        /// reads them. Each is listed in prizes if given.
         /// </summary>
         private static void GiveReward(Connection conn, int rewardId, List<core.FightPrize.data> prizes = null)
         {
@@ -380,7 +381,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> Gives one item of a prize: gold (1) and crystal (2) pushed as money changes, team experience (3), cards (RefUniformItem Card) added (3/4), others into the bag. </summary>
+        /// <summary> Gives one item of a prize: gold (1) and crystal (2) pushed as money changes, team experience (3), cards (RefUniformItem Card) added (3/4), others where their RefUniformItem row says (Bag.cs Grant). </summary>
         private static void GiveItem(Connection conn, int id, int count)
         {
             Player p = conn.player;
@@ -408,7 +409,7 @@ namespace GameServer
             }
             else
             {
-                AddItem(conn, id, count);
+                Grant(p, conn, id, count);
             }
         }
 

@@ -52,6 +52,7 @@ namespace GameServer
             RegisterTrial();
             RegisterElement();
             RegisterCard();
+            RegisterBag();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
@@ -205,6 +206,7 @@ namespace GameServer
                 normal.battle.Add(card.sid);
                 p.teams[0] = normal;
             }
+            GiveStartingKit(p);
             // The welcome mail of RefMail (its first row).
             Dictionary<string, string> mailRow = Tables.Rows("RefMail").FirstOrDefault();
             if (mailRow != null)
