@@ -60,6 +60,20 @@ namespace GameServer
         {
             On("SellItem", OnSellItem);
             On("UseItem", OnUseItem);
+            // The lists the player holds, in place of RegisterFeatures' empty ones.
+            On("CardchipList", OnCardchipList);
+            On("EquipchipList", OnEquipchipList);
+            On("SynthesisCard", OnSynthesisCard);
+            On("SynthesisEquip", OnSynthesisEquip);
+            On("EquipList", OnEquipList);
+            On("PutonEquip", OnPutonEquip);
+            On("PutonEquipSpecial", OnPutonEquipSpecial);
+            On("TakedownEquip", OnTakedownEquip);
+            On("EnhanceEquip", OnEnhanceEquip);
+            On("WashEquip", OnWashEquip);
+            On("WashEquipAccept", OnWashEquipAccept);
+            On("RefineEquip", OnRefineEquip);
+            On("EnchantEquip", OnEnchantEquip);
         }
 
         /// <summary> The starting kit of a new role: the RefReward row the settings name (newPlayer.reward), into its state. </summary>
@@ -284,6 +298,422 @@ namespace GameServer
                 }
             }
             reply.res = core.ProtoEnum.GeneralErrorResult.GENERAL_SUCCESS;
+            conn.Reply(packet, reply);
+        }
+
+        // ---------------------------------------------------------------- chips
+
+        private void OnCardchipList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_CardchipList.data reply = new c2g.S_CardchipList.data();
+            if (conn.player != null)
+            {
+                reply.list.AddRange(conn.player.cardChips.Select(kv => new core.CardchipInfo.data { chipId = kv.Key, count = kv.Value }));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private void OnEquipchipList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_EquipchipList.data reply = new c2g.S_EquipchipList.data();
+            if (conn.player != null)
+            {
+                reply.list.AddRange(conn.player.equipChips.Select(kv => new core.EquipchipInfo.data { chipId = kv.Key, count = kv.Value }));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> Takes `count` of a chip (or rune) when the player holds that many. </summary>
+        private static bool Take(Dictionary<int, int> counts, int id, int count)
+        {
+            int have;
+            counts.TryGetValue(id, out have);
+            if (count <= 0 || have < count)
+            {
+                return false;
+            }
+            counts[id] = have - count;
+            if (have == count)
+            {
+                counts.Remove(id);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Card chips merged into a card (8/34): `count` times the RefCardChip row's ChipCount chips
+        /// and CostGold gold (2/3); the chips leave (8/33), the cards join the player's (3/4).
+        /// </summary>
+        private void OnSynthesisCard(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SynthesisCard.data req = packet.GetPacketData<c2g.C_SynthesisCard.data>();
+            Player p = conn.player;
+            Dictionary<string, string> row = Tables.Row("RefCardChip", "ID", req.chipID.ToString());
+            c2g.S_SynthesisCard.data reply = new c2g.S_SynthesisCard.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive, chipId = req.chipID, count = req.count };
+            int chips = Tables.Int(row, "ChipCount", 0) * req.count;
+            int have;
+            if (p == null || row == null || chips <= 0 || !p.cardChips.TryGetValue(req.chipID, out have) || have < chips || !Pay(conn, true, Tables.Int(row, "CostGold", 0) * req.count))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            Take(p.cardChips, req.chipID, chips);
+            conn.Send(0x08, 0x33, new c2g.S_DelCardchip.data { chipId = req.chipID, count = chips });
+            for (int i = 0; i < req.count; i++)
+            {
+                Card card = Store.AddCard(p, Tables.Int(row, "CardID", 0));
+                conn.Send(0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, card) });
+            }
+            reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Equipment chips merged into equipment (8/46, named by the equipment): the RefEquipChip row
+        /// of that EquipID; `count` times its ChipCount chips (8/13) and CostGold gold (2/3); the
+        /// equipment is added (8/4a).
+        /// </summary>
+        private void OnSynthesisEquip(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SynthesisEquip.data req = packet.GetPacketData<c2g.C_SynthesisEquip.data>();
+            Player p = conn.player;
+            Dictionary<string, string> row = Tables.Row("RefEquipChip", "EquipID", req.refid.ToString());
+            c2g.S_SynthesisEquip.data reply = new c2g.S_SynthesisEquip.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive, equipId = req.refid, count = req.count };
+            int chipId = Tables.Int(row, "ID", 0);
+            int chips = Tables.Int(row, "ChipCount", 0) * req.count;
+            int have;
+            if (p == null || row == null || chips <= 0 || !p.equipChips.TryGetValue(chipId, out have) || have < chips || !Pay(conn, true, Tables.Int(row, "CostGold", 0) * req.count))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            Take(p.equipChips, chipId, chips);
+            conn.Send(0x08, 0x13, new c2g.S_DelEquipchip.data { chipId = chipId, count = chips });
+            for (int i = 0; i < req.count; i++)
+            {
+                Equip e = new Equip { sid = nextBagSid++, refId = req.refid };
+                p.equips.Add(e);
+                conn.Send(0x08, 0x4a, new c2g.S_AddEquip.data { newEquip = EquipData(e) });
+            }
+            reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
+            conn.Reply(packet, reply);
+        }
+
+        // ---------------------------------------------------------------- equipment
+
+        private static readonly Random bagRandom = new Random();
+
+        private void OnEquipList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_EquipList.data reply = new c2g.S_EquipList.data();
+            if (conn.player != null)
+            {
+                reply.lst.AddRange(conn.player.equips.Select(EquipData));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private static Equip FindEquip(Player p, long sid)
+        {
+            return p == null ? null : p.equips.FirstOrDefault(e => e.sid == sid);
+        }
+
+        /// <summary> The equipment type a card's cell holds (cells 1-4 one type each, 5 and 6 the special type), as the client's ItemMgr maps them. </summary>
+        private static EquipType CellType(int cellIndex)
+        {
+            return ItemMgr.CellIndexToEquipType(cellIndex);
+        }
+
+        /// <summary>
+        /// Puts equipment on a card's cell: the cell must hold the equipment's type (RefEquipInfo
+        /// Index); what the cell held comes off. Each changed piece is pushed (8/4c).
+        /// </summary>
+        private static bool PutOn(Connection conn, long sid, long cardSid, int cellIndex)
+        {
+            Player p = conn.player;
+            Equip e = FindEquip(p, sid);
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            if (row == null || !p.cards.Any(c => c.sid == cardSid) || (int)CellType(cellIndex) != Tables.Int(row, "Index", 0))
+            {
+                return false;
+            }
+            foreach (Equip worn in p.equips.Where(x => x != e && x.cardSid == cardSid && x.cellIndex == cellIndex).ToList())
+            {
+                worn.cardSid = 0;
+                worn.cellIndex = 0;
+                conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(worn) });
+            }
+            e.cardSid = cardSid;
+            e.cellIndex = cellIndex;
+            conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
+            return true;
+        }
+
+        /// <summary> Equipment onto a card (8/47): the first cell of its type, a free one where two hold the type. </summary>
+        private void OnPutonEquip(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_PutonEquip.data req = packet.GetPacketData<c2g.C_PutonEquip.data>();
+            Equip e = FindEquip(conn.player, req.sid);
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            List<int> cells = Enumerable.Range(1, 6).Where(i => row != null && (int)CellType(i) == Tables.Int(row, "Index", 0)).ToList();
+            int cell = cells.FirstOrDefault(i => !conn.player.equips.Any(x => x.cardSid == req.cardSid && x.cellIndex == i));
+            if (cell == 0)
+            {
+                cell = cells.FirstOrDefault();
+            }
+            conn.Reply(packet, new c2g.S_PutonEquip.data { success = cell != 0 && PutOn(conn, req.sid, req.cardSid, cell) });
+        }
+
+        private void OnPutonEquipSpecial(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_PutonEquipSpecial.data req = packet.GetPacketData<c2g.C_PutonEquipSpecial.data>();
+            conn.Reply(packet, new c2g.S_PutonEquipSpecial.data { success = conn.player != null && PutOn(conn, req.sid, req.cardSid, req.cellIndex) });
+        }
+
+        private void OnTakedownEquip(Connection conn, NetworkPacket packet)
+        {
+            Equip e = FindEquip(conn.player, packet.GetPacketData<c2g.C_TakedownEquip.data>().sid);
+            bool ok = e != null && e.cardSid != 0;
+            if (ok)
+            {
+                e.cardSid = 0;
+                e.cellIndex = 0;
+                conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
+            }
+            conn.Reply(packet, new c2g.S_TakedownEquip.data { success = ok });
+        }
+
+        /// <summary>
+        /// Enhancing (8/49), up to `times` levels: each the RefEquipUp row of type x 1000 + the next
+        /// level, CostGold times the equipment quality's EquipUpgradeFactor (RefGeneral), never past the
+        /// team level; each level is one result of the answer, the equipment pushed (8/4c).
+        /// </summary>
+        private void OnEnhanceEquip(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_EnhanceEquip.data req = packet.GetPacketData<c2g.C_EnhanceEquip.data>();
+            Player p = conn.player;
+            Equip e = FindEquip(p, req.sid);
+            c2g.S_EnhanceEquip.data reply = new c2g.S_EnhanceEquip.data { sId = req.sid };
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            for (int i = 0; i < req.times && row != null && e.enhanceLevel < p.teamLevel; i++)
+            {
+                Dictionary<string, string> up = Tables.Row("RefEquipUp", "ID", (Tables.Int(row, "Index", 0) * 1000 + e.enhanceLevel + 1).ToString());
+                string[] factors = (Tables.Row("RefGeneral", "Key", "EquipUpgradeFactor") ?? new Dictionary<string, string> { { "Value", string.Empty } })["Value"].Split(';');
+                int quality = Tables.Int(row, "Quality", 0);
+                float factor;
+                if (up == null || quality >= factors.Length || !float.TryParse(factors[quality], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out factor)
+                    || !Pay(conn, true, (int)(Tables.Int(up, "CostGold", 0) * factor)))
+                {
+                    break;
+                }
+                reply.infos.Add(new core.EnhanceEquipInfo.data { result = 0, oldEnhanceLevel = e.enhanceLevel, enhanceLevel = e.enhanceLevel + 1 });
+                e.enhanceLevel++;
+            }
+            if (reply.infos.Count > 0)
+            {
+                reply.res = core.ProtoEnum.EnhanceEquipResult.ENHANCE_EQUIP_SUCCESS;
+                conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The equipment's quality passes the RefEquipWashConditions row of a wash type (its Qualities, team and VIP level). </summary>
+        private static bool WashAllowed(Player p, Dictionary<string, string> equipRow, string washType)
+        {
+            Dictionary<string, string> cond = Tables.Row("RefEquipWashConditions", "WashType", washType);
+            return cond != null && p.teamLevel >= Tables.Int(cond, "TeamLevel", 0) && p.vipLevel >= Tables.Int(cond, "VipLevel", 0)
+                && cond["Qualities"].Split(',').Any(q => { CardQuality_Type t; return Enum.TryParse(q.Trim(), out t) && (int)t == Tables.Int(equipRow, "Quality", -1); });
+        }
+
+        /// <summary>
+        /// A wash (11/10): the RefEquipWashCost row of the wash type: Gold (Normal) or Crystal a wash
+        /// (an Advance wash takes CostItemNum of item 93 first); each of the equipment's attributes
+        /// rolls a gain towards its RefEquipWashUpLimit. The roll waits for the player to keep it (11/11).
+        /// </summary>
+        private void OnWashEquip(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_WashEquip.data req = packet.GetPacketData<c2g.C_WashEquip.data>();
+            Player p = conn.player;
+            Equip e = FindEquip(p, req.eqSid);
+            string type = ((EquipWashType)req.washType).ToString();
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            Dictionary<string, string> cost = Tables.Row("RefEquipWashCost", "WashType", type);
+            c2g.S_WashEquip.data reply = new c2g.S_WashEquip.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive, sid = req.eqSid };
+            int times = Math.Max(1, req.times);
+            int stones = type == "Advance" ? Math.Min(p == null ? 0 : p.items.ContainsKey(93) ? p.items[93] / Math.Max(1, Tables.Int(cost, "CostItemNum", 1)) : 0, times) : 0;
+            if (row == null || cost == null || !WashAllowed(p, row, type)
+                || !Pay(conn, type == "Normal", type == "Normal" ? Tables.Int(cost, "Gold", 0) * times : Tables.Int(cost, "Crystal", 0) * (times - stones))
+                || (stones > 0 && !TakeItem(conn, 93, stones * Math.Max(1, Tables.Int(cost, "CostItemNum", 1)))))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            e.pendingWash = new List<int[]>();
+            foreach (string attr in row["AttributeType"].Split(',').Where(x => x.Length != 0))
+            {
+                BuffType buff;
+                Enum.TryParse(attr.Trim(), out buff);
+                int[] have = e.washAttrs.FirstOrDefault(a => a[0] == (int)buff);
+                int room = Math.Max(0, Tables.Int(WashLimit(attr.Trim(), e.enhanceLevel), "Uplimit", 0) - (have == null ? 0 : have[1]));
+                e.pendingWash.Add(new int[] { (int)buff, room == 0 ? 0 : bagRandom.Next(1, room + 1) });
+            }
+            reply.attrs.AddRange(WashAttrs(e.pendingWash));
+            reply.result = core.ProtoEnum.GeneralErrorResult.Success;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The RefEquipWashUpLimit row of an attribute at an enhance level: the highest Level not above it. </summary>
+        private static Dictionary<string, string> WashLimit(string buffType, int enhanceLevel)
+        {
+            return Tables.Rows("RefEquipWashUpLimit").Where(r => r["BuffType"] == buffType && Tables.Int(r, "Level", 0) <= enhanceLevel)
+                .OrderByDescending(r => Tables.Int(r, "Level", 0)).FirstOrDefault();
+        }
+
+        /// <summary> Keeping a wash (11/11): its gains join the equipment's washed attributes (8/4c). </summary>
+        private void OnWashEquipAccept(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_WashEquipAccept.data req = packet.GetPacketData<c2g.C_WashEquipAccept.data>();
+            Equip e = FindEquip(conn.player, req.eqSid);
+            bool ok = e != null && e.pendingWash != null;
+            if (ok)
+            {
+                foreach (int[] gain in e.pendingWash)
+                {
+                    int[] have = e.washAttrs.FirstOrDefault(a => a[0] == gain[0]);
+                    if (have == null)
+                    {
+                        e.washAttrs.Add(new int[] { gain[0], gain[1] });
+                    }
+                    else
+                    {
+                        have[1] += gain[1];
+                    }
+                }
+                e.pendingWash = null;
+                conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
+            }
+            conn.Reply(packet, new c2g.S_WashEquipAccept.data { succ = ok, sid = req.eqSid });
+        }
+
+        /// <summary> Whether the player holds each (uniform id, count) of a cost: gold, crystal or bag items. </summary>
+        private static bool CanPay(Player p, List<int[]> cost)
+        {
+            foreach (int[] c in cost)
+            {
+                Dictionary<string, string> row = Tables.Row("RefUniformItem", "UniformID", c[0].ToString());
+                string type = row == null ? string.Empty : row["ItemType"];
+                int have;
+                if (type == "Gold" ? p.money < c[1] : type == "Crystal" ? p.crystal < c[1] : type != "Item" || !p.items.TryGetValue(Tables.Int(row, "ItemID", 0), out have) || have < c[1])
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary> Takes a cost CanPay allowed, pushing each change. </summary>
+        private static void PayAll(Connection conn, List<int[]> cost)
+        {
+            foreach (int[] c in cost)
+            {
+                Dictionary<string, string> row = Tables.Row("RefUniformItem", "UniformID", c[0].ToString());
+                if (row["ItemType"] == "Item")
+                {
+                    TakeItem(conn, Tables.Int(row, "ItemID", 0), c[1]);
+                }
+                else
+                {
+                    Pay(conn, row["ItemType"] == "Gold", c[1]);
+                }
+            }
+        }
+
+        /// <summary> The (uniform id, count) pairs of a row's cost columns. </summary>
+        private static List<int[]> CostOf(Dictionary<string, string> row, string items, string counts)
+        {
+            return RewardItems(row == null ? null : new Dictionary<string, string> { { "ItemList", row[items] }, { "ItemCountList", row[counts] } });
+        }
+
+        /// <summary>
+        /// Refining (11/12): the next RefEquipRefine row (the equipment's first RefineID, then each
+        /// row's NextId; -1 past the last) for its CostItemList; the refine level is the id's last
+        /// two digits. Equipment above quality 4 and not red only.
+        /// </summary>
+        private void OnRefineEquip(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RefineEquip.data req = packet.GetPacketData<c2g.C_RefineEquip.data>();
+            Player p = conn.player;
+            Equip e = FindEquip(p, req.eqSid);
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            int next = row == null ? -1 : e.refineId == 0 ? Tables.Int(row, "RefineID", -1) : Tables.Int(Tables.Row("RefEquipRefine", "ID", e.refineId.ToString()), "NextId", -1);
+            Dictionary<string, string> refine = Tables.Row("RefEquipRefine", "ID", next.ToString());
+            List<int[]> cost = CostOf(refine, "CostItemList", "CostCountList");
+            int quality = Tables.Int(row, "Quality", 0);
+            bool ok = refine != null && quality > 4 && quality != (int)CardQuality_Type.Quality_Red && CanPay(p, cost);
+            if (ok)
+            {
+                PayAll(conn, cost);
+                e.refineId = next;
+                e.refineLevel = next % 100;
+                conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
+            }
+            conn.Reply(packet, new c2g.S_RefineEquip.data { result = ok ? core.ProtoEnum.GeneralErrorResult.RefineSuccess : core.ProtoEnum.GeneralErrorResult.kNotActive, sid = req.eqSid });
+        }
+
+        /// <summary>
+        /// Enchanting (11/14): the RefEnchantCost row of the equipment's quality, CostCount of its
+        /// CostItem (cost type 0) or Crystal (1), doubled for each locked slot. Each open slot (the
+        /// RefEnchantInfo row of its number reached by the team level) that is not locked gets a random
+        /// RefEnchantValue attribute of that level and quality, up to the row's highest value; the
+        /// attributes are the equipment's at once (8/4c).
+        /// </summary>
+        private void OnEnchantEquip(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_EnchantEquip.data req = packet.GetPacketData<c2g.C_EnchantEquip.data>();
+            Player p = conn.player;
+            Equip e = FindEquip(p, req.eqSid);
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            string quality = row == null ? string.Empty : ((CardQuality_Type)Tables.Int(row, "Quality", 0)).ToString();
+            Dictionary<string, string> cost = Tables.Rows("RefEnchantCost").FirstOrDefault(r => r["Quality"] == quality);
+            c2g.S_EnchantEquip.data reply = new c2g.S_EnchantEquip.data { sid = req.eqSid };
+            int multiplier = 1 << req.list.Count(x => x != 0);
+            List<int[]> price = req.costType == 0
+                ? new List<int[]> { new int[] { Tables.Int(cost, "CostItem", 0), Tables.Int(cost, "CostCount", 0) * multiplier } }
+                : new List<int[]> { new int[] { 2, Tables.Int(cost, "Crystal", 0) * multiplier } };
+            if (cost == null || !CanPay(p, price))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            PayAll(conn, price);
+            List<int[]> attrs = new List<int[]>();
+            for (int i = 0; i < 4; i++)
+            {
+                Dictionary<string, string> slot = Tables.Row("RefEnchantInfo", "ID", (i + 1).ToString());
+                if (slot == null || Tables.Int(slot, "unlockLevel", 0) > p.teamLevel)
+                {
+                    break;
+                }
+                if (i < req.list.Count && req.list[i] != 0 && i < e.enchantedAttrs.Count)
+                {
+                    attrs.Add(e.enchantedAttrs[i]);
+                    continue;
+                }
+                List<Dictionary<string, string>> values = Tables.Rows("RefEnchantValue").Where(r => r["unlockLevel"] == slot["unlockLevel"] && r["cardQuality_Type"] == quality).ToList();
+                if (values.Count == 0)
+                {
+                    break;
+                }
+                Dictionary<string, string> value = values[bagRandom.Next(values.Count)];
+                BuffType buff;
+                Enum.TryParse(value["enchantBufferType"], out buff);
+                string[] steps = value["valueList"].Split(',');
+                attrs.Add(new int[] { (int)buff, bagRandom.Next(1, int.Parse(steps[steps.Length - 1]) + 1) });
+            }
+            e.enchantedAttrs = attrs;
+            conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
+            reply.result = core.ProtoEnum.EnchantEquip.Success;
+            reply.attrs.AddRange(WashAttrs(attrs));
             conn.Reply(packet, reply);
         }
     }
