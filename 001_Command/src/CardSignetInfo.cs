@@ -34,7 +34,7 @@ public class CardSignetInfo
         for (int i = 0; i < _data.gemSids.Count; i++)
         {
             GemSlotInfo slot = new GemSlotInfo();
-            slot.index = i;
+            slot.index = i + 1;
             slot.gemSid = _data.gemSids[i];
             slot.gemRefId = i < _data.gemRefIds.Count ? _data.gemRefIds[i] : 0;
             slotInfoList.Add(slot);

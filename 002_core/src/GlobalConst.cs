@@ -1780,16 +1780,16 @@ public enum Recyle_ViewType
 	Rune,
 	CardAndEqup,
 	Guardian,
-	CardRecyle,
 	CardView,
 	EquipChip,
-	EquipRecyle,
 	EquipView,
-	GuardianRecyle,
 	Item,
 	SELL_SUCCESS,
 	V_Equip,
 	V_Rune,
+	CardRecyle = Card,
+	EquipRecyle = Equip,
+	GuardianRecyle = Guardian,
 }
 
 public enum RelationshipType

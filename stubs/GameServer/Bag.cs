@@ -18,6 +18,8 @@ namespace GameServer
         public long cardSid;
         public int cellIndex;
         public int enhanceLevel;
+        /// <summary> Gold spent on enhancing, which a rebirth gives back. </summary>
+        public int enhanceCost;
         public int refineId;
         public int refineLevel;
         /// <summary> Washed attributes (type, value), and a wash not yet accepted. </summary>
@@ -74,6 +76,16 @@ namespace GameServer
             On("WashEquipAccept", OnWashEquipAccept);
             On("RefineEquip", OnRefineEquip);
             On("EnchantEquip", OnEnchantEquip);
+            On("EquipRebirth", OnEquipRebirth);
+            On("RuneList", OnRuneList);
+            On("PutonRune", OnPutonRune);
+            On("SynthesisRune", OnSynthesisRune);
+            On("GetSignetInfo", OnGetSignetInfo);
+            On("GetGemInfo", OnGetGemInfo);
+            On("ActiveSignet", OnActiveSignet);
+            On("EquipSignet", OnEquipSignet);
+            On("SettingGemToSignet", OnSettingGemToSignet);
+            On("UpgradeGem", OnUpgradeGem);
         }
 
         /// <summary> The starting kit of a new role: the RefReward row the settings name (newPlayer.reward), into its state. </summary>
@@ -228,6 +240,7 @@ namespace GameServer
                 equipCardId = e.cardSid,
                 cellIndex = e.cellIndex,
                 enhanceLevel = e.enhanceLevel,
+                enhanceCost = e.enhanceCost,
                 refineId = e.refineId,
                 refineLevel = e.refineLevel,
             };
@@ -506,6 +519,7 @@ namespace GameServer
                 {
                     break;
                 }
+                e.enhanceCost += (int)(Tables.Int(up, "CostGold", 0) * factor);
                 reply.infos.Add(new core.EnhanceEquipInfo.data { result = 0, oldEnhanceLevel = e.enhanceLevel, enhanceLevel = e.enhanceLevel + 1 });
                 e.enhanceLevel++;
             }
@@ -715,6 +729,343 @@ namespace GameServer
             reply.result = core.ProtoEnum.EnchantEquip.Success;
             reply.attrs.AddRange(WashAttrs(attrs));
             conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// An equipment rebirth (03/1e): for the RefCardrebirthfactor MinCrystalCost in crystal (the
+        /// shipped rebirth factors add nothing to it), the equipment goes back to its first state and
+        /// what was spent on it comes back: the enhancing gold and the refine costs (each RefEquipRefine
+        /// row up to its refine level). Unworn, worked equipment only.
+        /// </summary>
+        private void OnEquipRebirth(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            Equip e = FindEquip(p, packet.GetPacketData<c2g.C_EquipRebirth.data>().sid);
+            c2g.S_EquipRebirth.data reply = new c2g.S_EquipRebirth.data { result = (core.ProtoEnum.ItemRecycleResult)1 };
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            bool worked = e != null && (e.enhanceLevel > 0 || e.refineId > 0 || e.washAttrs.Any(a => a[1] > 0));
+            if (row == null || e.cardSid != 0 || !worked || !Pay(conn, false, Tables.Int(Tables.Row("RefCardrebirthfactor", "Name", "MinCrystalCost"), "ValueList", 0)))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            List<int[]> back = new List<int[]>();
+            if (e.enhanceCost > 0)
+            {
+                back.Add(new int[] { 1, e.enhanceCost });
+            }
+            for (int id = e.refineId == 0 ? 0 : Tables.Int(row, "RefineID", 0); id > 0; )
+            {
+                Dictionary<string, string> refine = Tables.Row("RefEquipRefine", "ID", id.ToString());
+                back.AddRange(CostOf(refine, "CostItemList", "CostCountList"));
+                id = id == e.refineId || refine == null ? 0 : Tables.Int(refine, "NextId", 0);
+            }
+            core.RecycleItemInfo.data returned = new core.RecycleItemInfo.data();
+            foreach (int[] item in back)
+            {
+                core.FightPrize.data prize = Grant(p, conn, item[0], item[1]);
+                if (prize != null && prize.prizeType == (int)PrizeType.Gold)
+                {
+                    returned.gold += item[1];
+                }
+                else if (prize != null)
+                {
+                    returned.uniformItemIdList.Add(item[0]);
+                    returned.uniformItemCountList.Add(item[1]);
+                }
+            }
+            e.enhanceLevel = 0;
+            e.enhanceCost = 0;
+            e.refineId = 0;
+            e.refineLevel = 0;
+            e.washAttrs.Clear();
+            e.enchantedAttrs.Clear();
+            e.pendingWash = null;
+            conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
+            reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
+            reply.recycleItem = returned;
+            conn.Reply(packet, reply);
+        }
+
+        // ---------------------------------------------------------------- runes
+
+        private void OnRuneList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_RuneList.data reply = new c2g.S_RuneList.data();
+            if (conn.player != null)
+            {
+                reply.lst.AddRange(conn.player.runes.Select(kv => new core.RuneInfo.data { runeId = kv.Key, count = kv.Value }));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The runes set in a card's five rune slots (0 = empty). </summary>
+        private static List<int> CardRunes(Player p, long cardSid)
+        {
+            List<int> runes;
+            if (!p.cardRunes.TryGetValue(cardSid, out runes))
+            {
+                runes = new List<int> { 0, 0, 0, 0, 0 };
+                p.cardRunes[cardSid] = runes;
+            }
+            return runes;
+        }
+
+        /// <summary>
+        /// What the bag gives a card as the client reads it with the card: the runes in its slots, its
+        /// signet and the gems set into the signet's slots (one a RefGeneral GemSlotArena entry).
+        /// </summary>
+        private static void BagCardInfo(Player p, core.CardInfo.data info)
+        {
+            List<int> runes = CardRunes(p, info.sId);
+            info.rune_1 = runes[0];
+            info.rune_2 = runes[1];
+            info.rune_3 = runes[2];
+            info.rune_4 = runes[3];
+            info.rune_5 = runes[4];
+            int signet;
+            p.cardSignet.TryGetValue(info.sId, out signet);
+            core.CardGemInfo.data gems = new core.CardGemInfo.data { useSignetRefId = signet };
+            if (signet != 0)
+            {
+                for (int i = 1; i <= GemSlots(); i++)
+                {
+                    Gem g = p.gems.FirstOrDefault(x => x.cardSid == info.sId && x.idx == i);
+                    gems.gemSids.Add(g == null ? 0 : g.sid);
+                    gems.gemRefIds.Add(g == null ? 0 : g.refId);
+                }
+            }
+            info.cardGemInfo = gems;
+        }
+
+        /// <summary>
+        /// Setting a rune (8/63) into slot `index` (1-5) of a card: the card's quality row of RefCardRune
+        /// (RefCard QualityUpRuneList) names the rune each slot takes, the card must have its NeedLevel;
+        /// one rune leaves the bag (8/66) and the card's slots are pushed (8/68).
+        /// </summary>
+        private void OnPutonRune(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_PutonRune.data req = packet.GetPacketData<c2g.C_PutonRune.data>();
+            Player p = conn.player;
+            Card card = p == null ? null : p.cards.FirstOrDefault(c => c.sid == req.cardSid);
+            Dictionary<string, string> rune = Tables.Row("RefRune", "ID", req.runeId.ToString());
+            bool ok = card != null && rune != null && req.index >= 1 && req.index <= 5 && CardRunes(p, card.sid)[req.index - 1] == 0
+                && NeededRune(card, req.index - 1) == req.runeId && card.level >= Tables.Int(rune, "NeedLevel", 0) && Take(p.runes, req.runeId, 1);
+            if (ok)
+            {
+                CardRunes(p, card.sid)[req.index - 1] = req.runeId;
+                conn.Send(0x08, 0x66, new c2g.S_DelRune.data { runeId = req.runeId, count = 1 });
+                c2g.S_UpdateCardRuneList.data runes = new c2g.S_UpdateCardRuneList.data { sId = card.sid };
+                runes.runeIds.AddRange(CardRunes(p, card.sid));
+                conn.Send(0x08, 0x68, runes);
+            }
+            conn.Reply(packet, new c2g.S_PutonRune.data { success = ok });
+        }
+
+        /// <summary> The rune a card's slot takes at its quality (at least 1, as the client counts it). </summary>
+        private static int NeededRune(Card card, int slot)
+        {
+            Dictionary<string, string> cardRow = Tables.Row("RefCard", "ID", card.cardId.ToString());
+            string[] lists = cardRow == null ? new string[0] : cardRow["QualityUpRuneList"].Split(',');
+            int quality = Math.Max(1, card.quality);
+            Dictionary<string, string> cardRune = quality <= lists.Length ? Tables.Row("RefCardRune", "ID", lists[quality - 1].Trim()) : null;
+            string[] runes = cardRune == null ? new string[0] : cardRune["RuneList"].Split(',');
+            int id;
+            return slot < runes.Length && int.TryParse(runes[slot], out id) ? id : 0;
+        }
+
+        /// <summary>
+        /// Merging runes (8/62): `count` of the rune from its RefRune CostMaterialList (CostCountList
+        /// each) and CostGold; the materials leave (8/67), the runes are added (8/65).
+        /// </summary>
+        private void OnSynthesisRune(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SynthesisRune.data req = packet.GetPacketData<c2g.C_SynthesisRune.data>();
+            Player p = conn.player;
+            Dictionary<string, string> row = Tables.Row("RefRune", "ID", req.runeId.ToString());
+            c2g.S_SynthesisRune.data reply = new c2g.S_SynthesisRune.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive, runeId = req.runeId, count = req.count };
+            List<int[]> cost = RewardItems(row == null ? null : new Dictionary<string, string> { { "ItemList", row["CostMaterialList"] }, { "ItemCountList", row["CostCountList"] } });
+            int have;
+            bool ok = p != null && row != null && req.count > 0 && cost.Count > 0 && cost.All(c => p.runes.TryGetValue(c[0], out have) && have >= c[1] * req.count)
+                && Pay(conn, true, Tables.Int(row, "CostGold", 0) * req.count);
+            if (ok)
+            {
+                c2g.S_DelRuneList.data taken = new c2g.S_DelRuneList.data();
+                foreach (int[] c in cost)
+                {
+                    Take(p.runes, c[0], c[1] * req.count);
+                    taken.runeIds.Add(c[0]);
+                    taken.countList.Add(c[1] * req.count);
+                }
+                conn.Send(0x08, 0x67, taken);
+                Add(p.runes, req.runeId, req.count);
+                conn.Send(0x08, 0x65, new c2g.S_AddRune.data { runeId = req.runeId, count = req.count });
+                reply.res = core.ProtoEnum.GeneralErrorResult.GENERAL_SUCCESS;
+            }
+            else if (p != null)
+            {
+                reply.currMaterial.AddRange(cost.Select(c => new core.UniformItem.data { itemID = c[0], count = p.runes.ContainsKey(c[0]) ? p.runes[c[0]] : 0 }));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        // ---------------------------------------------------------------- gems and signets
+
+        /// <summary> Gem slots of a card's signet: the entries of RefGeneral GemSlotArena. </summary>
+        private static int GemSlots()
+        {
+            Dictionary<string, string> row = Tables.Row("RefGeneral", "Key", "GemSlotArena");
+            return row == null ? 0 : row["Value"].Split(',').Length;
+        }
+
+        /// <summary> Signets open to the player: those unlocked with their item, and the RefSignet rows marked IsUnlock. </summary>
+        private static List<int> OpenSignets(Player p)
+        {
+            return Tables.Rows("RefSignet").Where(r => r["IsUnlock"] == "1").Select(r => Tables.Int(r, "ID", 0)).Concat(p.signets).Distinct().ToList();
+        }
+
+        private void OnGetSignetInfo(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_GetSignetInfo.data reply = new c2g.S_GetSignetInfo.data();
+            if (conn.player != null)
+            {
+                reply.signetRefid.AddRange(OpenSignets(conn.player));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private static c2g.S_GetGemInfo.data GemList(Player p)
+        {
+            c2g.S_GetGemInfo.data reply = new c2g.S_GetGemInfo.data();
+            reply.gems.AddRange(p.gems.Select(GemData));
+            return reply;
+        }
+
+        private void OnGetGemInfo(Connection conn, NetworkPacket packet)
+        {
+            conn.Reply(packet, conn.player == null ? new c2g.S_GetGemInfo.data() : GemList(conn.player));
+        }
+
+        /// <summary> A signet unlocked with its item (16/05): one RefSignet ActivationUniItem leaves the bag. </summary>
+        private void OnActiveSignet(Connection conn, NetworkPacket packet)
+        {
+            int id = packet.GetPacketData<c2g.C_ActiveSignet.data>().signetRefid;
+            Player p = conn.player;
+            Dictionary<string, string> row = Tables.Row("RefSignet", "ID", id.ToString());
+            List<int[]> cost = new List<int[]> { new int[] { Tables.Int(row, "ActivationUniItem", 0), 1 } };
+            bool ok = p != null && row != null && !OpenSignets(p).Contains(id) && CanPay(p, cost);
+            if (ok)
+            {
+                PayAll(conn, cost);
+                p.signets.Add(id);
+                c2g.S_GetSignetInfo.data open = new c2g.S_GetSignetInfo.data();
+                open.signetRefid.AddRange(OpenSignets(p));
+                conn.Send(0x16, 0x01, open);
+            }
+            conn.Reply(packet, new c2g.S_ActiveSignet.data { result = ok ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive, signetRefid = id });
+        }
+
+        private static void PushCard(Connection conn, long cardSid)
+        {
+            Card card = conn.player.cards.FirstOrDefault(c => c.sid == cardSid);
+            if (card != null)
+            {
+                conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(conn.player, card) });
+            }
+        }
+
+        /// <summary> A card takes an open signet (16/07); the gems it held stay in their slots. The card is pushed (3/2). </summary>
+        private void OnEquipSignet(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_EquipSignet.data req = packet.GetPacketData<c2g.C_EquipSignet.data>();
+            Player p = conn.player;
+            bool ok = p != null && p.cards.Any(c => c.sid == req.cardSid) && OpenSignets(p).Contains(req.refId);
+            if (ok)
+            {
+                p.cardSignet[req.cardSid] = req.refId;
+                PushCard(conn, req.cardSid);
+            }
+            conn.Reply(packet, new c2g.S_EquipSignet.data { result = ok ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive, signetRefid = req.refId });
+        }
+
+        /// <summary>
+        /// The gems of a card's signet slots (16/03, one sid a slot, 0 empty): the player's own gems,
+        /// each once; a gem set here leaves any other card. The gems (16/02) and the card (3/2) are
+        /// pushed.
+        /// </summary>
+        private void OnSettingGemToSignet(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SettingGemToSignet.data req = packet.GetPacketData<c2g.C_SettingGemToSignet.data>();
+            Player p = conn.player;
+            List<long> sids = req.gemSids.Where(x => x != 0).ToList();
+            int signet = 0;
+            bool ok = p != null && p.cardSignet.TryGetValue(req.cardSid, out signet) && signet == req.signetRefid && req.gemSids.Count <= GemSlots()
+                && sids.Distinct().Count() == sids.Count && sids.All(sid => p.gems.Any(g => g.sid == sid));
+            if (ok)
+            {
+                List<long> others = p.gems.Where(g => g.cardSid != 0 && g.cardSid != req.cardSid && sids.Contains(g.sid)).Select(g => g.cardSid).Distinct().ToList();
+                foreach (Gem g in p.gems.Where(g => g.cardSid == req.cardSid || sids.Contains(g.sid)))
+                {
+                    g.cardSid = 0;
+                    g.idx = 0;
+                }
+                for (int i = 0; i < req.gemSids.Count; i++)
+                {
+                    Gem g = p.gems.FirstOrDefault(x => x.sid == req.gemSids[i]);
+                    if (g != null)
+                    {
+                        g.cardSid = req.cardSid;
+                        g.idx = i + 1;
+                    }
+                }
+                conn.Send(0x16, 0x02, GemList(p));
+                foreach (long cardSid in others.Concat(new[] { req.cardSid }))
+                {
+                    PushCard(conn, cardSid);
+                }
+            }
+            conn.Reply(packet, new c2g.S_SettingGemToSignet.data { result = ok ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive });
+        }
+
+        /// <summary>
+        /// A gem fed other gems (16/06): each spent gem that shares an element gives its experience (at
+        /// least its level's BeseExp); the gold is that experience times RefGeneral GemExpGoldFactor.
+        /// The gem climbs the RefGem NextID rows whose BeseExp it reaches. The gems are pushed (16/02).
+        /// </summary>
+        private void OnUpgradeGem(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_UpgradeGem.data req = packet.GetPacketData<c2g.C_UpgradeGem.data>();
+            Player p = conn.player;
+            Gem goal = p == null ? null : p.gems.FirstOrDefault(g => g.sid == req.goalJewelSid);
+            List<Gem> stuff = p == null ? new List<Gem>() : p.gems.Where(g => req.stuffSidList.Contains(g.sid) && g != goal && g.cardSid == 0).ToList();
+            Dictionary<string, string> goalRow = goal == null ? null : Tables.Row("RefGem", "ID", goal.refId.ToString());
+            int exp = stuff.Sum(g => SpendExp(g, goalRow));
+            float factor;
+            Dictionary<string, string> factorRow = Tables.Row("RefGeneral", "Key", "GemExpGoldFactor");
+            float.TryParse(factorRow == null ? "0" : factorRow["Value"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out factor);
+            bool ok = goalRow != null && stuff.Count == req.stuffSidList.Count && stuff.Count > 0 && exp > 0 && Pay(conn, true, (int)(exp * factor));
+            if (ok)
+            {
+                goal.exp = Math.Max(goal.exp, Tables.Int(goalRow, "BeseExp", 0)) + exp;
+                for (Dictionary<string, string> next = Tables.Row("RefGem", "ID", goalRow["NextID"]); next != null && Tables.Int(next, "BeseExp", 0) <= goal.exp; next = Tables.Row("RefGem", "ID", next["NextID"]))
+                {
+                    goal.refId = Tables.Int(next, "ID", goal.refId);
+                }
+                p.gems.RemoveAll(stuff.Contains);
+                conn.Send(0x16, 0x02, GemList(p));
+            }
+            conn.Reply(packet, new c2g.S_UpgradeGem.data { result = ok ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive });
+        }
+
+        /// <summary> The experience a gem gives when spent on a gem of this row: at least its level's BeseExp; none without a shared element. </summary>
+        private static int SpendExp(Gem g, Dictionary<string, string> goalRow)
+        {
+            Dictionary<string, string> row = Tables.Row("RefGem", "ID", g.refId.ToString());
+            if (row == null || goalRow == null || !row["Type"].Split(',').Intersect(goalRow["Type"].Split(',')).Any())
+            {
+                return 0;
+            }
+            return Math.Max(g.exp, Tables.Int(row, "BeseExp", 0));
         }
     }
 }

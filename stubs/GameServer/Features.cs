@@ -58,11 +58,13 @@ namespace GameServer
 
         private static core.CardInfo.data CardInfo(Player p, Card card)
         {
-            return new core.CardInfo.data
+            core.CardInfo.data info = new core.CardInfo.data
             {
                 sId = card.sid, cid = p.id, refId = card.cardId, level = card.level, exp = card.exp, starLevel = card.starLevel, quality = card.quality,
                 passiveSkillLv_1 = card.passiveSkillLv[0], passiveSkillLv_2 = card.passiveSkillLv[1], passiveSkillLv_3 = card.passiveSkillLv[2], passiveSkillLv_4 = card.passiveSkillLv[3],
             };
+            BagCardInfo(p, info);
+            return info;
         }
 
         /// <summary> The card list (3/1); the normal team (3/8) follows, as the client never asks for it and needs the cards first. </summary>
