@@ -56,7 +56,8 @@ namespace GameServer
     public partial class GameServerStub
     {
         private const int PrizeSoulStone = 16;
-        private static long nextBagSid = 1;
+        /// <summary> Sids of equipment and gems, apart from the cards' (the client looks an item's sid up among the cards too). </summary>
+        private static long nextBagSid = 1000000001;
 
         private void RegisterBag()
         {
@@ -853,11 +854,12 @@ namespace GameServer
                 && NeededRune(card, req.index - 1) == req.runeId && card.level >= Tables.Int(rune, "NeedLevel", 0) && Take(p.runes, req.runeId, 1);
             if (ok)
             {
+                // The card's slots go first: the rune count's change is what redraws the card's runes.
                 CardRunes(p, card.sid)[req.index - 1] = req.runeId;
-                conn.Send(0x08, 0x66, new c2g.S_DelRune.data { runeId = req.runeId, count = 1 });
                 c2g.S_UpdateCardRuneList.data runes = new c2g.S_UpdateCardRuneList.data { sId = card.sid };
                 runes.runeIds.AddRange(CardRunes(p, card.sid));
                 conn.Send(0x08, 0x68, runes);
+                conn.Send(0x08, 0x66, new c2g.S_DelRune.data { runeId = req.runeId, count = 1 });
             }
             conn.Reply(packet, new c2g.S_PutonRune.data { success = ok });
         }
