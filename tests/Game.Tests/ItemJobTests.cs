@@ -1,0 +1,178 @@
+using System;
+using System.Linq;
+using GameServer;
+using Xunit;
+using Card = GameServer.Card;
+using Gem = GameServer.Gem;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The item jobs from a new role in the city, on the starting kit the server gives it (RefReward
+    /// 1800): each Host run walks several related jobs, each asserted from its own dump.
+    /// </summary>
+    public class ItemJobTests
+    {
+        const string Bag = "UI Root/BagWindow/";
+        const string Grid = Bag + "Container_BG/UISv_Bag/Panel/UIGrid/";
+        const string Detail = Bag + "Container_ItemDetial/Grid/";
+        const string Gold = "UI Root/PlayerResourceBarWindow/Container_Back/Group_Gold/Lbl_Value = ";
+        const string Equip = "UI Root/EquipDetailWindow/EquipDetial/Equip/";
+
+        static string[] Run(string role, string commands)
+        {
+            Servers.Start();
+            return Servers.RunHost(Servers.ToCity(role) + commands).Split(new[] { "> dump" }, StringSplitOptions.None);
+        }
+
+        [Fact]
+        public void BagItemsSellUseOpenMergeAndShowWhereTheyAreGot()
+        {
+            // The bag opens on the chips (some can merge); the items tab follows.
+            string[] dumps = Run("Items1",
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
+                "click " + Grid + "14001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
+                "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click " + Grid + "11001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
+                "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
+                "click " + Grid + "8000012\nclick " + Detail + "Btn_Sell\nwait 1\n" +
+                "click UI Root/BagSellWindow/Slider_Num/Btn_More\nclick UI Root/BagSellWindow/Slider_Num/Btn_More\n" +
+                "click UI Root/BagSellWindow/Btn_Sell\nwait 1\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click " + Detail + "Btn_UseTogether\nwait 1\nclick UI Root/BagUseWindow/Btn_Use\nwait 1\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click " + Grid + "8000011\nclick " + Detail + "Btn_Use\nwait 1\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click " + Grid + "8001813\nclick " + Detail + "Btn_GetWay\nwait 1\n" +
+                "click UI Root/GoodsApproachWindow/UISv_List/Panel/UIGrid/Prefab_Way(Clone)\nwait 1\ndump\n");
+            GameServer.Player p = Store.FindPlayerByName("Items1");
+
+            // 10 archer chips make the archer for 1000 gold; 5 helmet chips the helmet for 500.
+            Assert.Contains("ItemGrid/9001002/Lbl_Name = \"弓手\"", dumps[1]);
+            Assert.Contains(Gold + "\"9000\"", dumps[1]);
+            Assert.Contains("ItemGrid/10001802/Lbl_Name = \"青铜盔\"", dumps[2]);
+            Assert.Contains(Gold + "\"8500\"", dumps[2]);
+            Assert.Equal(2, p.cards.Count);
+            Assert.Empty(p.cardChips);
+            Assert.Single(p.equips, e => e.refId == 1802);
+            // Selling 3 of the 5 money bags (RefUniformItem 12: 100 gold each).
+            Assert.Contains(Gold + "\"8800\"", dumps[3]);
+            Assert.Contains(Grid + "8000012/Lbl_Num = \"2\"", dumps[3]);
+            // Using the other 2: each gives RefReward 1803 (100 gold); they leave the bag.
+            Assert.Contains(Gold + "\"9000\"", dumps[4]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"200\"", dumps[4]);
+            Assert.DoesNotContain(Grid + "8000012/", dumps[4]);
+            // The chest (RefReward 1801): 200 gold and 2 stamina potions, which are in the bag.
+            Assert.Contains(Gold + "\"9200\"", dumps[5]);
+            Assert.Contains(Grid + "8000010/Lbl_Num = \"2\"", dumps[5]);
+            Assert.False(p.items.ContainsKey(11));
+            // The refine stone's source (RefProduce 101) leads to the level that drops it.
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[6]);
+        }
+
+        [Fact]
+        public void EquipmentIsWornEnhancedWashedRefinedAndEnchanted()
+        {
+            string[] dumps = Run("Items2",
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Equip\nwait 2\n" +
+                "click UI Root/EquipWindow/EquipSlots/Tge_Arm\nwait 2\n" +
+                "click " + Equip + "Btn_Equip\nwait 2\ndump\n" +
+                "click " + Equip + "Btn_Upgrade\nwait 2\ndump\n" +
+                "click " + Equip + "Btn_Wash\nwait 2\nclick UI Root/EquipWashWindow/Container_Before/Btn_One\nwait 2\n" +
+                "click UI Root/EquipWashWindow/Container_After/Btn_Save\nwait 2\ndump\n" +
+                "click UI Root/EquipWashWindow/Btn_Out\nwait 1\n" +
+                "click " + Equip + "Btn_Refining\nwait 2\nclick UI Root/EquipRefiningWindow/Btn_Refining\nwait 2\ndump\n" +
+                "click UI Root/EquipRefiningWindow/Btn_Close\nwait 1\n" +
+                "click " + Equip + "Btn_Enchanting\nwait 2\nclick UI Root/EquipEnchantingWindow/Btn_Stone\nwait 2\ndump\n" +
+                "click UI Root/EquipEnchantingWindow/Btn_Out\nwait 1\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\n" +
+                "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n");
+            Equip sword = Store.FindPlayerByName("Items2").equips.Single(e => e.refId == 1801);
+            const string Attack = Equip + "EquipEffect/Attr_1/Lbl_EnhanceValue = \"攻击+";
+
+            // Worn on the starting card (cell 1, the weapon's): the detail offers taking it off.
+            Assert.Contains(Equip + "Btn_UnEquip", dumps[1]);
+            Assert.Contains(Equip + "Lbl_HeroName", dumps[1]);
+            Assert.Equal(1, sword.cellIndex);
+            // Enhanced once: +1, attack 50 + 5, for RefEquipUp 1001's 100 gold.
+            Assert.Contains(Equip + "Lbl_Name/Lbl_Level = \"+1\"", dumps[2]);
+            Assert.Contains(Attack + "55[-]\"", dumps[2]);
+            Assert.Contains(Gold + "\"9900\"", dumps[2]);
+            // Washed for 500 gold and kept: attack 55 plus the kept gain, within RefEquipWashUpLimit's 30.
+            int washed = sword.washAttrs.Single()[1];
+            Assert.InRange(washed, 1, 30);
+            Assert.Contains(Attack + (55 + washed) + "[-]\"", dumps[3]);
+            // Refined to level 1 (RefEquipRefine 180101: base 60, growth 6) for 1000 gold and a stone.
+            Assert.Contains(Equip + "Lbl_Name = \"青铜剑·精1\"", dumps[4]);
+            Assert.Contains(Attack + (66 + washed) + "[-]\"", dumps[4]);
+            Assert.Equal(4, Store.FindPlayerByName("Items2").items[1813]);
+            // Enchanted with a stone: the two open slots (RefEnchantInfo 1, 2) show their attributes.
+            Assert.Equal(2, sword.enchantedAttrs.Count);
+            Assert.Contains("UI Root/EquipEnchantingWindow/Info/Container_1/Lbl_Value = \"" + sword.enchantedAttrs[0][1] + "\"", dumps[5]);
+            Assert.Equal(4, Store.FindPlayerByName("Items2").items[1814]);
+            // The card's attack gains the worn sword's (the base 110 stays apart).
+            int enchanted = sword.enchantedAttrs.Where(a => a[0] == (int)BuffType.Attack).Sum(a => a[1]);
+            Assert.Contains("Lbl_ATKValueAdd = \"+" + (66 + washed + enchanted) + "\"", dumps[6]);
+        }
+
+        [Fact]
+        public void RuneGemSignetAndRebirthRunThroughTheServer()
+        {
+            string[] dumps = Run("Items3",
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\n" +
+                "click UI Root/CardDetailWindow/Container_Hero/Container_Rune/Rune1\nwait 1\n" +
+                "click UI Root/RuneItemWindow/Container_RuneDetial/Btn_Equip\nwait 1\n" +
+                "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n" +
+                "click UI Root/CardDetailWindow/Btn_Close\nwait 1\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate\nwait 2\n" +
+                "click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Gem\nwait 1\n" +
+                "click UI Root/UpgradeGemWindow/UISv_CardList/Panel/UIGrid/Item1\nwait 1\n" +
+                "click UI Root/UpgradeGemWindow/Content_UpGrade/Container_Select/Container_UseCard/Btn_QuickPutIn\nwait 1\n" +
+                "click UI Root/UpgradeGemWindow/Content_UpGrade/Container_Select/Container_UseCard/Btn_Upgrade\nwait 4\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Equip\nwait 2\n" +
+                "click UI Root/EquipWindow/EquipSlots/Tge_Signet\nwait 2\n" +
+                "click UI Root/EquipDetailWindow/EquipDetial/Signet/UISv_Signet/Panel/UIGrid/0000000000/Btn_Equip\nwait 4\n" +
+                "click UI Root/EquipDetailWindow/EquipDetial/Signet/Btn_SignetEffect\nwait 1\n" +
+                "click UI Root/SignetEquipWindow/Point/Point1\nwait 1\n" +
+                "click UI Root/SignetEquipWindow/UISv_ElementStone/Panel/UIGrid/Item1\nwait 1\n" +
+                "click UI Root/SignetEquipWindow/UISv_ElementStone/Panel/UIGrid/Item1/Btn_Equip\nwait 2\ndump\n" +
+                "click UI Root/SignetEquipWindow/Btn_Close\nwait 1\n" +
+                "click UI Root/EquipDetailWindow/EquipSlots/Tge_Arm\nwait 1\n" +
+                "click " + Equip + "Btn_Upgrade\nwait 2\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
+                "click UI Root/RecyleWindow/Tge_Relive\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Relive/UISv_CardList/Tge_Equip\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Relive/UISv_CardList/Panel/UIGrid/Item1\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Relive/Btn_Relive\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 5\ndump\n");
+            GameServer.Player p = Store.FindPlayerByName("Items3");
+            Card card = p.cards.Single();
+
+            // The rune the card's first slot takes (RefCardRune 1801) is set: it leaves the bag and adds its attack 20.
+            Assert.Equal(1851, p.cardRunes[card.sid][0]);
+            Assert.False(p.runes.ContainsKey(1851));
+            Assert.Contains("Lbl_ATKValueAdd = \"+20\"", dumps[1]);
+            // One gem fed the other three (3 x 50 experience, 150 gold): level 3 (RefGem 1863, from 200).
+            Assert.Contains("UI Root/UpgradeGemWindow/Content_UpGrade/Container_Select/BeforCardInfo/Lbl_Level = \"3\"", dumps[2]);
+            Assert.Contains("UI Root/UpgradeGemWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", dumps[2]);
+            // The card wears the fire signet; the gem set into its first slot gives attack and meets its first condition.
+            Assert.Equal(1871, p.cardSignet[card.sid]);
+            Gem gem = p.gems.Single();
+            Assert.Equal(1863, gem.refId);
+            Assert.Equal(card.sid, gem.cardSid);
+            Assert.Equal(1, gem.idx);
+            Assert.Contains("UISv_ElementStoneEffect/Panel/UIGrid/00000000/Lbl_Value = \"+40\"", dumps[3]);
+            Assert.Contains("UISv_ElementStoneEffect/Panel/UIGrid/00000001/Lbl_Value = \"+10\"", dumps[3]);
+            // The enhanced, unworn sword is reborn for 10 crystal: its 100 enhancing gold comes back.
+            Assert.Contains("UI Root/RecyleSuccessWindow/Resources/Lbl_Gold = \"100\"", dumps[4]);
+            Assert.Equal(0, p.equips.Single(e => e.refId == 1801).enhanceLevel);
+            Assert.Equal(90, p.crystal);
+        }
+    }
+}
