@@ -174,5 +174,73 @@ namespace Game.Tests
             Assert.Equal(0, p.equips.Single(e => e.refId == 1801).enhanceLevel);
             Assert.Equal(90, p.crystal);
         }
+
+        /// <summary> A gem row of the signet window's list, with the children it looks up. </summary>
+        static UnityEngine.GameObject GemRow()
+        {
+            UnityEngine.GameObject row = new UnityEngine.GameObject("Item1");
+            foreach (string name in new[] { "Spt_Icon", "Spt_Select" })
+            {
+                new UnityEngine.GameObject(name).AddComponent<UISprite>().transform.parent = row.transform;
+            }
+            foreach (string name in new[] { "Lbl_Name", "Lbl_Level" })
+            {
+                new UnityEngine.GameObject(name).AddComponent<UILabelEx>().transform.parent = row.transform;
+            }
+            foreach (string name in new[] { "Btn_Equip", "Btn_UnEquip" })
+            {
+                new UnityEngine.GameObject(name).AddComponent<UIButton>().transform.parent = row.transform;
+            }
+            return row;
+        }
+
+        static global::GemInfo OwnedGem(long sid, long cardSid, int idx)
+        {
+            global::GemInfo gem = new global::GemInfo();
+            gem.SetData(new core.GemInfo.data { gemSid = sid, gemRefId = 1861, equipedCardSid = cardSid, equipedIdx = idx });
+            PluginSingleton<ItemMgr>.Instance.gemInfoList[sid] = gem;
+            return gem;
+        }
+
+        [Fact]
+        public void ASignetGemRowSetsItsGemIntoTheChosenSlotAndFreesTheGemItReplaces()
+        {
+            // The card's slots as the server sends them: slot numbers count from 1, as the signet window's slot groups do.
+            core.CardGemInfo.data sent = new core.CardGemInfo.data { useSignetRefId = 1871 };
+            sent.gemSids.AddRange(new long[] { 0, 501, 502 });
+            sent.gemRefIds.AddRange(new[] { 0, 1861, 1861 });
+            global::CardInfo card = new global::CardInfo();
+            card.sId = 7;
+            card.cardSignet.SetData(100, sent);
+            Assert.Equal(new[] { 1, 2, 3 }, card.cardSignet.slotInfoList.Select(x => x.index));
+            global::GemInfo replaced = OwnedGem(501, 7, 2);
+            global::GemInfo moved = OwnedGem(502, 7, 3);
+            object[] told = null;
+            BroadcastCallBack listen = objs => told = objs;
+            WinMsg.RegisterMsg(WinMsgType.GemSetting, listen);
+            try
+            {
+                GemGroupEx row = new GemGroupEx();
+                row.InitGroup(GemRow());
+                row.SetGroup(moved, card);
+                GemSlotInfo slot = card.cardSignet.slotInfoList[1];
+                row.OnSelected(slot, card);
+                Assert.True(row.btnEquip.gameObject.activeSelf);
+                EventDelegate.Execute(row.btnEquip.onClick);
+
+                // The gem leaves slot 3 for slot 2; the gem slot 2 held is free; the window hears the replaced sid.
+                Assert.Equal(new long[] { 0, 502, 0 }, card.cardSignet.slotInfoList.Select(x => x.gemSid));
+                Assert.Equal(2, moved.equipedIdx);
+                Assert.Equal(0, replaced.equipedCardSid);
+                Assert.Equal((int)GemSettingType.OnGemSetting_Equip, (int)told[0]);
+                Assert.Equal(501L, (long)told[1]);
+                Assert.Same(moved, told[2]);
+            }
+            finally
+            {
+                WinMsg.UnregisterMsg(WinMsgType.GemSetting, listen);
+                PluginSingleton<ItemMgr>.Instance.gemInfoList.Clear();
+            }
+        }
     }
 }
