@@ -355,37 +355,45 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Card chips merged into a card (8/34): `count` times the RefCardChip row's ChipCount chips
-        /// and CostGold gold (2/3); the chips leave (8/33), the cards join the player's (3/4).
+        /// The cost of a chip merge, taken when the player has it: `count` times the row's ChipCount of
+        /// its chip (ID), pushed as taken on 8/delSub, and CostGold gold (2/3).
         /// </summary>
+        private static bool PayChips(Connection conn, Dictionary<int, int> held, Dictionary<string, string> row, int count, int delSub, Func<int, int, object> taken)
+        {
+            int chipId = Tables.Int(row, "ID", 0);
+            int chips = Tables.Int(row, "ChipCount", 0) * count;
+            int have;
+            if (row == null || chips <= 0 || !held.TryGetValue(chipId, out have) || have < chips || !Pay(conn, true, Tables.Int(row, "CostGold", 0) * count))
+            {
+                return false;
+            }
+            Take(held, chipId, chips);
+            conn.Send(0x08, delSub, taken(chipId, chips));
+            return true;
+        }
+
+        /// <summary> Card chips merged into cards (8/34): the RefCardChip row's cost (8/33); the cards join the player's (3/4). </summary>
         private void OnSynthesisCard(Connection conn, NetworkPacket packet)
         {
             c2g.C_SynthesisCard.data req = packet.GetPacketData<c2g.C_SynthesisCard.data>();
             Player p = conn.player;
             Dictionary<string, string> row = Tables.Row("RefCardChip", "ID", req.chipID.ToString());
             c2g.S_SynthesisCard.data reply = new c2g.S_SynthesisCard.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive, chipId = req.chipID, count = req.count };
-            int chips = Tables.Int(row, "ChipCount", 0) * req.count;
-            int have;
-            if (p == null || row == null || chips <= 0 || !p.cardChips.TryGetValue(req.chipID, out have) || have < chips || !Pay(conn, true, Tables.Int(row, "CostGold", 0) * req.count))
+            if (p != null && PayChips(conn, p.cardChips, row, req.count, 0x33, (id, n) => new c2g.S_DelCardchip.data { chipId = id, count = n }))
             {
-                conn.Reply(packet, reply);
-                return;
+                for (int i = 0; i < req.count; i++)
+                {
+                    Card card = Store.AddCard(p, Tables.Int(row, "CardID", 0));
+                    conn.Send(0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, card) });
+                }
+                reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
             }
-            Take(p.cardChips, req.chipID, chips);
-            conn.Send(0x08, 0x33, new c2g.S_DelCardchip.data { chipId = req.chipID, count = chips });
-            for (int i = 0; i < req.count; i++)
-            {
-                Card card = Store.AddCard(p, Tables.Int(row, "CardID", 0));
-                conn.Send(0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, card) });
-            }
-            reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
             conn.Reply(packet, reply);
         }
 
         /// <summary>
-        /// Equipment chips merged into equipment (8/46, named by the equipment): the RefEquipChip row
-        /// of that EquipID; `count` times its ChipCount chips (8/13) and CostGold gold (2/3); the
-        /// equipment is added (8/4a).
+        /// Equipment chips merged into equipment (8/46, named by the equipment): the cost of the
+        /// RefEquipChip row of that EquipID (8/13); the equipment is added (8/4a).
         /// </summary>
         private void OnSynthesisEquip(Connection conn, NetworkPacket packet)
         {
@@ -393,23 +401,16 @@ namespace GameServer
             Player p = conn.player;
             Dictionary<string, string> row = Tables.Row("RefEquipChip", "EquipID", req.refid.ToString());
             c2g.S_SynthesisEquip.data reply = new c2g.S_SynthesisEquip.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive, equipId = req.refid, count = req.count };
-            int chipId = Tables.Int(row, "ID", 0);
-            int chips = Tables.Int(row, "ChipCount", 0) * req.count;
-            int have;
-            if (p == null || row == null || chips <= 0 || !p.equipChips.TryGetValue(chipId, out have) || have < chips || !Pay(conn, true, Tables.Int(row, "CostGold", 0) * req.count))
+            if (p != null && PayChips(conn, p.equipChips, row, req.count, 0x13, (id, n) => new c2g.S_DelEquipchip.data { chipId = id, count = n }))
             {
-                conn.Reply(packet, reply);
-                return;
+                for (int i = 0; i < req.count; i++)
+                {
+                    Equip e = new Equip { sid = nextBagSid++, refId = req.refid };
+                    p.equips.Add(e);
+                    conn.Send(0x08, 0x4a, new c2g.S_AddEquip.data { newEquip = EquipData(e) });
+                }
+                reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
             }
-            Take(p.equipChips, chipId, chips);
-            conn.Send(0x08, 0x13, new c2g.S_DelEquipchip.data { chipId = chipId, count = chips });
-            for (int i = 0; i < req.count; i++)
-            {
-                Equip e = new Equip { sid = nextBagSid++, refId = req.refid };
-                p.equips.Add(e);
-                conn.Send(0x08, 0x4a, new c2g.S_AddEquip.data { newEquip = EquipData(e) });
-            }
-            reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
             conn.Reply(packet, reply);
         }
 
