@@ -28,16 +28,9 @@ namespace Game.Tests
         [Fact]
         public void BagItemsSellUseOpenMergeAndShowWhereTheyAreGot()
         {
-            // The bag opens on the chips (some can merge); the items tab follows.
+            // The chest holds the chips; the chip tab then follows the items tab (taken off first).
             string[] dumps = Run("Items1",
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
-                "click " + Grid + "14001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
-                "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
-                "click UI Root/GetRewardWindow/Btn_OK\n" +
-                "click " + Grid + "11001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
-                "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
-                "click UI Root/GetRewardWindow/Btn_OK\n" +
-                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
                 "click " + Grid + "8000012\nclick " + Detail + "Btn_Sell\nwait 1\n" +
                 "click UI Root/BagSellWindow/Slider_Num/Btn_More\nclick UI Root/BagSellWindow/Slider_Num/Btn_More\n" +
                 "click UI Root/BagSellWindow/Btn_Sell\nwait 1\ndump\n" +
@@ -46,29 +39,38 @@ namespace Game.Tests
                 "click UI Root/GetRewardWindow/Btn_OK\n" +
                 "click " + Grid + "8000011\nclick " + Detail + "Btn_Use\nwait 1\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nclick UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Piece\nwait 1\n" +
+                "click " + Grid + "14001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
+                "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click " + Grid + "11001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
+                "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Piece\nclick UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
                 "click " + Grid + "8001813\nclick " + Detail + "Btn_GetWay\nwait 1\n" +
                 "click UI Root/GoodsApproachWindow/UISv_List/Panel/UIGrid/Prefab_Way(Clone)\nwait 1\ndump\n");
             GameServer.Player p = Store.FindPlayerByName("Items1");
 
+            // Selling 3 of the 5 money bags (RefUniformItem 12: 100 gold each).
+            Assert.Contains(Gold + "\"10300\"", dumps[1]);
+            Assert.Contains(Grid + "8000012/Lbl_Num = \"2\"", dumps[1]);
+            // Using the other 2: each gives RefReward 1803 (100 gold); they leave the bag.
+            Assert.Contains(Gold + "\"10500\"", dumps[2]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"200\"", dumps[2]);
+            Assert.DoesNotContain(Grid + "8000012/", dumps[2]);
+            // The chest (RefReward 1801): 200 gold, 2 stamina potions (in the bag), archer and helmet chips.
+            Assert.Contains(Gold + "\"10700\"", dumps[3]);
+            Assert.Contains(Grid + "8000010/Lbl_Num = \"2\"", dumps[3]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/14001801/Lbl_Num = \"10\"", dumps[3]);
+            Assert.False(p.items.ContainsKey(11));
             // 10 archer chips make the archer for 1000 gold; 5 helmet chips the helmet for 500.
-            Assert.Contains("ItemGrid/9001002/Lbl_Name = \"弓手\"", dumps[1]);
-            Assert.Contains(Gold + "\"9000\"", dumps[1]);
-            Assert.Contains("ItemGrid/10001802/Lbl_Name = \"青铜盔\"", dumps[2]);
-            Assert.Contains(Gold + "\"8500\"", dumps[2]);
+            Assert.Contains("ItemGrid/9001002/Lbl_Name = \"弓手\"", dumps[4]);
+            Assert.Contains(Gold + "\"9700\"", dumps[4]);
+            Assert.Contains("ItemGrid/10001802/Lbl_Name = \"青铜盔\"", dumps[5]);
+            Assert.Contains(Gold + "\"9200\"", dumps[5]);
             Assert.Equal(2, p.cards.Count);
             Assert.Empty(p.cardChips);
             Assert.Single(p.equips, e => e.refId == 1802);
-            // Selling 3 of the 5 money bags (RefUniformItem 12: 100 gold each).
-            Assert.Contains(Gold + "\"8800\"", dumps[3]);
-            Assert.Contains(Grid + "8000012/Lbl_Num = \"2\"", dumps[3]);
-            // Using the other 2: each gives RefReward 1803 (100 gold); they leave the bag.
-            Assert.Contains(Gold + "\"9000\"", dumps[4]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"200\"", dumps[4]);
-            Assert.DoesNotContain(Grid + "8000012/", dumps[4]);
-            // The chest (RefReward 1801): 200 gold and 2 stamina potions, which are in the bag.
-            Assert.Contains(Gold + "\"9200\"", dumps[5]);
-            Assert.Contains(Grid + "8000010/Lbl_Num = \"2\"", dumps[5]);
-            Assert.False(p.items.ContainsKey(11));
             // The refine stone's source (RefProduce 101) leads to the level that drops it.
             Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[6]);
         }
