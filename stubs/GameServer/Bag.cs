@@ -92,29 +92,28 @@ namespace GameServer
         /// <summary> The starting kit of a new role: the RefReward row the settings name (newPlayer.reward), into its state. </summary>
         private void GiveStartingKit(Player p)
         {
-            Dictionary<string, string> row = Tables.Row("RefReward", "ID", settings.NewPlayer("reward", 0).ToString());
-            foreach (int[] item in RewardItems(row))
+            foreach (KeyValuePair<int, int> item in RewardItems(settings.NewPlayer("reward", 0)))
             {
-                Grant(p, null, item[0], item[1]);
+                Grant(p, null, item.Key, item.Value);
             }
         }
 
-        /// <summary> The (uniform id, count) pairs of a RefReward row. </summary>
-        private static List<int[]> RewardItems(Dictionary<string, string> row)
+        /// <summary> The (id, count) pairs of a row's two comma lists (its item and count columns); none without the row. </summary>
+        private static List<KeyValuePair<int, int>> Pairs(Dictionary<string, string> row, string ids, string counts)
         {
-            List<int[]> items = new List<int[]>();
+            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
             if (row == null)
             {
                 return items;
             }
-            string[] ids = row["ItemList"].Split(',');
-            string[] counts = row["ItemCountList"].Split(',');
-            for (int i = 0; i < ids.Length && i < counts.Length; i++)
+            string[] idList = row[ids].Split(',');
+            string[] countList = row[counts].Split(',');
+            for (int i = 0; i < idList.Length && i < countList.Length; i++)
             {
                 int id, count;
-                if (int.TryParse(ids[i], out id) && int.TryParse(counts[i], out count))
+                if (int.TryParse(idList[i], out id) && int.TryParse(countList[i], out count))
                 {
-                    items.Add(new int[] { id, count });
+                    items.Add(new KeyValuePair<int, int>(id, count));
                 }
             }
             return items;
@@ -301,9 +300,9 @@ namespace GameServer
             {
                 foreach (string reward in row["RewardList"].Split(',').Where(x => x.Length != 0))
                 {
-                    foreach (int[] item in RewardItems(Tables.Row("RefReward", "ID", reward)))
+                    foreach (KeyValuePair<int, int> item in RewardItems(int.Parse(reward)))
                     {
-                        core.FightPrize.data prize = Grant(p, conn, item[0], item[1]);
+                        core.FightPrize.data prize = Grant(p, conn, item.Key, item.Value);
                         if (prize != null)
                         {
                             reply.prizeList.Add(prize);
@@ -612,14 +611,14 @@ namespace GameServer
         }
 
         /// <summary> Whether the player holds each (uniform id, count) of a cost: gold, crystal or bag items. </summary>
-        private static bool CanPay(Player p, List<int[]> cost)
+        private static bool CanPay(Player p, List<KeyValuePair<int, int>> cost)
         {
-            foreach (int[] c in cost)
+            foreach (KeyValuePair<int, int> c in cost)
             {
-                Dictionary<string, string> row = Tables.Row("RefUniformItem", "UniformID", c[0].ToString());
+                Dictionary<string, string> row = Tables.Row("RefUniformItem", "UniformID", c.Key.ToString());
                 string type = row == null ? string.Empty : row["ItemType"];
                 int have;
-                if (type == "Gold" ? p.money < c[1] : type == "Crystal" ? p.crystal < c[1] : type != "Item" || !p.items.TryGetValue(Tables.Int(row, "ItemID", 0), out have) || have < c[1])
+                if (type == "Gold" ? p.money < c.Value : type == "Crystal" ? p.crystal < c.Value : type != "Item" || !p.items.TryGetValue(Tables.Int(row, "ItemID", 0), out have) || have < c.Value)
                 {
                     return false;
                 }
@@ -628,26 +627,20 @@ namespace GameServer
         }
 
         /// <summary> Takes a cost CanPay allowed, pushing each change. </summary>
-        private static void PayAll(Connection conn, List<int[]> cost)
+        private static void PayAll(Connection conn, List<KeyValuePair<int, int>> cost)
         {
-            foreach (int[] c in cost)
+            foreach (KeyValuePair<int, int> c in cost)
             {
-                Dictionary<string, string> row = Tables.Row("RefUniformItem", "UniformID", c[0].ToString());
+                Dictionary<string, string> row = Tables.Row("RefUniformItem", "UniformID", c.Key.ToString());
                 if (row["ItemType"] == "Item")
                 {
-                    TakeItem(conn, Tables.Int(row, "ItemID", 0), c[1]);
+                    TakeItem(conn, Tables.Int(row, "ItemID", 0), c.Value);
                 }
                 else
                 {
-                    Pay(conn, row["ItemType"] == "Gold", c[1]);
+                    Pay(conn, row["ItemType"] == "Gold", c.Value);
                 }
             }
-        }
-
-        /// <summary> The (uniform id, count) pairs of a row's cost columns. </summary>
-        private static List<int[]> CostOf(Dictionary<string, string> row, string items, string counts)
-        {
-            return RewardItems(row == null ? null : new Dictionary<string, string> { { "ItemList", row[items] }, { "ItemCountList", row[counts] } });
         }
 
         /// <summary>
@@ -663,7 +656,7 @@ namespace GameServer
             Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
             int next = row == null ? -1 : e.refineId == 0 ? Tables.Int(row, "RefineID", -1) : Tables.Int(Tables.Row("RefEquipRefine", "ID", e.refineId.ToString()), "NextId", -1);
             Dictionary<string, string> refine = Tables.Row("RefEquipRefine", "ID", next.ToString());
-            List<int[]> cost = CostOf(refine, "CostItemList", "CostCountList");
+            List<KeyValuePair<int, int>> cost = Pairs(refine, "CostItemList", "CostCountList");
             int quality = Tables.Int(row, "Quality", 0);
             bool ok = refine != null && quality > 4 && quality != (int)CardQuality_Type.Quality_Red && CanPay(p, cost);
             if (ok)
@@ -693,9 +686,9 @@ namespace GameServer
             Dictionary<string, string> cost = Tables.Rows("RefEnchantCost").FirstOrDefault(r => r["Quality"] == quality);
             c2g.S_EnchantEquip.data reply = new c2g.S_EnchantEquip.data { sid = req.eqSid };
             int multiplier = 1 << req.list.Count(x => x != 0);
-            List<int[]> price = req.costType == 0
-                ? new List<int[]> { new int[] { Tables.Int(cost, "CostItem", 0), Tables.Int(cost, "CostCount", 0) * multiplier } }
-                : new List<int[]> { new int[] { 2, Tables.Int(cost, "Crystal", 0) * multiplier } };
+            List<KeyValuePair<int, int>> price = req.costType == 0
+                ? new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(Tables.Int(cost, "CostItem", 0), Tables.Int(cost, "CostCount", 0) * multiplier) }
+                : new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(2, Tables.Int(cost, "Crystal", 0) * multiplier) };
             if (cost == null || !CanPay(p, price))
             {
                 conn.Reply(packet, reply);
@@ -751,29 +744,29 @@ namespace GameServer
                 conn.Reply(packet, reply);
                 return;
             }
-            List<int[]> back = new List<int[]>();
+            List<KeyValuePair<int, int>> back = new List<KeyValuePair<int, int>>();
             if (e.enhanceCost > 0)
             {
-                back.Add(new int[] { 1, e.enhanceCost });
+                back.Add(new KeyValuePair<int, int>(1, e.enhanceCost));
             }
             for (int id = e.refineId == 0 ? 0 : Tables.Int(row, "RefineID", 0); id > 0; )
             {
                 Dictionary<string, string> refine = Tables.Row("RefEquipRefine", "ID", id.ToString());
-                back.AddRange(CostOf(refine, "CostItemList", "CostCountList"));
+                back.AddRange(Pairs(refine, "CostItemList", "CostCountList"));
                 id = id == e.refineId || refine == null ? 0 : Tables.Int(refine, "NextId", 0);
             }
             core.RecycleItemInfo.data returned = new core.RecycleItemInfo.data();
-            foreach (int[] item in back)
+            foreach (KeyValuePair<int, int> item in back)
             {
-                core.FightPrize.data prize = Grant(p, conn, item[0], item[1]);
+                core.FightPrize.data prize = Grant(p, conn, item.Key, item.Value);
                 if (prize != null && prize.prizeType == (int)PrizeType.Gold)
                 {
-                    returned.gold += item[1];
+                    returned.gold += item.Value;
                 }
                 else if (prize != null)
                 {
-                    returned.uniformItemIdList.Add(item[0]);
-                    returned.uniformItemCountList.Add(item[1]);
+                    returned.uniformItemIdList.Add(item.Key);
+                    returned.uniformItemCountList.Add(item.Value);
                 }
             }
             e.enhanceLevel = 0;
@@ -887,18 +880,18 @@ namespace GameServer
             Player p = conn.player;
             Dictionary<string, string> row = Tables.Row("RefRune", "ID", req.runeId.ToString());
             c2g.S_SynthesisRune.data reply = new c2g.S_SynthesisRune.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive, runeId = req.runeId, count = req.count };
-            List<int[]> cost = RewardItems(row == null ? null : new Dictionary<string, string> { { "ItemList", row["CostMaterialList"] }, { "ItemCountList", row["CostCountList"] } });
+            List<KeyValuePair<int, int>> cost = Pairs(row, "CostMaterialList", "CostCountList");
             int have;
-            bool ok = p != null && row != null && req.count > 0 && cost.Count > 0 && cost.All(c => p.runes.TryGetValue(c[0], out have) && have >= c[1] * req.count)
+            bool ok = p != null && row != null && req.count > 0 && cost.Count > 0 && cost.All(c => p.runes.TryGetValue(c.Key, out have) && have >= c.Value * req.count)
                 && Pay(conn, true, Tables.Int(row, "CostGold", 0) * req.count);
             if (ok)
             {
                 c2g.S_DelRuneList.data taken = new c2g.S_DelRuneList.data();
-                foreach (int[] c in cost)
+                foreach (KeyValuePair<int, int> c in cost)
                 {
-                    Take(p.runes, c[0], c[1] * req.count);
-                    taken.runeIds.Add(c[0]);
-                    taken.countList.Add(c[1] * req.count);
+                    Take(p.runes, c.Key, c.Value * req.count);
+                    taken.runeIds.Add(c.Key);
+                    taken.countList.Add(c.Value * req.count);
                 }
                 conn.Send(0x08, 0x67, taken);
                 Add(p.runes, req.runeId, req.count);
@@ -907,7 +900,7 @@ namespace GameServer
             }
             else if (p != null)
             {
-                reply.currMaterial.AddRange(cost.Select(c => new core.UniformItem.data { itemID = c[0], count = p.runes.ContainsKey(c[0]) ? p.runes[c[0]] : 0 }));
+                reply.currMaterial.AddRange(cost.Select(c => new core.UniformItem.data { itemID = c.Key, count = p.runes.ContainsKey(c.Key) ? p.runes[c.Key] : 0 }));
             }
             conn.Reply(packet, reply);
         }
@@ -955,7 +948,7 @@ namespace GameServer
             int id = packet.GetPacketData<c2g.C_ActiveSignet.data>().signetRefid;
             Player p = conn.player;
             Dictionary<string, string> row = Tables.Row("RefSignet", "ID", id.ToString());
-            List<int[]> cost = new List<int[]> { new int[] { Tables.Int(row, "ActivationUniItem", 0), 1 } };
+            List<KeyValuePair<int, int>> cost = new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(Tables.Int(row, "ActivationUniItem", 0), 1) };
             bool ok = p != null && row != null && !OpenSignets(p).Contains(id) && CanPay(p, cost);
             if (ok)
             {

@@ -345,23 +345,7 @@ namespace GameServer
         /// <summary> The items (uniform id, count) of a RefReward row; none if there is no such row. </summary>
         private static List<KeyValuePair<int, int>> RewardItems(int rewardId)
         {
-            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
-            Dictionary<string, string> row = Tables.Row("RefReward", "ID", rewardId.ToString());
-            if (row == null)
-            {
-                return items;
-            }
-            string[] ids = row["ItemList"].Split(',');
-            string[] counts = row["ItemCountList"].Split(',');
-            for (int i = 0; i < ids.Length && i < counts.Length; i++)
-            {
-                int id, count;
-                if (int.TryParse(ids[i], out id) && int.TryParse(counts[i], out count))
-                {
-                    items.Add(new KeyValuePair<int, int>(id, count));
-                }
-            }
-            return items;
+            return Pairs(Tables.Row("RefReward", "ID", rewardId.ToString()), "ItemList", "ItemCountList");
         }
 
         /// <summary>
