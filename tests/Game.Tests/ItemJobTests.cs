@@ -161,7 +161,7 @@ namespace Game.Tests
             Assert.False(p.runes.ContainsKey(1851));
             Assert.Contains("Lbl_ATKValueAdd = \"+20\"", dumps[1]);
             // One gem fed the other three (3 x 50 experience, 150 gold): level 3 (RefGem 1863, from 200).
-            Assert.Contains("UI Root/UpgradeGemWindow/Content_UpGrade/Container_Select/BeforCardInfo/Lbl_Level = \"3\"", dumps[2]);
+            Assert.Contains("UI Root/UpgradeGemWindow/UISv_CardList/Panel/UIGrid/Item1/Lbl_Level = \"Lv.3\"", dumps[2]);
             Assert.Contains("UI Root/UpgradeGemWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", dumps[2]);
             // The card wears the fire signet; the gem set into its first slot gives attack and meets its first condition.
             Assert.Equal(1871, p.cardSignet[card.sid]);
