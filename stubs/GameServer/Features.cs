@@ -58,11 +58,13 @@ namespace GameServer
 
         private static core.CardInfo.data CardInfo(Player p, Card card)
         {
-            return new core.CardInfo.data
+            core.CardInfo.data info = new core.CardInfo.data
             {
                 sId = card.sid, cid = p.id, refId = card.cardId, level = card.level, exp = card.exp, starLevel = card.starLevel, quality = card.quality,
                 passiveSkillLv_1 = card.passiveSkillLv[0], passiveSkillLv_2 = card.passiveSkillLv[1], passiveSkillLv_3 = card.passiveSkillLv[2], passiveSkillLv_4 = card.passiveSkillLv[3],
             };
+            BagCardInfo(p, info);
+            return info;
         }
 
         /// <summary> The card list (3/1); the normal team (3/8) follows, as the client never asks for it and needs the cards first. </summary>
@@ -343,29 +345,14 @@ namespace GameServer
         /// <summary> The items (uniform id, count) of a RefReward row; none if there is no such row. </summary>
         private static List<KeyValuePair<int, int>> RewardItems(int rewardId)
         {
-            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
-            Dictionary<string, string> row = Tables.Row("RefReward", "ID", rewardId.ToString());
-            if (row == null)
-            {
-                return items;
-            }
-            string[] ids = row["ItemList"].Split(',');
-            string[] counts = row["ItemCountList"].Split(',');
-            for (int i = 0; i < ids.Length && i < counts.Length; i++)
-            {
-                int id, count;
-                if (int.TryParse(ids[i], out id) && int.TryParse(counts[i], out count))
-                {
-                    items.Add(new KeyValuePair<int, int>(id, count));
-                }
-            }
-            return items;
+            return Pairs(Tables.Row("RefReward", "ID", rewardId.ToString()), "ItemList", "ItemCountList");
         }
 
         /// <summary>
         /// Gives the player a RefReward row: item 1 is gold and item 2 crystal (as RefLanguage names
         /// them), pushed to the client as money changes (2/3), item 3 team experience (RefUniformItem);
-        /// other items go to the bag, pushed as added items (8/2). Each is listed in prizes if given.
+        /// other items go where their RefUniformItem row says (Bag.cs Grant), pushed as the client
+        /// reads them. Each is listed in prizes if given.
         /// </summary>
         private static void GiveReward(Connection conn, int rewardId, List<core.FightPrize.data> prizes = null)
         {
@@ -380,7 +367,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> Gives one item of a prize: gold (1) and crystal (2) pushed as money changes, team experience (3), cards (RefUniformItem Card) added (3/4), others into the bag. </summary>
+        /// <summary> Gives one item of a prize: gold (1) and crystal (2) pushed as money changes, team experience (3), cards (RefUniformItem Card) added (3/4), others where their RefUniformItem row says (Bag.cs Grant). </summary>
         private static void GiveItem(Connection conn, int id, int count)
         {
             Player p = conn.player;
@@ -408,7 +395,7 @@ namespace GameServer
             }
             else
             {
-                AddItem(conn, id, count);
+                Grant(p, conn, id, count);
             }
         }
 

@@ -55,6 +55,7 @@ namespace GameServer
             RegisterGuild();
             RegisterGuildWar();
             RegisterGuildDungeon();
+            RegisterBag();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
@@ -208,6 +209,7 @@ namespace GameServer
                 normal.battle.Add(card.sid);
                 p.teams[0] = normal;
             }
+            GiveStartingKit(p);
             // The welcome mail of RefMail (its first row).
             Dictionary<string, string> mailRow = Tables.Rows("RefMail").FirstOrDefault();
             if (mailRow != null)
