@@ -8,7 +8,6 @@ public enum DungeonType
     ARENA_1V3,
     ActivityEndless2,
     Adventure,
-    Arena,
     ArenaDead,
     ArenaLadder,
     ArenaLittle,
@@ -26,7 +25,6 @@ public enum DungeonType
     Colosseum,
     Crusade,
     DE_TowerDefense,
-    DUNGEON_TYPE_ARENA,
     DUNGEON_TYPE_ATTACK_TD,
     DUNGEON_TYPE_RICH,
     DanArena,
@@ -170,4 +168,7 @@ public enum DungeonType
     BOSS = BossDungeon,
     Boss = BossDungeon,
     BossDefault = BossDungeon,
+    // The arena fight (ArenaDungeon) under its other names.
+    Arena = ARENA_1V1,
+    DUNGEON_TYPE_ARENA = ARENA_1V1,
 }

@@ -368,13 +368,11 @@ public enum SendType
 	Logic_StartBattle,
 	MOB_APPEAR,
 	MONSTER_DIE_NOTITY,
-	ManualArenaStart,
 	OBJ_UNUSUAL_STATE_CHANGE,
 	OpenTowerDungeon,
 	PVE_LIMIT_TIME,
 	Projector,
 	RECEIVE_TYPE,
-	REQ_SHOW_MSG,
 	RecordEndlessBossFightInfo,
 	RefreshEnergy,
 	RemoveEffect,
@@ -383,7 +381,6 @@ public enum SendType
 	SELECT_MOB,
 	SERVER_CREAT_BUFF,
 	SERVER_KILL_MONSTER,
-	SKY_ARENA,
 	SetActiveNextRefreshMob,
 	SetSpeedBuffID,
 	ShowClientTimer,
@@ -401,6 +398,10 @@ public enum SendType
 	VictoryPoint,
 	// The boss dungeon's name of the start of its fight (one value).
 	StartBossween = BossDungeonStart,
+	SKY_ARENA = CreatManualArena,
+	// The combat windows' names of the start of an arena fight (after the opening window closes).
+	REQ_SHOW_MSG = BeginFight,
+	ManualArenaStart = BeginFight,
 }
 
 public enum SettleType
@@ -728,7 +729,7 @@ public enum TeamType
 	TD_Right,
 	TEAM_TYPE_ATTACK,
 	TEAM_TYPE_CHAMPIONSLEAGUE,
-	Team_Arena,
+	Team_Arena = Arena,
 }
 
 public enum RuleType
@@ -1632,7 +1633,6 @@ public enum PrizeType
 	FUELNUM,
 	GemCertificate,
 	GuardianRope,
-	Honor,
 	ITEM_TYPE_ACCESSORY_CHIP,
 	ITEM_TYPE_DIAMOND,
 	ItemReward,
@@ -1698,7 +1698,6 @@ public enum PrizeType
 	PrizeType_SP,
 	RandomItem5,
 	Ruby,
-	Silver,
 	TYPE_EQUIPMENT_GEM,
 	TYPE_EQUIPMENT_SHIT,
 	TYPE_MATERIAL,
@@ -1723,6 +1722,8 @@ public enum PrizeType
 	PrizeMoney = Gold,
 	PrizeExp = TeamExp,
 	PRIZE_TOKEN = Crystal,
+	Silver = Gold,
+	Honor = Fame,
 }
 
 public enum RandomCard_Type
@@ -1980,10 +1981,11 @@ public enum StandType
 	BeforePlus,
 	Middle,
 	After,
-	Stand_Attack,
-	Stand_Burst,
-	Stand_HugeAttack,
-	Stand_WholeBody,
+	// The arena's names of the same rows, front to back (BaseArenaDungeon's stand positions 1-4, 5-8, 9-12, 13-16).
+	Stand_Attack = Before,
+	Stand_HugeAttack = BeforePlus,
+	Stand_Burst = Middle,
+	Stand_WholeBody = After,
 }
 
 public enum StateChangeHandle

@@ -93,7 +93,8 @@ namespace GameServer
         private static Team StoredTeam(Player p, int type)
         {
             Team team;
-            return p != null && p.teams.TryGetValue(type, out team) ? team : new Team();
+            // A team of a type the player never set up is the normal team (the arenas' teams at first).
+            return p != null && (p.teams.TryGetValue(type, out team) || p.teams.TryGetValue(0, out team)) ? team : new Team();
         }
 
         private static c2g.S_GetCardTeam.data GetCardTeam(Player p, int type)
@@ -626,7 +627,7 @@ namespace GameServer
 
         // ---------------------------------------------------------------- arenas
 
-        /// <summary> A player's arena standing: the rank among this server's players by arena score. </summary>
+        /// <summary> A player's arena standing: the rank among this server's players by arena score, the fights left today. </summary>
         private void OnQueryPlayerArenaInfo(Connection conn, NetworkPacket packet)
         {
             c2g.C_QueryPlayerArenaInfo.data req = packet.GetPacketData<c2g.C_QueryPlayerArenaInfo.data>();
@@ -637,17 +638,7 @@ namespace GameServer
                 conn.Reply(packet, new c2g.S_QueryPlayerArenaInfo.data { cId = cid });
                 return;
             }
-            ResetDaily(target);
-            List<Player> ranked = ArenaRanked(target);
-            int fights;
-            target.daily.TryGetValue(2000, out fights);
-            conn.Reply(packet, new c2g.S_QueryPlayerArenaInfo.data
-            {
-                cId = cid,
-                score = target.arenaScore,
-                ranking = ranked.IndexOf(target) + 1,
-                todayFightCount = fights,
-            });
+            conn.Reply(packet, PlayerArenaInfo(target));
         }
 
         /// <summary>

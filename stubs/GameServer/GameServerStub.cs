@@ -52,6 +52,7 @@ namespace GameServer
             RegisterTrial();
             RegisterElement();
             RegisterCard();
+            RegisterArenaFight();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)

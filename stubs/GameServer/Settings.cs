@@ -30,6 +30,11 @@ namespace GameServer
         public int mazeEnergy = 10;
         /// <summary> Friendly duels (another player's team) a player may fight each day. </summary>
         public int friendFights = 3;
+        /// <summary> Arena score a won arena fight adds and a lost one takes; RefReward rows given for a win and a loss. </summary>
+        public int arenaWinScore = 30;
+        public int arenaLoseScore = 10;
+        public int arenaWinReward;
+        public int arenaLoseReward;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
@@ -97,6 +102,10 @@ namespace GameServer
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
                     case "friendFights": s.friendFights = Int(kv.Value); break;
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
+                    case "arenaWinScore": s.arenaWinScore = Int(kv.Value); break;
+                    case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
+                    case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;
+                    case "arenaLoseReward": s.arenaLoseReward = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {

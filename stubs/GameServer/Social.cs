@@ -334,6 +334,8 @@ namespace GameServer
                 reply.reserveList.AddRange(team.reserve);
                 reply.cheerList.AddRange(team.cheer);
                 reply.cardList.AddRange(o.cards.Where(c => team.battle.Contains(c.sid) || team.reserve.Contains(c.sid) || team.cheer.Contains(c.sid)).Select(c => CardInfo(o, c)));
+                // The team's guardian, which a fight against the team reads: none raised (guardian 0).
+                reply.guardianInfo = new core.GuardianInfo.data();
             }
             conn.Reply(packet, reply);
         }

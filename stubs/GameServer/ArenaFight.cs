@@ -1,0 +1,153 @@
+// Stand-in for the game server: the arena fight against a listed opponent (06/30 begin, 06/10 its
+// result), the day's fights bought again (06/32) and the fight cooldown reset (06/31).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CrystalNetClient;
+
+namespace GameServer
+{
+    public partial class Player
+    {
+        /// <summary> The arena fight begun and not yet committed (0: none) and its defender. </summary>
+        public long arenaFightId;
+        public long arenaDefender;
+        public int arenaRowWin;
+        public int arenaTotalWin;
+        /// <summary> The guess chest's score: each arena fight adds to it, a full chest starts again. </summary>
+        public int arenaChestScore;
+    }
+
+    public partial class GameServerStub
+    {
+        // Daily counters (Player.daily) of the arena: fights used since the last buy, buys of fights.
+        private const int DailyArenaFights = 2000;
+        private const int DailyArenaFightBuys = 2002;
+
+        private static long nextFightId = 1;
+
+        private void RegisterArenaFight()
+        {
+            On("BeginArenaFight", OnBeginArenaFight);
+            On("SaveArenaFightReview", OnSaveArenaFightReview);
+            On("ResetArenaDailyFightCount", OnResetArenaDailyFightCount);
+        }
+
+        /// <summary> Arena fights left today: the VIP level's DailyArenaFightCount (RefVIP) less those used since the last buy. </summary>
+        private static int ArenaFightsLeft(Player p)
+        {
+            ResetDaily(p);
+            int used;
+            p.daily.TryGetValue(DailyArenaFights, out used);
+            return Math.Max(0, Tables.Int(VipRow(p), "DailyArenaFightCount", 0) - used);
+        }
+
+        private static Dictionary<string, string> VipRow(Player p)
+        {
+            return Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString());
+        }
+
+        /// <summary> A player's arena standing as 06/01 answers it. </summary>
+        private static c2g.S_QueryPlayerArenaInfo.data PlayerArenaInfo(Player p)
+        {
+            int buys;
+            p.daily.TryGetValue(DailyArenaFightBuys, out buys);
+            return new c2g.S_QueryPlayerArenaInfo.data
+            {
+                cId = p.id,
+                score = p.arenaScore,
+                ranking = ArenaRanked(p).IndexOf(p) + 1,
+                rowWin = p.arenaRowWin,
+                totalWin = p.arenaTotalWin,
+                todayFightCount = ArenaFightsLeft(p),
+                todayResetFightCountTimes = buys,
+            };
+        }
+
+        /// <summary>
+        /// A fight against another player of this server, with a fight left today: the fight's id, which its
+        /// result (06/10) names. The client fetches the defender's arena team itself (06/34).
+        /// </summary>
+        private void OnBeginArenaFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_BeginArenaFight.data req = packet.GetPacketData<c2g.C_BeginArenaFight.data>();
+            Player p = conn.player;
+            Player defender;
+            if (p == null || req.cid == p.id || !Store.players.TryGetValue(req.cid, out defender) || defender.serverId != p.serverId
+                || ArenaFightsLeft(p) == 0)
+            {
+                conn.Reply(packet, new c2g.S_BeginArenaFight.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive, defenderCid = req.cid });
+                return;
+            }
+            p.arenaFightId = nextFightId++;
+            p.arenaDefender = defender.id;
+            p.daily[DailyArenaFights] = p.daily.ContainsKey(DailyArenaFights) ? p.daily[DailyArenaFights] + 1 : 1;
+            conn.Reply(packet, new c2g.S_BeginArenaFight.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, defenderCid = defender.id, fightId = p.arenaFightId });
+        }
+
+        /// <summary>
+        /// The arena fight's result (review.result 0: the attacker won). A win adds settings.arenaWinScore to the
+        /// arena score, a loss takes settings.arenaLoseScore (not below 0); the prize is the RefReward row
+        /// settings.arenaWinReward or arenaLoseReward. The guess chest gains RefGeneral GuessChestWinScore or
+        /// GuessChestLoseScore and starts again past GuessChestReqScore. The new standing (06/01) goes before the
+        /// reply, which the result window reads the score before the fight from.
+        /// </summary>
+        private void OnSaveArenaFightReview(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SaveArenaFightReview.data req = packet.GetPacketData<c2g.C_SaveArenaFightReview.data>();
+            Player p = conn.player;
+            if (p == null || req.fightID == 0 || req.fightID != p.arenaFightId || req.review == null)
+            {
+                conn.Reply(packet, new c2g.S_SaveArenaFightReview.data { success = false });
+                return;
+            }
+            bool win = req.review.result == 0;
+            p.arenaFightId = 0;
+            long before = p.arenaScore;
+            p.arenaScore = Math.Max(0, p.arenaScore + (win ? settings.arenaWinScore : -settings.arenaLoseScore));
+            p.arenaRowWin = win ? p.arenaRowWin + 1 : 0;
+            p.arenaTotalWin += win ? 1 : 0;
+            int required = Math.Max(1, Tables.Int(Tables.Row("RefGeneral", "Key", "GuessChestReqScore"), "Value", 3));
+            p.arenaChestScore += Tables.Int(Tables.Row("RefGeneral", "Key", win ? "GuessChestWinScore" : "GuessChestLoseScore"), "Value", 0);
+            if (p.arenaChestScore > required)
+            {
+                p.arenaChestScore -= required;
+            }
+            List<core.FightPrize.data> prizes = new List<core.FightPrize.data>();
+            GiveReward(conn, win ? settings.arenaWinReward : settings.arenaLoseReward, prizes);
+            conn.Send(0x06, 0x01, PlayerArenaInfo(p));
+            conn.Reply(packet, new c2g.S_SaveArenaFightReview.data
+            {
+                success = true,
+                addScore = (int)(p.arenaScore - before),
+                addGold = prizes.Where(x => x.prizeType == PrizeGold).Sum(x => x.amount),
+                addExp = prizes.Where(x => x.prizeType == PrizeTeamExp).Sum(x => x.amount),
+                gcScore = p.arenaChestScore,
+            });
+        }
+
+        /// <summary>
+        /// Buys the day's arena fights again: within the VIP level's DailyArenaFightCanBuy (RefVIP), for RefCrystalPrice
+        /// RefreshArenaFightCountPrice of the row of the buys made today. The client reads no reply: the standing
+        /// (06/01) is pushed.
+        /// </summary>
+        private void OnResetArenaDailyFightCount(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            if (p == null)
+            {
+                return;
+            }
+            ResetDaily(p);
+            int buys;
+            p.daily.TryGetValue(DailyArenaFightBuys, out buys);
+            Dictionary<string, string> price = Tables.Row("RefCrystalPrice", "Index", buys.ToString());
+            if (buys < Tables.Int(VipRow(p), "DailyArenaFightCanBuy", 0) && price != null && Pay(conn, false, Tables.Int(price, "RefreshArenaFightCountPrice", 0)))
+            {
+                p.daily[DailyArenaFightBuys] = buys + 1;
+                p.daily[DailyArenaFights] = 0;
+            }
+            conn.Send(0x06, 0x01, PlayerArenaInfo(p));
+        }
+    }
+}
