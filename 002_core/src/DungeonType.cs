@@ -94,7 +94,6 @@ public enum DungeonType
     LevelUp,
     LittleDead,
     MANUAL_ARENA,
-    ManualArena,
     MarketShop,
     MazeTower,
     NORMAL,
@@ -171,4 +170,6 @@ public enum DungeonType
     // The arena fight (ArenaDungeon) under its other names.
     Arena = ARENA_1V1,
     DUNGEON_TYPE_ARENA = ARENA_1V1,
+    // The sky arena's fight (ManualArenaDungeon) as the combat window names it.
+    ManualArena = MANUAL_ARENA,
 }

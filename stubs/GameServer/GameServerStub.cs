@@ -53,6 +53,7 @@ namespace GameServer
             RegisterElement();
             RegisterCard();
             RegisterArenaFight();
+            RegisterSkyArena();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
@@ -141,6 +142,7 @@ namespace GameServer
             if (p != null)
             {
                 conn.Send(0x45, 0x00, CheerUnlockList(p));
+                SendSkyArenaState(conn);
                 SendPlayerSettings(conn, p);
             }
         }
