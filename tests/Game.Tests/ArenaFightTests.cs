@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The arenas' fights and their results, driven from a new role in the city against other roles of the server.</summary>
+    public class ArenaFightTests
+    {
+        const string Pvp = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp\nwait 3\n";
+        const string Select = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
+        const string Sky = "UI Root/SkyArenaWindow/";
+
+        /// <summary>Another role of this server with the starting card in its team, as a new role has.</summary>
+        static GameServer.Player Foe(string name)
+        {
+            Servers servers = Servers.Start();
+            GameServer.Player foe = Store.FindPlayerByName(name);
+            if (foe == null)
+            {
+                foe = Store.AddPlayer(0, servers.settings.serverId, name, servers.settings);
+                GameServer.Team team = new GameServer.Team();
+                team.battle.Add(Store.AddCard(foe, 1030).sid);
+                foe.teams[0] = team;
+            }
+            return foe;
+        }
+
+        static string[] Dumps(string screen)
+        {
+            return screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+        }
+
+        [Fact]
+        public void AnArenaFightChangesTheScoreAndRankAndASkyArenaRunIsFoughtGivenUpAndSwept()
+        {
+            Foe("ArFoe2");
+            string screen = Servers.RunHost(Servers.ToCity("ArFgt1") +
+                Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
+                "click UI Root/ArenaPrepareWindow/Spt_Opponent1/Btn_Challenge\nwait 16\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 6\n" +
+                Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
+                "click UI Root/ArenaPrepareWindow/Btn_Viewreward\nwait 1\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                Pvp + "click " + Select + "Container_SkyArena\nwait 2\n" +
+                "click " + Select + "Container_SkyArena\nwait 3\n" +
+                "click " + Sky + "Btn/Btn_Fight\nwait 2\n" +
+                "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 30\ndump\n");
+            System.IO.File.WriteAllText("/tmp/i20/test.log", screen); string[] dumps = Dumps(screen);
+            GameServer.Player player = Store.FindPlayerByName("ArFgt1");
+
+            // The fight ran through the combat code: each side's card dealt damage, and the result
+            // shows the score the server added to the score before the fight (a loss takes none
+            // from 0), with the gold of the prize.
+            Assert.Matches("Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9][0-9]*\"", dumps[1]);
+            Assert.Matches("Prefab_DamageEnemy\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9][0-9]*\"", dumps[1]);
+            Assert.Contains("UI Root/ArenaResultWindow/Container_Score/Lbl_Add = \"" + player.arenaScore + "\"", dumps[1]);
+            Assert.Contains("UI Root/ArenaResultWindow/Container_Score/Lbl_Now = \"0\"", dumps[1]);
+            Assert.Contains("UI Root/ArenaResultWindow/Lbl_Gold = \"" + (player.arenaScore > 0 ? 1000 : 500) + "\"", dumps[1]);
+            // Back in the arena: the new score and rank, one fight of the day's five used; the
+            // grades' daily prizes list their gold and crystal.
+            Assert.Contains("UI Root/ArenaPrepareWindow/Lbl_Integrate/UIPrg_Integrate/Lbl_Content = \"" + player.arenaScore + "\"", dumps[2]);
+            Assert.Contains("UI Root/ArenaPrepareWindow/Lbl_FightTime = \"4/5\"", dumps[2]);
+            int rank = 1 + Store.players.Values.Count(x => x.serverId == player.serverId && (x.arenaScore > player.arenaScore || (x.arenaScore == player.arenaScore && x.id < player.id)));
+            Assert.Contains("UI Root/ArenaPrepareWindow/Lbl_Ranking = \"" + rank + "\"", dumps[2]);
+            Assert.Contains("UISv_RankList/Panel/UIGrid/9999999/Lbl_Gold = \"500\"", dumps[2]);
+            Assert.Contains("UISv_RankList/Panel/UIGrid/9999990/Lbl_Crystal = \"50\"", dumps[2]);
+
+            // The sky arena's fight ran to its result window; the server counted it in the run.
+            Assert.Contains("UI Root/ArenaResultWindow/Lbl_SkyGold", dumps[3]);
+            Assert.Equal(1, player.tjWin + player.tjLose);
+        }
+    }
+}
