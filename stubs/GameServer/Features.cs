@@ -707,7 +707,7 @@ namespace GameServer
 
         /// <summary>
         /// The ladder arena: seasons of settings.ladderSeasonDays follow each other from the server's
-        /// opening (state 1: open); the player's score and rank among this server's players.
+        /// opening (state 1: open); the player's score, grade progress and rank among this server's players; the week's free cards; then the ladder teams (0b/b0).
         /// </summary>
         private void OnLadderArenaQueryInfo(Connection conn, NetworkPacket packet)
         {
@@ -722,24 +722,14 @@ namespace GameServer
             };
             if (p != null)
             {
-                List<Player> ranked = ServerPlayers(p).OrderByDescending(x => x.ladderScore).ThenBy(x => x.id).ToList();
-                Guild guild;
-                Store.guilds.TryGetValue(p.guildSid, out guild);
-                reply.ladderInfo = new core.LadderPlayerInfo.data
-                {
-                    cid = p.id,
-                    serverId = p.serverId,
-                    name = p.name,
-                    guildName = guild == null ? string.Empty : guild.name,
-                    icon = p.iconId,
-                    borderId = p.borderId,
-                    teamLevel = p.teamLevel,
-                    vipLevel = p.vipLevel,
-                    ranking = ranked.IndexOf(p) + 1,
-                    score = p.ladderScore,
-                };
+                reply.ladderInfo = LadderPlayer(p);
+                reply.selectFreeCard.AddRange(LadderFreeCards().Select(c => CardInfo(p, c)));
             }
             conn.Reply(packet, reply);
+            if (p != null)
+            {
+                conn.Send(0x0b, 0xb0, LadderTeamList(p));
+            }
         }
 
         private void OnQueryDBConstGame(Connection conn, NetworkPacket packet)

@@ -54,6 +54,7 @@ namespace GameServer
             RegisterCard();
             RegisterArenaFight();
             RegisterSkyArena();
+            RegisterLadderArena();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
