@@ -21,7 +21,7 @@ namespace GameServer
 
     public partial class Player
     {
-        /// <summary> The ladder arena: the three teams (null until saved), grade progress (10000 a grade), wins, fights. </summary>
+        /// <summary> The ladder arena: the three teams (null until saved), grade progress (10000 a grade), wins, fights (win rates in 1/10000). </summary>
         public List<Team> ladderTeams;
         public int ladderProgress;
         public int ladderWins;
@@ -111,7 +111,7 @@ namespace GameServer
                 ranking = LadderRanked(o).IndexOf(o) + 1,
                 score = o.ladderScore,
                 totalWin = o.ladderWins,
-                winRate = o.ladderFights == 0 ? 0 : o.ladderWins * 100 / o.ladderFights,
+                winRate = o.ladderFights == 0 ? 0 : o.ladderWins * 10000 / o.ladderFights,
                 gradeProgress = o.ladderProgress,
             };
         }
@@ -254,7 +254,7 @@ namespace GameServer
             reply.scoreNow = p.ladderScore;
             reply.progressNow = p.ladderProgress;
             reply.seasonWin = p.ladderWins;
-            reply.winRate = p.ladderFights == 0 ? 0 : p.ladderWins * 100 / p.ladderFights;
+            reply.winRate = p.ladderFights == 0 ? 0 : p.ladderWins * 10000 / p.ladderFights;
             return reply;
         }
 
