@@ -48,7 +48,7 @@ namespace Game.Tests
                 "click " + Select + "Container_SkyArena\nwait 3\n" +
                 "click " + Sky + "Btn/Btn_Fight\nwait 2\n" +
                 "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 30\ndump\n");
-            System.IO.File.WriteAllText("/tmp/i20/test.log", screen); string[] dumps = Dumps(screen);
+            string[] dumps = Dumps(screen);
             GameServer.Player player = Store.FindPlayerByName("ArFgt1");
 
             // The fight ran through the combat code: each side's card dealt damage, and the result
@@ -71,6 +71,35 @@ namespace Game.Tests
             // The sky arena's fight ran to its result window; the server counted it in the run.
             Assert.Contains("UI Root/ArenaResultWindow/Lbl_SkyGold", dumps[3]);
             Assert.Equal(1, player.tjWin + player.tjLose);
+        }
+
+        [Fact]
+        public void ATeamArenaQualifyingFightOfThreeTeamsIsScoredAndLogged()
+        {
+            Foe("ArFoe3");
+            const string Ladder = "click " + Select + "Container_LadderArena\nwait 2\nclick " + Select + "Container_LadderArena\nwait 3\n";
+            string screen = Servers.RunHost(Servers.ToCity("LdFgt1") +
+                Pvp + Ladder + "dump\n" +
+                "click UI Root/TeamArenaWindow/Btn_Open\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 6\ndump\n" +
+                "click UI Root/TeamArenaRivalWindow/Btn_EnterFight\nwait 46\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 6\n" +
+                Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n");
+            string[] dumps = Dumps(screen);
+            GameServer.Player player = Store.FindPlayerByName("LdFgt1");
+
+            // The window opens on the qualifying mode; a team holds one card each (the role's and the
+            // week's free cards), so the teams are not full, which the player accepts.
+            Assert.Contains("UI Root/TeamArenaWindow/Btn_Open", dumps[1]);
+            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name", dumps[2]);
+            // Two rounds won or lost decide the fight: the server scores it and the result window
+            // shows the score and grade progress it sent.
+            Assert.Equal(1, player.ladderFights);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_Integral = \"" + player.ladderScore + "\"", dumps[3]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Container_Grade/Lbl_Progress = \"" + (player.ladderProgress / 100) + ".00 %\"", dumps[3]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_WinRate = \"" + player.ladderWins * 100 + " %\"", dumps[3]);
+            // The log lists the fight against the rival.
+            Assert.Matches("UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Round_Record/Lbl_Rival = \"ArFoe3\"", dumps[4]);
         }
     }
 }
