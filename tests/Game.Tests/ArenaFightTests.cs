@@ -11,6 +11,8 @@ namespace Game.Tests
         const string Pvp = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp\nwait 3\n";
         const string Select = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
         const string Sky = "UI Root/SkyArenaWindow/";
+        // A tap centres the sky arena's card, the next opens it (one does both when it is centred).
+        const string SkyArena = "click " + Select + "Container_SkyArena\nwait 2\nclick " + Select + "Container_SkyArena\nwait 2\n";
 
         /// <summary>Another role of this server with the starting card in its team, as a new role has.</summary>
         static GameServer.Player Foe(string name)
@@ -33,7 +35,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnArenaFightChangesTheScoreAndRankAndASkyArenaRunIsFoughtGivenUpAndSwept()
+        public void AnArenaFightChangesScoreAndRankAndASkyArenaRunIsFoughtGivenUpAndSwept()
         {
             Foe("ArFoe2");
             string screen = Servers.RunHost(Servers.ToCity("ArFgt1") +
@@ -44,10 +46,13 @@ namespace Game.Tests
                 Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
                 "click UI Root/ArenaPrepareWindow/Btn_Viewreward\nwait 1\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
-                Pvp + "click " + Select + "Container_SkyArena\nwait 2\n" +
-                "click " + Select + "Container_SkyArena\nwait 3\n" +
+                Pvp + SkyArena +
                 "click " + Sky + "Btn/Btn_Fight\nwait 2\n" +
-                "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 30\ndump\n");
+                "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 16\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 6\n" +
+                Pvp + SkyArena +
+                "click " + Sky + "Btn_GiveUp\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 3\n" +
+                "click " + Sky + "Btn/Btn_Sweep\nwait 3\ndump\n");
             string[] dumps = Dumps(screen);
             GameServer.Player player = Store.FindPlayerByName("ArFgt1");
 
@@ -68,9 +73,15 @@ namespace Game.Tests
             Assert.Contains("UISv_RankList/Panel/UIGrid/9999999/Lbl_Gold = \"500\"", dumps[2]);
             Assert.Contains("UISv_RankList/Panel/UIGrid/9999990/Lbl_Crystal = \"50\"", dumps[2]);
 
-            // The sky arena's fight ran to its result window; the server counted it in the run.
+            // The sky arena's fight ran to its result window and counted in the run. Giving up ends
+            // the run with its win count's prize (RefTJArenaGrade: 200 gold and a potion a win
+            // more); the day's other run is then swept at that win count.
             Assert.Contains("UI Root/ArenaResultWindow/Lbl_SkyGold", dumps[3]);
-            Assert.Equal(1, player.tjWin + player.tjLose);
+            Assert.Equal(player.tjWinTotal, player.tjBestWin);
+            string gold = (200 * (player.tjBestWin + 1)).ToString();
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"" + gold + "\"", dumps[4]);
+            Assert.Matches("UI Root/SkyArenaSweepWindow/Panel/Table/[0-9]+/Lbl_Gold = \"" + gold + "\"", dumps[4]);
+            Assert.Contains(Sky + "Lbl_FightTime = \"[ff0000]0[-]\"", dumps[4]);
         }
 
         [Fact]
