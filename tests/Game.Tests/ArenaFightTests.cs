@@ -112,5 +112,24 @@ namespace Game.Tests
             // The log lists the fight against the rival.
             Assert.Matches("UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Round_Record/Lbl_Rival = \"ArFoe3\"", dumps[4]);
         }
+
+        [Fact]
+        public void AnArenaScoreTakesTheFirstGradeWhoseMaxScoreHoldsItAndTheNextGradeStartsOneAbove()
+        {
+            UnityEngine.HostLoop.ResourcesRoot = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+            System.Collections.IEnumerator init = PluginSingleton<RefDataMgr>.Instance.Init();
+            while (init.MoveNext())
+            {
+            }
+            // RefArenaScoreGrade: grade 1 up to 999, each next grade 200 more, grade 10 beyond 2599.
+            Assert.Equal(1, ArenaMgr.GetArenaGrade(0));
+            Assert.Equal(1, ArenaMgr.GetArenaGrade(999));
+            Assert.Equal(2, ArenaMgr.GetArenaGrade(1000));
+            Assert.Equal(9, ArenaMgr.GetArenaGrade(2599));
+            Assert.Equal(10, ArenaMgr.GetArenaGrade(2600));
+            Assert.Equal(1000, ArenaMgr.GetArenaUpgradeScore(1));
+            // The grade's daily prize is its mail's RefReward row.
+            Assert.Equal(500, RefReward.GetValue(RefMail.GetRef(RefArenaScoreGrade.GetRef(1).MailID).PrizeID, PrizeType.Silver));
+        }
     }
 }
