@@ -36,10 +36,23 @@ namespace GameServer
         /// <summary> Arena fights left today: the VIP level's DailyArenaFightCount (RefVIP) less those used since the last buy. </summary>
         private static int ArenaFightsLeft(Player p)
         {
+            return DailyLeft(p, DailyArenaFights, "DailyArenaFightCount");
+        }
+
+        /// <summary> What is left today of the VIP level's allowance (a RefVIP column) that a daily counter uses up. </summary>
+        private static int DailyLeft(Player p, int counter, string vipColumn)
+        {
             ResetDaily(p);
             int used;
-            p.daily.TryGetValue(DailyArenaFights, out used);
-            return Math.Max(0, Tables.Int(VipRow(p), "DailyArenaFightCount", 0) - used);
+            p.daily.TryGetValue(counter, out used);
+            return Math.Max(0, Tables.Int(VipRow(p), vipColumn, 0) - used);
+        }
+
+        private static void UseDaily(Player p, int counter)
+        {
+            int used;
+            p.daily.TryGetValue(counter, out used);
+            p.daily[counter] = used + 1;
         }
 
         private static Dictionary<string, string> VipRow(Player p)
@@ -81,7 +94,7 @@ namespace GameServer
             }
             p.arenaFightId = nextFightId++;
             p.arenaDefender = defender.id;
-            p.daily[DailyArenaFights] = p.daily.ContainsKey(DailyArenaFights) ? p.daily[DailyArenaFights] + 1 : 1;
+            UseDaily(p, DailyArenaFights);
             conn.Reply(packet, new c2g.S_BeginArenaFight.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, defenderCid = defender.id, fightId = p.arenaFightId });
         }
 

@@ -96,14 +96,12 @@ namespace GameServer
 
         private static core.LadderPlayerInfo.data LadderPlayer(Player o)
         {
-            Guild guild;
-            Store.guilds.TryGetValue(o.guildSid, out guild);
             return new core.LadderPlayerInfo.data
             {
                 cid = o.id,
                 serverId = o.serverId,
                 name = o.name,
-                guildName = guild == null ? string.Empty : guild.name,
+                guildName = GuildName(o),
                 icon = o.iconId,
                 borderId = o.borderId,
                 teamLevel = o.teamLevel,

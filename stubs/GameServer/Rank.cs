@@ -61,14 +61,12 @@ namespace GameServer
         /// <summary> A player as the arena lists show one, at this ranking. </summary>
         private static core.ArenaPlayerInfo.data ArenaPlayer(Player o, int ranking)
         {
-            Guild guild;
-            Store.guilds.TryGetValue(o.guildSid, out guild);
             return new core.ArenaPlayerInfo.data
             {
                 cid = o.id,
                 serverId = o.serverId,
                 name = o.name,
-                guildName = guild == null ? string.Empty : guild.name,
+                guildName = GuildName(o),
                 icon = o.iconId,
                 borderId = o.borderId,
                 teamLevel = o.teamLevel,
@@ -76,6 +74,13 @@ namespace GameServer
                 ranking = ranking,
                 score = o.arenaScore,
             };
+        }
+
+        /// <summary> The name of the player's guild, empty without one. </summary>
+        private static string GuildName(Player o)
+        {
+            Guild guild;
+            return Store.guilds.TryGetValue(o.guildSid, out guild) ? guild.name : string.Empty;
         }
 
         /// <summary> The arena ranking (06/05): this server's players in arena order. </summary>

@@ -42,10 +42,7 @@ namespace GameServer
 
         private static int TJArenaRunsLeft(Player p)
         {
-            ResetDaily(p);
-            int used;
-            p.daily.TryGetValue(DailyTJArenaRuns, out used);
-            return Math.Max(0, Tables.Int(VipRow(p), "DailyTJArenaChallengeCount", 0) - used);
+            return DailyLeft(p, DailyTJArenaRuns, "DailyTJArenaChallengeCount");
         }
 
         private static int General(string key, int fallback)
@@ -115,9 +112,7 @@ namespace GameServer
             }
             if (!p.tjRunning)
             {
-                int used;
-                p.daily.TryGetValue(DailyTJArenaRuns, out used);
-                p.daily[DailyTJArenaRuns] = used + 1;
+                UseDaily(p, DailyTJArenaRuns);
                 p.tjRunning = true;
                 p.tjWin = 0;
                 p.tjLose = 0;
@@ -220,7 +215,7 @@ namespace GameServer
             List<core.FightPrize.data> last = new List<core.FightPrize.data>();
             for (int i = 0; i < left; i++)
             {
-                p.daily[DailyTJArenaRuns] = p.daily[DailyTJArenaRuns] + 1;
+                UseDaily(p, DailyTJArenaRuns);
                 last = TJArenaPrize(conn, p.tjBestWin);
                 core.FightPrize.data item = last.FirstOrDefault(x => x.prizeType != PrizeGold);
                 reply.golds.Add(last.Where(x => x.prizeType == PrizeGold).Sum(x => x.amount));
