@@ -149,8 +149,6 @@ namespace UnityEngine
         // component of the field's type), or give a field its value: "UIToggle group=1". The prefab stays a placeholder, so what
         // its list leaves out is made when the code asks. "DontDestroyOnLoad" in place of a component keeps the prefab's copies
         // across scene loads.
-        // component of the field's type), or set a bool or int field: "UIToggle startsActive=1 group=1". The prefab stays a placeholder, so what its list leaves out is made when the code asks.
-        // "DontDestroyOnLoad" in place of a component keeps the prefab's copies across scene loads.
         static GameObject LoadPrefab(string name, string file)
         {
             GameObject root = (GameObject)Placeholder(name, typeof(GameObject));
@@ -175,10 +173,6 @@ namespace UnityEngine
                         if (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType))
                         {
                             f.SetValue(c, Convert.ChangeType(pair[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
-                        if (f.FieldType == typeof(bool) || f.FieldType == typeof(int))
-                        {
-                            // A serialized value rather than an object: "startsActive=1", "group=2".
-                            f.SetValue(c, f.FieldType == typeof(bool) ? (object)(pair[1] == "1") : int.Parse(pair[1]));
                             continue;
                         }
                         GameObject target = PrefabObject(root, pair[1]);
