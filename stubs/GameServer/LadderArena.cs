@@ -155,12 +155,12 @@ namespace GameServer
             return detail;
         }
 
-        /// <summary> The rival: another player of this server, nearest in ladder score; the fight waits for its start (0b/b6). </summary>
+        /// <summary> The rival: another player of this server, nearest in ladder score, the latest to join first; the fight waits for its start (0b/b6). </summary>
         private void OnLadderBeginSearch(Connection conn, NetworkPacket packet)
         {
             c2g.C_LadderArena_BeginSearch.data req = packet.GetPacketData<c2g.C_LadderArena_BeginSearch.data>();
             Player p = conn.player;
-            Player rival = ServerPlayers(p).Where(x => x != p).OrderBy(x => Math.Abs(x.ladderScore - p.ladderScore)).ThenBy(x => x.id).FirstOrDefault();
+            Player rival = ServerPlayers(p).Where(x => x != p).OrderBy(x => Math.Abs(x.ladderScore - p.ladderScore)).ThenByDescending(x => x.id).FirstOrDefault();
             if (rival == null)
             {
                 conn.Reply(packet, new c2g.S_LadderArena_BeginSearch.data { ret = core.ProtoEnum.GeneralErrorResult.kNotActive });

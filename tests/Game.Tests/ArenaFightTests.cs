@@ -40,16 +40,16 @@ namespace Game.Tests
             Foe("ArFoe2");
             string screen = Servers.RunHost(Servers.ToCity("ArFgt1") +
                 Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
-                "click UI Root/ArenaPrepareWindow/Spt_Opponent1/Btn_Challenge\nwait 16\n" +
+                "click UI Root/ArenaPrepareWindow/Spt_Opponent1/Btn_Challenge\nwait 15\n" +
                 "click UI Root/ArenaResultWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n" +
-                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 6\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                 Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
                 "click UI Root/ArenaPrepareWindow/Btn_Viewreward\nwait 1\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 Pvp + SkyArena +
                 "click " + Sky + "Btn/Btn_Fight\nwait 2\n" +
-                "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 16\ndump\n" +
-                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 6\n" +
+                "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 15\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                 Pvp + SkyArena +
                 "click " + Sky + "Btn_GiveUp\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 3\n" +
                 "click " + Sky + "Btn/Btn_Sweep\nwait 3\ndump\n");
@@ -87,14 +87,23 @@ namespace Game.Tests
         [Fact]
         public void ATeamArenaQualifyingFightOfThreeTeamsIsScoredAndLogged()
         {
-            Foe("ArFoe3");
+            // The rival (the latest role of the server) fields the weakest card in each ladder team, so the
+            // fight is won in two rounds.
+            GameServer.Player foe = Foe("ArFoe3");
+            foe.ladderTeams = new System.Collections.Generic.List<GameServer.Team>();
+            for (int i = 0; i < 3; i++)
+            {
+                GameServer.Team team = new GameServer.Team();
+                team.battle.Add(Store.AddCard(foe, 1002).sid);
+                foe.ladderTeams.Add(team);
+            }
             const string Ladder = "click " + Select + "Container_LadderArena\nwait 2\nclick " + Select + "Container_LadderArena\nwait 3\n";
             string screen = Servers.RunHost(Servers.ToCity("LdFgt1") +
                 Pvp + Ladder + "dump\n" +
                 "click UI Root/TeamArenaWindow/Btn_Open\nwait 1\n" +
                 "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 6\ndump\n" +
-                "click UI Root/TeamArenaRivalWindow/Btn_EnterFight\nwait 46\ndump\n" +
-                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 6\n" +
+                "click UI Root/TeamArenaRivalWindow/Btn_EnterFight\nwait 26\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                 Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n");
             string[] dumps = Dumps(screen);
             GameServer.Player player = Store.FindPlayerByName("LdFgt1");
@@ -103,9 +112,10 @@ namespace Game.Tests
             // week's free cards), so the teams are not full, which the player accepts.
             Assert.Contains("UI Root/TeamArenaWindow/Btn_Open", dumps[1]);
             Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name", dumps[2]);
-            // Two rounds won or lost decide the fight: the server scores it and the result window
-            // shows the score and grade progress it sent.
+            // Two rounds won decide the fight: the server scores it and the result window shows the
+            // score and grade progress it sent.
             Assert.Equal(1, player.ladderFights);
+            Assert.Equal(1, player.ladderWins);
             Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_Integral = \"" + player.ladderScore + "\"", dumps[3]);
             Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Container_Grade/Lbl_Progress = \"" + (player.ladderProgress / 100) + ".00 %\"", dumps[3]);
             Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_WinRate = \"" + player.ladderWins * 100 + " %\"", dumps[3]);
