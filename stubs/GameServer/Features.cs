@@ -95,7 +95,8 @@ namespace GameServer
         private static Team StoredTeam(Player p, int type)
         {
             Team team;
-            return p != null && p.teams.TryGetValue(type, out team) ? team : new Team();
+            // A team of a type the player never set up is the normal team (the arenas' teams at first).
+            return p != null && (p.teams.TryGetValue(type, out team) || p.teams.TryGetValue(0, out team)) ? team : new Team();
         }
 
         private static c2g.S_GetCardTeam.data GetCardTeam(Player p, int type)
@@ -613,7 +614,7 @@ namespace GameServer
 
         // ---------------------------------------------------------------- arenas
 
-        /// <summary> A player's arena standing: the rank among this server's players by arena score. </summary>
+        /// <summary> A player's arena standing: the rank among this server's players by arena score, the fights left today. </summary>
         private void OnQueryPlayerArenaInfo(Connection conn, NetworkPacket packet)
         {
             c2g.C_QueryPlayerArenaInfo.data req = packet.GetPacketData<c2g.C_QueryPlayerArenaInfo.data>();
@@ -624,17 +625,7 @@ namespace GameServer
                 conn.Reply(packet, new c2g.S_QueryPlayerArenaInfo.data { cId = cid });
                 return;
             }
-            ResetDaily(target);
-            List<Player> ranked = ArenaRanked(target);
-            int fights;
-            target.daily.TryGetValue(2000, out fights);
-            conn.Reply(packet, new c2g.S_QueryPlayerArenaInfo.data
-            {
-                cId = cid,
-                score = target.arenaScore,
-                ranking = ranked.IndexOf(target) + 1,
-                todayFightCount = fights,
-            });
+            conn.Reply(packet, PlayerArenaInfo(target));
         }
 
         /// <summary>
@@ -703,7 +694,7 @@ namespace GameServer
 
         /// <summary>
         /// The ladder arena: seasons of settings.ladderSeasonDays follow each other from the server's
-        /// opening (state 1: open); the player's score and rank among this server's players.
+        /// opening (state 1: open); the player's score, grade progress and rank among this server's players; the week's free cards; then the ladder teams (0b/b0).
         /// </summary>
         private void OnLadderArenaQueryInfo(Connection conn, NetworkPacket packet)
         {
@@ -718,24 +709,14 @@ namespace GameServer
             };
             if (p != null)
             {
-                List<Player> ranked = ServerPlayers(p).OrderByDescending(x => x.ladderScore).ThenBy(x => x.id).ToList();
-                Guild guild;
-                Store.guilds.TryGetValue(p.guildSid, out guild);
-                reply.ladderInfo = new core.LadderPlayerInfo.data
-                {
-                    cid = p.id,
-                    serverId = p.serverId,
-                    name = p.name,
-                    guildName = guild == null ? string.Empty : guild.name,
-                    icon = p.iconId,
-                    borderId = p.borderId,
-                    teamLevel = p.teamLevel,
-                    vipLevel = p.vipLevel,
-                    ranking = ranked.IndexOf(p) + 1,
-                    score = p.ladderScore,
-                };
+                reply.ladderInfo = LadderPlayer(p);
+                reply.selectFreeCard.AddRange(LadderFreeCards().Select(c => CardInfo(p, c)));
             }
             conn.Reply(packet, reply);
+            if (p != null)
+            {
+                conn.Send(0x0b, 0xb0, LadderTeamList(p));
+            }
         }
 
         private void OnQueryDBConstGame(Connection conn, NetworkPacket packet)

@@ -32,6 +32,11 @@ namespace GameServer
         public int friendFights = 3;
         /// <summary> Gold a guild mercenary's hire costs for each level of its card (its owner earns it). </summary>
         public int guildMercenaryPrice = 100;
+        /// <summary> Arena score a won arena fight adds and a lost one takes; RefReward rows given for a win and a loss. </summary>
+        public int arenaWinScore = 30;
+        public int arenaLoseScore = 10;
+        public int arenaWinReward;
+        public int arenaLoseReward;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
@@ -109,6 +114,10 @@ namespace GameServer
                     case "friendFights": s.friendFights = Int(kv.Value); break;
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
                     case "guildMercenaryPrice": s.guildMercenaryPrice = Int(kv.Value); break;
+                    case "arenaWinScore": s.arenaWinScore = Int(kv.Value); break;
+                    case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
+                    case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;
+                    case "arenaLoseReward": s.arenaLoseReward = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {
