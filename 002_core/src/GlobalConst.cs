@@ -88,7 +88,6 @@ public enum BufferType
 public enum OwnCardType
 {
 	Self,
-	Mercenary,
 	AllMercenary,
 	AllCards,
     IgnoreSameCard,
@@ -101,13 +100,15 @@ public enum OwnCardType
     LeaderCardCase,
     MercenaryCardCase,
     OtherCard,
-    OwnOther,
     OwnSelf,
     SelfCard,
     SelfCardCase,
     Self_Level_Artifice_Tower,
     Self_Mercenary,
     TOWER,
+    // The guild's mercenaries (the guild mercenary window's list of all, the guild level's hire list).
+    Mercenary = MercenaryCardCase,
+    OwnOther = MercenaryCardCase,
 }
 
 public enum EntryType
@@ -368,13 +369,11 @@ public enum SendType
 	Logic_StartBattle,
 	MOB_APPEAR,
 	MONSTER_DIE_NOTITY,
-	ManualArenaStart,
 	OBJ_UNUSUAL_STATE_CHANGE,
 	OpenTowerDungeon,
 	PVE_LIMIT_TIME,
 	Projector,
 	RECEIVE_TYPE,
-	REQ_SHOW_MSG,
 	RecordEndlessBossFightInfo,
 	RefreshEnergy,
 	RemoveEffect,
@@ -383,7 +382,6 @@ public enum SendType
 	SELECT_MOB,
 	SERVER_CREAT_BUFF,
 	SERVER_KILL_MONSTER,
-	SKY_ARENA,
 	SetActiveNextRefreshMob,
 	SetSpeedBuffID,
 	ShowClientTimer,
@@ -401,6 +399,10 @@ public enum SendType
 	VictoryPoint,
 	// The boss dungeon's name of the start of its fight (one value).
 	StartBossween = BossDungeonStart,
+	SKY_ARENA = CreatManualArena,
+	// The combat windows' names of the start of an arena fight (after the opening window closes).
+	REQ_SHOW_MSG = BeginFight,
+	ManualArenaStart = BeginFight,
 }
 
 public enum SettleType
@@ -728,7 +730,7 @@ public enum TeamType
 	TD_Right,
 	TEAM_TYPE_ATTACK,
 	TEAM_TYPE_CHAMPIONSLEAGUE,
-	Team_Arena,
+	Team_Arena = Arena,
 }
 
 public enum RuleType
@@ -1033,17 +1035,19 @@ public enum GuildBuildingType
 	GBType_Shop,
 	// The maze fight's team (SearchDungeon reads it as a TeamType): the normal team, whose cards its commit lists.
 	COMBAT_TEAM = (int)TeamType.Normal,
-	GBT_Sanctuary = GBType_Shop + 2,
-	GBT_Statue,
-	GBT_Tower,
-	GemPool,
-	GuildReward,
-	Normal,
-	Pray,
+	Normal = GBType_Shop + 2,
 	Present,
 	Pve,
 	Pvp,
 	WeakBoss,
+	// The PVE school (BD_01), the gift house (BD_03) and the PVP school (BD_06) under the names
+	// of their badges and of the donate window's views (team skill, reward list).
+	GBT_Tower = Pve,
+	GBT_Statue = Present,
+	GBT_Sanctuary = Pvp,
+	Pray = Pve,
+	GemPool = Pvp,
+	GuildReward = Present,
 }
 
 public enum GuildDungeonState
@@ -1068,40 +1072,43 @@ public enum GuildFinalState
 	InQuarter,
 	EndEighth,
 	EndQuarter,
-	EIGHT_FINAL_PREPARE,
-	END_EIGHT_FINAL,
-	END_QUARTER_FINAL,
-	Entering,
-	FINALS_PREPARE,
-	Final_Battle,
-	Final_Ready,
-	MatchCompleted,
-	Matching,
-	NotEnoughGuild,
-	ON_EIGHT_FINAL,
-	ON_FINALS,
-	ON_QUARTER_FINAL,
-	ON_SEMIFINAL,
-	Pre_Eighth_Battle,
-	Pre_Eighth_Close,
-	Pre_Eighth_Ready,
-	QUARTER_FINAL_PREPARE,
-	SEMIFINAL_PREPARE,
-	SelectTroop,
-	Semifinal_Battle,
-	Semifinal_Ready,
-	Sign,
-	Sporadic,
-	Stop,
-	TodayMatchCompleted,
-	Top_Eighth_Battle,
-	Top_Eighth_Close,
-	Top_Eighth_Ready,
 	Unstart,
-	WaitingFight,
-	WaitingFine,
-	WaitingMatch,
-	WaitingSelectTroop,
+	// The stages above under the names the windows read them by: the time labels of the plan and
+	// qualification windows, of the battlefield, and the war building's switch (the semifinal and
+	// final stages open the plan, the eighth and quarter stages the qualification window).
+	SEMIFINAL_PREPARE = WaitSemifinals,
+	Semifinal_Ready = WaitSemifinals,
+	Matching = WaitSemifinals,
+	ON_SEMIFINAL = Semifinals,
+	Semifinal_Battle = Semifinals,
+	SelectTroop = Semifinals,
+	FINALS_PREPARE = WaitFinals,
+	Final_Ready = WaitFinals,
+	MatchCompleted = WaitFinals,
+	ON_FINALS = Finals,
+	Final_Battle = Finals,
+	TodayMatchCompleted = Finals,
+	Stop = Close,
+	WaitingFight = Close,
+	NotEnoughGuild = NotEnough,
+	EIGHT_FINAL_PREPARE = WaitEighth,
+	Pre_Eighth_Ready = WaitEighth,
+	Entering = WaitEighth,
+	ON_EIGHT_FINAL = InEighth,
+	Pre_Eighth_Battle = InEighth,
+	Sign = InEighth,
+	END_EIGHT_FINAL = EndEighth,
+	Pre_Eighth_Close = EndEighth,
+	Sporadic = EndEighth,
+	QUARTER_FINAL_PREPARE = WaitQuarter,
+	Top_Eighth_Ready = WaitQuarter,
+	WaitingMatch = WaitQuarter,
+	ON_QUARTER_FINAL = InQuarter,
+	Top_Eighth_Battle = InQuarter,
+	WaitingFine = InQuarter,
+	END_QUARTER_FINAL = EndQuarter,
+	Top_Eighth_Close = EndQuarter,
+	WaitingSelectTroop = EndQuarter,
 }
 
 public enum GuildJob
@@ -1113,8 +1120,8 @@ public enum GuildJob
 	/// Count is a sentinel equal to 3, the number of real jobs, not a job.
 	/// </summary>
 	Count,
-	GuildMaster,
-	leader,
+	GuildMaster = President,
+	leader = President,
 }
 
 public enum GuildLevelState
@@ -1397,7 +1404,6 @@ public enum MessageWindowType
 	BattleResultTips,
 	ChatDetailMessage,
 	ChatMessage,
-	DESCRIPTION,
 	Dialog,
 	ErrorTip,
 	FLOAT_TEXT,
@@ -1424,6 +1430,8 @@ public enum MessageWindowType
 	PopupNotice = FlyUp,
 	UniverseMessage = Wallpaper,
 	NPCGuide = NpcPrompt,
+	// The NPC guide's hint (RefNpcGuide) shows as the NPC prompt.
+	DESCRIPTION = NpcPrompt,
 	ReachTip = Achievement,
 	OneBtn = SystemPrompt,
 }
@@ -1618,9 +1626,7 @@ public enum PrizeType
 	Activity_Endless,
 	ArtifactScroll,
 	ArtifactStuff,
-	BindYuanBao,
 	Book,
-	ChallengeMoney,
 	Diamond,
 	Diploma,
 	DrawCert,
@@ -1634,12 +1640,10 @@ public enum PrizeType
 	FUELNUM,
 	GemCertificate,
 	GuardianRope,
-	Honor,
 	ITEM_TYPE_ACCESSORY_CHIP,
 	ITEM_TYPE_DIAMOND,
 	ItemReward,
 	Jewel,
-	KEY_GUILD_EXP,
 	MedicalPoint,
 	MedicineBox,
 	Money,
@@ -1653,7 +1657,6 @@ public enum PrizeType
 	PRIZE_ARENA_HONOR,
 	PRIZE_CHIP,
 	PRIZE_CLIENT_CARD,
-	PRIZE_COIN,
 	PRIZE_COIN_PETSOUL,
 	PRIZE_COIN_SOULSTONE,
 	PRIZE_COLOSSEUMMONEY,
@@ -1669,10 +1672,8 @@ public enum PrizeType
 	PRIZE_GUARDIANROPE,
 	PRIZE_GUILD_ACTIVE,
 	PRIZE_INGOT,
-	PRIZE_MONEY,
 	PRIZE_RAIDSTAMINA,
 	PRIZE_REPUTATION,
-	PRIZE_RUNE_CHIP,
 	PRIZE_SELFSELECTONLY,
 	PRIZE_SILVER,
 	PRIZE_STONE,
@@ -1700,10 +1701,6 @@ public enum PrizeType
 	PrizeType_SP,
 	RandomItem5,
 	Ruby,
-	Silver,
-	TYPE_EQUIPMENT_GEM,
-	TYPE_EQUIPMENT_SHIT,
-	TYPE_MATERIAL,
 	T_Yuanbao,
 	TreasureCertificate,
 	TypeCrystal,
@@ -1725,6 +1722,19 @@ public enum PrizeType
 	PrizeMoney = Gold,
 	PrizeExp = TeamExp,
 	PRIZE_TOKEN = Crystal,
+	// Gold as the guild's create and worship checks name it; the guild donation points a donation
+	// gives, as its reward popup names them.
+	PRIZE_COIN = Gold,
+	PRIZE_MONEY = Gold,
+	KEY_GUILD_EXP = GuildDonate,
+	TYPE_EQUIPMENT_SHIT = Equipchip,
+	TYPE_MATERIAL = Cardchip,
+	TYPE_EQUIPMENT_GEM = Gem,
+	PRIZE_RUNE_CHIP = Rune,
+	ChallengeMoney = Gold,
+	BindYuanBao = Crystal,
+	Silver = Gold,
+	Honor = Fame,
 }
 
 public enum RandomCard_Type
@@ -1783,16 +1793,16 @@ public enum Recyle_ViewType
 	Rune,
 	CardAndEqup,
 	Guardian,
-	CardRecyle,
 	CardView,
 	EquipChip,
-	EquipRecyle,
 	EquipView,
-	GuardianRecyle,
 	Item,
 	SELL_SUCCESS,
 	V_Equip,
 	V_Rune,
+	CardRecyle = Card,
+	EquipRecyle = Equip,
+	GuardianRecyle = Guardian,
 }
 
 public enum RelationshipType
@@ -1983,10 +1993,11 @@ public enum StandType
 	BeforePlus,
 	Middle,
 	After,
-	Stand_Attack,
-	Stand_Burst,
-	Stand_HugeAttack,
-	Stand_WholeBody,
+	// The arena's names of the same rows, front to back (BaseArenaDungeon's stand positions 1-4, 5-8, 9-12, 13-16).
+	Stand_Attack = Before,
+	Stand_HugeAttack = BeforePlus,
+	Stand_Burst = Middle,
+	Stand_WholeBody = After,
 }
 
 public enum StateChangeHandle
@@ -2221,8 +2232,6 @@ public enum ToggleWindow
 	ExitButton,
 	GuildInfo,
 	GuildLevelBack,
-	GuildStageBack,
-	GuildWarFinalSelect,
 	Hero,
 	HonorArenaFinalRankView,
 	HonorArenaRankView,
@@ -2232,7 +2241,6 @@ public enum ToggleWindow
 	Market,
 	Mask_TD,
 	NoBar,
-	OpenGuildWarWindow,
 	OtherWindow,
 	RebornCurrency,
 	RecyleWindow,
@@ -2266,6 +2274,9 @@ public enum ToggleWindow
 	MallMain = Friend,
 	GuildQueryWindow = GuildQuery,
 	Guild = GuildQuery,
+	GuildStageBack = GuildStage,
+	GuildWarFinalSelect = GuildWarFinal,
+	OpenGuildWarWindow = GuildWar,
 	Money_Silver = ArenaSelect,
 	SearchLevel = ArenaSelect,
 	BUY_CRYSTAL = Recharge,

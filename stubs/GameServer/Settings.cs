@@ -37,10 +37,23 @@ namespace GameServer
         public int richRiskDice = 5;
         /// <summary> Days the special divination (the magic card draw) runs from the server's start. </summary>
         public int magicDrawDays = 7;
+        /// <summary> Gold a guild mercenary's hire costs for each level of its card (its owner earns it). </summary>
+        public int guildMercenaryPrice = 100;
+        /// <summary> Arena score a won arena fight adds and a lost one takes; RefReward rows given for a win and a loss. </summary>
+        public int arenaWinScore = 30;
+        public int arenaLoseScore = 10;
+        public int arenaWinReward;
+        public int arenaLoseReward;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
         public string clientVersion = string.Empty;
+        /// <summary> Port of the asset download source on host (files of assetFolder over HTTP); 0: none. </summary>
+        public int assetPort = 9002;
+        /// <summary> Folder the asset source serves; empty: assets/ beside the program. </summary>
+        public string assetFolder = string.Empty;
+        /// <summary> File of the asset-version table the center reports; empty: the shipped Data/RefAssetVersion. </summary>
+        public string assetVersion = string.Empty;
         /// <summary> The salt the client's Account_MJ mixes into the login authcode. </summary>
         public string loginSalt = string.Empty;
         /// <summary> Game/Resources (tables); empty: found above the program's folder. </summary>
@@ -99,11 +112,19 @@ namespace GameServer
                     case "clientVersion": s.clientVersion = kv.Value.GetString(); break;
                     case "loginSalt": s.loginSalt = kv.Value.GetString(); break;
                     case "resources": s.resources = kv.Value.GetString(); break;
+                    case "assetPort": s.assetPort = Int(kv.Value); break;
+                    case "assetFolder": s.assetFolder = kv.Value.GetString(); break;
+                    case "assetVersion": s.assetVersion = kv.Value.GetString(); break;
                     case "serverCapacity": s.serverCapacity = Int(kv.Value); break;
                     case "ladderSeasonDays": s.ladderSeasonDays = Int(kv.Value); break;
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
                     case "friendFights": s.friendFights = Int(kv.Value); break;
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
+                    case "guildMercenaryPrice": s.guildMercenaryPrice = Int(kv.Value); break;
+                    case "arenaWinScore": s.arenaWinScore = Int(kv.Value); break;
+                    case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
+                    case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;
+                    case "arenaLoseReward": s.arenaLoseReward = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {
