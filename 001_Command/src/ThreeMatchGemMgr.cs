@@ -1172,11 +1172,11 @@ public class ThreeMatchGemMgr : PluginSingleton<ThreeMatchGemMgr>
             case "Prefab_Type0":
                 return PuzzleColor.PuzzleColor_Purple;
             case "Prefab_Type1":
-                return PuzzleColor.PuzzleColor_Blue;
+                return PuzzleColor.WHITE;
             case "Prefab_Type2":
                 return PuzzleColor.PuzzleColor_Red;
             case "Prefab_Type3":
-                return PuzzleColor.PuzzleColor_Green;
+                return PuzzleColor.PuzzleColor_Blue;
             // An unknown name is treated as purple.
             default:
                 return PuzzleColor.PuzzleColor_Purple;

@@ -1,14 +1,126 @@
-// Stand-in for the game server: the gem puzzle (17/60), not running for the player (kNotActive);
-// the client then shows it only where its own unlock opens it. The puzzle work extends this.
+// Stand-in for the game server: the gem puzzle (three-match, main 0x17, 60..6a). Each player has a
+// board of 5 x 5 gems (blue, red, purple), scores by colour, and settings.puzzleLinkTimes links a day.
+// 17/60 opens the puzzle: the board (17/67), the links left (17/68), the scores (17/69) and the
+// RefPuzzleBoxScore chests (17/6a) are pushed before the reply. 17/62 (the crystal link) clears the
+// whole board for RefFactor CrystalLinkCostTimes links and CrystalLinkCostCrystal crystal: every gem
+// adds one point to its colour, and the new board comes back as the link's drops.
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using CrystalNetClient;
+using core.ProtoEnum;
+using core.Puzzle;
 
 namespace GameServer
 {
+    public partial class Player
+    {
+        /// <summary> The puzzle board: column x row -> colour. </summary>
+        public PuzzleColor[,] puzzleBoard;
+        /// <summary> Puzzle score by colour. </summary>
+        public Dictionary<PuzzleColor, int> puzzleScores = new Dictionary<PuzzleColor, int>();
+    }
+
     public partial class GameServerStub
     {
+        private const int PuzzleSize = 5;
+        private const int DailyPuzzleLinks = 7000;
+        private static readonly PuzzleColor[] PuzzleColors = { PuzzleColor.BLUE, PuzzleColor.RED, PuzzleColor.PURPLE };
+        private static readonly Random puzzleRandom = new Random();
+
         private void RegisterPuzzle()
         {
-            On("Puzzle_ReqInfo", (c, p) => c.Reply(p, new c2g.S_Puzzle_ReqInfo.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive }));
+            On("Puzzle_ReqInfo", OnPuzzleReqInfo);
+            On("Puzzle_CrystalLink", OnPuzzleCrystalLink);
+        }
+
+        private void OnPuzzleReqInfo(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            if (p == null)
+            {
+                conn.Reply(packet, new c2g.S_Puzzle_ReqInfo.data { result = GeneralErrorResult.kNotActive });
+                return;
+            }
+            if (p.puzzleBoard == null)
+            {
+                p.puzzleBoard = new PuzzleColor[PuzzleSize, PuzzleSize];
+                NewPuzzles(p);
+            }
+            c2g.S_Puzzle_ClearPuzzles.data board = new c2g.S_Puzzle_ClearPuzzles.data();
+            board.newPuzzles.AddRange(PuzzleItems(p));
+            conn.Send(0x17, 0x67, board);
+            PushPuzzleState(conn, p);
+            conn.Reply(packet, new c2g.S_Puzzle_ReqInfo.data { result = GeneralErrorResult.OK });
+        }
+
+        /// <summary> 17/62: the whole board is linked at once, paid with links and crystal. </summary>
+        private void OnPuzzleCrystalLink(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            int times = Tables.Int(Tables.Row("RefFactor", "ID", "CrystalLinkCostTimes"), "Value", 1);
+            int cost = Tables.Int(Tables.Row("RefFactor", "ID", "CrystalLinkCostCrystal"), "Value", 0);
+            if (p == null || p.puzzleBoard == null || PuzzleLinksLeft(p) < times || p.crystal < cost)
+            {
+                conn.Reply(packet, new c2g.S_Puzzle_CrystalLink.data { result = GeneralErrorResult.kNotActive });
+                return;
+            }
+            p.daily[DailyPuzzleLinks] = p.daily.TryGetValue(DailyPuzzleLinks, out int used) ? used + times : times;
+            p.crystal -= cost;
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
+            foreach (PuzzleColor color in p.puzzleBoard)
+            {
+                p.puzzleScores[color] = (p.puzzleScores.TryGetValue(color, out int score) ? score : 0) + 1;
+            }
+            NewPuzzles(p);
+            c2g.S_Puzzle_CrystalLink.data reply = new c2g.S_Puzzle_CrystalLink.data { result = GeneralErrorResult.OK };
+            reply.dropPuzzles.AddRange(PuzzleItems(p));
+            PushPuzzleState(conn, p);
+            conn.Reply(packet, reply);
+        }
+
+        private int PuzzleLinksLeft(Player p)
+        {
+            ResetDaily(p);
+            return settings.puzzleLinkTimes - (p.daily.TryGetValue(DailyPuzzleLinks, out int used) ? used : 0);
+        }
+
+        private static void NewPuzzles(Player p)
+        {
+            for (int x = 0; x < PuzzleSize; x++)
+            {
+                for (int y = 0; y < PuzzleSize; y++)
+                {
+                    p.puzzleBoard[x, y] = PuzzleColors[puzzleRandom.Next(PuzzleColors.Length)];
+                }
+            }
+        }
+
+        /// <summary> The board column by column, bottom up, as the client fills its columns. </summary>
+        private static IEnumerable<PuzzleItem> PuzzleItems(Player p)
+        {
+            for (int y = 0; y < PuzzleSize; y++)
+            {
+                for (int x = 0; x < PuzzleSize; x++)
+                {
+                    yield return new PuzzleItem { x = x, y = y, color = p.puzzleBoard[x, y] };
+                }
+            }
+        }
+
+        /// <summary> The links left (17/68), the scores (17/69) and the RefPuzzleBoxScore chests, none opened (17/6a). </summary>
+        private void PushPuzzleState(Connection conn, Player p)
+        {
+            conn.Send(0x17, 0x68, new c2g.S_Puzzle_LinkTimesUpdate.data { times = PuzzleLinksLeft(p) });
+            Func<PuzzleColor, int> score = color => p.puzzleScores.TryGetValue(color, out int s) ? s : 0;
+            conn.Send(0x17, 0x69, new c2g.S_Puzzle_ScoreUpdate.data { blue = score(PuzzleColor.BLUE), red = score(PuzzleColor.RED), purple = score(PuzzleColor.PURPLE) });
+            c2g.S_Puzzle_TreasureBoxUpdate.data boxes = new c2g.S_Puzzle_TreasureBoxUpdate.data();
+            boxes.boxes.AddRange(Tables.Rows("RefPuzzleBoxScore").Select(row => new TreaureBox
+            {
+                color = (PuzzleColor)Enum.Parse(typeof(PuzzleColor), row["color"]),
+                index = Tables.Int(row, "index", 0),
+            }));
+            conn.Send(0x17, 0x6a, boxes);
         }
     }
 }

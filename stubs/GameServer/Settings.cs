@@ -28,6 +28,8 @@ namespace GameServer
         public int ladderSeasonDays = 14;
         /// <summary> Energy of the maze (search level) a player starts each day with. </summary>
         public int mazeEnergy = 10;
+        /// <summary> Links of the gem puzzle (three-match) a player may make each day. </summary>
+        public int puzzleLinkTimes = 10;
         /// <summary> Friendly duels (another player's team) a player may fight each day. </summary>
         public int friendFights = 3;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
@@ -95,6 +97,7 @@ namespace GameServer
                     case "serverCapacity": s.serverCapacity = Int(kv.Value); break;
                     case "ladderSeasonDays": s.ladderSeasonDays = Int(kv.Value); break;
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
+                    case "puzzleLinkTimes": s.puzzleLinkTimes = Int(kv.Value); break;
                     case "friendFights": s.friendFights = Int(kv.Value); break;
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
                     case "crystalGoods":
