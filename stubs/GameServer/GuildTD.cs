@@ -1,9 +1,8 @@
 // Stand-in for the game server: the guild mines (tower defence, main 0x12). 12/10 the player's mines
-// (none at first), 12/1d the cards garrisoned at them; 12/29 which of the asked RefTDMine rows may be
-// swept (those the player has won before); 12/27 begins the defence fight of a RefTDMine row while the
-// player holds fewer mines than RefVIP OpenMine_LimitNum; 12/26 (the won fight) gives the mine, mining
-// for RefTDMine Time seconds, pushed on 12/1a; 12/15 garrisons cards at a point of a mine (12/1a again).
-// 12/23 defence records: none (no other player raids here).
+// (none at first); 12/29 which of the asked RefTDMine rows may be swept (those the player has won
+// before); 12/27 begins the defence fight of a RefTDMine row while the player holds fewer mines than
+// RefVIP OpenMine_LimitNum; 12/26 (that fight won) gives the mine, mining for RefTDMine Time seconds,
+// pushed on 12/1a. No cards are garrisoned (12/1d) and no one raids (12/23: no defence records).
 using System.Collections.Generic;
 using System.Linq;
 using CrystalNetClient;
@@ -15,8 +14,6 @@ namespace GameServer
         public int mineId;
         public int refMineId;
         public System.DateTime end;
-        /// <summary> Point (0..2) -> the garrisoned card sids. </summary>
-        public Dictionary<int, List<long>> teams = new Dictionary<int, List<long>>();
     }
 
     public partial class Player
@@ -35,7 +32,7 @@ namespace GameServer
         private void RegisterGuildTD()
         {
             On("GuildTDInfo", (c, p) => c.Reply(p, GuildTDInfo(c.player)));
-            On("GuildTD_GarrisonCards", (c, p) => c.Reply(p, GarrisonCards(c.player)));
+            On("GuildTD_GarrisonCards", (c, p) => c.Reply(p, new c2g.S_GuildTD_GarrisonCards.data()));
             On("QueryDefenceRecordList", (c, p) => c.Reply(p, new c2g.S_GuildTD_QueryDefenceRecordList.data()));
             On("GuildTD_MineInfo", (c, p) =>
             {
@@ -48,7 +45,6 @@ namespace GameServer
             });
             On("GuildTD_BeginObtainMine", OnBeginObtainMine);
             On("GuildTD_ObtainMine", OnObtainMine);
-            On("GuildTD_MineGarrsion", OnMineGarrison);
         }
 
         private static c2g.S_GuildTDInfo.data GuildTDInfo(Player p)
@@ -61,21 +57,11 @@ namespace GameServer
             return reply;
         }
 
-        private static c2g.S_GuildTD_GarrisonCards.data GarrisonCards(Player p)
-        {
-            c2g.S_GuildTD_GarrisonCards.data reply = new c2g.S_GuildTD_GarrisonCards.data();
-            if (p != null)
-            {
-                reply.cardList.AddRange(p.tdMines.SelectMany(m => m.teams.Values).SelectMany(cards => cards));
-            }
-            return reply;
-        }
-
         private static c2g.S_GuildTD_AddOrUpdateMine.mineInfo MineData(Player p, TDMine m)
         {
             Dictionary<string, string> row = Tables.Row("RefTDMine", "ID", m.refMineId.ToString());
             int remain = System.Math.Max(0, (int)(m.end - System.DateTime.Now).TotalSeconds);
-            c2g.S_GuildTD_AddOrUpdateMine.mineInfo info = new c2g.S_GuildTD_AddOrUpdateMine.mineInfo
+            return new c2g.S_GuildTD_AddOrUpdateMine.mineInfo
             {
                 mineID = m.mineId,
                 refMineId = m.refMineId,
@@ -84,13 +70,6 @@ namespace GameServer
                 remainTime = remain,
                 totalIncome = Tables.Int(row, "OutputNumber", 0),
             };
-            foreach (KeyValuePair<int, List<long>> team in m.teams.OrderBy(t => t.Key))
-            {
-                c2g.S_GuildTD_AddOrUpdateMine.mineTeam data = new c2g.S_GuildTD_AddOrUpdateMine.mineTeam { position = team.Key, ownerCid = p.id, ownerName = p.name, ownerTeamLvl = p.teamLevel };
-                data.cards.AddRange(p.cards.Where(c => team.Value.Contains(c.sid)).Select(c => CardInfo(p, c)));
-                info.teams.Add(data);
-            }
-            return info;
         }
 
         /// <summary> 12/27: a RefTDMine row, and room for one more mine at the player's VIP level. </summary>
@@ -128,23 +107,6 @@ namespace GameServer
             p.tdMines.Add(mine);
             conn.Send(0x12, 0x1a, new c2g.S_GuildTD_AddOrUpdateMine.data { info = MineData(p, mine) });
             conn.Reply(packet, new c2g.S_GuildTD_ObtainMine.data { result = core.ProtoEnum.GeneralErrorResult.Succeed_1, mineId = mine.mineId });
-        }
-
-        /// <summary> 12/15: the player's own cards, none garrisoned elsewhere, at a point of the player's mine. </summary>
-        private void OnMineGarrison(Connection conn, NetworkPacket packet)
-        {
-            Player p = conn.player;
-            c2g.C_GuildTD_MineGarrsion.data req = packet.GetPacketData<c2g.C_GuildTD_MineGarrsion.data>();
-            TDMine mine = p == null ? null : p.tdMines.FirstOrDefault(m => m.mineId == req.mineId);
-            HashSet<long> busy = new HashSet<long>(p == null ? new long[0] : p.tdMines.SelectMany(m => m.teams.Where(t => m != mine || t.Key != req.tower).SelectMany(t => t.Value)));
-            bool valid = mine != null && req.tower >= 0 && req.tower < 3 && req.cards.Count > 0
-                && req.cards.All(sid => p.cards.Any(c => c.sid == sid) && !busy.Contains(sid));
-            if (valid)
-            {
-                mine.teams[req.tower] = new List<long>(req.cards);
-                conn.Send(0x12, 0x1a, new c2g.S_GuildTD_AddOrUpdateMine.data { info = MineData(p, mine) });
-            }
-            conn.Reply(packet, new c2g.S_GuildTD_MineGarrsion.data { result = valid ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive });
         }
     }
 }

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using core.ProtoEnum;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The three-match puzzle and the TD mines, driven from the city as a player drives them.</summary>
+    public class ChallengeMoreTests
+    {
+        const string Puzzle = "UI Root/ThreeMatchWindow/";
+        const string Select = "UI Root/TDSelectDiffcultWindow/";
+
+        [Fact]
+        public void TheOneKeyLinkScoresTheBoardAndATDMineIsChosenAndItsDefenceBegun()
+        {
+            Servers.Start();
+            string screen = Servers.RunHost(Servers.ToCity("Chm1") +
+                "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
+                "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*ThreeMatch\nwait 2\ndump\n" +
+                "click " + Puzzle + "Btn_OneKeyLine\nwait 0.5\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 7\ndump\n" +
+                "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
+                "click UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
+                "click UI Root/TDSelectWindow/01/Container/Btn_Common\nwait 2\ndump\n" +
+                "click " + Select + "00/BtnGrid/Btn_Start\nwait 1.5\n" +
+                "click UI Root/TDTeamWindow/Btn_EnterFight\nwait 3\ndump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player player = Store.FindPlayerByName("Chm1");
+
+            // The puzzle opens on the server's board of 5 x 5 gems, with the day's 10 links and no score.
+            Assert.Equal(25, CountGems(dumps[1]));
+            Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：10\"", dumps[1]);
+            Assert.Contains(Puzzle + "Lbl_Score = \"总积分：0\"", dumps[1]);
+            // The one-key link takes a link and 10 crystal (RefFactor) and scores every gem of the
+            // board to its colour; a new board of 25 gems comes down, and the chests whose
+            // RefPuzzleBoxScore score is reached can be opened.
+            Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：9\"", dumps[2]);
+            Assert.Contains("Group_Crystal/Lbl_Value = \"90\"", dumps[2]);
+            Assert.Contains(Puzzle + "Lbl_Score = \"总积分：25\"", dumps[2]);
+            Assert.Equal(25, CountGems(dumps[2]));
+            PuzzleColor[] colors = { PuzzleColor.BLUE, PuzzleColor.RED, PuzzleColor.PURPLE };
+            for (int i = 0; i < colors.Length; i++)
+            {
+                int score;
+                player.puzzleScores.TryGetValue(colors[i], out score);
+                Assert.Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Lbl_Content = \"" + score + "\"", dumps[2]);
+                Assert.Equal(score >= 5, dumps[2].Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Btn_Reward1/Spt_Open\n"));
+            }
+            Assert.Equal(25, player.puzzleScores.Values.Sum());
+
+            // The mines' window: a new role holds no mine, so its one slot (RefVIP OpenMine_LimitNum
+            // at VIP 0) is the search for one.
+            Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\n", dumps[3]);
+            Assert.DoesNotContain("UIGrid/0001", dumps[3]);
+            Assert.Contains("UI Root/TDInfoWindow/Find/Btn_Find", dumps[3]);
+            // The normal crystal mines are the RefTDMine rows of that kind, the sweep hidden as none is won yet.
+            Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：0/1\"", dumps[4]);
+            Assert.Contains(Select + "00/Lbl_Num = \"100\"", dumps[4]);
+            Assert.Contains(Select + "00/Lbl_Time = \"1小时\"", dumps[4]);
+            Assert.Contains(Select + "00/Lbl_Dps = \"推荐战力：100\"", dumps[4]);
+            Assert.DoesNotContain(Select + "00/BtnGrid/Btn_Sweep", dumps[4]);
+            // The server lets the defence of mine 1 begin (12/27): the TD fight loads.
+            Assert.Equal(1, player.tdFighting);
+            Assert.Contains("UI Root/TDCombatWindow\n", dumps[5]);
+        }
+
+        static int CountGems(string dump)
+        {
+            return dump.Split('\n').Count(line => line.StartsWith(Puzzle + "Container_Map/Row") && line.EndsWith("/Spt_Icon"));
+        }
+    }
+}
