@@ -58,11 +58,13 @@ namespace GameServer
 
         private static core.CardInfo.data CardInfo(Player p, Card card)
         {
-            return new core.CardInfo.data
+            core.CardInfo.data info = new core.CardInfo.data
             {
                 sId = card.sid, cid = p.id, refId = card.cardId, level = card.level, exp = card.exp, starLevel = card.starLevel, quality = card.quality,
                 passiveSkillLv_1 = card.passiveSkillLv[0], passiveSkillLv_2 = card.passiveSkillLv[1], passiveSkillLv_3 = card.passiveSkillLv[2], passiveSkillLv_4 = card.passiveSkillLv[3],
             };
+            BagCardInfo(p, info);
+            return info;
         }
 
         /// <summary> The card list (3/1); the normal team (3/8) follows, as the client never asks for it and needs the cards first. </summary>
@@ -93,7 +95,8 @@ namespace GameServer
         private static Team StoredTeam(Player p, int type)
         {
             Team team;
-            return p != null && p.teams.TryGetValue(type, out team) ? team : new Team();
+            // A team of a type the player never set up is the normal team (the arenas' teams at first).
+            return p != null && (p.teams.TryGetValue(type, out team) || p.teams.TryGetValue(0, out team)) ? team : new Team();
         }
 
         private static c2g.S_GetCardTeam.data GetCardTeam(Player p, int type)
@@ -343,29 +346,14 @@ namespace GameServer
         /// <summary> The items (uniform id, count) of a RefReward row; none if there is no such row. </summary>
         private static List<KeyValuePair<int, int>> RewardItems(int rewardId)
         {
-            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
-            Dictionary<string, string> row = Tables.Row("RefReward", "ID", rewardId.ToString());
-            if (row == null)
-            {
-                return items;
-            }
-            string[] ids = row["ItemList"].Split(',');
-            string[] counts = row["ItemCountList"].Split(',');
-            for (int i = 0; i < ids.Length && i < counts.Length; i++)
-            {
-                int id, count;
-                if (int.TryParse(ids[i], out id) && int.TryParse(counts[i], out count))
-                {
-                    items.Add(new KeyValuePair<int, int>(id, count));
-                }
-            }
-            return items;
+            return Pairs(Tables.Row("RefReward", "ID", rewardId.ToString()), "ItemList", "ItemCountList");
         }
 
         /// <summary>
         /// Gives the player a RefReward row: item 1 is gold and item 2 crystal (as RefLanguage names
         /// them), pushed to the client as money changes (2/3), item 3 team experience (RefUniformItem);
-        /// other items go to the bag, pushed as added items (8/2). Each is listed in prizes if given.
+        /// other items go where their RefUniformItem row says (Bag.cs Grant), pushed as the client
+        /// reads them. Each is listed in prizes if given.
         /// </summary>
         private static void GiveReward(Connection conn, int rewardId, List<core.FightPrize.data> prizes = null)
         {
@@ -380,7 +368,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> Gives one item of a prize: gold (1) and crystal (2) pushed as money changes, team experience (3), cards (RefUniformItem Card) added (3/4), others into the bag. </summary>
+        /// <summary> Gives one item of a prize: gold (1) and crystal (2) pushed as money changes, team experience (3), cards (RefUniformItem Card) added (3/4), others where their RefUniformItem row says (Bag.cs Grant). </summary>
         private static void GiveItem(Connection conn, int id, int count)
         {
             Player p = conn.player;
@@ -408,7 +396,7 @@ namespace GameServer
             }
             else
             {
-                AddItem(conn, id, count);
+                Grant(p, conn, id, count);
             }
         }
 
@@ -626,7 +614,7 @@ namespace GameServer
 
         // ---------------------------------------------------------------- arenas
 
-        /// <summary> A player's arena standing: the rank among this server's players by arena score. </summary>
+        /// <summary> A player's arena standing: the rank among this server's players by arena score, the fights left today. </summary>
         private void OnQueryPlayerArenaInfo(Connection conn, NetworkPacket packet)
         {
             c2g.C_QueryPlayerArenaInfo.data req = packet.GetPacketData<c2g.C_QueryPlayerArenaInfo.data>();
@@ -637,17 +625,7 @@ namespace GameServer
                 conn.Reply(packet, new c2g.S_QueryPlayerArenaInfo.data { cId = cid });
                 return;
             }
-            ResetDaily(target);
-            List<Player> ranked = ArenaRanked(target);
-            int fights;
-            target.daily.TryGetValue(2000, out fights);
-            conn.Reply(packet, new c2g.S_QueryPlayerArenaInfo.data
-            {
-                cId = cid,
-                score = target.arenaScore,
-                ranking = ranked.IndexOf(target) + 1,
-                todayFightCount = fights,
-            });
+            conn.Reply(packet, PlayerArenaInfo(target));
         }
 
         /// <summary>
@@ -716,7 +694,7 @@ namespace GameServer
 
         /// <summary>
         /// The ladder arena: seasons of settings.ladderSeasonDays follow each other from the server's
-        /// opening (state 1: open); the player's score and rank among this server's players.
+        /// opening (state 1: open); the player's score, grade progress and rank among this server's players; the week's free cards; then the ladder teams (0b/b0).
         /// </summary>
         private void OnLadderArenaQueryInfo(Connection conn, NetworkPacket packet)
         {
@@ -731,24 +709,14 @@ namespace GameServer
             };
             if (p != null)
             {
-                List<Player> ranked = ServerPlayers(p).OrderByDescending(x => x.ladderScore).ThenBy(x => x.id).ToList();
-                Guild guild;
-                Store.guilds.TryGetValue(p.guildSid, out guild);
-                reply.ladderInfo = new core.LadderPlayerInfo.data
-                {
-                    cid = p.id,
-                    serverId = p.serverId,
-                    name = p.name,
-                    guildName = guild == null ? string.Empty : guild.name,
-                    icon = p.iconId,
-                    borderId = p.borderId,
-                    teamLevel = p.teamLevel,
-                    vipLevel = p.vipLevel,
-                    ranking = ranked.IndexOf(p) + 1,
-                    score = p.ladderScore,
-                };
+                reply.ladderInfo = LadderPlayer(p);
+                reply.selectFreeCard.AddRange(LadderFreeCards().Select(c => CardInfo(p, c)));
             }
             conn.Reply(packet, reply);
+            if (p != null)
+            {
+                conn.Send(0x0b, 0xb0, LadderTeamList(p));
+            }
         }
 
         private void OnQueryDBConstGame(Connection conn, NetworkPacket packet)

@@ -52,6 +52,13 @@ namespace GameServer
             RegisterTrial();
             RegisterElement();
             RegisterCard();
+            RegisterGuild();
+            RegisterGuildWar();
+            RegisterGuildDungeon();
+            RegisterBag();
+            RegisterArenaFight();
+            RegisterSkyArena();
+            RegisterLadderArena();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
@@ -140,6 +147,7 @@ namespace GameServer
             if (p != null)
             {
                 conn.Send(0x45, 0x00, CheerUnlockList(p));
+                SendSkyArenaState(conn);
                 SendPlayerSettings(conn, p);
             }
         }
@@ -205,6 +213,7 @@ namespace GameServer
                 normal.battle.Add(card.sid);
                 p.teams[0] = normal;
             }
+            GiveStartingKit(p);
             // The welcome mail of RefMail (its first row).
             Dictionary<string, string> mailRow = Tables.Rows("RefMail").FirstOrDefault();
             if (mailRow != null)

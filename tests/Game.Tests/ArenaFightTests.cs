@@ -1,0 +1,145 @@
+using System;
+using System.Linq;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The arenas' fights and their results, driven from a new role in the city against other roles of the server.</summary>
+    public class ArenaFightTests
+    {
+        const string Pvp = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp\nwait 3\n";
+        const string Select = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
+        const string Sky = "UI Root/SkyArenaWindow/";
+        // A tap centres the sky arena's card, the next opens it (one does both when it is centred).
+        const string SkyArena = "click " + Select + "Container_SkyArena\nwait 2\nclick " + Select + "Container_SkyArena\nwait 2\n";
+
+        /// <summary>Another role of this server with the starting card in its team, as a new role has.</summary>
+        static GameServer.Player Foe(string name)
+        {
+            Servers servers = Servers.Start();
+            GameServer.Player foe = Store.FindPlayerByName(name);
+            if (foe == null)
+            {
+                foe = Store.AddPlayer(0, servers.settings.serverId, name, servers.settings);
+                GameServer.Team team = new GameServer.Team();
+                team.battle.Add(Store.AddCard(foe, 1030).sid);
+                foe.teams[0] = team;
+            }
+            return foe;
+        }
+
+        static string[] Dumps(string screen)
+        {
+            return screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+        }
+
+        [Fact]
+        public void AnArenaFightChangesScoreAndRankAndASkyArenaRunIsFoughtGivenUpAndSwept()
+        {
+            Foe("ArFoe2");
+            string screen = Servers.RunHost(Servers.ToCity("ArFgt1") +
+                Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
+                "click UI Root/ArenaPrepareWindow/Spt_Opponent1/Btn_Challenge\nwait 15\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
+                Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
+                "click UI Root/ArenaPrepareWindow/Btn_Viewreward\nwait 1\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                Pvp + SkyArena +
+                "click " + Sky + "Btn/Btn_Fight\nwait 2\n" +
+                "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 15\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
+                Pvp + SkyArena +
+                "click " + Sky + "Btn_GiveUp\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 3\n" +
+                "click " + Sky + "Btn/Btn_Sweep\nwait 3\ndump\n");
+            string[] dumps = Dumps(screen);
+            GameServer.Player player = Store.FindPlayerByName("ArFgt1");
+
+            // The fight ran through the combat code: each side's card dealt damage, and the result
+            // shows the score the server added to the score before the fight (a loss takes none
+            // from 0), with the gold of the prize.
+            Assert.Matches("Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9][0-9]*\"", dumps[1]);
+            Assert.Matches("Prefab_DamageEnemy\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9][0-9]*\"", dumps[1]);
+            Assert.Contains("UI Root/ArenaResultWindow/Container_Score/Lbl_Add = \"" + player.arenaScore + "\"", dumps[1]);
+            Assert.Contains("UI Root/ArenaResultWindow/Container_Score/Lbl_Now = \"0\"", dumps[1]);
+            Assert.Contains("UI Root/ArenaResultWindow/Lbl_Gold = \"" + (player.arenaScore > 0 ? 1000 : 500) + "\"", dumps[1]);
+            // Back in the arena: the new score and rank, one fight of the day's five used; the
+            // grades' daily prizes list their gold and crystal.
+            Assert.Contains("UI Root/ArenaPrepareWindow/Lbl_Integrate/UIPrg_Integrate/Lbl_Content = \"" + player.arenaScore + "\"", dumps[2]);
+            Assert.Contains("UI Root/ArenaPrepareWindow/Lbl_FightTime = \"4/5\"", dumps[2]);
+            int rank = 1 + Store.players.Values.Count(x => x.serverId == player.serverId && (x.arenaScore > player.arenaScore || (x.arenaScore == player.arenaScore && x.id < player.id)));
+            Assert.Contains("UI Root/ArenaPrepareWindow/Lbl_Ranking = \"" + rank + "\"", dumps[2]);
+            Assert.Contains("UISv_RankList/Panel/UIGrid/9999999/Lbl_Gold = \"500\"", dumps[2]);
+            Assert.Contains("UISv_RankList/Panel/UIGrid/9999990/Lbl_Crystal = \"50\"", dumps[2]);
+
+            // The sky arena's fight ran to its result window and counted in the run. Giving up ends
+            // the run with its win count's prize (RefTJArenaGrade: 200 gold and a potion a win
+            // more); the day's other run is then swept at that win count.
+            Assert.Contains("UI Root/ArenaResultWindow/Lbl_SkyGold", dumps[3]);
+            Assert.Equal(player.tjWinTotal, player.tjBestWin);
+            string gold = (200 * (player.tjBestWin + 1)).ToString();
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"" + gold + "\"", dumps[4]);
+            Assert.Matches("UI Root/SkyArenaSweepWindow/Panel/Table/[0-9]+/Lbl_Gold = \"" + gold + "\"", dumps[4]);
+            Assert.Contains(Sky + "Lbl_FightTime = \"[ff0000]0[-]\"", dumps[4]);
+        }
+
+        [Fact]
+        public void ATeamArenaQualifyingFightOfThreeTeamsIsScoredAndLogged()
+        {
+            // The rival (the latest role of the server) fields the weakest card in each ladder team, so the
+            // fight is won in two rounds.
+            GameServer.Player foe = Foe("ArFoe3");
+            foe.ladderTeams = new System.Collections.Generic.List<GameServer.Team>();
+            for (int i = 0; i < 3; i++)
+            {
+                GameServer.Team team = new GameServer.Team();
+                team.battle.Add(Store.AddCard(foe, 1002).sid);
+                foe.ladderTeams.Add(team);
+            }
+            const string Ladder = "click " + Select + "Container_LadderArena\nwait 2\nclick " + Select + "Container_LadderArena\nwait 3\n";
+            string screen = Servers.RunHost(Servers.ToCity("LdFgt1") +
+                Pvp + Ladder + "dump\n" +
+                "click UI Root/TeamArenaWindow/Btn_Open\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 6\ndump\n" +
+                "click UI Root/TeamArenaRivalWindow/Btn_EnterFight\nwait 26\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
+                Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n");
+            string[] dumps = Dumps(screen);
+            GameServer.Player player = Store.FindPlayerByName("LdFgt1");
+
+            // The window opens on the qualifying mode; a team holds one card each (the role's and the
+            // week's free cards), so the teams are not full, which the player accepts.
+            Assert.Contains("UI Root/TeamArenaWindow/Btn_Open", dumps[1]);
+            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name", dumps[2]);
+            // Two rounds won decide the fight: the server scores it and the result window shows the
+            // score and grade progress it sent.
+            Assert.Equal(1, player.ladderFights);
+            Assert.Equal(1, player.ladderWins);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_Integral = \"" + player.ladderScore + "\"", dumps[3]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Container_Grade/Lbl_Progress = \"" + (player.ladderProgress / 100) + ".00 %\"", dumps[3]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_WinRate = \"" + player.ladderWins * 100 + " %\"", dumps[3]);
+            // The log lists the fight against the rival.
+            Assert.Matches("UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Round_Record/Lbl_Rival = \"ArFoe3\"", dumps[4]);
+        }
+
+        [Fact]
+        public void AnArenaScoreTakesTheFirstGradeWhoseMaxScoreHoldsItAndTheNextGradeStartsOneAbove()
+        {
+            UnityEngine.HostLoop.ResourcesRoot = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+            System.Collections.IEnumerator init = PluginSingleton<RefDataMgr>.Instance.Init();
+            while (init.MoveNext())
+            {
+            }
+            // RefArenaScoreGrade: grade 1 up to 999, each next grade 200 more, grade 10 beyond 2599.
+            Assert.Equal(1, ArenaMgr.GetArenaGrade(0));
+            Assert.Equal(1, ArenaMgr.GetArenaGrade(999));
+            Assert.Equal(2, ArenaMgr.GetArenaGrade(1000));
+            Assert.Equal(9, ArenaMgr.GetArenaGrade(2599));
+            Assert.Equal(10, ArenaMgr.GetArenaGrade(2600));
+            Assert.Equal(1000, ArenaMgr.GetArenaUpgradeScore(1));
+            // The grade's daily prize is its mail's RefReward row.
+            Assert.Equal(500, RefReward.GetValue(RefMail.GetRef(RefArenaScoreGrade.GetRef(1).MailID).PrizeID, PrizeType.Silver));
+        }
+    }
+}
