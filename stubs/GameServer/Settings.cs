@@ -28,6 +28,8 @@ namespace GameServer
         public int ladderSeasonDays = 14;
         /// <summary> Energy of the maze (search level) a player starts each day with: the team's life for the day's maze fights. </summary>
         public int mazeEnergy = 3000;
+        /// <summary> Links of the gem puzzle (three-match) a player may make each day. </summary>
+        public int puzzleLinkTimes = 10;
         /// <summary> Friendly duels (another player's team) a player may fight each day. </summary>
         public int friendFights = 3;
         /// <summary> The world boss fights each day from worldBossBegin minutes after midnight for worldBossMinutes. </summary>
@@ -118,6 +120,7 @@ namespace GameServer
                     case "serverCapacity": s.serverCapacity = Int(kv.Value); break;
                     case "ladderSeasonDays": s.ladderSeasonDays = Int(kv.Value); break;
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
+                    case "puzzleLinkTimes": s.puzzleLinkTimes = Int(kv.Value); break;
                     case "friendFights": s.friendFights = Int(kv.Value); break;
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
                     case "guildMercenaryPrice": s.guildMercenaryPrice = Int(kv.Value); break;
