@@ -2297,15 +2297,15 @@ public enum TrialLevelType
 	/// Max is a sentinel one past the last real trial type.
 	/// </summary>
 	Max,
-	Difficult,
 	ExpTrialLevel,
 	GoldTrialLevel,
-	Hard,
-	TrialExp_1,
-	TrialIdol_3,
-	hefei_level_exp,
 	one,
 	two,
+	Hard = ExpTrialLevel,
+	TrialExp_1 = ExpTrialLevel,
+	hefei_level_exp = ExpTrialLevel,
+	Difficult = GoldTrialLevel,
+	TrialIdol_3 = GoldTrialLevel,
 }
 
 public enum TrialStatus
