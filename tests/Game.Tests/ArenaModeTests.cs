@@ -1,0 +1,65 @@
+using System;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The challenge window's modes fought through the combat code: an element level and a trial, each to its result.</summary>
+    public class ArenaModeTests
+    {
+        const string Challenge = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 3\n";
+        const string Bar = "UI Root/PlayerResourceBarWindow/Container_Back/";
+
+        [Fact]
+        public void AnElementLevelIsWonAndItsPickedPrizeGivenThenATrialsScoreIsPaidWithTheTeamsStarAddition()
+        {
+            Servers.Start();
+            string screen = Servers.RunHost(Servers.ToCity("Modes1") + Challenge +
+                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Element\nwait 2\n" +
+                "click UI Root/ElementSelectWindow/Elements/00/Btn_Earth\nwait 2\n" +
+                "click UI Root/ElementSelectDiffcultWindow/UISv_Diffcult/Panel/00000000\nwait 2\ndump\n" +
+                "click UI Root/ElementWindow/Btn/Btn_Fight\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 12\ndump\n" +
+                "click UI Root/ElementRewardWindow/3000001\nwait 1\n" +
+                "click UI Root/SelectedItemTipWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
+                "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 5\ndump\n" +
+                "click " + Bar + "Btn_Back\nwait 2\n" + Challenge +
+                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Trial\nwait 2\n" +
+                "click UI Root/TrialSelectWindow/Btn_Trial4/Container_Unlock\nwait 2\ndump\n" +
+                "click UI Root/TrialReadyWindow/Btn/Btn_Fight\nwait 12\ndump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player player = GameServer.Store.FindPlayerByName("Modes1");
+
+            // The group's Earth level (RefElementLevel 1, level 301) costs RefFactor ElementLevelActivityCost energy,
+            // three fights a day (RefVIP ElementLevelCount).
+            Assert.Contains("UI Root/ElementWindow/Lbl_Title = \"土之试炼\"", dumps[1]);
+            Assert.Contains("UI Root/ElementWindow/Lbl_PowerNum = \"6\"", dumps[1]);
+            Assert.Contains("UI Root/ElementWindow/Lbl_HowMany = \"3\"", dumps[1]);
+
+            // Won, the level leaves its three RefReward prizes to pick one of after the win window.
+            Assert.Contains("UI Root/WinWindow/Container_Btn/Btn_NextLevel", dumps[2]);
+            Assert.Contains("UI Root/ElementRewardWindow/3000001/Lbl_Num = \"300\"", dumps[2]);
+            Assert.Contains("UI Root/ElementRewardWindow/8000010/Lbl_Name = \"体力药水\"", dumps[2]);
+            Assert.Contains("UI Root/ElementRewardWindow/5000002/Lbl_Num = \"15\"", dumps[2]);
+
+            // The picked gold is given and the energy taken; back at the element picker nothing is left to pick.
+            Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"10300\"", dumps[3]);
+            Assert.Contains(Bar + "Group_Strength/Lbl_Value = \"[FFFFFF]55[-]/61\"", dumps[3]);
+            Assert.DoesNotContain("ElementRewardWindow", dumps[3]);
+            Assert.Empty(player.elementToSelect);
+
+            // The experience trial (RefTrial 4, level 401): two fights a day, the team's one star gives 5%.
+            Assert.Contains("UI Root/TrialReadyWindow/Lbl_AtkTime = \"今日剩余次数：2\"", dumps[4]);
+            Assert.Contains("UI Root/TrialReadyWindow/RoleList/Lbl_StarReward = \"5%\"", dumps[4]);
+
+            // Its one monster (RefCard 1002, CardExp 100) scores 100, paid as experience dust with 5 on top; the
+            // level's prize gives its team experience.
+            const string End = "UI Root/TrailEndWindow/Container_Reward/";
+            Assert.Contains(End + "Lbl_PointValue = \"100\"", dumps[5]);
+            Assert.Contains(End + "Lbl_StarRewardValue = \"5\"", dumps[5]);
+            Assert.Contains(End + "Lbl_ResultValue = \"105\"", dumps[5]);
+            Assert.Contains("UI Root/TrailEndWindow/Container_Level/Lbl_Exp = \"[b]50\"", dumps[5]);
+            Assert.Equal(105, player.expDust);
+            Assert.Equal(100, player.trialScores[4]);
+        }
+    }
+}
