@@ -125,7 +125,7 @@ public class ChallengeWindow : BaseWindowWrapper<ChallengeWindow>
         sptElecmentTable[ElementType.Earth] = uiPrefab.GetChildControl<UISprite>(prefix + "Container_Element/Element/00/Spt_Earth");
         sptElecmentTable[ElementType.Water] = uiPrefab.GetChildControl<UISprite>(prefix + "Container_Element/Element/01/Spt_Water");
         sptElecmentTable[ElementType.Fire] = uiPrefab.GetChildControl<UISprite>(prefix + "Container_Element/Element/02/Spt_Fire");
-        sptElecmentTable[ElementType.Air] = uiPrefab.GetChildControl<UISprite>(prefix + "Container_Element/Element/03/Spt_Wind");
+        sptElecmentTable[ElementType.Wind] = uiPrefab.GetChildControl<UISprite>(prefix + "Container_Element/Element/03/Spt_Wind");
         challengeButton[ChallengeType.Element] = uiPrefab.GetChildControl<Transform>(prefix + "Container_Element").AddMissingComponent<UIEventTrigger>();
         unlockObject[UnlockType.Element] = uiPrefab.GetChildControl<Transform>(prefix + "Container_Element/Spt_Shade").gameObject;
         EventDelegate.Set(challengeButton[ChallengeType.Element].onClick, DefaultOpen.OpenElementLevel);
