@@ -43,7 +43,7 @@ namespace GameServer
     public partial class GameServerStub
     {
         // Daily counters of the guild beside the client's DailyRefresh_ValueType ones.
-        private const int DailyGuildDonate = 5000;
+        private const int DailyGuildDonate = 5400;
         private const int DailyDonateGold = 5100;
         private const int DailyDonateCrystal = 5200;
 

@@ -18,7 +18,7 @@ namespace GameServer
     public partial class GameServerStub
     {
         // Daily counter keys of the cycle rewards fetched today, beside the ones of Features.cs and Shop.cs.
-        private const int DailyOnlineAward = 5000;
+        private const int DailyOnlineAward = 5300;
 
         private void RegisterOnline()
         {

@@ -275,7 +275,7 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
-        private const int DailyFriendFights = 6000;
+        private const int DailyFriendFights = 6300;
 
         /// <summary> Friendly duels left today (settings.friendFights a day); a duel (isFight) uses one. </summary>
         private void OnFriendFightNum(Connection conn, NetworkPacket packet)
