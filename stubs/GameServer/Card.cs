@@ -1,6 +1,7 @@
 // Stand-in for the game server: a card's growth (main 0x03): levelling a card up by eating other
 // cards, star up, passive skill levels and awakening, computed from the shipped tables (RefCardExp,
-// RefGeneral, RefStarLvlUpInfo, RefSkillInfo, RefQualityUpInfo); the cost is taken, eaten cards
+// RefGeneral, RefStarLvlUpInfo, RefSkillInfo, RefQualityUpInfo); past the highest star, the star
+// language (main 0x18: RefStarLangUpgrade, RefStarLangExtraAttr); the cost is taken, eaten cards
 // removed and the changed card pushed back as the client reads it.
 using System;
 using System.Collections.Generic;
@@ -21,6 +22,10 @@ namespace GameServer
     {
         /// <summary> Levels of the card's passive skills (slots 1-4). </summary>
         public int[] passiveSkillLv = { 1, 1, 1, 1 };
+        /// <summary> Star language: the upgrade point reached (from 1), the value filled in it, the last point lightened. </summary>
+        public int starLangLevel = 1;
+        public int starLangValue;
+        public int lightenLevel;
     }
 
     public partial class GameServerStub
@@ -31,6 +36,8 @@ namespace GameServer
             On("CardStarLevelUp", OnCardStarLevelUp);
             On("UpgradeCardPassiveSkillLvl", OnUpgradeCardPassiveSkillLvl);
             On("CardAwaken", OnCardAwaken);
+            On("StarLangUpgrade", OnStarLangUpgrade);
+            On("StarLangLighten", OnStarLangLighten);
         }
 
         private static Card FindCard(Player p, long sid)
@@ -153,9 +160,8 @@ namespace GameServer
             Dictionary<string, string> refCard = card == null ? null : Tables.Row("RefCard", "ID", card.cardId.ToString());
             Dictionary<string, string> row = refCard == null ? null : Tables.Rows("RefStarLvlUpInfo").FirstOrDefault(r =>
                 Tables.Int(r, "InitStarLevel", 0) == Tables.Int(refCard, "StarLevel", 0) && Tables.Int(r, "StarLevel", 0) == card.starLevel);
-            string[] stars = refCard == null ? new string[0] : refCard["StarLevel"].Split(',');
             if (row == null || eaten == null || eaten.Any(c => c.cardId != card.cardId) || eaten.Count < Tables.Int(row, "CardExpense", 0)
-                || card.starLevel >= int.Parse(stars[stars.Length - 1]) || !Pay(conn, true, Tables.Int(row, "GoldExpense", 0)))
+                || card.starLevel >= HighestStar(refCard) || !Pay(conn, true, Tables.Int(row, "GoldExpense", 0)))
             {
                 Console.WriteLine("  star-up refused: no cost row, highest star, copies missing or not enough gold");
                 return;
@@ -164,6 +170,13 @@ namespace GameServer
             card.starLevel++;
             conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
             conn.Reply(packet, new c2g.S_CardStarLevelUp.data { result = core.ProtoEnum.StarLevelUpResult.StarLevelUpResult_OK, sId = card.sid });
+        }
+
+        /// <summary> The highest star of a RefCard row (the last of its StarLevel list). </summary>
+        private static int HighestStar(Dictionary<string, string> refCard)
+        {
+            string[] stars = refCard["StarLevel"].Split(',');
+            return int.Parse(stars[stars.Length - 1]);
         }
 
         /// <summary>
@@ -251,6 +264,169 @@ namespace GameServer
                 conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
             }
             conn.Reply(packet, new c2g.S_CardAwaken.data { result = result, sId = req.sid });
+        }
+            /// <summary>
+        /// The player's card of this sid whose star language is open: its RefCard row breaks through
+        /// the eighth star (Star8Break) and the card stands at its highest star, as the card window
+        /// checks. The star language rows name the card's unawakened id (an awakened row's ConnectionID).
+        /// </summary>
+        private static Card StarLangCard(Player p, long sid, out int baseId)
+        {
+            Card card = FindCard(p, sid);
+            Dictionary<string, string> refCard = card == null ? null : Tables.Row("RefCard", "ID", card.cardId.ToString());
+            baseId = Tables.Int(refCard, "IsAwaken", 0) != 0 ? Tables.Int(refCard, "ConnectionID", 0) : Tables.Int(refCard, "ID", 0);
+            return refCard != null && Tables.Int(refCard, "Star8Break", 0) != 0 && card.starLevel >= HighestStar(refCard) ? card : null;
+        }
+
+        /// <summary> The (id, count) pairs of a row's two comma lists (its item and count columns); none without the row. </summary>
+        private static List<KeyValuePair<int, int>> Pairs(Dictionary<string, string> row, string ids, string counts)
+        {
+            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
+            if (row == null)
+            {
+                return items;
+            }
+            string[] idList = row[ids].Split(',');
+            string[] countList = row[counts].Split(',');
+            for (int i = 0; i < idList.Length && i < countList.Length; i++)
+            {
+                int id, count;
+                if (int.TryParse(idList[i], out id) && int.TryParse(countList[i], out count))
+                {
+                    items.Add(new KeyValuePair<int, int>(id, count));
+                }
+            }
+            return items;
+        }
+
+        /// <summary> The RefStarLangExtraAttr row lightened at this point of the card, if any. </summary>
+        private static Dictionary<string, string> LightenRow(int baseId, int level)
+        {
+            return Tables.Rows("RefStarLangExtraAttr").FirstOrDefault(r => Tables.Int(r, "CardId", 0) == baseId && Tables.Int(r, "LightenLevel", 0) == level);
+        }
+
+        /// <summary>
+        /// The point a star language upgrade fills: the card's own while it is not full; once full,
+        /// the next point (RefStarLangUpgrade ID = card x 100 + point), unless the full point has a
+        /// lighten row not yet lightened. Null when nothing is left to fill.
+        /// </summary>
+        public static Dictionary<string, string> StarLangTarget(Card card, int baseId, out int level, out int value)
+        {
+            level = card.starLangLevel;
+            value = card.starLangValue;
+            Dictionary<string, string> row = Tables.Row("RefStarLangUpgrade", "ID", (baseId * 100 + level).ToString());
+            if (row != null && value >= Tables.Int(row, "AddLimit", 0))
+            {
+                if (card.lightenLevel < level && LightenRow(baseId, level) != null)
+                {
+                    return null;
+                }
+                level++;
+                value = 0;
+                row = Tables.Row("RefStarLangUpgrade", "ID", (baseId * 100 + level).ToString());
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// Star language upgrade (C180b): up to `times` tries on the point StarLangTarget names, each
+        /// filling one more of its AddLimit and paid with NormalCost of the NormalCostItem item (type 1,
+        /// normal) or AdvanceCost crystal (type 2, advance); the tries stop when the point is full or
+        /// the player cannot pay the next. Costs taken (8/2, 2/3), the card pushed (3/2), then
+        /// S_StarLangUpgrade (18/0b) with the tries, the value added and the points before and after.
+        /// </summary>
+        private void OnStarLangUpgrade(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_StarLangUpgrade.data req = packet.GetPacketData<c2g.C_StarLangUpgrade.data>();
+            Player p = conn.player;
+            int baseId, level = 0, value = 0;
+            Card card = StarLangCard(p, req.sid, out baseId);
+            Dictionary<string, string> row = card == null ? null : StarLangTarget(card, baseId, out level, out value);
+            bool normal = req.type == (int)StarLangDevelopType.Normal;
+            int item = Tables.Int(Tables.Row("RefUniformItem", "UniformID", Tables.Int(row, "NormalCostItem", 0).ToString()), "ItemID", 0);
+            int price = Tables.Int(row, normal ? "NormalCost" : "AdvanceCost", 0);
+            int held = 0;
+            if (p != null)
+            {
+                if (normal)
+                {
+                    p.items.TryGetValue(item, out held);
+                }
+                else
+                {
+                    held = p.crystal;
+                }
+            }
+            int tries = row == null || price <= 0 || (!normal && req.type != (int)StarLangDevelopType.Advance) ? 0
+                : Math.Min(Math.Min(req.times, Tables.Int(row, "AddLimit", 0) - value), held / price);
+            if (tries <= 0)
+            {
+                Console.WriteLine("  star language upgrade refused: not open, nothing left to fill, a lighten first, or the cost not held");
+                return;
+            }
+            if (normal)
+            {
+                AddItem(conn, item, -tries * price);
+            }
+            else
+            {
+                Pay(conn, false, tries * price);
+            }
+            c2g.S_StarLangUpgrade.data reply = new c2g.S_StarLangUpgrade.data { times = tries, change = tries, preLevel = card.starLangLevel, nowLevel = level };
+            card.starLangLevel = level;
+            card.starLangValue = value + tries;
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Star language lighten (C180a): the card's point, full, with a RefStarLangExtraAttr row not
+        /// yet lightened; its costs (CostItemList uniform items: bag items, or copies of a card among
+        /// costCardSids, eaten as a level-up eats them) are taken, the point lightened, the card pushed
+        /// (3/2), then S_StarLangLighten (18/0a) with the point lightened.
+        /// </summary>
+        private void OnStarLangLighten(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_StarLangLighten.data req = packet.GetPacketData<c2g.C_StarLangLighten.data>();
+            Player p = conn.player;
+            int baseId, level = 0, value = 0;
+            Card card = StarLangCard(p, req.sid, out baseId);
+            Dictionary<string, string> extra = card == null ? null : LightenRow(baseId, card.starLangLevel);
+            bool full = extra != null && card.lightenLevel < card.starLangLevel && StarLangTarget(card, baseId, out level, out value) == null;
+            List<Card> eaten = full ? EatenCards(p, card, req.costCardSids) : null;
+            full = full && eaten != null;
+            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
+            int cards = 0;
+            foreach (KeyValuePair<int, int> cost in Pairs(extra, "CostItemList", "CostCountList"))
+            {
+                Dictionary<string, string> uniform = Tables.Row("RefUniformItem", "UniformID", cost.Key.ToString());
+                int id = Tables.Int(uniform, "ItemID", 0), held = 0;
+                string type = uniform == null ? string.Empty : uniform["ItemType"];
+                if (type == "Card")
+                {
+                    cards += cost.Value;
+                    full = full && eaten.Count(c => c.cardId == id) == cost.Value;
+                }
+                else
+                {
+                    p.items.TryGetValue(id, out held);
+                    full = full && type == "Item" && held >= cost.Value;
+                    items.Add(new KeyValuePair<int, int>(id, cost.Value));
+                }
+            }
+            if (!full || eaten.Count != cards)
+            {
+                Console.WriteLine("  star language lighten refused: the point not full, already lightened, or its costs not held");
+                return;
+            }
+            RemoveCards(conn, eaten);
+            foreach (KeyValuePair<int, int> cost in items)
+            {
+                AddItem(conn, cost.Key, -cost.Value);
+            }
+            card.lightenLevel = card.starLangLevel;
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, new c2g.S_StarLangLighten.data { nowLevel = card.lightenLevel });
         }
     }
 }

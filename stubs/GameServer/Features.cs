@@ -62,6 +62,7 @@ namespace GameServer
             {
                 sId = card.sid, cid = p.id, refId = card.cardId, level = card.level, exp = card.exp, starLevel = card.starLevel, quality = card.quality,
                 passiveSkillLv_1 = card.passiveSkillLv[0], passiveSkillLv_2 = card.passiveSkillLv[1], passiveSkillLv_3 = card.passiveSkillLv[2], passiveSkillLv_4 = card.passiveSkillLv[3],
+                cardStarLang = new core.CardStarLangInfo.data { starLangLevel = card.starLangLevel, starLangValue = card.starLangValue, lightenLevel = card.lightenLevel },
             };
         }
 
@@ -343,23 +344,7 @@ namespace GameServer
         /// <summary> The items (uniform id, count) of a RefReward row; none if there is no such row. </summary>
         private static List<KeyValuePair<int, int>> RewardItems(int rewardId)
         {
-            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
-            Dictionary<string, string> row = Tables.Row("RefReward", "ID", rewardId.ToString());
-            if (row == null)
-            {
-                return items;
-            }
-            string[] ids = row["ItemList"].Split(',');
-            string[] counts = row["ItemCountList"].Split(',');
-            for (int i = 0; i < ids.Length && i < counts.Length; i++)
-            {
-                int id, count;
-                if (int.TryParse(ids[i], out id) && int.TryParse(counts[i], out count))
-                {
-                    items.Add(new KeyValuePair<int, int>(id, count));
-                }
-            }
-            return items;
+            return Pairs(Tables.Row("RefReward", "ID", rewardId.ToString()), "ItemList", "ItemCountList");
         }
 
         /// <summary>

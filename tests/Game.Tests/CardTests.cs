@@ -132,6 +132,50 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHeroAtItsHighestStarRaisesAndLightensItsStarLanguage()
+        {
+            // The seven-day login's hero (1033) comes at its highest star, 7, and breaks through to
+            // the eighth (Star8Break), with five star language stones.
+            const string MaxStar = "click UI Root/MaxStarWindow/";
+            const string Upgrade = MaxStar + "Panel_Top/Container_Upgrade/";
+            string[] dumps = Dumps(RunAtTeamLevel(20, Servers.ToCity("Star17") +
+                "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
+                "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
+                "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n" +
+                Hero + "click UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\n" +
+                "click UI Root/CardDetailWindow/Container_Hero/Container_Star/Btn_Star\nwait 1.5\ndump\n" +
+                Upgrade + "Tge_High\n" + Upgrade + "Btn_Ten\nwait 3\ndump\n" +
+                MaxStar + "Panel_Top/Container_Open/Btn_Open\nwait 3\n" +
+                Upgrade + "Tge_Normal\n" + Upgrade + "Btn_One\nwait 3\ndump\n" +
+                MaxStar + "Btn_View\nwait 1\ndump\n" +
+                "click UI Root/MaxStarEffectViewWindow/Btn_Close\n" + MaxStar + "Btn_Out\nwait 1\ndump\n"));
+            GameServer.Player player = GameServer.Store.FindPlayerByName("Star17");
+            GameServer.Card card = player.cards.Single(c => c.cardId == 1033);
+
+            // Its first point (attack, 10 to fill) opens empty; ten advanced tries at 5 crystal fill it.
+            const string Info = "UI Root/MaxStarWindow/Container_Info/";
+            const string Progress = Info + "UpgradeProgress/Info/";
+            Assert.Contains(Progress + "Lbl_Content = \"0/10\"", dumps[0]);
+            Assert.Contains(Progress + "Effect/Lbl_Name = \"Prop_Attack\"", dumps[0]);
+            // The full point waits for its lighten: health +100 for two stones.
+            Assert.Contains(Info + "OpenSkill/Effect/Lbl_Name = \"Prop_MaxHp+100\"", dumps[1]);
+            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Open/Cost/00000000/Lbl_Num = \"[00FF00]5[-]/2\"", dumps[1]);
+            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_High/Lbl_Cost = \"[FFFFFF]50[-]/5\"", dumps[1]);
+            // Lightened, a normal try (one stone) begins the second point, defence.
+            Assert.Contains(Progress + "Lbl_Content = \"1/10\"", dumps[2]);
+            Assert.Contains(Progress + "Effect/Lbl_Name = \"Prop_Defend\"", dumps[2]);
+            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_Normal/Lbl_Cost = \"[FFFFFF]2[-]/1\"", dumps[2]);
+            // The effects: the full point, the begun one and the lightened health; the card window counts one point of three.
+            const string Effect = "UI Root/MaxStarEffectViewWindow/Upgrade_Effect/";
+            Assert.Contains(Effect + "00000000/Lbl_Effect = \"+10\"", dumps[3]);
+            Assert.Contains(Effect + "00000001/Lbl_Effect = \"+1\"", dumps[3]);
+            Assert.Contains(Effect + "00000002/Lbl_Name = \"Prop_MaxHp\"", dumps[3]);
+            Assert.Contains("UI Root/CardDetailWindow/Container_Hero/Container_Star/Lbl_Num = \"1/3\"", dumps[4]);
+            Assert.Equal(new[] { 2, 1, 1 }, new[] { card.starLangLevel, card.starLangValue, card.lightenLevel });
+            Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 50, player.crystal);
+        }
+
+        [Fact]
         public void TheUpgradesExperienceIsReadAsTheClientReadsItAndStopsShortOfTheLevelAfterTheTeamLevel()
         {
             Tables.Init(string.Empty);
