@@ -1,8 +1,9 @@
 // Stand-in for the game server: a card's growth (main 0x03): levelling a card up by eating other
 // cards, star up, passive skill levels and awakening, computed from the shipped tables (RefCardExp,
-// RefGeneral, RefStarLvlUpInfo, RefSkillInfo, RefQualityUpInfo); past the highest star, the star
-// language (main 0x18: RefStarLangUpgrade, RefStarLangExtraAttr); the cost is taken, eaten cards
-// removed and the changed card pushed back as the client reads it.
+// RefGeneral, RefStarLvlUpInfo, RefSkillInfo, RefQualityUpInfo) and inheritance from one card to
+// another; past the highest star, the star language (main 0x18: RefStarLangUpgrade,
+// RefStarLangExtraAttr); the cost is taken, eaten cards removed and the changed card pushed back as
+// the client reads it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,6 +39,7 @@ namespace GameServer
             On("CardAwaken", OnCardAwaken);
             On("StarLangUpgrade", OnStarLangUpgrade);
             On("StarLangLighten", OnStarLangLighten);
+            On("CardInherit", OnCardInherit);
         }
 
         private static Card FindCard(Player p, long sid)
@@ -428,5 +430,59 @@ namespace GameServer
             conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
             conn.Reply(packet, new c2g.S_StarLangLighten.data { nowLevel = card.lightenLevel });
         }
-    }
+            /// <summary>
+        /// Inheritance (C0324), as the inherit window offers it: the giving card has risen past
+        /// quality 1; the receiving card has the same highest star (RefCard StarLevel) and is still as
+        /// it came (quality 1, level 1, its starting star). The receiver takes the higher star, level
+        /// (with its experience) and passive skill levels and the giver's quality; the giver goes back
+        /// to how it came. It costs the copies of the receiver that its star steps up to the giver's
+        /// star take (RefStarLvlUpInfo CardExpense, eaten as a level-up eats them) and RefGeneral
+        /// InheritCostCrystal crystal (no free inheritance here). Eaten cards 3/3, crystal 2/3, both
+        /// cards 3/2, then S_CardInherit (3/36).
+        /// </summary>
+        private void OnCardInherit(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardInherit.data req = packet.GetPacketData<c2g.C_CardInherit.data>();
+            Player p = conn.player;
+            Card from = FindCard(p, req.fromCardSid), to = FindCard(p, req.toCardSid);
+            Dictionary<string, string> fromRow = from == null ? null : Tables.Row("RefCard", "ID", from.cardId.ToString());
+            Dictionary<string, string> toRow = to == null ? null : Tables.Row("RefCard", "ID", to.cardId.ToString());
+            int toStart = Tables.Int(toRow, "StarLevel", 0);
+            bool ok = fromRow != null && toRow != null && from != to && from.quality > 1 && to.quality <= 1 && to.level == 1
+                && to.starLevel == toStart && HighestStar(fromRow) == HighestStar(toRow);
+            List<Card> eaten = ok ? EatenCards(p, to, req.cardSidList) : null;
+            int copies = 0;
+            for (int star = ok ? to.starLevel : 0; star < (ok ? from.starLevel : 0); star++)
+            {
+                copies += Tables.Int(Tables.Rows("RefStarLvlUpInfo").FirstOrDefault(r =>
+                    Tables.Int(r, "InitStarLevel", 0) == toStart && Tables.Int(r, "StarLevel", 0) == star), "CardExpense", 0);
+            }
+            if (eaten == null || eaten.Contains(from) || eaten.Count != copies || eaten.Any(c => c.cardId != to.cardId)
+                || !Pay(conn, false, (int)General("InheritCostCrystal")))
+            {
+                Console.WriteLine("  inheritance refused: cards not as the inherit window offers them, copies missing or not enough crystal");
+                return;
+            }
+            RemoveCards(conn, eaten);
+            if (from.level > to.level)
+            {
+                to.level = from.level;
+                to.exp = from.exp;
+            }
+            to.starLevel = Math.Max(to.starLevel, from.starLevel);
+            to.quality = from.quality;
+            for (int i = 0; i < to.passiveSkillLv.Length; i++)
+            {
+                to.passiveSkillLv[i] = Math.Max(to.passiveSkillLv[i], from.passiveSkillLv[i]);
+            }
+            from.level = Tables.Int(fromRow, "CardLevel", 1);
+            from.exp = 0;
+            from.starLevel = Tables.Int(fromRow, "StarLevel", 0);
+            from.quality = 1;
+            from.passiveSkillLv = new[] { 1, 1, 1, 1 };
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, to) });
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, from) });
+            conn.Reply(packet, new c2g.S_CardInherit.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, toCardSid = to.sid, fronCardSid = from.sid });
+        }
+}
 }
