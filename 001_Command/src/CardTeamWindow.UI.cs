@@ -52,6 +52,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow>
         cheerStarProgress = uiPrefab.GetChildControl<UIProgressBar>("Cheer/Pgb_Star");
         cheerBuffDesc = uiPrefab.GetChildControl<UILabelEx>("Cheer/Lbl_StarBuff");
         starBuffRule = uiPrefab.GetChildControl<UIButton>("Cheer/Btn_StarRule");
+        EventDelegate.Set(starBuffRule.onClick, BaseWindowWrapper<StarBuffViewWindow>.Open);
         cheerLocked = uiPrefab.GetChildControl<Transform>("Cheer/Locked").gameObject;
         cheerUnlockLevel = uiPrefab.GetChildControl<UILabelEx>("Cheer/Locked/Lbl_UnlockLevel");
 
