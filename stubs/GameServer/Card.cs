@@ -280,27 +280,6 @@ namespace GameServer
             return refCard != null && Tables.Int(refCard, "Star8Break", 0) != 0 && card.starLevel >= HighestStar(refCard) ? card : null;
         }
 
-        /// <summary> The (id, count) pairs of a row's two comma lists (its item and count columns); none without the row. </summary>
-        private static List<KeyValuePair<int, int>> Pairs(Dictionary<string, string> row, string ids, string counts)
-        {
-            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
-            if (row == null)
-            {
-                return items;
-            }
-            string[] idList = row[ids].Split(',');
-            string[] countList = row[counts].Split(',');
-            for (int i = 0; i < idList.Length && i < countList.Length; i++)
-            {
-                int id, count;
-                if (int.TryParse(idList[i], out id) && int.TryParse(countList[i], out count))
-                {
-                    items.Add(new KeyValuePair<int, int>(id, count));
-                }
-            }
-            return items;
-        }
-
         /// <summary> The RefStarLangExtraAttr row lightened at this point of the card, if any. </summary>
         private static Dictionary<string, string> LightenRow(int baseId, int level)
         {
