@@ -185,6 +185,10 @@ namespace GameServer
                         Push(conn, 0x16, 0x08, added);
                     }
                     break;
+                case PrizeType.GuardianChip:
+                    Add(p.guardianChips, id, count);
+                    Push(conn, 0x11, 0xb0, PetChipList(p));
+                    break;
                 case PrizeType.Card:
                     for (int i = 0; i < count; i++)
                     {

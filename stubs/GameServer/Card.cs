@@ -40,6 +40,7 @@ namespace GameServer
             On("StarLangUpgrade", OnStarLangUpgrade);
             On("StarLangLighten", OnStarLangLighten);
             On("CardInherit", OnCardInherit);
+            On("CardQualityUpWithRune", OnCardQualityUpWithRune);
         }
 
         private static Card FindCard(Player p, long sid)
@@ -410,6 +411,38 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_StarLangLighten.data { nowLevel = card.lightenLevel });
         }
             /// <summary>
+        /// Quality up (C0864): with a rune in each of the card's five slots (Bag.cs) and a RefCard
+        /// QualityUpRuneList entry past its quality, the runes are used up and the quality rises; the
+        /// card is pushed (3/2, its slots empty for the next quality's runes), then
+        /// S_CardQualityUpWithRune (8/64).
+        /// </summary>
+        private void OnCardQualityUpWithRune(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardQualityUpWithRune.data req = packet.GetPacketData<c2g.C_CardQualityUpWithRune.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.cardSid);
+            List<int> runes = card == null ? null : CardRunes(p, card.sid);
+            if (runes == null || runes.Contains(0))
+            {
+                Console.WriteLine("  quality up refused: no such card or a rune slot empty");
+                return;
+            }
+            int quality = Math.Max(1, card.quality);
+            if (quality >= Tables.Row("RefCard", "ID", card.cardId.ToString())["QualityUpRuneList"].Split(',').Length)
+            {
+                conn.Reply(packet, new c2g.S_CardQualityUpWithRune.data { result = core.ProtoEnum.QualityUpResult.QualityUpResult_OutOfMaxLevel, sId = card.sid });
+                return;
+            }
+            card.quality = quality + 1;
+            for (int i = 0; i < runes.Count; i++)
+            {
+                runes[i] = 0;
+            }
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, new c2g.S_CardQualityUpWithRune.data { result = core.ProtoEnum.QualityUpResult.QualityUpResult_OK, sId = card.sid });
+        }
+
+        /// <summary>
         /// Inheritance (C0324), as the inherit window offers it: the giving card has risen past
         /// quality 1; the receiving card has the same highest star (RefCard StarLevel) and is still as
         /// it came (quality 1, level 1, its starting star). The receiver takes the higher star, level
