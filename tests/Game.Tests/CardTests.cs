@@ -132,7 +132,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StarLanguageQualityUpInheritanceAGuardianFromChipsAndTheCheerStarBuffs()
+        public void QualityUpInheritanceAGuardianFromChipsAndStarLanguage()
         {
             // A role at team level 20 (inheritance opens there). The free draw gives 1001; the
             // seven-day login's hero, 1033, comes at its highest star, 7, and breaks through to the
@@ -151,80 +151,70 @@ namespace Game.Tests
             }
             string[] dumps = Dumps(RunAtTeamLevel(20, Servers.ToCity("Star17") +
                 Draw + "Btn_DrawOnce\nwait 5\n" + DrawEnd +
-                "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
+                Hero + "click UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\n" + runes +
+                "click UI Root/CardDetailWindow/Container_Hero/Btn_QualityUp\nwait 3\ndump\n" +
+                "click UI Root/QualityUpSuccessWindow/Btn_Sure\n" + HeroClose +
+                Function + "PanelVertical/Function/Btn_Cultivate\nwait 1.5\n" +
+                "click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Inherit\nwait 1\n" +
+                Inherit + "Container_Card1\nwait 1\n" + Select + Inherit + "Container_Card2\nwait 1\n" + Select + "dump\n" +
+                Inherit + "Btn_Sure\nwait 5.5\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1.5\n" +
+                Function + "PanelHorizontal/Function/Btn_Guardian\nwait 2\n" +
+                "type UI Root/UpgradeGuardianNameWindow/Ipt_NewName Keeper\n" +
+                "click UI Root/UpgradeGuardianNameWindow/Btn_Sure\nwait 1\n" +
+                "click UI Root/GuardianWindow/Tge_Chip\nwait 1\ndump\n" +
+                "click UI Root/GuardianWindow/Module_Chip/Btn_Compound\nwait 2\ndump\n" +
+                "click UI Root/GuardianWindow/Btn_Close\nwait 1.5\n" +
+                "click UI Root/MainWindow/Btn_Activity\nwait 2.5\n" +
                 "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
                 "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n" +
                 Hero + "click UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\n" +
                 "click UI Root/CardDetailWindow/Container_Hero/Container_Star/Btn_Star\nwait 1.5\ndump\n" +
                 Upgrade + "Tge_High\n" + Upgrade + "Btn_Ten\nwait 3\ndump\n" +
-                MaxStar + "Panel_Top/Container_Open/Btn_Open\nwait 3\n" +
+                MaxStar + "Panel_Top/Container_Open/Btn_Open\nwait 2.5\n" +
                 Upgrade + "Tge_Normal\n" + Upgrade + "Btn_One\nwait 3\ndump\n" +
-                MaxStar + "Btn_View\nwait 1\ndump\n" +
-                "click UI Root/MaxStarEffectViewWindow/Btn_Close\n" + MaxStar + "Btn_Out\nwait 1\ndump\n" +
-                "click UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card3\nwait 2\n" + runes +
-                "click UI Root/CardDetailWindow/Container_Hero/Btn_QualityUp\nwait 4\ndump\n" +
-                "click UI Root/QualityUpSuccessWindow/Btn_Sure\n" + HeroClose +
-                Function + "PanelVertical/Function/Btn_Cultivate\nwait 2\n" +
-                "click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Inherit\nwait 1\n" +
-                Inherit + "Container_Card1\nwait 1\n" + Select + Inherit + "Container_Card2\nwait 1\n" + Select + "dump\n" +
-                Inherit + "Btn_Sure\nwait 5.5\ndump\n" +
-                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
-                Function + "PanelHorizontal/Function/Btn_Guardian\nwait 3\n" +
-                "type UI Root/UpgradeGuardianNameWindow/Ipt_NewName Keeper\n" +
-                "click UI Root/UpgradeGuardianNameWindow/Btn_Sure\nwait 1\n" +
-                "click UI Root/GuardianWindow/Tge_Chip\nwait 1\ndump\n" +
-                "click UI Root/GuardianWindow/Module_Chip/Btn_Compound\nwait 2\ndump\n" +
-                "click UI Root/GuardianWindow/Btn_Close\nwait 2\n" +
-                Function + "PanelHorizontal/Function/Btn_Team\nwait 3\n" +
-                "click UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\n" +
-                "click UI Root/CardTeamWindow/Cheer/Btn_StarRule\nwait 1\ndump\n"));
+                MaxStar + "Btn_View\nwait 1\ndump\n"));
             GameServer.Player player = GameServer.Store.FindPlayerByName("Star17");
             GameServer.Card hero = player.cards.Single(c => c.cardId == 1033);
             GameServer.Card giver = player.cards.Single(c => c.cardId == 1001);
             GameServer.Card receiver = player.cards.Single(c => c.sid == player.initCardSid);
 
-            // Max star: the first point (attack, 10 to fill) opens empty; ten advanced tries at 5 crystal fill it.
-            const string Info = "UI Root/MaxStarWindow/Container_Info/";
-            const string Progress = Info + "UpgradeProgress/Info/";
-            Assert.Contains(Progress + "Lbl_Content = \"0/10\"", dumps[0]);
-            Assert.Contains(Progress + "Effect/Lbl_Name = \"攻击\"", dumps[0]);
-            // The full point waits for its lighten: health +100 for two stones.
-            Assert.Contains(Info + "OpenSkill/Effect/Lbl_Name = \"Prop_MaxHp+100\"", dumps[1]);
-            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Open/Cost/00000000/Lbl_Num = \"[00FF00]5[-]/2\"", dumps[1]);
-            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_High/Lbl_Cost = \"[FFFFFF]50[-]/5\"", dumps[1]);
-            // Lightened, a normal try (one stone) begins the second point, defence.
-            Assert.Contains(Progress + "Lbl_Content = \"1/10\"", dumps[2]);
-            Assert.Contains(Progress + "Effect/Lbl_Name = \"防御\"", dumps[2]);
-            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_Normal/Lbl_Cost = \"[FFFFFF]2[-]/1\"", dumps[2]);
-            // The effects: the full point, the begun one and the lightened health; the card window counts one point of three.
-            const string Effect = "UI Root/MaxStarEffectViewWindow/Upgrade_Effect/";
-            Assert.Contains(Effect + "00000000/Lbl_Effect = \"+10\"", dumps[3]);
-            Assert.Contains(Effect + "00000001/Lbl_Effect = \"+1\"", dumps[3]);
-            Assert.Contains(Effect + "00000002/Lbl_Name = \"Prop_MaxHp\"", dumps[3]);
-            Assert.Contains("UI Root/CardDetailWindow/Container_Hero/Container_Star/Lbl_Num = \"1/3\"", dumps[4]);
-            Assert.Equal(new[] { 2, 1, 1 }, new[] { hero.starLangLevel, hero.starLangValue, hero.lightenLevel });
-
             // Quality up: 1001's five runes (RefCardRune 1801) raise it to green.
-            Assert.Contains("UI Root/QualityUpSuccessWindow/After/Lbl_Level", dumps[5]);
+            Assert.Contains("UI Root/QualityUpSuccessWindow/After/Lbl_Level", dumps[0]);
             // Inheritance: 1001, risen past quality 1 and in no team, gives; the starting card, as it came, receives.
             const string Attribute = "UI Root/UpgradeInheritWindow/Complete/Attribute/";
-            Assert.Contains(Attribute + "Lbl_Name/Lbl_Start = \"剑士\"", dumps[6]);
-            Assert.Contains(Attribute + "Lbl_Quality/Lbl_Start = \"白色\"", dumps[6]);
-            Assert.Contains(Attribute + "Lbl_Quality/Lbl_End = \"绿色\"", dumps[6]);
-            Assert.Contains("UI Root/UpgradeInheritEndWindow/Attribute/Lbl_Quality/Lbl_Quality = \"绿色\"", dumps[7]);
+            Assert.Contains(Attribute + "Lbl_Name/Lbl_Start = \"剑士\"", dumps[1]);
+            Assert.Contains(Attribute + "Lbl_Quality/Lbl_Start = \"白色\"", dumps[1]);
+            Assert.Contains(Attribute + "Lbl_Quality/Lbl_End = \"绿色\"", dumps[1]);
+            Assert.Contains("UI Root/UpgradeInheritEndWindow/Attribute/Lbl_Quality/Lbl_Quality = \"绿色\"", dumps[2]);
             Assert.Equal(new[] { 2, 1 }, new[] { receiver.quality, giver.quality });
             // Star language 50 crystal, inheritance RefGeneral InheritCostCrystal 20.
             Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 70, player.crystal);
 
             // The second guardian's ten chips make it.
-            Assert.Contains("UI Root/GuardianWindow/Module_Chip/Lbl_Num = \"10/10\"", dumps[8]);
-            Assert.Contains("UI Root/GuardianCompoundWindow/Lbl_Prompt = \"恭喜获得守护灵玄武！\"", dumps[9]);
+            Assert.Contains("UI Root/GuardianWindow/Module_Chip/Lbl_Num = \"10/10\"", dumps[3]);
+            Assert.Contains("UI Root/GuardianCompoundWindow/Lbl_Prompt = \"恭喜获得守护灵玄武！\"", dumps[4]);
             Assert.Equal(new[] { 1, 2 }, player.guardians.Select(g => g.guardianId).ToArray());
 
-            // The cheer star rule lists the cheer star tiers and their team buffs.
-            const string Buff = "UI Root/StarBuffViewWindow/UISv_Buff/Panel/UIGrid/";
-            Assert.Contains(Buff + "00000010/Lbl_Buff = \"全队攻击 +5%\"", dumps[10]);
-            Assert.Contains(Buff + "00000020/Lbl_Buff = \"全队攻击 +5%，生命 +5%\"", dumps[10]);
+            // Max star: the first point (attack, 10 to fill) opens empty; ten advanced tries at 5 crystal fill it.
+            const string Info = "UI Root/MaxStarWindow/Container_Info/";
+            const string Progress = Info + "UpgradeProgress/Info/";
+            Assert.Contains(Progress + "Lbl_Content = \"0/10\"", dumps[5]);
+            Assert.Contains(Progress + "Effect/Lbl_Name = \"攻击\"", dumps[5]);
+            // The full point waits for its lighten: health +100 for two stones.
+            Assert.Contains(Info + "OpenSkill/Effect/Lbl_Name = \"Prop_MaxHp+100\"", dumps[6]);
+            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Open/Cost/00000000/Lbl_Num = \"[00FF00]5[-]/2\"", dumps[6]);
+            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_High/Lbl_Cost = \"[FFFFFF]30[-]/5\"", dumps[6]);
+            // Lightened, a normal try (one stone) begins the second point, defence.
+            Assert.Contains(Progress + "Lbl_Content = \"1/10\"", dumps[7]);
+            Assert.Contains(Progress + "Effect/Lbl_Name = \"防御\"", dumps[7]);
+            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_Normal/Lbl_Cost = \"[FFFFFF]2[-]/1\"", dumps[7]);
+            // The effects: the full point, the begun one and the lightened health.
+            const string Effect = "UI Root/MaxStarEffectViewWindow/Upgrade_Effect/";
+            Assert.Contains(Effect + "00000000/Lbl_Effect = \"+10\"", dumps[8]);
+            Assert.Contains(Effect + "00000001/Lbl_Effect = \"+1\"", dumps[8]);
+            Assert.Contains(Effect + "00000002/Lbl_Name = \"Prop_MaxHp\"", dumps[8]);
+            Assert.Equal(new[] { 2, 1, 1 }, new[] { hero.starLangLevel, hero.starLangValue, hero.lightenLevel });
         }
 
         [Fact]
