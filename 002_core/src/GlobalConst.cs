@@ -88,7 +88,6 @@ public enum BufferType
 public enum OwnCardType
 {
 	Self,
-	Mercenary,
 	AllMercenary,
 	AllCards,
     IgnoreSameCard,
@@ -101,13 +100,15 @@ public enum OwnCardType
     LeaderCardCase,
     MercenaryCardCase,
     OtherCard,
-    OwnOther,
     OwnSelf,
     SelfCard,
     SelfCardCase,
     Self_Level_Artifice_Tower,
     Self_Mercenary,
     TOWER,
+    // The guild's mercenaries (the guild mercenary window's list of all, the guild level's hire list).
+    Mercenary = MercenaryCardCase,
+    OwnOther = MercenaryCardCase,
 }
 
 public enum EntryType
@@ -1032,17 +1033,19 @@ public enum GuildBuildingType
 	GBType_WelfareHouse,
 	GBType_Shop,
 	COMBAT_TEAM,
-	GBT_Sanctuary,
-	GBT_Statue,
-	GBT_Tower,
-	GemPool,
-	GuildReward,
 	Normal,
-	Pray,
 	Present,
 	Pve,
 	Pvp,
 	WeakBoss,
+	// The PVE school (BD_01), the gift house (BD_03) and the PVP school (BD_06) under the names
+	// of their badges and of the donate window's views (team skill, reward list).
+	GBT_Tower = Pve,
+	GBT_Statue = Present,
+	GBT_Sanctuary = Pvp,
+	Pray = Pve,
+	GemPool = Pvp,
+	GuildReward = Present,
 }
 
 public enum GuildDungeonState
@@ -1067,40 +1070,43 @@ public enum GuildFinalState
 	InQuarter,
 	EndEighth,
 	EndQuarter,
-	EIGHT_FINAL_PREPARE,
-	END_EIGHT_FINAL,
-	END_QUARTER_FINAL,
-	Entering,
-	FINALS_PREPARE,
-	Final_Battle,
-	Final_Ready,
-	MatchCompleted,
-	Matching,
-	NotEnoughGuild,
-	ON_EIGHT_FINAL,
-	ON_FINALS,
-	ON_QUARTER_FINAL,
-	ON_SEMIFINAL,
-	Pre_Eighth_Battle,
-	Pre_Eighth_Close,
-	Pre_Eighth_Ready,
-	QUARTER_FINAL_PREPARE,
-	SEMIFINAL_PREPARE,
-	SelectTroop,
-	Semifinal_Battle,
-	Semifinal_Ready,
-	Sign,
-	Sporadic,
-	Stop,
-	TodayMatchCompleted,
-	Top_Eighth_Battle,
-	Top_Eighth_Close,
-	Top_Eighth_Ready,
 	Unstart,
-	WaitingFight,
-	WaitingFine,
-	WaitingMatch,
-	WaitingSelectTroop,
+	// The stages above under the names the windows read them by: the time labels of the plan and
+	// qualification windows, of the battlefield, and the war building's switch (the semifinal and
+	// final stages open the plan, the eighth and quarter stages the qualification window).
+	SEMIFINAL_PREPARE = WaitSemifinals,
+	Semifinal_Ready = WaitSemifinals,
+	Matching = WaitSemifinals,
+	ON_SEMIFINAL = Semifinals,
+	Semifinal_Battle = Semifinals,
+	SelectTroop = Semifinals,
+	FINALS_PREPARE = WaitFinals,
+	Final_Ready = WaitFinals,
+	MatchCompleted = WaitFinals,
+	ON_FINALS = Finals,
+	Final_Battle = Finals,
+	TodayMatchCompleted = Finals,
+	Stop = Close,
+	WaitingFight = Close,
+	NotEnoughGuild = NotEnough,
+	EIGHT_FINAL_PREPARE = WaitEighth,
+	Pre_Eighth_Ready = WaitEighth,
+	Entering = WaitEighth,
+	ON_EIGHT_FINAL = InEighth,
+	Pre_Eighth_Battle = InEighth,
+	Sign = InEighth,
+	END_EIGHT_FINAL = EndEighth,
+	Pre_Eighth_Close = EndEighth,
+	Sporadic = EndEighth,
+	QUARTER_FINAL_PREPARE = WaitQuarter,
+	Top_Eighth_Ready = WaitQuarter,
+	WaitingMatch = WaitQuarter,
+	ON_QUARTER_FINAL = InQuarter,
+	Top_Eighth_Battle = InQuarter,
+	WaitingFine = InQuarter,
+	END_QUARTER_FINAL = EndQuarter,
+	Top_Eighth_Close = EndQuarter,
+	WaitingSelectTroop = EndQuarter,
 }
 
 public enum GuildJob
@@ -1112,8 +1118,8 @@ public enum GuildJob
 	/// Count is a sentinel equal to 3, the number of real jobs, not a job.
 	/// </summary>
 	Count,
-	GuildMaster,
-	leader,
+	GuildMaster = President,
+	leader = President,
 }
 
 public enum GuildLevelState
@@ -1635,7 +1641,6 @@ public enum PrizeType
 	ITEM_TYPE_DIAMOND,
 	ItemReward,
 	Jewel,
-	KEY_GUILD_EXP,
 	MedicalPoint,
 	MedicineBox,
 	Money,
@@ -1664,7 +1669,6 @@ public enum PrizeType
 	PRIZE_GUARDIANROPE,
 	PRIZE_GUILD_ACTIVE,
 	PRIZE_INGOT,
-	PRIZE_MONEY,
 	PRIZE_RAIDSTAMINA,
 	PRIZE_REPUTATION,
 	PRIZE_SELFSELECTONLY,
@@ -1723,6 +1727,10 @@ public enum PrizeType
 	PRIZE_RUNE_CHIP = Rune,
 	ChallengeMoney = Gold,
 	BindYuanBao = Crystal,
+	// Gold as the guild's create and worship checks name it; the guild donation points a donation
+	// gives, as its reward popup names them.
+	PRIZE_MONEY = Gold,
+	KEY_GUILD_EXP = GuildDonate,
 }
 
 public enum RandomCard_Type
@@ -2218,8 +2226,6 @@ public enum ToggleWindow
 	ExitButton,
 	GuildInfo,
 	GuildLevelBack,
-	GuildStageBack,
-	GuildWarFinalSelect,
 	Hero,
 	HonorArenaFinalRankView,
 	HonorArenaRankView,
@@ -2229,7 +2235,6 @@ public enum ToggleWindow
 	Market,
 	Mask_TD,
 	NoBar,
-	OpenGuildWarWindow,
 	OtherWindow,
 	RebornCurrency,
 	RecyleWindow,
@@ -2263,6 +2268,9 @@ public enum ToggleWindow
 	MallMain = Friend,
 	GuildQueryWindow = GuildQuery,
 	Guild = GuildQuery,
+	GuildStageBack = GuildStage,
+	GuildWarFinalSelect = GuildWarFinal,
+	OpenGuildWarWindow = GuildWar,
 	Money_Silver = ArenaSelect,
 	SearchLevel = ArenaSelect,
 	BUY_CRYSTAL = Recharge,

@@ -53,6 +53,9 @@ namespace GameServer
             RegisterElement();
             RegisterCard();
             RegisterBag();
+            RegisterGuild();
+            RegisterGuildWar();
+            RegisterGuildDungeon();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
