@@ -1401,7 +1401,6 @@ public enum MessageWindowType
 	BattleResultTips,
 	ChatDetailMessage,
 	ChatMessage,
-	DESCRIPTION,
 	Dialog,
 	ErrorTip,
 	FLOAT_TEXT,
@@ -1428,6 +1427,8 @@ public enum MessageWindowType
 	PopupNotice = FlyUp,
 	UniverseMessage = Wallpaper,
 	NPCGuide = NpcPrompt,
+	// The NPC guide's hint (RefNpcGuide) shows as the NPC prompt.
+	DESCRIPTION = NpcPrompt,
 	ReachTip = Achievement,
 	OneBtn = SystemPrompt,
 }
@@ -1720,17 +1721,17 @@ public enum PrizeType
 	PrizeMoney = Gold,
 	PrizeExp = TeamExp,
 	PRIZE_TOKEN = Crystal,
+	// Gold as the guild's create and worship checks name it; the guild donation points a donation
+	// gives, as its reward popup names them.
 	PRIZE_COIN = Gold,
+	PRIZE_MONEY = Gold,
+	KEY_GUILD_EXP = GuildDonate,
 	TYPE_EQUIPMENT_SHIT = Equipchip,
 	TYPE_MATERIAL = Cardchip,
 	TYPE_EQUIPMENT_GEM = Gem,
 	PRIZE_RUNE_CHIP = Rune,
 	ChallengeMoney = Gold,
 	BindYuanBao = Crystal,
-	// Gold as the guild's create and worship checks name it; the guild donation points a donation
-	// gives, as its reward popup names them.
-	PRIZE_MONEY = Gold,
-	KEY_GUILD_EXP = GuildDonate,
 }
 
 public enum RandomCard_Type

@@ -52,10 +52,10 @@ namespace GameServer
             RegisterTrial();
             RegisterElement();
             RegisterCard();
-            RegisterBag();
             RegisterGuild();
             RegisterGuildWar();
             RegisterGuildDungeon();
+            RegisterBag();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
