@@ -8,7 +8,6 @@ public enum DungeonType
     ARENA_1V3,
     ActivityEndless2,
     Adventure,
-    Arena,
     ArenaDead,
     ArenaLadder,
     ArenaLittle,
@@ -26,7 +25,6 @@ public enum DungeonType
     Colosseum,
     Crusade,
     DE_TowerDefense,
-    DUNGEON_TYPE_ARENA,
     DUNGEON_TYPE_ATTACK_TD,
     DUNGEON_TYPE_RICH,
     DanArena,
@@ -95,7 +93,6 @@ public enum DungeonType
     LevelUp,
     LittleDead,
     MANUAL_ARENA,
-    ManualArena,
     MarketShop,
     MazeTower,
     NORMAL,
@@ -171,4 +168,9 @@ public enum DungeonType
     BossDefault = BossDungeon,
     // The guild dungeon's fight as the combat window and camera name it (guild damage, reserves).
     GuildAltar = GuildDungeon,
+    // The arena fight (ArenaDungeon) under its other names.
+    Arena = ARENA_1V1,
+    DUNGEON_TYPE_ARENA = ARENA_1V1,
+    // The sky arena's fight (ManualArenaDungeon) as the combat window names it.
+    ManualArena = MANUAL_ARENA,
 }

@@ -56,6 +56,9 @@ namespace GameServer
             RegisterGuildWar();
             RegisterGuildDungeon();
             RegisterBag();
+            RegisterArenaFight();
+            RegisterSkyArena();
+            RegisterLadderArena();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)
@@ -144,6 +147,7 @@ namespace GameServer
             if (p != null)
             {
                 conn.Send(0x45, 0x00, CheerUnlockList(p));
+                SendSkyArenaState(conn);
                 SendPlayerSettings(conn, p);
             }
         }
