@@ -1,7 +1,9 @@
 // Stand-in for the game server: a card's growth (main 0x03): levelling a card up by eating other
 // cards, star up, passive skill levels and awakening, computed from the shipped tables (RefCardExp,
-// RefGeneral, RefStarLvlUpInfo, RefSkillInfo, RefQualityUpInfo); the cost is taken, eaten cards
-// removed and the changed card pushed back as the client reads it.
+// RefGeneral, RefStarLvlUpInfo, RefSkillInfo, RefQualityUpInfo) and inheritance from one card to
+// another; past the highest star, the star language (main 0x18: RefStarLangUpgrade,
+// RefStarLangExtraAttr); the cost is taken, eaten cards removed and the changed card pushed back as
+// the client reads it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +23,10 @@ namespace GameServer
     {
         /// <summary> Levels of the card's passive skills (slots 1-4). </summary>
         public int[] passiveSkillLv = { 1, 1, 1, 1 };
+        /// <summary> Star language: the upgrade point reached (from 1), the value filled in it, the last point lightened. </summary>
+        public int starLangLevel = 1;
+        public int starLangValue;
+        public int lightenLevel;
     }
 
     public partial class GameServerStub
@@ -31,6 +37,10 @@ namespace GameServer
             On("CardStarLevelUp", OnCardStarLevelUp);
             On("UpgradeCardPassiveSkillLvl", OnUpgradeCardPassiveSkillLvl);
             On("CardAwaken", OnCardAwaken);
+            On("StarLangUpgrade", OnStarLangUpgrade);
+            On("StarLangLighten", OnStarLangLighten);
+            On("CardInherit", OnCardInherit);
+            On("CardQualityUpWithRune", OnCardQualityUpWithRune);
         }
 
         private static Card FindCard(Player p, long sid)
@@ -153,9 +163,8 @@ namespace GameServer
             Dictionary<string, string> refCard = card == null ? null : Tables.Row("RefCard", "ID", card.cardId.ToString());
             Dictionary<string, string> row = refCard == null ? null : Tables.Rows("RefStarLvlUpInfo").FirstOrDefault(r =>
                 Tables.Int(r, "InitStarLevel", 0) == Tables.Int(refCard, "StarLevel", 0) && Tables.Int(r, "StarLevel", 0) == card.starLevel);
-            string[] stars = refCard == null ? new string[0] : refCard["StarLevel"].Split(',');
             if (row == null || eaten == null || eaten.Any(c => c.cardId != card.cardId) || eaten.Count < Tables.Int(row, "CardExpense", 0)
-                || card.starLevel >= int.Parse(stars[stars.Length - 1]) || !Pay(conn, true, Tables.Int(row, "GoldExpense", 0)))
+                || card.starLevel >= HighestStar(refCard) || !Pay(conn, true, Tables.Int(row, "GoldExpense", 0)))
             {
                 Console.WriteLine("  star-up refused: no cost row, highest star, copies missing or not enough gold");
                 return;
@@ -164,6 +173,13 @@ namespace GameServer
             card.starLevel++;
             conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
             conn.Reply(packet, new c2g.S_CardStarLevelUp.data { result = core.ProtoEnum.StarLevelUpResult.StarLevelUpResult_OK, sId = card.sid });
+        }
+
+        /// <summary> The highest star of a RefCard row (the last of its StarLevel list). </summary>
+        private static int HighestStar(Dictionary<string, string> refCard)
+        {
+            string[] stars = refCard["StarLevel"].Split(',');
+            return int.Parse(stars[stars.Length - 1]);
         }
 
         /// <summary>
@@ -252,5 +268,233 @@ namespace GameServer
             }
             conn.Reply(packet, new c2g.S_CardAwaken.data { result = result, sId = req.sid });
         }
-    }
+            /// <summary>
+        /// The player's card of this sid whose star language is open: its RefCard row breaks through
+        /// the eighth star (Star8Break) and the card stands at its highest star, as the card window
+        /// checks. The star language rows name the card's unawakened id (an awakened row's ConnectionID).
+        /// </summary>
+        private static Card StarLangCard(Player p, long sid, out int baseId)
+        {
+            Card card = FindCard(p, sid);
+            Dictionary<string, string> refCard = card == null ? null : Tables.Row("RefCard", "ID", card.cardId.ToString());
+            baseId = Tables.Int(refCard, "IsAwaken", 0) != 0 ? Tables.Int(refCard, "ConnectionID", 0) : Tables.Int(refCard, "ID", 0);
+            return refCard != null && Tables.Int(refCard, "Star8Break", 0) != 0 && card.starLevel >= HighestStar(refCard) ? card : null;
+        }
+
+        /// <summary> The RefStarLangExtraAttr row lightened at this point of the card, if any. </summary>
+        private static Dictionary<string, string> LightenRow(int baseId, int level)
+        {
+            return Tables.Rows("RefStarLangExtraAttr").FirstOrDefault(r => Tables.Int(r, "CardId", 0) == baseId && Tables.Int(r, "LightenLevel", 0) == level);
+        }
+
+        /// <summary>
+        /// The point a star language upgrade fills: the card's own while it is not full; once full,
+        /// the next point (RefStarLangUpgrade ID = card x 100 + point), unless the full point has a
+        /// lighten row not yet lightened. Null when nothing is left to fill.
+        /// </summary>
+        public static Dictionary<string, string> StarLangTarget(Card card, int baseId, out int level, out int value)
+        {
+            level = card.starLangLevel;
+            value = card.starLangValue;
+            Dictionary<string, string> row = Tables.Row("RefStarLangUpgrade", "ID", (baseId * 100 + level).ToString());
+            if (row != null && value >= Tables.Int(row, "AddLimit", 0))
+            {
+                if (card.lightenLevel < level && LightenRow(baseId, level) != null)
+                {
+                    return null;
+                }
+                level++;
+                value = 0;
+                row = Tables.Row("RefStarLangUpgrade", "ID", (baseId * 100 + level).ToString());
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// Star language upgrade (C180b): up to `times` tries on the point StarLangTarget names, each
+        /// filling one more of its AddLimit and paid with NormalCost of the NormalCostItem item (type 1,
+        /// normal) or AdvanceCost crystal (type 2, advance); the tries stop when the point is full or
+        /// the player cannot pay the next. Costs taken (8/2, 2/3), the card pushed (3/2), then
+        /// S_StarLangUpgrade (18/0b) with the tries, the value added and the points before and after.
+        /// </summary>
+        private void OnStarLangUpgrade(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_StarLangUpgrade.data req = packet.GetPacketData<c2g.C_StarLangUpgrade.data>();
+            Player p = conn.player;
+            int baseId, level = 0, value = 0;
+            Card card = StarLangCard(p, req.sid, out baseId);
+            Dictionary<string, string> row = card == null ? null : StarLangTarget(card, baseId, out level, out value);
+            bool normal = req.type == (int)StarLangDevelopType.Normal;
+            int item = Tables.Int(Tables.Row("RefUniformItem", "UniformID", Tables.Int(row, "NormalCostItem", 0).ToString()), "ItemID", 0);
+            int price = Tables.Int(row, normal ? "NormalCost" : "AdvanceCost", 0);
+            int held = 0;
+            if (p != null)
+            {
+                if (normal)
+                {
+                    p.items.TryGetValue(item, out held);
+                }
+                else
+                {
+                    held = p.crystal;
+                }
+            }
+            int tries = row == null || price <= 0 || (!normal && req.type != (int)StarLangDevelopType.Advance) ? 0
+                : Math.Min(Math.Min(req.times, Tables.Int(row, "AddLimit", 0) - value), held / price);
+            if (tries <= 0)
+            {
+                Console.WriteLine("  star language upgrade refused: not open, nothing left to fill, a lighten first, or the cost not held");
+                return;
+            }
+            if (normal)
+            {
+                AddItem(conn, item, -tries * price);
+            }
+            else
+            {
+                Pay(conn, false, tries * price);
+            }
+            c2g.S_StarLangUpgrade.data reply = new c2g.S_StarLangUpgrade.data { times = tries, change = tries, preLevel = card.starLangLevel, nowLevel = level };
+            card.starLangLevel = level;
+            card.starLangValue = value + tries;
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Star language lighten (C180a): the card's point, full, with a RefStarLangExtraAttr row not
+        /// yet lightened; its costs (CostItemList uniform items: bag items, or copies of a card among
+        /// costCardSids, eaten as a level-up eats them) are taken, the point lightened, the card pushed
+        /// (3/2), then S_StarLangLighten (18/0a) with the point lightened.
+        /// </summary>
+        private void OnStarLangLighten(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_StarLangLighten.data req = packet.GetPacketData<c2g.C_StarLangLighten.data>();
+            Player p = conn.player;
+            int baseId, level = 0, value = 0;
+            Card card = StarLangCard(p, req.sid, out baseId);
+            Dictionary<string, string> extra = card == null ? null : LightenRow(baseId, card.starLangLevel);
+            bool full = extra != null && card.lightenLevel < card.starLangLevel && StarLangTarget(card, baseId, out level, out value) == null;
+            List<Card> eaten = full ? EatenCards(p, card, req.costCardSids) : null;
+            full = full && eaten != null;
+            List<KeyValuePair<int, int>> items = new List<KeyValuePair<int, int>>();
+            int cards = 0;
+            foreach (KeyValuePair<int, int> cost in Pairs(extra, "CostItemList", "CostCountList"))
+            {
+                Dictionary<string, string> uniform = Tables.Row("RefUniformItem", "UniformID", cost.Key.ToString());
+                int id = Tables.Int(uniform, "ItemID", 0), held = 0;
+                string type = uniform == null ? string.Empty : uniform["ItemType"];
+                if (type == "Card")
+                {
+                    cards += cost.Value;
+                    full = full && eaten.Count(c => c.cardId == id) == cost.Value;
+                }
+                else
+                {
+                    p.items.TryGetValue(id, out held);
+                    full = full && type == "Item" && held >= cost.Value;
+                    items.Add(new KeyValuePair<int, int>(id, cost.Value));
+                }
+            }
+            if (!full || eaten.Count != cards)
+            {
+                Console.WriteLine("  star language lighten refused: the point not full, already lightened, or its costs not held");
+                return;
+            }
+            RemoveCards(conn, eaten);
+            foreach (KeyValuePair<int, int> cost in items)
+            {
+                AddItem(conn, cost.Key, -cost.Value);
+            }
+            card.lightenLevel = card.starLangLevel;
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, new c2g.S_StarLangLighten.data { nowLevel = card.lightenLevel });
+        }
+            /// <summary>
+        /// Quality up (C0864): with a rune in each of the card's five slots (Bag.cs) and a RefCard
+        /// QualityUpRuneList entry past its quality, the runes are used up and the quality rises; the
+        /// card is pushed (3/2, its slots empty for the next quality's runes), then
+        /// S_CardQualityUpWithRune (8/64).
+        /// </summary>
+        private void OnCardQualityUpWithRune(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardQualityUpWithRune.data req = packet.GetPacketData<c2g.C_CardQualityUpWithRune.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.cardSid);
+            List<int> runes = card == null ? null : CardRunes(p, card.sid);
+            if (runes == null || runes.Contains(0))
+            {
+                Console.WriteLine("  quality up refused: no such card or a rune slot empty");
+                return;
+            }
+            int quality = Math.Max(1, card.quality);
+            if (quality >= Tables.Row("RefCard", "ID", card.cardId.ToString())["QualityUpRuneList"].Split(',').Length)
+            {
+                conn.Reply(packet, new c2g.S_CardQualityUpWithRune.data { result = core.ProtoEnum.QualityUpResult.QualityUpResult_OutOfMaxLevel, sId = card.sid });
+                return;
+            }
+            card.quality = quality + 1;
+            for (int i = 0; i < runes.Count; i++)
+            {
+                runes[i] = 0;
+            }
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
+            conn.Reply(packet, new c2g.S_CardQualityUpWithRune.data { result = core.ProtoEnum.QualityUpResult.QualityUpResult_OK, sId = card.sid });
+        }
+
+        /// <summary>
+        /// Inheritance (C0324), as the inherit window offers it: the giving card has risen past
+        /// quality 1; the receiving card has the same highest star (RefCard StarLevel) and is still as
+        /// it came (quality 1, level 1, its starting star). The receiver takes the higher star, level
+        /// (with its experience) and passive skill levels and the giver's quality; the giver goes back
+        /// to how it came. It costs the copies of the receiver that its star steps up to the giver's
+        /// star take (RefStarLvlUpInfo CardExpense, eaten as a level-up eats them) and RefGeneral
+        /// InheritCostCrystal crystal (no free inheritance here). Eaten cards 3/3, crystal 2/3, both
+        /// cards 3/2, then S_CardInherit (3/36).
+        /// </summary>
+        private void OnCardInherit(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardInherit.data req = packet.GetPacketData<c2g.C_CardInherit.data>();
+            Player p = conn.player;
+            Card from = FindCard(p, req.fromCardSid), to = FindCard(p, req.toCardSid);
+            Dictionary<string, string> fromRow = from == null ? null : Tables.Row("RefCard", "ID", from.cardId.ToString());
+            Dictionary<string, string> toRow = to == null ? null : Tables.Row("RefCard", "ID", to.cardId.ToString());
+            int toStart = Tables.Int(toRow, "StarLevel", 0);
+            bool ok = fromRow != null && toRow != null && from != to && from.quality > 1 && to.quality <= 1 && to.level == 1
+                && to.starLevel == toStart && HighestStar(fromRow) == HighestStar(toRow);
+            List<Card> eaten = ok ? EatenCards(p, to, req.cardSidList) : null;
+            int copies = 0;
+            for (int star = ok ? to.starLevel : 0; star < (ok ? from.starLevel : 0); star++)
+            {
+                copies += Tables.Int(Tables.Rows("RefStarLvlUpInfo").FirstOrDefault(r =>
+                    Tables.Int(r, "InitStarLevel", 0) == toStart && Tables.Int(r, "StarLevel", 0) == star), "CardExpense", 0);
+            }
+            if (eaten == null || eaten.Contains(from) || eaten.Count != copies || eaten.Any(c => c.cardId != to.cardId)
+                || !Pay(conn, false, (int)General("InheritCostCrystal")))
+            {
+                Console.WriteLine("  inheritance refused: cards not as the inherit window offers them, copies missing or not enough crystal");
+                return;
+            }
+            RemoveCards(conn, eaten);
+            if (from.level > to.level)
+            {
+                to.level = from.level;
+                to.exp = from.exp;
+            }
+            to.starLevel = Math.Max(to.starLevel, from.starLevel);
+            to.quality = from.quality;
+            for (int i = 0; i < to.passiveSkillLv.Length; i++)
+            {
+                to.passiveSkillLv[i] = Math.Max(to.passiveSkillLv[i], from.passiveSkillLv[i]);
+            }
+            from.level = Tables.Int(fromRow, "CardLevel", 1);
+            from.exp = 0;
+            from.starLevel = Tables.Int(fromRow, "StarLevel", 0);
+            from.quality = 1;
+            from.passiveSkillLv = new[] { 1, 1, 1, 1 };
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, to) });
+            conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, from) });
+            conn.Reply(packet, new c2g.S_CardInherit.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, toCardSid = to.sid, fronCardSid = from.sid });
+        }
+}
 }

@@ -60,6 +60,7 @@ namespace GameServer
             {
                 sId = card.sid, cid = p.id, refId = card.cardId, level = card.level, exp = card.exp, starLevel = card.starLevel, quality = card.quality,
                 passiveSkillLv_1 = card.passiveSkillLv[0], passiveSkillLv_2 = card.passiveSkillLv[1], passiveSkillLv_3 = card.passiveSkillLv[2], passiveSkillLv_4 = card.passiveSkillLv[3],
+                cardStarLang = new core.CardStarLangInfo.data { starLangLevel = card.starLangLevel, starLangValue = card.starLangValue, lightenLevel = card.lightenLevel },
             };
             BagCardInfo(p, info);
             return info;
