@@ -97,9 +97,7 @@ public enum DungeonType
     MazeTower,
     NORMAL,
     NORMAL_HARD,
-    Name_ActivityTower,
     Name_Relic,
-    Name_Towerclimb,
     NormalDungeon,
     NormalGuide,
     NormalLevel,
@@ -120,10 +118,7 @@ public enum DungeonType
     RelicArenaChallenge,
     RelicArenaDefend,
     RelicArenaRobDefend,
-    Roguelike,
-    RoguelikeElite,
     RunnyExpDungeon,
-    SEARCH_DUNGEON,
     SearchValue,
     SkyArenaForTD,
     SoulArenaOne,
@@ -166,6 +161,13 @@ public enum DungeonType
     BOSS = BossDungeon,
     Boss = BossDungeon,
     BossDefault = BossDungeon,
+    Name_Towerclimb = Endless,
+    Name_ActivityTower = Tower,
+    // The camera's names of the two tower fights.
+    Roguelike = Endless,
+    RoguelikeElite = Tower,
+    // The maze fight's name of the combat window's search value.
+    SEARCH_DUNGEON = SearchValue,
     // The guild dungeon's fight as the combat window and camera name it (guild damage, reserves).
     GuildAltar = GuildDungeon,
     // The arena fight (ArenaDungeon) under its other names.

@@ -1033,8 +1033,9 @@ public enum GuildBuildingType
 	GBType_ArenaSchool,
 	GBType_WelfareHouse,
 	GBType_Shop,
-	COMBAT_TEAM,
-	Normal,
+	// The maze fight's team (SearchDungeon reads it as a TeamType): the normal team, whose cards its commit lists.
+	COMBAT_TEAM = (int)TeamType.Normal,
+	Normal = GBType_Shop + 2,
 	Present,
 	Pve,
 	Pvp,
@@ -1323,15 +1324,12 @@ public enum LevelCondition
 	EveryOneHpPerMore,
 	LimitDead,
 	Gender,
-	BattleTime,
 	DEAD_LESS,
 	GenderReward,
 	HP_MORE,
 	KillAllEnemy,
-	KillNum,
 	LegendCorpsDegree,
 	LimitHP,
-	ProtectHp,
 	RESERVE_NOT_DIE,
 	RestHeroNum,
 	RewardCountLimit,
@@ -1339,6 +1337,10 @@ public enum LevelCondition
 	TOTAL_HP_MORE,
 	TotalTime,
 	Unknown,
+	// The star bar's names of the tower's kill, time and protected-hero conditions.
+	KillNum = KillAllEnemy,
+	BattleTime = TotalTime,
+	ProtectHp = LimitHP,
 }
 
 public enum LevelType
@@ -1751,7 +1753,8 @@ public enum RandomCard_Type
 	RCT_Activity = Activity,
 	RCT_Normal = Normal,
 	RCT_Rare = Rare,
-	RCT_Special = Special,
+	// The magic draw's row (draw type 3, as the server counts the types).
+	RCT_Special = Magic,
 }
 
 public enum RandomChestType
@@ -2283,13 +2286,10 @@ public enum ToggleWindow
 public enum TowerEntranceType
 {
 	None,
-	Normal,
 	Activity,
-	AllHero,
 	BlackMarket,
 	Boss,
 	CHECK_POINT,
-	ET_Endless,
 	ET_EndlessActivity,
 	Endless,
 	Jump,
@@ -2297,6 +2297,10 @@ public enum TowerEntranceType
 	Tower,
 	TowerEntranceType_ActivityTower,
 	TowerEntranceType_SEVEN,
+	// The endless tower's other names (the level group's entrance, the dungeon's, the win window's).
+	Normal = Endless,
+	ET_Endless = Endless,
+	AllHero = Endless,
 }
 
 public enum TrialLevelType

@@ -26,8 +26,6 @@ namespace GameServer
             On("AllRefreshDailyValue", OnAllRefreshDailyValue);
             On("QuerySpecialMoneyRefreshInfo", OnQuerySpecialMoneyRefreshInfo);
             On("LevelProgressList", OnLevelProgressList);
-            On("QueryEndlessInfo", OnQueryEndlessInfo);
-            On("SearchLevel_PlayerInfo", OnSearchLevelPlayerInfo);
             On("LoadManualData", OnLoadManualData);
             On("ItemList", OnItemList);
             On("EquipchipList", (c, p) => c.Reply(p, new c2g.S_EquipchipList.data()));
@@ -68,7 +66,7 @@ namespace GameServer
             return info;
         }
 
-        /// <summary> The card list (3/1); the normal team (3/8) follows, as the client never asks for it and needs the cards first. </summary>
+        /// <summary> The card list (3/1); the normal and endless teams (3/8) follow, as the client never asks for them and needs the cards first. </summary>
         private void OnCardList(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
@@ -81,6 +79,7 @@ namespace GameServer
             reply.cards.AddRange(p.cards.Select(card => CardInfo(p, card)));
             conn.Reply(packet, reply);
             conn.Send(0x03, 0x08, GetCardTeam(p, 0));
+            conn.Send(0x03, 0x08, GetCardTeam(p, (int)TeamType.EndLess));
         }
 
         private void OnCardInfo(Connection conn, NetworkPacket packet)
@@ -108,18 +107,6 @@ namespace GameServer
             reply.reserve.AddRange(team.reserve);
             reply.cheer.AddRange(team.cheer);
             return reply;
-        }
-
-        /// <summary> The endless tower as the player left it (05/40); nothing is swept here. </summary>
-        private void OnQueryEndlessInfo(Connection conn, NetworkPacket packet)
-        {
-            core.EndlessLevelInfo.data info = new core.EndlessLevelInfo.data();
-            info.currentLevel = conn.player.endlessLevel;
-            info.level = conn.player.endlessLevel;
-            info.resetCount = conn.player.endlessResets;
-            c2g.S_QueryEndlessInfo.data reply = new c2g.S_QueryEndlessInfo.data();
-            reply.info = info;
-            conn.Reply(packet, reply);
         }
 
         private void OnGetCardTeam(Connection conn, NetworkPacket packet)
@@ -270,26 +257,6 @@ namespace GameServer
                 reply.sweepAmount = sweeps;
             }
             conn.Reply(packet, reply);
-        }
-
-        /// <summary> The maze (search level) state: the day's energy, refilled each day from the settings. </summary>
-        private void OnSearchLevelPlayerInfo(Connection conn, NetworkPacket packet)
-        {
-            Player p = conn.player;
-            if (p == null)
-            {
-                conn.Reply(packet, new c2g.S_SearchLevel_PlayerInfo.data());
-                return;
-            }
-            ResetDaily(p);
-            if (p.mazeEnergy < 0)
-            {
-                p.mazeEnergy = settings.mazeEnergy;
-            }
-            conn.Reply(packet, new c2g.S_SearchLevel_PlayerInfo.data
-            {
-                info = new core.SearchLevelInfo.info { levelPos = 0, curEnergy = p.mazeEnergy, sumEnergy = settings.mazeEnergy },
-            });
         }
 
         /// <summary> The card manual: the card kinds the player has owned. </summary>

@@ -52,6 +52,8 @@ namespace GameServer
             RegisterTrial();
             RegisterElement();
             RegisterCard();
+            RegisterEndless();
+            RegisterSearchLevel();
             RegisterGuild();
             RegisterGuildWar();
             RegisterGuildDungeon();

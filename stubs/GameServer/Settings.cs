@@ -26,12 +26,19 @@ namespace GameServer
         public int serverCapacity = 1000;
         /// <summary> Length of a ladder arena season in days; seasons follow each other from the server's opening. </summary>
         public int ladderSeasonDays = 14;
-        /// <summary> Energy of the maze (search level) a player starts each day with. </summary>
-        public int mazeEnergy = 10;
+        /// <summary> Energy of the maze (search level) a player starts each day with: the team's life for the day's maze fights. </summary>
+        public int mazeEnergy = 3000;
         /// <summary> Links of the gem puzzle (three-match) a player may make each day. </summary>
         public int puzzleLinkTimes = 10;
         /// <summary> Friendly duels (another player's team) a player may fight each day. </summary>
         public int friendFights = 3;
+        /// <summary> The world boss fights each day from worldBossBegin minutes after midnight for worldBossMinutes. </summary>
+        public int worldBossBegin = 0;
+        public int worldBossMinutes = 1440;
+        /// <summary> Free dice of the board adventure (rich risk) a player has each day. </summary>
+        public int richRiskDice = 5;
+        /// <summary> Days the special divination (the magic card draw) runs from the server's start. </summary>
+        public int magicDrawDays = 7;
         /// <summary> Gold a guild mercenary's hire costs for each level of its card (its owner earns it). </summary>
         public int guildMercenaryPrice = 100;
         /// <summary> Arena score a won arena fight adds and a lost one takes; RefReward rows given for a win and a loss. </summary>

@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using c2g;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The modes behind the city's Challenge button, each run from a new role to its result.</summary>
+    public class ChallengeTests
+    {
+        const string Challenge = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n";
+        const string Modes = "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_";
+        const string Back = "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
+
+        [Fact]
+        public void ATowerFloorFoughtGivesItsPrizeAndABuffAndAWorldBossAttackRecordsItsDamageAndRanking()
+        {
+            Servers.Start();
+            string screen = Servers.RunHost(Servers.ToCity("Chal1") + Challenge + "dump\n" +
+                Modes + "ClimbTower\nwait 2\ndump\n" +
+                "click UI Root/ClimbTowerInforWindow/LevelPoint/Level1\nwait 1\n" +
+                "click UI Root/ClimbTowerPrepareWindow/Btn_Fight\nwait 13\ndump\n" +
+                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 1\n" +
+                "click UI Root/ClimbTowerBuffWindow/Btn_Buff2\nwait 1\n" +
+                "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
+                "click UI Root/ClimbTowerPrepareWindow/Btn_Close\nwait 1\n" + Back + Back + Challenge +
+                Modes + "WorldBoss\nwait 2\n" +
+                "click UI Root/WorldBossWindow/Btn_Fight\nwait 4\ndump\nwait 7\n" +
+                "click UI Root/WorldBossEndWindow/Btn_Return\nwait 5\n" + Challenge +
+                Modes + "WorldBoss\nwait 2\ndump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player p = GameServer.Store.FindPlayerByName("Chal1");
+
+            // The challenge window lists the modes; the tower's card shows the best floor the server holds.
+            Assert.Contains("UI Root/ChallengeWindow/UISv_Select/Panel/Container_ClimbTower/Lbl_Level = \"最高第0层\"", dumps[1]);
+            // The tower shows its group (RefEndlessLevel) with the first floor to fight.
+            Assert.Contains("UI Root/ClimbTowerInforWindow/TowerLevelInfor/Lbl_LevelName = \"第一重天\"", dumps[2]);
+            Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level1/Spt_Open", dumps[2]);
+            Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level2/Spt_Lock", dumps[2]);
+            // The floor is won: its RefLevel prize (RefReward 104: 500 gold, 3 potions), the floor kept.
+            Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"500\"", dumps[3]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"3\"", dumps[3]);
+            Assert.Equal(1, p.endlessLevel);
+            // The buff picked of the floor's one-star list is kept for the next floors.
+            Assert.Equal(new[] { 2 }, p.endlessBuffs);
+
+            // The attack's damage: card 1030 (attack 300 + 10.5 a level) hits once a second for
+            // WorldBossTotalTime (5 s); the combat window ranks the player first with that share
+            // of the boss's life (card 1002 at level 50: 250 + 40 x 50).
+            Assert.Equal(1552, p.worldBossDamage);
+            Assert.Contains("Container_RankPlayer/Lbl_Rank = \"1名\"", dumps[4]);
+            Assert.Contains("Container_RankPlayer/Lbl_Atk = \"68.98%\"", dumps[4]);
+            // The world boss window shows the day's total and the damage ranking.
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[5]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_Rank = \"1\"", dumps[5]);
+            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_Name = \"Chal1\"", dumps[5]);
+            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_DPS = \"1552\"", dumps[5]);
+        }
+
+        [Fact]
+        public void ADiceMoveGivesTheSquaresPrizeAMazeStepFightsItsGuardAndASpecialDivinationGivesACard()
+        {
+            Servers.Start();
+            string screen = Servers.RunHost(Servers.ToCity("Chal2") + Challenge +
+                Modes + "RichRisk\nwait 2\ndump\n" +
+                "click UI Root/RichRiskWindow/Btn_Go\nwait 7\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Back + Challenge +
+                Modes + "Search\nwait 2\ndump\n" +
+                "click UI Root/SearchLevelWindow/Btn_Search\nwait 4\n" +
+                "click UI Root/SearchLevelWindow/TeamRoleInfo/Btn_Enter\nwait 1\n" +
+                "click UI Root/SearchLevelPrepareWindow/Btn_Start\nwait 13\ndump\n" +
+                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 1\n" +
+                "click UI Root/SearchLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 6\n" + Back +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\ndump\n" +
+                "click UI Root/DivinationWindow/Grid/Container_Special/Btn_Front\nwait 2\n" +
+                "click UI Root/SpecialDivinationWindow/Btn_DrawOnce\nwait 10\ndump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player p = GameServer.Store.FindPlayerByName("Chal2");
+
+            // The board of the first chapter (RefRichRiskChapter) with the day's five free dice.
+            Assert.Contains("UI Root/RichRiskWindow/Lbl_ScoreBuff = \"掷骰前进，沿途拾取宝箱\"", dumps[1]);
+            Assert.Contains("UI Root/RichRiskWindow/Btn_Go/Lbl_Free = \"免费(5)\"", dumps[1]);
+            Assert.Contains("UI Root/RichRiskWindow/Container_Map/Map/Line0/Row1/Prefab_Reward(Clone)", dumps[1]);
+            // The roll (1 to 6) lands on a reward square, which gives its event's prize: the gold
+            // chest (300 gold) on odd squares, the crystal chest (30 crystal) on even ones.
+            Assert.InRange(p.richSquare, 1, 6);
+            Assert.Contains("UI Root/RichRiskWindow/Btn_Go/Lbl_Free = \"免费(4)\"", dumps[2]);
+            Assert.Contains(p.richSquare % 2 == 1 ? "3000001/Lbl_Num = \"300\"" : "5000002/Lbl_Num = \"30\"", dumps[2]);
+
+            // The maze (RefSearchLevel) with the day's energy, its first stage searched and its guard
+            // fought: the life lost comes off the energy, the stage's prize (300 gold) is given and the
+            // next stage is the one to search.
+            Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[3]);
+            Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[3]);
+            Assert.True(p.mazeStages[0].cleared);
+            Assert.Equal(1, p.mazePos);
+            Assert.InRange(p.mazeEnergy, 1, 2999);
+            Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[4]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[4]);
+
+            // The server opens the special divination on its draw state: the divination window shows
+            // it, its draw takes 100 crystal and gives the first of its cards the player lacks.
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[5]);
+            Assert.Contains(p.cards, c => c.cardId == 1029);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]Card_1029_Name\"", dumps[6]);
+        }
+        [Fact]
+        public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
+        {
+            Servers servers = Servers.Start();
+            using (GameLink first = new GameLink(servers, "Boss1"))
+            using (GameLink second = new GameLink(servers, "Boss2"))
+            {
+                // The Host run attacks the boss of the settings' server: these two fight another server's
+                // boss, whole at first; each attack takes 1552 of what is left.
+                first.player.serverId = second.player.serverId = servers.settings.serverId + 24;
+                long life = first.Request<S_QueryWorldBossInfo.data>(make_C0701_QueryWorldBossInfo.Make(), 0x07, 0x01).bossInfo.bossHp;
+                Assert.True(life > 0);
+                S_FightWorldBoss.data hit = first.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02);
+                Assert.Equal(Math.Min(life, 1552), hit.damage);
+                Assert.Equal(60, hit.fightCD);
+                life -= hit.damage;
+
+                // A second attack within the wait is refused and adds nothing.
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.kNoChallengeTimes, first.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02).res);
+                Assert.Equal(hit.damage, first.player.worldBossDamage);
+
+                // Attacks go on until one takes the last life: only that much counts, its attacker is the
+                // killer and gets the boss's kill mail (RefMail 3); the dead boss refuses attacks.
+                int mails = second.player.mails.Count;
+                S_FightWorldBoss.data last = null;
+                while (life > 0)
+                {
+                    second.player.worldBossNextFight = DateTime.MinValue;
+                    last = second.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02);
+                    Assert.Equal(Math.Min(life, 1552), last.damage);
+                    life -= last.damage;
+                }
+                Assert.True(last.gotKiller);
+                Assert.Equal(3, second.player.mails.Last().mailId);
+                Assert.Equal(mails + 1, second.player.mails.Count);
+                first.player.worldBossNextFight = DateTime.MinValue;
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.kNoHp, first.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02).res);
+
+                // The ranking lists the day's damage, the most first, the killer marked.
+                List<core.WorldBossDamageInfo.data> ranking = first.Request<S_WorldBossDamageList.data>(make_C0708_WorldBossDamageList.Make(), 0x07, 0x08).list;
+                Assert.Equal(ranking.OrderByDescending(d => d.damage).Select(d => d.playername), ranking.Select(d => d.playername));
+                Assert.Contains(ranking, d => d.playername == "Boss2" && d.isKiller && d.damage == second.player.worldBossDamage);
+
+                // A damage prize (RefWorldBossDamageReward) is open once the day's damage reaches it and is
+                // taken once.
+                List<core.WorldBossRewardStatus.data> prizes = first.Request<S_WorldBossDamageRewardPanel.data>(make_C1621_WorldBossDamageRewardPanel.Make(), 0x16, 0x21).status;
+                Assert.Equal(first.player.worldBossDamage >= 1000 ? 1 : 0, prizes.Single(s => s.damage == 1000).status);
+                Assert.Equal(0, prizes.Single(s => s.damage == 5000).status);
+                if (first.player.worldBossDamage >= 1000)
+                {
+                    int gold = first.player.money;
+                    Assert.Equal(core.ProtoEnum.GeneralErrorResult.kAlterationSucc, first.Request<S_GetWorldBossReward.data>(make_C1622_GetWorldBossReward.Make(1000), 0x16, 0x22).result);
+                    Assert.Equal(gold + 1000, first.player.money);
+                    Assert.NotEqual(core.ProtoEnum.GeneralErrorResult.kAlterationSucc, first.Request<S_GetWorldBossReward.data>(make_C1622_GetWorldBossReward.Make(1000), 0x16, 0x22).result);
+                }
+                Assert.NotEqual(core.ProtoEnum.GeneralErrorResult.kAlterationSucc, first.Request<S_GetWorldBossReward.data>(make_C1622_GetWorldBossReward.Make(5000), 0x16, 0x22).result);
+            }
+        }
+
+        [Fact]
+        public void TowerFloorsGoInOrderARollStopsAtTheBoardsEndAndAMazeStageClearsOnlyWithItsGuardsDown()
+        {
+            Servers servers = Servers.Start();
+            using (GameLink link = new GameLink(servers, "Climb1"))
+            {
+                GameServer.Player p = link.player;
+
+                // Only the floor after the last cleared is fought; a lost floor ends the climb until the
+                // day's reset (RefVIP EndlessRefreshCount: 1 at VIP 0), which starts again from the first.
+                Assert.Equal(1, link.Request<S_EnterEndless.data>(make_C0543_EnterEndless.Make(), 0x05, 0x43).level);
+                Assert.False(link.Request<S_CommitEndlessFight.data>(Commit(0, 2), 0x05, 0x44).success);
+                Assert.True(link.Request<S_CommitEndlessFight.data>(Commit(0, 1), 0x05, 0x44).success);
+                Assert.True(link.Request<S_CommitEndlessFight.data>(Commit(1, 2), 0x05, 0x44).success);
+                Assert.Equal(default(core.ProtoEnum.EndlessResult), link.Request<S_EnterEndless.data>(make_C0543_EnterEndless.Make(), 0x05, 0x43).res);
+                Assert.Equal(1, p.endlessLevel);
+                Assert.True(link.Request<S_ResetEndlessLevel.data>(make_C054a_ResetEndlessLevel.Make(), 0x05, 0x4a).success);
+                Assert.False(link.Request<S_ResetEndlessLevel.data>(make_C054a_ResetEndlessLevel.Make(), 0x05, 0x4a).success);
+                Assert.Equal(1, link.Request<S_EnterEndless.data>(make_C0543_EnterEndless.Make(), 0x05, 0x43).level);
+                Assert.Equal(core.ProtoEnum.EndlessResult.SUCCESS, link.Request<S_EnterEndless.data>(make_C0543_EnterEndless.Make(), 0x05, 0x43).res);
+
+                // A roll past the board's last square stops on it: the chapter's prize (RefRichRiskReward 1:
+                // 500 to 1000 gold, 10 to 20 crystal) and the next chapter from its start.
+                S_RichRiskMap.data board = link.Request<S_RichRiskMap.data>(make_C1740_RichRiskMap.Make(), 0x17, 0x40);
+                core.RichRisk.NodeInfo end = board.nodes.Single(n => n.type == core.ProtoEnum.RichRiskNodeType.End);
+                p.richSquare = board.nodes.Count - 2;
+                p.richLuckyDice = 1;
+                int gold = p.money, crystal = p.crystal;
+                Assert.Equal(6, link.Request<S_RichRiskDice.data>(make_C1741_RichRiskDice.Make(true, 6), 0x17, 0x41).number);
+                S_RichRiskSelectDest.data dest = link.Request<S_RichRiskSelectDest.data>(make_C1742_RichRiskSelectDest.Make(end.x, end.y), 0x17, 0x42);
+                Assert.Equal(end.x, dest.dest.x);
+                Assert.Equal(end.y, dest.dest.y);
+                Assert.InRange(p.money - gold, 500, 1000);
+                Assert.InRange(p.crystal - crystal, 10, 20);
+                Assert.Equal(2, p.richChapter);
+                Assert.Equal(2, link.Request<S_RichRiskMap.data>(make_C1740_RichRiskMap.Make(), 0x17, 0x40).mapIndex);
+
+                // A maze stage is fought only once searched; a fight that leaves a guard standing keeps
+                // the stage open with the guard's life left, the life the team lost comes off the energy.
+                List<core.SearchLevelInfo.levelInfo> stages = link.Request<S_SearchLevel_LevelInfo.data>(make_C1906_SearchLevel_LevelInfo.Make(), 0x19, 0x06).levels;
+                int level = stages[0].refId;
+                core.SearchLevelInfo.mobInfo guard = stages[0].mobs[0];
+                Assert.NotEqual(core.ProtoEnum.GeneralErrorResult.SUCCESS, link.Request<S_SearchLevel_EnterLevel.data>(make_C1907_SearchLevel_EnterLevel.Make(p.mazeId, level), 0x19, 0x07).result);
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.SUCCESS, link.Request<S_SearchLevel_OpenSmallLevel.data>(make_C1902_SearchLevel_OpenSmallLevel.Make(level), 0x19, 0x02).result);
+                Assert.Equal(core.ProtoEnum.GeneralErrorResult.SUCCESS, link.Request<S_SearchLevel_EnterLevel.data>(make_C1907_SearchLevel_EnterLevel.Make(p.mazeId, level), 0x19, 0x07).result);
+                S_SearchLevel_CommitFight.data fight = link.Request<S_SearchLevel_CommitFight.data>(MazeCommit(p.mazeId, level, 400, guard.refreshId, 100), 0x19, 0x08);
+                Assert.Equal(2600, fight.curEnergy);
+                Assert.Empty(fight.prizeList);
+                Assert.Equal(0, p.mazePos);
+                Assert.Equal(100, link.Request<S_SearchLevel_LevelInfo.data>(make_C1906_SearchLevel_LevelInfo.Make(), 0x19, 0x06).levels[0].mobs[0].curHp);
+                fight = link.Request<S_SearchLevel_CommitFight.data>(MazeCommit(p.mazeId, level, 100, guard.refreshId, 0), 0x19, 0x08);
+                Assert.Equal(2500, fight.curEnergy);
+                Assert.Equal(300, fight.prizeList.Single().amount);
+                Assert.Equal(1, p.mazePos);
+            }
+        }
+
+        static CrystalNetClient.NetworkPacket Commit(int res, int floor)
+        {
+            return make_C0544_CommitEndlessFight.Make(res, floor, 10, new List<long>(), new List<int>(), new List<int>(), new List<int>(), 1, new List<core.FightCheck.data>(), 0, 0);
+        }
+
+        static CrystalNetClient.NetworkPacket MazeCommit(int maze, int level, int lost, int guard, int guardLife)
+        {
+            List<core.SearchLevelInfo.mobInfo> mobs = new List<core.SearchLevelInfo.mobInfo> { new core.SearchLevelInfo.mobInfo { refreshId = guard, curHp = guardLife } };
+            return make_C1908_SearchLevel_CommitFight.Make(maze, level, lost, new List<core.FightCheck.data>(), new List<long>(), mobs);
+        }
+    }
+}
