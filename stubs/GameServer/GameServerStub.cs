@@ -30,6 +30,7 @@ namespace GameServer
             RegisterFeatures();
             RegisterSocial();
             RegisterActivity();
+            RegisterTreasureKing();
             RegisterFight();
             RegisterShop();
             RegisterRank();
