@@ -1,0 +1,47 @@
+using System;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The treasure king tab of the activity window: picks score the cards on show, and the score prize is
+    /// taken through the server.
+    /// </summary>
+    public class TreasureKingTests
+    {
+        [Fact]
+        public void PicksOfTheCardsOnShowScoreAndTheReachedScorePrizeIsTaken()
+        {
+            Servers servers = Servers.Start();
+            const string Window = "UI Root/ActivityTreasure/";
+            string picks = string.Empty;
+            for (int i = 1; i <= 5; i++)
+            {
+                picks += "click " + Window + "Select/Select" + i + "\nwait 1.3\n";
+            }
+
+            string screen = Servers.RunHost(Servers.ToCity("King1") +
+                "click UI Root/MainWindow/Btn_Activity\nwait 2\n" +
+                "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_TreasureKing\nwait 1\ndump\n" +
+                picks + "dump\n" +
+                "click UI Root/ActivityTreasureReward/Btn_Signup\nwait 1\ndump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player p = GameServer.Store.FindPlayerByName("King1");
+
+            // The tab titled from its RefActivity row; the panel's score prizes (Stages) and the day's picks (RefGeneral).
+            Assert.Matches("UI Root/ActivityWindow/UISv_ActivityList/Panel/[^/\\n]*eAT_TreasureKing/Background/Lbl_NewName = \"寻宝之王\"", dumps[1]);
+            Assert.Contains(Window + "UIPrg_RewardOther/Lbl_2 = \"100\"", dumps[1]);
+            Assert.Contains(Window + "Lbl_Time = \"今日剩余次数 5/5\"", dumps[1]);
+
+            // Five different cards of six to pick from hold at least three of the four on show: each scores 10.
+            Assert.Matches(Window + "Btn_Reward/Lbl_Time = \"当前积分：[3-6]0\"", dumps[2]);
+            Assert.Contains(Window + "Lbl_Time = \"今日剩余次数 [FF0000]0[-]/5\"", dumps[2]);
+            Assert.Equal(5, p.daily[(int)DailyRefresh_ValueType.TreasureKingSelectTimes]);
+            // The prize window opened at the first score prize (10: RefReward 101, 1000 gold); its taking reached the bar.
+            Assert.Contains("UI Root/ActivityTreasureReward/Reward/Reward1/Lbl_Num = \"1000\"", dumps[2]);
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Main/Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 1000) + "\"", dumps[3]);
+            Assert.Contains("UI Root/ActivityTreasureReward/Reward/Reward1/Spt_Sure", dumps[3]);
+            Assert.Equal(new[] { 10 }, p.activityClaimed[2002]);
+        }
+    }
+}
