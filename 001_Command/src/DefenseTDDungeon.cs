@@ -59,7 +59,7 @@ public class DefenseTDDungeon : BaseDungeon {
 		(int _gateCardId, List<CardInfo> _teamOne, List<CardInfo> _teamTwo, List<CardInfo> _teamThree, int _refMineId) {
 		gateCardId = _gateCardId;
 		refMineId = _refMineId;
-		dungeonType = DungeonType.TD;
+		dungeonType = DungeonType.ThreeDefenceFocus;
 		
 		teamOne = new List<CardInfo>(_teamOne);
 		// The teams are copied before RemoveAll, so the caller's lists are left untouched.
