@@ -14,7 +14,7 @@ namespace Game.Tests
         const string Select = "UI Root/TDSelectDiffcultWindow/";
 
         [Fact]
-        public void TheOneKeyLinkScoresTheBoardAndATDMineIsChosenAndItsDefenceBegun()
+        public void TheOneKeyLinkScoresTheBoardAndATDMineIsChosenDefendedAndListed()
         {
             Servers.Start();
             string screen = Servers.RunHost(Servers.ToCity("Chm1") +
@@ -28,7 +28,11 @@ namespace Game.Tests
                 "click UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
                 "click UI Root/TDSelectWindow/01/Container/Btn_Common\nwait 2\ndump\n" +
                 "click " + Select + "00/BtnGrid/Btn_Start\nwait 1.5\n" +
-                "click UI Root/TDTeamWindow/Btn_EnterFight\nwait 3\ndump\n");
+                "click UI Root/TDTeamWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
+                "click UI Root/TDTeamWindow/Btn_EnterFight\nwait 3\ndump\nwait 8\ndump\n" +
+                "click UI Root/TDWinWindow/Container_Btn/Btn_NextLevel\nwait 5\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player player = Store.FindPlayerByName("Chm1");
 
@@ -64,9 +68,18 @@ namespace Game.Tests
             Assert.Contains(Select + "00/Lbl_Time = \"1小时\"", dumps[4]);
             Assert.Contains(Select + "00/Lbl_Dps = \"推荐战力：100\"", dumps[4]);
             Assert.DoesNotContain(Select + "00/BtnGrid/Btn_Sweep", dumps[4]);
-            // The server lets the defence of mine 1 begin (12/27): the TD fight loads.
-            Assert.Equal(1, player.tdFighting);
-            Assert.Contains("UI Root/TDCombatWindow\n", dumps[5]);
+            // The server lets the defence of mine 1 begin (12/27): the TD fight loads on the mine's
+            // level, with its one wave (RefRefreshMob) against the card placed at the first point.
+            Assert.Contains("UI Root/TDCombatWindow/Lbl_Wave = \"1/1\"", dumps[5]);
+            Assert.Contains("UI Root/TDCombatWindow/Action/CurWave/Lbl_CurWave = \"第一波\"", dumps[5]);
+            // The wave killed, the fight is won and the server gives the mine (12/26).
+            Assert.Contains("UI Root/TDWinWindow/Lbl_Reward = \"第一关：守住了，矿洞已占领\"", dumps[6]);
+            Assert.Equal(0, player.tdFighting);
+            Assert.Equal(new[] { 1 }, player.tdMines.Select(m => m.refMineId));
+            // Back in the city, the mines' window lists the mine, mining its RefTDMine output for its hour.
+            Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000/Spt_Mining\n", dumps[7]);
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_RewardHour = \"100\"", dumps[7]);
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_ClearTime = \"00:59:", dumps[7]);
         }
 
         static int CountGems(string dump)
