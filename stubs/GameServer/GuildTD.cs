@@ -2,7 +2,9 @@
 // (none at first); 12/29 which of the asked RefTDMine rows may be swept (those the player has won
 // before); 12/27 begins the defence fight of a RefTDMine row while the player holds fewer mines than
 // RefVIP OpenMine_LimitNum; 12/26 (that fight won) gives the mine, mining for RefTDMine Time seconds,
-// pushed on 12/1a. No cards are garrisoned (12/1d) and no one raids (12/23: no defence records).
+// pushed on 12/1a. 12/15 garrisons the player's cards at a point (1-based) of the player's own mine
+// (the mine pushed again on 12/1a); 12/1d lists the cards garrisoned. No one raids (12/23: no
+// defence records).
 using System.Collections.Generic;
 using System.Linq;
 using CrystalNetClient;
@@ -14,6 +16,8 @@ namespace GameServer
         public int mineId;
         public int refMineId;
         public System.DateTime end;
+        /// <summary> The card sids garrisoned at each point (0-based). </summary>
+        public Dictionary<int, List<long>> teams = new Dictionary<int, List<long>>();
     }
 
     public partial class Player
@@ -32,7 +36,16 @@ namespace GameServer
         private void RegisterGuildTD()
         {
             On("GuildTDInfo", (c, p) => c.Reply(p, GuildTDInfo(c.player)));
-            On("GuildTD_GarrisonCards", (c, p) => c.Reply(p, new c2g.S_GuildTD_GarrisonCards.data()));
+            On("GuildTD_GarrisonCards", (c, p) =>
+            {
+                c2g.S_GuildTD_GarrisonCards.data reply = new c2g.S_GuildTD_GarrisonCards.data();
+                if (c.player != null)
+                {
+                    reply.cardList.AddRange(c.player.tdMines.SelectMany(m => m.teams.Values.SelectMany(t => t)));
+                }
+                c.Reply(p, reply);
+            });
+            On("GuildTD_MineGarrsion", OnMineGarrison);
             On("QueryDefenceRecordList", (c, p) => c.Reply(p, new c2g.S_GuildTD_QueryDefenceRecordList.data()));
             On("GuildTD_MineInfo", (c, p) =>
             {
@@ -61,7 +74,7 @@ namespace GameServer
         {
             Dictionary<string, string> row = Tables.Row("RefTDMine", "ID", m.refMineId.ToString());
             int remain = System.Math.Max(0, (int)(m.end - System.DateTime.Now).TotalSeconds);
-            return new c2g.S_GuildTD_AddOrUpdateMine.mineInfo
+            c2g.S_GuildTD_AddOrUpdateMine.mineInfo info = new c2g.S_GuildTD_AddOrUpdateMine.mineInfo
             {
                 mineID = m.mineId,
                 refMineId = m.refMineId,
@@ -70,6 +83,32 @@ namespace GameServer
                 remainTime = remain,
                 totalIncome = Tables.Int(row, "OutputNumber", 0),
             };
+            foreach (KeyValuePair<int, List<long>> team in m.teams)
+            {
+                c2g.S_GuildTD_AddOrUpdateMine.mineTeam data = new c2g.S_GuildTD_AddOrUpdateMine.mineTeam { position = team.Key, ownerCid = p.id, ownerName = p.name, ownerTeamLvl = p.teamLevel };
+                data.cards.AddRange(p.cards.Where(c => team.Value.Contains(c.sid)).Select(c => CardInfo(p, c)));
+                info.teams.Add(data);
+                info.useCards.AddRange(team.Value);
+            }
+            return info;
+        }
+
+        /// <summary> 12/15: the player's own cards at a point (1-based) of the player's own mine. </summary>
+        private void OnMineGarrison(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.C_GuildTD_MineGarrsion.data req = packet.GetPacketData<c2g.C_GuildTD_MineGarrsion.data>();
+            TDMine mine = p == null || req.cid != p.id ? null : p.tdMines.FirstOrDefault(m => m.mineId == req.mineId);
+            // The battle slots in order, 0 for an empty one.
+            List<long> cards = req.cards.Where(sid => sid != 0).ToList();
+            if (mine == null || req.tower < 1 || req.tower > 3 || cards.Count == 0 || !cards.All(sid => p.cards.Any(c => c.sid == sid)))
+            {
+                conn.Reply(packet, new c2g.S_GuildTD_MineGarrsion.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            mine.teams[req.tower - 1] = cards;
+            conn.Send(0x12, 0x1a, new c2g.S_GuildTD_AddOrUpdateMine.data { info = MineData(p, mine) });
+            conn.Reply(packet, new c2g.S_GuildTD_MineGarrsion.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS });
         }
 
         /// <summary> 12/27: a RefTDMine row, and room for one more mine at the player's VIP level. </summary>

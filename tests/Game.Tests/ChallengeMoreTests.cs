@@ -14,7 +14,7 @@ namespace Game.Tests
         const string Select = "UI Root/TDSelectDiffcultWindow/";
 
         [Fact]
-        public void TheOneKeyLinkScoresTheBoardAndATDMineIsChosenDefendedAndListed()
+        public void TheOneKeyLinkScoresTheBoardAndATDMineIsChosenDefendedAndGarrisoned()
         {
             Servers.Start();
             string screen = Servers.RunHost(Servers.ToCity("Chm1") +
@@ -32,7 +32,10 @@ namespace Game.Tests
                 "click UI Root/TDTeamWindow/Btn_EnterFight\nwait 3\ndump\nwait 8\ndump\n" +
                 "click UI Root/TDWinWindow/Container_Btn/Btn_NextLevel\nwait 5\n" +
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
-                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n");
+                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
+                "click UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\nwait 1\n" +
+                "click UI Root/TDDefenceWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
+                "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player player = Store.FindPlayerByName("Chm1");
 
@@ -80,6 +83,12 @@ namespace Game.Tests
             Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000/Spt_Mining\n", dumps[7]);
             Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_RewardHour = \"100\"", dumps[7]);
             Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_ClearTime = \"00:59:", dumps[7]);
+            // Its three points wait for a garrison; the card saved at the first (12/15) stands there.
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\n", dumps[7]);
+            Assert.Equal(new[] { player.initCardSid }, player.tdMines[0].teams[0]);
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[8]);
+            Assert.DoesNotContain("Point1/Btn_Send", dumps[8]);
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[8]);
         }
 
         static int CountGems(string dump)
