@@ -125,7 +125,6 @@ public enum DungeonType
     SoulArenaTeam,
     SoulStoneMine,
     StarLeague,
-    TD,
     TD_ATTACK_OBSERVE,
     TEACH_DUNGEON,
     TOURNAMENT,
@@ -175,4 +174,6 @@ public enum DungeonType
     DUNGEON_TYPE_ARENA = ARENA_1V1,
     // The sky arena's fight (ManualArenaDungeon) as the combat window names it.
     ManualArena = MANUAL_ARENA,
+    // The guild mine defence as the camera names it.
+    TD = ThreeDefenceFocus,
 }
