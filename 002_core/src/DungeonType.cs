@@ -128,7 +128,7 @@ public enum DungeonType
     TD_ATTACK_OBSERVE,
     TEACH_DUNGEON,
     TOURNAMENT,
-    TOURNAMENT_DUNGEON,
+    TOURNAMENT_DUNGEON = TOURNAMENT,
     TRIAL_DUNGEON,
     Teach,
     ThreeDefence,

@@ -1280,7 +1280,7 @@ public enum JBSGroupStatus
 	Group_Forestall,
 	Group_Fighting,
 	Group_End,
-	JBSGroupStatus_FIGHTING,
+	JBSGroupStatus_FIGHTING = Group_Fighting,
 }
 
 public enum JBSRewardType

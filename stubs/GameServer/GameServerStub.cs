@@ -151,6 +151,7 @@ namespace GameServer
             {
                 conn.Send(0x45, 0x00, CheerUnlockList(p));
                 SendSkyArenaState(conn);
+                SendChampionshipState(conn);
                 SendPlayerSettings(conn, p);
             }
         }

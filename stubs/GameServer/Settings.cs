@@ -46,6 +46,13 @@ namespace GameServer
         public int arenaLoseScore = 10;
         public int arenaWinReward;
         public int arenaLoseReward;
+        /// <summary> The championship runs each day from championshipBegin minutes after midnight for championshipMinutes; a room's fight begins championshipReadySeconds after the sign-up. </summary>
+        public int championshipBegin = 0;
+        public int championshipMinutes = 1440;
+        public int championshipReadySeconds = 12;
+        /// <summary> RefReward rows of the championship: for taking part in a room, and for winning its fight. </summary>
+        public int championshipJoinReward;
+        public int championshipWinReward;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
@@ -128,6 +135,11 @@ namespace GameServer
                     case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
                     case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;
                     case "arenaLoseReward": s.arenaLoseReward = Int(kv.Value); break;
+                    case "championshipBegin": s.championshipBegin = Int(kv.Value); break;
+                    case "championshipMinutes": s.championshipMinutes = Int(kv.Value); break;
+                    case "championshipReadySeconds": s.championshipReadySeconds = Int(kv.Value); break;
+                    case "championshipJoinReward": s.championshipJoinReward = Int(kv.Value); break;
+                    case "championshipWinReward": s.championshipWinReward = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {

@@ -1,0 +1,51 @@
+using System;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The championship, from a new role in the city against another role of the server.</summary>
+    public class ChampionshipTests
+    {
+        [Fact]
+        public void ASignedUpPlayerWaitsInTheReadyWindowThenFightsHisGroupToTheRoundsResultAndReward()
+        {
+            // The rival: the latest role of the server with a team (the starting card, as a new role has).
+            Servers servers = Servers.Start();
+            GameServer.Player rival = Store.AddPlayer(0, servers.settings.serverId, "JbsFoe" + Store.players.Count, servers.settings);
+            GameServer.Team team = new GameServer.Team();
+            team.battle.Add(Store.AddCard(rival, 1030).sid);
+            rival.teams[0] = team;
+            string screen = Servers.RunHost(Servers.ToCity("Jbs1") + "dump\n" +
+                "click UI Root/MainWindow/Btn_Championship\nwait 2\ndump\n" +
+                "click UI Root/ChampionshipWindow/Btn_Signup\nwait 3\ndump\n" +
+                "wait 26\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n");
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player player = Store.FindPlayerByName("Jbs1");
+
+            // The day's event runs from the server's settings (all day): its button in the city offers the sign-up,
+            // whose window shows the first round's prizes (RefReward 20001's gold for the winner) at no cost.
+            Assert.Contains("UI Root/MainWindow/Btn_Championship/Lbl_Time = \"可报名\"", dumps[1]);
+            Assert.Contains("UI Root/ChampionshipWindow/Btn_Signup/Lbl_Cost = \"0\"", dumps[2]);
+            Assert.Contains("UI Root/ChampionshipWindow/Container_Rank1/Reward/Prefab_Reward1/Lbl_Num = \"1000\"", dumps[2]);
+
+            // Signed up, the player waits in the ready window for his group's fight.
+            Assert.Contains("UI Root/ChampionshipReadyWindow/Btn_Close", dumps[3]);
+            Assert.DoesNotContain("UI Root/ChampionshipWindow", dumps[3]);
+
+            // The fight against the rival ran through the combat code to the result window; the room is over and
+            // left, and its reward (the one for taking part, with the winner's for a win) is given.
+            Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameLeft = \"Jbs1\"", dumps[4]);
+            Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"" + rival.name + "\"", dumps[4]);
+            Assert.Contains("UI Root/ArenaResultWindow/Championship", dumps[4]);
+            Assert.True(player.jbsWinner == player.id || player.jbsWinner == rival.id);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"500\"", dumps[4]);
+            Assert.Equal(player.jbsWinner == player.id, dumps[4].Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"1000\""));
+            Assert.Equal(0, player.jbsRoom);
+            Assert.False(player.jbsReward);
+            Assert.Matches("Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9][0-9]*\"", dumps[5]);
+            Assert.Matches("Prefab_DamageEnemy\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9][0-9]*\"", dumps[5]);
+        }
+    }
+}
