@@ -46,7 +46,9 @@ public class ElementLevelMgr : Singleton<ElementLevelMgr>
 
     public List<int> dropItemCount = new List<int>();
 
-    public List<ElementType> elementList = new List<ElementType> { ElementType.WATER, ElementType.WOOD, ElementType.GOLD, ElementType.FIRE };
+    // The counters' water, wood, gold and fire are the windows' Water, Earth, Wind and Fire (the challenge window's
+    // blue, green, yellow and red stones).
+    public List<ElementType> elementList = new List<ElementType> { ElementType.Water, ElementType.Earth, ElementType.Wind, ElementType.Fire };
 
     public List<ElementPointInfo> elementPointInfoList = new List<ElementPointInfo>();
 
@@ -330,13 +332,13 @@ public class ElementLevelMgr : Singleton<ElementLevelMgr>
     {
         switch (_type)
         {
-            case ElementType.WATER:
+            case ElementType.Water:
                 return PluginSingleton<DailyRefreshValueMgr>.Instance.GetDailyRefreshValue(DailyRefresh_ValueType.ELEMENTLEVEL_WATER);
-            case ElementType.WOOD:
+            case ElementType.Earth:
                 return PluginSingleton<DailyRefreshValueMgr>.Instance.GetDailyRefreshValue(DailyRefresh_ValueType.ELEMENTLEVEL_WOOD);
-            case ElementType.GOLD:
+            case ElementType.Wind:
                 return PluginSingleton<DailyRefreshValueMgr>.Instance.GetDailyRefreshValue(DailyRefresh_ValueType.ELEMENTLEVEL_GOLD);
-            case ElementType.FIRE:
+            case ElementType.Fire:
                 return PluginSingleton<DailyRefreshValueMgr>.Instance.GetDailyRefreshValue(DailyRefresh_ValueType.ELEMENTLEVEL_FIRE);
             // Only the four elements in elementList have daily counters; any other element counts
             // as 0 used.

@@ -27,6 +27,8 @@ public enum FetchStatus
     WaitAward = 1,
     Normal = 1,
     FS_CAN_FETCH = 1,
+    // The trial's ready window gathers the prizes to claim under this name.
+    STATUS_FETCHED = 1,
 
     // 2: fetched
     Fetched = 2,
@@ -35,7 +37,6 @@ public enum FetchStatus
     hasFetch = 2,
     alreadyFetch = 2,
     AlreadyFetch = 2,
-    STATUS_FETCHED = 2,
     GotTtemReward = 2,
     RECEIVED = 2,
     FetchStatus_Complete = 2,

@@ -1,5 +1,5 @@
 // Stand-in for the game server: the element levels (05/60 the group and its elements, 05/61 enter a level, 05/62 its
-// result and the prizes to pick, 05/63 the pick, 05/65 whether a level sweeps).
+// result and the prizes to pick, 05/63 the pick, 05/65 whether a level sweeps, 05/66 its sweep).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,8 +17,12 @@ namespace GameServer
 
     public partial class GameServerStub
     {
-        // The day's element level fights among the player's daily counters, by element (keys beside the client's).
-        private const int DailyElementFights = 6100;
+        // The day's element level fights among the player's daily counters, under the client's counter of the element.
+        private static readonly Dictionary<string, DailyRefresh_ValueType> DailyElementFights = new Dictionary<string, DailyRefresh_ValueType>
+        {
+            { "Water", DailyRefresh_ValueType.ELEMENTLEVEL_WATER }, { "Earth", DailyRefresh_ValueType.ELEMENTLEVEL_WOOD },
+            { "Wind", DailyRefresh_ValueType.ELEMENTLEVEL_GOLD }, { "Fire", DailyRefresh_ValueType.ELEMENTLEVEL_FIRE }
+        };
         // The element group this server runs (RefElementLevel Group).
         private const int ElementGroup = 1;
 
@@ -32,6 +36,7 @@ namespace GameServer
             {
                 success = c.player != null && c.player.elementWins.Contains(p.GetPacketData<c2g.C_ElemLevelSweepBtn.data>().id)
             }));
+            On("SweepElemLevel", OnSweepElemLevel);
         }
 
         /// <summary> The group's elements (RefElementLevel rows of the group, in table order) and the prizes left to pick. </summary>
@@ -62,7 +67,7 @@ namespace GameServer
             }
             ResetDaily(p);
             int fights;
-            p.daily.TryGetValue(DailyElementFights + (int)Enum.Parse(typeof(ElementType), row["Element"]), out fights);
+            p.daily.TryGetValue((int)DailyElementFights[row["Element"]], out fights);
             return fights < Tables.Int(Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString()), "ElementLevelCount", 0)
                 && p.activity >= ElementLevelCost();
         }
@@ -83,27 +88,50 @@ namespace GameServer
         }
 
         /// <summary>
-        /// An element level's result: a win takes the energy (02/03), counts a fight of the day for the element and
-        /// leaves the level's RefElementLevel RewardIDList prizes to pick one of. A loss is only answered.
+        /// A won element level (fought or swept): takes the energy (02/03), counts a fight of the day for the element
+        /// (04/02) and leaves the level's RefElementLevel RewardIDList prizes to pick one of.
         /// </summary>
+        private static void WinElementLevel(Connection conn, Dictionary<string, string> row, List<int> toSelect)
+        {
+            Player p = conn.player;
+            int key = (int)DailyElementFights[row["Element"]];
+            int fights;
+            p.daily.TryGetValue(key, out fights);
+            p.daily[key] = fights + 1;
+            conn.Send(0x04, 0x02, new c2g.S_UpdateDailyRefreshValue.data { value = new core.DailyRefreshValue.data { type = key, value = fights + 1 } });
+            p.activity -= ElementLevelCost();
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeActivity, value = p.activity });
+            p.elementWins.Add(Tables.Int(row, "ID", 0));
+            p.elementToSelect.Clear();
+            p.elementToSelect.AddRange(row["RewardIDList"].Split(',').Select(int.Parse));
+            toSelect.AddRange(p.elementToSelect);
+        }
+
+        /// <summary> An element level's result: a win as WinElementLevel; a loss is only answered. </summary>
         private void OnCommitElemLevel(Connection conn, NetworkPacket packet)
         {
             c2g.C_CommitElemLevel.data req = packet.GetPacketData<c2g.C_CommitElemLevel.data>();
             Dictionary<string, string> row = Tables.Row("RefElementLevel", "ID", req.elementLevelID.ToString());
-            Player p = conn.player;
-            c2g.S_CommitElemLevel.data reply = new c2g.S_CommitElemLevel.data { success = CanFightElementLevel(p, row) };
+            c2g.S_CommitElemLevel.data reply = new c2g.S_CommitElemLevel.data { success = CanFightElementLevel(conn.player, row) };
             if (reply.success && req.res)
             {
-                int key = DailyElementFights + (int)Enum.Parse(typeof(ElementType), row["Element"]);
-                int fights;
-                p.daily.TryGetValue(key, out fights);
-                p.daily[key] = fights + 1;
-                p.activity -= ElementLevelCost();
-                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeActivity, value = p.activity });
-                p.elementWins.Add(req.elementLevelID);
-                p.elementToSelect.Clear();
-                p.elementToSelect.AddRange(row["RewardIDList"].Split(',').Select(int.Parse));
-                reply.toSelect.AddRange(p.elementToSelect);
+                WinElementLevel(conn, row, reply.toSelect);
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> Sweeps a level the player has won: as a won fight, without the fight. </summary>
+        private void OnSweepElemLevel(Connection conn, NetworkPacket packet)
+        {
+            int id = packet.GetPacketData<c2g.C_SweepElemLevel.data>().id;
+            Dictionary<string, string> row = Tables.Row("RefElementLevel", "ID", id.ToString());
+            c2g.S_SweepElemLevel.data reply = new c2g.S_SweepElemLevel.data
+            {
+                success = CanFightElementLevel(conn.player, row) && conn.player.elementWins.Contains(id)
+            };
+            if (reply.success)
+            {
+                WinElementLevel(conn, row, reply.toSelect);
             }
             conn.Reply(packet, reply);
         }

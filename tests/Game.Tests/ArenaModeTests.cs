@@ -3,14 +3,15 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The challenge window's modes fought through the combat code: an element level and a trial, each to its result.</summary>
+    /// <summary>The challenge window's modes fought through the combat code: an element level and a trial, each to its result and its sweep.</summary>
     public class ArenaModeTests
     {
         const string Challenge = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 3\n";
         const string Bar = "UI Root/PlayerResourceBarWindow/Container_Back/";
+        const string Ready = "UI Root/TrialReadyWindow/";
 
         [Fact]
-        public void AnElementLevelIsWonAndItsPickedPrizeGivenThenATrialsScoreIsPaidWithTheTeamsStarAddition()
+        public void AnElementLevelIsWonThenSweptThenATrialsScoreIsPaidWithTheTeamsStarAdditionSweptAndItsScorePrizeClaimed()
         {
             Servers.Start();
             string screen = Servers.RunHost(Servers.ToCity("Modes1") + Challenge +
@@ -22,10 +23,19 @@ namespace Game.Tests
                 "click UI Root/ElementRewardWindow/3000001\nwait 1\n" +
                 "click UI Root/SelectedItemTipWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
                 "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 5\ndump\n" +
+                "click UI Root/ElementSelectWindow/Elements/00/Btn_Earth\nwait 2\n" +
+                "click UI Root/ElementSelectDiffcultWindow/UISv_Diffcult/Panel/00000000\nwait 2\ndump\n" +
+                "click UI Root/ElementWindow/Btn/Btn_Sweep\nwait 3\ndump\n" +
+                "click UI Root/ElementRewardWindow/3000001\nwait 1\n" +
+                "click UI Root/SelectedItemTipWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
                 "click " + Bar + "Btn_Back\nwait 2\n" + Challenge +
                 "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Trial\nwait 2\n" +
                 "click UI Root/TrialSelectWindow/Btn_Trial4/Container_Unlock\nwait 2\ndump\n" +
-                "click UI Root/TrialReadyWindow/Btn/Btn_Fight\nwait 12\ndump\n");
+                "click UI Root/TrialReadyWindow/Btn/Btn_Fight\nwait 12\ndump\n" +
+                "click UI Root/TrailEndWindow/Container_Btn/Btn_OneMoreTime\nwait 4\ndump\n" +
+                "click UI Root/TrialReadyWindow/Btn/Btn_Sweep\nwait 3\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" +
+                "click UI Root/TrialReadyWindow/Reward/Btn_Get\nwait 2\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player player = GameServer.Store.FindPlayerByName("Modes1");
 
@@ -47,19 +57,39 @@ namespace Game.Tests
             Assert.DoesNotContain("ElementRewardWindow", dumps[3]);
             Assert.Empty(player.elementToSelect);
 
+            // The fight counted under the element's daily counter: one of three left, and the won level sweeps.
+            Assert.Contains("UI Root/ElementWindow/Lbl_HowMany = \"2\"", dumps[4]);
+            Assert.Contains("UI Root/ElementWindow/Btn/Btn_Sweep", dumps[4]);
+
+            // The sweep is a won fight without the fight: its energy, a fight of the day, the level's prizes to pick.
+            Assert.Contains("UI Root/ElementWindow/Lbl_HowMany = \"1\"", dumps[5]);
+            Assert.Contains(Bar + "Group_Strength/Lbl_Value = \"[FFFFFF]49[-]/61\"", dumps[5]);
+            Assert.Contains("UI Root/ElementRewardWindow/3000001/Lbl_Num = \"300\"", dumps[5]);
+
             // The experience trial (RefTrial 4, level 401): two fights a day, the team's one star gives 5%.
-            Assert.Contains("UI Root/TrialReadyWindow/Lbl_AtkTime = \"今日剩余次数：2\"", dumps[4]);
-            Assert.Contains("UI Root/TrialReadyWindow/RoleList/Lbl_StarReward = \"5%\"", dumps[4]);
+            Assert.Contains(Ready + "Lbl_AtkTime = \"今日剩余次数：2\"", dumps[6]);
+            Assert.Contains(Ready + "RoleList/Lbl_StarReward = \"5%\"", dumps[6]);
 
             // Its one monster (RefCard 1002, CardExp 100) scores 100, paid as experience dust with 5 on top; the
             // level's prize gives its team experience.
             const string End = "UI Root/TrailEndWindow/Container_Reward/";
-            Assert.Contains(End + "Lbl_PointValue = \"100\"", dumps[5]);
-            Assert.Contains(End + "Lbl_StarRewardValue = \"5\"", dumps[5]);
-            Assert.Contains(End + "Lbl_ResultValue = \"105\"", dumps[5]);
-            Assert.Contains("UI Root/TrailEndWindow/Container_Level/Lbl_Exp = \"[b]50\"", dumps[5]);
-            Assert.Equal(105, player.expDust);
-            Assert.Equal(100, player.trialScores[4]);
+            Assert.Contains(End + "Lbl_PointValue = \"100\"", dumps[7]);
+            Assert.Contains(End + "Lbl_StarRewardValue = \"5\"", dumps[7]);
+            Assert.Contains(End + "Lbl_ResultValue = \"105\"", dumps[7]);
+            Assert.Contains("UI Root/TrailEndWindow/Container_Level/Lbl_Exp = \"[b]50\"", dumps[7]);
+
+            // Fought once, the trial sweeps; its 100 reached the first score prize (RefTrialScoreRankPrize 1).
+            Assert.Contains(Ready + "Btn/Btn_Sweep", dumps[8]);
+            Assert.Contains(Ready + "Reward/Lbl_MaxNumber = \"单次最高：100\"", dumps[8]);
+            Assert.Contains(Ready + "Reward/Lbl_Reward1 = \"100\"", dumps[8]);
+
+            // The sweep pays the best fight again (105) and adds its score; the claimed prize pays its 100 experience
+            // dust and leaves nothing to claim.
+            Assert.Contains(Ready + "Lbl_AtkTime = \"今日剩余次数：0\"", dumps[9]);
+            Assert.Contains(Ready + "Reward/Lbl_Number = \"累计积分：200\"", dumps[9]);
+            Assert.Contains(Ready + "Reward/Lbl_Reward1 = \"0\"", dumps[9]);
+            Assert.Equal(105 + 105 + 100, player.expDust);
+            Assert.Equal(200, player.trialScores[4]);
         }
     }
 }
