@@ -173,7 +173,7 @@ public class ElementWindow : BaseWindowWrapper<ElementWindow>
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, 102, S0566_SweepElemLevel);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, 103, S0567_QueryElemLevelRank);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, 104, S0568_ElemLevelRankAwardPanel);
-		WinMsg.RegisterMsg(WinMsgType.DailyChalengeCountUpdate, OnDailyChalengeCountUpdate);
+		WinMsg.RegisterMsg(WinMsgType.DailyRefreshValueChanged, OnDailyChalengeCountUpdate);
 		EventDelegate.Add(Launch.OnClickReturn, OnReturn);
 		BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.ResourceReturn);
 		// Uses curElementLevel, so OpenWindow must have set it before the window opens. The sweep
@@ -201,7 +201,7 @@ public class ElementWindow : BaseWindowWrapper<ElementWindow>
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 102, S0566_SweepElemLevel);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 103, S0567_QueryElemLevelRank);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 104, S0568_ElemLevelRankAwardPanel);
-		WinMsg.UnregisterMsg(WinMsgType.DailyChalengeCountUpdate, OnDailyChalengeCountUpdate);
+		WinMsg.UnregisterMsg(WinMsgType.DailyRefreshValueChanged, OnDailyChalengeCountUpdate);
 		EventDelegate.Remove(Launch.OnClickReturn, OnReturn);
 	}
 

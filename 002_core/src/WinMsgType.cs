@@ -314,7 +314,6 @@ public enum WinMsgType
     CombatWindow_ShowPresenter,
     Combat_Skill_Max_Energy,
     CutDownTimeOver,
-    DailyChalengeCountUpdate,
     DailyRefresh,
     DailyRefreshValueUpdate,
     EXPLORE_HEROLEVELUP,
@@ -415,4 +414,6 @@ public enum WinMsgType
     // The reward window's message (a list of rewards shown in GetRewardWindow) as the guild welfare
     // box and the ranking prizes send it.
     ShowRewards = GetReward,
+    // The daily counters' change as DailyRefreshValueMgr sends it; the element window listens under the first name.
+    DailyChalengeCountUpdate = DailyRefreshValueChanged,
 }
