@@ -120,8 +120,8 @@ namespace GameServer
             p.arenaScore = Math.Max(0, p.arenaScore + (win ? settings.arenaWinScore : -settings.arenaLoseScore));
             p.arenaRowWin = win ? p.arenaRowWin + 1 : 0;
             p.arenaTotalWin += win ? 1 : 0;
-            int required = Math.Max(1, Tables.Int(Tables.Row("RefGeneral", "Key", "GuessChestReqScore"), "Value", 3));
-            p.arenaChestScore += Tables.Int(Tables.Row("RefGeneral", "Key", win ? "GuessChestWinScore" : "GuessChestLoseScore"), "Value", 0);
+            int required = Math.Max(1, (int)General("GuessChestReqScore", 3));
+            p.arenaChestScore += (int)General(win ? "GuessChestWinScore" : "GuessChestLoseScore", 0);
             if (p.arenaChestScore > required)
             {
                 p.arenaChestScore -= required;

@@ -1040,10 +1040,7 @@ namespace GameServer
             List<Gem> stuff = p == null ? new List<Gem>() : p.gems.Where(g => req.stuffSidList.Contains(g.sid) && g != goal && g.cardSid == 0).ToList();
             Dictionary<string, string> goalRow = goal == null ? null : Tables.Row("RefGem", "ID", goal.refId.ToString());
             int exp = stuff.Sum(g => SpendExp(g, goalRow));
-            float factor;
-            Dictionary<string, string> factorRow = Tables.Row("RefGeneral", "Key", "GemExpGoldFactor");
-            float.TryParse(factorRow == null ? "0" : factorRow["Value"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out factor);
-            bool ok = goalRow != null && stuff.Count == req.stuffSidList.Count && stuff.Count > 0 && exp > 0 && Pay(conn, true, (int)(exp * factor));
+            bool ok = goalRow != null && stuff.Count == req.stuffSidList.Count && stuff.Count > 0 && exp > 0 && Pay(conn, true, (int)(exp * (float)General("GemExpGoldFactor", 0)));
             if (ok)
             {
                 goal.exp = Math.Max(goal.exp, Tables.Int(goalRow, "BeseExp", 0)) + exp;

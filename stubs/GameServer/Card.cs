@@ -72,13 +72,6 @@ namespace GameServer
             }
         }
 
-        private static float General(string key)
-        {
-            float value;
-            Dictionary<string, string> row = Tables.Row("RefGeneral", "Key", key);
-            return row != null && float.TryParse(row["Value"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : 0f;
-        }
-
         /// <summary> RefCardExp: experience from each level to the next (a level past the table is never reached). </summary>
         private static long UpExp(int level)
         {
@@ -111,7 +104,7 @@ namespace GameServer
         /// <summary> Experience a card gives when eaten: its RefCard CardExp plus EatCardExpFactor of all it holds. </summary>
         public static int EatenExp(Card card)
         {
-            return (int)(Tables.Int(Tables.Row("RefCard", "ID", card.cardId.ToString()), "CardExp", 0) + (TotalExp(card.level) + card.exp) * General("EatCardExpFactor"));
+            return (int)(Tables.Int(Tables.Row("RefCard", "ID", card.cardId.ToString()), "CardExp", 0) + (TotalExp(card.level) + card.exp) * (float)General("EatCardExpFactor", 0));
         }
 
         /// <summary>
@@ -132,7 +125,7 @@ namespace GameServer
                 return;
             }
             int gain = eaten.Sum(EatenExp) + req.dustCount;
-            if (!Pay(conn, true, (int)(gain * General("GoldExpendFactor"))))
+            if (!Pay(conn, true, (int)(gain * (float)General("GoldExpendFactor", 0))))
             {
                 Console.WriteLine("  card level-up refused: not enough gold");
                 return;
@@ -199,7 +192,7 @@ namespace GameServer
             Dictionary<string, string> skill = slot >= 0 && slot < skills.Length && slot < card.passiveSkillLv.Length ? Tables.Row("RefSkillInfo", "SkillId", skills[slot]) : null;
             int level = skill == null ? 0 : card.passiveSkillLv[slot];
             int gold = Tables.Int(skill, "UpgradeCost", 0) + Tables.Int(skill, "UpgradeCostUp", 0) * (level - 1);
-            int points = (int)General("UpgradeSkillSPCost");
+            int points = (int)General("UpgradeSkillSPCost", 0);
             c2g.S_UpgradeCardPassiveSkillLvl.data reply = new c2g.S_UpgradeCardPassiveSkillLvl.data { sId = req.sid, res = core.ProtoEnum.GeneralErrorResult.kNotActive };
             if (skill == null || level + global::CardInfo.skillStartLevel[slot] >= card.level || p.skillPoint < points || !Pay(conn, true, gold))
             {
@@ -470,7 +463,7 @@ namespace GameServer
                     Tables.Int(r, "InitStarLevel", 0) == toStart && Tables.Int(r, "StarLevel", 0) == star), "CardExpense", 0);
             }
             if (eaten == null || eaten.Contains(from) || eaten.Count != copies || eaten.Any(c => c.cardId != to.cardId)
-                || !Pay(conn, false, (int)General("InheritCostCrystal")))
+                || !Pay(conn, false, (int)General("InheritCostCrystal", 0)))
             {
                 Console.WriteLine("  inheritance refused: cards not as the inherit window offers them, copies missing or not enough crystal");
                 return;

@@ -177,6 +177,14 @@ namespace GameServer
             };
         }
 
+        /// <summary> A RefGeneral value (the Key column names it); fallback when the row is not shipped. </summary>
+        private static double General(string key, double fallback)
+        {
+            Dictionary<string, string> row = Tables.Row("RefGeneral", "Key", key);
+            double value;
+            return row != null && double.TryParse(row["Value"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : fallback;
+        }
+
         private void OnCreateNickName(Connection conn, NetworkPacket packet)
         {
             c2g.C_CreateNickName.data req = packet.GetPacketData<c2g.C_CreateNickName.data>();

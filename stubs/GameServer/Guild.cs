@@ -78,14 +78,6 @@ namespace GameServer
 
         // ---------------------------------------------------------------- tables
 
-        /// <summary> A RefGeneral value (the Key column names it); fallback when the row is not shipped. </summary>
-        private static double General(string key, double fallback)
-        {
-            Dictionary<string, string> row = Tables.Row("RefGeneral", "Key", key);
-            double value;
-            return row != null && double.TryParse(row["Value"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : fallback;
-        }
-
         /// <summary> The RefGuildJobInfo row of a job id (1 master, 2 elder, 3 member as shipped). </summary>
         private static Dictionary<string, string> JobRow(int job)
         {

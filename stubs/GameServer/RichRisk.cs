@@ -62,7 +62,7 @@ namespace GameServer
         /// <summary> The tile of the square at this place of the walk: along the first row, back along the next, and so on. </summary>
         private static core.RichRisk.Node RichRiskTile(int index)
         {
-            int width = Math.Max(1, Tables.Int(Tables.Row("RefGeneral", "Key", "RichRiskMaxWidth"), "Value", 1));
+            int width = Math.Max(1, (int)General("RichRiskMaxWidth", 1));
             int y = index / width;
             return new core.RichRisk.Node { x = y % 2 == 0 ? index % width : width - 1 - index % width, y = y };
         }

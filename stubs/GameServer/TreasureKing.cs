@@ -91,7 +91,7 @@ namespace GameServer
             ResetDaily(conn.player);
             int used;
             conn.player.daily.TryGetValue(key, out used);
-            if (used >= (int)General("TreasureSelectTimes") || req.index < 0 || req.index >= game.select.Count || game.select[req.index] != req.cardId)
+            if (used >= (int)General("TreasureSelectTimes", 0) || req.index < 0 || req.index >= game.select.Count || game.select[req.index] != req.cardId)
             {
                 conn.Reply(packet, new c2g.S_TreasureSelectCard.data { success = false, index = req.index, score = game.score, group = game.group });
                 return;
@@ -122,8 +122,8 @@ namespace GameServer
             {
                 return;
             }
-            int item = Tables.Int(Tables.Row("RefUniformItem", "UniformID", ((int)General("TreasureRefreshItem")).ToString()), "ItemID", 0);
-            if (!TakeItem(conn, item, 1) && !Pay(conn, false, (int)General("TreasureRefreshCost")))
+            int item = Tables.Int(Tables.Row("RefUniformItem", "UniformID", ((int)General("TreasureRefreshItem", 0)).ToString()), "ItemID", 0);
+            if (!TakeItem(conn, item, 1) && !Pay(conn, false, (int)General("TreasureRefreshCost", 0)))
             {
                 return;
             }

@@ -233,7 +233,7 @@ namespace GameServer
                     attack += Float(row, "Attack") + Float(row, "GrowAttack") * card.level;
                 }
             }
-            double seconds = Float(Tables.Row("RefGeneral", "Key", "WorldBossTotalTime"), "Value");
+            double seconds = General("WorldBossTotalTime", 0);
             double boost = p.worldBossInspiring * Tables.Int(Tables.Row("RefFactor", "ID", "WorldBossInspiringDamagePercent"), "Value", 0) / 10000.0;
             return (int)(attack * seconds * (1 + boost));
         }
