@@ -102,9 +102,7 @@ namespace GameServer
             foreach (Dictionary<string, string> mob in Tables.Rows("RefRefreshMob").Where(r => refLevel != null && r["DungeonID"] == refLevel["LevelID"]))
             {
                 Dictionary<string, string> card = Tables.Row("RefCard", "ID", Tables.Int(mob, "MobID", 0).ToString());
-                double grow;
-                double.TryParse(card == null ? "0" : card["GrowMaxHp"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out grow);
-                mobs[Tables.Int(mob, "ID", 0)] = (int)(Tables.Int(card, "MaxHp", 0) + grow * (Tables.Int(card, "CardLevel", 1) - 1));
+                mobs[Tables.Int(mob, "ID", 0)] = (int)(Tables.Int(card, "MaxHp", 0) + Float(card, "GrowMaxHp") * (Tables.Int(card, "CardLevel", 1) - 1));
             }
             return mobs;
         }
