@@ -39,6 +39,8 @@ public class RuneEquipGroup : UIGroup
     protected override void ClearGroup()
     {
         base.ClearGroup();
+        // The base drops every handler; the slot's own stays, as OnClick ignores an empty slot.
+        EventDelegate.Set(groupButton.onClick, OnClick);
         RefIcon.SetSprite(sptQuality, string.Empty);
         RefIcon.SetSprite(sptIcon, string.Empty);
         RefIcon.SetSprite(sptAdd, string.Empty);

@@ -173,7 +173,10 @@ namespace Game.Tests
                 Upgrade + "Tge_High\n" + Upgrade + "Btn_Ten\nwait 3\ndump\n" +
                 MaxStar + "Panel_Top/Container_Open/Btn_Open\nwait 2.5\n" +
                 Upgrade + "Tge_Normal\n" + Upgrade + "Btn_One\nwait 3\ndump\n" +
-                MaxStar + "Btn_View\nwait 1\ndump\n"));
+                MaxStar + "Btn_View\nwait 1\ndump\n" +
+                "click UI Root/MaxStarEffectViewWindow/Btn_Close\n" + MaxStar + "Btn_Out\nwait 1\n" +
+                "click UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card3\nwait 1\n" +
+                "click UI Root/CardDetailWindow/Container_Hero/Container_Rune/Rune1\nwait 0.5\ndump\n"));
             GameServer.Player player = GameServer.Store.FindPlayerByName("Star17");
             GameServer.Card hero = player.cards.Single(c => c.cardId == 1033);
             GameServer.Card giver = player.cards.Single(c => c.cardId == 1001);
@@ -215,6 +218,9 @@ namespace Game.Tests
             Assert.Contains(Effect + "00000001/Lbl_Effect = \"+1\"", dumps[8]);
             Assert.Contains(Effect + "00000002/Lbl_Name = \"Prop_MaxHp\"", dumps[8]);
             Assert.Equal(new[] { 2, 1, 1 }, new[] { hero.starLangLevel, hero.starLangValue, hero.lightenLevel });
+            // Back in the card window, 1001's first rune slot (back at quality 1) opens the rune window, though
+            // the slots were cleared for cards whose quality needs no runes (1033, the receiver) in between.
+            Assert.Contains("UI Root/RuneItemWindow/Container_RuneDetial/Lbl_Effect = \"[fff3da]攻击[-][00ff36]+20[-]\"", dumps[9]);
         }
 
         [Fact]
