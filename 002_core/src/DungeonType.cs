@@ -128,7 +128,6 @@ public enum DungeonType
     TD_ATTACK_OBSERVE,
     TEACH_DUNGEON,
     TOURNAMENT,
-    TOURNAMENT_DUNGEON = TOURNAMENT,
     TRIAL_DUNGEON,
     Teach,
     ThreeDefence,
@@ -176,4 +175,6 @@ public enum DungeonType
     ManualArena = MANUAL_ARENA,
     // The guild mine defence as the camera names it.
     TD = ThreeDefenceFocus,
+    // The championship's fight as TournamentDungeon names it.
+    TOURNAMENT_DUNGEON = TOURNAMENT,
 }
