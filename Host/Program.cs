@@ -205,6 +205,23 @@ public static class Program
                     }
                     break;
                 }
+            case "slide":
+                {
+                    // A drag of the slider at PATH to VALUE (0..1): the path is the head before the last space.
+                    int split = rest.LastIndexOf(' ');
+                    GameObject target = split > 0 ? FindShown(rest.Substring(0, split)) : null;
+                    UIProgressBar[] bars = target == null ? new UIProgressBar[0] : target.GetComponents<UIProgressBar>();
+                    UIProgressBar bar = bars.Length > 0 ? bars[0] : null;
+                    if (bar == null)
+                    {
+                        Console.WriteLine("host: no slider " + rest);
+                    }
+                    else
+                    {
+                        bar.value = float.Parse(rest.Substring(split + 1), System.Globalization.CultureInfo.InvariantCulture);
+                    }
+                    break;
+                }
             case "dump":
                 Dump();
                 break;

@@ -50,6 +50,10 @@ public class ArenaOpponentInfo : ArenaInfo
     {
         cid = _data.cid;
         serverId = _data.serverId;
+        ranking = _data.rank;
+        name = _data.name;
+        icon = _data.icon;
+        fightPower = _data.fightPower;
         isSelf = cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
     }
 

@@ -44,7 +44,6 @@ namespace GameServer
             On("RefreshArenaDefenders", OnRefreshArenaDefenders);
             // The server keeps no arena fights, so no player has a fight to review.
             On("QueryArenaFightReviewList", (c, p) => c.Reply(p, new c2g.S_QueryArenaFightReviewList.data()));
-            On("GetGloryArenaInfo", OnGetGloryArenaInfo);
             On("LadderArena_QueryInfo", OnLadderArenaQueryInfo);
             On("QueryDBConstGame", OnQueryDBConstGame);
             On("CrystalGoodsList", OnCrystalGoodsList);
@@ -623,41 +622,6 @@ namespace GameServer
                 }
             }
             conn.Reply(packet, reply);
-        }
-
-        /// <summary>
-        /// The glory arena runs in weeks from Monday: sign-up (rank registration) Monday and Tuesday,
-        /// fights until Saturday, final on Sunday. switchtime: seconds to the next stage.
-        /// </summary>
-        private void OnGetGloryArenaInfo(Connection conn, NetworkPacket packet)
-        {
-            DateTime now = DateTime.Now;
-            int day = ((int)now.DayOfWeek + 6) % 7; // Monday 0
-            core.ProtoEnum.GloryArenaStatus status;
-            int stageEndDay;
-            if (day < 2)
-            {
-                status = core.ProtoEnum.GloryArenaStatus.REGISTER_RANK;
-                stageEndDay = 2;
-            }
-            else if (day < 6)
-            {
-                status = core.ProtoEnum.GloryArenaStatus.GloryArenaFighting;
-                stageEndDay = 6;
-            }
-            else
-            {
-                status = core.ProtoEnum.GloryArenaStatus.GloryArenaFighting_Final;
-                stageEndDay = 7;
-            }
-            DateTime stageEnd = now.Date.AddDays(stageEndDay - day);
-            DateTime investEnd = now.Date.AddDays(6 - day);
-            conn.Reply(packet, new c2g.S_GetGloryArenaInfo.data
-            {
-                status = status,
-                switchtime = (int)(stageEnd - now).TotalSeconds,
-                investtime = Math.Max(0, (int)(investEnd - now).TotalSeconds),
-            });
         }
 
         /// <summary>

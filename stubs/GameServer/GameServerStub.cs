@@ -62,6 +62,7 @@ namespace GameServer
             RegisterArenaFight();
             RegisterSkyArena();
             RegisterLadderArena();
+            RegisterHonorArena();
         }
 
         private void OnGetDynamicKey(Connection conn, NetworkPacket packet)

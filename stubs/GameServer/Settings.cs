@@ -72,6 +72,14 @@ namespace GameServer
         public List<string> gameConstants = new List<string>();
         /// <summary> The RefReward prize the first-purchase offer shows (given only for a paid first purchase). </summary>
         public int firstRechargePrize;
+        /// <summary>
+        /// The honor arena's seasons follow each other from honorArenaBegin (unix seconds; 0: the server's opening):
+        /// sign-up, group fights and final, each this many seconds.
+        /// </summary>
+        public long honorArenaBegin;
+        public int honorArenaSignUpSeconds = 172800;
+        public int honorArenaGroupSeconds = 345600;
+        public int honorArenaFinalSeconds = 86400;
 
         public int NewPlayer(string key, int fallback)
         {
@@ -128,6 +136,10 @@ namespace GameServer
                     case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
                     case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;
                     case "arenaLoseReward": s.arenaLoseReward = Int(kv.Value); break;
+                    case "honorArenaBegin": s.honorArenaBegin = kv.Value.GetInt64(); break;
+                    case "honorArenaSignUpSeconds": s.honorArenaSignUpSeconds = Int(kv.Value); break;
+                    case "honorArenaGroupSeconds": s.honorArenaGroupSeconds = Int(kv.Value); break;
+                    case "honorArenaFinalSeconds": s.honorArenaFinalSeconds = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {

@@ -66,6 +66,38 @@ namespace c2g
                 get { return _serverId; }
                 set { _serverId = value; }
             }
+            private int _rank = default(int);
+            [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"rank", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int rank
+            {
+                get { return _rank; }
+                set { _rank = value; }
+            }
+            private string _name = "";
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string name
+            {
+                get { return _name; }
+                set { _name = value; }
+            }
+            private int _icon = default(int);
+            [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"icon", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int icon
+            {
+                get { return _icon; }
+                set { _icon = value; }
+            }
+            private int _fightPower = default(int);
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"fightPower", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int fightPower
+            {
+                get { return _fightPower; }
+                set { _fightPower = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
