@@ -34,11 +34,6 @@ namespace GameServer
             On("QueryGloryArenaFightReviewList", (c, p) => c.Reply(p, new c2g.S_QueryGloryArenaFightReviewList.data()));
         }
 
-        private static int GeneralInt(string key, int fallback)
-        {
-            return Tables.Int(Tables.Row("RefGeneral", "Key", key), "Value", fallback);
-        }
-
         /// <summary> The stage now (sign-up, group, final), the season's number (from 1) and the seconds to the stage's and to the final's start. </summary>
         private int HonorStage(out long season, out int toSwitch, out int toFinal)
         {
@@ -57,7 +52,7 @@ namespace GameServer
         /// <summary> The season's entrants: this server's players in arena order, within the arena rank limit. </summary>
         private static List<Player> HonorEntrants(Player p)
         {
-            return ArenaRanked(p).Take(GeneralInt("GloryArena_ArenaRankLimit", 100)).ToList();
+            return ArenaRanked(p).Take((int)General("GloryArena_ArenaRankLimit", 100)).ToList();
         }
 
         /// <summary> The stage (17/01); a player not entered sees the rank limit while the fights run. </summary>
@@ -104,7 +99,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The player's honor rank and fights (17/06): RefGeneral GloryArena_MaxFightTimes a day, no cooldown; the
+        /// The player's honor rank and fights (17/06): RefGeneral GloryArena_MaxFightTimes fights left, no cooldown; the
         /// opponents are the four other entrants nearest in rank.
         /// </summary>
         private void OnGetGloryArenaPlayerInfo(Connection conn, NetworkPacket packet)
@@ -115,7 +110,7 @@ namespace GameServer
             c2g.S_GetGloryArenaPlayerInfo.data reply = new c2g.S_GetGloryArenaPlayerInfo.data
             {
                 rank = mine + 1,
-                fightTimes = GeneralInt("GloryArena_MaxFightTimes", 5),
+                fightTimes = (int)General("GloryArena_MaxFightTimes", 5),
             };
             if (mine >= 0)
             {
@@ -139,7 +134,7 @@ namespace GameServer
             int toSwitch, toFinal;
             int stage = HonorStage(out season, out toSwitch, out toFinal);
             bool gold = req.moneyType == PrizeGold;
-            int max = GeneralInt(gold ? "GloryArena_InvestMaxGold" : "GloryArena_InvestMaxCrystal", 0);
+            int max = (int)General(gold ? "GloryArena_InvestMaxGold" : "GloryArena_InvestMaxCrystal", 0);
             Player backed = HonorEntrants(p).FirstOrDefault(x => x.id == req.cid && x.serverId == req.serverId);
             if (stage == HonorFinal || p.honorVoteSeason == season || backed == null || (!gold && req.moneyType != PrizeCrystal)
                 || req.amount <= 0 || req.amount > max || req.amount > (gold ? p.money : p.crystal))
@@ -155,11 +150,11 @@ namespace GameServer
             {
                 p.crystal -= req.amount;
             }
-            string ratio = (Tables.Row("RefGeneral", "Key", gold ? "GloryArena_InvestRatioGold" : "GloryArena_InvestRatioCrystal") ?? new Dictionary<string, string> { { "Value", "1" } })["Value"];
+            double ratio = General(gold ? "GloryArena_InvestRatioGold" : "GloryArena_InvestRatioCrystal", 1);
             p.honorVoteCid = backed.id;
             p.honorVoteServerId = backed.serverId;
             p.honorVoteSeason = season;
-            p.honorVotePrize = (int)Math.Round(req.amount / Math.Max(0.01, double.Parse(ratio, System.Globalization.CultureInfo.InvariantCulture)));
+            p.honorVotePrize = (int)Math.Round(req.amount / Math.Max(0.01, ratio));
             conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = req.moneyType, value = gold ? p.money : p.crystal });
             conn.Reply(packet, new c2g.S_GloryArenaInvest.data { result = core.ProtoEnum.WorldServerResult.SUCCESS, prize = p.honorVotePrize });
         }
