@@ -1,7 +1,7 @@
 // Stand-in for the game server: the honor (glory) arena (17/xx). Seasons follow each other from
-// settings.honorArenaBegin: sign-up, group fights, final, each as long as the settings say. At sign-up
-// this server's players within RefGeneral GloryArena_ArenaRankLimit of the arena ranking are entered, in
-// arena order; until the final begins a player may back one entrant with gold or crystal (a vote).
+// settings.honorArenaBegin: sign-up, group fights, final, each as long as the settings say. The entrants
+// are this server's players within RefGeneral GloryArena_ArenaRankLimit of the arena ranking, in arena
+// order; until the final begins a player may back one entrant with gold or crystal (a vote).
 using System;
 using System.Collections.Generic;
 using System.Linq;
