@@ -137,25 +137,16 @@ namespace GameServer
             int max = (int)General(gold ? "GloryArena_InvestMaxGold" : "GloryArena_InvestMaxCrystal", 0);
             Player backed = HonorEntrants(p).FirstOrDefault(x => x.id == req.cid && x.serverId == req.serverId);
             if (stage == HonorFinal || p.honorVoteSeason == season || backed == null || (!gold && req.moneyType != PrizeCrystal)
-                || req.amount <= 0 || req.amount > max || req.amount > (gold ? p.money : p.crystal))
+                || req.amount <= 0 || req.amount > max || !Pay(conn, gold, req.amount))
             {
                 conn.Reply(packet, new c2g.S_GloryArenaInvest.data { result = core.ProtoEnum.WorldServerResult.GAWN_OTHER_CHANGED });
                 return;
-            }
-            if (gold)
-            {
-                p.money -= req.amount;
-            }
-            else
-            {
-                p.crystal -= req.amount;
             }
             double ratio = General(gold ? "GloryArena_InvestRatioGold" : "GloryArena_InvestRatioCrystal", 1);
             p.honorVoteCid = backed.id;
             p.honorVoteServerId = backed.serverId;
             p.honorVoteSeason = season;
             p.honorVotePrize = (int)Math.Round(req.amount / Math.Max(0.01, ratio));
-            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = req.moneyType, value = gold ? p.money : p.crystal });
             conn.Reply(packet, new c2g.S_GloryArenaInvest.data { result = core.ProtoEnum.WorldServerResult.SUCCESS, prize = p.honorVotePrize });
         }
     }
