@@ -10,13 +10,19 @@ using UnityEngine;
 /// <summary>
 /// Does Unity's part: runs the frame loop, creates a GameObject holding Launch as the first scene
 /// holds it, and carries out one command a line from standard input or a file:
-/// wait SECONDS, click PATH, press PATH, type PATH TEXT, dump, quit.
+/// wait SECONDS, click PATH, press PATH, type PATH TEXT, slide PATH VALUE, drag PATH DX DY, swipe PATH;PATH;..., dump, quit.
 /// </summary>
 public static class Program
 {
     const float FrameSeconds = 1f / 30f;
 
+    /// <summary>The frames a drag's move is spread over.</summary>
+    const int DragFrames = 10;
+
     static readonly BlockingCollection<string> commands = new BlockingCollection<string>();
+
+    /// <summary>What a command does over the next frames (a finger moving), one step after each frame; the next command waits for them.</summary>
+    static readonly Queue<Action> steps = new Queue<Action>();
 
     public static int Main(string[] args)
     {
@@ -52,7 +58,11 @@ public static class Program
             double now = clock.Elapsed.TotalSeconds;
             HostLoop.RunFrame((float)(now - last));
             last = now;
-            if (now >= waitUntil)
+            if (steps.Count > 0)
+            {
+                steps.Dequeue()();
+            }
+            else if (now >= waitUntil)
             {
                 string line;
                 if (commands.TryTake(out line))
@@ -219,6 +229,63 @@ public static class Program
                     else
                     {
                         bar.value = float.Parse(rest.Substring(split + 1), System.Globalization.CultureInfo.InvariantCulture);
+                    }
+                    break;
+                }
+            case "drag":
+                {
+                    // A finger on the object at PATH moved by DX, DY (UI units) over DragFrames frames, then lifted: as NGUI,
+                    // OnPress(true), an OnDrag with each frame's move (held in UICamera.currentTouch too), OnPress(false).
+                    string[] words = rest.Split(' ');
+                    GameObject target = words.Length >= 3 ? FindShown(string.Join(" ", words, 0, words.Length - 2)) : null;
+                    if (target == null)
+                    {
+                        Console.WriteLine("host: no object " + rest);
+                        break;
+                    }
+                    Vector2 step = new Vector2(float.Parse(words[words.Length - 2], System.Globalization.CultureInfo.InvariantCulture),
+                        float.Parse(words[words.Length - 1], System.Globalization.CultureInfo.InvariantCulture)) / DragFrames;
+                    steps.Enqueue(() =>
+                    {
+                        UICamera.currentTouch.delta = Vector2.zero;
+                        UICamera.currentTouch.totalDelta = Vector2.zero;
+                        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                    });
+                    for (int i = 0; i < DragFrames; i++)
+                    {
+                        steps.Enqueue(() =>
+                        {
+                            UICamera.currentTouch.delta = step;
+                            UICamera.currentTouch.totalDelta += step;
+                            target.SendMessage("OnDrag", step, SendMessageOptions.DontRequireReceiver);
+                        });
+                    }
+                    steps.Enqueue(() => target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver));
+                    break;
+                }
+            case "swipe":
+                {
+                    // The pointer (Input's mouse) pressed at the screen point of the first object, as the UI camera shows
+                    // it, moved to the next objects' points one a frame, then released there.
+                    List<GameObject> targets = new List<GameObject>();
+                    foreach (string path in rest.Split(';'))
+                    {
+                        GameObject target = FindShown(path.Trim());
+                        if (target == null)
+                        {
+                            Console.WriteLine("host: no object " + path.Trim());
+                            targets.Clear();
+                            break;
+                        }
+                        targets.Add(target);
+                    }
+                    foreach (GameObject target in targets)
+                    {
+                        steps.Enqueue(() => HostLoop.SetPointer(UICamera.mainCamera.WorldToScreenPoint(target.transform.position), true));
+                    }
+                    if (targets.Count > 0)
+                    {
+                        steps.Enqueue(() => HostLoop.SetPointer(Input.mousePosition, false));
                     }
                     break;
                 }

@@ -1,9 +1,12 @@
 // Stand-in for the game server: the gem puzzle (three-match, main 0x17, 60..6a). Each player has a
 // board of 5 x 5 gems (blue, red, purple), scores by colour, and settings.puzzleLinkTimes links a day.
 // 17/60 opens the puzzle: the board (17/67), the links left (17/68), the scores (17/69) and the
-// RefPuzzleBoxScore chests (17/6a) are pushed before the reply. 17/62 (the crystal link) clears the
-// whole board for RefFactor CrystalLinkCostTimes links and CrystalLinkCostCrystal crystal: every gem
-// adds one point to its colour, and the new board comes back as the link's drops.
+// RefPuzzleBoxScore chests (17/6a) are pushed before the reply. 17/61 (a dragged link) takes one link
+// for three or more gems of one colour of the board: each adds one point to its colour, the gems above
+// fall into their places, and the new gems at the columns' tops come back as the link's drops. 17/62
+// (the crystal link) clears the whole board for RefFactor CrystalLinkCostTimes links and
+// CrystalLinkCostCrystal crystal: every gem adds one point to its colour, and the new board comes back
+// as the link's drops.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,6 +34,7 @@ namespace GameServer
         private void RegisterPuzzle()
         {
             On("Puzzle_ReqInfo", OnPuzzleReqInfo);
+            On("Puzzle_Link", OnPuzzleLink);
             On("Puzzle_CrystalLink", OnPuzzleCrystalLink);
         }
 
@@ -52,6 +56,38 @@ namespace GameServer
             conn.Send(0x17, 0x67, board);
             PushPuzzleState(conn, p);
             conn.Reply(packet, new c2g.S_Puzzle_ReqInfo.data { result = GeneralErrorResult.OK });
+        }
+
+        /// <summary> 17/61: the dragged gems, three or more of one colour as the board holds them, for one link. </summary>
+        private void OnPuzzleLink(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            List<PuzzleItem> linked = packet.GetPacketData<c2g.C_Puzzle_Link.data>().linkedPuzzles;
+            if (p == null || p.puzzleBoard == null || PuzzleLinksLeft(p) < 1 || linked.Count < 3
+                || linked.Any(item => item.color != linked[0].color || p.puzzleBoard[item.x, item.y] != item.color))
+            {
+                conn.Reply(packet, new c2g.S_Puzzle_Link.data { result = GeneralErrorResult.kNotActive });
+                return;
+            }
+            p.daily[DailyPuzzleLinks] = p.daily.TryGetValue(DailyPuzzleLinks, out int used) ? used + 1 : 1;
+            p.puzzleScores[linked[0].color] = (p.puzzleScores.TryGetValue(linked[0].color, out int score) ? score : 0) + linked.Count;
+            c2g.S_Puzzle_Link.data reply = new c2g.S_Puzzle_Link.data { result = GeneralErrorResult.OK };
+            for (int x = 0; x < PuzzleSize; x++)
+            {
+                // The column's gems left, bottom up, then new ones on top: those are the drops.
+                List<PuzzleColor> column = Enumerable.Range(0, PuzzleSize)
+                    .Where(y => !linked.Any(item => item.x == x && item.y == y)).Select(y => p.puzzleBoard[x, y]).ToList();
+                for (int y = 0; y < PuzzleSize; y++)
+                {
+                    p.puzzleBoard[x, y] = y < column.Count ? column[y] : PuzzleColors[puzzleRandom.Next(PuzzleColors.Length)];
+                    if (y >= column.Count)
+                    {
+                        reply.dropPuzzles.Add(new PuzzleItem { x = x, y = y, color = p.puzzleBoard[x, y] });
+                    }
+                }
+            }
+            PushPuzzleState(conn, p);
+            conn.Reply(packet, reply);
         }
 
         /// <summary> 17/62: the whole board is linked at once, paid with links and crystal. </summary>

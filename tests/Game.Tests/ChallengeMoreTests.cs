@@ -1,28 +1,39 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using core.ProtoEnum;
 using GameServer;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The three-match puzzle and the TD mines, driven from the city as a player drives them.</summary>
+    /// <summary>The three-match puzzle, a finger's drag on a card list and the TD mines, driven from the city as a player drives them.</summary>
     public class ChallengeMoreTests
     {
         const string Puzzle = "UI Root/ThreeMatchWindow/";
         const string Select = "UI Root/TDSelectDiffcultWindow/";
+        const string Cards = "UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/";
 
         [Fact]
-        public void TheOneKeyLinkScoresTheBoardAndATDMineIsChosenDefendedAndGarrisoned()
+        public void TheOneKeyLinkScoresTheBoardADragLinksGemsAndScrollsTheCardsAndATDMineIsChosenDefendedAndGarrisoned()
         {
             Servers.Start();
             string screen = Servers.RunHost(Servers.ToCity("Chm1") +
                 "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
                 "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*ThreeMatch\nwait 2\ndump\n" +
                 "click " + Puzzle + "Btn_OneKeyLine\nwait 0.5\n" +
-                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 7\ndump\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 7\ndump\n", null, shown =>
+                "swipe " + string.Join(";", Chain(shown)) + "\nwait 3\ndump\n" +
                 "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
+                "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/Btn_DrawTen\nwait 10\n" +
+                "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\ndump\n" +
+                "drag " + Cards + "Card1 -600 0\nwait 0.5\ndump\n" +
+                "click " + Cards + "Card1\nwait 1\ndump\n" +
+                "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n" +
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                 "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
                 "click UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
@@ -50,45 +61,80 @@ namespace Game.Tests
             Assert.Contains("Group_Crystal/Lbl_Value = \"90\"", dumps[2]);
             Assert.Contains(Puzzle + "Lbl_Score = \"总积分：25\"", dumps[2]);
             Assert.Equal(25, CountGems(dumps[2]));
+            // A finger dragged over three gems of one colour links them (17/61): a link is taken, the
+            // three score a point each to their colour, and three new gems fall into the board.
+            Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：8\"", dumps[3]);
+            Assert.Contains(Puzzle + "Lbl_Score = \"总积分：28\"", dumps[3]);
+            Assert.Equal(new[] { 0, 0, 3 }, Scores(dumps[3]).Zip(Scores(dumps[2]), (after, before) => after - before).OrderBy(d => d));
+            Assert.Equal(25, CountGems(dumps[3]));
             PuzzleColor[] colors = { PuzzleColor.BLUE, PuzzleColor.RED, PuzzleColor.PURPLE };
             for (int i = 0; i < colors.Length; i++)
             {
                 int score;
                 player.puzzleScores.TryGetValue(colors[i], out score);
-                Assert.Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Lbl_Content = \"" + score + "\"", dumps[2]);
-                Assert.Equal(score >= 5, dumps[2].Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Btn_Reward1/Spt_Open\n"));
+                Assert.Equal(score, Scores(dumps[3])[i]);
+                Assert.Equal(score >= 5, dumps[3].Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Btn_Reward1/Spt_Open\n"));
             }
-            Assert.Equal(25, player.puzzleScores.Values.Sum());
+            Assert.Equal(28, player.puzzleScores.Values.Sum());
+
+            // After a ten draw the hero list holds 11 cards in its five rows, the first (the team's card)
+            // selected. A drag of six rows shows the last cards; the first has left the rows, and a click
+            // on the first row picks the list's last card, 1001 (by quality, star, level and id down).
+            Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Lbl_CardAmount = \"[00FF00]11[-]/100\"", dumps[4]);
+            Assert.Contains(Cards + "Card1/Spt_Select\n", dumps[4]);
+            Assert.DoesNotContain("/CardPreview/Lbl_CardName = \"[b]剑士\"", dumps[4]);
+            Assert.DoesNotMatch("(?m)^" + Regex.Escape(Cards) + ".*/Spt_Select$", dumps[5]);
+            Assert.Contains(Cards + "Card1/Spt_Select\n", dumps[6]);
+            Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]剑士\"", dumps[6]);
 
             // The mines' window: a new role holds no mine, so its one slot (RefVIP OpenMine_LimitNum
             // at VIP 0) is the search for one.
-            Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\n", dumps[3]);
-            Assert.DoesNotContain("UIGrid/0001", dumps[3]);
-            Assert.Contains("UI Root/TDInfoWindow/Find/Btn_Find", dumps[3]);
+            Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\n", dumps[7]);
+            Assert.DoesNotContain("UIGrid/0001", dumps[7]);
+            Assert.Contains("UI Root/TDInfoWindow/Find/Btn_Find", dumps[7]);
             // The normal crystal mines are the RefTDMine rows of that kind, the sweep hidden as none is won yet.
-            Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：0/1\"", dumps[4]);
-            Assert.Contains(Select + "00/Lbl_Num = \"100\"", dumps[4]);
-            Assert.Contains(Select + "00/Lbl_Time = \"1小时\"", dumps[4]);
-            Assert.Contains(Select + "00/Lbl_Dps = \"推荐战力：100\"", dumps[4]);
-            Assert.DoesNotContain(Select + "00/BtnGrid/Btn_Sweep", dumps[4]);
+            Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：0/1\"", dumps[8]);
+            Assert.Contains(Select + "00/Lbl_Num = \"100\"", dumps[8]);
+            Assert.Contains(Select + "00/Lbl_Time = \"1小时\"", dumps[8]);
+            Assert.Contains(Select + "00/Lbl_Dps = \"推荐战力：100\"", dumps[8]);
+            Assert.DoesNotContain(Select + "00/BtnGrid/Btn_Sweep", dumps[8]);
             // The server lets the defence of mine 1 begin (12/27): the TD fight loads on the mine's
             // level, with its one wave (RefRefreshMob) against the card placed at the first point.
-            Assert.Contains("UI Root/TDCombatWindow/Lbl_Wave = \"1/1\"", dumps[5]);
-            Assert.Contains("UI Root/TDCombatWindow/Action/CurWave/Lbl_CurWave = \"第一波\"", dumps[5]);
+            Assert.Contains("UI Root/TDCombatWindow/Lbl_Wave = \"1/1\"", dumps[9]);
+            Assert.Contains("UI Root/TDCombatWindow/Action/CurWave/Lbl_CurWave = \"第一波\"", dumps[9]);
             // The wave killed, the fight is won and the server gives the mine (12/26).
-            Assert.Contains("UI Root/TDWinWindow/Lbl_Reward = \"第一关：守住了，矿洞已占领\"", dumps[6]);
+            Assert.Contains("UI Root/TDWinWindow/Lbl_Reward = \"第一关：守住了，矿洞已占领\"", dumps[10]);
             Assert.Equal(0, player.tdFighting);
             Assert.Equal(new[] { 1 }, player.tdMines.Select(m => m.refMineId));
             // Back in the city, the mines' window lists the mine, mining its RefTDMine output for its hour.
-            Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000/Spt_Mining\n", dumps[7]);
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_RewardHour = \"100\"", dumps[7]);
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_ClearTime = \"00:59:", dumps[7]);
+            Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000/Spt_Mining\n", dumps[11]);
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_RewardHour = \"100\"", dumps[11]);
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_ClearTime = \"00:59:", dumps[11]);
             // Its three points wait for a garrison; the card saved at the first (12/15) stands there.
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\n", dumps[7]);
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\n", dumps[11]);
             Assert.Equal(new[] { player.initCardSid }, player.tdMines[0].teams[0]);
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[8]);
-            Assert.DoesNotContain("Point1/Btn_Send", dumps[8]);
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[8]);
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[12]);
+            Assert.DoesNotContain("Point1/Btn_Send", dumps[12]);
+            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[12]);
+        }
+
+        /// <summary>The scores by colour (blue, red, purple) the bars' labels show.</summary>
+        static int[] Scores(string dump)
+        {
+            return Enumerable.Range(0, 3).Select(i => int.Parse(Regex.Match(dump, Regex.Escape(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Lbl_Content = \"") + "(\\d+)").Groups[1].Value)).ToArray();
+        }
+
+        /// <summary>Three gems of one colour on the last dump's board, each one of the eight around the one before,
+        /// as the paths a finger drags through (a column's gems bottom up; NAME#N, as copies of a gem share its name).</summary>
+        static IEnumerable<string> Chain(string output)
+        {
+            string dump = output.Substring(output.LastIndexOf("> dump"));
+            List<string>[] board = Enumerable.Range(0, 5).Select(c => Regex.Matches(dump, "^" + Regex.Escape(Puzzle + "Container_Map/Row" + c + "/") + "(Prefab_Type\\d)$", RegexOptions.Multiline)
+                .Select(m => m.Groups[1].Value).ToList()).ToArray();
+            var cells = Enumerable.Range(0, 5).SelectMany(c => Enumerable.Range(0, board[c].Count).Select(r => (c, r))).ToList();
+            Func<(int c, int r), (int c, int r), bool> linked = (a, b) => a != b && Math.Abs(a.c - b.c) <= 1 && Math.Abs(a.r - b.r) <= 1 && board[a.c][a.r] == board[b.c][b.r];
+            var chain = (from a in cells from b in cells where linked(a, b) from d in cells where d != a && linked(b, d) select new[] { a, b, d }).FirstOrDefault();
+            return (chain ?? new (int c, int r)[0]).Select(g => Puzzle + "Container_Map/Row" + g.c + "/" + board[g.c][g.r] + "#" + board[g.c].Take(g.r + 1).Count(n => n == board[g.c][g.r]));
         }
 
         static int CountGems(string dump)

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using GameServer;
 using Xunit;
@@ -46,9 +48,11 @@ namespace Game.Tests
 
         /// <summary>
         /// Runs the Host with these commands (one a line) in a fresh user folder (PlayerPrefs, the
-        /// saved account) unless one is given, and returns what it printed.
+        /// saved account) unless one is given, and returns what it printed. With next, once the Host
+        /// has printed all the commands print, it goes on with the commands next makes from that
+        /// output (as a player reads the screen before the next move).
         /// </summary>
-        public static string RunHost(string commands, string home = null)
+        public static string RunHost(string commands, string home = null, Func<string, string> next = null)
         {
             string root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Game.sln")))
@@ -69,9 +73,25 @@ namespace Game.Tests
                 process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.AppendLine(e.Data); };
                 process.BeginOutputReadLine();
                 process.BeginErrorReadLine();
-                process.StandardInput.Write(commands.Replace("\r", string.Empty) + "\nquit\n");
+                Stopwatch clock = Stopwatch.StartNew();
+                process.StandardInput.Write(commands.Replace("\r", string.Empty) + "\n");
+                if (next != null)
+                {
+                    // The Host echoes each command ("> ..."): the echo of a last "wait 0" follows all the commands printed.
+                    int echoes = commands.Split('\n').Count(line => line.Trim().Length > 0 && !line.Trim().StartsWith("#")) + 1;
+                    process.StandardInput.Write("wait 0\n");
+                    process.StandardInput.Flush();
+                    string shown = string.Empty;
+                    while (Regex.Matches(shown, "^> ", RegexOptions.Multiline).Count < echoes && !process.HasExited && clock.ElapsedMilliseconds < 120000)
+                    {
+                        Thread.Sleep(100);
+                        lock (output) shown = output.ToString();
+                    }
+                    process.StandardInput.Write(next(shown).Replace("\r", string.Empty) + "\n");
+                }
+                process.StandardInput.Write("quit\n");
                 process.StandardInput.Close();
-                if (!process.WaitForExit(120000))
+                if (!process.WaitForExit((int)Math.Max(0, 120000 - clock.ElapsedMilliseconds)))
                 {
                     process.Kill(true);
                 }

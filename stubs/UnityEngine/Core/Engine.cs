@@ -24,6 +24,14 @@ namespace UnityEngine
         // The text of the GUI.Label calls the last frame's OnGUI drew, in the order drawn.
         public static IList<string> GuiLabels { get { return GUI.s_Labels.AsReadOnly(); } }
 
+        // Puts the pointer (the mouse) at this screen point, its left button down or up, from the next frame on.
+        public static void SetPointer(Vector3 screenPosition, bool down)
+        {
+            if (down != Input.s_MouseDown) Input.s_MouseChangedFrame = Time.frameCount + 1;
+            Input.s_MousePosition = screenPosition;
+            Input.s_MouseDown = down;
+        }
+
         // Runs one frame: pending Starts, FixedUpdate, Update, coroutines, Invokes, LateUpdate, OnGUI, end of frame, destroys.
         public static void RunFrame(float deltaSeconds)
         {

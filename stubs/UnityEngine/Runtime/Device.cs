@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Screen, SystemInfo, Input (no device attached), Handheld and related enums of a desktop player.
+// Stand-in for the Unity engine: Screen, SystemInfo, Input (no keyboard or touch screen; the mouse is the Host's pointer), Handheld and related enums of a desktop player.
 using System;
 using System.Collections.Generic;
 
@@ -82,18 +82,24 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // No keyboard, mouse or touch screen is attached: no keys, no buttons, no touches.
+    // No keyboard or touch screen is attached: no keys, no touches. The mouse is the Host's pointer
+    // (HostLoop.SetPointer): its position in screen pixels and its left button (0), which reads down
+    // or up for the one frame after it changed.
     public sealed class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        internal static Vector3 s_MousePosition;
+        internal static bool s_MouseDown;
+        internal static int s_MouseChangedFrame = -1;
+
+        public static Vector3 mousePosition { get { return s_MousePosition; } }
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static Vector3 acceleration { get { return Vector3.zero; } }
 
         public static Touch GetTouch(int index) { throw new UnityException("Index out of bounds."); }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetMouseButton(int button) { return button == 0 && s_MouseDown; }
+        public static bool GetMouseButtonDown(int button) { return GetMouseButton(button) && Time.frameCount == s_MouseChangedFrame; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && !s_MouseDown && Time.frameCount == s_MouseChangedFrame; }
         public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetKeyUp(string name) { return false; }
     }

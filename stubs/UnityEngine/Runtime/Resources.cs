@@ -146,7 +146,8 @@ namespace UnityEngine
 
         // A prefab file lists its objects one a line: the path from the prefab's root, then the components it holds, split by tabs.
         // A component may name the objects its fields point at: "SoundManager audioBg=Sound/Bg" (the field gets that object's
-        // component of the field's type), or give a field its value: "UIToggle group=1". The prefab stays a placeholder, so what
+        // component of the field's type), or give a field its value: "UIToggle group=1" (a vector as X,Y,Z; "Transform m_LocalPosition=0,10,0"
+        // places the object, whose Transform it has). The prefab stays a placeholder, so what
         // its list leaves out is made when the code asks. "DontDestroyOnLoad" in place of a component keeps the prefab's copies
         // across scene loads.
         static GameObject LoadPrefab(string name, string file)
@@ -165,14 +166,17 @@ namespace UnityEngine
                         go.m_DontDestroy = true;
                         continue;
                     }
-                    Component c = go.AddComponent(FindType(words[0]));
+                    Component c = words[0] == "Transform" ? go.transform : go.AddComponent(FindType(words[0]));
                     for (int w = 1; w < words.Length; w++)
                     {
                         string[] pair = words[w].Split('=');
                         System.Reflection.FieldInfo f = c.GetType().GetField(pair[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
                         if (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType))
                         {
-                            f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, pair[1]) : Convert.ChangeType(pair[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                            string[] xyz = pair[1].Split(',');
+                            f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, pair[1])
+                                : f.FieldType == typeof(Vector3) ? new Vector3(float.Parse(xyz[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xyz[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xyz[2], System.Globalization.CultureInfo.InvariantCulture))
+                                : Convert.ChangeType(pair[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                             continue;
                         }
                         GameObject target = PrefabObject(root, pair[1]);
