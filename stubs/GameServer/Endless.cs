@@ -1,7 +1,9 @@
 // Stand-in for the game server: the endless tower (climb tower) behind the Challenge button: the
 // player's floor (05/40, pushed again after each change), a floor's fight entered (05/43) and
 // committed (05/44: the floor's RefLevel prize), the star buff picked after it (05/45), the tower's
-// ranking (05/46) and the day's resets (05/4a, RefVIP EndlessRefreshCount a day).
+// ranking (05/46) and the day's resets (05/4a, RefVIP EndlessRefreshCount a day). A sweep (05/47) clears
+// the floors above the current one up to the best floor's last whole group of five, settings
+// endlessSweepSeconds a floor (05/48 ends it at once for crystal); 05/49 then gives the swept floors' prizes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +18,10 @@ namespace GameServer
         public bool endlessDead;
         public List<int> endlessStars = new List<int>();
         public List<int> endlessBuffs = new List<int>();
+        /// <summary> A sweep (endlessSweepTo 0: none): from the floor after endlessSweepFrom to endlessSweepTo, begun at endlessSweepBegin. </summary>
+        public int endlessSweepFrom;
+        public int endlessSweepTo;
+        public DateTime endlessSweepBegin;
     }
 
     public partial class GameServerStub
@@ -31,6 +37,9 @@ namespace GameServer
             On("SelectFightReward", OnSelectFightReward);
             On("QueryEndlessRankingList", OnQueryEndlessRankingList);
             On("ResetEndlessLevel", OnResetEndlessLevel);
+            On("SweepEndless", OnSweepEndless);
+            On("FinishSweepEndless", OnFinishSweepEndless);
+            On("ReceiveSweepEndlessPrize", OnReceiveSweepEndlessPrize);
         }
 
         private static Dictionary<string, string> EndlessFloor(int floor)
@@ -44,7 +53,7 @@ namespace GameServer
             return ServerPlayers(p).OrderByDescending(x => x.endlessLevel).ThenBy(x => x.id).ToList();
         }
 
-        private static core.EndlessLevelInfo.data EndlessInfo(Player p)
+        private core.EndlessLevelInfo.data EndlessInfo(Player p)
         {
             ResetDaily(p);
             int used;
@@ -60,6 +69,16 @@ namespace GameServer
             };
             info.stars.AddRange(p.endlessStars);
             info.buffIds.AddRange(p.endlessBuffs);
+            if (p.endlessSweepTo > 0)
+            {
+                int left = EndlessSweepLeft(p);
+                info.sweepStatus = left > 0;
+                info.waitSweepReward = left == 0;
+                info.sweepRemainTime = left;
+                info.beginSweepLevel = p.endlessSweepFrom;
+                info.endSweepLevel = p.endlessSweepTo;
+                info.currentSweepLevel = Math.Min(p.endlessSweepTo, p.endlessSweepFrom + (int)(DateTime.Now - p.endlessSweepBegin).TotalSeconds / settings.endlessSweepSeconds);
+            }
             return info;
         }
 
@@ -167,6 +186,67 @@ namespace GameServer
             {
                 conn.Send(0x05, 0x40, new c2g.S_QueryEndlessInfo.data { info = EndlessInfo(p) });
             }
+        }
+
+        /// <summary> Seconds the player's sweep still runs (a started second counts); 0 once it is over. </summary>
+        private int EndlessSweepLeft(Player p)
+        {
+            DateTime end = p.endlessSweepBegin.AddSeconds((p.endlessSweepTo - p.endlessSweepFrom) * settings.endlessSweepSeconds);
+            return Math.Max(0, (int)Math.Ceiling((end - DateTime.Now).TotalSeconds));
+        }
+
+        /// <summary>
+        /// A sweep of the floors above the current one up to the best floor's last whole group (the client's
+        /// EndlessLevelMgr.Level_Count_Per_Dream), while the climb goes on, no sweep is running or waiting and the
+        /// VIP level sweeps (RefVIP CanEndlessCleanSweep).
+        /// </summary>
+        private void OnSweepEndless(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            int to = p == null ? 0 : p.endlessLevel / EndlessLevelMgr.Level_Count_Per_Dream * EndlessLevelMgr.Level_Count_Per_Dream;
+            bool ok = p != null && p.endlessSweepTo == 0 && !p.endlessDead && to > p.endlessCurrent && Tables.Int(VipRow(p), "CanEndlessCleanSweep", 0) == 1;
+            if (ok)
+            {
+                p.endlessSweepFrom = p.endlessCurrent;
+                p.endlessSweepTo = to;
+                p.endlessSweepBegin = DateTime.Now;
+                conn.Send(0x05, 0x40, new c2g.S_QueryEndlessInfo.data { info = EndlessInfo(p) });
+            }
+            conn.Reply(packet, new c2g.S_SweepEndless.data { success = ok });
+        }
+
+        /// <summary> Ends a running sweep at once for RefFactor EndlessSweepCrystalCost crystal a minute left (a started minute counts). </summary>
+        private void OnFinishSweepEndless(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            int left = p == null || p.endlessSweepTo == 0 ? 0 : EndlessSweepLeft(p);
+            int price = (left + 59) / 60 * Tables.Int(Tables.Row("RefFactor", "ID", "EndlessSweepCrystalCost"), "Value", 0);
+            bool ok = left > 0 && Pay(conn, false, price);
+            if (ok)
+            {
+                p.endlessSweepBegin = p.endlessSweepBegin.AddSeconds(-left);
+                conn.Send(0x05, 0x40, new c2g.S_QueryEndlessInfo.data { info = EndlessInfo(p) });
+            }
+            conn.Reply(packet, new c2g.S_FinishSweepEndless.data { success = ok });
+        }
+
+        /// <summary> A sweep over: each swept floor gives its RefLevel prize, as a won floor does, and the climb goes on from the last. </summary>
+        private void OnReceiveSweepEndlessPrize(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            bool ok = p != null && p.endlessSweepTo > 0 && EndlessSweepLeft(p) == 0;
+            if (ok)
+            {
+                for (int floor = p.endlessSweepFrom + 1; floor <= p.endlessSweepTo; floor++)
+                {
+                    Dictionary<string, string> level = Tables.Row("RefLevel", "ID", Tables.Int(EndlessFloor(floor), "LevelID", 0).ToString());
+                    GiveReward(conn, Tables.Int(level, "Reward", 0));
+                }
+                p.endlessCurrent = p.endlessSweepTo;
+                p.endlessSweepTo = 0;
+                conn.Send(0x05, 0x40, new c2g.S_QueryEndlessInfo.data { info = EndlessInfo(p) });
+            }
+            conn.Reply(packet, new c2g.S_ReceiveSweepEndlessPrize.data { success = ok });
         }
     }
 }

@@ -26,6 +26,8 @@ namespace GameServer
         public int serverCapacity = 1000;
         /// <summary> Length of a ladder arena season in days; seasons follow each other from the server's opening. </summary>
         public int ladderSeasonDays = 14;
+        /// <summary> Seconds the climb tower's sweep takes for each floor it sweeps. </summary>
+        public int endlessSweepSeconds = 5;
         /// <summary> Energy of the maze (search level) a player starts each day with: the team's life for the day's maze fights. </summary>
         public int mazeEnergy = 3000;
         /// <summary> Links of the gem puzzle (three-match) a player may make each day. </summary>
@@ -134,6 +136,7 @@ namespace GameServer
                     case "assetVersion": s.assetVersion = kv.Value.GetString(); break;
                     case "serverCapacity": s.serverCapacity = Int(kv.Value); break;
                     case "ladderSeasonDays": s.ladderSeasonDays = Int(kv.Value); break;
+                    case "endlessSweepSeconds": s.endlessSweepSeconds = Int(kv.Value); break;
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
                     case "puzzleLinkTimes": s.puzzleLinkTimes = Int(kv.Value); break;
                     case "friendFights": s.friendFights = Int(kv.Value); break;
