@@ -8,6 +8,10 @@
 // (WorldBossMgr's 60 seconds) are pushed (07/06), the killer gets the boss's KillRewards mails.
 // 07/08 the damage ranking of the day, 07/09 the latest hits; 16/21 the damage prizes
 // (RefWorldBossDamageReward: the day's damage to reach, its RefReward), 16/22 one taken, 16/23 all.
+// 07/07 ends the wait for RefCrystalPrice WorldBossInstantlyRevivePrice crystal (by the revives of the
+// day) and attacks. 07/16 auto fight: while on, the server attacks for the player (pushed as 07/02) as
+// soon as the wait is over and the player's boss window asks for the boss (07/01) or the ranking (07/08,
+// asked every RefGeneral WorldBossUpdateTime seconds), and at once when it is turned on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +26,8 @@ namespace GameServer
         public int worldBossFights;
         public int worldBossInspiring;
         public DateTime worldBossNextFight;
+        public int worldBossRevives;
+        public bool worldBossAutoFight;
         public List<int> worldBossPrizes = new List<int>();
     }
 
@@ -53,7 +59,9 @@ namespace GameServer
             On("QueryWorldBossInfo", OnQueryWorldBossInfo);
             On("FightWorldBoss", OnFightWorldBoss);
             On("WorldBossInspiring", OnWorldBossInspiring);
-            On("WorldBossDamageList", (c, p) => c.Reply(p, WorldBossDamageList(c.player)));
+            On("WorldBossDamageList", (c, p) => { WorldBossAutoFight(c); c.Reply(p, WorldBossDamageList(c.player)); });
+            On("InstantlyReviveAndFightBoss", OnInstantlyReviveAndFightBoss);
+            On("WorldBossAutoFight", OnWorldBossAutoFight);
             On("WorldBossTimeDamageList", OnWorldBossTimeDamageList);
             On("WorldBossDamageRewardPanel", (c, p) => c.Reply(p, WorldBossDamageRewardPanel(c.player)));
             On("GetWorldBossReward", OnGetWorldBossReward);
@@ -100,6 +108,7 @@ namespace GameServer
                 p.worldBossFights = 0;
                 p.worldBossInspiring = 0;
                 p.worldBossNextFight = DateTime.MinValue;
+                p.worldBossRevives = 0;
                 p.worldBossPrizes.Clear();
             }
         }
@@ -116,6 +125,7 @@ namespace GameServer
 
         private void OnQueryWorldBossInfo(Connection conn, NetworkPacket packet)
         {
+            WorldBossAutoFight(conn);
             WorldBossFight boss = TodaysWorldBoss(conn.player);
             c2g.S_QueryWorldBossInfo.data reply = new c2g.S_QueryWorldBossInfo.data();
             if (boss != null)
@@ -159,33 +169,52 @@ namespace GameServer
                 inspiringTimes = p.worldBossInspiring,
                 reviveRemainSec = wait,
                 getFightCD = wait,
+                instantlyReviveTimes = p.worldBossRevives,
             };
         }
 
         /// <summary> An attack while the boss is open, alive and the player's wait is over. </summary>
         private void OnFightWorldBoss(Connection conn, NetworkPacket packet)
         {
+            c2g.S_FightWorldBoss.data reply = WorldBossAttack(conn, false);
+            conn.Reply(packet, reply);
+            WorldBossAttacked(conn, reply);
+        }
+
+        /// <summary>
+        /// The player's attack on the day's boss while it is open and alive, once the wait is over (or, revive, ended
+        /// for its crystal): the boss loses the damage (07/04 to all online), the killer gets the KillRewards mails.
+        /// </summary>
+        private c2g.S_FightWorldBoss.data WorldBossAttack(Connection conn, bool revive)
+        {
             Player p = conn.player;
             WorldBossFight boss = TodaysWorldBoss(p);
             c2g.S_FightWorldBoss.data reply = new c2g.S_FightWorldBoss.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive };
             if (boss == null || DateTime.Now < WorldBossBegin() || DateTime.Now >= WorldBossClose())
             {
-                conn.Reply(packet, reply);
-                return;
+                return reply;
             }
             WorldBossDay(p);
             reply.fightCD = WorldBossPlayerStatus(p).getFightCD;
             if (boss.hp <= 0)
             {
                 reply.res = core.ProtoEnum.GeneralErrorResult.kNoHp;
-                conn.Reply(packet, reply);
-                return;
+                return reply;
+            }
+            if (revive && reply.fightCD > 0)
+            {
+                int price = Tables.Int(Tables.Row("RefCrystalPrice", "Index", p.worldBossRevives.ToString()), "WorldBossInstantlyRevivePrice", int.MaxValue);
+                if (!Pay(conn, false, price))
+                {
+                    return reply;
+                }
+                p.worldBossRevives++;
+                reply.fightCD = 0;
             }
             if (reply.fightCD > 0)
             {
                 reply.res = core.ProtoEnum.GeneralErrorResult.kNoChallengeTimes;
-                conn.Reply(packet, reply);
-                return;
+                return reply;
             }
             int damage = (int)Math.Min(boss.hp, WorldBossDamage(p));
             boss.hp -= damage;
@@ -210,11 +239,56 @@ namespace GameServer
             {
                 other.Send(0x07, 0x04, status);
             }
-            conn.Reply(packet, reply);
-            c2g.S_UpdatePlayerWorldBossStatus.data mine = WorldBossPlayerStatus(p);
-            mine.onceDamage = damage;
+            return reply;
+        }
+
+        /// <summary> After an attack's reply: the player's day (07/06, with the attack's damage) and damage prizes (16/21). </summary>
+        private static void WorldBossAttacked(Connection conn, c2g.S_FightWorldBoss.data attack)
+        {
+            if (attack.res != core.ProtoEnum.GeneralErrorResult.kAlterationSucc)
+            {
+                return;
+            }
+            c2g.S_UpdatePlayerWorldBossStatus.data mine = WorldBossPlayerStatus(conn.player);
+            mine.onceDamage = attack.damage;
             conn.Send(0x07, 0x06, mine);
-            conn.Send(0x16, 0x21, WorldBossDamageRewardPanel(p));
+            conn.Send(0x16, 0x21, WorldBossDamageRewardPanel(conn.player));
+        }
+
+        /// <summary> The wait ended for crystal (payCrystal; one player, not mass) and an attack at once. </summary>
+        private void OnInstantlyReviveAndFightBoss(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_FightWorldBoss.data attack = WorldBossAttack(conn, packet.GetPacketData<c2g.C_InstantlyReviveAndFightBoss.data>().payCrystal);
+            conn.Reply(packet, new c2g.S_InstantlyReviveAndFightBoss.data { res = attack.res, damage = attack.damage, getFightCD = attack.fightCD, gotKiller = attack.gotKiller });
+            WorldBossAttacked(conn, attack);
+        }
+
+        /// <summary> Auto fight on or off; on, the server attacks for the player at once if it can. </summary>
+        private void OnWorldBossAutoFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_WorldBossAutoFight.data req = packet.GetPacketData<c2g.C_WorldBossAutoFight.data>();
+            if (conn.player == null)
+            {
+                return;
+            }
+            conn.player.worldBossAutoFight = req.enable;
+            conn.Reply(packet, new c2g.S_WorldBossAutoFight.data { result = core.ProtoEnum.GeneralErrorResult.kAlterationSucc, enable = req.enable });
+            WorldBossAutoFight(conn);
+        }
+
+        /// <summary> A player in auto fight attacks once its wait is over, pushed as an attack's reply (07/02). </summary>
+        private void WorldBossAutoFight(Connection conn)
+        {
+            if (conn.player == null || !conn.player.worldBossAutoFight)
+            {
+                return;
+            }
+            c2g.S_FightWorldBoss.data attack = WorldBossAttack(conn, false);
+            if (attack.res == core.ProtoEnum.GeneralErrorResult.kAlterationSucc)
+            {
+                conn.Send(0x07, 0x02, attack);
+                WorldBossAttacked(conn, attack);
+            }
         }
 
         /// <summary>
