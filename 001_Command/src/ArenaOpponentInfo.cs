@@ -13,6 +13,9 @@ public class ArenaOpponentInfo : ArenaInfo
     public int loseTime;
     public bool selfVote;
 
+    /// <summary>
+    /// A row of a ranking list; the value it ranks by is its score (hisDonate, as a guild row reads it).
+    /// </summary>
     public void SetData(core.RankSystemInfo.data _data)
     {
         cid = _data.cid;
@@ -20,6 +23,7 @@ public class ArenaOpponentInfo : ArenaInfo
         icon = _data.icon;
         name = _data.name;
         fightPower = _data.fightPower;
+        score = _data.hisDonate;
         isSelf = cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
     }
 

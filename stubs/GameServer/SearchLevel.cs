@@ -6,7 +6,11 @@
 // stages; 19/02 a step: the next stage is searched and its guardians come out; 19/07 its fight
 // begins and 19/08 ends it: the life the team lost is taken from the energy, the monsters keep the
 // hit points left, a cleared stage gives its RefLevel prize and leads to the next; 19/01 a maze all
-// cleared leads to the maze of its NextID.
+// cleared leads to the maze of its NextID. A maze all cleared opens its chests (its RefSearchLevelReward
+// row), until the next maze's are open: four small ones in turn (19/04: RefCrystalPrice
+// SearchLevelFetchRewardPrice gold, RefVIP SearchLevelFetchRewardCount a day), each its RewardType prize in
+// turn, and the boss's (19/03: SearchLevelFetchTreasurePrice crystal, SearchLevelFetchTreasureCount a day),
+// its RewardTypeSS prize. 10/75 ranks this server's players by the maze reached, then its stages cleared.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +24,9 @@ namespace GameServer
         public int mazeLastId;
         public int mazePos;
         public bool mazeFlash;
+        /// <summary> The small chests opened of the maze whose chests are open (mazeChestMaze). </summary>
+        public int mazeChestMaze;
+        public int mazeChestPos;
         /// <summary> The stages of the maze walked now: searched, cleared, each monster's hit points left by refresh id. </summary>
         public List<MazeStage> mazeStages;
     }
@@ -44,6 +51,9 @@ namespace GameServer
             On("SearchLevel_EnterLevel", OnSearchLevelEnterLevel);
             On("SearchLevel_CommitFight", OnSearchLevelCommitFight);
             On("SearchLevel_OpenNewLevel", OnSearchLevelOpenNewLevel);
+            On("SearchLevel_FetchSmallTreasure", OnSearchLevelFetchSmallTreasure);
+            On("SearchLevel_FetchBigTreasure", OnSearchLevelFetchBigTreasure);
+            On("GetRankSystemInfo", OnGetRankSystemInfo);
         }
 
         /// <summary> The player's maze: the day's energy refilled, the first maze's stages laid out on the first visit. </summary>
@@ -89,15 +99,23 @@ namespace GameServer
                 return new core.SearchLevelInfo.info();
             }
             MazeDay(p);
-            return new core.SearchLevelInfo.info
+            int chests = MazeChests(p);
+            core.SearchLevelInfo.info info = new core.SearchLevelInfo.info
             {
                 levelPos = p.mazePos,
                 curEnergy = p.mazeEnergy,
                 sumEnergy = settings.mazeEnergy,
                 nowRefID = p.mazeId,
-                lastRefID = p.mazeLastId,
+                lastRefID = chests,
                 isFlash = p.mazeFlash,
+                rewardPos = p.mazeChestMaze == chests ? p.mazeChestPos : 0,
             };
+            List<int> types = Ints(Tables.Row("RefSearchLevelReward", "ID", chests.ToString()), "RewardType");
+            for (int i = 0; i < 4 && types.Count > 0; i++)
+            {
+                info.rewardIDs.Add(types[i % types.Count]);
+            }
+            return info;
         }
 
         private c2g.S_SearchLevel_LevelInfo.data MazeLevels(Player p)
@@ -226,6 +244,78 @@ namespace GameServer
             {
                 SendMaze(conn);
             }
+        }
+
+        /// <summary> The maze whose chests are open: this one once all its stages are cleared, else the last one left. </summary>
+        private static int MazeChests(Player p)
+        {
+            return p.mazeStages.All(stage => stage.cleared) ? p.mazeId : p.mazeLastId;
+        }
+
+        /// <summary> The price (a RefCrystalPrice column) of the day's next chest of a kind, by its daily counter. </summary>
+        private static int MazeChestPrice(Player p, int counter, string column)
+        {
+            int used;
+            p.daily.TryGetValue(counter, out used);
+            return Tables.Int(Tables.Row("RefCrystalPrice", "Index", used.ToString()), column, int.MaxValue);
+        }
+
+        /// <summary> The next small chest (pos, from 1) of the open chests, within the day's count, for its gold: its prize. </summary>
+        private void OnSearchLevelFetchSmallTreasure(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SearchLevel_FetchSmallTreasure.data req = packet.GetPacketData<c2g.C_SearchLevel_FetchSmallTreasure.data>();
+            Player p = conn.player;
+            c2g.S_SearchLevel_FetchSmallTreasure.data reply = new c2g.S_SearchLevel_FetchSmallTreasure.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive, pos = req.pos };
+            core.SearchLevelInfo.info info = MazeInfo(p);
+            int counter = (int)DailyRefresh_ValueType.DAILY_REFRESH_VALUE_OPEN_SEARCH_LEVEL_REWARD_TREASURE_COUNT;
+            if (p != null && req.palaceId != 0 && req.palaceId == info.lastRefID && req.pos == info.rewardPos + 1 && req.pos <= info.rewardIDs.Count
+                && DailyLeft(p, counter, "SearchLevelFetchRewardCount") > 0 && Pay(conn, true, MazeChestPrice(p, counter, "SearchLevelFetchRewardPrice")))
+            {
+                UseDaily(p, counter);
+                SetDaily(conn, counter, p.daily[counter]);
+                p.mazeChestMaze = req.palaceId;
+                p.mazeChestPos = req.pos;
+                GiveReward(conn, info.rewardIDs[req.pos - 1], reply.prizeList);
+                reply.result = core.ProtoEnum.GeneralErrorResult.SUCCESS;
+                conn.Send(0x19, 0x05, new c2g.S_SearchLevel_PlayerInfo.data { info = MazeInfo(p) });
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The boss's chest of the open chests, within the day's count, for its crystal (none the first time): its RewardTypeSS prize. </summary>
+        private void OnSearchLevelFetchBigTreasure(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SearchLevel_FetchBigTreasure.data req = packet.GetPacketData<c2g.C_SearchLevel_FetchBigTreasure.data>();
+            Player p = conn.player;
+            c2g.S_SearchLevel_FetchBigTreasure.data reply = new c2g.S_SearchLevel_FetchBigTreasure.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive };
+            int counter = (int)DailyRefresh_ValueType.DAILY_REFRESH_VALUE_OPEN_SEARCH_LEVEL_TREASURE_COUNT;
+            if (p != null && req.palaceId != 0 && req.palaceId == MazeInfo(p).lastRefID && DailyLeft(p, counter, "SearchLevelFetchTreasureCount") > 0
+                && Pay(conn, false, MazeChestPrice(p, counter, "SearchLevelFetchTreasurePrice")))
+            {
+                UseDaily(p, counter);
+                SetDaily(conn, counter, p.daily[counter]);
+                GiveReward(conn, Tables.Int(Tables.Row("RefSearchLevelReward", "ID", req.palaceId.ToString()), "RewardTypeSS", 0), reply.prizeList);
+                reply.result = core.ProtoEnum.GeneralErrorResult.SUCCESS;
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The maze ranking (RankSystemType Search): this server's players by the maze reached, then its stages cleared; the maze in hisDonate, the value the client's ranking rows read. </summary>
+        private void OnGetRankSystemInfo(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_GetRankSystemInfo.data req = packet.GetPacketData<c2g.C_GetRankSystemInfo.data>();
+            if (conn.player == null || req.type != core.ProtoEnum.RankSystemType.Search)
+            {
+                return;
+            }
+            c2g.S_GetRankSystemInfo.data reply = new c2g.S_GetRankSystemInfo.data { type = req.type };
+            List<Player> ranked = ServerPlayers(conn.player).Where(x => x.mazeStages != null)
+                .OrderByDescending(x => x.mazeId).ThenByDescending(x => x.mazeStages.Count(stage => stage.cleared)).ThenBy(x => x.id).ToList();
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                reply.playerList.Add(new core.RankSystemInfo.data { rank = i + 1, cid = ranked[i].id, icon = ranked[i].iconId, name = ranked[i].name, hisDonate = ranked[i].mazeId });
+            }
+            conn.Reply(packet, reply);
         }
     }
 }
