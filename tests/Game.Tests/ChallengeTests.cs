@@ -14,23 +14,49 @@ namespace Game.Tests
         const string Back = "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
 
         [Fact]
-        public void ATowerFloorFoughtGivesItsPrizeAndABuffAndAWorldBossAttackRecordsItsDamageAndRanking()
+        public void ATowerFloorFoughtGivesItsPrizeAndABuffASweepTheFloorsBelowTheBestAndAWorldBossAttackAndReviveRecordTheirDamage()
         {
-            Servers.Start();
-            string screen = Servers.RunHost(Servers.ToCity("Chal1") + Challenge + "dump\n" +
-                Modes + "ClimbTower\nwait 2\ndump\n" +
-                "click UI Root/ClimbTowerInforWindow/LevelPoint/Level1\nwait 1\n" +
-                "click UI Root/ClimbTowerPrepareWindow/Btn_Fight\nwait 13\ndump\n" +
-                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 1\n" +
-                "click UI Root/ClimbTowerBuffWindow/Btn_Buff2\nwait 1\n" +
-                "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
-                "click UI Root/ClimbTowerPrepareWindow/Btn_Close\nwait 1\n" + Back + Back + Challenge +
-                Modes + "WorldBoss\nwait 2\n" +
-                "click UI Root/WorldBossWindow/Btn_Fight\nwait 4\ndump\nwait 7\n" +
-                "click UI Root/WorldBossEndWindow/Btn_Return\nwait 5\n" + Challenge +
-                Modes + "WorldBoss\nwait 2\ndump\n");
+            GameServer.Settings settings = Servers.Start().settings;
+            int vip = settings.newPlayer["vipLevel"];
+            // The tower's sweep opens at VIP 1 (RefVIP CanEndlessCleanSweep).
+            settings.newPlayer["vipLevel"] = 1;
+            string screen;
+            GameServer.Player p;
+            try
+            {
+                System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(Servers.ToCity("Chal1") + Challenge + "dump\n" +
+                    Modes + "ClimbTower\nwait 2\ndump\n" +
+                    "click UI Root/ClimbTowerInforWindow/LevelPoint/Level1\nwait 1\n" +
+                    "click UI Root/ClimbTowerPrepareWindow/Btn_Fight\nwait 13\ndump\n" +
+                    "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 1\n" +
+                    "click UI Root/ClimbTowerBuffWindow/Btn_Buff2\nwait 1\n" +
+                    "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
+                    "click UI Root/ClimbTowerPrepareWindow/Btn_Close\nwait 1\n" +
+                    "click UI Root/ClimbTowerInforWindow/Btn_WipeOut\nwait 0.5\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\ndump\n" + Back + Back + Challenge +
+                    Modes + "WorldBoss\nwait 2\n" +
+                    "click UI Root/WorldBossWindow/Btn_Fight\nwait 1\ndump\nwait 10\n" +
+                    "click UI Root/WorldBossEndWindow/Btn_Return\nwait 5\n" + Challenge +
+                    Modes + "WorldBoss\nwait 2\ndump\n" +
+                    "click UI Root/WorldBossWindow/Tge_AutoEnter\nwait 0.5\n" +
+                    "click UI Root/WorldBossWindow/Btn_ReviveNow\nwait 1.5\ndump\n" + Back + Challenge +
+                    Modes + "ClimbTower\nwait 2\ndump\n" +
+                    "click UI Root/ClimbTowerReward/Btn_AllReceive\nwait 1.5\ndump\n"));
+                // The role fights the tower's first floor in the run; its best floor is then the fifth, as a
+                // role's that climbed five floors before a reset (the run climbs no further), so the floors
+                // between are swept.
+                p = WaitForPlayer("Chal1", x => x.endlessLevel == 1);
+                lock (GameServer.Listener.Gate)
+                {
+                    p.endlessLevel = 5;
+                }
+                screen = run.Result;
+            }
+            finally
+            {
+                settings.newPlayer["vipLevel"] = vip;
+            }
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
-            GameServer.Player p = GameServer.Store.FindPlayerByName("Chal1");
 
             // The challenge window lists the modes; the tower's card shows the best floor the server holds.
             Assert.Contains("UI Root/ChallengeWindow/UISv_Select/Panel/Container_ClimbTower/Lbl_Level = \"最高第0层\"", dumps[1]);
@@ -41,28 +67,47 @@ namespace Game.Tests
             // The floor is won: its RefLevel prize (RefReward 104: 500 gold, 3 potions), the floor kept.
             Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"500\"", dumps[3]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"3\"", dumps[3]);
-            Assert.Equal(1, p.endlessLevel);
             // The buff picked of the floor's one-star list is kept for the next floors.
             Assert.Equal(new[] { 2 }, p.endlessBuffs);
+            // With the best floor at 5, the sweep (VIP 1) runs over floors 2 to 5, 5 s a floor.
+            Assert.Contains("UI Root/ClimbTowerInforWindow/Btn_Done\n", dumps[4]);
+            Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_WipeOutLastTime = \"00:00:1", dumps[4]);
 
             // The attack's damage: card 1030 (attack 300 + 10.5 a level) hits once a second for
             // WorldBossTotalTime (5 s); the combat window ranks the player first with that share
-            // of the boss's life (card 1002 at level 50: 250 + 40 x 50).
-            Assert.Equal(1552, p.worldBossDamage);
-            Assert.Contains("Container_RankPlayer/Lbl_Rank = \"1名\"", dumps[4]);
-            Assert.Contains("Container_RankPlayer/Lbl_Atk = \"68.98%\"", dumps[4]);
+            // of the boss's life (card 1002 at level 80: 250 + 40 x 80).
+            Assert.Contains("Container_RankPlayer/Lbl_Rank = \"1名\"", dumps[5]);
+            Assert.Contains("Container_RankPlayer/Lbl_Atk = \"44.99%\"", dumps[5]);
             // The world boss window shows the day's total and the damage ranking.
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[5]);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_Rank = \"1\"", dumps[5]);
-            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_Name = \"Chal1\"", dumps[5]);
-            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_DPS = \"1552\"", dumps[5]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[6]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_Rank = \"1\"", dumps[6]);
+            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_Name = \"Chal1\"", dumps[6]);
+            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_DPS = \"1552\"", dumps[6]);
+            // A revive within the wait takes the first RefCrystalPrice row's 10 crystal and attacks at once
+            // (auto fight on: no combat scene).
+            Assert.Equal(3104, p.worldBossDamage);
+            Assert.Contains("Group_Crystal/Lbl_Value = \"90\"", dumps[7]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"3104\"", dumps[7]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_DpsTip = \"第2次攻击造成1552伤害\"", dumps[7]);
+
+            // Back in the tower the sweep is over: its floors' prizes wait (RefLevel 3002-3005); taken, they
+            // give 3 x 300 gold (to the 10500 the role held) and 30 crystal and the climb goes on from the
+            // fifth floor.
+            for (int floor = 2; floor <= 5; floor++)
+            {
+                Assert.Contains("/Lbl_Title = \"第" + floor + "层\"", dumps[8]);
+            }
+            Assert.Contains("Group_Gold/Lbl_Value = \"11400\"", dumps[9]);
+            Assert.Contains("Group_Crystal/Lbl_Value = \"120\"", dumps[9]);
+            Assert.Equal(5, p.endlessCurrent);
+            Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level4/Spt_Done", dumps[9]);
         }
 
         [Fact]
-        public void ADiceMoveGivesTheSquaresPrizeAMazeStepFightsItsGuardAndASpecialDivinationGivesACard()
+        public void ADiceMoveGivesTheSquaresPrizeAMazeStepFightsItsGuardItsChestsAndRankingADivinationGivesACardAndAnAutoFightAttacks()
         {
             Servers.Start();
-            string screen = Servers.RunHost(Servers.ToCity("Chal2") + Challenge +
+            System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(Servers.ToCity("Chal2") + Challenge +
                 Modes + "RichRisk\nwait 2\ndump\n" +
                 "click UI Root/RichRiskWindow/Btn_Go\nwait 7\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Back + Challenge +
@@ -71,12 +116,40 @@ namespace Game.Tests
                 "click UI Root/SearchLevelWindow/TeamRoleInfo/Btn_Enter\nwait 1\n" +
                 "click UI Root/SearchLevelPrepareWindow/Btn_Start\nwait 13\ndump\n" +
                 "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 1\n" +
-                "click UI Root/SearchLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 6\n" + Back +
+                "click UI Root/SearchLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
+                Modes + "Search\nwait 2\ndump\n" +
+                "click UI Root/SearchLevelWindow/Btn_Reward\nwait 1\n" +
+                "click UI Root/SearchLevelRewardWindow/LevelPoint/Reward1\nwait 1\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 0.5\n" +
+                "click UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward\nwait 1\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 0.5\n" + Back + Challenge +
+                Modes + "WorldBoss\nwait 2\n" +
+                "click UI Root/WorldBossWindow/Tge_AutoEnter\nwait 1\ndump\n" + Back +
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\ndump\n" +
                 "click UI Root/DivinationWindow/Grid/Container_Special/Btn_Front\nwait 2\n" +
-                "click UI Root/SpecialDivinationWindow/Btn_DrawOnce\nwait 10\ndump\n");
-            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
-            GameServer.Player p = GameServer.Store.FindPlayerByName("Chal2");
+                "click UI Root/SpecialDivinationWindow/Btn_DrawOnce\nwait 10\ndump\n"));
+            // The role's world boss is another server's than the first run's role attacks (each run counts
+            // its own attacks on a boss of its own).
+            GameServer.Player p = WaitForPlayer("Chal2", x => true);
+            lock (GameServer.Listener.Gate)
+            {
+                p.serverId = Servers.Start().settings.serverId + 32;
+            }
+            // The role fights the maze's first stage in the run; the other four are then cleared, as a
+            // role's that fought them all (the run fights no more), so the maze's chests open.
+            WaitForPlayer("Chal2", x => x.mazeStages != null && x.mazeStages[0].cleared);
+            int stage;
+            lock (GameServer.Listener.Gate)
+            {
+                stage = p.mazePos;
+                foreach (GameServer.MazeStage cleared in p.mazeStages)
+                {
+                    cleared.searched = cleared.cleared = true;
+                    cleared.hp = cleared.hp.ToDictionary(kv => kv.Key, kv => 0);
+                }
+                p.mazePos = p.mazeStages.Count - 1;
+            }
+            string[] dumps = run.Result.Split(new[] { "> dump" }, StringSplitOptions.None);
 
             // The board of the first chapter (RefRichRiskChapter) with the day's five free dice.
             Assert.Contains("UI Root/RichRiskWindow/Lbl_ScoreBuff = \"掷骰前进，沿途拾取宝箱\"", dumps[1]);
@@ -94,16 +167,35 @@ namespace Game.Tests
             Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[3]);
             Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[3]);
             Assert.True(p.mazeStages[0].cleared);
-            Assert.Equal(1, p.mazePos);
+            Assert.Equal(1, stage);
             Assert.InRange(p.mazeEnergy, 1, 2999);
             Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[4]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[4]);
+            // The maze ranking lists the players by the maze reached and its stages cleared.
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Name = \"Chal2\"", dumps[5]);
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Pro = \"寻宝一层\"", dumps[5]);
+            // The maze all cleared, its chests (RefSearchLevelReward 1) open: the first small one for 100 gold
+            // gives its prize (RefReward 105: 300 gold) and the next is priced 200 (RefCrystalPrice); the
+            // boss's, free the first time, gives RefReward 104 (500 gold, 3 potions) and costs 20 crystal next.
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[6]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Reward2/Btn_Reward/Lbl_Cost = \"200\"", dumps[6]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"500\"", dumps[7]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[7]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward/Lbl_Cost = \"20\"", dumps[7]);
+            Assert.Equal(1, p.mazeChestPos);
+
+            // Auto fight turned on with no wait: the server attacks for the player at once, without the
+            // combat scene.
+            Assert.Equal(1552, p.worldBossDamage);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AutoFightTip = ", dumps[8]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[8]);
+            Assert.DoesNotContain("UI Root/WorldBossWindow/Btn_Fight", dumps[8]);
 
             // The server opens the special divination on its draw state: the divination window shows
             // it, its draw takes 100 crystal and gives the first of its cards the player lacks.
-            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[5]);
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[9]);
             Assert.Contains(p.cards, c => c.cardId == 1029);
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]Card_1029_Name\"", dumps[6]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]Card_1029_Name\"", dumps[10]);
         }
         [Fact]
         public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
@@ -224,6 +316,24 @@ namespace Game.Tests
         static CrystalNetClient.NetworkPacket Commit(int res, int floor)
         {
             return make_C0544_CommitEndlessFight.Make(res, floor, 10, new List<long>(), new List<int>(), new List<int>(), new List<int>(), 1, new List<core.FightCheck.data>(), 0, 0);
+        }
+
+        /// <summary>The role of a Host run once the server holds it in the state asked (within the run's two minutes).</summary>
+        static GameServer.Player WaitForPlayer(string name, Func<GameServer.Player, bool> state)
+        {
+            for (int i = 0; i < 2400; i++)
+            {
+                lock (GameServer.Listener.Gate)
+                {
+                    GameServer.Player p = GameServer.Store.FindPlayerByName(name);
+                    if (p != null && state(p))
+                    {
+                        return p;
+                    }
+                }
+                System.Threading.Thread.Sleep(50);
+            }
+            throw new TimeoutException(name);
         }
 
         static CrystalNetClient.NetworkPacket MazeCommit(int maze, int level, int lost, int guard, int guardLife)
