@@ -346,7 +346,6 @@ public enum WinMsgType
     M_WC1319_KAKAO_INVITE_REWARD_LIST,
     M_WS1315_KAKAO_INVITE_INFO,
     MailPickAll,
-    MiniBagShow,
     OBTAIN_GOODS,
     OPENUNLOCKFUNCTION,
     OPEN_WINDOW,
@@ -416,4 +415,6 @@ public enum WinMsgType
     ShowRewards = GetReward,
     // The daily counters' change as DailyRefreshValueMgr sends it; the element window listens under the first name.
     DailyChalengeCountUpdate = DailyRefreshValueChanged,
+    // The window-open request as the refining window sends it for the red equipment window.
+    MiniBagShow = OpenWindow,
 }

@@ -76,6 +76,7 @@ namespace GameServer
             On("WashEquip", OnWashEquip);
             On("WashEquipAccept", OnWashEquipAccept);
             On("RefineEquip", OnRefineEquip);
+            On("RedEquip", OnRedEquip);
             On("EnchantEquip", OnEnchantEquip);
             On("EquipRebirth", OnEquipRebirth);
             On("RuneList", OnRuneList);
@@ -671,6 +672,30 @@ namespace GameServer
                 conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
             }
             conn.Reply(packet, new c2g.S_RefineEquip.data { result = ok ? core.ProtoEnum.GeneralErrorResult.RefineSuccess : core.ProtoEnum.GeneralErrorResult.kNotActive, sid = req.eqSid });
+        }
+
+        /// <summary>
+        /// Red equipment (11/13): equipment refined to level 5 becomes its RefEquipInfo ConnectionID row
+        /// (refine level 0, the rest kept) for the CostItemList of its RaiseToRedID RefEquipRefine row.
+        /// </summary>
+        private void OnRedEquip(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RedEquip.data req = packet.GetPacketData<c2g.C_RedEquip.data>();
+            Player p = conn.player;
+            Equip e = FindEquip(p, req.eqSid);
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            Dictionary<string, string> red = Tables.Row("RefEquipInfo", "ID", Tables.Int(row, "ConnectionID", 0).ToString());
+            List<KeyValuePair<int, int>> cost = Pairs(Tables.Row("RefEquipRefine", "ID", Tables.Int(row, "RaiseToRedID", 0).ToString()), "CostItemList", "CostCountList");
+            bool ok = red != null && e.refineLevel == 5 && cost.Count > 0 && CanPay(p, cost);
+            if (ok)
+            {
+                PayAll(conn, cost);
+                e.refId = Tables.Int(red, "ID", 0);
+                e.refineId = 0;
+                e.refineLevel = 0;
+                conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
+            }
+            conn.Reply(packet, new c2g.S_RedEquip.data { result = ok ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive, sid = req.eqSid });
         }
 
         /// <summary>

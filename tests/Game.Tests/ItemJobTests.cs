@@ -90,10 +90,12 @@ namespace Game.Tests
                 "click UI Root/EquipRefiningWindow/Btn_Close\nwait 1\n" +
                 "click " + Equip + "Btn_Enchanting\nwait 2\nclick UI Root/EquipEnchantingWindow/Btn_Stone\nwait 2\ndump\n" +
                 "click UI Root/EquipEnchantingWindow/Btn_Out\nwait 1\n" +
+                "click " + Equip + "Btn_Refining\nwait 2\n" + string.Concat(Enumerable.Repeat("click UI Root/EquipRefiningWindow/Btn_Refining\nwait 1.5\n", 4)) +
+                "dump\nclick UI Root/EquipRedEquipWindow/RedEquip/Btn_Exchange\nwait 2\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\n" +
                 "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n");
-            Equip sword = Store.FindPlayerByName("Items2").equips.Single(e => e.refId == 1801);
+            Equip sword = Store.FindPlayerByName("Items2").equips.Single(e => e.cardSid != 0);
             const string Attack = Equip + "EquipEffect/Attr_1/Lbl_EnhanceValue = \"攻击+";
 
             // Worn on the starting card (cell 1, the weapon's): the detail offers taking it off.
@@ -108,17 +110,24 @@ namespace Game.Tests
             int washed = sword.washAttrs.Single()[1];
             Assert.InRange(washed, 1, 30);
             Assert.Contains(Attack + (55 + washed) + "[-]\"", dumps[3]);
-            // Refined to level 1 (RefEquipRefine 180101: base 60, growth 6) for 1000 gold and a stone.
+            // Refined to level 1 (RefEquipRefine 180101: base 60, growth 6) for 1000 gold and a stone (five refines: the five).
             Assert.Contains(Equip + "Lbl_Name = \"青铜剑·精1\"", dumps[4]);
             Assert.Contains(Attack + (66 + washed) + "[-]\"", dumps[4]);
-            Assert.Equal(4, Store.FindPlayerByName("Items2").items[1813]);
+            Assert.False(Store.FindPlayerByName("Items2").items.ContainsKey(1813));
             // Enchanted with a stone: the two open slots (RefEnchantInfo 1, 2) show their attributes.
             Assert.Equal(2, sword.enchantedAttrs.Count);
             Assert.Contains("UI Root/EquipEnchantingWindow/Info/Container_1/Lbl_Value = \"" + sword.enchantedAttrs[0][1] + "\"", dumps[5]);
             Assert.Equal(4, Store.FindPlayerByName("Items2").items[1814]);
-            // The card's attack gains the worn sword's (the base 110 stays apart).
+            // The fifth refine (1000 gold each) opens the red equipment window: the red sword (RefEquipInfo
+            // ConnectionID 1811) for its RaiseToRedID row's 2000 gold; the exchange makes the sword red.
+            const string Red = "UI Root/EquipRedEquipWindow/RedEquip/";
+            Assert.Contains(Red + "RedEquip/Lbl_Name = \"真红青铜剑\"", dumps[6]);
+            Assert.Contains(Red + "UISv_Cost/Panel/UIGrid/00000000/Lbl_Num = \"2000\"", dumps[6]);
+            Assert.Equal(1811, sword.refId);
+            Assert.Equal(2400, Store.FindPlayerByName("Items2").money);
+            // The card's attack gains the worn red sword's, 150 + 15 (the base 110 stays apart).
             int enchanted = sword.enchantedAttrs.Where(a => a[0] == (int)BuffType.Attack).Sum(a => a[1]);
-            Assert.Contains("Lbl_ATKValueAdd = \"+" + (66 + washed + enchanted) + "\"", dumps[6]);
+            Assert.Contains("Lbl_ATKValueAdd = \"+" + (165 + washed + enchanted) + "\"", dumps[7]);
         }
 
         [Fact]
