@@ -29,7 +29,6 @@ public enum DungeonType
     DUNGEON_TYPE_RICH,
     DanArena,
     DanceEquip,
-    DanceExp,
     DanceGold,
     DanceRich,
     Doom,
@@ -177,4 +176,6 @@ public enum DungeonType
     TD = ThreeDefenceFocus,
     // The championship's fight as TournamentDungeon names it.
     TOURNAMENT_DUNGEON = TOURNAMENT,
+    // The trials' fight (TrailExpDungeon, TrailGoldDungeon) as the camera names it.
+    DanceExp = TRIAL_DUNGEON,
 }

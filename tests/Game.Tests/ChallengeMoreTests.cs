@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The three-match puzzle and the TD mines, driven from the city as a player drives them.</summary>
+    /// <summary>The three-match puzzle, the TD mines and the gold trial, driven from the city as a player drives them.</summary>
     public class ChallengeMoreTests
     {
         const string Puzzle = "UI Root/ThreeMatchWindow/";
@@ -35,7 +35,12 @@ namespace Game.Tests
                 "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
                 "click UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\nwait 1\n" +
                 "click UI Root/TDDefenceWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
-                "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n");
+                "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Trial\nwait 2\n" +
+                "click UI Root/TrialSelectWindow/Btn_Trial5/Container_Unlock\nwait 2\n" +
+                "click UI Root/TrialReadyWindow/Btn/Btn_Fight\nwait 7\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player player = Store.FindPlayerByName("Chm1");
 
@@ -89,6 +94,17 @@ namespace Game.Tests
             Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[8]);
             Assert.DoesNotContain("Point1/Btn_Send", dumps[8]);
             Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[8]);
+
+            // The gold trial (RefTrial 5): its chest's damage scores RefGeneral TrialScoreDamageFactor (0.1) of it,
+            // paid as gold with the star addition, beside the level's prize (RefReward 3: 100 gold).
+            const string End = "UI Root/TrailEndWindow/Container_Reward/";
+            int damage = int.Parse(dumps[9].Split(End + "Lbl_PointValue = \"")[1].Split('"')[0]);
+            int paid = int.Parse(dumps[9].Split(End + "Lbl_ResultValue = \"")[1].Split('"')[0]);
+            Assert.True(damage > 0);
+            Assert.Contains(End + "Lbl_PointRewardValue = \"" + damage / 10 + "\"", dumps[9]);
+            Assert.Equal(damage / 10, player.trialScores[5]);
+            Assert.True(paid >= damage / 10);
+            Assert.Equal(10000 + paid + 100, player.money);
         }
 
         static int CountGems(string dump)
