@@ -104,7 +104,8 @@ namespace Game.Tests
                 "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 6\ndump\n" +
                 "click UI Root/TeamArenaRivalWindow/Btn_EnterFight\nwait 26\ndump\n" +
                 "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
-                Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n");
+                Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n" +
+                "click UI Root/TeamArenaWindow/Btn_Rank\nwait 2\ndump\n");
             string[] dumps = Dumps(screen);
             GameServer.Player player = Store.FindPlayerByName("LdFgt1");
 
@@ -121,6 +122,9 @@ namespace Game.Tests
             Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_WinRate = \"" + player.ladderWins * 100 + " %\"", dumps[3]);
             // The log lists the fight against the rival.
             Assert.Matches("UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Round_Record/Lbl_Rival = \"ArFoe3\"", dumps[4]);
+            // The ranking (0b/c0) lists the roles that fought, each in a row of the list.
+            Assert.Matches("UI Root/TeamArenaRankWindow/UISv_RankList/Panel/UIGrid/Item[0-9]/Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[5]);
+            Assert.Matches("UI Root/TeamArenaRankWindow/UISv_RankList/Panel/UIGrid/Item[0-9]/Prefab_PlayerGroup/Lbl_Name = \"ArFoe3\"", dumps[5]);
         }
 
         [Fact]
