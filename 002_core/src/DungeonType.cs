@@ -144,7 +144,6 @@ public enum DungeonType
     WorldTD,
     guildFight,
     guildFightFinal,
-    guildLevel,
     guildPlunder,
     ChampionShip,
     TimeDimension,
@@ -178,4 +177,6 @@ public enum DungeonType
     TOURNAMENT_DUNGEON = TOURNAMENT,
     // The trials' fight (TrailExpDungeon, TrailGoldDungeon) as the camera names it.
     DanceExp = TRIAL_DUNGEON,
+    // The guild dungeon's fight as the guild level's result window names it.
+    guildLevel = GuildDungeon,
 }
