@@ -27,12 +27,10 @@ public enum StoreType
 	Arena,
 	EndlessTowerShop,
 	Gold,
-	Guild,
 	HERO_STORE,
 	HonorArena,
 	HonorPoint,
 	SHOP_TYPE_EVOLVE,
-	SHOP_TYPE_GUILD,
 	SHOP_TYPE_PET,
 	SHOP_TYPE_SECRET,
 	SHOP_TYPE_STATIC,
@@ -46,7 +44,6 @@ public enum StoreType
 	Secret,
 	SecretEquip,
 	StoreArena,
-	StoreGuild,
 	StoreType_FIFA,
 	StoreType_GloryArena,
 	StoreType_SecretTemple,
@@ -56,6 +53,10 @@ public enum StoreType
 	store_tjarean,
 	SHOP_TYPE_ARENA = ArenaStore,
 	StoreType_PVP = ArenaStore,
+	// The guild shop as the guild hall, the help's link and the shop window's title name it.
+	Guild = GuildStore,
+	SHOP_TYPE_GUILD = GuildStore,
+	StoreGuild = GuildStore,
 }
 
 public enum MarkType

@@ -154,6 +154,7 @@ namespace GameServer
                 SendSkyArenaState(conn);
                 SendChampionshipState(conn);
                 SendPlayerSettings(conn, p);
+                SendStoreRefreshTimes(conn);
             }
         }
 

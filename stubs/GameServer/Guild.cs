@@ -176,6 +176,19 @@ namespace GameServer
             SendToGuild(g, 0x10, 0x15, new c2g.S_RefreshMemberInfo.data { member = MemberInfo(g, p) });
         }
 
+        /// <summary> A guild shop price taken from the member's guild contribution (leftDonate), told to the guild. </summary>
+        private bool PayGuildContribution(Player p, int price)
+        {
+            Guild g = GuildOf(p);
+            if (g == null || p.guildContribution < price)
+            {
+                return false;
+            }
+            p.guildContribution -= price;
+            RefreshMember(g, p);
+            return true;
+        }
+
         /// <summary> A guild found by its name (10/02); an empty guild when none has it. </summary>
         private void OnGetGuildShortInfo(Connection conn, NetworkPacket packet)
         {

@@ -53,6 +53,18 @@ namespace GameServer
             return Tables.Rows("RefGoodsInfo").Where(r => RowStoreType(r) == storeType).ToList();
         }
 
+        /// <summary> Pushed after the role list (the client never asks): each store's next refresh (09/51), midnight, when the day's buys start again. </summary>
+        private static void SendStoreRefreshTimes(Connection conn)
+        {
+            c2g.S_StoreRefreshTimeList.data times = new c2g.S_StoreRefreshTimeList.data();
+            long midnight = new DateTimeOffset(DateTime.Today.AddDays(1)).ToUnixTimeSeconds();
+            foreach (int type in Tables.Rows("RefGoodsInfo").Select(RowStoreType).Distinct())
+            {
+                times.list.Add(new core.StoreRefreshTime.data { type = type, remainsec = (int)SecondsToMidnight(), timestamp = midnight });
+            }
+            conn.Send(0x09, 0x51, times);
+        }
+
         private void OnStoreGoodsList(Connection conn, NetworkPacket packet)
         {
             int storeType = packet.GetPacketData<c2g.C_StoreGoodsList.data>().storeType;
@@ -68,7 +80,7 @@ namespace GameServer
         /// <summary>
         /// A buy (9/18): the goods at goodsIdx of the store must be the one named and not sold out; the
         /// price (Discount if set, else Price, times the count) is taken from the money it is priced in
-        /// (2/3), the item goes into the bag (8/2), the answer carries the count left and the goods row
+        /// (2/3; guild contribution: 10/15), the item goes into the bag (8/2), the answer carries the count left and the goods row
         /// is sent again (9/11).
         /// </summary>
         private void OnBuyStoreGoods(Connection conn, NetworkPacket packet)
@@ -88,7 +100,8 @@ namespace GameServer
             int discount = Tables.Int(row, "Discount", 0);
             int price = (discount == 0 ? Tables.Int(row, "Price", 0) : discount) * info.count;
             bool gold = row["MoneyType"] == "Gold";
-            if (info.count == 0 || req.buyCount != info.count || (!gold && row["MoneyType"] != "Crystal") || row["GoodsType"] != "Item" || !Pay(conn, gold, price))
+            bool guild = row["MoneyType"] == "GuildDonate";
+            if (info.count == 0 || req.buyCount != info.count || (!gold && !guild && row["MoneyType"] != "Crystal") || row["GoodsType"] != "Item" || !(guild ? PayGuildContribution(p, price) : Pay(conn, gold, price)))
             {
                 conn.Reply(packet, reply);
                 return;

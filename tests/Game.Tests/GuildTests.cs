@@ -160,6 +160,23 @@ namespace Game.Tests
                 Assert.Equal(member.id, hired.owner);
                 Assert.Equal(1, hired.hired);
                 Assert.Equal(hired.price, hired.income);
+
+                // The won level's result goes on to the next level (the level's prepare window) and closes; the guild
+                // shop (BD_05) lists its goods (RefGoodsInfo GuildStore) with their next refresh and sells one for guild
+                // contribution (the two donations' 1000).
+                string[] shop = Dumps(a.Step("click UI Root/GuildLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 5\ndump\n" +
+                    Back + ToGuild + "click GuildStage/BD_05\nwait 2\ndump\n" +
+                    "click UI Root/ShopStaticWindow/UISv_Item/Panel/0000000011\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 2\ndump\n"));
+                Assert.Contains("UI Root/GuildLevelWindow/LevelPoint/Level1/Spt_Done", shop[1]);
+                Assert.DoesNotContain("UI Root/GuildLevelResultWindow", shop[1]);
+                const string Shop = "UI Root/ShopStaticWindow/";
+                Assert.Contains(Shop + "Lbl_CoinValue = \"1000\"", shop[2]);
+                Assert.Contains(Shop + "UISv_Item/Panel/0000000010/Lbl_Name = \"体力药水\"", shop[2]);
+                Assert.Contains(Shop + "UISv_Item/Panel/0000000011/Spt_Cost/Lbl_Cost = \"300\"", shop[2]);
+                Assert.Contains(Shop + "Lbl_RefreshTimeTip = \"下次刷新时间：00:00\"", shop[2]);
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000011/Lbl_Num = \"1\"", shop[3]);
+                Assert.Contains(Shop + "Lbl_CoinValue = \"700\"", shop[3]);
+                Assert.Equal(700, Store.FindPlayerByName("GMaster").guildContribution);
             }
         }
 
