@@ -128,7 +128,7 @@ namespace GameServer
         /// <summary> The rebate store: the market (StoreType Stages[0]) sells at Price percent for the activity's days. </summary>
         private static c2g.S_RebateStorePanel.data RebateStorePanel(Dictionary<string, string> row)
         {
-            long day = DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400 * 86400;
+            long day = new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds();
             core.RSActivityInfo.data info = new core.RSActivityInfo.data
             {
                 aid = ActivityId(row),
@@ -136,12 +136,31 @@ namespace GameServer
                 beginTime = (int)ActivityBegin(row),
                 endTime = (int)ActivityEnd(row),
                 beginRebate = (int)day,
-                endRebate = (int)(day + 86400 - 3600),
+                endRebate = (int)(day + 86400 - 1),
                 store = Ints(row, "Stages")[0],
                 discount = Tables.Int(row, "Price", 100),
             };
             info.goodTypes.AddRange(Ints(row, "Rewards"));
             return new c2g.S_RebateStorePanel.data { info = info };
+        }
+
+        /// <summary>
+        /// The rebate store's percent of the price of a store's goods of a discount type now, as its panel
+        /// announces it (the store, the goods types, the days and the day's hours); 0 when none applies.
+        /// </summary>
+        private static int RebatePercent(int storeType, int discountType)
+        {
+            Dictionary<string, string> row = ActivityRow("eAT_RebateActivity");
+            if (row == null)
+            {
+                return 0;
+            }
+            core.RSActivityInfo.data info = RebateStorePanel(row).info;
+            Func<int, DateTime> local = seconds => DateTimeOffset.FromUnixTimeSeconds(seconds).LocalDateTime;
+            DateTime now = DateTime.Now;
+            bool on = info.store == storeType && info.goodTypes.Contains(discountType) && now >= local(info.beginTime) && now < local(info.endTime)
+                && now.TimeOfDay >= local(info.beginRebate).TimeOfDay && now.TimeOfDay < local(info.endRebate).TimeOfDay;
+            return on ? info.discount : 0;
         }
 
         // ---- spending: prizes at Stages crystal spent (Rewards) ----

@@ -79,8 +79,8 @@ namespace GameServer
 
         /// <summary>
         /// A buy (9/18): the goods at goodsIdx of the store must be the one named and not sold out; the
-        /// price (Discount if set, else Price, times the count) is taken from the money it is priced in
-        /// (2/3; guild contribution: 10/15), the item goes into the bag (8/2), the answer carries the count left and the goods row
+        /// price (the rebate store's percent of Price while it runs, else Discount if set, else Price, times
+        /// the count) is taken from the money it is priced in (2/3; guild contribution: 10/15), the item goes into the bag (8/2), the answer carries the count left and the goods row
         /// is sent again (9/11).
         /// </summary>
         private void OnBuyStoreGoods(Connection conn, NetworkPacket packet)
@@ -98,7 +98,8 @@ namespace GameServer
             ResetDaily(p);
             core.StoreGoodsInfo.data info = GoodsInfo(p, row);
             int discount = Tables.Int(row, "Discount", 0);
-            int price = (discount == 0 ? Tables.Int(row, "Price", 0) : discount) * info.count;
+            int rebate = RebatePercent(req.storeType, Tables.Int(row, "DiscountType", 0));
+            int price = (rebate > 0 ? (Tables.Int(row, "Price", 0) * rebate + 50) / 100 : discount == 0 ? Tables.Int(row, "Price", 0) : discount) * info.count;
             bool gold = row["MoneyType"] == "Gold";
             bool guild = row["MoneyType"] == "GuildDonate";
             if (info.count == 0 || req.buyCount != info.count || (!gold && !guild && row["MoneyType"] != "Crystal") || row["GoodsType"] != "Item" || !(guild ? PayGuildContribution(p, price) : Pay(conn, gold, price)))

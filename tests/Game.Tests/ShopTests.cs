@@ -13,7 +13,7 @@ namespace Game.Tests
             const string Bar = "UI Root/PlayerResourceBarWindow/";
 
             string screen = Servers.RunHost(Servers.ToCity("Shop1") +
-                "click UI Root/MainWindow/Btn_Mall\nwait 2\n" +
+                "click UI Root/MainWindow/Btn_Mall\nwait 2\ndump\n" +
                 "click UI Root/ShopMarketWindow/Content_Shop/UISv_Item/Panel/0000000001\nwait 1\n" +
                 "click UI Root/SureBuyWindow/Btn_Sure\nwait 2\ndump\n" +
                 "click " + Bar + "Container_Back/Btn_Back\nwait 3\n" +
@@ -25,17 +25,20 @@ namespace Game.Tests
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 3\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
 
-            // The gold store's first goods (RefGoodsInfo 1: item 10 for 100 gold) is bought and sold out.
-            Assert.Contains(Bar + "Container_Back/Group_Gold/Lbl_Value = \"9900\"", dumps[1]);
-            Assert.Contains("UISv_Item/Panel/0000000001/Spt_LockMask", dumps[1]);
+            // The gold store's first goods (RefGoodsInfo 1: item 10 for 100 gold) shows the rebate activity's 80
+            // (RefActivity 1011: the gold store at 80 percent), is bought at that price and sold out.
+            Assert.Contains("UISv_Item/Panel/0000000001/Spt_Cost/Lbl_Cost = \"100\"", dumps[1]);
+            Assert.Contains("UISv_Item/Panel/0000000001/Lbl_DisCost = \"80\"", dumps[1]);
+            Assert.Contains(Bar + "Container_Back/Group_Gold/Lbl_Value = \"9920\"", dumps[2]);
+            Assert.Contains("UISv_Item/Panel/0000000001/Spt_LockMask", dumps[2]);
             // Gold for crystal (RefSacrificeInfo 1: 10 crystal, 1000 gold), one of the day's five used.
-            Assert.Contains(Bar + "Container_Main/Group_Gold/Lbl_Value = \"10900\"", dumps[2]);
-            Assert.Contains(Bar + "Container_Main/Group_Crystal/Lbl_Value = \"90\"", dumps[2]);
-            Assert.Contains("UI Root/BuyGoldWindow/Lbl_Time = \"[fff000]4[-]/5\"", dumps[2]);
+            Assert.Contains(Bar + "Container_Main/Group_Gold/Lbl_Value = \"10920\"", dumps[3]);
+            Assert.Contains(Bar + "Container_Main/Group_Crystal/Lbl_Value = \"90\"", dumps[3]);
+            Assert.Contains("UI Root/BuyGoldWindow/Lbl_Time = \"[fff000]4[-]/5\"", dumps[3]);
             // Stamina for crystal (RefCrystalPrice 0: 50 crystal, 60 stamina); the bought item is in the bag.
-            Assert.Contains(Bar + "Container_Back/Group_Strength/Lbl_Value = \"[00FF00]121[-]/61\"", dumps[3]);
-            Assert.Contains(Bar + "Container_Back/Group_Crystal/Lbl_Value = \"40\"", dumps[3]);
-            Assert.Contains("UI Root/BagWindow/Container_BG/UISv_Bag/Panel/UIGrid/8000010/Lbl_Num = \"1\"", dumps[3]);
+            Assert.Contains(Bar + "Container_Back/Group_Strength/Lbl_Value = \"[00FF00]121[-]/61\"", dumps[4]);
+            Assert.Contains(Bar + "Container_Back/Group_Crystal/Lbl_Value = \"40\"", dumps[4]);
+            Assert.Contains("UI Root/BagWindow/Container_BG/UISv_Bag/Panel/UIGrid/8000010/Lbl_Num = \"1\"", dumps[4]);
         }
 
         [Fact]
@@ -85,9 +88,9 @@ namespace Game.Tests
             Assert.Contains(Goods + "0000000001/8000010/Lbl_Num = \"0\"", dumps[1]);
             Assert.Contains(Goods + "0000000001/8000010/Lbl_Num = \"1\"", dumps[2]);
             Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"90\"", dumps[2]);
-            // The secret (50 gold) and limited (30 crystal) stores each sell one.
+            // The secret (50 gold) and limited (30 crystal) stores each sell one (the gold store's at the rebate's 80).
             Assert.Contains(Reward + "8000011/Lbl_Num = \"1\"", dumps[3]);
-            Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"9850\"", dumps[3]);
+            Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"9870\"", dumps[3]);
             Assert.Contains(Reward + "8000011/Lbl_Num = \"1\"", dumps[4]);
             Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"60\"", dumps[4]);
             // The VIP 0 gift bought for 10 crystal; the next level's page shows its gift.
