@@ -80,8 +80,8 @@ namespace GameServer
         /// <summary>
         /// A buy (9/18): the goods at goodsIdx of the store must be the one named and not sold out; the
         /// price (the rebate store's percent of Price while it runs, else Discount if set, else Price, times
-        /// the count) is taken from the money it is priced in (2/3; guild contribution: 10/15), the item goes into the bag (8/2), the answer carries the count left and the goods row
-        /// is sent again (9/11).
+        /// the count) is taken from the money it is priced in (2/3; guild contribution: 10/15), the item
+        /// goes into the bag (8/2), the answer carries the count left and the goods row is sent again (9/11).
         /// </summary>
         private void OnBuyStoreGoods(Connection conn, NetworkPacket packet)
         {

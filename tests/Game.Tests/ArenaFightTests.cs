@@ -122,9 +122,11 @@ namespace Game.Tests
             Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_WinRate = \"" + player.ladderWins * 100 + " %\"", dumps[3]);
             // The log lists the fight against the rival.
             Assert.Matches("UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Round_Record/Lbl_Rival = \"ArFoe3\"", dumps[4]);
-            // The ranking (0b/c0) lists the roles that fought, each in a row of the list.
-            Assert.Matches("UI Root/TeamArenaRankWindow/UISv_RankList/Panel/UIGrid/Item[0-9]/Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[5]);
-            Assert.Matches("UI Root/TeamArenaRankWindow/UISv_RankList/Panel/UIGrid/Item[0-9]/Prefab_PlayerGroup/Lbl_Name = \"ArFoe3\"", dumps[5]);
+            // The ranking (0b/c0) lists the server's roles in rows of the list, the winner with its score.
+            const string Rank = "UI Root/TeamArenaRankWindow/UISv_RankList/Panel/UIGrid/Item[0-9]/";
+            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[5]);
+            Assert.Matches(Rank + "Lbl_Record/Lbl_Number = \"" + player.ladderScore + "\"", dumps[5]);
+            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"(?!LdFgt1\")[^\"]+\"", dumps[5]);
         }
 
         [Fact]
