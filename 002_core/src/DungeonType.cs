@@ -29,7 +29,6 @@ public enum DungeonType
     DUNGEON_TYPE_RICH,
     DanArena,
     DanceEquip,
-    DanceExp,
     DanceGold,
     DanceRich,
     Doom,
@@ -145,7 +144,6 @@ public enum DungeonType
     WorldTD,
     guildFight,
     guildFightFinal,
-    guildLevel,
     guildPlunder,
     ChampionShip,
     TimeDimension,
@@ -177,4 +175,8 @@ public enum DungeonType
     TD = ThreeDefenceFocus,
     // The championship's fight as TournamentDungeon names it.
     TOURNAMENT_DUNGEON = TOURNAMENT,
+    // The trials' fight (TrailExpDungeon, TrailGoldDungeon) as the camera names it.
+    DanceExp = TRIAL_DUNGEON,
+    // The guild dungeon's fight as the guild level's result window names it.
+    guildLevel = GuildDungeon,
 }

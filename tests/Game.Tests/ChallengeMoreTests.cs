@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The three-match puzzle, a finger's drag on a card list and the TD mines, driven from the city as a player drives them.</summary>
+    /// <summary>The three-match puzzle, a finger's drag on a card list, the TD mines and the gold trial, driven from the city as a player drives them.</summary>
     public class ChallengeMoreTests
     {
         const string Puzzle = "UI Root/ThreeMatchWindow/";
@@ -16,7 +16,7 @@ namespace Game.Tests
         const string Cards = "UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/";
 
         [Fact]
-        public void TheOneKeyLinkScoresTheBoardADragLinksGemsAndScrollsTheCardsAndATDMineIsChosenDefendedAndGarrisoned()
+        public void TheOneKeyLinkScoresTheBoardADragLinksGemsAndScrollsTheCardsATDMineIsChosenDefendedAndGarrisonedAndTheGoldTrialPays()
         {
             Servers.Start();
             string screen = Servers.RunHost(Servers.ToCity("Chm1") +
@@ -46,7 +46,12 @@ namespace Game.Tests
                 "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
                 "click UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\nwait 1\n" +
                 "click UI Root/TDDefenceWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
-                "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n");
+                "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Trial\nwait 2\n" +
+                "click UI Root/TrialSelectWindow/Btn_Trial5/Container_Unlock\nwait 2\n" +
+                "click UI Root/TrialReadyWindow/Btn/Btn_Fight\nwait 7\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player player = Store.FindPlayerByName("Chm1");
 
@@ -116,6 +121,17 @@ namespace Game.Tests
             Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[12]);
             Assert.DoesNotContain("Point1/Btn_Send", dumps[12]);
             Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[12]);
+
+            // The gold trial (RefTrial 5): its chest's damage scores RefGeneral TrialScoreDamageFactor (0.1) of it,
+            // paid as gold with the star addition, beside the level's prize (RefReward 3: 100 gold).
+            const string End = "UI Root/TrailEndWindow/Container_Reward/";
+            int damage = int.Parse(dumps[13].Split(End + "Lbl_PointValue = \"")[1].Split('"')[0]);
+            int paid = int.Parse(dumps[13].Split(End + "Lbl_ResultValue = \"")[1].Split('"')[0]);
+            Assert.True(damage > 0);
+            Assert.Contains(End + "Lbl_PointRewardValue = \"" + damage / 10 + "\"", dumps[13]);
+            Assert.Equal(damage / 10, player.trialScores[5]);
+            Assert.True(paid >= damage / 10);
+            Assert.Equal(10000 + paid + 100, player.money);
         }
 
         /// <summary>The scores by colour (blue, red, purple) the bars' labels show.</summary>

@@ -82,7 +82,7 @@ namespace Game.Tests
                     process.StandardInput.Write("wait 0\n");
                     process.StandardInput.Flush();
                     string shown = string.Empty;
-                    while (Regex.Matches(shown, "^> ", RegexOptions.Multiline).Count < echoes && !process.HasExited && clock.ElapsedMilliseconds < 120000)
+                    while (Regex.Matches(shown, "^> ", RegexOptions.Multiline).Count < echoes && !process.HasExited && clock.ElapsedMilliseconds < 180000)
                     {
                         Thread.Sleep(100);
                         lock (output) shown = output.ToString();
@@ -91,7 +91,7 @@ namespace Game.Tests
                 }
                 process.StandardInput.Write("quit\n");
                 process.StandardInput.Close();
-                if (!process.WaitForExit((int)Math.Max(0, 120000 - clock.ElapsedMilliseconds)))
+                if (!process.WaitForExit((int)Math.Max(0, 180000 - clock.ElapsedMilliseconds)))
                 {
                     process.Kill(true);
                 }
