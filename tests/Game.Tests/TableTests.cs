@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     public class TableTests
     {
-        static void LoadShippedTables()
+        internal static void LoadShippedTables()
         {
             HostLoop.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
             IEnumerator init = PluginSingleton<RefDataMgr>.Instance.Init();
