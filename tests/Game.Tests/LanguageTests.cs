@@ -90,7 +90,7 @@ namespace Game.Tests
             {
                 RefLanguage row;
                 if (!RefLanguage.language.TryGetValue(c.Id, out row))
-                    faults.Add(c.Where + " " + c.Id + ": no row");
+                    faults.Add(c.Where + " " + c.Id + ": no row (" + c.Method + ", " + c.Arguments + " argument(s))");
                 else if (Placeholders(row.zhCN ?? "") > c.Arguments)
                     faults.Add(c.Where + " " + c.Id + ": {" + (Placeholders(row.zhCN) - 1) + "} but " + c.Arguments + " argument(s)");
                 else if (c.Method == "ShowMessage" && row.Windows.Count == 0)
