@@ -41,7 +41,7 @@ namespace Game.Tests
         public static List<IdCall> LiteralIdCalls()
         {
             var calls = new List<IdCall>();
-            var call = new Regex(@"\b(" + string.Join("|", Lookups.Keys) + @")\s*\(\s*""([^""]*)""");
+            var call = new Regex(@"\b(" + string.Join("|", Lookups.Keys) + @")\s*\(\s*""([^""]*)""\s*[,)]");
             foreach (string dir in new[] { "001_Command/src", "002_core/src" })
             {
                 foreach (string file in Directory.GetFiles(Path.Combine(SourceRoot(), dir), "*.cs", SearchOption.AllDirectories))
