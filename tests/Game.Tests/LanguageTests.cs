@@ -36,7 +36,7 @@ namespace Game.Tests
 
         /// <summary>
         /// Every call in the game's sources that passes a literal id to a lookup method. A call
-        /// that is itself the text of a string.Format (or AppendFormat) gets that Format's arguments.
+        /// whose text a string.Format (or AppendFormat) formats gets that Format's arguments.
         /// </summary>
         public static List<IdCall> LiteralIdCalls()
         {
@@ -195,15 +195,20 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The arguments of the string.Format whose text is the call from start to close; 0 when
-        /// the call is not the whole text of a string.Format.
+        /// The arguments of the string.Format (or AppendFormat) whose text is the call from start
+        /// to close, given whole or through the variable the call's text is put in; 0 otherwise.
         /// </summary>
         static int OuterFormatArguments(string code, int start, int close)
         {
             string before = Regex.Replace(code.Substring(0, start), @"(GameMessage|RefLanguage)\s*\.\s*$", "");
-            Match format = Regex.Match(before, @"([Ss]tring\s*\.\s*Format|\.\s*AppendFormat)\s*\(\s*$");
             string after = code.Substring(close + 1).TrimStart();
-            if (!format.Success || after.Length == 0 || (after[0] != ',' && after[0] != ')'))
+            Match format = Regex.Match(before, @"Format\s*\(\s*$");
+            Match variable = Regex.Match(before, @"(\w+)\s*=\s*$");
+            if (variable.Success && after.StartsWith(";"))
+                format = new Regex(@"Format\s*\(\s*" + variable.Groups[1].Value + @"\s*(?=,)").Match(code, close);
+            else if (!after.StartsWith(",") && !after.StartsWith(")"))
+                return 0;
+            if (!format.Success)
                 return 0;
             int end;
             return FormatArguments(Arguments(code, format.Index + format.Value.IndexOf('('), out end).Skip(1).ToList());
