@@ -34,7 +34,7 @@ namespace Game.Tests
             GameServer.Player player = GameServer.Store.FindPlayerByName("Combat1");
 
             // The new role's card beats the level's monster with no loss: the server keeps 3 stars and
-            // gives the level's prize (RefReward 3: 100 gold, 50 team experience, 5 potions), the
+            // gives the level's prize (RefReward 3: 100 gold, 50 team experience, 5 potions, a refine stone), the
             // experience also to the card in battle.
             Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
             Assert.Contains(Win + "Container_Level/Lbl_Exp = \"[b]50\"", dumps[1]);
