@@ -132,7 +132,7 @@ namespace Game.Tests
 
             // Festival collection and trade club each took a potion (of the two the exclusive gift gave);
             // agate (10 crystal) and salt equipment (half of 20) were bought: 20 crystal spent.
-            Assert.Contains("UI Root/ActivityArmoryEn/UISv_List/Panel/UIGrid/1/Btn_Buy/Lbl_Content = \"enArmoryHadBuy\"", dumps[2]);
+            Assert.Contains("UI Root/ActivityArmoryEn/UISv_List/Panel/UIGrid/1/Btn_Buy/Lbl_Content = \"已购买\"", dumps[2]);
             foreach (int activity in new[] { 1010, 1025, 1022, 1023 })
             {
                 Assert.Equal(new[] { 1 }, Claimed(p, activity));

@@ -64,7 +64,8 @@ namespace Game.Tests
                 "click UI Root/UpgradeCardWindow/Content_UpGrade/Container_Select/Container_UseCard/Btn_Upgrade\nwait 5\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Skill\nwait 1\n" +
-                "click UI Root/CardDetailWindow/Container_Skill/Container_Skill/Btn_Upgrade\nwait 2\ndump\n"));
+                "click UI Root/CardDetailWindow/Container_Skill/Container_Skill/Btn_Upgrade\nwait 2\ndump\n" +
+                HeroClose + Draw + "Btn_DrawTen\nwait 1\ndump\n"));
             GameServer.Player player = GameServer.Store.FindPlayerByName("Grow1");
             GameServer.Card card = player.cards.Single(c => c.sid == player.initCardSid);
 
@@ -90,6 +91,8 @@ namespace Game.Tests
             Assert.Equal(new[] { 1130, 2, 6, 150, 2 }, new[] { card.cardId, card.starLevel, card.level, card.exp, card.passiveSkillLv[0] });
             // Ten draw 9000, star up 300, awakening 100, 900 experience at GoldExpendFactor 0.5, skill 50.
             Assert.Equal(100, player.money);
+            // A second ten draw without the gold is refused with its text.
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"金币不足\"", dumps[4]);
         }
 
         [Fact]
@@ -128,7 +131,7 @@ namespace Game.Tests
             // Guardians: the first comes with the unlock, is named and goes into battle; the team shows it.
             Assert.Contains("UI Root/GuardianWindow/Lbl_Name = \"Keeper\"", dumps[4]);
             Assert.Contains("UI Root/CardTeamWindow/BattleView/Spt_Guardian", dumps[5]);
-            Assert.Contains("UI Root/TeamGuardianWindow/Teaminfor/TeamInfor1/Lbl_Effect = \"Prop_MaxHp:1.00 %\"", dumps[5]);
+            Assert.Contains("UI Root/TeamGuardianWindow/Teaminfor/TeamInfor1/Lbl_Effect = \"生命:1.00 %\"", dumps[5]);
         }
 
         [Fact]
@@ -205,7 +208,7 @@ namespace Game.Tests
             Assert.Contains(Progress + "Lbl_Content = \"0/10\"", dumps[5]);
             Assert.Contains(Progress + "Effect/Lbl_Name = \"攻击\"", dumps[5]);
             // The full point waits for its lighten: health +100 for two stones.
-            Assert.Contains(Info + "OpenSkill/Effect/Lbl_Name = \"Prop_MaxHp+100\"", dumps[6]);
+            Assert.Contains(Info + "OpenSkill/Effect/Lbl_Name = \"生命+100\"", dumps[6]);
             Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Open/Cost/00000000/Lbl_Num = \"[00FF00]5[-]/2\"", dumps[6]);
             Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_High/Lbl_Cost = \"[FFFFFF]30[-]/5\"", dumps[6]);
             // Lightened, a normal try (one stone) begins the second point, defence.
@@ -216,7 +219,7 @@ namespace Game.Tests
             const string Effect = "UI Root/MaxStarEffectViewWindow/Upgrade_Effect/";
             Assert.Contains(Effect + "00000000/Lbl_Effect = \"+10\"", dumps[8]);
             Assert.Contains(Effect + "00000001/Lbl_Effect = \"+1\"", dumps[8]);
-            Assert.Contains(Effect + "00000002/Lbl_Name = \"Prop_MaxHp\"", dumps[8]);
+            Assert.Contains(Effect + "00000002/Lbl_Name = \"生命\"", dumps[8]);
             Assert.Equal(new[] { 2, 1, 1 }, new[] { hero.starLangLevel, hero.starLangValue, hero.lightenLevel });
             // Back in the card window, 1001's first rune slot (back at quality 1) opens the rune window, though
             // the slots were cleared for cards whose quality needs no runes (1033, the receiver) in between.

@@ -66,7 +66,7 @@ namespace Game.Tests
                 Modes + "RichRisk\nwait 2\ndump\n" +
                 "click UI Root/RichRiskWindow/Btn_Go\nwait 7\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Back + Challenge +
-                Modes + "Search\nwait 2\ndump\n" +
+                Modes + "Search\nwait 2\nclick UI Root/SearchLevelWindow/Btn_Reward\nwait 1\ndump\n" +
                 "click UI Root/SearchLevelWindow/Btn_Search\nwait 4\n" +
                 "click UI Root/SearchLevelWindow/TeamRoleInfo/Btn_Enter\nwait 1\n" +
                 "click UI Root/SearchLevelPrepareWindow/Btn_Start\nwait 13\ndump\n" +
@@ -93,6 +93,8 @@ namespace Game.Tests
             // next stage is the one to search.
             Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[3]);
             Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[3]);
+            // Its chest before the stage is cleared is refused with its text.
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"请先通关本层\"", dumps[3]);
             Assert.True(p.mazeStages[0].cleared);
             Assert.Equal(1, p.mazePos);
             Assert.InRange(p.mazeEnergy, 1, 2999);

@@ -29,7 +29,8 @@ namespace Game.Tests
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\ndump\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
-                "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_Sweeping\nwait 4\ndump\n");
+                "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_Sweeping\nwait 4\ndump\n" +
+                "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 1\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player player = GameServer.Store.FindPlayerByName("Combat1");
 
@@ -72,6 +73,8 @@ namespace Game.Tests
             Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"2\"", dumps[7]);
             Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[7]);
             Assert.Equal(2, player.teamLevel);
+            // Repeated sweeps need a VIP level the new role lacks: refused with its text.
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"VIP等级不足\"", dumps[8]);
         }
 
         [Fact]

@@ -73,6 +73,7 @@ namespace Game.Tests
             Assert.Single(p.equips, e => e.refId == 1802);
             // The refine stone's source (RefProduce 101) leads to the level that drops it.
             Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[6]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[6]);
         }
 
         [Fact]

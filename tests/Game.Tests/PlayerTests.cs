@@ -95,9 +95,13 @@ namespace Game.Tests
                 "type UI Root/ExchangeCodeWindow/Ipt_Input NOPE\n" +
                 "click UI Root/ExchangeCodeWindow/Btn_OK\nwait 1\ndump\n" +
                 "type UI Root/ExchangeCodeWindow/Ipt_Input WELCOME\n" +
-                "click UI Root/ExchangeCodeWindow/Btn_OK\nwait 2\ndump\n");
+                "click UI Root/ExchangeCodeWindow/Btn_OK\nwait 2\ndump\n" +
+                "click " + Detail + "Btn_ChangeName\nwait 1\ntype UI Root/PlayerChangeNameWindow/Ipt_NewName Zq124\n" +
+                "click UI Root/PlayerChangeNameWindow/Btn_Sure\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\n" +
+                "click " + Detail + "Btn_ChangeName\nwait 1\ntype UI Root/PlayerChangeNameWindow/Ipt_NewName Zq125\n" +
+                "click UI Root/PlayerChangeNameWindow/Btn_Sure\nwait 1\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
-            GameServer.Player player = Store.FindPlayerByName("Zq123");
+            GameServer.Player player = Store.FindPlayerByName("Zq124");
 
             // Eight letters are refused by the client (RefGeneral RoleNameLength 7); five are taken.
             Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]名字长度不符合要求[-]\"", dumps[1]);
@@ -122,6 +126,8 @@ namespace Game.Tests
             Assert.DoesNotContain("UI Root/ExchangeCodeWindow", dumps[6]);
             Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"10500\"", dumps[6]);
             Assert.Equal(3, player.items[10]);
+            // The second rename (Zq124) takes the role's crystal (RefFactor RenamePlayerCost); the third, without it, is refused with its text.
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]钻石不足[-]\"", dumps[7]);
         }
 
         [Fact]

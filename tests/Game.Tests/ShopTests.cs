@@ -94,6 +94,8 @@ namespace Game.Tests
             Assert.Contains(Reward + "8000010/Lbl_Num = \"2\"", dumps[5]);
             Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"50\"", dumps[5]);
             Assert.Contains("UI Root/VipWindow/UISv_VipInfo/Lbl_Title = \"VIP1特权\"", dumps[5]);
+            // Its daily gold buys are the ones the buy window and the server count (RefVIP MaxSacrificeCount).
+            Assert.Contains("UI Root/VipWindow/UISv_VipInfo/Panel/UIGrid/3 = \"每日可购买金币10次\"", dumps[5]);
             Assert.Contains("UI Root/VipWindow/Container_Reward/Lbl_Explain = \"VIP1特权礼包\"", dumps[5]);
             // The arena shop lists its goods (09/10) with the player's fame; the ladder shop its own.
             Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000007/Lbl_Name = \"体力药水\"", dumps[6]);

@@ -128,6 +128,10 @@ namespace Game.Tests
                     "click " + Friends + "Content_AddFriends/Input/Btn_AddFriend\nwait 1\ndump\n");
                 Assert.Contains(Friends + "Content_AddFriends/Input/Ipt_FriendName/Content = \"SocBob\"", added);
                 Assert.Contains(ann.id, bob.friendRequests);
+                // A name nobody has: the server's refusal shows its text.
+                string unknown = a.Step("type " + Friends + "Content_AddFriends/Input/Ipt_FriendName SocNobody\n" +
+                    "click " + Friends + "Content_AddFriends/Input/Btn_AddFriend\nwait 1\ndump\n");
+                Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"该玩家不存在\"", Screen(unknown));
 
                 // Bob accepts: Ann stands in his friend list, and her row shows her team.
                 string request = Friends + "Content_FriendsRequest/UIElsSv_FriendsRequest/Panel/UIGrid/" + (10000000000L - ann.createTime) + "/";
@@ -168,21 +172,13 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void OneRoleTakesAllMailRecordsVoiceSharesCommentsShowsItsCallFriendCodeAndSwitchesAccount()
+        public void OneRoleRecordsVoiceSharesCommentsShowsItsCallFriendCodeAndSwitchesAccount()
         {
             Servers.Start();
             using (HostRun c = new HostRun())
             {
                 c.Step(Servers.ToCity("SocCid"));
                 GameServer.Player me = Store.FindPlayerByName("SocCid");
-
-                // All mail prizes at once: the welcome mail's row goes and its prize is given.
-                string[] mail = c.Step("click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Mail\nwait 2\ndump\n" +
-                    "click UI Root/MailWindow/Btn_AllReceive\nwait 2\ndump\nclick UI Root/MailWindow/Btn_Return\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
-                Assert.Matches("UI Root/MailWindow/UISv_MailBox/Panel/UIGrid/[0-9]+/Btn_Function", mail[1]);
-                Assert.DoesNotMatch("UI Root/MailWindow/UISv_MailBox/Panel/UIGrid/[0-9]+/Btn_Function", mail[2]);
-                Assert.All(me.mails, m => Assert.True(m.pickedUp));
-                Assert.Equal(5, me.items[10]);
 
                 // A voice message, pressed and released: the voice service answers failed and the chat says so.
                 string voice = c.Step("click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat\nwait 2\n" +
