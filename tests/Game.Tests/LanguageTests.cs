@@ -8,6 +8,11 @@ using Xunit;
 
 namespace Game.Tests
 {
+    /// <summary>
+    /// The ids the code looks up in RefLanguage. A failure lists each call (file:line) whose id has
+    /// no row, whose text has a placeholder beyond the call's arguments, or whose notice names no
+    /// window to show it in.
+    /// </summary>
     public class LanguageTests
     {
         /// <summary>
@@ -93,7 +98,7 @@ namespace Game.Tests
                     faults.Add(c.Where + " " + c.Id + ": no row (" + c.Method + ", " + c.Arguments + " argument(s))");
                 else if (Placeholders(row.zhCN ?? "") > c.Arguments)
                     faults.Add(c.Where + " " + c.Id + ": {" + (Placeholders(row.zhCN) - 1) + "} but " + c.Arguments + " argument(s)");
-                else if (c.Method == "ShowMessage" && row.Windows.Count == 0)
+                else if ((c.Method == "ShowMessage" || c.Method == "WallpaperInfo") && row.Windows.Count == 0)
                     faults.Add(c.Where + " " + c.Id + ": shown in no window");
             }
             Assert.True(faults.Count == 0, faults.Count + " faults:\n" + string.Join("\n", faults));
