@@ -16,7 +16,7 @@ namespace Game.Tests
 
             // The hero tab: the server's one card (RefCard 1030) at level 1 with no exp; RefCardExp gives 50 to level 2.
             const string Hero = "UI Root/CardDetailWindow/Container_Hero/";
-            Assert.Contains(Hero + "Lbl_CardName = \"[FFFFFF]Card_1030_Name+1\"", screen);
+            Assert.Contains(Hero + "Lbl_CardName = \"[FFFFFF]骑士+1\"", screen);
             Assert.Contains(Hero + "Lbl_CardLevel = \"1\"", screen);
             Assert.Contains(Hero + "Lbl_CardExp = \"0/50\"", screen);
             Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Lbl_CardAmount = \"[00FF00]1[-]/100\"", screen);

@@ -117,7 +117,7 @@ namespace Game.Tests
             // Fate: 1030's bond with 1001 (RefCardFate) is shown closed, then opens with 1001 in the team.
             const string FateNum = "UI Root/CardDetailWindow/Container_Hero/Container_Fate/Lbl_Num = ";
             Assert.Contains(FateNum + "\"0/1\"", dumps[0]);
-            Assert.Contains("UI Root/FateTipWindow/Container_FateTip/Lbl_FateName = \"Fate_1_Name\"", dumps[1]);
+            Assert.Contains("UI Root/FateTipWindow/Container_FateTip/Lbl_FateName = \"并肩作战\"", dumps[1]);
             Assert.Contains(FateNum + "\"1/1\"", dumps[2]);
             // The manual: the Wei heroes, the two owned (1001 new, 1030) without the grey mask.
             const string Manual = "UI Root/CardManualWindow/Container_Card/";

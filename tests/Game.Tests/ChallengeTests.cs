@@ -103,7 +103,7 @@ namespace Game.Tests
             // it, its draw takes 100 crystal and gives the first of its cards the player lacks.
             Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[5]);
             Assert.Contains(p.cards, c => c.cardId == 1029);
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]Card_1029_Name\"", dumps[6]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[6]);
         }
         [Fact]
         public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()

@@ -138,7 +138,7 @@ namespace Game.Tests
                 Assert.Contains(annRow + "Lbl_info = \"Lv.1 SocAnn\"", Screen(accepted));
                 string team = b.Step("click " + annRow + "Btn_Check\nwait 2\ndump\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
                     openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n");
-                Assert.Contains("UI Root/CheckOtherTeamWindow/TeamRoleInfo_0/Lbl_Name = \"Card_1030_Name\"", team);
+                Assert.Contains("UI Root/CheckOtherTeamWindow/TeamRoleInfo_0/Lbl_Name = \"骑士\"", team);
                 Assert.Contains("UI Root/CheckOtherTeamWindow/Btn_Fight/Lbl_Time = \"今日剩余次数 3\"", team);
                 // Bob writes to Ann from her row in his friend list.
                 string friendChat = b.Step("click " + annRow + "Btn_Chat\nwait 2\n" +

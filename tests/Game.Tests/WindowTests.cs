@@ -17,7 +17,7 @@ namespace Game.Tests
             Assert.Contains("UI Root/CardTeamWindow/Team/Battle1/OwnCard/Lbl_Level = \"Lv.1\"", screen);
             // The card list (WrapCardListViewer) shows the one card the server gave, in its first row.
             const string Row = "UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card1/";
-            Assert.Contains(Row + "Lbl_Name = \"Card_1030_Name\"", screen);
+            Assert.Contains(Row + "Lbl_Name = \"骑士\"", screen);
             Assert.Contains(Row + "Lbl_Level = \"Lv.1\"", screen);
             Assert.DoesNotContain("UISv_CardList/Panel/UIGrid/Card2", screen);
         }
