@@ -123,7 +123,7 @@ namespace Game.Tests
             Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[12]);
 
             // The gold trial (RefTrial 5): its chest's damage scores RefGeneral TrialScoreDamageFactor (0.1) of it,
-            // paid as gold with the star addition, beside the level's prize (RefReward 3: 100 gold).
+            // paid as gold with the star addition, beside the level's prize (RefReward 3: 100 gold), after the ten draw's 9000.
             const string End = "UI Root/TrailEndWindow/Container_Reward/";
             int damage = int.Parse(dumps[13].Split(End + "Lbl_PointValue = \"")[1].Split('"')[0]);
             int paid = int.Parse(dumps[13].Split(End + "Lbl_ResultValue = \"")[1].Split('"')[0]);
@@ -131,7 +131,7 @@ namespace Game.Tests
             Assert.Contains(End + "Lbl_PointRewardValue = \"" + damage / 10 + "\"", dumps[13]);
             Assert.Equal(damage / 10, player.trialScores[5]);
             Assert.True(paid >= damage / 10);
-            Assert.Equal(10000 + paid + 100, player.money);
+            Assert.Equal(10000 - 9000 + paid + 100, player.money);
         }
 
         /// <summary>The scores by colour (blue, red, purple) the bars' labels show.</summary>

@@ -197,7 +197,7 @@ namespace Game.Tests
             // it, its draw takes 100 crystal and gives the first of its cards the player lacks.
             Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[9]);
             Assert.Contains(p.cards, c => c.cardId == 1029);
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]Card_1029_Name\"", dumps[10]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[10]);
         }
         [Fact]
         public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
