@@ -777,8 +777,8 @@ public class DivinationWindow : BaseWindowWrapper<DivinationWindow>
 
     public void OpenDivinationWindow()
     {
-        // The open tween is started and reset before opening, so it plays from the start every
-        // time. The resource bar is opened and recorded together with this window.
+        // The open tween is set forward and put back at its start, stopped, before opening. The
+        // resource bar is opened and recorded together with this window.
         uiPrefab.BeginTween(true);
         uiPrefab.ResetTween();
         WindowManager.Instance.OpenAndRecordAllOpen<DivinationWindow>(

@@ -77,19 +77,20 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Puts every tweener on the object (and below it when _includeChildren) back at its start
-        /// and stops it.
+        /// Puts every tweener on the object and below it back at its start: stopped there (_stop,
+        /// the default: a tween kept at its start until its cue plays it), or playing again from
+        /// it (false: a window opened anew replays its whole chain of tweens).
         /// </summary>
-        public static void ResetTween(this GameObject _go, bool _includeChildren = false)
+        public static void ResetTween(this GameObject _go, bool _stop = true)
         {
             if (_go == null)
                 return;
 
-            UITweener[] tweens = _includeChildren ? _go.GetComponentsInChildren<UITweener>(true) : _go.GetComponents<UITweener>();
+            UITweener[] tweens = _go.GetComponentsInChildren<UITweener>(true);
             for (int i = 0; i < tweens.Length; i++)
             {
                 tweens[i].ResetToBeginning();
-                tweens[i].enabled = false;
+                tweens[i].enabled = !_stop;
             }
         }
 
