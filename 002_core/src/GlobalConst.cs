@@ -1620,7 +1620,6 @@ public enum PrizeType
 	Guardian,
 	GuardianChip,
 	PetSoul,
-	APoint,
 	ARItem,
 	ARProp,
 	Activity_Endless,
@@ -1630,9 +1629,7 @@ public enum PrizeType
 	Diamond,
 	Diploma,
 	DrawCert,
-	ENERGY,
 	EPrizeType_Money,
-	Energy,
 	EnhancingItem,
 	EquipItem,
 	EquipmentStrength,
@@ -1685,7 +1682,6 @@ public enum PrizeType
 	PRIZE_WAKE_STONE,
 	PRIZE_civilization,
 	PT_Diamond,
-	PT_ENERGY,
 	PT_HuYuan,
 	PT_LiLiang,
 	PT_MONEY,
@@ -1735,6 +1731,11 @@ public enum PrizeType
 	BindYuanBao = Crystal,
 	Silver = Gold,
 	Honor = Fame,
+	// The energy (stamina) under the names the level, trial, team and reward windows give it.
+	APoint = Activity,
+	ENERGY = Activity,
+	Energy = Activity,
+	PT_ENERGY = Activity,
 }
 
 public enum RandomCard_Type

@@ -50,7 +50,10 @@ namespace GameServer
             On("BossLevelDamageList", OnBossLevelDamageList);
         }
 
-        /// <summary> Enters a level of RefLevel; the client builds its waves from its own tables. </summary>
+        /// <summary>
+        /// Enters a level of RefLevel while the player holds its energy (taken when it is won), else kNoPower; the
+        /// client builds its waves from its own tables.
+        /// </summary>
         private void OnEnterLevel(Connection conn, NetworkPacket packet)
         {
             c2g.C_EnterLevel.data req = packet.GetPacketData<c2g.C_EnterLevel.data>();
@@ -60,13 +63,14 @@ namespace GameServer
                 conn.Reply(packet, new c2g.S_EnterLevel.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive, levelID = req.level });
                 return;
             }
-            conn.Reply(packet, new c2g.S_EnterLevel.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, levelID = req.level });
+            bool energy = conn.player.activity >= Tables.Int(row, "Energy", 0);
+            conn.Reply(packet, new c2g.S_EnterLevel.data { res = energy ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNoPower, levelID = req.level });
         }
 
         /// <summary>
         /// A level fight's result (res 0 won, 1 lost). A win keeps the level's best stars (1 to 3), clears the level
         /// once (its energy, a try of the day, its prize: RefLevel Reward in RefReward), gives the prize's team
-        /// experience also to the battle team's cards and pushes the level's progress (5/2) before the reply.
+        /// experience also to the battle team's cards (3/2) and pushes the level's progress (5/2) before the reply.
         /// </summary>
         private void OnCommitFight(Connection conn, NetworkPacket packet)
         {
@@ -81,7 +85,7 @@ namespace GameServer
                 reply.star = Math.Min(3, Math.Max(1, req.star));
                 p.levelStars[req.levelID] = Math.Max(best, reply.star);
                 ClearLevel(conn, row, reply.prizeList);
-                GiveCardExp(p, reply.prizeList.Where(x => x.prizeType == PrizeTeamExp).Sum(x => x.amount), reply.cardInfos);
+                GiveCardExp(conn, reply.prizeList.Where(x => x.prizeType == PrizeTeamExp).Sum(x => x.amount), reply.cardInfos);
                 PushLevelProgress(conn, req.levelID);
                 FindBoss(conn);
             }
@@ -166,9 +170,10 @@ namespace GameServer
             conn.Send(0x05, 0x02, progress);
         }
 
-        /// <summary> The battle team's cards take the experience; their levels rise by RefCardExp. </summary>
-        private static void GiveCardExp(Player p, int exp, List<core.CardTeamUpdateInfo.msg> cards)
+        /// <summary> The battle team's cards take the experience; their levels rise by RefCardExp, each card pushed (3/2). </summary>
+        private static void GiveCardExp(Connection conn, int exp, List<core.CardTeamUpdateInfo.msg> cards)
         {
+            Player p = conn.player;
             Team team;
             if (!p.teams.TryGetValue(0, out team))
             {
@@ -182,6 +187,7 @@ namespace GameServer
                 info.currExp = card.exp;
                 info.currGrade = card.level;
                 cards.Add(info);
+                conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, card) });
             }
         }
 
