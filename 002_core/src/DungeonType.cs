@@ -98,7 +98,6 @@ public enum DungeonType
     NORMAL,
     NORMAL_HARD,
     Name_Relic,
-    NormalDungeon,
     NormalGuide,
     NormalLevel,
     NormalScene,
@@ -177,4 +176,6 @@ public enum DungeonType
     TD = ThreeDefenceFocus,
     // The championship's fight as TournamentDungeon names it.
     TOURNAMENT_DUNGEON = TOURNAMENT,
+    // The level fight (NormalDungeon) as the monsters' gold drop names it.
+    NormalDungeon = NORMAL,
 }
