@@ -232,6 +232,7 @@ public class Game : Singleton<Game>
             PluginSingleton<GameSettingMgr>.Instance.SendUpdateClientData(GameSettingMgr.eGameSetting.BI_LOGIN_TIME, System.DateTime.Now.ToFileTime().ToString());
             PluginSingleton<GameSettingMgr>.Instance.SendRequestClientData(GameSettingMgr.eGameSetting.MARQUEE_COUNT); // 请求跑马灯信息
             PluginSingleton<GameSettingMgr>.Instance.SendRequestClientData(GameSettingMgr.eGameSetting.NEW_FUNCTION_TIP); // 请求新功能提示信息
+            PluginSingleton<GameSettingMgr>.Instance.SendRequestClientData(GameSettingMgr.eGameSetting.SG_STORY_DATA);
             PluginSingleton<CardListMgr>.Instance.Send_RequireCardList();
             Singleton<MailMgr>.Instance.Send_LoadMailList();
             PluginSingleton<DailyRefreshValueMgr>.Instance.Send_QuerySpecialMoneyRefreshInfo(core.ProtoEnum.MoneyRefreshType.VIP_GIFTBAG);

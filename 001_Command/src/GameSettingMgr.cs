@@ -81,6 +81,13 @@ public class GameSettingMgr : PluginSingleton<GameSettingMgr>
     {
         S_QueryClientData.data data = _msg.GetPacketData<S_QueryClientData.data>();
         clientData[(eGameSetting)data.type] = data.value;
+        // The last story played (empty for a new player: none) is where the level stories go on.
+        if ((eGameSetting)data.type == eGameSetting.SG_STORY_DATA)
+        {
+            int storyId;
+            int.TryParse(data.value, out storyId);
+            WinMsg.SendMsg(WinMsgType.SetStoryData, storyId);
+        }
     }
 
     void OnGetPlayerBorderList(NetworkPacket _msg)

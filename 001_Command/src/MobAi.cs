@@ -126,10 +126,12 @@ public class MobAI : BaseAI
     {
         base.BattleStateChange(inBattle);
 
-        // A boss flagged monster also sends RoleGotoBattle when it enters battle.
+        // A boss flagged monster also sends RoleGotoBattle when it enters battle, and its level's
+        // boss story and guide steps begin.
         if(((MobFightObj)obj).isBoss &&  inBattle)
         {
             Send.SendMsg(SendType.RoleGotoBattle, obj.sid);
+            WinMsg.SendMsg(WinMsgType.MeetBoss, Singleton<DungeonMgr>.Instance.CurDungeon.dungeonId);
         }
     }
 

@@ -72,6 +72,7 @@ public class NormalDungeon : BaseDungeon
         PluginSingleton<CardTeamMgr>.Instance.normalTeam.ResetSaveTeam();
         started = true;
         Send.SendMsg(SendType.Logic_StartBattle, true);
+        WinMsg.SendMsg(WinMsgType.BeginCombat, dungeonId);
     }
     /// <summary>
     /// 保存上阵雇佣兵
@@ -688,7 +689,8 @@ public class NormalDungeon : BaseDungeon
         CheckStar(); //计算评分
         base.VictoryHandle();
         delayTime = PluginSingleton<GeneralDefine>.Instance.ShowResultWindowTime;
-        Launch.Coroutine(DelayHandle(SendWinMsg, true));
+        // The level's end story (if any) plays before the result is sent.
+        Launch.Coroutine(DelayHandle(() => WinMsg.SendMsg(WinMsgType.EndCombat, dungeonId, (EventDelegate.Callback)SendWinMsg), true));
     }
     protected virtual void CheckStar()
     {
