@@ -24,6 +24,9 @@ namespace Game.Tests
                 "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 1\n" +
                 "click UI Root/ClimbTowerBuffWindow/Btn_Buff2\nwait 1\n" +
                 "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
+                "click UI Root/ClimbTowerPrepareWindow/Btn_Fight\nwait 13\ndump\n" +
+                "click UI Root/ClimbTowerBuffWindow/Btn_Buff1\nwait 1\n" +
+                "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
                 "click UI Root/ClimbTowerPrepareWindow/Btn_Close\nwait 1\n" + Back + Back + Challenge +
                 Modes + "WorldBoss\nwait 2\n" +
                 "click UI Root/WorldBossWindow/Btn_Fight\nwait 4\ndump\nwait 7\n" +
@@ -38,24 +41,28 @@ namespace Game.Tests
             Assert.Contains("UI Root/ClimbTowerInforWindow/TowerLevelInfor/Lbl_LevelName = \"第一重天\"", dumps[2]);
             Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level1/Spt_Open", dumps[2]);
             Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level2/Spt_Lock", dumps[2]);
-            // The floor is won: its RefLevel prize (RefReward 104: 500 gold, 3 potions), the floor kept.
+            // The floor is won: its RefLevel prize (RefReward 104: 500 gold, 3 potions).
             Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"500\"", dumps[3]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"3\"", dumps[3]);
-            Assert.Equal(1, p.endlessLevel);
-            // The buff picked of the floor's one-star list is kept for the next floors.
-            Assert.Equal(new[] { 2 }, p.endlessBuffs);
+            // The buffs picked after each floor are kept for the next floors; the second floor's result
+            // window (RefLevel 3002's prize: 300 gold) offers its buff and its button goes on to the
+            // third, both floors kept.
+            Assert.Equal(new[] { 2, 1 }, p.endlessBuffs);
+            Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"300\"", dumps[4]);
+            Assert.Contains("UI Root/ClimbTowerBuffWindow/Btn_Buff1", dumps[4]);
+            Assert.Equal(2, p.endlessLevel);
 
             // The attack's damage: card 1030 (attack 300 + 10.5 a level) hits once a second for
             // WorldBossTotalTime (5 s); the combat window ranks the player first with that share
             // of the boss's life (card 1002 at level 50: 250 + 40 x 50).
             Assert.Equal(1552, p.worldBossDamage);
-            Assert.Contains("Container_RankPlayer/Lbl_Rank = \"1名\"", dumps[4]);
-            Assert.Contains("Container_RankPlayer/Lbl_Atk = \"68.98%\"", dumps[4]);
+            Assert.Contains("Container_RankPlayer/Lbl_Rank = \"1名\"", dumps[5]);
+            Assert.Contains("Container_RankPlayer/Lbl_Atk = \"68.98%\"", dumps[5]);
             // The world boss window shows the day's total and the damage ranking.
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[5]);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_Rank = \"1\"", dumps[5]);
-            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_Name = \"Chal1\"", dumps[5]);
-            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_DPS = \"1552\"", dumps[5]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[6]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_Rank = \"1\"", dumps[6]);
+            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_Name = \"Chal1\"", dumps[6]);
+            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_DPS = \"1552\"", dumps[6]);
         }
 
         [Fact]

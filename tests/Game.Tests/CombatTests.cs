@@ -42,6 +42,10 @@ namespace Game.Tests
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[1]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"5\"", dumps[1]);
             Assert.Equal(3, player.levelStars[101]);
+            // Its fight began with the level's story (RefStorylineData 1: RefDialogue 2), whose id the
+            // client keeps in its data slot SG_STORY_DATA.
+            Assert.Contains("UI Root/DialogueGuideWindow/Lbl_Dialogue = \"Combat1，前面就是第一关。\"", dumps[1]);
+            Assert.Equal("1", player.clientData[(int)GameSettingMgr.eGameSetting.SG_STORY_DATA]);
 
             // The fight found a boss (RefBossLevel 901, its card's HP at grade 1: 250 + 40): the result
             // chain shows it, its window lists it, its fight is won and commits the damage.
@@ -72,6 +76,86 @@ namespace Game.Tests
             Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"2\"", dumps[7]);
             Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[7]);
             Assert.Equal(2, player.teamLevel);
+        }
+
+        [Fact]
+        public void ASecondLevelWonShowsItsOwnPrizeAndGoldDropTheCardsLevelAndManySweepsOpenFromVipOneUntilTheEnergyIsShort()
+        {
+            Servers servers = Servers.Start();
+            string home = Servers.NewHome();
+            // A role of team level 2: the two wins' experience (100 of RefTeamexp's 200) opens no level-up window.
+            int teamLevel = servers.settings.newPlayer["teamLevel"];
+            servers.settings.newPlayer["teamLevel"] = 2;
+            string screen;
+            try
+            {
+                screen = Servers.RunHost(Servers.ToCity("Combat2") +
+                    "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
+                    "click " + Map + "Level_101\nwait 2\n" +
+                    "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\n" +
+                    "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
+                    "click " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
+                    "click " + Map + "Level_102\nwait 2\ndump\n" +
+                    "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 6\ndump\nwait 1\ndump\nwait 1\ndump\nwait 1\ndump\nwait 1\ndump\n" +
+                    "wait 9\ndump\n" +
+                    "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
+                    "click " + Win + "Container_Btn/Btn_NextLevel\nwait 5\ndump\n" +
+                    "click " + Map + "Level_102\nwait 2\n" +
+                    "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 2\ndump\n", home);
+            }
+            finally
+            {
+                servers.settings.newPlayer["teamLevel"] = teamLevel;
+            }
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player player = GameServer.Store.FindPlayerByName("Combat2");
+
+            // The first win's card experience (card Lv 2) is pushed: the next level's team shows it.
+            Assert.Contains("UI Root/LevelInfoWindow/RoleList/UISpr_Role_0/OwnCard/Lbl_Level = \"Lv.2\"", dumps[1]);
+            // Level 102's first monster (RefRefreshMob 10201) is no boss: its share of the level's gold
+            // (100 over 2 monsters) drops and counts on the combat window before the boss comes.
+            Assert.Contains("UI Root/CombatWindow/Money/Lbl_Money = \"50\"", string.Join(string.Empty, dumps, 2, 5));
+            // The second win's result window shows its own prize and chest, and its buttons work.
+            Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[7]);
+            Assert.Contains(Win + "Container_Level/Lbl_Exp = \"[b]50\"", dumps[7]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[7]);
+            Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox", dumps[8]);
+            Assert.DoesNotContain(Win, dumps[8]);
+            // Many sweeps open from VIP 1 (RefVIP CanCleanSweep): at VIP 0 the button is refused
+            // before the price of the sweeps past the free ones is asked.
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping/Lbl_Num = \"扫荡7次\"", dumps[9]);
+            Assert.DoesNotContain("UI Root/SystemPromptWindow", dumps[9]);
+            Assert.Equal(1, player.levelAttempts[102]);
+
+            // At VIP 1 (as a purchase would raise it), the next login: level 101's story, played, is
+            // not played again; the 7 tries left of level 102 sweep at once (energy 6 each), and
+            // what energy is left (2) is refused the next fight by the client's check.
+            player.vipLevel = 1;
+            screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
+                "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
+                "click " + Map + "Level_101\nwait 2\n" +
+                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\ndump\n" +
+                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
+                "click " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
+                "click " + Map + "Level_102\nwait 2\n" +
+                "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 2\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 3\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
+                "click " + Map + "Level_101\nwait 2\n" +
+                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 3\ndump\n", home);
+            dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+
+            Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
+            Assert.DoesNotContain("UI Root/DialogueGuideWindow", dumps[1]);
+            Assert.Contains("UI Root/SweepResultWindow/Panel/Table/2147483647/Lbl_SweepTime = \"第1次扫荡\"", dumps[2]);
+            Assert.Equal(8, player.levelAttempts[102]);
+            Assert.Equal(2, player.activity);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[3]);
+            Assert.DoesNotContain("UI Root/CombatWindow", dumps[3]);
+            Assert.DoesNotContain("UI Root/SystemPromptWindow", dumps[3]);
+            Assert.Equal(2, player.levelAttempts[101]);
         }
 
         [Fact]
