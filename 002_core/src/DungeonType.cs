@@ -97,7 +97,6 @@ public enum DungeonType
     NORMAL,
     NORMAL_HARD,
     Name_Relic,
-    NormalDungeon,
     NormalGuide,
     NormalLevel,
     NormalScene,
@@ -179,4 +178,6 @@ public enum DungeonType
     DanceExp = TRIAL_DUNGEON,
     // The guild dungeon's fight as the guild level's result window names it.
     guildLevel = GuildDungeon,
+    // The level fight (NormalDungeon) as the monsters' gold drop names it.
+    NormalDungeon = NORMAL,
 }

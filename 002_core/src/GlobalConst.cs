@@ -1621,7 +1621,6 @@ public enum PrizeType
 	Guardian,
 	GuardianChip,
 	PetSoul,
-	APoint,
 	ARItem,
 	ARProp,
 	Activity_Endless,
@@ -1631,9 +1630,7 @@ public enum PrizeType
 	Diamond,
 	Diploma,
 	DrawCert,
-	ENERGY,
 	EPrizeType_Money,
-	Energy,
 	EnhancingItem,
 	EquipItem,
 	EquipmentStrength,
@@ -1686,7 +1683,6 @@ public enum PrizeType
 	PRIZE_WAKE_STONE,
 	PRIZE_civilization,
 	PT_Diamond,
-	PT_ENERGY,
 	PT_HuYuan,
 	PT_LiLiang,
 	PT_MONEY,
@@ -1736,6 +1732,11 @@ public enum PrizeType
 	BindYuanBao = Crystal,
 	Silver = Gold,
 	Honor = Fame,
+	// The energy (stamina) under the names the level, trial, team and reward windows give it.
+	APoint = Activity,
+	ENERGY = Activity,
+	Energy = Activity,
+	PT_ENERGY = Activity,
 }
 
 public enum RandomCard_Type

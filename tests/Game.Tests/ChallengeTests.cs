@@ -31,6 +31,9 @@ namespace Game.Tests
                     "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 1\n" +
                     "click UI Root/ClimbTowerBuffWindow/Btn_Buff2\nwait 1\n" +
                     "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
+                    "click UI Root/ClimbTowerPrepareWindow/Btn_Fight\nwait 13\ndump\n" +
+                    "click UI Root/ClimbTowerBuffWindow/Btn_Buff1\nwait 1\n" +
+                    "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
                     "click UI Root/ClimbTowerPrepareWindow/Btn_Close\nwait 1\n" +
                     "click UI Root/ClimbTowerInforWindow/Btn_WipeOut\nwait 0.5\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\ndump\n" + Back + Back + Challenge +
@@ -42,10 +45,10 @@ namespace Game.Tests
                     "click UI Root/WorldBossWindow/Btn_ReviveNow\nwait 1.5\ndump\n" + Back + Challenge +
                     Modes + "ClimbTower\nwait 2\ndump\n" +
                     "click UI Root/ClimbTowerReward/Btn_AllReceive\nwait 1.5\ndump\n"));
-                // The role fights the tower's first floor in the run; its best floor is then the fifth, as a
+                // The role fights the tower's first two floors in the run; its best floor is then the fifth, as a
                 // role's that climbed five floors before a reset (the run climbs no further), so the floors
                 // between are swept.
-                p = WaitForPlayer("Chal1", x => x.endlessLevel == 1);
+                p = WaitForPlayer("Chal1", x => x.endlessLevel == 2);
                 lock (GameServer.Listener.Gate)
                 {
                     p.endlessLevel = 5;
@@ -64,43 +67,46 @@ namespace Game.Tests
             Assert.Contains("UI Root/ClimbTowerInforWindow/TowerLevelInfor/Lbl_LevelName = \"第一重天\"", dumps[2]);
             Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level1/Spt_Open", dumps[2]);
             Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level2/Spt_Lock", dumps[2]);
-            // The floor is won: its RefLevel prize (RefReward 104: 500 gold, 3 potions), the floor kept.
+            // The floor is won: its RefLevel prize (RefReward 104: 500 gold, 3 potions).
             Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"500\"", dumps[3]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"3\"", dumps[3]);
-            // The buff picked of the floor's one-star list is kept for the next floors.
-            Assert.Equal(new[] { 2 }, p.endlessBuffs);
-            // With the best floor at 5, the sweep (VIP 1) runs over floors 2 to 5, 5 s a floor.
-            Assert.Contains("UI Root/ClimbTowerInforWindow/Btn_Done\n", dumps[4]);
-            Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_WipeOutLastTime = \"00:00:1", dumps[4]);
+            // The buffs picked after each floor are kept for the next floors; the second floor's result
+            // window (RefLevel 3002's prize: 300 gold) offers its buff and its button goes on to the third.
+            Assert.Equal(new[] { 2, 1 }, p.endlessBuffs);
+            Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"300\"", dumps[4]);
+            Assert.Contains("UI Root/ClimbTowerBuffWindow/Btn_Buff1", dumps[4]);
+            // With the best floor at 5, the sweep (VIP 1) runs over floors 3 to 5, 5 s a floor.
+            Assert.Contains("UI Root/ClimbTowerInforWindow/Btn_Done\n", dumps[5]);
+            Assert.Contains("UI Root/ClimbTowerInforWindow/Lbl_WipeOutLastTime = \"00:00:1", dumps[5]);
 
             // The attack's damage: card 1030 (attack 300 + 10.5 a level) hits once a second for
             // WorldBossTotalTime (5 s); the combat window ranks the player first with that share
             // of the boss's life (card 1002 at level 80: 250 + 40 x 80).
-            Assert.Contains("Container_RankPlayer/Lbl_Rank = \"1名\"", dumps[5]);
-            Assert.Contains("Container_RankPlayer/Lbl_Atk = \"44.99%\"", dumps[5]);
+            Assert.Contains("Container_RankPlayer/Lbl_Rank = \"1名\"", dumps[6]);
+            Assert.Contains("Container_RankPlayer/Lbl_Atk = \"44.99%\"", dumps[6]);
             // The world boss window shows the day's total and the damage ranking.
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[6]);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_Rank = \"1\"", dumps[6]);
-            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_Name = \"Chal1\"", dumps[6]);
-            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_DPS = \"1552\"", dumps[6]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[7]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_Rank = \"1\"", dumps[7]);
+            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_Name = \"Chal1\"", dumps[7]);
+            Assert.Contains("UI Root/WorldBossWindow/UISv_Rank/Panel/UIGrid/0000000000/Lbl_DPS = \"1552\"", dumps[7]);
             // A revive within the wait takes the first RefCrystalPrice row's 10 crystal and attacks at once
             // (auto fight on: no combat scene).
             Assert.Equal(3104, p.worldBossDamage);
-            Assert.Contains("Group_Crystal/Lbl_Value = \"90\"", dumps[7]);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"3104\"", dumps[7]);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_DpsTip = \"第2次攻击造成1552伤害\"", dumps[7]);
+            Assert.Contains("Group_Crystal/Lbl_Value = \"90\"", dumps[8]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"3104\"", dumps[8]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_DpsTip = \"第2次攻击造成1552伤害\"", dumps[8]);
 
-            // Back in the tower the sweep is over: its floors' prizes wait (RefLevel 3002-3005); taken, they
-            // give 3 x 300 gold (to the 10500 the role held) and 30 crystal and the climb goes on from the
+            // Back in the tower the sweep is over: its floors' prizes wait (RefLevel 3003-3005); taken, they
+            // give 2 x 300 gold (to the 10800 the role held) and 30 crystal and the climb goes on from the
             // fifth floor.
-            for (int floor = 2; floor <= 5; floor++)
+            for (int floor = 3; floor <= 5; floor++)
             {
-                Assert.Contains("/Lbl_Title = \"第" + floor + "层\"", dumps[8]);
+                Assert.Contains("/Lbl_Title = \"第" + floor + "层\"", dumps[9]);
             }
-            Assert.Contains("Group_Gold/Lbl_Value = \"11400\"", dumps[9]);
-            Assert.Contains("Group_Crystal/Lbl_Value = \"120\"", dumps[9]);
+            Assert.Contains("Group_Gold/Lbl_Value = \"11400\"", dumps[10]);
+            Assert.Contains("Group_Crystal/Lbl_Value = \"120\"", dumps[10]);
             Assert.Equal(5, p.endlessCurrent);
-            Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level4/Spt_Done", dumps[9]);
+            Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level4/Spt_Done", dumps[10]);
         }
 
         [Fact]
