@@ -374,6 +374,7 @@ public class ArenaResultWindow : BaseWindowWrapper<ArenaResultWindow>
 	{
 		switch (DungeonMgr.Instance.CurDungeon.dungeonType)
 		{
+			case DungeonType.HONOR_ARENA:
 			case DungeonType.ARENA_1V1:
 				Send.SendMsg(SendType.ReturnCity, new System.Action(WindowManager.Instance.OpenRecordAndCloseAll<ArenaCombatWindow>));
 				break;

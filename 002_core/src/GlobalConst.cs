@@ -713,13 +713,6 @@ public enum TeamType
 	GuildTD1,
 	GuildTD2,
 	GuildTD3,
-	HonorArena,
-	HonorAtkTeam,
-	HonorAttackTeam,
-	HonorDef,
-	HonorDefTeam,
-	HonorDefendTeam,
-	HonorDiff,
 	MainTeam,
 	MutiPlayer,
 	NpcGuildTD,
@@ -731,6 +724,16 @@ public enum TeamType
 	TEAM_TYPE_ATTACK,
 	TEAM_TYPE_CHAMPIONSLEAGUE,
 	Team_Arena = Arena,
+	// The honor arena's two teams under the names its windows, fights and the fight objects use: the attack team
+	// (GloryAttack, CardTeamMgr.honorAttackTeam) and the defence team (GloryDefense, honorDefenseTeam), which the
+	// defender fights with (HonorArena).
+	HonorAttackTeam = GloryAttack,
+	HonorAtkTeam = GloryAttack,
+	HonorDiff = GloryAttack,
+	HonorDefendTeam = GloryDefense,
+	HonorDefTeam = GloryDefense,
+	HonorDef = GloryDefense,
+	HonorArena = GloryDefense,
 }
 
 public enum RuleType

@@ -87,6 +87,10 @@ namespace GameServer
         public int honorArenaSignUpSeconds = 172800;
         public int honorArenaGroupSeconds = 345600;
         public int honorArenaFinalSeconds = 86400;
+        /// <summary> Likes a day in the honor arena's ranking, the crystal each gives, and the seconds after an honor fight before the next. </summary>
+        public int honorArenaLikes = 3;
+        public int honorArenaLikePrize = 5;
+        public int honorArenaFightCD = 600;
 
         public int NewPlayer(string key, int fallback)
         {
@@ -152,6 +156,9 @@ namespace GameServer
                     case "honorArenaSignUpSeconds": s.honorArenaSignUpSeconds = Int(kv.Value); break;
                     case "honorArenaGroupSeconds": s.honorArenaGroupSeconds = Int(kv.Value); break;
                     case "honorArenaFinalSeconds": s.honorArenaFinalSeconds = Int(kv.Value); break;
+                    case "honorArenaLikes": s.honorArenaLikes = Int(kv.Value); break;
+                    case "honorArenaLikePrize": s.honorArenaLikePrize = Int(kv.Value); break;
+                    case "honorArenaFightCD": s.honorArenaFightCD = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {
