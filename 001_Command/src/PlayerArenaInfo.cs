@@ -20,6 +20,8 @@ public class PlayerArenaInfo : ArenaInfo
     public void SetData(c2g.S_QueryPlayerArenaInfo.data _data, string _name, int _teamLevel, int _vipLevel, int _borderId)
     {
         cid = _data.cId;
+        // The player's own server, as the honor arena's info names it (the war final's fight tells its winner by both).
+        serverId = PluginSingleton<PlayerInforMgr>.Instance.selectServer;
         name = _name;
         teamLevel = _teamLevel;
         vipLevel = _vipLevel;

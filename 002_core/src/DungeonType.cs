@@ -61,7 +61,6 @@ public enum DungeonType
     FirstBuySC,
     FriendArena,
     GROUP_MAIN,
-    GUILD_BATTLE_FINAL,
     GUILD_FINAL_PVE_ONE,
     GUILD_FINAL_PVP,
     GUILD_PLUNDER,
@@ -177,4 +176,6 @@ public enum DungeonType
     TD = ThreeDefenceFocus,
     // The championship's fight as TournamentDungeon names it.
     TOURNAMENT_DUNGEON = TOURNAMENT,
+    // The war final's fight between players (GuildFinalPvpDungeon) as the result window's return names it.
+    GUILD_BATTLE_FINAL = GUILD_FINAL_PVP,
 }

@@ -1,7 +1,8 @@
 // Stand-in for the game server: the guild war as the guild hall's war building shows it. The
 // stronghold war is closed (the client waits for the finals); the finals are the four guilds of
 // this server ranked first (level, then donations): the semifinals 1 against 4 and 2 against 3
-// run until local midnight, each guild's members on its battlefield with the points they won.
+// run until local midnight, each guild's members on its battlefield with the points they won in
+// the day's fights against the other guild's members (each fight kept, listed on both points).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,16 +10,56 @@ using CrystalNetClient;
 
 namespace GameServer
 {
+    public partial class Player
+    {
+        /// <summary> The war final's fight begun and not yet committed (0: none) and its defender. </summary>
+        public long finalFightId;
+        public long finalDefender;
+    }
+
+    /// <summary> A war final fight: the day and match it was fought in, both sides and their guilds, when, and the points the attacker won. </summary>
+    public class GuildFinalFight
+    {
+        public long id;
+        public DateTime day;
+        public int matchType;
+        public long attacker;
+        public long defender;
+        public long attackerGuild;
+        public long defenderGuild;
+        public bool won;
+        public long time;
+        public int points;
+    }
+
     public partial class GameServerStub
     {
+        private static readonly List<GuildFinalFight> finalFights = new List<GuildFinalFight>();
+
         private void RegisterGuildWar()
         {
             On("GuildWar_QueryGuildWarInfo", OnGuildWarQueryGuildWarInfo);
             On("GuildFinals_QueryMatchInfo", (c, p) => c.Reply(p, FinalMatchInfo()));
             On("GuildFinals_BattlefieldInfo", OnGuildFinalsBattlefieldInfo);
-            // No final fight has been fought: no cooldowns, no wins, no records.
-            On("GuildFinals_ChallengeInfo", (c, p) => c.Reply(p, new c2g.S_GuildFinals_ChallengeInfo.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS }));
-            On("GuildFinals_PointFightRecords", (c, p) => c.Reply(p, new c2g.S_GuildFinals_PointFightRecords.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS }));
+            On("GuildFinals_ChallengeInfo", OnGuildFinalsChallengeInfo);
+            On("GuildFinals_BeginPVPFight", OnGuildFinalsBeginPVPFight);
+            On("GuildFinals_CommitPVPFight", OnGuildFinalsCommitPVPFight);
+            On("GuildFinals_PointFightRecords", OnGuildFinalsPointFightRecords);
+        }
+
+        /// <summary> The semifinal a guild of the finals fights in (GuildMatchType), and the other guild of it; 0 and null for none. </summary>
+        private static int FinalMatch(long guildSid, out Guild other)
+        {
+            List<Guild> guilds = FinalGuilds();
+            int i = guilds.FindIndex(g => g.sid == guildSid);
+            other = guilds.Count < 4 || i < 0 ? null : guilds[3 - i];
+            return other == null ? 0 : (int)(i == 0 || i == 3 ? GuildMatchType.Semifinals14 : GuildMatchType.Semifinals23);
+        }
+
+        /// <summary> Today's fights of a match. </summary>
+        private static IEnumerable<GuildFinalFight> FinalFights(int matchType)
+        {
+            return finalFights.Where(f => f.day == DateTime.Today && f.matchType == matchType);
         }
 
         /// <summary>
@@ -74,7 +115,7 @@ namespace GameServer
 
         /// <summary>
         /// A match's battlefield (0a/51): each of its two guilds with its members, ranked by the
-        /// points they won in the match's fights (none fought: every member at 0).
+        /// points they won in the match's fights today, and the fights its members won.
         /// </summary>
         private void OnGuildFinalsBattlefieldInfo(Connection conn, NetworkPacket packet)
         {
@@ -91,16 +132,120 @@ namespace GameServer
             foreach (int side in sides)
             {
                 Guild g = guilds[side];
-                core.GWBattlefieldInfo.data field = new core.GWBattlefieldInfo.data { guildID = g.sid };
-                field.memberList.AddRange(Players(g.members.Keys).OrderBy(p => p.id).Select((p, i) => new core.RankSystemInfo.data
+                core.GWBattlefieldInfo.data field = new core.GWBattlefieldInfo.data
                 {
-                    rank = i + 1,
-                    cid = p.id,
-                    icon = p.iconId,
-                    name = p.name,
-                    cardNum = p.cards.Count,
-                }));
+                    guildID = g.sid,
+                    pvpCount = FinalFights(type).Count(f => f.attackerGuild == g.sid && f.won),
+                };
+                field.memberList.AddRange(Players(g.members.Keys)
+                    .Select(p => new { p, points = FinalFights(type).Where(f => f.attacker == p.id).Sum(f => f.points) })
+                    .OrderByDescending(x => x.points).ThenBy(x => x.p.id)
+                    .Select((x, i) => { core.ArenaPlayerInfo.data row = ArenaPlayer(x.p, i + 1); row.score = x.points; return row; }));
                 reply.guildBattleList.Add(field);
+            }
+            conn.Reply(packet, reply);
+        }
+        /// <summary>
+        /// The player's challenges (0a/52): the fights he won today in his guild's match; no cooldowns. The arena team he
+        /// fights them with (03/08), which the client has not asked for, goes before.
+        /// </summary>
+        private void OnGuildFinalsChallengeInfo(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            Guild other;
+            int match = FinalMatch(p.guildSid, out other);
+            conn.Send(0x03, 0x08, GetCardTeam(p, (int)TeamType.Arena));
+            conn.Reply(packet, new c2g.S_GuildFinals_ChallengeInfo.data
+            {
+                res = core.ProtoEnum.GeneralErrorResult.SUCCESS,
+                winTimes = FinalFights(match).Count(f => f.attacker == p.id && f.won),
+            });
+        }
+
+        /// <summary>
+        /// A fight (0a/55) against a member of the other guild of the player's semifinal, while he has won fewer than
+        /// RefGeneral GuildFinalPVPChallengeTime today: a fight id, which its result (0a/56) names. The client fetches the
+        /// defender's arena team itself.
+        /// </summary>
+        private void OnGuildFinalsBeginPVPFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_GuildFinals_BeginPVPFight.data req = packet.GetPacketData<c2g.C_GuildFinals_BeginPVPFight.data>();
+            Player p = conn.player;
+            Guild other;
+            int match = FinalMatch(p.guildSid, out other);
+            if (other == null || other.sid != req.guildId || !other.members.ContainsKey(req.playerId)
+                || FinalFights(match).Count(f => f.attacker == p.id && f.won) >= (int)General("GuildFinalPVPChallengeTime", 5))
+            {
+                conn.Reply(packet, new c2g.S_GuildFinals_BeginPVPFight.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            p.finalFightId = nextFightId++;
+            p.finalDefender = req.playerId;
+            conn.Reply(packet, new c2g.S_GuildFinals_BeginPVPFight.data
+            {
+                res = core.ProtoEnum.GeneralErrorResult.SUCCESS,
+                fightID = p.finalFightId,
+                serverId = settings.serverId,
+                playerId = req.playerId,
+            });
+        }
+
+        /// <summary>
+        /// The fight's result (0a/56) is kept in the match: a win earns the attacker settings.guildFinalWinPoints points;
+        /// the reply names his points before and after.
+        /// </summary>
+        private void OnGuildFinalsCommitPVPFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_GuildFinals_CommitPVPFight.data req = packet.GetPacketData<c2g.C_GuildFinals_CommitPVPFight.data>();
+            Player p = conn.player;
+            Guild other;
+            int match = FinalMatch(p.guildSid, out other);
+            if (req.fightID == 0 || req.fightID != p.finalFightId || other == null)
+            {
+                conn.Reply(packet, new c2g.S_GuildFinals_CommitPVPFight.data { ret = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            int before = FinalFights(match).Where(f => f.attacker == p.id).Sum(f => f.points);
+            bool won = req.result == core.ProtoEnum.FightResult.WIN;
+            finalFights.Add(new GuildFinalFight
+            {
+                id = p.finalFightId,
+                day = DateTime.Today,
+                matchType = match,
+                attacker = p.id,
+                defender = p.finalDefender,
+                attackerGuild = p.guildSid,
+                defenderGuild = other.sid,
+                won = won,
+                time = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
+                points = won ? settings.guildFinalWinPoints : 0,
+            });
+            p.finalFightId = 0;
+            conn.Reply(packet, new c2g.S_GuildFinals_CommitPVPFight.data
+            {
+                ret = core.ProtoEnum.GeneralErrorResult.SUCCESS,
+                result = won ? 1 : 0,
+                killCount = req.killCount,
+                preScore = before,
+                nowScore = before + (won ? settings.guildFinalWinPoints : 0),
+            });
+        }
+
+        /// <summary> A point's fight records (0a/5a): today's fights of the match its guild's members fought, the attacker first (result 0: he won). </summary>
+        private void OnGuildFinalsPointFightRecords(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_GuildFinals_PointFightRecords.data req = packet.GetPacketData<c2g.C_GuildFinals_PointFightRecords.data>();
+            c2g.S_GuildFinals_PointFightRecords.data reply = new c2g.S_GuildFinals_PointFightRecords.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS };
+            foreach (GuildFinalFight f in FinalFights(req.type).Where(x => x.attackerGuild == req.guildId || x.defenderGuild == req.guildId))
+            {
+                reply.fightDetail.Add(new core.SimpleFightReview.data
+                {
+                    saveTime = f.time,
+                    fightId = f.id,
+                    result = (core.ProtoEnum.FightResult)(f.won ? 0 : 1),
+                    sideInfo = ArenaPlayer(Store.players[f.attacker], 0),
+                    ourInfo = ArenaPlayer(Store.players[f.defender], 0),
+                });
             }
             conn.Reply(packet, reply);
         }

@@ -91,6 +91,8 @@ namespace GameServer
         public int honorArenaLikes = 3;
         public int honorArenaLikePrize = 5;
         public int honorArenaFightCD = 600;
+        /// <summary> The points a won war final fight earns its attacker. </summary>
+        public int guildFinalWinPoints = 10;
 
         public int NewPlayer(string key, int fallback)
         {
@@ -159,6 +161,7 @@ namespace GameServer
                     case "honorArenaLikes": s.honorArenaLikes = Int(kv.Value); break;
                     case "honorArenaLikePrize": s.honorArenaLikePrize = Int(kv.Value); break;
                     case "honorArenaFightCD": s.honorArenaFightCD = Int(kv.Value); break;
+                    case "guildFinalWinPoints": s.guildFinalWinPoints = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {

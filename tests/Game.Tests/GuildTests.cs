@@ -25,12 +25,16 @@ namespace Game.Tests
         public void AMasterFoundsTheGuildTakesAMemberInAndRunsEachBuildingWithTheGuildsData()
         {
             Servers servers = Servers.Start();
-            // Three other guilds of the server, so that the finals have their four.
+            // Three other guilds of the server, so that the finals have their four; their masters have a weaker card than a new role's.
             lock (Listener.Gate)
             {
                 for (int i = 1; i <= 3; i++)
                 {
-                    Store.AddGuild(Store.AddPlayer(Store.AddAccount("guild-rival" + i, "GRival" + i, string.Empty, string.Empty).uid, servers.settings.serverId, "GRival" + i, servers.settings), "Rival" + i, 0);
+                    GameServer.Player rival = Store.AddPlayer(Store.AddAccount("guild-rival" + i, "GRival" + i, string.Empty, string.Empty).uid, servers.settings.serverId, "GRival" + i, servers.settings);
+                    GameServer.Team team = new GameServer.Team();
+                    team.battle.Add(Store.AddCard(rival, 1002).sid);
+                    rival.teams[0] = team;
+                    Store.AddGuild(rival, "Rival" + i, 0);
                 }
             }
             using (SocialTests.HostRun a = new SocialTests.HostRun())
@@ -146,6 +150,21 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GuildWarFinalPointWindow/Lbl_Title = \"Tigers\"", war[6]);
                 Assert.Matches("UI Root/GuildWarFinalPointWindow/UISv_Player/Panel/UIGrid/Player[0-9]/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", war[6]);
                 Assert.Contains("UI Root/GuildWarFinalLogWindow/UISv_RecordList", war[7]);
+
+                // The master fights the other guild's master from its point: the win's points (settings guildFinalWinPoints)
+                // are his and his guild's on his point, whose log lists the fight.
+                string[] final = Dumps(a.Step("click UI Root/GuildWarFinalLogWindow/Btn_Out\nwait 1\nclick UI Root/GuildWarFinalPointWindow/Btn_Close\nwait 1\n" +
+                    "click UI Root/GuildWarFinalWindow/" + (rank < 2 ? "Container_HoldDefend" : "Container_HoldAttack") + "\nwait 2\ndump\n" +
+                    "click UI Root/GuildWarFinalEnemyPointWindow/UISv_Player/Panel/UIGrid/Player1/Btn_Challenge\nwait 15\ndump\n" +
+                    "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" + ToGuild + "click GuildStage/BD_02\nwait 2\n" +
+                    "click " + match + "Btn_ViewBattlefield\nwait 2\nclick UI Root/GuildWarFinalWindow/" + (rank < 2 ? "Container_HoldAttack" : "Container_HoldDefend") + "\nwait 2\ndump\n" +
+                    "click UI Root/GuildWarFinalPointWindow/Btn_Record\nwait 1\ndump\n"));
+                Assert.Contains("UI Root/GuildWarFinalEnemyPointWindow/UISv_Player/Panel/UIGrid/Player1/Prefab_PlayerGroup/Lbl_Name = \"" + opponent + "\"", final[1]);
+                Assert.Contains("UI Root/GuildWarFinalEnemyPointWindow/Container_Info/Lbl_WinTime = \"0/5\"", final[1]);
+                Assert.Contains("UI Root/ArenaResultWindow/Container_WarPvp/Lbl_Score = \"10\"", final[2]);
+                Assert.Matches("UI Root/GuildWarFinalPointWindow/UISv_Player/Panel/UIGrid/Player[0-9]/Lbl_Score = \"积分:10\"", final[3]);
+                Assert.Contains("UI Root/GuildWarFinalPointWindow/Container_PlayerInfo/Lbl_Score = \"10\"", final[3]);
+                Assert.Matches("UI Root/GuildWarFinalLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Container_Defender/Lbl_Name = \"" + opponent + "\"", final[4]);
 
                 // The guild dungeon: the master opens it, takes its first level with the member's mercenary
                 // (hired for its price) and fights it to its result.

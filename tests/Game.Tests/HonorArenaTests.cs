@@ -43,7 +43,8 @@ namespace Game.Tests
                 {
                     foe = Store.AddPlayer(0, servers.settings.serverId, "HonFoe1", servers.settings);
                     GameServer.Team team = new GameServer.Team();
-                    team.battle.Add(Store.AddCard(foe, 1030).sid);
+                    // A weaker card than a new role's, so that the role wins its fight.
+                    team.battle.Add(Store.AddCard(foe, 1002).sid);
                     foe.teams[0] = team;
                 }
                 // A season from now: sign-up for an hour, the group fights for two, then the final; the test moves the
@@ -110,13 +111,11 @@ namespace Game.Tests
                 Assert.Contains(Group + "Container_PlayerInfo/Lbl_RewardNow = \"0\"", group[2]);
                 Assert.Contains(Crystal + (105 + prize) + "\"", group[2]);
 
-                // The fight against the better ranked role ran to its result: a win swaps their ranks.
+                // The fight against the better ranked role ran to its result: the win swaps their ranks.
                 Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"HonFoe1\"", fight[1]);
-                bool won = fight[1].Contains("UI Root/ArenaResultWindow/HonorArena_Win/Lbl_RankBefore = \"" + rank + "\"");
-                Assert.True(won || fight[1].Contains("UI Root/ArenaResultWindow/HonorArena_Lose"));
-                int now = won ? rank - 1 : rank;
-                Assert.Equal(won, fight[1].Contains("HonorArena_Win/Lbl_RankAfter = \"" + now + "\""));
-                Assert.Contains(Group + "Container_PlayerInfo/Lbl_Ranking = \"当前排名：" + now + "\"", fight[2]);
+                Assert.Contains("UI Root/ArenaResultWindow/HonorArena_Win/Lbl_RankBefore = \"" + rank + "\"", fight[1]);
+                Assert.Contains("UI Root/ArenaResultWindow/HonorArena_Win/Lbl_RankAfter = \"" + (rank - 1) + "\"", fight[1]);
+                Assert.Contains(Group + "Container_PlayerInfo/Lbl_Ranking = \"当前排名：" + (rank - 1) + "\"", fight[2]);
                 // Its cooldown is bought off (RefCrystalPrice RefreshGloryArenaFightCD, 10): no fights are left, so the next
                 // challenge buys one (BuyGloryArenaFight, 10).
                 Assert.Contains(Group + "Btn_Reset", fight[2]);
@@ -126,7 +125,7 @@ namespace Game.Tests
                 Assert.Contains(Crystal + (85 + prize) + "\"", bought[1]);
                 // The role's fight reviews list the fight: the other side and the ranks it won.
                 Assert.Matches("UI Root/HonorArenaRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+" + Regex.Escape(Foe), bought[2]);
-                Assert.Matches("UI Root/HonorArenaRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Spt_State/Lbl_Grades = \"" + (won ? "\\+1" : "-0") + "\"", bought[2]);
+                Assert.Matches("UI Root/HonorArenaRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Spt_State/Lbl_Grades = \"\\+1\"", bought[2]);
 
                 lock (Listener.Gate)
                 {

@@ -16,9 +16,9 @@ namespace core
                 get { return _guildID; }
                 set { _guildID = value; }
             }
-            private readonly global::System.Collections.Generic.List<core.RankSystemInfo.data> _memberList = new global::System.Collections.Generic.List<core.RankSystemInfo.data>();
+            private readonly global::System.Collections.Generic.List<core.ArenaPlayerInfo.data> _memberList = new global::System.Collections.Generic.List<core.ArenaPlayerInfo.data>();
             [global::ProtoBuf.ProtoMember(2, Name=@"memberList", DataFormat = global::ProtoBuf.DataFormat.Default)]
-            public global::System.Collections.Generic.List<core.RankSystemInfo.data> memberList
+            public global::System.Collections.Generic.List<core.ArenaPlayerInfo.data> memberList
             {
                 get { return _memberList; }
             }
