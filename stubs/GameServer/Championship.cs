@@ -4,8 +4,12 @@
 // 15/04), whose fight begins championshipReadySeconds later (15/09); the fight (15/07) is fought by the
 // client and its result (15/08) decides the room (15/10, 15/13), which the player leaves (15/16) with its reward
 // waiting (15/11, 15/03): the RefReward rows championshipJoinReward and, for the winner, championshipWinReward,
-// given when fetched (15/14). 15/24 (the handed-over fights' log) answers no fights, no prizes.
+// given when fetched (15/14). Before the event begins a player may hand his fights over (15/21): when it begins
+// the server seats him in a room and fights his rounds itself against the latest other roles with a team (the
+// stronger team wins, his on a tie), until he loses or wins the final; the day's log of those fights (15/24) and
+// the room's reward waiting are pushed to him.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CrystalNetClient;
 
@@ -21,18 +25,22 @@ namespace GameServer
         public long jbsFightTime;
         public long jbsWinner;
         public bool jbsReward;
+        /// <summary> The fights handed over for the next room, and the log of the handed-over fights (kept for their day). </summary>
+        public bool jbsAutoFight;
+        public List<core.JinBiaoSai.fightRecordInfo> jbsLog = new List<core.JinBiaoSai.fightRecordInfo>();
     }
 
     public partial class GameServerStub
     {
         // JBSGroupStatus and JBSRoomRound of the client.
-        private const int JbsGroupReady = 1, JbsGroupFighting = 3, JbsGroupEnd = 4, JbsRoundFirst = 1, JbsRoundOver = 4;
+        private const int JbsGroupReady = 1, JbsGroupFighting = 3, JbsGroupEnd = 4, JbsRoundFirst = 1, JbsRoundOver = 4, JbsRounds = 3;
 
         private static int nextJbsRoom = 1;
 
         private void RegisterChampionship()
         {
-            On("JinBiaoSaiAutoFightDetail", (c, p) => c.Reply(p, new c2g.S_JinBiaoSaiAutoFightDetail.data { result = core.ProtoEnum.GeneralErrorResult.EEGR_SUCCESS }));
+            On("JinBiaoSaiAutoFight", OnJinBiaoSaiAutoFight);
+            On("JinBiaoSaiAutoFightDetail", (c, p) => c.Reply(p, JbsAutoFightDetail(c.player)));
             On("UpdateJinBiaoSaiActivity", (c, p) => SendChampionshipState(c));
             On("UpdateJinBiaoSaiPlayer", (c, p) => SendChampionshipState(c));
             On("JinBiaoSaiApplyJoin", OnJinBiaoSaiApplyJoin);
@@ -65,7 +73,7 @@ namespace GameServer
             conn.Send(0x15, 0x02, new c2g.S_UpdateJinBiaoSaiActivity.data { activity = JbsActivity() });
             conn.Send(0x15, 0x03, new c2g.S_UpdateJinBiaoSaiPlayer.data
             {
-                player = new core.JinBiaoSaiPlayer.data { applyStatus = p.jbsApplied ? 1 : 0, roomNo = p.jbsRoom, groupNo = p.jbsGroup, rewardStatus = p.jbsReward ? 1 : 0 },
+                player = new core.JinBiaoSaiPlayer.data { applyStatus = p.jbsApplied ? 1 : 0, roomNo = p.jbsRoom, groupNo = p.jbsGroup, autoFight = p.jbsAutoFight, rewardStatus = p.jbsReward ? 1 : 0 },
             });
         }
 
@@ -79,7 +87,7 @@ namespace GameServer
             Player p = conn.player;
             core.JinBiaoSaiActivity.data activity = JbsActivity();
             Player rival = p == null ? null : ServerPlayers(p).Where(x => x != p && x.teams.ContainsKey(0)).OrderByDescending(x => x.id).FirstOrDefault();
-            if (rival == null || p.jbsApplied || activity.serverTime < activity.beginTime || activity.serverTime >= activity.endTime)
+            if (rival == null || p.jbsApplied || p.jbsAutoFight || activity.serverTime < activity.beginTime || activity.serverTime >= activity.endTime)
             {
                 conn.Reply(packet, new c2g.S_JinBiaoSaiApplyJoin.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
                 return;
@@ -155,7 +163,7 @@ namespace GameServer
             SendChampionshipState(conn);
         }
 
-        /// <summary> The waiting reward: the one for taking part and, for the winner, the winner's; given, and named in the reply. </summary>
+        /// <summary> The waiting reward: the one for taking part and, for the winner, the winner's; given, and named in the reply (a hand-over ends with it). </summary>
         private void OnJinBiaoSaiFetchReward(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
@@ -163,6 +171,7 @@ namespace GameServer
             if (p != null && p.jbsReward)
             {
                 p.jbsReward = false;
+                p.jbsAutoFight = false;
                 reply.joinReward.Add(settings.championshipJoinReward);
                 if (p.jbsWinner == p.id)
                 {
@@ -174,6 +183,111 @@ namespace GameServer
                 }
             }
             conn.Reply(packet, reply);
+        }
+        /// <summary>
+        /// Hands the player's fights over (15/21) while the event shows and has not ended, for RefGeneral JinBiaoSaiAutoFight
+        /// gold; when it begins (at once if it runs) the server fights his room (JbsFightHandedOver).
+        /// </summary>
+        private void OnJinBiaoSaiAutoFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_JinBiaoSaiAutoFight.data req = packet.GetPacketData<c2g.C_JinBiaoSaiAutoFight.data>();
+            Player p = conn.player;
+            core.JinBiaoSaiActivity.data activity = JbsActivity();
+            if (!req.isFight || p.jbsAutoFight || p.jbsApplied || p.jbsReward || activity.serverTime < activity.showTime || activity.serverTime >= activity.endTime
+                || !Pay(conn, true, (int)General("JinBiaoSaiAutoFight", 0)))
+            {
+                conn.Reply(packet, new c2g.S_JinBiaoSaiAutoFight.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            p.jbsAutoFight = true;
+            conn.Reply(packet, new c2g.S_JinBiaoSaiAutoFight.data { result = core.ProtoEnum.GeneralErrorResult.EEGR_SUCCESS });
+            SendChampionshipState(conn);
+            System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(Math.Max(0, activity.beginTime - activity.serverTime))).ContinueWith(t =>
+            {
+                lock (Listener.Gate)
+                {
+                    JbsFightHandedOver(p);
+                }
+            });
+        }
+
+        /// <summary> A team's strength in the championship: its arena team's battle cards' attack and life at their level (RefCard). </summary>
+        private static int JbsPower(Player p)
+        {
+            Team team = StoredTeam(p, (int)TeamType.Arena);
+            double power = 0;
+            foreach (Card card in p.cards.Where(c => team.battle.Contains(c.sid)))
+            {
+                Dictionary<string, string> row = Tables.Row("RefCard", "ID", card.cardId.ToString());
+                power += Float(row, "Attack") + Float(row, "GrowAttack") * card.level + Float(row, "MaxHp") + Float(row, "GrowMaxHp") * card.level;
+            }
+            return (int)power;
+        }
+
+        /// <summary>
+        /// The handed-over player's room: his rounds (8 to 4, 4 to 2, the final) against the latest other roles with a team,
+        /// the stronger team winning (his on a tie), until he loses or wins the final; each fight goes in his log and the
+        /// room's reward waits. The log (15/24), the reward (15/11) and his entry (15/03) are pushed if he is online.
+        /// </summary>
+        private void JbsFightHandedOver(Player p)
+        {
+            if (!p.jbsAutoFight || p.jbsReward)
+            {
+                return;
+            }
+            int room = nextJbsRoom++;
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            bool won = true;
+            foreach (Player rival in ServerPlayers(p).Where(x => x != p && x.teams.ContainsKey(0)).OrderByDescending(x => x.id).Take(JbsRounds))
+            {
+                int mine = JbsPower(p), theirs = JbsPower(rival);
+                won = mine >= theirs;
+                p.jbsLog.Add(new core.JinBiaoSai.fightRecordInfo
+                {
+                    roomNo = room,
+                    createTime = now,
+                    winName = won ? p.name : rival.name,
+                    winPower = won ? mine : theirs,
+                    loserName = won ? rival.name : p.name,
+                    loserPower = won ? theirs : mine,
+                });
+                p.jbsRival = rival.id;
+                if (!won)
+                {
+                    break;
+                }
+            }
+            p.jbsWinner = won ? p.id : p.jbsRival;
+            p.jbsReward = true;
+            Connection conn = OnlineConnections().FirstOrDefault(c => c.player == p);
+            if (conn != null)
+            {
+                conn.Send(0x15, 0x24, JbsAutoFightDetail(p));
+                conn.Send(0x15, 0x11, new c2g.S_JinBiaoSaiNotifyReward.data { newStatus = 1 });
+                SendChampionshipState(conn);
+            }
+        }
+
+        /// <summary> The day's log of the player's handed-over fights (15/24) and the reward waiting: the one for taking part and, for the winner, the winner's. </summary>
+        private c2g.S_JinBiaoSaiAutoFightDetail.data JbsAutoFightDetail(Player p)
+        {
+            c2g.S_JinBiaoSaiAutoFightDetail.data reply = new c2g.S_JinBiaoSaiAutoFightDetail.data { result = core.ProtoEnum.GeneralErrorResult.EEGR_SUCCESS };
+            if (p == null)
+            {
+                return reply;
+            }
+            long today = new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds();
+            p.jbsLog.RemoveAll(r => r.createTime < today);
+            reply.records.AddRange(p.jbsLog);
+            if (p.jbsReward)
+            {
+                reply.joinReward.Add(settings.championshipJoinReward);
+                if (p.jbsWinner == p.id)
+                {
+                    reply.rankReward.Add(settings.championshipWinReward);
+                }
+            }
+            return reply;
         }
     }
 }

@@ -46,8 +46,8 @@ namespace GameServer
         public int arenaLoseScore = 10;
         public int arenaWinReward;
         public int arenaLoseReward;
-        /// <summary> The championship runs each day from championshipBegin minutes after midnight for championshipMinutes; a room's fight begins championshipReadySeconds after the sign-up. </summary>
-        public int championshipBegin = 0;
+        /// <summary> The championship runs each day from championshipBegin minutes after midnight (a fraction allowed) for championshipMinutes; a room's fight begins championshipReadySeconds after the sign-up. </summary>
+        public double championshipBegin = 0;
         public int championshipMinutes = 1440;
         public int championshipReadySeconds = 12;
         /// <summary> RefReward rows of the championship: for taking part in a room, and for winning its fight. </summary>
@@ -149,7 +149,7 @@ namespace GameServer
                     case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
                     case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;
                     case "arenaLoseReward": s.arenaLoseReward = Int(kv.Value); break;
-                    case "championshipBegin": s.championshipBegin = Int(kv.Value); break;
+                    case "championshipBegin": s.championshipBegin = kv.Value.GetDouble(); break;
                     case "championshipMinutes": s.championshipMinutes = Int(kv.Value); break;
                     case "championshipReadySeconds": s.championshipReadySeconds = Int(kv.Value); break;
                     case "championshipJoinReward": s.championshipJoinReward = Int(kv.Value); break;

@@ -47,5 +47,62 @@ namespace Game.Tests
             Assert.Matches("Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9][0-9]*\"", dumps[5]);
             Assert.Matches("Prefab_DamageEnemy\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9][0-9]*\"", dumps[5]);
         }
+        [Fact]
+        public void FightsHandedOverBeforeTheEventAreFoughtByTheServerThroughTheRoomsRoundsAndItsLogListsThem()
+        {
+            // Three rivals with a weaker card than a new role's: the latest roles of the server with a team.
+            Servers servers = Servers.Start();
+            string[] rivals = new string[3];
+            lock (Listener.Gate)
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    rivals[i] = "JbsRival" + Store.players.Count;
+                    GameServer.Player rival = Store.AddPlayer(0, servers.settings.serverId, rivals[i], servers.settings);
+                    GameServer.Team team = new GameServer.Team();
+                    team.battle.Add(Store.AddCard(rival, 1002).sid);
+                    rival.teams[0] = team;
+                }
+                // Today's event begins 38 seconds from now: it shows, fights can be handed over until it begins.
+                servers.settings.championshipBegin = (DateTime.Now - DateTime.Today).TotalMinutes + 38 / 60.0;
+            }
+            string screen;
+            try
+            {
+                screen = Servers.RunHost(Servers.ToCity("JbsAuto") +
+                    "click UI Root/MainWindow/Btn_Championship\nwait 2\nclick UI Root/ChampionshipWindow/Btn_Pre\nwait 1\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
+                    "click UI Root/ChampionshipWindow/Btn_Close\nwait 14\n" +
+                    "click UI Root/MainWindow/Btn_Championship\nwait 2\ndump\n" +
+                    "click UI Root/ChampionshipRewardWindow/Btn_AllReceive\nwait 2\ndump\n");
+            }
+            finally
+            {
+                servers.settings.championshipBegin = 0;
+            }
+            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
+            GameServer.Player player = Store.FindPlayerByName("JbsAuto");
+
+            // Before the event the fights are handed over for RefGeneral JinBiaoSaiAutoFight gold.
+            Assert.Contains("UI Root/ChampionshipWindow/Lbl_Order", dumps[1]);
+            Assert.DoesNotContain("UI Root/ChampionshipWindow/Btn_Pre", dumps[1]);
+            Assert.Contains("Group_Gold/Lbl_Value = \"9900\"", dumps[1]);
+
+            // Once it began, the city's button shows the log of the room the server fought: the role's three rounds, each
+            // won against one of the rivals with both teams' strength, and the room's rewards (the winner's and the one for
+            // taking part), which are then taken.
+            const string Room = "UI Root/ChampionshipRewardWindow/UISv_Record/Panel/UIGrid/00000001/";
+            Assert.Contains(Room + "Round_Record/Lbl_Title = \"第1场\"", dumps[2]);
+            foreach (string rival in rivals)
+            {
+                Assert.Matches(Room + "RecordList/0000000[0-2]/Container_Defender/Lbl_Name = \"" + rival + "\"", dumps[2]);
+            }
+            Assert.Contains(Room + "RecordList/00000001/Container_Attacker/Lbl_Name = \"JbsAuto\"", dumps[2]);
+            Assert.Contains(Room + "RecordList/00000002/Container_Attacker/Lbl_Name = \"JbsAuto\"", dumps[2]);
+            Assert.Contains("UI Root/ChampionshipRewardWindow/Container_Sweep/Reward/Prefab_Reward1/Lbl_Num = \"1000\"", dumps[2]);
+            Assert.Contains("UI Root/ChampionshipRewardWindow/Container_Sweep/Reward/Prefab_Reward3/Lbl_Num = \"500\"", dumps[2]);
+            Assert.Contains("Group_Gold/Lbl_Value = \"11400\"", dumps[3]);
+            Assert.False(player.jbsReward);
+        }
     }
 }
