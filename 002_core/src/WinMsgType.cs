@@ -383,8 +383,6 @@ public enum WinMsgType
     UNLOCK_FUNCTION_OPEN,
     UnlockFunction,
     UnlockStateUpdate,
-    UpdateChampionshipMainLine,
-    UpdateChampionshipReward,
     UpdateFriendList,
     UpdateLabelRedPoint,
     UpdatePackageGoods,
@@ -416,4 +414,8 @@ public enum WinMsgType
     ShowRewards = GetReward,
     // The daily counters' change as DailyRefreshValueMgr sends it; the element window listens under the first name.
     DailyChalengeCountUpdate = DailyRefreshValueChanged,
+    // The championship's changes as ChampionshipMgr sends them; the city's button, its reward tag and the handed-over
+    // fights' log listen under the first names.
+    UpdateChampionshipMainLine = UpdateChampionshipEntry,
+    UpdateChampionshipReward = WM_ChampionshipReward,
 }

@@ -72,7 +72,7 @@ namespace Game.Tests
                 screen = Servers.RunHost(Servers.ToCity("JbsAuto") +
                     "click UI Root/MainWindow/Btn_Championship\nwait 2\nclick UI Root/ChampionshipWindow/Btn_Pre\nwait 1\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
-                    "click UI Root/ChampionshipWindow/Btn_Close\nwait 14\n" +
+                    "click UI Root/ChampionshipWindow/Btn_Close\nwait 14\ndump\n" +
                     "click UI Root/MainWindow/Btn_Championship\nwait 2\ndump\n" +
                     "click UI Root/ChampionshipRewardWindow/Btn_AllReceive\nwait 2\ndump\n");
             }
@@ -88,20 +88,21 @@ namespace Game.Tests
             Assert.DoesNotContain("UI Root/ChampionshipWindow/Btn_Pre", dumps[1]);
             Assert.Contains("Group_Gold/Lbl_Value = \"9900\"", dumps[1]);
 
-            // Once it began, the city's button shows the log of the room the server fought: the role's three rounds, each
+            // Once it began, the city's button is marked for the reward waiting (15/11) and shows the log of the room the server fought: the role's three rounds, each
             // won against one of the rivals with both teams' strength, and the room's rewards (the winner's and the one for
             // taking part), which are then taken.
             const string Room = "UI Root/ChampionshipRewardWindow/UISv_Record/Panel/UIGrid/00000001/";
-            Assert.Contains(Room + "Round_Record/Lbl_Title = \"第1场\"", dumps[2]);
+            Assert.Contains("UI Root/MainWindow/Btn_Championship/Lbl_Tag", dumps[2]);
+            Assert.Contains(Room + "Round_Record/Lbl_Title = \"第1场\"", dumps[3]);
             foreach (string rival in rivals)
             {
-                Assert.Matches(Room + "RecordList/0000000[0-2]/Container_Defender/Lbl_Name = \"" + rival + "\"", dumps[2]);
+                Assert.Matches(Room + "RecordList/0000000[0-2]/Container_Defender/Lbl_Name = \"" + rival + "\"", dumps[3]);
             }
-            Assert.Contains(Room + "RecordList/00000001/Container_Attacker/Lbl_Name = \"JbsAuto\"", dumps[2]);
-            Assert.Contains(Room + "RecordList/00000002/Container_Attacker/Lbl_Name = \"JbsAuto\"", dumps[2]);
-            Assert.Contains("UI Root/ChampionshipRewardWindow/Container_Sweep/Reward/Prefab_Reward1/Lbl_Num = \"1000\"", dumps[2]);
-            Assert.Contains("UI Root/ChampionshipRewardWindow/Container_Sweep/Reward/Prefab_Reward3/Lbl_Num = \"500\"", dumps[2]);
-            Assert.Contains("Group_Gold/Lbl_Value = \"11400\"", dumps[3]);
+            Assert.Contains(Room + "RecordList/00000001/Container_Attacker/Lbl_Name = \"JbsAuto\"", dumps[3]);
+            Assert.Contains(Room + "RecordList/00000002/Container_Attacker/Lbl_Name = \"JbsAuto\"", dumps[3]);
+            Assert.Contains("UI Root/ChampionshipRewardWindow/Container_Sweep/Reward/Prefab_Reward1/Lbl_Num = \"1000\"", dumps[3]);
+            Assert.Contains("UI Root/ChampionshipRewardWindow/Container_Sweep/Reward/Prefab_Reward3/Lbl_Num = \"500\"", dumps[3]);
+            Assert.Contains("Group_Gold/Lbl_Value = \"11400\"", dumps[4]);
             Assert.False(player.jbsReward);
         }
     }
