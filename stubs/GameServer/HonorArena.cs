@@ -104,6 +104,7 @@ namespace GameServer
             return order.Take((int)General("GloryArena_ArenaRankLimit", 100)).ToList();
         }
 
+        /// <summary> A daily counter of the honor arena's today. </summary>
         private static int HonorDaily(Player p, int counter)
         {
             ResetDaily(p);
