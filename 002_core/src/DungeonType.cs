@@ -60,7 +60,6 @@ public enum DungeonType
     FirstBuySC,
     FriendArena,
     GROUP_MAIN,
-    GUILD_BATTLE_FINAL,
     GUILD_FINAL_PVE_ONE,
     GUILD_FINAL_PVP,
     GUILD_PLUNDER,
@@ -180,4 +179,6 @@ public enum DungeonType
     guildLevel = GuildDungeon,
     // The level fight (NormalDungeon) as the monsters' gold drop names it.
     NormalDungeon = NORMAL,
+    // The war final's fight between players (GuildFinalPvpDungeon) as the result window's return names it.
+    GUILD_BATTLE_FINAL = GUILD_FINAL_PVP,
 }

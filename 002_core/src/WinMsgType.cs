@@ -382,8 +382,6 @@ public enum WinMsgType
     UNLOCK_FUNCTION_OPEN,
     UnlockFunction,
     UnlockStateUpdate,
-    UpdateChampionshipMainLine,
-    UpdateChampionshipReward,
     UpdateFriendList,
     UpdateLabelRedPoint,
     UpdatePackageGoods,
@@ -417,4 +415,8 @@ public enum WinMsgType
     DailyChalengeCountUpdate = DailyRefreshValueChanged,
     // The window-open request as the refining window sends it for the red equipment window.
     MiniBagShow = OpenWindow,
+    // The championship's changes as ChampionshipMgr sends them; the city's button, its reward tag and the handed-over
+    // fights' log listen under the first names.
+    UpdateChampionshipMainLine = UpdateChampionshipEntry,
+    UpdateChampionshipReward = WM_ChampionshipReward,
 }

@@ -48,8 +48,8 @@ namespace GameServer
         public int arenaLoseScore = 10;
         public int arenaWinReward;
         public int arenaLoseReward;
-        /// <summary> The championship runs each day from championshipBegin minutes after midnight for championshipMinutes; a room's fight begins championshipReadySeconds after the sign-up. </summary>
-        public int championshipBegin = 0;
+        /// <summary> The championship runs each day from championshipBegin minutes after midnight (a fraction allowed) for championshipMinutes; a room's fight begins championshipReadySeconds after the sign-up. </summary>
+        public double championshipBegin = 0;
         public int championshipMinutes = 1440;
         public int championshipReadySeconds = 12;
         /// <summary> RefReward rows of the championship: for taking part in a room, and for winning its fight. </summary>
@@ -89,6 +89,12 @@ namespace GameServer
         public int honorArenaSignUpSeconds = 172800;
         public int honorArenaGroupSeconds = 345600;
         public int honorArenaFinalSeconds = 86400;
+        /// <summary> Likes a day in the honor arena's ranking, the crystal each gives, and the seconds after an honor fight before the next. </summary>
+        public int honorArenaLikes = 3;
+        public int honorArenaLikePrize = 5;
+        public int honorArenaFightCD = 600;
+        /// <summary> The points a won war final fight earns its attacker. </summary>
+        public int guildFinalWinPoints = 10;
 
         public int NewPlayer(string key, int fallback)
         {
@@ -146,7 +152,7 @@ namespace GameServer
                     case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
                     case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;
                     case "arenaLoseReward": s.arenaLoseReward = Int(kv.Value); break;
-                    case "championshipBegin": s.championshipBegin = Int(kv.Value); break;
+                    case "championshipBegin": s.championshipBegin = kv.Value.GetDouble(); break;
                     case "championshipMinutes": s.championshipMinutes = Int(kv.Value); break;
                     case "championshipReadySeconds": s.championshipReadySeconds = Int(kv.Value); break;
                     case "championshipJoinReward": s.championshipJoinReward = Int(kv.Value); break;
@@ -155,6 +161,10 @@ namespace GameServer
                     case "honorArenaSignUpSeconds": s.honorArenaSignUpSeconds = Int(kv.Value); break;
                     case "honorArenaGroupSeconds": s.honorArenaGroupSeconds = Int(kv.Value); break;
                     case "honorArenaFinalSeconds": s.honorArenaFinalSeconds = Int(kv.Value); break;
+                    case "honorArenaLikes": s.honorArenaLikes = Int(kv.Value); break;
+                    case "honorArenaLikePrize": s.honorArenaLikePrize = Int(kv.Value); break;
+                    case "honorArenaFightCD": s.honorArenaFightCD = Int(kv.Value); break;
+                    case "guildFinalWinPoints": s.guildFinalWinPoints = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {
