@@ -15,6 +15,15 @@ namespace GameServer
         public string title;
     }
 
+    public class TimeLimitGoods
+    {
+        public int itemId;
+        public int count;
+        public int price;
+        public int discount;
+        public string money;
+    }
+
     public class Settings
     {
         public string host = "127.0.0.1";
@@ -55,6 +64,8 @@ namespace GameServer
         public int championshipWinReward;
         /// <summary> Crystal goods the shop lists (C0970): goodsId, amount (crystal), price (in cents), title. Buying one only opens an order. </summary>
         public List<CrystalGoods> crystalGoods = new List<CrystalGoods>();
+        /// <summary> Goods of the time-limited store (09/53): a RefUniformItem and its count, its price (discount: the price it sells at, 0 none) in Gold or Crystal; on sale to the day's end, once a day. </summary>
+        public List<TimeLimitGoods> timeLimitGoods = new List<TimeLimitGoods>();
         /// <summary> Client version the center reports; empty: the client's own version is echoed. </summary>
         public string clientVersion = string.Empty;
         /// <summary> Port of the asset download source on host (files of assetFolder over HTTP); 0: none. </summary>
@@ -161,6 +172,19 @@ namespace GameServer
                                 amount = Int(g.GetProperty("amount")),
                                 price = Int(g.GetProperty("price")),
                                 title = g.GetProperty("title").GetString(),
+                            });
+                        }
+                        break;
+                    case "timeLimitGoods":
+                        foreach (JsonElement g in kv.Value.EnumerateArray())
+                        {
+                            s.timeLimitGoods.Add(new TimeLimitGoods
+                            {
+                                itemId = Int(g.GetProperty("itemId")),
+                                count = Int(g.GetProperty("count")),
+                                price = Int(g.GetProperty("price")),
+                                discount = Int(g.GetProperty("discount")),
+                                money = g.GetProperty("money").GetString(),
                             });
                         }
                         break;

@@ -1,5 +1,6 @@
 // Stand-in for the game server: the shops of the market window and the arena and ladder shops (goods
-// from RefGoodsInfo, bought with gold or crystal, restocked by a crystal refresh), buying gold with
+// from RefGoodsInfo, bought with gold or crystal, restocked by a crystal refresh), the time-limited goods
+// of the settings, buying gold with
 // crystal (RefSacrificeInfo) and buying stamina with crystal (RefCrystalPrice), each checked against
 // the player's money and the day's buys.
 using System;
@@ -16,14 +17,14 @@ namespace GameServer
         private const int DailySacrifice = 3001;
         private const int DailyGoodsBought = 4000;
         private const int DailyStoreRefresh = 4500;
+        private const int DailyTimeLimitBought = 4400;
 
         private void RegisterShop()
         {
             On("StoreGoodsList", OnStoreGoodsList);
             On("QueryStoreRefreshInfo", OnQueryStoreRefreshInfo);
             On("RefreshStoreGoods", OnRefreshStoreGoods);
-            // No time-limited goods are on sale.
-            On("GetTimeLimitStore", (c, p) => c.Reply(p, new c2g.S_GetTimeLimitStore.data()));
+            On("GetTimeLimitStore", OnGetTimeLimitStore);
             On("BuyStoreGoods", OnBuyStoreGoods);
             On("LoadSacrificeList", OnLoadSacrificeList);
             On("Sacrifice", OnSacrifice);
@@ -74,6 +75,11 @@ namespace GameServer
         private void OnBuyStoreGoods(Connection conn, NetworkPacket packet)
         {
             c2g.C_BuyStoreGoods.data req = packet.GetPacketData<c2g.C_BuyStoreGoods.data>();
+            if (req.storeType == (int)StoreType.LimitedStore)
+            {
+                BuyTimeLimitGoods(conn, packet, req);
+                return;
+            }
             Player p = conn.player;
             List<Dictionary<string, string>> rows = StoreRows(req.storeType);
             Dictionary<string, string> row = req.goodsIdx >= 0 && req.goodsIdx < rows.Count ? rows[req.goodsIdx] : null;
@@ -100,6 +106,63 @@ namespace GameServer
             reply.goodsCount = info.count;
             conn.Reply(packet, reply);
             conn.Send(0x09, 0x11, new c2g.S_UpdateStoreGoodsInfo.data { storeType = req.storeType, uniqueId = info.uniqueId, info = info });
+        }
+
+        /// <summary> The time-limited goods of the settings (uniqueId: place + 1), each sold out once bought today, on sale to the day's end. </summary>
+        private core.TimeLimitGoods.data TimeLimitInfo(Player p, int index)
+        {
+            TimeLimitGoods goods = settings.timeLimitGoods[index];
+            Dictionary<string, string> uniform = Tables.Row("RefUniformItem", "UniformID", goods.itemId.ToString());
+            object type;
+            int bought;
+            p.daily.TryGetValue(DailyTimeLimitBought + index + 1, out bought);
+            return new core.TimeLimitGoods.data
+            {
+                uniqueId = index + 1,
+                goodsType = uniform != null && Enum.TryParse(typeof(PrizeType), uniform["ItemType"], out type) ? (int)(PrizeType)type : 0,
+                goodsID = Tables.Int(uniform, "ItemID", goods.itemId),
+                count = bought > 0 ? 0 : goods.count,
+                moneyType = (int)(goods.money == "Gold" ? PrizeType.Gold : PrizeType.Crystal),
+                price = goods.price,
+                discount = goods.discount,
+                timeLeft = (int)SecondsToMidnight(),
+            };
+        }
+
+        private void OnGetTimeLimitStore(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_GetTimeLimitStore.data reply = new c2g.S_GetTimeLimitStore.data();
+            if (conn.player != null)
+            {
+                ResetDaily(conn.player);
+                reply.goodsList.AddRange(settings.timeLimitGoods.Select((g, i) => TimeLimitInfo(conn.player, i)));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> A buy of time-limited goods (9/18, their uniqueId): the discount (else the price) times the count, taken as the market's are; the item given, none left (goodsCount 0, and on 9/11). </summary>
+        private void BuyTimeLimitGoods(Connection conn, NetworkPacket packet, c2g.C_BuyStoreGoods.data req)
+        {
+            Player p = conn.player;
+            int index = req.uniqueId - 1;
+            c2g.S_BuyStoreGoods.data reply = new c2g.S_BuyStoreGoods.data { storeType = req.storeType, uniqueId = req.uniqueId, res = (core.ProtoEnum.StoreBuyResult)1 };
+            if (p == null || index < 0 || index >= settings.timeLimitGoods.Count)
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            ResetDaily(p);
+            core.TimeLimitGoods.data info = TimeLimitInfo(p, index);
+            if (info.count == 0 || req.buyCount != info.count || !Pay(conn, info.moneyType == (int)PrizeType.Gold, (info.discount == 0 ? info.price : info.discount) * info.count))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            GiveItem(conn, settings.timeLimitGoods[index].itemId, info.count);
+            p.daily[DailyTimeLimitBought + req.uniqueId] = 1;
+            reply.res = core.ProtoEnum.StoreBuyResult.SSB_SUCCESS;
+            conn.Reply(packet, reply);
+            conn.Send(0x09, 0x11, new c2g.S_UpdateStoreGoodsInfo.data { storeType = req.storeType, uniqueId = req.uniqueId, info = new core.StoreGoodsInfo.data { uniqueId = req.uniqueId } });
         }
 
         private static int StoreRefreshes(Player p, int storeType)

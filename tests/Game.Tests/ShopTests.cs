@@ -58,6 +58,7 @@ namespace Game.Tests
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
                     "click UI Root/ShopMarketWindow/Tge_Shop\nwait 1\nclick " + Goods + "0000000004\n" + Buy +
                     "click UI Root/ShopMarketWindow/Tge_LimitShop\nwait 1\nclick " + Goods + "0000000006\n" + Buy +
+                    "click " + Goods + "0000000001\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 2\nclick UI Root/GetRewardWindow/Btn_OK\n" +
                     "click UI Root/ShopMarketWindow/Btn_PrivilegeGift\nwait 2\n" +
                     "click UI Root/VipWindow/Btn_Receive\nwait 2\nclick UI Root/VipWindow/Btn_Right\nwait 1\ndump\n" +
                     "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/VipWindow/Btn_Close\nwait 1\n" +
@@ -90,9 +91,13 @@ namespace Game.Tests
             Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"9850\"", dumps[3]);
             Assert.Contains(Reward + "8000011/Lbl_Num = \"1\"", dumps[4]);
             Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"60\"", dumps[4]);
+            // Beside it the time-limited goods (settings timeLimitGoods: two money bags at 10 crystal each, 20 each before the
+            // discount), bought next for 20 crystal.
+            Assert.Contains(Goods + "0000000001/8000012/Lbl_Num = \"2\"", dumps[4]);
+            Assert.Contains(Goods + "0000000001/Lbl_DisCost = \"20\"", dumps[4]);
             // The VIP 0 gift bought for 10 crystal; the next level's page shows its gift.
             Assert.Contains(Reward + "8000010/Lbl_Num = \"2\"", dumps[5]);
-            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"50\"", dumps[5]);
+            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"30\"", dumps[5]);
             Assert.Contains("UI Root/VipWindow/UISv_VipInfo/Lbl_Title = \"VIP1特权\"", dumps[5]);
             Assert.Contains("UI Root/VipWindow/Container_Reward/Lbl_Explain = \"VIP1特权礼包\"", dumps[5]);
             // The arena shop lists its goods (09/10) with the player's fame; the ladder shop its own.
