@@ -216,6 +216,7 @@ namespace GameServer
                 cardRow = Tables.Rows("RefCard").FirstOrDefault();
             }
             Player p = Store.AddPlayer(conn.account.uid, settings.serverId, name, settings);
+            CountEntertainCode(conn, p);
             if (cardRow != null)
             {
                 int cardId = Tables.Int(cardRow, "ID", 0);

@@ -1,7 +1,7 @@
 // Stand-in for the game server: friends (main 0x44) and guilds (main 0x10), kept between the
 // players of this server in memory; another player's team (06/34) and friendly duels left (05/36);
 // the top three of the arena shown as statues and the comments written on them (0x17); the
-// player's call-friend code (02/2b).
+// player's call-friend code (02/2b), used by a new role (49/01), and its prizes (02/2d).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,6 +30,8 @@ namespace GameServer
             On("QueryStatueNoteList", OnQueryStatueNoteList);
             On("WriteStatueNote", OnWriteStatueNote);
             On("EntertainCode", OnEntertainCode);
+            On("UseEntertainCode", OnUseEntertainCode);
+            On("AcceptEntertainPrize", OnAcceptEntertainPrize);
         }
 
         // ---------------------------------------------------------------- friends
@@ -357,18 +359,87 @@ namespace GameServer
 
         // ---------------------------------------------------------------- call friend
 
+        /// <summary> The role whose call-friend code an account used before creating its role (account uid -> role id). </summary>
+        private static readonly Dictionary<long, long> entertainCodeUsed = new Dictionary<long, long>();
+
         /// <summary>
-        /// The player's call-friend code (its role id in hexadecimal) and the RefEntertainCodePrize
-        /// prizes; no role has used a code (49/01 is not answered), so none is open to claim.
+        /// A call-friend code typed at role creation (49/01): another role's code (its id in hexadecimal)
+        /// is kept for the account, and the role created next counts as that role's called friend.
+        /// </summary>
+        private void OnUseEntertainCode(Connection conn, NetworkPacket packet)
+        {
+            long owner = 0;
+            bool success = conn.account != null && long.TryParse(packet.GetPacketData<c2g.C_UseEntertainCode.data>().code, System.Globalization.NumberStyles.HexNumber, null, out owner)
+                && Store.players.ContainsKey(owner) && Store.players[owner].serverId == settings.serverId;
+            if (success)
+            {
+                entertainCodeUsed[conn.account.uid] = owner;
+            }
+            conn.Reply(packet, new c2g.S_UseEntertainCode.data { success = success });
+        }
+
+        /// <summary> A role created after its account used a code is the code owner's called friend. </summary>
+        private static void CountEntertainCode(Connection conn, Player p)
+        {
+            long owner;
+            if (entertainCodeUsed.TryGetValue(conn.account.uid, out owner))
+            {
+                entertainCodeUsed.Remove(conn.account.uid);
+                Store.players[owner].calledFriends.Add(p.id);
+            }
+        }
+
+        /// <summary>
+        /// A RefEntertainCodePrize row opens once UseNum roles used the code and LvTenUseNum of them
+        /// reached team level 10 (columns read by this server only), until it is taken.
+        /// </summary>
+        private static bool EntertainPrizeOpen(Player p, Dictionary<string, string> row)
+        {
+            List<Player> friends = p.calledFriends.Select(id => Store.players[id]).ToList();
+            return !p.entertainPrizesTaken.Contains(Tables.Int(row, "ID", 0)) && friends.Count >= Tables.Int(row, "UseNum", 0)
+                && friends.Count(f => f.teamLevel >= 10) >= Tables.Int(row, "LvTenUseNum", 0);
+        }
+
+        /// <summary>
+        /// The player's call-friend code (its role id in hexadecimal), the roles that used it (those of
+        /// team level 10 and above) and the RefEntertainCodePrize prizes, each open or not.
         /// </summary>
         private void OnEntertainCode(Connection conn, NetworkPacket packet)
         {
-            c2g.S_EntertainCode.data reply = new c2g.S_EntertainCode.data { code = conn.player.id.ToString("X") };
+            Player p = conn.player;
+            c2g.S_EntertainCode.data reply = new c2g.S_EntertainCode.data
+            {
+                code = p.id.ToString("X"),
+                useNum = p.calledFriends.Count,
+                lvTenUseNum = p.calledFriends.Count(id => Store.players[id].teamLevel >= 10),
+            };
             foreach (Dictionary<string, string> row in Tables.Rows("RefEntertainCodePrize"))
             {
-                reply.rewardList.Add(new core.EntertainInfo.data { refId = Tables.Int(row, "ID", 0), available = false });
+                reply.rewardList.Add(new core.EntertainInfo.data { refId = Tables.Int(row, "ID", 0), available = EntertainPrizeOpen(p, row) });
             }
             conn.Reply(packet, reply);
         }
+
+        /// <summary> An open call-friend prize (02/2d) is given (its PrizeId in RefReward) and marked taken. </summary>
+        private void OnAcceptEntertainPrize(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            int refId = packet.GetPacketData<c2g.C_AcceptEntertainPrize.data>().refId;
+            Dictionary<string, string> row = Tables.Row("RefEntertainCodePrize", "ID", refId.ToString());
+            bool success = p != null && row != null && EntertainPrizeOpen(p, row);
+            if (success)
+            {
+                p.entertainPrizesTaken.Add(refId);
+                GiveReward(conn, Tables.Int(row, "PrizeId", 0));
+            }
+            conn.Reply(packet, new c2g.S_AcceptEntertainPrize.data { success = success, refId = refId });
+        }
+    }
+
+    public partial class Player
+    {
+        /// <summary> Roles created with this player's call-friend code, and the RefEntertainCodePrize rows taken. </summary>
+        public List<long> calledFriends = new List<long>();
+        public HashSet<int> entertainPrizesTaken = new HashSet<int>();
     }
 }

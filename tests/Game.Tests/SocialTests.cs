@@ -172,9 +172,12 @@ namespace Game.Tests
         {
             Servers.Start();
             using (HostRun c = new HostRun())
+            using (HostRun d = new HostRun())
             {
                 c.Step(Servers.ToCity("SocCid"));
                 GameServer.Player me = Store.FindPlayerByName("SocCid");
+                // Meanwhile a new role is created with SocCid's call-friend code (49/01).
+                d.Send(Servers.ToCity("SocDan").Replace("click UI Root/CreateRoleWindow/Btn_Begin", "type UI Root/CreateRoleWindow/Ipt_InputCode " + me.id.ToString("X") + "\nclick UI Root/CreateRoleWindow/Btn_Begin"));
 
                 // All mail prizes at once: the welcome mail's row goes and its prize is given.
                 string[] mail = c.Step("click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Mail\nwait 2\ndump\n" +
@@ -207,11 +210,19 @@ namespace Game.Tests
                 Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Comment = \"Well fought\"", comment[2]);
                 Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Name = \"SocCid\"", comment[2]);
 
-                // The call-friend code in the activity window, on its tab, and its reward window.
+                // The call-friend code in the activity window, on its tab, with the role that used it; its reward window
+                // opens the prize for one called friend (RefEntertainCodePrize UseNum), which is taken once.
+                d.Done();
+                const string Prizes = "UI Root/CallFriendRewardWindow/UISv_Content/Panel/UIGrid/";
                 string[] callFriend = c.Step("click UI Root/MainWindow/Btn_Activity\nwait 2\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_CallFriend\nwait 1\ndump\nclick UI Root/ActivityCallFriend/Btn_GetReward\nwait 1\ndump\n" +
+                    "click " + Prizes + "0_0000000001/Btn_Get\nwait 1\ndump\nclick UI Root/GetRewardWindow/Btn_OK\nwait 1\n" +
                     "click UI Root/CallFriendRewardWindow/Btn_Close\nwait 1\nclick UI Root/ActivityWindow/Btn_Close\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 Assert.Contains("UI Root/ActivityCallFriend/Lbl_Code = \"" + me.id.ToString("X") + "\"", callFriend[1]);
-                Assert.Contains("UI Root/CallFriendRewardWindow/UISv_Content/Panel/UIGrid/1_0000000001/Lbl_Name = \"召唤一位好友\"", callFriend[2]);
+                Assert.Contains("UI Root/ActivityCallFriend/Lbl_CallFriendNum = \"1/10\"", callFriend[1]);
+                Assert.Contains(Prizes + "0_0000000001/Lbl_Name = \"召唤一位好友\"", callFriend[2]);
+                Assert.Contains(Prizes + "1_0000000002/Lbl_Name", callFriend[2]);
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"1000\"", callFriend[3]);
+                Assert.Equal(new[] { 1 }, me.entertainPrizesTaken);
 
                 // The user centre's one entry switches account: back to the login window.
                 string[] userHome = c.Step("click UI Root/MainWindow/Btn_User\nwait 1\ndump\n" +
