@@ -1,7 +1,7 @@
 // Stand-in for the game server: the activities that trade items or crystal for prizes (festival
 // collection, agate, salt equipment, trade club), those that only show a panel (the wonderful
 // activity's notice, the level tower's entry, the flame gold ranking), and the level and power
-// competitions' tabs. Items asked for are taken from the bag (8/3), prizes given as RefReward rows.
+// competitions' tabs (the power ranking by the team's cards). Items asked for are taken from the bag (8/3), prizes given as RefReward rows.
 using System.Collections.Generic;
 using System.Linq;
 using CrystalNetClient;
@@ -26,7 +26,7 @@ namespace GameServer
             On("QueryLevelTowerInfo", (c, p) => { if (PlayerActivity(c, "eAT_LevelTower") != null) c.Reply(p, LevelTowerInfo(ActivityRow("eAT_LevelTower"))); });
             On("QueryLevelTowerRankingList", (c, p) => c.Reply(p, new c2g.S_QueryLevelTowerRankingList.data()));
             activityPanels["eAT_FlameGold"] = (c, row) => c.Send(0x0c, 0xbc, FlameGoldPanel(row));
-            On("QueryFlameGoldRank", (c, p) => c.Reply(p, new c2g.S_QueryFlameGoldRank.data()));
+            On("QueryFlameGoldRank", OnQueryFlameGoldRank);
             On("QueryFlameGoldDamageRank", (c, p) => c.Reply(p, new c2g.S_QueryFlameGoldDamageRank.data()));
             // The competitions' tabs show while their rows run (not over).
             On("LvCompetitionClose", (c, p) => c.Reply(p, new c2g.S_LevelCompeteClose.data { over = PlayerActivity(c, "eAT_LevelRank") == null }));
@@ -211,7 +211,7 @@ namespace GameServer
             };
         }
 
-        /// <summary> The flame gold ranking: the cards shown (Stages) and the rank prizes (Rewards); scores come from its fights, so nobody is ranked yet. </summary>
+        /// <summary> The flame gold ranking: the cards shown (Stages) and the rank prizes (Rewards). </summary>
         private static c2g.S_FlameGoldPanel.data FlameGoldPanel(Dictionary<string, string> row)
         {
             core.FGActivityInfo.data info = new core.FGActivityInfo.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), title = row["Title"], rankLimit = Ints(row, "Rewards").Count };
@@ -221,7 +221,43 @@ namespace GameServer
             return panel;
         }
 
-        /// <summary> The power competition (10/72, answered as 10/73 type 2): its rank prizes; the server holds no fight power, so nobody is ranked. </summary>
+        /// <summary> The flame gold ranking (0c/bd): this server's players who gathered flame gold in boss fights, most first (then the older role). </summary>
+        private void OnQueryFlameGoldRank(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_QueryFlameGoldRank.data reply = new c2g.S_QueryFlameGoldRank.data();
+            if (PlayerActivity(conn, "eAT_FlameGold") != null)
+            {
+                List<Player> ranked = ServerPlayers(conn.player).Where(x => x.flameGold > 0).OrderByDescending(x => x.flameGold).ThenBy(x => x.id).ToList();
+                for (int i = 0; i < ranked.Count; i++)
+                {
+                    Player o = ranked[i];
+                    reply.rankList.Add(new core.ActivityRankPlayer.data { cid = o.id, name = o.name, icon = o.iconId, rank = i + 1, score = o.flameGold, teamLv = o.teamLevel, guildName = GuildName(o) });
+                }
+                reply.rank = ranked.IndexOf(conn.player) + 1;
+                reply.score = conn.player.flameGold;
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A role's power: each card of its normal team (battle and reserve) weighs RefGeneral AtkPowerFactor x attack +
+        /// DefPowerFactor x defence + HpPowerFactor x life, each at the card's level (RefCard base + growth x level).
+        /// </summary>
+        private static int Power(Player p)
+        {
+            Team team = StoredTeam(p, 0);
+            double power = 0;
+            foreach (Card card in p.cards.Where(c => team.battle.Contains(c.sid) || team.reserve.Contains(c.sid)))
+            {
+                Dictionary<string, string> row = Tables.Row("RefCard", "ID", card.cardId.ToString());
+                power += General("AtkPowerFactor", 0) * (Float(row, "Attack") + Float(row, "GrowAttack") * card.level)
+                    + General("DefPowerFactor", 0) * (Float(row, "Defense") + Float(row, "GrowDefense") * card.level)
+                    + General("HpPowerFactor", 0) * (Float(row, "MaxHp") + Float(row, "GrowMaxHp") * card.level);
+            }
+            return (int)System.Math.Round(power);
+        }
+
+        /// <summary> The power competition (10/72, answered as 10/73 type 2): this server's players by power (then the older role), and its rank prizes. </summary>
         private void OnOpenPowerCompetitionUI(Connection conn, NetworkPacket packet)
         {
             Dictionary<string, string> row = PlayerActivity(conn, "eAT_PowerRank");
@@ -232,6 +268,14 @@ namespace GameServer
                 reply.endTime = (int)ActivityEnd(row);
                 reply.title = row["Title"];
                 reply.rewardList.AddRange(RankAwards(row));
+                List<Player> ranked = ServerPlayers(conn.player).OrderByDescending(Power).ThenBy(x => x.id).ToList();
+                for (int i = 0; i < ranked.Count; i++)
+                {
+                    Player o = ranked[i];
+                    reply.rankList.Add(new core.ActivityRankPlayer.data { cid = o.id, name = o.name, icon = o.iconId, rank = i + 1, score = Power(o), teamLv = o.teamLevel, guildName = GuildName(o) });
+                }
+                reply.myRank = ranked.IndexOf(conn.player) + 1;
+                reply.myScore = Power(conn.player);
             }
             conn.Send(0x10, 0x73, reply);
         }

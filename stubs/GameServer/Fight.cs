@@ -1,6 +1,6 @@
 // Stand-in for the game server: level fights (5/05 enter a level, 5/10 commit its result, 5/12 sweep a level) and
-// boss levels (a boss found in a won level fight, 5/21 the bosses, 5/24 enter, 5/25 commit, 5/27 and 5/26 the prizes
-// of beaten bosses, 5/2a the damage rank).
+// boss levels (a boss found in a won level fight, 5/21 the bosses, 5/24 enter, 5/25 commit with its flame gold,
+// 5/27 and 5/26 the prizes of beaten bosses, 5/2a the damage rank).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,6 +26,8 @@ namespace GameServer
         public List<Boss> bosses = new List<Boss>();
         /// <summary> Beaten bosses whose prize is not taken yet. </summary>
         public List<Boss> bossPrizes = new List<Boss>();
+        /// <summary> Flame gold gathered in boss fights (the flame gold ranking's score). </summary>
+        public int flameGold;
     }
 
     public partial class GameServerStub
@@ -272,7 +274,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A boss fight's damage (at most the HP left) is taken from the boss and recorded for its rank. A beaten
+        /// A boss fight's damage (at most the HP left) is taken from the boss and recorded for its rank; the fight gives
+        /// the boss's flame gold (RefBossLevel FlameGold, a column read by this server only; 2/3). A beaten
         /// boss leaves the list (5/23) for the prizes (5/28); one left standing is pushed again (5/22).
         /// </summary>
         private void OnCommitBossFight(Connection conn, NetworkPacket packet)
@@ -289,6 +292,9 @@ namespace GameServer
                 boss.damage.TryGetValue(p.name, out done);
                 boss.damage[p.name] = done + reply.damage;
                 reply.bossHp = boss.hp;
+                reply.flameGold = Tables.Int(Tables.Row("RefBossLevel", "ID", boss.refId.ToString()), "FlameGold", 0);
+                p.flameGold += reply.flameGold;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.FlameGold, value = p.flameGold });
                 if (boss.hp == 0)
                 {
                     p.bosses.Remove(boss);

@@ -176,6 +176,7 @@ namespace GameServer
                 initCardSid = p.initCardSid,
                 vipLevel = p.vipLevel,
                 guardian = p.guardian,
+                flameGold = p.flameGold,
             };
         }
 

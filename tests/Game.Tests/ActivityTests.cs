@@ -119,6 +119,7 @@ namespace Game.Tests
                 Tabs + "eAT_AccumRecharge\nwait 2\ndump\n" +
                 Tabs + "eAT_CallFriend\nwait 2\ndump\n" +
                 Tabs + "eAT_RebateActivity\nwait 1\ndump\n" +
+                Tabs + "eAT_PowerCompetition\nwait 1\ndump\n" +
                 Claim("eAT_DrawCardActivity", "ActivityDivination", "Btn_DrawOnce", 2) + "dump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player p = GameServer.Store.FindPlayerByName("Act2");
@@ -150,8 +151,12 @@ namespace Game.Tests
             // Calling friends shows the role's invitation code.
             Assert.Contains("UI Root/ActivityCallFriend/Lbl_Code = \"" + p.id.ToString("X") + "\"", dumps[5]);
             Assert.Contains("UI Root/ActivityRebateStore/Spt_LeftBg/Lbl_NewName = \"金币商店内全部商品8折\"", dumps[6]);
+            // The power competition ranks the role by its team's card (1030 at level 1, RefGeneral power factors 1, 1, 0.1:
+            // 300 + 10.5 attack, 50 + 5.2 defence, 1000 + 50.5 life).
+            Assert.Contains("UI Root/ActivityPowerRank/Info/Lbl_Score = \"471\"", dumps[7]);
+            Assert.DoesNotContain("UI Root/ActivityPowerRank/Info/Lbl_Rank = \"0\"", dumps[7]);
             // The divination draw is the card draw of RefRandomCard's Activity row: a card is added and revealed.
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[7]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[8]);
             Assert.Equal(2, p.cards.Count);
         }
 

@@ -27,6 +27,8 @@ namespace Game.Tests
                 "click UI Root/BossLevelResultWindow/Container_Btn/Btn_Home\nwait 10\n" +
                 "click UI Root/MainWindow/Btn_Boss\nwait 3\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
+                "click UI Root/MainWindow/Btn_Activity\nwait 3\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_FlameGold\nwait 1\ndump\n" +
+                "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\ndump\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
                 "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_Sweeping\nwait 4\ndump\n");
@@ -54,23 +56,26 @@ namespace Game.Tests
             Assert.Matches("UI Root/BossLevelWindow/UISv_MySelf/Panel/UIGrid/a[0-9]+/Lbl_Name = \"水晶守卫\"", dumps[5]);
             Assert.Empty(player.bosses);
             Assert.Single(player.bossPrizes);
+            // The fight's flame gold (RefBossLevel FlameGold) ranks the role, the one that fought a boss, in the flame gold activity.
+            Assert.Contains("UI Root/ActivityFlameGold/Information/Lbl_Score = \"20\"", dumps[6]);
+            Assert.Contains("UI Root/ActivityFlameGold/Information/Lbl_Rank = \"第1名\"", dumps[6]);
 
             // The map shows the chapter's stars won and the second level as the one to play; the
             // level's (6) and the boss's (5) energy are taken and the prize's gold given.
-            Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox/Lbl_StarTag = \"3/3\"", dumps[6]);
-            Assert.Contains(Map + "Level_102/Spt_Select\n", dumps[6]);
-            Assert.Contains("Group_Strength/Lbl_Value = \"[FFFFFF]50[-]/61\"", dumps[6]);
-            Assert.Contains("Group_Gold/Lbl_Value = \"10100\"", dumps[6]);
+            Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox/Lbl_StarTag = \"3/3\"", dumps[7]);
+            Assert.Contains(Map + "Level_102/Spt_Select\n", dumps[7]);
+            Assert.Contains("Group_Strength/Lbl_Value = \"[FFFFFF]50[-]/61\"", dumps[7]);
+            Assert.Contains("Group_Gold/Lbl_Value = \"10100\"", dumps[7]);
 
             // Won with 3 stars, the level sweeps: one sweep (a free one of the day) gives the level's
             // prize again, its experience raising the team to level 2 (RefTeamexp: 100), and takes a try.
             const string Sweep = "UI Root/SweepResultWindow/Panel/Table/2147483647/";
-            Assert.Contains(Sweep + "Lbl_SweepTime = \"第1次扫荡\"", dumps[7]);
-            Assert.Contains(Sweep + "Lbl_Gold = \"100\"", dumps[7]);
-            Assert.Contains(Sweep + "Lbl_Exp = \"50\"", dumps[7]);
-            Assert.Contains(Sweep + "Grid/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[7]);
-            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"2\"", dumps[7]);
-            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[7]);
+            Assert.Contains(Sweep + "Lbl_SweepTime = \"第1次扫荡\"", dumps[8]);
+            Assert.Contains(Sweep + "Lbl_Gold = \"100\"", dumps[8]);
+            Assert.Contains(Sweep + "Lbl_Exp = \"50\"", dumps[8]);
+            Assert.Contains(Sweep + "Grid/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[8]);
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"2\"", dumps[8]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[8]);
             Assert.Equal(2, player.teamLevel);
         }
 
