@@ -41,7 +41,10 @@ namespace Game.Tests
                     "type " + Query + "Container_Create/Ipt_GuildName Lions\n" +
                     "click " + Query + "Container_Create/UISv_SocietyBadge/Panel/UIGrid/Spt_GuldIconTemp(Clone)#3\n" +
                     "click " + Query + "Container_Create/Btn_Create\nwait 2\ndump\n" + Accept);
-                b.Send(Servers.ToCity("GMember"));
+                // The member puts the starting kit's sword on its card (it goes with the card when hired as a mercenary).
+                b.Send(Servers.ToCity("GMember") + "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Equip\nwait 2\n" +
+                    "click UI Root/EquipWindow/EquipSlots/Tge_Arm\nwait 2\nclick UI Root/EquipDetailWindow/EquipDetial/Equip/Btn_Equip\nwait 2\n" + Back +
+                    "click UI Root/MainWindow/Tge_Function\nwait 1\n");
                 string created = SocialTests.Screen(a.Done());
                 b.Done();
                 Assert.Equal(4, created.Split(new[] { "UISv_SocietyBadge/Panel/UIGrid/Spt_GuldIconTemp(Clone)/Spt_Icon" }, StringSplitOptions.None).Length - 1);
@@ -148,14 +151,19 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GuildWarFinalLogWindow/UISv_RecordList", war[7]);
 
                 // The guild dungeon: the master opens it, takes its first level with the member's mercenary
-                // (hired for its price) and fights it to its result.
-                string[] dungeon = Dumps(a.Step("click GuildStage/BD_00\nwait 2\nclick UI Root/GuildDungeonWindow/UISv_Level/Panel/UIGrid/0001/Btn_Go\nwait 2\n" +
+                // (hired for its price) and fights it to its result. The mercenary, as the master's mercenary
+                // window shows it (11/35, as the fight asks for it), wears the member's sword: attack 310 + 50.
+                string[] dungeon = Dumps(a.Step("click GuildStage/BD_04\nwait 2\nclick " + Info + "GuildNotice/Panel/UIGrid/Btn_Friend\nwait 1\n" +
+                    "click UI Root/GuildMercenaryWindow/Tge_All\nwait 1\nclick UI Root/GuildMercenaryWindow/Container_All/UISv_Friend/Panel/UIGrid/Card1\nwait 1\ndump\n" +
+                    "click UI Root/CardTipsWindow/Btn_Close\nwait 1\nclick UI Root/GuildMercenaryWindow/Btn_Close\nwait 1\n" +
+                    "click GuildStage/BD_00\nwait 2\nclick UI Root/GuildDungeonWindow/UISv_Level/Panel/UIGrid/0001/Btn_Go\nwait 2\n" +
                     "click UI Root/GuildLevelWindow/Btn_Start\nwait 1\nclick UI Root/OpenFunctionWindow/Btn_Sure\nwait 1\n" +
                     "click UI Root/GuildLevelWindow/LevelPoint/Level1\nwait 2\nclick UI Root/GuildLevelPrepareWindow/Tge_CallFriend\nwait 1\n" +
                     "click UI Root/GuildLevelPrepareWindow/UISv_CardList/PanelOther/UIGrid/Card1\nwait 1\ndump\n" +
                     "click UI Root/GuildLevelPrepareWindow/Btn_Fight\nwait 1\n" + Accept + "wait 12\ndump\n"));
-                Assert.Contains("UI Root/GuildLevelPrepareWindow/RoleList/UISpr_Role_0/OwnCard/Lbl_Level = \"Lv.1\"", dungeon[1]);
-                Assert.Contains("UI Root/GuildLevelResultWindow/UIPrg_Progress/Lbl_ThisTime = \"+100.00%\"", dungeon[2]);
+                Assert.Contains("UI Root/CardTipsWindow/RoleDetail/Lbl_ATK = \"360\"", dungeon[1]);
+                Assert.Contains("UI Root/GuildLevelPrepareWindow/RoleList/UISpr_Role_0/OwnCard/Lbl_Level = \"Lv.1\"", dungeon[2]);
+                Assert.Contains("UI Root/GuildLevelResultWindow/UIPrg_Progress/Lbl_ThisTime = \"+100.00%\"", dungeon[3]);
                 Mercenary hired = lions.mercenaries.Single();
                 Assert.Equal(member.id, hired.owner);
                 Assert.Equal(1, hired.hired);
