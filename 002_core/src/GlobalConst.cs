@@ -1000,10 +1000,10 @@ public enum TDMapViewType
 	FindMine,
 	SearchEnemy,
 	Steal,
-	TDMVT_BATTLED,
 	TDMVT_CHALLENGE,
 	TDMapViewTypeHelp,
 	TD_PVP,
+	TDMVT_BATTLED = Steal,
 }
 
 public enum ActivityDataType
