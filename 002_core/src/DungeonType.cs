@@ -94,7 +94,6 @@ public enum DungeonType
     LittleDead,
     MANUAL_ARENA,
     MarketShop,
-    MazeTower,
     NORMAL,
     NORMAL_HARD,
     Name_Relic,
@@ -177,4 +176,6 @@ public enum DungeonType
     TD = ThreeDefenceFocus,
     // The championship's fight as TournamentDungeon names it.
     TOURNAMENT_DUNGEON = TOURNAMENT,
+    // The raid on another player's mine (AttackTDDungeon) as the combat window names it.
+    MazeTower = DUNGEON_TYPE_ATTACK_TD,
 }
