@@ -177,6 +177,7 @@ namespace GameServer
                 vipLevel = p.vipLevel,
                 guardian = p.guardian,
                 flameGold = p.flameGold,
+                tdActivity = TDActivity(p),
             };
         }
 

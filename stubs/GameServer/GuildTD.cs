@@ -2,9 +2,10 @@
 // (none at first); 12/29 which of the asked RefTDMine rows may be swept (those the player has won
 // before); 12/27 begins the defence fight of a RefTDMine row while the player holds fewer mines than
 // RefVIP OpenMine_LimitNum; 12/26 (that fight won) gives the mine, mining for RefTDMine Time seconds,
-// pushed on 12/1a. 12/15 garrisons the player's cards at a point (1-based) of the player's own mine
-// (the mine pushed again on 12/1a); 12/1d lists the cards garrisoned. No one raids (12/23: no
-// defence records).
+// pushed on 12/1a; 12/28 sweeps a RefTDMine row won before (the mine taken at once). 12/15 garrisons
+// the player's cards at a point (1-based) of the player's own mine (the mine pushed again on 12/1a);
+// 12/1d lists the cards garrisoned. Raids: 12/16 finds another player's mine, 12/21 begins the fight
+// on it (a TD fight of the day, 12/11), 12/22 its result, recorded for both players (12/23 lists them).
 using System.Collections.Generic;
 using System.Linq;
 using CrystalNetClient;
@@ -27,11 +28,24 @@ namespace GameServer
         public HashSet<int> tdMinesWon = new HashSet<int>();
         /// <summary> The RefTDMine id of the defence fight begun and not yet reported. </summary>
         public int tdFighting;
+        /// <summary> The other player's mine found to raid (12/16), until tdRaidDue; the raid begun on it (12/21). </summary>
+        public long tdRaidOwner;
+        public int tdRaidMine;
+        public System.DateTime tdRaidDue;
+        public long tdRaidFight;
+        /// <summary> Raids fought on the player's mines and by the player, newest last. </summary>
+        public List<core.SimpleFightReview.data> tdRecords = new List<core.SimpleFightReview.data>();
     }
 
     public partial class GameServerStub
     {
         private static int nextMineId = 1;
+        private static long nextTDFightId = 1;
+        // The day's raid searches and raids among the player's daily counters.
+        private const int DailyTDSearches = 6400;
+        private const int DailyTDRaids = 6401;
+        /// <summary> Seconds a mine found to raid stays the player's target (the raid's time limit). </summary>
+        private const int TDRaidSeconds = 120;
 
         private void RegisterGuildTD()
         {
@@ -46,7 +60,15 @@ namespace GameServer
                 c.Reply(p, reply);
             });
             On("GuildTD_MineGarrsion", OnMineGarrison);
-            On("QueryDefenceRecordList", (c, p) => c.Reply(p, new c2g.S_GuildTD_QueryDefenceRecordList.data()));
+            On("QueryDefenceRecordList", (c, p) =>
+            {
+                c2g.S_GuildTD_QueryDefenceRecordList.data reply = new c2g.S_GuildTD_QueryDefenceRecordList.data();
+                if (c.player != null)
+                {
+                    reply.recordList.AddRange(Enumerable.Reverse(c.player.tdRecords));
+                }
+                c.Reply(p, reply);
+            });
             On("GuildTD_MineInfo", (c, p) =>
             {
                 c2g.S_GuildTD_MineInfo.data reply = new c2g.S_GuildTD_MineInfo.data();
@@ -58,6 +80,19 @@ namespace GameServer
             });
             On("GuildTD_BeginObtainMine", OnBeginObtainMine);
             On("GuildTD_ObtainMine", OnObtainMine);
+            On("GuildTD_SweepMine", OnSweepMine);
+            On("GuildTD_SearchAtkMine", OnSearchAtkMine);
+            On("GuildTD_BeginFight", OnBeginTDRaid);
+            On("GuildTD_CommitFightResult", OnCommitTDRaid);
+        }
+
+        /// <summary> The TD fights (raids) left today: RefGeneral DailyTDActivity less the day's raids. </summary>
+        private static int TDActivity(Player p)
+        {
+            ResetDaily(p);
+            int raids;
+            p.daily.TryGetValue(DailyTDRaids, out raids);
+            return (int)General("DailyTDActivity", 0) - raids;
         }
 
         private static c2g.S_GuildTDInfo.data GuildTDInfo(Player p)
@@ -70,7 +105,7 @@ namespace GameServer
             return reply;
         }
 
-        private static c2g.S_GuildTD_AddOrUpdateMine.mineInfo MineData(Player p, TDMine m)
+        private static c2g.S_GuildTD_AddOrUpdateMine.mineInfo MineData(Player p, TDMine m, int dueSeconds = 0)
         {
             Dictionary<string, string> row = Tables.Row("RefTDMine", "ID", m.refMineId.ToString());
             int remain = System.Math.Max(0, (int)(m.end - System.DateTime.Now).TotalSeconds);
@@ -81,6 +116,7 @@ namespace GameServer
                 owner = new core.ArenaPlayerInfo.data { cid = p.id, serverId = p.serverId, name = p.name, teamLevel = p.teamLevel, vipLevel = p.vipLevel },
                 status = (int)(remain > 0 ? TDMineStatus.Mining : TDMineStatus.Completed),
                 remainTime = remain,
+                dueRemainTime = dueSeconds,
                 totalIncome = Tables.Int(row, "OutputNumber", 0),
             };
             foreach (KeyValuePair<int, List<long>> team in m.teams)
@@ -141,11 +177,105 @@ namespace GameServer
             }
             p.tdFighting = 0;
             p.tdMinesWon.Add(refMineId);
+            conn.Reply(packet, new c2g.S_GuildTD_ObtainMine.data { result = core.ProtoEnum.GeneralErrorResult.Succeed_1, mineId = TakeMine(conn, refMineId).mineId });
+        }
+
+        /// <summary> The player's new mine of a RefTDMine row, mining for its Time seconds, pushed on 12/1a. </summary>
+        private static TDMine TakeMine(Connection conn, int refMineId)
+        {
             Dictionary<string, string> row = Tables.Row("RefTDMine", "ID", refMineId.ToString());
             TDMine mine = new TDMine { mineId = nextMineId++, refMineId = refMineId, end = System.DateTime.Now.AddSeconds(Tables.Int(row, "Time", 0)) };
-            p.tdMines.Add(mine);
-            conn.Send(0x12, 0x1a, new c2g.S_GuildTD_AddOrUpdateMine.data { info = MineData(p, mine) });
-            conn.Reply(packet, new c2g.S_GuildTD_ObtainMine.data { result = core.ProtoEnum.GeneralErrorResult.Succeed_1, mineId = mine.mineId });
+            conn.player.tdMines.Add(mine);
+            conn.Send(0x12, 0x1a, new c2g.S_GuildTD_AddOrUpdateMine.data { info = MineData(conn.player, mine) });
+            return mine;
+        }
+
+        /// <summary> 12/28: a RefTDMine row the player has won before is taken at once, while a mine more fits the VIP level's limit. </summary>
+        private void OnSweepMine(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            int refMineId = packet.GetPacketData<c2g.C_GuildTD_SweepMine.data>().refMineId;
+            int limit = p == null ? 0 : Tables.Int(Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString()), "OpenMine_LimitNum", 0);
+            if (p == null || !p.tdMinesWon.Contains(refMineId) || p.tdMines.Count >= limit)
+            {
+                conn.Reply(packet, new c2g.S_GuildTD_SweepMine.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            TakeMine(conn, refMineId);
+            conn.Reply(packet, new c2g.S_GuildTD_SweepMine.data { result = core.ProtoEnum.GeneralErrorResult.Success });
+        }
+
+        /// <summary>
+        /// 12/16: another player of this server's mine still mining (the first taken) becomes the player's raid
+        /// target for TDRaidSeconds; the day's searches are counted.
+        /// </summary>
+        private void OnSearchAtkMine(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            Player owner = null;
+            TDMine mine = null;
+            if (p != null)
+            {
+                foreach (Player o in Store.players.Values.Where(x => x.serverId == p.serverId && x.id != p.id))
+                {
+                    TDMine m = o.tdMines.FirstOrDefault(x => x.end > System.DateTime.Now);
+                    if (m != null && (mine == null || m.mineId < mine.mineId))
+                    {
+                        owner = o;
+                        mine = m;
+                    }
+                }
+            }
+            if (mine == null)
+            {
+                conn.Reply(packet, new c2g.S_GuildTD_SearchAtkMine.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            ResetDaily(p);
+            int searches;
+            p.daily.TryGetValue(DailyTDSearches, out searches);
+            p.daily[DailyTDSearches] = searches + 1;
+            p.tdRaidOwner = owner.id;
+            p.tdRaidMine = mine.mineId;
+            p.tdRaidDue = System.DateTime.Now.AddSeconds(TDRaidSeconds);
+            conn.Reply(packet, new c2g.S_GuildTD_SearchAtkMine.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS, info = MineData(owner, mine, TDRaidSeconds), searchTimes = searches + 1 });
+        }
+
+        /// <summary> 12/21: the raid of the player's target, before its due time, with a TD fight left today (taken, 12/11). </summary>
+        private void OnBeginTDRaid(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.C_GuildTD_BeginFight.data req = packet.GetPacketData<c2g.C_GuildTD_BeginFight.data>();
+            if (p == null || req.cid != p.tdRaidOwner || req.mineId != p.tdRaidMine || System.DateTime.Now > p.tdRaidDue || TDActivity(p) <= 0)
+            {
+                conn.Reply(packet, new c2g.S_GuildTD_BeginFight.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            int raids;
+            p.daily.TryGetValue(DailyTDRaids, out raids);
+            p.daily[DailyTDRaids] = raids + 1;
+            p.tdRaidFight = nextTDFightId++;
+            conn.Send(0x12, 0x11, new c2g.S_GuildTD_UpdateFightTimes.data { tdActivity = TDActivity(p) });
+            conn.Reply(packet, new c2g.S_GuildTD_BeginFight.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS, fightID = p.tdRaidFight, cardHpList = new core.TDMineInfo.tdCardList() });
+        }
+
+        /// <summary> 12/22: the raid's result, recorded for the raider (an attack) and the mine's owner (a defence). </summary>
+        private void OnCommitTDRaid(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.C_GuildTD_CommitFightResult.data req = packet.GetPacketData<c2g.C_GuildTD_CommitFightResult.data>();
+            Player owner;
+            if (p == null || req.fightID == 0 || req.fightID != p.tdRaidFight || !Store.players.TryGetValue(p.tdRaidOwner, out owner))
+            {
+                conn.Reply(packet, new c2g.S_GuildTD_CommitFightResult.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            p.tdRaidFight = 0;
+            bool won = req.fightResult == core.ProtoEnum.FightResult.WIN;
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            p.tdRecords.Add(new core.SimpleFightReview.data { saveTime = now, fightId = req.fightID, result = req.fightResult, fightType = core.ProtoEnum.FightType.FT_ACTIVE, sideInfo = ArenaPlayer(owner, 0), ourInfo = ArenaPlayer(p, 0) });
+            owner.tdRecords.Add(new core.SimpleFightReview.data { saveTime = now, fightId = req.fightID, result = won ? core.ProtoEnum.FightResult.LOST : core.ProtoEnum.FightResult.WIN, fightType = core.ProtoEnum.FightType.FT_PASSIVE, sideInfo = ArenaPlayer(p, 0), ourInfo = ArenaPlayer(owner, 0) });
+            conn.Reply(packet, new c2g.S_GuildTD_CommitFightResult.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS });
         }
     }
 }
