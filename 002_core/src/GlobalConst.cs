@@ -99,16 +99,16 @@ public enum OwnCardType
     JuQingCard,
     LeaderCardCase,
     MercenaryCardCase,
-    OtherCard,
     OwnSelf,
     SelfCard,
     SelfCardCase,
     Self_Level_Artifice_Tower,
     Self_Mercenary,
     TOWER,
-    // The guild's mercenaries (the guild mercenary window's list of all, the guild level's hire list).
+    // The guild's mercenaries (the guild mercenary window's list of all, the guild level's and the mine raid's hire lists).
     Mercenary = MercenaryCardCase,
     OwnOther = MercenaryCardCase,
+    OtherCard = MercenaryCardCase,
 }
 
 public enum EntryType
