@@ -92,7 +92,6 @@ public enum DungeonType
     LittleDead,
     MANUAL_ARENA,
     MarketShop,
-    MazeTower,
     NORMAL,
     NORMAL_HARD,
     Name_Relic,
@@ -181,4 +180,6 @@ public enum DungeonType
     NormalDungeon = NORMAL,
     // The war final's fight between players (GuildFinalPvpDungeon) as the result window's return names it.
     GUILD_BATTLE_FINAL = GUILD_FINAL_PVP,
+    // The raid on another player's mine (AttackTDDungeon) as the combat window names it.
+    MazeTower = DUNGEON_TYPE_ATTACK_TD,
 }

@@ -100,16 +100,16 @@ public enum OwnCardType
     JuQingCard,
     LeaderCardCase,
     MercenaryCardCase,
-    OtherCard,
     OwnSelf,
     SelfCard,
     SelfCardCase,
     Self_Level_Artifice_Tower,
     Self_Mercenary,
     TOWER,
-    // The guild's mercenaries (the guild mercenary window's list of all, the guild level's hire list).
+    // The guild's mercenaries (the guild mercenary window's list of all, the guild level's and the mine raid's hire lists).
     Mercenary = MercenaryCardCase,
     OwnOther = MercenaryCardCase,
+    OtherCard = MercenaryCardCase,
 }
 
 public enum EntryType
@@ -1004,10 +1004,10 @@ public enum TDMapViewType
 	FindMine,
 	SearchEnemy,
 	Steal,
-	TDMVT_BATTLED,
 	TDMVT_CHALLENGE,
 	TDMapViewTypeHelp,
 	TD_PVP,
+	TDMVT_BATTLED = Steal,
 }
 
 public enum ActivityDataType

@@ -177,6 +177,8 @@ namespace GameServer
                 initCardSid = p.initCardSid,
                 vipLevel = p.vipLevel,
                 guardian = p.guardian,
+                flameGold = p.flameGold,
+                tdActivity = TDActivity(p),
             };
         }
 
@@ -217,6 +219,7 @@ namespace GameServer
                 cardRow = Tables.Rows("RefCard").FirstOrDefault();
             }
             Player p = Store.AddPlayer(conn.account.uid, settings.serverId, name, settings);
+            CountEntertainCode(conn, p);
             if (cardRow != null)
             {
                 int cardId = Tables.Int(cardRow, "ID", 0);

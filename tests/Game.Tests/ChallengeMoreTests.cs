@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The three-match puzzle, a finger's drag on a card list, the TD mines and the gold trial, driven from the city as a player drives them.</summary>
+    /// <summary>The three-match puzzle, a finger's drag on a card list, the TD mines and the gold trial, driven from the city as players drive them.</summary>
     public class ChallengeMoreTests
     {
         const string Puzzle = "UI Root/ThreeMatchWindow/";
@@ -16,122 +16,154 @@ namespace Game.Tests
         const string Cards = "UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/";
 
         [Fact]
-        public void TheOneKeyLinkScoresTheBoardADragLinksGemsAndScrollsTheCardsATDMineIsChosenDefendedAndGarrisonedAndTheGoldTrialPays()
+        public void TheOneKeyLinkScoresTheBoardADragLinksGemsAndScrollsTheCardsATDMineIsChosenDefendedGarrisonedSweptAndRaidedAndTheGoldTrialPays()
         {
             Servers.Start();
-            string screen = Servers.RunHost(Servers.ToCity("Chm1") +
-                "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
-                "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*ThreeMatch\nwait 2\ndump\n" +
-                "click " + Puzzle + "Btn_OneKeyLine\nwait 0.5\n" +
-                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 7\ndump\n", null, shown =>
-                "swipe " + string.Join(";", Chain(shown)) + "\nwait 3\ndump\n" +
-                "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
-                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
-                "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/Btn_DrawTen\nwait 10\n" +
-                "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\n" +
-                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
-                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\ndump\n" +
-                "drag " + Cards + "Card1 -600 0\nwait 0.5\ndump\n" +
-                "click " + Cards + "Card1\nwait 1\ndump\n" +
-                "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n" +
-                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
-                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
-                "click UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
-                "click UI Root/TDSelectWindow/01/Container/Btn_Common\nwait 2\ndump\n" +
-                "click " + Select + "00/BtnGrid/Btn_Start\nwait 1.5\n" +
-                "click UI Root/TDTeamWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
-                "click UI Root/TDTeamWindow/Btn_EnterFight\nwait 3\ndump\nwait 8\ndump\n" +
-                "click UI Root/TDWinWindow/Container_Btn/Btn_NextLevel\nwait 5\n" +
-                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
-                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
-                "click UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\nwait 1\n" +
-                "click UI Root/TDDefenceWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
-                "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n" +
-                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
-                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
-                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Trial\nwait 2\n" +
-                "click UI Root/TrialSelectWindow/Btn_Trial5/Container_Unlock\nwait 2\n" +
-                "click UI Root/TrialReadyWindow/Btn/Btn_Fight\nwait 7\ndump\n");
-            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
-            GameServer.Player player = Store.FindPlayerByName("Chm1");
-
-            // The puzzle opens on the server's board of 5 x 5 gems, with the day's 10 links and no score.
-            Assert.Equal(25, CountGems(dumps[1]));
-            Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：10\"", dumps[1]);
-            Assert.Contains(Puzzle + "Lbl_Score = \"总积分：0\"", dumps[1]);
-            // The one-key link takes a link and 10 crystal (RefFactor) and scores every gem of the
-            // board to its colour; a new board of 25 gems comes down, and the chests whose
-            // RefPuzzleBoxScore score is reached can be opened.
-            Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：9\"", dumps[2]);
-            Assert.Contains("Group_Crystal/Lbl_Value = \"90\"", dumps[2]);
-            Assert.Contains(Puzzle + "Lbl_Score = \"总积分：25\"", dumps[2]);
-            Assert.Equal(25, CountGems(dumps[2]));
-            // A finger dragged over three gems of one colour links them (17/61): a link is taken, the
-            // three score a point each to their colour, and three new gems fall into the board.
-            Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：8\"", dumps[3]);
-            Assert.Contains(Puzzle + "Lbl_Score = \"总积分：28\"", dumps[3]);
-            Assert.Equal(new[] { 0, 0, 3 }, Scores(dumps[3]).Zip(Scores(dumps[2]), (after, before) => after - before).OrderBy(d => d));
-            Assert.Equal(25, CountGems(dumps[3]));
-            PuzzleColor[] colors = { PuzzleColor.BLUE, PuzzleColor.RED, PuzzleColor.PURPLE };
-            for (int i = 0; i < colors.Length; i++)
+            using (SocialTests.HostRun a = new SocialTests.HostRun())
+            using (SocialTests.HostRun b = new SocialTests.HostRun())
             {
-                int score;
-                player.puzzleScores.TryGetValue(colors[i], out score);
-                Assert.Equal(score, Scores(dumps[3])[i]);
-                Assert.Equal(score >= 5, dumps[3].Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Btn_Reward1/Spt_Open\n"));
+                // Meanwhile a second role, Chm2, comes to the city and opens the mines' window, to raid Chm1's mine.
+                b.Send(Servers.ToCity("Chm2") + "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                    "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n");
+                string shown = a.Step(Servers.ToCity("Chm1") +
+                    "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
+                    "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*ThreeMatch\nwait 2\ndump\n" +
+                    "click " + Puzzle + "Btn_OneKeyLine\nwait 0.5\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 7\ndump\n");
+                string[] puzzle = shown.Split(new[] { "> dump" }, StringSplitOptions.None);
+                string[] cards = a.Step("swipe " + string.Join(";", Chain(shown)) + "\nwait 3\ndump\n" +
+                    "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
+                    "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/Btn_DrawTen\nwait 10\n" +
+                    "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\ndump\n" +
+                    "drag " + Cards + "Card1 -600 0\nwait 0.5\ndump\n" +
+                    "click " + Cards + "Card1\nwait 1\ndump\n" +
+                    "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                string[] dumps = a.Step("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                    "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
+                    "click UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
+                    "click UI Root/TDSelectWindow/01/Container/Btn_Common\nwait 2\ndump\n" +
+                    "click " + Select + "00/BtnGrid/Btn_Start\nwait 1.5\n" +
+                    "click UI Root/TDTeamWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
+                    "click UI Root/TDTeamWindow/Btn_EnterFight\nwait 3\ndump\nwait 8\ndump\n" +
+                    "click UI Root/TDWinWindow/Container_Btn/Btn_NextLevel\nwait 5\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                    "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n" +
+                    "click UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\nwait 1\ndump\n" +
+                    "click UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\nwait 1\n" +
+                    "click UI Root/TDDefenceWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
+                    "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                GameServer.Player player = Store.FindPlayerByName("Chm1");
+                int[] minesWon = player.tdMines.Select(m => m.refMineId).ToArray();
+                b.Done();
+                // Chm1 sweeps the mine it has won (12/28: taken at once, its second); Chm2 finds Chm1's first mine (12/16),
+                // raids it with its card (12/21, automatic fight) to the result (12/22); Chm1's records list the raid (12/23).
+                a.Send("click UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0001\nwait 1\nclick UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
+                    "click UI Root/TDSelectWindow/01/Container/Btn_Common\nwait 2\ndump\nclick " + Select + "00/BtnGrid/Btn_Sweep\nwait 3\ndump\n");
+                string[] raid = b.Step("click UI Root/TDInfoWindow/MineInfo/Btn_Steal\nwait 5\ndump\nclick UI Root/TDMapViewWindow/Btn_Fight\nwait 2\n" +
+                    "click UI Root/TDStealWindow/UISv_CardList/PanelSelf/UIGrid/Card1\nwait 0.5\nclick UI Root/TDStealWindow/Btn_Fight\nwait 1\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 5\nclick UI Root/CombatWindow/Btn_Autofight\nwait 6\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                string[] swept = a.Done().Split(new[] { "> dump" }, StringSplitOptions.None);
+                string records = SocialTests.Screen(a.Step("click " + Select + "Btn_Close\nwait 1\nclick UI Root/TDInfoWindow/MineInfo/Btn_Record\nwait 1\ndump\n"));
+                int money = player.money;
+                string trial = SocialTests.Screen(a.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                    "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Trial\nwait 2\n" +
+                    "click UI Root/TrialSelectWindow/Btn_Trial5/Container_Unlock\nwait 2\n" +
+                    "click UI Root/TrialReadyWindow/Btn/Btn_Fight\nwait 7\ndump\n"));
+
+                // The puzzle opens on the server's board of 5 x 5 gems, with the day's 10 links and no score.
+                Assert.Equal(25, CountGems(puzzle[1]));
+                Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：10\"", puzzle[1]);
+                Assert.Contains(Puzzle + "Lbl_Score = \"总积分：0\"", puzzle[1]);
+                // The one-key link takes a link and 10 crystal (RefFactor) and scores every gem of the
+                // board to its colour; a new board of 25 gems comes down, and the chests whose
+                // RefPuzzleBoxScore score is reached can be opened.
+                Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：9\"", puzzle[2]);
+                Assert.Contains("Group_Crystal/Lbl_Value = \"90\"", puzzle[2]);
+                Assert.Contains(Puzzle + "Lbl_Score = \"总积分：25\"", puzzle[2]);
+                Assert.Equal(25, CountGems(puzzle[2]));
+                // A finger dragged over three gems of one colour links them (17/61): a link is taken, the
+                // three score a point each to their colour, and three new gems fall into the board.
+                Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：8\"", cards[1]);
+                Assert.Contains(Puzzle + "Lbl_Score = \"总积分：28\"", cards[1]);
+                Assert.Equal(new[] { 0, 0, 3 }, Scores(cards[1]).Zip(Scores(puzzle[2]), (after, before) => after - before).OrderBy(d => d));
+                Assert.Equal(25, CountGems(cards[1]));
+                PuzzleColor[] colors = { PuzzleColor.BLUE, PuzzleColor.RED, PuzzleColor.PURPLE };
+                for (int i = 0; i < colors.Length; i++)
+                {
+                    int score;
+                    player.puzzleScores.TryGetValue(colors[i], out score);
+                    Assert.Equal(score, Scores(cards[1])[i]);
+                    Assert.Equal(score >= 5, cards[1].Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Btn_Reward1/Spt_Open\n"));
+                }
+                Assert.Equal(28, player.puzzleScores.Values.Sum());
+
+                // After a ten draw the hero list holds 11 cards in its five rows, the first (the team's card)
+                // selected. A drag of six rows shows the last cards; the first has left the rows, and a click
+                // on the first row picks the list's last card, 1001 (by quality, star, level and id down).
+                Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Lbl_CardAmount = \"[00FF00]11[-]/100\"", cards[2]);
+                Assert.Contains(Cards + "Card1/Spt_Select\n", cards[2]);
+                Assert.DoesNotContain("/CardPreview/Lbl_CardName = \"[b]剑士\"", cards[2]);
+                Assert.DoesNotMatch("(?m)^" + Regex.Escape(Cards) + ".*/Spt_Select$", cards[3]);
+                Assert.Contains(Cards + "Card1/Spt_Select\n", cards[4]);
+                Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]剑士\"", cards[4]);
+
+                // The mines' window: a new role holds no mine, so its list's one entry is the search for one.
+                Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\n", dumps[1]);
+                Assert.DoesNotContain("UIGrid/0001", dumps[1]);
+                Assert.Contains("UI Root/TDInfoWindow/Find/Btn_Find", dumps[1]);
+                // The normal crystal mines are the RefTDMine rows of that kind, the sweep hidden as none is won yet.
+                Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：0/2\"", dumps[2]);
+                Assert.Contains(Select + "00/Lbl_Num = \"100\"", dumps[2]);
+                Assert.Contains(Select + "00/Lbl_Time = \"1小时\"", dumps[2]);
+                Assert.Contains(Select + "00/Lbl_Dps = \"推荐战力：100\"", dumps[2]);
+                Assert.DoesNotContain(Select + "00/BtnGrid/Btn_Sweep", dumps[2]);
+                // The server lets the defence of mine 1 begin (12/27): the TD fight loads on the mine's
+                // level, with its one wave (RefRefreshMob) against the card placed at the first point.
+                Assert.Contains("UI Root/TDCombatWindow/Lbl_Wave = \"1/1\"", dumps[3]);
+                Assert.Contains("UI Root/TDCombatWindow/Action/CurWave/Lbl_CurWave = \"第一波\"", dumps[3]);
+                // The wave killed, the fight is won and the server gives the mine (12/26).
+                Assert.Contains("UI Root/TDWinWindow/Lbl_Reward = \"第一关：守住了，矿洞已占领\"", dumps[4]);
+                Assert.Equal(0, player.tdFighting);
+                Assert.Equal(new[] { 1 }, minesWon);
+                // Back in the city, the mines' window lists the mine, mining its RefTDMine output for its hour.
+                Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000/Spt_Mining\n", dumps[5]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_RewardHour = \"100\"", dumps[5]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_ClearTime = \"00:59:", dumps[5]);
+                // Its three points wait for a garrison; the card saved at the first (12/15) stands there.
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\n", dumps[5]);
+                Assert.Equal(new[] { player.initCardSid }, player.tdMines[0].teams[0]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[6]);
+                Assert.DoesNotContain("Point1/Btn_Send", dumps[6]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[6]);
+
+                // Won before, the mine sweeps (RefVIP OpenMine_LimitNum: two mines at VIP 0): Chm1 holds two.
+                Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：1/2\"", swept[1]);
+                Assert.Contains(Select + "00/BtnGrid/Btn_Sweep\n", swept[1]);
+                Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：[FF0000]2[-]/2\"", swept[2]);
+                Assert.Equal(new[] { 1, 1 }, player.tdMines.Select(m => m.refMineId));
+                // The raid: Chm1's mine with its garrison; the fight against it is won.
+                Assert.Contains("UI Root/TDMapViewWindow/Lbl_LevelName = \"水晶\"", raid[1]);
+                Assert.Contains("UI Root/TDMapViewWindow/Container_Point/Point1/Spt_Portrait\n", raid[1]);
+                Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chm1\"", raid[2]);
+                Assert.Contains("UI Root/ArenaResultWindow/TD_Win", raid[2]);
+                // Chm1's defence records list the raid, by Chm2.
+                Assert.Matches("UI Root/TDRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"Chm2\"", records);
+
+                // The gold trial (RefTrial 5): its chest's damage scores RefGeneral TrialScoreDamageFactor (0.1) of it,
+                // paid as gold with the star addition, beside the level's prize (RefReward 3: 100 gold).
+                const string End = "UI Root/TrailEndWindow/Container_Reward/";
+                int damage = int.Parse(trial.Split(End + "Lbl_PointValue = \"")[1].Split('"')[0]);
+                int paid = int.Parse(trial.Split(End + "Lbl_ResultValue = \"")[1].Split('"')[0]);
+                Assert.True(damage > 0);
+                Assert.Contains(End + "Lbl_PointRewardValue = \"" + damage / 10 + "\"", trial);
+                Assert.Equal(damage / 10, player.trialScores[5]);
+                Assert.True(paid >= damage / 10);
+                Assert.Equal(money + paid + 100, player.money);
             }
-            Assert.Equal(28, player.puzzleScores.Values.Sum());
-
-            // After a ten draw the hero list holds 11 cards in its five rows, the first (the team's card)
-            // selected. A drag of six rows shows the last cards; the first has left the rows, and a click
-            // on the first row picks the list's last card, 1001 (by quality, star, level and id down).
-            Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Lbl_CardAmount = \"[00FF00]11[-]/100\"", dumps[4]);
-            Assert.Contains(Cards + "Card1/Spt_Select\n", dumps[4]);
-            Assert.DoesNotContain("/CardPreview/Lbl_CardName = \"[b]剑士\"", dumps[4]);
-            Assert.DoesNotMatch("(?m)^" + Regex.Escape(Cards) + ".*/Spt_Select$", dumps[5]);
-            Assert.Contains(Cards + "Card1/Spt_Select\n", dumps[6]);
-            Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]剑士\"", dumps[6]);
-
-            // The mines' window: a new role holds no mine, so its one slot (RefVIP OpenMine_LimitNum
-            // at VIP 0) is the search for one.
-            Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\n", dumps[7]);
-            Assert.DoesNotContain("UIGrid/0001", dumps[7]);
-            Assert.Contains("UI Root/TDInfoWindow/Find/Btn_Find", dumps[7]);
-            // The normal crystal mines are the RefTDMine rows of that kind, the sweep hidden as none is won yet.
-            Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：0/1\"", dumps[8]);
-            Assert.Contains(Select + "00/Lbl_Num = \"100\"", dumps[8]);
-            Assert.Contains(Select + "00/Lbl_Time = \"1小时\"", dumps[8]);
-            Assert.Contains(Select + "00/Lbl_Dps = \"推荐战力：100\"", dumps[8]);
-            Assert.DoesNotContain(Select + "00/BtnGrid/Btn_Sweep", dumps[8]);
-            // The server lets the defence of mine 1 begin (12/27): the TD fight loads on the mine's
-            // level, with its one wave (RefRefreshMob) against the card placed at the first point.
-            Assert.Contains("UI Root/TDCombatWindow/Lbl_Wave = \"1/1\"", dumps[9]);
-            Assert.Contains("UI Root/TDCombatWindow/Action/CurWave/Lbl_CurWave = \"第一波\"", dumps[9]);
-            // The wave killed, the fight is won and the server gives the mine (12/26).
-            Assert.Contains("UI Root/TDWinWindow/Lbl_Reward = \"第一关：守住了，矿洞已占领\"", dumps[10]);
-            Assert.Equal(0, player.tdFighting);
-            Assert.Equal(new[] { 1 }, player.tdMines.Select(m => m.refMineId));
-            // Back in the city, the mines' window lists the mine, mining its RefTDMine output for its hour.
-            Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000/Spt_Mining\n", dumps[11]);
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_RewardHour = \"100\"", dumps[11]);
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_ClearTime = \"00:59:", dumps[11]);
-            // Its three points wait for a garrison; the card saved at the first (12/15) stands there.
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\n", dumps[11]);
-            Assert.Equal(new[] { player.initCardSid }, player.tdMines[0].teams[0]);
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[12]);
-            Assert.DoesNotContain("Point1/Btn_Send", dumps[12]);
-            Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[12]);
-
-            // The gold trial (RefTrial 5): its chest's damage scores RefGeneral TrialScoreDamageFactor (0.1) of it,
-            // paid as gold with the star addition, beside the level's prize (RefReward 3: 100 gold), after the ten draw's 9000.
-            const string End = "UI Root/TrailEndWindow/Container_Reward/";
-            int damage = int.Parse(dumps[13].Split(End + "Lbl_PointValue = \"")[1].Split('"')[0]);
-            int paid = int.Parse(dumps[13].Split(End + "Lbl_ResultValue = \"")[1].Split('"')[0]);
-            Assert.True(damage > 0);
-            Assert.Contains(End + "Lbl_PointRewardValue = \"" + damage / 10 + "\"", dumps[13]);
-            Assert.Equal(damage / 10, player.trialScores[5]);
-            Assert.True(paid >= damage / 10);
-            Assert.Equal(10000 - 9000 + paid + 100, player.money);
         }
 
         /// <summary>The scores by colour (blue, red, purple) the bars' labels show.</summary>
