@@ -115,7 +115,7 @@ namespace GameServer
             c2g.S_TurnDrawPanel.data panel = new c2g.S_TurnDrawPanel.data
             {
                 panelInfo = new core.TurnDrawPanelInfo.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), oneDrawPrice = Tables.Int(row, "Price", 0), tenDrawPrice = Ints(row, "Stages")[0] },
-                luckName = row["Title"],
+                luckName = Tables.Row("RefLanguage", "ID", row["Title"])["zhCN"],
             };
             panel.drawList.AddRange(DrawGrids(row));
             return panel;

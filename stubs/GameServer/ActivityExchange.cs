@@ -147,7 +147,7 @@ namespace GameServer
                     status = Claimed(p, ActivityId(row)).Contains(i + 1) ? 1 : 2,
                     price = prices[i],
                     rebatePrice = prices[i] * Tables.Int(row, "Price", 100) / 100,
-                    describe = row["Title"],
+                    describe = Tables.Row("RefLanguage", "ID", row["Title"])["zhCN"],
                 };
                 award.itemList.AddRange(PrizeItems(rewards[i]));
                 panel.awardList.Add(award);

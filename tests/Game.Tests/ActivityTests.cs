@@ -119,6 +119,7 @@ namespace Game.Tests
                 Tabs + "eAT_AccumRecharge\nwait 2\ndump\n" +
                 Tabs + "eAT_CallFriend\nwait 2\ndump\n" +
                 Tabs + "eAT_RebateActivity\nwait 1\ndump\n" +
+                Tabs + "eAT_Turntable\nwait 0.7\ndump\n" +
                 Claim("eAT_DrawCardActivity", "ActivityDivination", "Btn_DrawOnce", 2) + "dump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player p = GameServer.Store.FindPlayerByName("Act2");
@@ -151,8 +152,10 @@ namespace Game.Tests
             Assert.Contains("UI Root/ActivityCallFriend/Lbl_Code = \"" + p.id.ToString("X") + "\"", dumps[5]);
             Assert.Contains("UI Root/ActivityRebateStore/Spt_LeftBg/Lbl_NewName = \"金币商店内全部商品8折\"", dumps[6]);
             // The divination draw is the card draw of RefRandomCard's Activity row: a card is added and revealed.
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[7]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[8]);
             Assert.Equal(2, p.cards.Count);
+            // No panel shows a RefLanguage id for its text (the turntable's name, the salt equipment's goods).
+            Assert.DoesNotMatch("= \"(\\[\\w+\\])*[A-Za-z]\\w*_\\w+\"", screen);
         }
 
         static void Receive(ushort main, ushort sub, object body)
