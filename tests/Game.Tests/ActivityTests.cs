@@ -120,6 +120,7 @@ namespace Game.Tests
                 Tabs + "eAT_CallFriend\nwait 2\ndump\n" +
                 Tabs + "eAT_RebateActivity\nwait 1\ndump\n" +
                 Tabs + "eAT_PowerCompetition\nwait 1\ndump\n" +
+                Tabs + "eAT_Turntable\nwait 0.7\ndump\n" +
                 Claim("eAT_DrawCardActivity", "ActivityDivination", "Btn_DrawOnce", 2) + "dump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player p = GameServer.Store.FindPlayerByName("Act2");
@@ -156,8 +157,10 @@ namespace Game.Tests
             Assert.Contains("UI Root/ActivityPowerRank/Info/Lbl_Score = \"471\"", dumps[7]);
             Assert.DoesNotContain("UI Root/ActivityPowerRank/Info/Lbl_Rank = \"0\"", dumps[7]);
             // The divination draw is the card draw of RefRandomCard's Activity row: a card is added and revealed.
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[8]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[9]);
             Assert.Equal(2, p.cards.Count);
+            // No panel shows a RefLanguage id for its text (the turntable's name, the salt equipment's goods).
+            Assert.DoesNotMatch("= \"(\\[\\w+\\])*[A-Za-z]\\w*_\\w+\"", screen);
         }
 
         static void Receive(ushort main, ushort sub, object body)
