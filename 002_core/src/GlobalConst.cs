@@ -1688,7 +1688,6 @@ public enum PrizeType
 	PT_Diamond,
 	PT_HuYuan,
 	PT_LiLiang,
-	PT_MONEY,
 	PT_Money,
 	PT_PLAYER_ICON_BORDER,
 	P_Equipment1,
@@ -1734,6 +1733,8 @@ public enum PrizeType
 	ChallengeMoney = Gold,
 	BindYuanBao = Crystal,
 	Silver = Gold,
+	// Gold as the tower's floor prizes name it.
+	PT_MONEY = Gold,
 	Honor = Fame,
 	// The energy (stamina) under the names the level, trial, team and reward windows give it.
 	APoint = Activity,

@@ -103,6 +103,8 @@ namespace Game.Tests
             {
                 Assert.Contains("/Lbl_Title = \"第" + floor + "层\"", dumps[9]);
             }
+            // A gold floor's row shows its gold.
+            Assert.Contains("/Lbl_Gold = \"300\"", dumps[9]);
             Assert.Contains("Group_Gold/Lbl_Value = \"11400\"", dumps[10]);
             Assert.Contains("Group_Crystal/Lbl_Value = \"120\"", dumps[10]);
             Assert.Equal(5, p.endlessCurrent);
