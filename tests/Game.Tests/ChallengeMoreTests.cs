@@ -47,7 +47,7 @@ namespace Game.Tests
                     "click UI Root/TDSelectWindow/01/Container/Btn_Common\nwait 2\ndump\n" +
                     "click " + Select + "00/BtnGrid/Btn_Start\nwait 1.5\n" +
                     "click UI Root/TDTeamWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
-                    "click UI Root/TDTeamWindow/Btn_EnterFight\nwait 3\ndump\nwait 8\ndump\n" +
+                    "click UI Root/TDTeamWindow/Btn_EnterFight\nwait 2\ndump\nwait 9\ndump\n" +
                     "click UI Root/TDWinWindow/Container_Btn/Btn_NextLevel\nwait 5\n" +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n" +

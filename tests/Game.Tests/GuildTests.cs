@@ -169,10 +169,11 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GuildWarFinalPointWindow/Container_PlayerInfo/Lbl_Score = \"10\"", final[3]);
                 Assert.Matches("UI Root/GuildWarFinalLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Container_Defender/Lbl_Name = \"" + opponent + "\"", final[4]);
 
-                // The guild dungeon: the master opens it, takes its first level with the member's mercenary
+                // The guild dungeon: the master leaves the finals for the guild hall, opens it, takes its first level with the member's mercenary
                 // (hired for its price) and fights it to its result. The mercenary, as the master's mercenary
                 // window shows it (11/35, as the fight asks for it), wears the member's sword: attack 310 + 50.
-                string[] dungeon = Dumps(a.Step("click GuildStage/BD_04\nwait 2\nclick " + Info + "GuildNotice/Panel/UIGrid/Btn_Friend\nwait 1\n" +
+                string[] dungeon = Dumps(a.Step("click UI Root/GuildWarFinalLogWindow/Btn_Out\nwait 1\nclick UI Root/GuildWarFinalPointWindow/Btn_Close\nwait 1\n" + Back + ToGuild +
+                    "click GuildStage/BD_04\nwait 2\nclick " + Info + "GuildNotice/Panel/UIGrid/Btn_Friend\nwait 1\n" +
                     "click UI Root/GuildMercenaryWindow/Tge_All\nwait 1\nclick UI Root/GuildMercenaryWindow/Container_All/UISv_Friend/Panel/UIGrid/Card1\nwait 1\ndump\n" +
                     "click UI Root/CardTipsWindow/Btn_Close\nwait 1\nclick UI Root/GuildMercenaryWindow/Btn_Close\nwait 1\n" +
                     "click GuildStage/BD_00\nwait 2\nclick UI Root/GuildDungeonWindow/UISv_Level/Panel/UIGrid/0001/Btn_Go\nwait 2\n" +
@@ -192,7 +193,7 @@ namespace Game.Tests
                 // shop (BD_05) lists its goods (RefGoodsInfo GuildStore) with their next refresh and sells one for guild
                 // contribution (the two donations' 1000).
                 string[] shop = Dumps(a.Step("click UI Root/GuildLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 5\ndump\n" +
-                    Back + ToGuild + "click GuildStage/BD_05\nwait 2\ndump\n" +
+                    Back + ToGuild + "wait 2\nclick GuildStage/BD_05\nwait 2\ndump\n" +
                     "click UI Root/ShopStaticWindow/UISv_Item/Panel/0000000011\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 2\ndump\n"));
                 Assert.Contains("UI Root/GuildLevelWindow/LevelPoint/Level1/Spt_Done", shop[1]);
                 Assert.DoesNotContain("UI Root/GuildLevelResultWindow", shop[1]);
