@@ -108,7 +108,7 @@ namespace Game.Tests
                 "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
                 Claim("CrystalDraw", "ActivityCrystalDraw", "Btn_Go", 1.5) + "dump\n" +
                 Claim("eAT_Turntable", "ActivityRuntableDraw", "Btn_DrawOnce", 1.5) +
-                Claim("eAT_TreasureHunt", "ActivitySearch", "Grid/Btn_DrawOnce", 1.5) +
+                Claim("eAT_TreasureHunt", "ActivitySearch", "Grid/Btn_DrawOnce", 3) + "dump\nclick UI Root/OpenChestsWindow/Btn_Confirm\n" +
                 Claim("eAT_ExclusiveActivity", "ActivityLimitGift", "Btn_Go") +
                 Claim("eAT_Festival", "ActivityCollect", "UISv_Reward/Panel/UIGrid/a0000000001/Btn_Get") +
                 Claim("eAT_SamTradeClub", "ActivityExchangeEn", "UISv_List/Panel/UIGrid/01/Btn_Exchange") +
@@ -131,10 +131,12 @@ namespace Game.Tests
             // The turntable's free draw counts in the day's counters; one hunt is counted.
             Assert.Equal(1, p.daily[(int)DailyRefresh_ValueType.TURNTABLE]);
             Assert.Equal(1, p.activityCount[2001]);
+            // The hunt's effects fly to its bar and the result window shows the prize drawn.
+            Assert.Matches("UI Root/OpenChestsWindow/Reward\\(Clone\\)/Lbl_Name = \"(金币|钻石|体力药水|小宝箱)\"", dumps[2]);
 
             // Festival collection and trade club each took a potion (of the two the exclusive gift gave);
             // agate (10 crystal) and salt equipment (half of 20) were bought: 20 crystal spent.
-            Assert.Contains("UI Root/ActivityArmoryEn/UISv_List/Panel/UIGrid/1/Btn_Buy/Lbl_Content = \"已购买\"", dumps[2]);
+            Assert.Contains("UI Root/ActivityArmoryEn/UISv_List/Panel/UIGrid/1/Btn_Buy/Lbl_Content = \"已购买\"", dumps[3]);
             foreach (int activity in new[] { 1010, 1025, 1022, 1023 })
             {
                 Assert.Equal(new[] { 1 }, Claimed(p, activity));
@@ -142,22 +144,22 @@ namespace Game.Tests
             // The 20 crystal spent reach the spending prize of 10 and two of the spending draws (one a 10): one drawn.
             Assert.Equal(new[] { 1 }, Claimed(p, 1030));
             Assert.Equal(1, p.activityCount[1008]);
-            Assert.Contains("UI Root/ActivityConsumeDraw/Information/Lbl_SurplusTime = \"[FEEA00]1[-][FEEA00]/5\"", dumps[3]);
-            Assert.Contains("UI Root/ActivityConsumeDraw/Lbl_Time = \"1\"", dumps[3]);
+            Assert.Contains("UI Root/ActivityConsumeDraw/Information/Lbl_SurplusTime = \"[FEEA00]1[-][FEEA00]/5\"", dumps[4]);
+            Assert.Contains("UI Root/ActivityConsumeDraw/Lbl_Time = \"1\"", dumps[4]);
 
             // Recharge stages stand unreached (no payment is confirmed); the window has closed the spending draw.
-            Assert.Contains("UI Root/ActivityRechargeGift/Information/Lbl_DiamondNumber = \"0\"", dumps[4]);
-            Assert.Matches("ActivityRechargeGift/UISv_Reward/Panel/UIGrid/[^/]+/Lbl_Text = \"累计充值60钻石\"", dumps[4]);
-            Assert.DoesNotContain("UI Root/ActivityConsumeDraw", dumps[4]);
+            Assert.Contains("UI Root/ActivityRechargeGift/Information/Lbl_DiamondNumber = \"0\"", dumps[5]);
+            Assert.Matches("ActivityRechargeGift/UISv_Reward/Panel/UIGrid/[^/]+/Lbl_Text = \"累计充值60钻石\"", dumps[5]);
+            Assert.DoesNotContain("UI Root/ActivityConsumeDraw", dumps[5]);
             // Calling friends shows the role's invitation code.
-            Assert.Contains("UI Root/ActivityCallFriend/Lbl_Code = \"" + p.id.ToString("X") + "\"", dumps[5]);
-            Assert.Contains("UI Root/ActivityRebateStore/Spt_LeftBg/Lbl_NewName = \"金币商店内全部商品8折\"", dumps[6]);
+            Assert.Contains("UI Root/ActivityCallFriend/Lbl_Code = \"" + p.id.ToString("X") + "\"", dumps[6]);
+            Assert.Contains("UI Root/ActivityRebateStore/Spt_LeftBg/Lbl_NewName = \"金币商店内全部商品8折\"", dumps[7]);
             // The power competition ranks the role by its team's card (1030 at level 1, RefGeneral power factors 1, 1, 0.1:
             // 300 + 10.5 attack, 50 + 5.2 defence, 1000 + 50.5 life).
-            Assert.Contains("UI Root/ActivityPowerRank/Info/Lbl_Score = \"471\"", dumps[7]);
-            Assert.DoesNotContain("UI Root/ActivityPowerRank/Info/Lbl_Rank = \"0\"", dumps[7]);
+            Assert.Contains("UI Root/ActivityPowerRank/Info/Lbl_Score = \"471\"", dumps[8]);
+            Assert.DoesNotContain("UI Root/ActivityPowerRank/Info/Lbl_Rank = \"0\"", dumps[8]);
             // The divination draw is the card draw of RefRandomCard's Activity row: a card is added and revealed.
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[9]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[10]);
             Assert.Equal(2, p.cards.Count);
             // No panel shows a RefLanguage id for its text (the turntable's name, the salt equipment's goods).
             Assert.DoesNotMatch("= \"(\\[\\w+\\])*[A-Za-z]\\w*_\\w+\"", screen);
