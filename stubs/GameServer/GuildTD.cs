@@ -232,13 +232,11 @@ namespace GameServer
                 return;
             }
             ResetDaily(p);
-            int searches;
-            p.daily.TryGetValue(DailyTDSearches, out searches);
-            p.daily[DailyTDSearches] = searches + 1;
+            UseDaily(p, DailyTDSearches);
             p.tdRaidOwner = owner.id;
             p.tdRaidMine = mine.mineId;
             p.tdRaidDue = System.DateTime.Now.AddSeconds(TDRaidSeconds);
-            conn.Reply(packet, new c2g.S_GuildTD_SearchAtkMine.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS, info = MineData(owner, mine, TDRaidSeconds), searchTimes = searches + 1 });
+            conn.Reply(packet, new c2g.S_GuildTD_SearchAtkMine.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS, info = MineData(owner, mine, TDRaidSeconds), searchTimes = p.daily[DailyTDSearches] });
         }
 
         /// <summary> 12/21: the raid of the player's target, before its due time, with a TD fight left today (taken, 12/11). </summary>
@@ -251,9 +249,7 @@ namespace GameServer
                 conn.Reply(packet, new c2g.S_GuildTD_BeginFight.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
                 return;
             }
-            int raids;
-            p.daily.TryGetValue(DailyTDRaids, out raids);
-            p.daily[DailyTDRaids] = raids + 1;
+            UseDaily(p, DailyTDRaids);
             p.tdRaidFight = nextTDFightId++;
             conn.Send(0x12, 0x11, new c2g.S_GuildTD_UpdateFightTimes.data { tdActivity = TDActivity(p) });
             conn.Reply(packet, new c2g.S_GuildTD_BeginFight.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS, fightID = p.tdRaidFight, cardHpList = new core.TDMineInfo.tdCardList() });
