@@ -284,7 +284,7 @@ public class GuardianMgr : PluginSingleton<GuardianMgr>
 
     /// <summary>
     /// Adds or refreshes the guardians in the update and drops the deleted ones; the info objects
-    /// the windows hold are refreshed in place.
+    /// the windows hold are refreshed in place, and the windows are told (the last changed one's sid).
     /// </summary>
     void S11a2_UpdateGuardianInfo(NetworkPacket _msg)
     {
@@ -310,6 +310,10 @@ public class GuardianMgr : PluginSingleton<GuardianMgr>
                     curGuardianInfo = null;
                 }
             }
+        }
+        if (data.guardianList.Count > 0)
+        {
+            WinMsg.SendMsg(WinMsgType.UpdataGuardianInfo, data.guardianList[data.guardianList.Count - 1].sid);
         }
     }
 

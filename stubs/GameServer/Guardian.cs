@@ -1,7 +1,8 @@
 // Stand-in for the game server: guardians (main 0x11, a0..aa and b0): the guardians a player owns
 // and their chips. The first guardian (the first RefGuardian row) comes with the GuardianUnlock level
 // of RefUnlockFunction; others are compounded from RefGuardian Fragment chips. A guardian goes into
-// battle (the team's guardian) or protects a card; each change is pushed as 11/a2.
+// battle (the team's guardian) or protects a card; it is trained, tamed and grown as its tables say;
+// each change is pushed as 11/a2.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +15,9 @@ namespace GameServer
         public long sid;
         public int guardianId;
         public int level = 1;
+        public int exp;
+        public int growLevel;
+        public int tameLevel;
         /// <summary> 1 in battle, 2 protecting cardSid, 0 neither (the client's GuardianInfo reading). </summary>
         public int status;
         public long cardSid;
@@ -45,11 +49,14 @@ namespace GameServer
                 SetGuardianStatus(c, p, req.sid, 2, req.cardSid, new c2g.S_PutOnPet.data());
             });
             On("UninstallPet", (c, p) => SetGuardianStatus(c, p, p.GetPacketData<c2g.C_UninstallPet.data>().sid, 0, 0, new c2g.S_UninstallPet.data()));
+            On("UpgradeGuardian", OnUpgradeGuardian);
+            On("GuardianTame", (c, p) => RaiseGuardian(c, p.GetPacketData<c2g.C_GuardianTame.data>().sid, "RefGuardiantame", "TameLevel", g => g.tameLevel, g => g.tameLevel++));
+            On("GuardianGrowUp", (c, p) => RaiseGuardian(c, p.GetPacketData<c2g.C_GuardianGrowUp.data>().sid, "RefGuardiangrowup", "GrowLevel", g => g.growLevel, g => g.growLevel++));
         }
 
         private static core.GuardianInfo.data GuardianData(Guardian g)
         {
-            return new core.GuardianInfo.data { sid = g.sid, guardianId = g.guardianId, level = g.level, status = g.status, cardId = g.cardSid, name = g.name };
+            return new core.GuardianInfo.data { sid = g.sid, guardianId = g.guardianId, level = g.level, status = g.status, cardId = g.cardSid, name = g.name, exp = g.exp, growLevel = g.growLevel, tameLevel = g.tameLevel };
         }
 
         private static Guardian AddGuardian(Player p, int guardianId)
@@ -157,6 +164,90 @@ namespace GameServer
             changed.Add(g);
             PushGuardians(conn, changed.ToArray());
             conn.Reply(packet, reply);
+        }
+    
+        /// <summary>
+        /// A training (11/a1): type 1 within the VIP level's DailyNormalTrainCount (RefVIP) a day, for the
+        /// NormalGuardianCostGold gold of the RefCrystalPrice row of the day's trainings (the last row past them);
+        /// type 2 for RefGeneral SpecialGuardianCostMat of the guardian material. The type's RefGuardianTrainingCrit
+        /// BaseExp (TT_Normal, TT_Cost) raises the guardian through the RefGuardianLevel levels (no crits); the day's
+        /// count (04/02) and the guardian (11/a2) are pushed before the reply.
+        /// </summary>
+        private void OnUpgradeGuardian(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_UpgradeGuardian.data req = packet.GetPacketData<c2g.C_UpgradeGuardian.data>();
+            Player p = conn.player;
+            Guardian g = p == null ? null : p.guardians.FirstOrDefault(x => x.sid == req.sid);
+            c2g.S_UpgradeGuardian.data reply = new c2g.S_UpgradeGuardian.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive, type = req.type };
+            int key = (int)(req.type == 1 ? DailyRefresh_ValueType.DRValue_NormalTrainCount : DailyRefresh_ValueType.DRValue_SpecialTrainCount);
+            int used = 0;
+            if (p != null)
+            {
+                ResetDaily(p);
+                p.daily.TryGetValue(key, out used);
+            }
+            Dictionary<string, string> price = Tables.Row("RefCrystalPrice", "Index", used.ToString()) ?? Tables.Rows("RefCrystalPrice").LastOrDefault();
+            int material = (int)General("SpecialGuardianCostMat", 0);
+            if (g == null || Tables.Row("RefGuardianLevel", "Level", (g.level + 1).ToString()) == null
+                || !(req.type == 1 ? used < Tables.Int(VipRow(p), "DailyNormalTrainCount", 0) && Pay(conn, true, Tables.Int(price, "NormalGuardianCostGold", 0))
+                    : req.type == 2 && p.guardian >= material))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            if (req.type == 2)
+            {
+                p.guardian -= material;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.GuardianMat, value = p.guardian });
+            }
+            reply.preLevel = g.level;
+            g.exp += Tables.Int(Tables.Row("RefGuardianTrainingCrit", "Type", req.type == 1 ? "TT_Normal" : "TT_Cost"), "BaseExp", 0);
+            for (Dictionary<string, string> row = Tables.Row("RefGuardianLevel", "Level", g.level.ToString()); row != null && Tables.Row("RefGuardianLevel", "Level", (g.level + 1).ToString()) != null && g.exp >= Tables.Int(row, "UpgradeExp", 0); row = Tables.Row("RefGuardianLevel", "Level", g.level.ToString()))
+            {
+                g.exp -= Tables.Int(row, "UpgradeExp", 0);
+                g.level++;
+            }
+            SetDaily(conn, key, used + 1);
+            PushGuardians(conn, g);
+            reply.result = core.ProtoEnum.GeneralErrorResult.OK;
+            reply.nowLevel = g.level;
+            reply.nowExp = g.exp;
+            reply.critPower = 1;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Taming (11/a6) or growth (11/a5): the table's row of the guardian's RefGuardian Rating and its present level
+        /// (levelColumn) names the cost (costItemList, costItemCount: gold or bag items) and what it waits for: the growth
+        /// level NeedGrowLevel, or the guardian's level NeedLevel and cardChipCount of its own chips. Paid, the level rises
+        /// while the table has a row for the next; the guardian is pushed (11/a2), the only answer the client reads.
+        /// </summary>
+        private static void RaiseGuardian(Connection conn, long sid, string table, string levelColumn, Func<Guardian, int> level, Action<Guardian> raise)
+        {
+            Player p = conn.player;
+            Guardian g = p == null ? null : p.guardians.FirstOrDefault(x => x.sid == sid);
+            string rating = g == null ? null : Tables.Row("RefGuardian", "ID", g.guardianId.ToString())["Rating"];
+            Dictionary<string, string> row = g == null ? null : Tables.Rows(table).FirstOrDefault(r => r["Rating"] == rating && r[levelColumn] == level(g).ToString());
+            List<KeyValuePair<int, int>> cost = Pairs(row, "costItemList", "costItemCount");
+            int chips = 0, needChips = row != null && row.ContainsKey("cardChipCount") ? Tables.Int(row, "cardChipCount", 0) : 0;
+            if (g != null)
+            {
+                p.guardianChips.TryGetValue(g.guardianId, out chips);
+            }
+            if (row == null || !Tables.Rows(table).Any(r => r["Rating"] == rating && r[levelColumn] == (level(g) + 1).ToString())
+                || g.growLevel < Tables.Int(row, "NeedGrowLevel", 0) || g.level < Tables.Int(row, "NeedLevel", 0) || chips < needChips || !CanPay(p, cost))
+            {
+                Console.WriteLine("  guardian " + table + " refused: no such guardian, at the last level, not ready or short of its cost");
+                return;
+            }
+            PayAll(conn, cost);
+            if (needChips > 0)
+            {
+                p.guardianChips[g.guardianId] = chips - needChips;
+                conn.Send(0x11, 0xb0, PetChipList(p));
+            }
+            raise(g);
+            PushGuardians(conn, g);
         }
     }
 }

@@ -23,6 +23,9 @@ namespace Game.Tests
             "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
         const string Hero = Function + "PanelVertical/Function/Btn_Hero\nwait 2\n";
         const string HeroClose = "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n";
+        const string SevenDayHero = "click UI Root/MainWindow/Btn_Activity\nwait 2.5\n" +
+            "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
+            "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n";
 
         /// <summary> The screens the Host printed, one a dump, in order. </summary>
         static string[] Dumps(string output)
@@ -98,8 +101,11 @@ namespace Game.Tests
         [Fact]
         public void FateOpensWithItsPartnerInTheTeamTheManualMarksOwnedCardsAndAGuardianJoinsTheTeam()
         {
-            Servers.Start();
-            string[] dumps = Dumps(Servers.RunHost(Servers.ToCity("Team17") +
+            // A role at team level 60, where two cheer slots are open (the server's 45/00). The starting
+            // kit's chest (200 gold) gives the stamina potions the guardian's growth takes; the seven-day login
+            // (RefReward 2311: 1000 gold) a third card.
+            const string Train = "click UI Root/GuardianWindow/Module_Guardian/Train/Btn_Normal\nwait ";
+            string[] dumps = Dumps(RunAtTeamLevel(60, Servers.ToCity("Team17") +
                 Draw + "Btn_DrawOnce\nwait 8\n" + DrawEnd +
                 Hero + "dump\n" + HeroClose +
                 Function + "PanelHorizontal/Function/Btn_Team\nwait 3\n" +
@@ -108,14 +114,24 @@ namespace Game.Tests
                 Hero + "dump\n" + HeroClose +
                 Function + "PanelHorizontal/Function/Btn_Atlas\nwait 3\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                Function + "PanelHorizontal/Function/Btn_Bag\nwait 2\nclick UI Root/BagWindow/Container_BG/UISv_Bag/Panel/UIGrid/8000011\n" +
+                "click UI Root/BagWindow/Container_ItemDetial/Grid/Btn_Use\nwait 1\nclick UI Root/GetRewardWindow/Btn_OK\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 Function + "PanelHorizontal/Function/Btn_Guardian\nwait 3\n" +
                 "type UI Root/UpgradeGuardianNameWindow/Ipt_NewName Keeper\n" +
                 "click UI Root/UpgradeGuardianNameWindow/Btn_Sure\nwait 1\n" +
                 "click UI Root/GuardianWindow/Module_Guardian/Basis/Btn_On\nwait 1\ndump\n" +
-                "click UI Root/GuardianWindow/Btn_Close\nwait 2\n" +
+                Train + "2\n" + Train + "3\ndump\n" + Train + "1\ndump\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\n" +
+                "click UI Root/GuardianWindow/Module_Guardian/Tame/Btn_Up\nwait 1\n" +
+                "click UI Root/GuardianWindow/Module_Guardian/Growth/Btn_Up\nwait 1\ndump\n" +
+                "click UI Root/GuardianWindow/Btn_Close\nwait 2\n" + SevenDayHero +
                 Function + "PanelHorizontal/Function/Btn_Team\nwait 3\n" +
                 "click UI Root/CardTeamWindow/Tge_Table/Tge_TeamView\nwait 1\n" +
-                "click UI Root/CardTeamWindow/BattleView/Spt_Guardian\nwait 2\ndump\n"));
+                "click UI Root/CardTeamWindow/BattleView/Spt_Guardian\nwait 2\ndump\n" +
+                "click UI Root/TeamGuardianWindow/Btn_Close\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\n" +
+                "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card3\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\n" +
+                Function + "PanelHorizontal/Function/Btn_Team\nwait 3\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\ndump\n"));
 
             // Fate: 1030's bond with 1001 (RefCardFate) is shown closed, then opens with 1001 in the team.
             const string FateNum = "UI Root/CardDetailWindow/Container_Hero/Container_Fate/Lbl_Num = ";
@@ -128,10 +144,36 @@ namespace Game.Tests
             string[] grey = Regex.Matches(dumps[3], "UIGrid/(\\d+)/Spt_Gray").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(new[] { "00000000", "00000002", "00000003", "00000005", "00000006" }, grey);
             Assert.Contains(Manual + "UISv_RoleContain/Panel/UIGrid/00000001/Spt_Sign_New", dumps[3]);
-            // Guardians: the first comes with the unlock, is named and goes into battle; the team shows it.
+            // Guardians: the first comes with the unlock, is named and goes into battle.
             Assert.Contains("UI Root/GuardianWindow/Lbl_Name = \"Keeper\"", dumps[4]);
-            Assert.Contains("UI Root/CardTeamWindow/BattleView/Spt_Guardian", dumps[5]);
-            Assert.Contains("UI Root/TeamGuardianWindow/Teaminfor/TeamInfor1/Lbl_Effect = \"生命:1.00 %\"", dumps[5]);
+
+            // Trained twice (VIP 0's RefVIP DailyNormalTrainCount) for 1000 and 2000 gold (RefCrystalPrice
+            // NormalGuardianCostGold): 10 experience each (TT_Normal) reach level 2, which doubles its growth
+            // attack and unlocks its second skill; the third is refused.
+            GameServer.Player player = GameServer.Store.FindPlayerByName("Team17");
+            GameServer.Guardian keeper = player.guardians.Single();
+            const string Guardian = "UI Root/GuardianWindow/Module_Guardian/";
+            Assert.Contains(Guardian + "Growth/Value/1/Lbl_Start = \"10\"", dumps[4]);
+            Assert.Contains(Guardian + "Basis/Lbl_Lv = \"成长期\"", dumps[5]);
+            Assert.Contains(Guardian + "Growth/Value/1/Lbl_Start = \"20\"", dumps[5]);
+            Assert.Contains(Guardian + "Train/Btn_Normal/Lbl_Limit/Lbl_Limit1 = \"[FF0000]0[-]/2\"", dumps[5]);
+            Assert.Contains("UI Root/UpgradeGuardianUpWindow/Skill/Lbl_Name = \"战意\"", dumps[5]);
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]今日培养次数已用完，是否前往充值提升VIP等级？[-]\"", dumps[6]);
+            // Tamed (RefGuardiantame level 0: free) to a 1% shield; grown (RefGuardiangrowup level 0: a stamina
+            // potion) to growth rate 1.2.
+            Assert.Contains(Guardian + "Tame/Battle/Addition/Lbl_Current = \"1.00 %\"", dumps[7]);
+            Assert.Contains("UI Root/GuardianWindow/Effect/Lbl_Damage = \"1.00 %\"", dumps[7]);
+            Assert.Contains(Guardian + "Growth/Value/1/Lbl_Start = \"24\"", dumps[7]);
+            Assert.Equal(new[] { 2, 0, 1, 1 }, new[] { keeper.level, keeper.exp, keeper.tameLevel, keeper.growLevel });
+            Assert.Equal(1, player.items[10]);
+            Assert.Equal(10000 + 200 - 3000 + 1000, player.money);
+            // The team shows its guardian, whose team buff the taming raised (RefGuardian TeamBaseValue + TeamGrowthValue).
+            Assert.Contains("UI Root/CardTeamWindow/BattleView/Spt_Guardian", dumps[8]);
+            Assert.Contains("UI Root/TeamGuardianWindow/Teaminfor/TeamInfor1/Lbl_Effect = \"生命:1.10 %\"", dumps[8]);
+
+            // The seven-day login's hero (1033) set in the first open cheer slot stays there after the team is saved.
+            Assert.Contains("UI Root/CardTeamWindow/Cheer/Cheer1/OwnCard/Lbl_Level", dumps[9]);
+            Assert.Equal(player.cards.Single(c => c.cardId == 1033).sid, player.teams[0].cheer[0]);
         }
 
         [Fact]
@@ -167,10 +209,7 @@ namespace Game.Tests
                 "click UI Root/UpgradeGuardianNameWindow/Btn_Sure\nwait 1\n" +
                 "click UI Root/GuardianWindow/Tge_Chip\nwait 1\ndump\n" +
                 "click UI Root/GuardianWindow/Module_Chip/Btn_Compound\nwait 2\ndump\n" +
-                "click UI Root/GuardianWindow/Btn_Close\nwait 1.5\n" +
-                "click UI Root/MainWindow/Btn_Activity\nwait 2.5\n" +
-                "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
-                "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n" +
+                "click UI Root/GuardianWindow/Btn_Close\nwait 1.5\n" + SevenDayHero +
                 Hero + "click UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\n" +
                 "click UI Root/CardDetailWindow/Container_Hero/Container_Star/Btn_Star\nwait 1.5\ndump\n" +
                 Upgrade + "Tge_High\n" + Upgrade + "Btn_Ten\nwait 3\ndump\n" +
