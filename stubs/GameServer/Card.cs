@@ -2,8 +2,8 @@
 // cards, star up, passive skill levels and awakening, computed from the shipped tables (RefCardExp,
 // RefGeneral, RefStarLvlUpInfo, RefSkillInfo, RefQualityUpInfo) and inheritance from one card to
 // another; past the highest star, the star language (main 0x18: RefStarLangUpgrade,
-// RefStarLangExtraAttr); the cost is taken, eaten cards removed and the changed card pushed back as
-// the client reads it.
+// RefStarLangExtraAttr); a card's rebirth (RefCardrebirthfactor); the cost is taken, eaten cards removed
+// and the changed card pushed back as the client reads it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,6 +41,7 @@ namespace GameServer
             On("StarLangLighten", OnStarLangLighten);
             On("CardInherit", OnCardInherit);
             On("CardQualityUpWithRune", OnCardQualityUpWithRune);
+            On("CardRebirth", OnCardRebirth);
         }
 
         private static Card FindCard(Player p, long sid)
@@ -489,5 +490,68 @@ namespace GameServer
             conn.Send(0x03, 0x02, new c2g.S_CardInfo.data { card = CardInfo(p, from) });
             conn.Reply(packet, new c2g.S_CardInherit.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, toCardSid = to.sid, fronCardSid = from.sid });
         }
-}
+
+        /// <summary>
+        /// A card's rebirth (03/19), of the parts of its growth the request picks (CardRebirthType flags) that this
+        /// server keeps: its quality (GotRune: the RefCardRune runes of each quality it rose through and those set in
+        /// its slots come back) and its level (GotExpDust: its experience comes back as dust). The crystal is what the
+        /// recycle window asks for them, of RefCardrebirthfactor: QualityCrystalCostList and StarLevelCardCrystalCost
+        /// of its quality and star, RuneCrystalCostList of each rune's quality and ExpFactor of the experience, rounded
+        /// up within MinCrystalCost and MaxCrystalCost. A card in one of the player's teams (the ladder's too) is refused.
+        /// </summary>
+        private void OnCardRebirth(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardRebirth.data req = packet.GetPacketData<c2g.C_CardRebirth.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.sid);
+            c2g.S_CardRebirth.data reply = new c2g.S_CardRebirth.data { result = (core.ProtoEnum.ItemRecycleResult)1, recycleItem = new core.RecycleItemInfo.data() };
+            if (card == null || InAnyTeam(p, card.sid) || LadderTeams(p).Any(t => t.battle.Contains(card.sid) || t.reserve.Contains(card.sid)))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            List<int> runes = new List<int>();
+            if ((req.gotTypeValue & (int)core.ProtoEnum.CardRebirthType.CardRebirthType_GotRune) != 0)
+            {
+                string[] qualities = Tables.Row("RefCard", "ID", card.cardId.ToString())["QualityUpRuneList"].Split(',');
+                for (int q = 1; q < card.quality && q <= qualities.Length; q++)
+                {
+                    runes.AddRange(Tables.Row("RefCardRune", "ID", qualities[q - 1])["RuneList"].Split(',').Select(int.Parse));
+                }
+                runes.AddRange(CardRunes(p, card.sid).Where(r => r != 0));
+            }
+            long exp = (req.gotTypeValue & (int)core.ProtoEnum.CardRebirthType.CardRebirthType_GotExpDust) != 0 ? TotalExp(card.level) + card.exp : 0;
+            Func<string, int, double> factor = (name, i) => double.Parse(Tables.Row("RefCardrebirthfactor", "Name", name)["ValueList"].Split(',').ElementAtOrDefault(i) ?? "0");
+            double cost = factor("QualityCrystalCostList", Math.Max(1, card.quality) - 1) + factor("StarLevelCardCrystalCost", card.starLevel - 1) + exp * factor("ExpFactor", 0) / 10000
+                + runes.Sum(r => factor("RuneCrystalCostList", (int)Enum.Parse(typeof(CardQuality_Type), Tables.Row("RefRune", "ID", r.ToString())["Quality"]) - 1));
+            if (!Pay(conn, false, (int)Math.Min(factor("MaxCrystalCost", 0), Math.Max(factor("MinCrystalCost", 0), Math.Ceiling(cost)))))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            foreach (IGrouping<int, int> rune in runes.GroupBy(r => r))
+            {
+                Add(p.runes, rune.Key, rune.Count());
+                conn.Send(0x08, 0x65, new c2g.S_AddRune.data { runeId = rune.Key, count = rune.Count() });
+                reply.recycleItem.runeIdList.Add(rune.Key);
+                reply.recycleItem.runeCountList.Add(rune.Count());
+            }
+            if (runes.Count > 0)
+            {
+                card.quality = 1;
+                p.cardRunes.Remove(card.sid);
+            }
+            if (exp > 0)
+            {
+                card.level = 1;
+                card.exp = 0;
+                p.expDust += (int)exp;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.ExpDust, value = p.expDust });
+                reply.recycleItem.expDust = (int)exp;
+            }
+            PushCard(conn, card.sid);
+            reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
+            conn.Reply(packet, reply);
+        }
+    }
 }

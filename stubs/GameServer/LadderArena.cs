@@ -67,7 +67,7 @@ namespace GameServer
             return cards;
         }
 
-        /// <summary> The ladder teams: as saved, else one card each, the normal team's first, then the other cards and free cards. </summary>
+        /// <summary> The ladder teams: as saved, else one card each, the normal team's first, then the free cards (no other card of the player's). </summary>
         private static List<Team> LadderTeams(Player p)
         {
             if (p.ladderTeams != null)
@@ -75,7 +75,7 @@ namespace GameServer
                 return p.ladderTeams;
             }
             Team normal = StoredTeam(p, 0);
-            List<long> sids = normal.battle.Where(s => s != 0).Concat(p.cards.Select(c => c.sid)).Concat(LadderFreeCards().Select(c => c.sid)).Distinct().ToList();
+            List<long> sids = normal.battle.Where(s => s != 0).Take(1).Concat(LadderFreeCards().Select(c => c.sid)).Distinct().ToList();
             List<Team> teams = new List<Team>();
             for (int i = 0; i < 3; i++)
             {

@@ -23,6 +23,9 @@ namespace Game.Tests
             "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
         const string Hero = Function + "PanelVertical/Function/Btn_Hero\nwait 2\n";
         const string HeroClose = "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n";
+        const string Accept = "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n";
+        const string Recast = Function + "PanelHorizontal/Function/Btn_Recyle\nwait 2\nclick UI Root/RecyleWindow/Tge_Relive\nwait 1\n" +
+            "click UI Root/RecyleWindow/Content_Relive/UISv_CardList/Panel/UIGrid/Item1\nwait 1\nclick UI Root/RecyleWindow/Content_Relive/Btn_Relive\nwait 1\n";
         const string SevenDayHero = "click UI Root/MainWindow/Btn_Activity\nwait 2.5\n" +
             "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
             "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n";
@@ -99,7 +102,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FateOpensWithItsPartnerInTheTeamTheManualMarksOwnedCardsAndAGuardianJoinsTheTeam()
+        public void FateOpensWithItsPartnerInTheTeamTheManualMarksOwnedCardsAGuardianIsRaisedAndJoinsTheTeamWithACheerCard()
         {
             // A role at team level 60, where two cheer slots are open (the server's 45/00). The starting
             // kit's chest (200 gold) gives the stamina potions the guardian's growth takes; the seven-day login
@@ -177,7 +180,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void QualityUpInheritanceAGuardianFromChipsAndStarLanguage()
+        public void QualityUpRebirthInheritanceAGuardianFromChipsAndStarLanguage()
         {
             // A role at team level 20 (inheritance opens there). The free draw gives 1001; the
             // seven-day login's hero, 1033, comes at its highest star, 7, and breaks through to the
@@ -194,11 +197,13 @@ namespace Game.Tests
                 runes += "click UI Root/CardDetailWindow/Container_Hero/Container_Rune/Rune" + i + "\nwait 0.5\n" +
                     "click UI Root/RuneItemWindow/Container_RuneDetial/Btn_Equip\nwait 0.5\n";
             }
+            string qualityUp = Hero + "click UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\n" + runes +
+                "click UI Root/CardDetailWindow/Container_Hero/Btn_QualityUp\nwait 3\n";
             string[] dumps = Dumps(RunAtTeamLevel(20, Servers.ToCity("Star17") +
-                Draw + "Btn_DrawOnce\nwait 5\n" + DrawEnd +
-                Hero + "click UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\n" + runes +
-                "click UI Root/CardDetailWindow/Container_Hero/Btn_QualityUp\nwait 3\ndump\n" +
-                "click UI Root/QualityUpSuccessWindow/Btn_Sure\n" + HeroClose +
+                Draw + "Btn_DrawOnce\nwait 5\n" + DrawEnd + qualityUp + "dump\n" +
+                "click UI Root/QualityUpSuccessWindow/Btn_Sure\n" + HeroClose + Recast + "dump\n" + Accept + "wait 4\ndump\n" +
+                "click UI Root/RecyleSuccessWindow/Btn_Sure\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1.5\n" +
+                qualityUp + "click UI Root/QualityUpSuccessWindow/Btn_Sure\n" + HeroClose +
                 Function + "PanelVertical/Function/Btn_Cultivate\nwait 1.5\n" +
                 "click UI Root/UpgradeWindow/UISv_Type/Panel/UIGrid/Tge_Inherit\nwait 1\n" +
                 Inherit + "Container_Card1\nwait 1\n" + Select + Inherit + "Container_Card2\nwait 1\n" + Select + "dump\n" +
@@ -218,7 +223,10 @@ namespace Game.Tests
                 MaxStar + "Btn_View\nwait 1\ndump\n" +
                 "click UI Root/MaxStarEffectViewWindow/Btn_Close\n" + MaxStar + "Btn_Out\nwait 1\n" +
                 "click UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card3\nwait 1\n" +
-                "click UI Root/CardDetailWindow/Container_Hero/Container_Rune/Rune1\nwait 0.5\ndump\n"));
+                "click UI Root/CardDetailWindow/Container_Hero/Container_Rune/Rune1\nwait 0.5\ndump\n" +
+                HeroClose + Function + "PanelHorizontal/Function/Btn_Team\nwait 3\n" +
+                "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card1\nclick UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card3\n" +
+                "click UI Root/CardTeamWindow/Btn_Save\nwait 2\n" + Recast + Accept + Accept + "dump\n"));
             GameServer.Player player = GameServer.Store.FindPlayerByName("Star17");
             GameServer.Card hero = player.cards.Single(c => c.cardId == 1033);
             GameServer.Card giver = player.cards.Single(c => c.cardId == 1001);
@@ -226,43 +234,51 @@ namespace Game.Tests
 
             // Quality up: 1001's five runes (RefCardRune 1801) raise it to green.
             Assert.Contains("UI Root/QualityUpSuccessWindow/After/Lbl_Level", dumps[0]);
+            // Reborn, as the recycle window's prompt asks (RefCardrebirthfactor: green 10, one star 0, five runes of
+            // quality R 1 each), it gets back its five runes, which raise it again.
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]重生剑士需要15钻石，确定吗？[-]\"", dumps[1]);
+            Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000004/Lbl_Name = \"坚韧符文\"", dumps[2]);
             // Inheritance: 1001, risen past quality 1 and in no team, gives; the starting card, as it came, receives.
             const string Attribute = "UI Root/UpgradeInheritWindow/Complete/Attribute/";
-            Assert.Contains(Attribute + "Lbl_Name/Lbl_Start = \"剑士\"", dumps[1]);
-            Assert.Contains(Attribute + "Lbl_Quality/Lbl_Start = \"白色\"", dumps[1]);
-            Assert.Contains(Attribute + "Lbl_Quality/Lbl_End = \"绿色\"", dumps[1]);
-            Assert.Contains("UI Root/UpgradeInheritEndWindow/Attribute/Lbl_Quality/Lbl_Quality = \"绿色\"", dumps[2]);
+            Assert.Contains(Attribute + "Lbl_Name/Lbl_Start = \"剑士\"", dumps[3]);
+            Assert.Contains(Attribute + "Lbl_Quality/Lbl_Start = \"白色\"", dumps[3]);
+            Assert.Contains(Attribute + "Lbl_Quality/Lbl_End = \"绿色\"", dumps[3]);
+            Assert.Contains("UI Root/UpgradeInheritEndWindow/Attribute/Lbl_Quality/Lbl_Quality = \"绿色\"", dumps[4]);
             Assert.Equal(new[] { 2, 1 }, new[] { receiver.quality, giver.quality });
-            // Star language 50 crystal, inheritance RefGeneral InheritCostCrystal 20.
-            Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 70, player.crystal);
+            // Rebirth 15 crystal, star language 50, inheritance RefGeneral InheritCostCrystal 20.
+            Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 85, player.crystal);
 
             // The second guardian's ten chips make it.
-            Assert.Contains("UI Root/GuardianWindow/Module_Chip/Lbl_Num = \"10/10\"", dumps[3]);
-            Assert.Contains("UI Root/GuardianCompoundWindow/Lbl_Prompt = \"恭喜获得守护灵玄武！\"", dumps[4]);
+            Assert.Contains("UI Root/GuardianWindow/Module_Chip/Lbl_Num = \"10/10\"", dumps[5]);
+            Assert.Contains("UI Root/GuardianCompoundWindow/Lbl_Prompt = \"恭喜获得守护灵玄武！\"", dumps[6]);
             Assert.Equal(new[] { 1, 2 }, player.guardians.Select(g => g.guardianId).ToArray());
 
             // Max star: the first point (attack, 10 to fill) opens empty; ten advanced tries at 5 crystal fill it.
             const string Info = "UI Root/MaxStarWindow/Container_Info/";
             const string Progress = Info + "UpgradeProgress/Info/";
-            Assert.Contains(Progress + "Lbl_Content = \"0/10\"", dumps[5]);
-            Assert.Contains(Progress + "Effect/Lbl_Name = \"攻击\"", dumps[5]);
+            Assert.Contains(Progress + "Lbl_Content = \"0/10\"", dumps[7]);
+            Assert.Contains(Progress + "Effect/Lbl_Name = \"攻击\"", dumps[7]);
             // The full point waits for its lighten: health +100 for two stones.
-            Assert.Contains(Info + "OpenSkill/Effect/Lbl_Name = \"生命+100\"", dumps[6]);
-            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Open/Cost/00000000/Lbl_Num = \"[00FF00]5[-]/2\"", dumps[6]);
-            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_High/Lbl_Cost = \"[FFFFFF]30[-]/5\"", dumps[6]);
+            Assert.Contains(Info + "OpenSkill/Effect/Lbl_Name = \"生命+100\"", dumps[8]);
+            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Open/Cost/00000000/Lbl_Num = \"[00FF00]5[-]/2\"", dumps[8]);
+            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_High/Lbl_Cost = \"[FFFFFF]15[-]/5\"", dumps[8]);
             // Lightened, a normal try (one stone) begins the second point, defence.
-            Assert.Contains(Progress + "Lbl_Content = \"1/10\"", dumps[7]);
-            Assert.Contains(Progress + "Effect/Lbl_Name = \"防御\"", dumps[7]);
-            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_Normal/Lbl_Cost = \"[FFFFFF]2[-]/1\"", dumps[7]);
+            Assert.Contains(Progress + "Lbl_Content = \"1/10\"", dumps[9]);
+            Assert.Contains(Progress + "Effect/Lbl_Name = \"防御\"", dumps[9]);
+            Assert.Contains("UI Root/MaxStarWindow/Panel_Top/Container_Upgrade/Tge_Normal/Lbl_Cost = \"[FFFFFF]2[-]/1\"", dumps[9]);
             // The effects: the full point, the begun one and the lightened health.
             const string Effect = "UI Root/MaxStarEffectViewWindow/Upgrade_Effect/";
-            Assert.Contains(Effect + "00000000/Lbl_Effect = \"+10\"", dumps[8]);
-            Assert.Contains(Effect + "00000001/Lbl_Effect = \"+1\"", dumps[8]);
-            Assert.Contains(Effect + "00000002/Lbl_Name = \"生命\"", dumps[8]);
+            Assert.Contains(Effect + "00000000/Lbl_Effect = \"+10\"", dumps[10]);
+            Assert.Contains(Effect + "00000001/Lbl_Effect = \"+1\"", dumps[10]);
+            Assert.Contains(Effect + "00000002/Lbl_Name = \"生命\"", dumps[10]);
             Assert.Equal(new[] { 2, 1, 1 }, new[] { hero.starLangLevel, hero.starLangValue, hero.lightenLevel });
             // Back in the card window, 1001's first rune slot (back at quality 1) opens the rune window, though
             // the slots were cleared for cards whose quality needs no runes (1033, the receiver) in between.
-            Assert.Contains("UI Root/RuneItemWindow/Container_RuneDetial/Lbl_Effect = \"[fff3da]攻击[-][00ff36]+20[-]\"", dumps[9]);
+            Assert.Contains("UI Root/RuneItemWindow/Container_RuneDetial/Lbl_Effect = \"[fff3da]攻击[-][00ff36]+20[-]\"", dumps[11]);
+            // The starting card, out of the normal team but the first ladder team's (the ladder teams a role never set
+            // hold the normal team's leader), is not reborn: the recycle window sends it to the ladder.
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]该卡牌在天梯队伍中，请先前往天梯调整队伍[-]\"", dumps[12]);
+            Assert.Equal(2, receiver.quality);
         }
 
         [Fact]
