@@ -2,7 +2,9 @@
 // stronghold war is closed (the client waits for the finals); the finals are the four guilds of
 // this server ranked first (level, then donations): the semifinals 1 against 4 and 2 against 3
 // run until local midnight, each guild's members on its battlefield with the points they won in
-// the day's fights against the other guild's members (each fight kept, listed on both points).
+// the day's fights against the other guild's members (each fight kept, listed on both points). During the
+// sign-up hours (settings) the guilds of enough members sign up instead, paired in the eighth finals, whose
+// battlefields and fights are then on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,7 +41,7 @@ namespace GameServer
         private void RegisterGuildWar()
         {
             On("GuildWar_QueryGuildWarInfo", OnGuildWarQueryGuildWarInfo);
-            On("GuildFinals_QueryMatchInfo", (c, p) => c.Reply(p, FinalMatchInfo()));
+            On("GuildFinals_QueryMatchInfo", (c, p) => c.Reply(p, FinalMatchInfo(c.player)));
             On("GuildFinals_BattlefieldInfo", OnGuildFinalsBattlefieldInfo);
             On("GuildFinals_ChallengeInfo", OnGuildFinalsChallengeInfo);
             On("GuildFinals_BeginPVPFight", OnGuildFinalsBeginPVPFight);
@@ -47,13 +49,20 @@ namespace GameServer
             On("GuildFinals_PointFightRecords", OnGuildFinalsPointFightRecords);
         }
 
-        /// <summary> The semifinal a guild of the finals fights in (GuildMatchType), and the other guild of it; 0 and null for none. </summary>
-        private static int FinalMatch(long guildSid, out Guild other)
+        /// <summary> The match a guild fights in (GuildMatchType: an eighth final during the sign-up, else a semifinal), and the other guild of it; 0 and null for none. </summary>
+        private int FinalMatch(long guildSid, out Guild other)
         {
-            List<Guild> guilds = FinalGuilds();
-            int i = guilds.FindIndex(g => g.sid == guildSid);
-            other = guilds.Count < 4 || i < 0 ? null : guilds[3 - i];
-            return other == null ? 0 : (int)(i == 0 || i == 3 ? GuildMatchType.Semifinals14 : GuildMatchType.Semifinals23);
+            foreach (int type in FinalSignUpLeft() > 0 ? Enumerable.Range((int)GuildMatchType.EighthFinal1, 8) : new[] { (int)GuildMatchType.Semifinals14, (int)GuildMatchType.Semifinals23 })
+            {
+                List<Guild> pair = MatchGuilds(type);
+                if (pair.Any(g => g.sid == guildSid))
+                {
+                    other = pair.First(g => g.sid != guildSid);
+                    return type;
+                }
+            }
+            other = null;
+            return 0;
         }
 
         /// <summary> Today's fights of a match. </summary>
@@ -69,7 +78,7 @@ namespace GameServer
         private void OnGuildWarQueryGuildWarInfo(Connection conn, NetworkPacket packet)
         {
             conn.Reply(packet, new c2g.S_GuildWar_QueryGuildWarInfo.data { state = (int)GuildWarState.Close });
-            conn.Send(0x0a, 0x50, FinalMatchInfo());
+            conn.Send(0x0a, 0x50, FinalMatchInfo(conn.player));
         }
 
         /// <summary> The guilds in the finals: the first four of this server's guild ranking. </summary>
@@ -78,23 +87,70 @@ namespace GameServer
             return RankedGuilds().Take(4).ToList();
         }
 
-        /// <summary>
-        /// The finals (0a/50): with four guilds the semifinals are on until midnight (1 against 4,
-        /// 2 against 3; the final and third place wait for their winners); with fewer, too few guilds.
-        /// </summary>
-        private c2g.S_GuildFinals_QueryMatchInfo.data FinalMatchInfo()
+        /// <summary> Seconds the final's sign-up (settings guildFinalSignUpBegin, guildFinalSignUpMinutes) runs on today; 0: not now. </summary>
+        private int FinalSignUpLeft()
         {
+            double left = settings.guildFinalSignUpBegin + settings.guildFinalSignUpMinutes - (DateTime.Now - DateTime.Today).TotalMinutes;
+            return left > 0 && left <= settings.guildFinalSignUpMinutes ? (int)Math.Ceiling(left * 60) : 0;
+        }
+
+        /// <summary> The guilds signed up for the final: this server's of settings.guildFinalMembers members or more, in ranking order, sixteen at most. </summary>
+        private List<Guild> SignedUpGuilds()
+        {
+            return RankedGuilds().Where(g => g.members.Count >= settings.guildFinalMembers).Take(16).ToList();
+        }
+
+        /// <summary> A match's two guilds: during the sign-up an eighth final's (the signed-up guilds in pairs), else a semifinal's; none for another. </summary>
+        private List<Guild> MatchGuilds(int type)
+        {
+            int eighth = type - (int)GuildMatchType.EighthFinal1;
+            if (FinalSignUpLeft() > 0)
+            {
+                List<Guild> pair = eighth >= 0 && eighth < 8 ? SignedUpGuilds().Skip(2 * eighth).Take(2).ToList() : new List<Guild>();
+                return pair.Count == 2 ? pair : new List<Guild>();
+            }
             List<Guild> guilds = FinalGuilds();
+            int[] sides = type == (int)GuildMatchType.Semifinals14 ? new[] { 0, 3 } : type == (int)GuildMatchType.Semifinals23 ? new[] { 1, 2 } : new int[0];
+            return guilds.Count < 4 ? new List<Guild>() : sides.Select(i => guilds[i]).ToList();
+        }
+
+        /// <summary>
+        /// The finals (0a/50): during the sign-up hours the guilds of enough members are signed up (Sign), paired in the eighth
+        /// finals, until the sign-up ends (a player's guild not among them has too few members: NotEnoughGuild);
+        /// else with four guilds the semifinals are on until midnight (1 against 4, 2 against 3; the final and third place
+        /// wait for their winners); with fewer, too few guilds.
+        /// </summary>
+        private c2g.S_GuildFinals_QueryMatchInfo.data FinalMatchInfo(Player p)
+        {
+            int signUp = FinalSignUpLeft();
+            List<Guild> guilds = signUp > 0 ? SignedUpGuilds() : FinalGuilds();
             core.GWFinalMatchInfo.data info = new core.GWFinalMatchInfo.data
             {
-                state = (int)(guilds.Count < 4 ? GuildFinalState.NotEnough : GuildFinalState.Semifinals),
-                remainTime = (int)SecondsToMidnight(),
+                state = (int)(signUp > 0 ? (guilds.Any(g => p != null && g.sid == p.guildSid) ? GuildFinalState.Sign : GuildFinalState.NotEnoughGuild)
+                    : guilds.Count < 4 ? GuildFinalState.NotEnough : GuildFinalState.Semifinals),
+                remainTime = signUp > 0 ? signUp : (int)SecondsToMidnight(),
                 semifinal14 = new core.GWFinalMatchInfo.matchTeam(),
                 semifinal23 = new core.GWFinalMatchInfo.matchTeam(),
                 finalMatch = new core.GWFinalMatchInfo.matchTeam(),
                 thirdMatch = new core.GWFinalMatchInfo.matchTeam(),
             };
-            if (guilds.Count == 4)
+            if (signUp > 0)
+            {
+                core.GWFinalMatchInfo.matchTeam[] eighths = Enumerable.Range(0, 8).Select(i => new core.GWFinalMatchInfo.matchTeam
+                {
+                    attackGuild = 2 * i < guilds.Count ? guilds[2 * i].sid : 0,
+                    defendGuild = 2 * i + 1 < guilds.Count ? guilds[2 * i + 1].sid : 0,
+                }).ToArray();
+                info.eighthFinal1 = eighths[0];
+                info.eighthFinal2 = eighths[1];
+                info.eighthFinal3 = eighths[2];
+                info.eighthFinal4 = eighths[3];
+                info.eighthFinal5 = eighths[4];
+                info.eighthFinal6 = eighths[5];
+                info.eighthFinal7 = eighths[6];
+                info.eighthFinal8 = eighths[7];
+            }
+            else if (guilds.Count == 4)
             {
                 info.semifinal14 = new core.GWFinalMatchInfo.matchTeam { attackGuild = guilds[0].sid, defendGuild = guilds[3].sid };
                 info.semifinal23 = new core.GWFinalMatchInfo.matchTeam { attackGuild = guilds[1].sid, defendGuild = guilds[2].sid };
@@ -120,18 +176,16 @@ namespace GameServer
         private void OnGuildFinalsBattlefieldInfo(Connection conn, NetworkPacket packet)
         {
             int type = packet.GetPacketData<c2g.C_GuildFinals_BattlefieldInfo.data>().type;
-            List<Guild> guilds = FinalGuilds();
+            List<Guild> sides = MatchGuilds(type);
             c2g.S_GuildFinals_BattlefieldInfo.data reply = new c2g.S_GuildFinals_BattlefieldInfo.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, matchType = type };
-            int[] sides = type == (int)GuildMatchType.Semifinals14 ? new[] { 0, 3 } : type == (int)GuildMatchType.Semifinals23 ? new[] { 1, 2 } : new int[0];
-            if (guilds.Count < 4 || sides.Length == 0)
+            if (sides.Count == 0)
             {
                 reply.res = core.ProtoEnum.GeneralErrorResult.kNotActive;
                 conn.Reply(packet, reply);
                 return;
             }
-            foreach (int side in sides)
+            foreach (Guild g in sides)
             {
-                Guild g = guilds[side];
                 core.GWBattlefieldInfo.data field = new core.GWBattlefieldInfo.data
                 {
                     guildID = g.sid,

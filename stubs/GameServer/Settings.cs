@@ -106,6 +106,13 @@ namespace GameServer
         public int honorArenaFightCD = 600;
         /// <summary> The points a won war final fight earns its attacker. </summary>
         public int guildFinalWinPoints = 10;
+        /// <summary>
+        /// The war final's sign-up runs each day from guildFinalSignUpBegin minutes after midnight (a fraction allowed) for
+        /// guildFinalSignUpMinutes (0: none, the semifinals run); a guild of guildFinalMembers members or more signs up.
+        /// </summary>
+        public double guildFinalSignUpBegin;
+        public int guildFinalSignUpMinutes;
+        public int guildFinalMembers = 2;
 
         public int NewPlayer(string key, int fallback)
         {
@@ -176,6 +183,9 @@ namespace GameServer
                     case "honorArenaLikePrize": s.honorArenaLikePrize = Int(kv.Value); break;
                     case "honorArenaFightCD": s.honorArenaFightCD = Int(kv.Value); break;
                     case "guildFinalWinPoints": s.guildFinalWinPoints = Int(kv.Value); break;
+                    case "guildFinalSignUpBegin": s.guildFinalSignUpBegin = kv.Value.GetDouble(); break;
+                    case "guildFinalSignUpMinutes": s.guildFinalSignUpMinutes = Int(kv.Value); break;
+                    case "guildFinalMembers": s.guildFinalMembers = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {

@@ -26,6 +26,7 @@ namespace Game.Tests
         {
             Servers servers = Servers.Start();
             // Three other guilds of the server, so that the finals have their four; their masters have a weaker card than a new role's.
+            // The first has a second member (enough to sign up for the final).
             lock (Listener.Gate)
             {
                 for (int i = 1; i <= 3; i++)
@@ -34,7 +35,13 @@ namespace Game.Tests
                     GameServer.Team team = new GameServer.Team();
                     team.battle.Add(Store.AddCard(rival, 1002).sid);
                     rival.teams[0] = team;
-                    Store.AddGuild(rival, "Rival" + i, 0);
+                    GameServer.Guild guild = Store.AddGuild(rival, "Rival" + i, 0);
+                    GameServer.Player second = i > 1 ? null : Store.AddPlayer(Store.AddAccount("guild-rival-member", "GRivalM", string.Empty, string.Empty).uid, servers.settings.serverId, "GRivalM", servers.settings);
+                    if (second != null)
+                    {
+                        guild.members[second.id] = 3;
+                        second.guildSid = guild.sid;
+                    }
                 }
             }
             using (SocialTests.HostRun a = new SocialTests.HostRun())
@@ -169,10 +176,42 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GuildWarFinalPointWindow/Container_PlayerInfo/Lbl_Score = \"10\"", final[3]);
                 Assert.Matches("UI Root/GuildWarFinalLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Container_Defender/Lbl_Name = \"" + opponent + "\"", final[4]);
 
+                // The war final's sign-up hours (settings): the guilds of guildFinalMembers (2) members or more sign up (the
+                // master's and the first rival's), paired in the eighth finals in ranking order; the master's war building opens
+                // their bracket, and on his match's battlefield he chooses the troop he fights with there (his arena team, which
+                // the seven-day login's hero joins).
+                int seat;
+                lock (Listener.Gate)
+                {
+                    seat = Store.guilds.Values.Where(g => g.members.Count >= 2).OrderByDescending(g => g.level).ThenByDescending(g => g.donate).ThenBy(g => g.sid).ToList().IndexOf(lions);
+                }
+                string eighth = "UI Root/GuildWarFinalInitialWindow/" + (seat < 2 ? "GuildList14/" : "GuildList23/");
+                servers.settings.guildFinalSignUpBegin = (DateTime.Now - DateTime.Today).TotalMinutes - 1;
+                servers.settings.guildFinalSignUpMinutes = 60;
+                string[] signUp;
+                try
+                {
+                    signUp = Dumps(a.Step("click UI Root/GuildWarFinalLogWindow/Btn_Out\nwait 1\nclick UI Root/GuildWarFinalPointWindow/Btn_Close\nwait 1\n" + Back +
+                        "click UI Root/MainWindow/Btn_Activity\nwait 2.5\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
+                        "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n" + ToGuild + "click GuildStage/BD_02\nwait 2\ndump\n" +
+                        "click " + eighth + "Btn_ViewBattlefield\nwait 2\nclick UI Root/GuildWarFinalWindow/" + (seat % 2 == 0 ? "Container_HoldDefend" : "Container_HoldAttack") + "\nwait 2\n" +
+                        "click UI Root/GuildWarFinalEnemyPointWindow/Container_Team/Btn_Exange\nwait 2\n" +
+                        "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\ndump\n"));
+                }
+                finally
+                {
+                    servers.settings.guildFinalSignUpMinutes = 0;
+                }
+                Assert.Contains("UI Root/GuildWarFinalInitialWindow/Lbl_Time = \"八强赛进行中，剩余时间：", signUp[1]);
+                Assert.Contains(eighth + (seat % 2 == 0 ? "Guild1" : "Guild2") + "/Lbl_Name = \"Tigers\"", signUp[1]);
+                Assert.DoesNotContain("Lbl_Name = \"Rival2\"", signUp[1]);
+                Assert.Contains("UI Root/GuildWarFinalEnemyPointWindow/Container_Team/Spt_TeamMember2/OwnCard", signUp[2]);
+                Assert.Equal(2, Store.FindPlayerByName("GMaster").teams[(int)TeamType.Arena].battle.Count(sid => sid != 0));
+
                 // The guild dungeon: the master leaves the finals for the guild hall, opens it, takes its first level with the member's mercenary
                 // (hired for its price) and fights it to its result. The mercenary, as the master's mercenary
                 // window shows it (11/35, as the fight asks for it), wears the member's sword: attack 310 + 50.
-                string[] dungeon = Dumps(a.Step("click UI Root/GuildWarFinalLogWindow/Btn_Out\nwait 1\nclick UI Root/GuildWarFinalPointWindow/Btn_Close\nwait 1\n" + Back + ToGuild +
+                string[] dungeon = Dumps(a.Step("click UI Root/GuildWarFinalEnemyPointWindow/Btn_Close\nwait 1\n" + Back + ToGuild +
                     "click GuildStage/BD_04\nwait 2\nclick " + Info + "GuildNotice/Panel/UIGrid/Btn_Friend\nwait 1\n" +
                     "click UI Root/GuildMercenaryWindow/Tge_All\nwait 1\nclick UI Root/GuildMercenaryWindow/Container_All/UISv_Friend/Panel/UIGrid/Card1\nwait 1\ndump\n" +
                     "click UI Root/CardTipsWindow/Btn_Close\nwait 1\nclick UI Root/GuildMercenaryWindow/Btn_Close\nwait 1\n" +
