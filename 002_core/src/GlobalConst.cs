@@ -1662,7 +1662,6 @@ public enum PrizeType
 	PRIZE_COIN_SOULSTONE,
 	PRIZE_COLOSSEUMMONEY,
 	PRIZE_DIAMOND,
-	PRIZE_DUST,
 	PRIZE_EQUIPFRAGMENT,
 	PRIZE_FIRE_COIN,
 	PRIZE_FRAGMENT,
@@ -1699,7 +1698,6 @@ public enum PrizeType
 	PrizeType_RuneMess,
 	PrizeType_SP,
 	RandomItem5,
-	Ruby,
 	T_Yuanbao,
 	TreasureCertificate,
 	TypeCrystal,
@@ -1741,6 +1739,9 @@ public enum PrizeType
 	ENERGY = Activity,
 	Energy = Activity,
 	PT_ENERGY = Activity,
+	// The crystal as the level window's buys of tries and sweeps name it; the experience dust a crystal mine yields.
+	Ruby = Crystal,
+	PRIZE_DUST = ExpDust,
 }
 
 public enum RandomCard_Type

@@ -148,6 +148,10 @@ namespace GameServer
                     p.activity += count;
                     Push(conn, 0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeActivity, value = p.activity });
                     break;
+                case PrizeType.ExpDust:
+                    p.expDust += count;
+                    Push(conn, 0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.ExpDust, value = p.expDust });
+                    break;
                 case PrizeType.SoulStone:
                     p.soulStone += count;
                     Push(conn, 0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeSoulStone, value = p.soulStone });

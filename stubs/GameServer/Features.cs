@@ -242,15 +242,9 @@ namespace GameServer
             if (p != null)
             {
                 ResetDaily(p);
-                foreach (KeyValuePair<int, int> kv in p.levelStars)
-                {
-                    int attempts;
-                    p.levelAttempts.TryGetValue(kv.Key, out attempts);
-                    reply.progressList.Add(new core.LevelProgress.data { levelId = kv.Key, evaluate = kv.Value, attempts = attempts });
-                }
-                // Free sweeps a day: the VIP level's row of RefVIP; the sweeps done today (Fight.cs).
-                Dictionary<string, string> vip = Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString());
-                reply.freeSweepAmount = Tables.Int(vip, "DailyFreeLevelSweep", 0);
+                reply.progressList.AddRange(p.levelStars.Keys.Select(id => LevelProgress(p, id)));
+                // Free sweeps a day (RefVIP and bought) and the sweeps done today (Fight.cs).
+                reply.freeSweepAmount = FreeSweeps(p);
                 int sweeps;
                 p.daily.TryGetValue(DailySweeps, out sweeps);
                 reply.sweepAmount = sweeps;

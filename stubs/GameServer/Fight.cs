@@ -1,4 +1,5 @@
-// Stand-in for the game server: level fights (5/05 enter a level, 5/10 commit its result, 5/12 sweep a level) and
+// Stand-in for the game server: level fights (5/05 enter a level, 5/10 commit its result, 5/12 sweep a level, 5/03 buy
+// its tries of the day again, 5/16 buy sweeps) and
 // boss levels (a boss found in a won level fight, 5/21 the bosses, 5/24 enter, 5/25 commit with its flame gold,
 // 5/27 and 5/26 the prizes of beaten bosses, 5/2a the damage rank).
 using System;
@@ -37,6 +38,9 @@ namespace GameServer
         private const int PrizeItem = 7;
         // The day's level sweeps among the player's daily counters (a key beside the client's DailyRefresh_ValueType ones).
         private const int DailySweeps = 6000;
+        // The day's sweeps bought (5/16), and the buys of a level's tries (this key + the level id).
+        private const int DailySweepsBought = 6001;
+        private const int DailyLevelResets = 1000000;
         private static long nextBossSid = 1;
 
         private void RegisterFight()
@@ -44,6 +48,8 @@ namespace GameServer
             On("EnterLevel", OnEnterLevel);
             On("CommitFight", OnCommitFight);
             On("CleanSweeping", OnCleanSweeping);
+            On("ResetLevelChallengeCount", OnResetLevelChallengeCount);
+            On("BuySweepTimes", OnBuySweepTimes);
             On("BossLevelList", OnBossLevelList);
             On("BossLevelListForRewards", OnBossLevelListForRewards);
             On("EnterBossLevel", OnEnterBossLevel);
@@ -97,7 +103,7 @@ namespace GameServer
         /// <summary>
         /// Sweeps a level won with 3 stars count times, within its tries of the day and the energy they take: each
         /// sweep clears the level (its prize listed by sweep), then an extra entry (no extra prize ships). Sweeps
-        /// past the day's free ones (RefVIP DailyFreeLevelSweep) cost crystal by RefCrystalPrice BuyLevelSweep.
+        /// past the day's free ones (RefVIP DailyFreeLevelSweep and those bought) cost crystal by RefCrystalPrice BuyLevelSweep.
         /// </summary>
         private void OnCleanSweeping(Connection conn, NetworkPacket packet)
         {
@@ -116,11 +122,11 @@ namespace GameServer
             p.levelAttempts.TryGetValue(req.levelId, out attempts);
             p.daily.TryGetValue(DailySweeps, out sweeps);
             int repeat = Tables.Int(row, "DayRepeat", 0);
-            int free = Tables.Int(Tables.Row("RefVIP", "VIPLevel", p.vipLevel.ToString()), "DailyFreeLevelSweep", 0);
+            int free = FreeSweeps(p);
             int price = 0;
             for (int i = Math.Max(sweeps, free); i < sweeps + req.count; i++)
             {
-                price += Tables.Int(Tables.Row("RefCrystalPrice", "Index", (i - free).ToString()), "BuyLevelSweep", 0);
+                price += CrystalPrice(i - free, "BuyLevelSweep");
             }
             reply.sucess = stars == 3 && (repeat == 0 || attempts + req.count <= repeat)
                 && p.activity >= Tables.Int(row, "Energy", 0) * req.count && p.crystal >= price;
@@ -150,6 +156,74 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// Gives a level whose tries of the day are used up its tries again (pushed, 5/2), at most RefVIP
+        /// DailyEliteLevelResetRepeatLimit times a day, for RefCrystalPrice BuyEliteLevelChallengeCost of the buys made.
+        /// </summary>
+        private void OnResetLevelChallengeCount(Connection conn, NetworkPacket packet)
+        {
+            int id = packet.GetPacketData<c2g.C_ResetLevelChallengeCount.data>().levelId;
+            Player p = conn.player;
+            Dictionary<string, string> row = Tables.Row("RefLevel", "ID", id.ToString());
+            c2g.S_ResetLevelChallengeCount.data reply = new c2g.S_ResetLevelChallengeCount.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive, levelId = id };
+            if (p != null && row != null && p.levelStars.ContainsKey(id))
+            {
+                ResetDaily(p);
+                int attempts, resets;
+                p.levelAttempts.TryGetValue(id, out attempts);
+                p.daily.TryGetValue(DailyLevelResets + id, out resets);
+                if (attempts >= Tables.Int(row, "DayRepeat", 0) && resets < Tables.Int(VipRow(p), "DailyEliteLevelResetRepeatLimit", 0)
+                    && Pay(conn, false, CrystalPrice(resets, "BuyEliteLevelChallengeCost")))
+                {
+                    p.levelAttempts[id] = 0;
+                    p.daily[DailyLevelResets + id] = resets + 1;
+                    PushLevelProgress(conn, id);
+                    reply.res = core.ProtoEnum.GeneralErrorResult.SUCCESS;
+                }
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Buys sweeps of the day, added to the free ones, for RefCrystalPrice BuyLevelSweep of the paid sweeps they
+        /// continue (from the sweeps done past the free ones), as the level window prices them.
+        /// </summary>
+        private void OnBuySweepTimes(Connection conn, NetworkPacket packet)
+        {
+            int count = packet.GetPacketData<c2g.C_BuySweepTimes.data>().buyTimes;
+            Player p = conn.player;
+            c2g.S_BuySweepTimes.data reply = new c2g.S_BuySweepTimes.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive };
+            if (p != null && count > 0)
+            {
+                ResetDaily(p);
+                int sweeps, bought;
+                p.daily.TryGetValue(DailySweeps, out sweeps);
+                p.daily.TryGetValue(DailySweepsBought, out bought);
+                if (Pay(conn, false, Enumerable.Range(Math.Max(0, sweeps - FreeSweeps(p)), count).Sum(i => CrystalPrice(i, "BuyLevelSweep"))))
+                {
+                    p.daily[DailySweepsBought] = bought + count;
+                    reply.res = core.ProtoEnum.GeneralErrorResult.SUCCESS;
+                }
+                reply.sweepAmount = sweeps;
+                reply.freeSweepAmount = FreeSweeps(p);
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The day's free sweeps: the VIP level's RefVIP DailyFreeLevelSweep and those bought. </summary>
+        private static int FreeSweeps(Player p)
+        {
+            int bought;
+            p.daily.TryGetValue(DailySweepsBought, out bought);
+            return Tables.Int(VipRow(p), "DailyFreeLevelSweep", 0) + bought;
+        }
+
+        /// <summary> A RefCrystalPrice column at a buy's index; past the last row, the last row's, as the client reads it. </summary>
+        private static int CrystalPrice(int index, string column)
+        {
+            return Tables.Int(Tables.Row("RefCrystalPrice", "Index", index.ToString()) ?? Tables.Rows("RefCrystalPrice").LastOrDefault(), column, 0);
+        }
+
         /// <summary> One clear of a level (a won fight or a sweep): its energy (2/3), a try of the day and its prize. </summary>
         private static void ClearLevel(Connection conn, Dictionary<string, string> level, List<core.FightPrize.data> prizes)
         {
@@ -168,8 +242,17 @@ namespace GameServer
         private static void PushLevelProgress(Connection conn, int id)
         {
             c2g.S_LevelProgressUpdate.data progress = new c2g.S_LevelProgressUpdate.data();
-            progress.progressList.Add(new core.LevelProgress.data { levelId = id, evaluate = conn.player.levelStars[id], attempts = conn.player.levelAttempts[id] });
+            progress.progressList.Add(LevelProgress(conn.player, id));
             conn.Send(0x05, 0x02, progress);
+        }
+
+        /// <summary> A level's best stars, tries of the day and the day's buys of its tries. </summary>
+        private static core.LevelProgress.data LevelProgress(Player p, int id)
+        {
+            int attempts, resets;
+            p.levelAttempts.TryGetValue(id, out attempts);
+            p.daily.TryGetValue(DailyLevelResets + id, out resets);
+            return new core.LevelProgress.data { levelId = id, evaluate = p.levelStars[id], attempts = attempts, resetCount = resets };
         }
 
         /// <summary> The battle team's cards take the experience; their levels rise by RefCardExp, each card pushed (3/2). </summary>

@@ -5,7 +5,9 @@
 // pushed on 12/1a; 12/28 sweeps a RefTDMine row won before (the mine taken at once). 12/15 garrisons
 // the player's cards at a point (1-based) of the player's own mine (the mine pushed again on 12/1a);
 // 12/1d lists the cards garrisoned. Raids: 12/16 finds another player's mine, 12/21 begins the fight
-// on it (a TD fight of the day, 12/11), 12/22 its result, recorded for both players (12/23 lists them).
+// on it (a TD fight of the day, 12/11), 12/22 its result, recorded for both players (12/23 lists them; 12/24
+// a record's fight review as the raider's client reported it); a won raid loots the mine (RefGeneral TD_RobGetRate).
+// 12/18 takes a finished mine's output, less the raids' loot.
 using System.Collections.Generic;
 using System.Linq;
 using CrystalNetClient;
@@ -17,6 +19,8 @@ namespace GameServer
         public int mineId;
         public int refMineId;
         public System.DateTime end;
+        /// <summary> The output raids have taken from the mine. </summary>
+        public int robbed;
         /// <summary> The card sids garrisoned at each point (0-based). </summary>
         public Dictionary<int, List<long>> teams = new Dictionary<int, List<long>>();
     }
@@ -46,6 +50,10 @@ namespace GameServer
         private const int DailyTDRaids = 6401;
         /// <summary> Seconds a mine found to raid stays the player's target (the raid's time limit). </summary>
         private const int TDRaidSeconds = 120;
+        /// <summary> The RefUniformItem row of the experience dust, a crystal mine's output. </summary>
+        private const int UniformExpDust = 4;
+        /// <summary> The raids' fight reviews (12/22) by fight id, for the records' damage statistics (12/24). </summary>
+        private static readonly Dictionary<long, core.FightReviewInfo.data> tdReviews = new Dictionary<long, core.FightReviewInfo.data>();
 
         private void RegisterGuildTD()
         {
@@ -84,6 +92,14 @@ namespace GameServer
             On("GuildTD_SearchAtkMine", OnSearchAtkMine);
             On("GuildTD_BeginFight", OnBeginTDRaid);
             On("GuildTD_CommitFightResult", OnCommitTDRaid);
+            On("GuildTD_AcceptMinePrize", OnAcceptMinePrize);
+            On("QueryDefenceRecordDetail", (c, p) =>
+            {
+                long id = p.GetPacketData<c2g.C_QueryDefenceRecordDetail.data>().fightId;
+                core.FightReviewInfo.data review;
+                tdReviews.TryGetValue(id, out review);
+                c.Reply(p, new c2g.S_GuildTD_QueryDefenceRecordDetail.data { fightDetail = c.player != null && c.player.tdRecords.Any(r => r.fightId == id) ? review : null });
+            });
         }
 
         /// <summary> The TD fights (raids) left today: RefGeneral DailyTDActivity less the day's raids. </summary>
@@ -268,10 +284,51 @@ namespace GameServer
             }
             p.tdRaidFight = 0;
             bool won = req.fightResult == core.ProtoEnum.FightResult.WIN;
+            tdReviews[req.fightID] = req.fightReview;
+            c2g.S_GuildTD_CommitFightResult.data reply = new c2g.S_GuildTD_CommitFightResult.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS };
+            TDMine mine = owner.tdMines.FirstOrDefault(m => m.mineId == p.tdRaidMine);
+            if (won && mine != null)
+            {
+                // The loot the raid map's preview shows: the mine's total (its OutputNumber, as MineData sends it) x
+                // RefGeneral TD_RobGetRate x OutputNumber, both in ten-thousandths.
+                Dictionary<string, string> row = Tables.Row("RefTDMine", "ID", mine.refMineId.ToString());
+                int output = Tables.Int(row, "OutputNumber", 0);
+                int loot = (int)(output * (float)General("TD_RobGetRate", 0) / 10000f * output / 10000f);
+                mine.robbed += loot;
+                GiveMineOutput(conn, row, loot, reply.prize);
+            }
             long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             p.tdRecords.Add(new core.SimpleFightReview.data { saveTime = now, fightId = req.fightID, result = req.fightResult, fightType = core.ProtoEnum.FightType.FT_ACTIVE, sideInfo = ArenaPlayer(owner, 0), ourInfo = ArenaPlayer(p, 0) });
             owner.tdRecords.Add(new core.SimpleFightReview.data { saveTime = now, fightId = req.fightID, result = won ? core.ProtoEnum.FightResult.LOST : core.ProtoEnum.FightResult.WIN, fightType = core.ProtoEnum.FightType.FT_PASSIVE, sideInfo = ArenaPlayer(p, 0), ourInfo = ArenaPlayer(owner, 0) });
-            conn.Reply(packet, new c2g.S_GuildTD_CommitFightResult.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS });
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> Gives an amount of a mine's output (by its RefTDMine Type: gold or experience dust), listed in prize. </summary>
+        private static void GiveMineOutput(Connection conn, Dictionary<string, string> row, int amount, List<core.UniformItem.data> prize)
+        {
+            MineType type = (MineType)Tables.Int(row, "Type", 0);
+            int item = type == MineType.MineType_Gold ? 1 : type == MineType.Crystal ? UniformExpDust : 0;
+            if (item != 0 && amount > 0 && Grant(conn.player, conn, item, amount) != null)
+            {
+                prize.Add(new core.UniformItem.data { itemID = item, count = amount });
+            }
+        }
+
+        /// <summary> 12/18: a mine of the player's whose mining has ended gives its output, less what raids took, and is gone. </summary>
+        private void OnAcceptMinePrize(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.C_GuildTD_AcceptMinePrize.data req = packet.GetPacketData<c2g.C_GuildTD_AcceptMinePrize.data>();
+            TDMine mine = p == null ? null : p.tdMines.FirstOrDefault(m => m.mineId == req.mineId && m.end <= System.DateTime.Now);
+            c2g.S_GuildTD_AcceptMinePrize.data reply = new c2g.S_GuildTD_AcceptMinePrize.data { result = (int)core.ProtoEnum.GeneralErrorResult.kNotActive, mineId = req.mineId };
+            if (mine != null)
+            {
+                Dictionary<string, string> row = Tables.Row("RefTDMine", "ID", mine.refMineId.ToString());
+                p.tdMines.Remove(mine);
+                GiveMineOutput(conn, row, Tables.Int(row, "OutputNumber", 0) - mine.robbed, reply.prize);
+                reply.result = (int)core.ProtoEnum.GeneralErrorResult.Succeed_1;
+            }
+            conn.Reply(packet, reply);
         }
     }
 }

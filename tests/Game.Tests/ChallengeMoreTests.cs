@@ -45,7 +45,7 @@ namespace Game.Tests
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
                     "click UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
                     "click UI Root/TDSelectWindow/01/Container/Btn_Common\nwait 2\ndump\n" +
-                    "click " + Select + "00/BtnGrid/Btn_Start\nwait 1.5\n" +
+                    "click " + Select + "00/BtnGrid/Btn_Start\nwait 1.5\nclick UI Root/TDTeamWindow/Btn_EnterFight\nwait 0.5\ndump\n" +
                     "click UI Root/TDTeamWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
                     "click UI Root/TDTeamWindow/Btn_EnterFight\nwait 2\ndump\nwait 9\ndump\n" +
                     "click UI Root/TDWinWindow/Container_Btn/Btn_NextLevel\nwait 5\n" +
@@ -67,6 +67,16 @@ namespace Game.Tests
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 5\nclick UI Root/CombatWindow/Btn_Autofight\nwait 6\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 string[] swept = a.Done().Split(new[] { "> dump" }, StringSplitOptions.None);
                 string records = SocialTests.Screen(a.Step("click " + Select + "Btn_Close\nwait 1\nclick UI Root/TDInfoWindow/MineInfo/Btn_Record\nwait 1\ndump\n"));
+                // The raid's review (12/24) opens the damage statistics; Chm1's first mine, its mining time ended, gives its output (12/18).
+                string review = SocialTests.Screen(a.Step("click UI Root/TDRecordWindow/UISv_RecordList/Panel/UIGrid/*/Btn_Damage\nwait 1\ndump\n"));
+                List<TDMine> held = player.tdMines.ToList();
+                held[0].end = DateTime.Now;
+                string collected = SocialTests.Screen(a.Step("click UI Root/TDRecordWindow/Btn_Out\nwait 1\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                    "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n" +
+                    "click UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\nwait 1\nclick UI Root/TDInfoWindow/OutPut/Btn_Get\nwait 1\ndump\n" +
+                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n"));
                 int money = player.money;
                 string trial = SocialTests.Screen(a.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
@@ -117,41 +127,58 @@ namespace Game.Tests
                 Assert.Contains("UI Root/TDInfoWindow/Find/Btn_Find", dumps[1]);
                 // The normal crystal mines are the RefTDMine rows of that kind, the sweep hidden as none is won yet.
                 Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：0/2\"", dumps[2]);
-                Assert.Contains(Select + "00/Lbl_Num = \"100\"", dumps[2]);
+                Assert.Contains(Select + "00/Lbl_Num = \"1000\"", dumps[2]);
                 Assert.Contains(Select + "00/Lbl_Time = \"1小时\"", dumps[2]);
                 Assert.Contains(Select + "00/Lbl_Dps = \"推荐战力：100\"", dumps[2]);
                 Assert.DoesNotContain(Select + "00/BtnGrid/Btn_Sweep", dumps[2]);
+                // The defence with no card, fewer than RefGeneral TD_MineGarrison_CardMinNum, is refused with its text.
+                Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"出战卡牌数量不足\"", dumps[3]);
+                Assert.DoesNotContain("UI Root/LoadingWindow", dumps[3]);
                 // The server lets the defence of mine 1 begin (12/27): the TD fight loads on the mine's
                 // level, with its one wave (RefRefreshMob) against the card placed at the first point.
-                Assert.Contains("UI Root/TDCombatWindow/Lbl_Wave = \"1/1\"", dumps[3]);
-                Assert.Contains("UI Root/TDCombatWindow/Action/CurWave/Lbl_CurWave = \"第一波\"", dumps[3]);
+                Assert.Contains("UI Root/TDCombatWindow/Lbl_Wave = \"1/1\"", dumps[4]);
+                Assert.Contains("UI Root/TDCombatWindow/Action/CurWave/Lbl_CurWave = \"第一波\"", dumps[4]);
                 // The wave killed, the fight is won and the server gives the mine (12/26).
-                Assert.Contains("UI Root/TDWinWindow/Lbl_Reward = \"第一关：守住了，矿洞已占领\"", dumps[4]);
+                Assert.Contains("UI Root/TDWinWindow/Lbl_Reward = \"第一关：守住了，矿洞已占领\"", dumps[5]);
                 Assert.Equal(0, player.tdFighting);
                 Assert.Equal(new[] { 1 }, minesWon);
                 // Back in the city, the mines' window lists the mine, mining its RefTDMine output for its hour.
-                Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000/Spt_Mining\n", dumps[5]);
-                Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_RewardHour = \"100\"", dumps[5]);
-                Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_ClearTime = \"00:59:", dumps[5]);
+                Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000/Spt_Mining\n", dumps[6]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_RewardHour = \"1000\"", dumps[6]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_ClearTime = \"00:59:", dumps[6]);
                 // Its three points wait for a garrison; the card saved at the first (12/15) stands there.
-                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\n", dumps[5]);
-                Assert.Equal(new[] { player.initCardSid }, player.tdMines[0].teams[0]);
-                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[6]);
-                Assert.DoesNotContain("Point1/Btn_Send", dumps[6]);
-                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[6]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\n", dumps[6]);
+                Assert.Equal(new[] { player.initCardSid }, held[0].teams[0]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[7]);
+                Assert.DoesNotContain("Point1/Btn_Send", dumps[7]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[7]);
 
                 // Won before, the mine sweeps (RefVIP OpenMine_LimitNum: two mines at VIP 0): Chm1 holds two.
                 Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：1/2\"", swept[1]);
                 Assert.Contains(Select + "00/BtnGrid/Btn_Sweep\n", swept[1]);
                 Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：[FF0000]2[-]/2\"", swept[2]);
-                Assert.Equal(new[] { 1, 1 }, player.tdMines.Select(m => m.refMineId));
+                Assert.Equal(new[] { 1, 1 }, held.Select(m => m.refMineId));
                 // The raid: Chm1's mine with its garrison; the fight against it is won.
                 Assert.Contains("UI Root/TDMapViewWindow/Lbl_LevelName = \"水晶\"", raid[1]);
                 Assert.Contains("UI Root/TDMapViewWindow/Container_Point/Point1/Spt_Portrait\n", raid[1]);
+                // Its loot shown (its output 1000 x RefGeneral TD_RobGetRate x its OutputNumber, both in ten-thousandths), paid
+                // when the raid is won (12/22): experience dust, the crystal mine's output.
+                Assert.Contains("UI Root/TDMapViewWindow/Lbl_Resource = \"50\"", raid[1]);
+                Assert.Contains("UI Root/ArenaResultWindow/TD_Win/23000004/Lbl_Num = \"50\"", raid[2]);
+                Assert.Contains("UI Root/ArenaResultWindow/TD_Win/23000004/Lbl_Name = \"经验之尘\"", raid[2]);
+                Assert.Equal(50, Store.FindPlayerByName("Chm2").expDust);
                 Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chm1\"", raid[2]);
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win", raid[2]);
                 // Chm1's defence records list the raid, by Chm2.
                 Assert.Matches("UI Root/TDRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"Chm2\"", records);
+                // Its review shows the fight's damage statistics as Chm2's client reported them.
+                Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Player/Lbl_Name = \"Chm2\"", review);
+                Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Enemy/Lbl_Name = \"Chm1\"", review);
+                Assert.Matches("Container_Player/UISv_Dps/Panel/UIGrid/Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9]", review);
+                // The raided mine, finished, gives its output less the loot, and is gone.
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/23000004/Lbl_Num = \"950\"", collected);
+                Assert.Equal(950, player.expDust);
+                Assert.DoesNotContain(held[0], player.tdMines);
 
                 // The gold trial (RefTrial 5): its chest's damage scores RefGeneral TrialScoreDamageFactor (0.1) of it,
                 // paid as gold with the star addition, beside the level's prize (RefReward 3: 100 gold).

@@ -11,6 +11,8 @@ namespace Game.Tests
     {
         const string Map = "UI Root/RiskLevelsWindow/UISv_Map/Panel_Normal/Scene_1/";
         const string Win = "UI Root/WinWindow/";
+        const string Info = "UI Root/LevelInfoWindow/Comtainer_Normal/";
+        const string Prompt = "UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]";
 
         [Fact]
         public void TheFirstLevelsFightIsWonByItselfItsBossFoughtTheMapShowsItsStarsAndTheNextLevelAndItSweeps()
@@ -109,7 +111,11 @@ namespace Game.Tests
                     "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
                     "click " + Win + "Container_Btn/Btn_NextLevel\nwait 5\ndump\n" +
                     "click " + Map + "Level_102\nwait 2\n" +
-                    "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 2\ndump\n", home);
+                    "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 2\ndump\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
+                    "click UI Root/RiskLevelsWindow/Tge_Difficult\nwait 1\nclick UI Root/RiskLevelsWindow/UISv_Map/Panel_Difficult/Scene_1/Level_201\nwait 2\n" +
+                    "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\ndump\nclick UI Root/LoseWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n" +
+                    "click UI Root/LoseWindow/Container_Btn2/Btn_Divination\nwait 5\ndump\n", home);
             }
             finally
             {
@@ -131,13 +137,26 @@ namespace Game.Tests
             Assert.DoesNotContain(Win, dumps[8]);
             // Many sweeps open from VIP 1 (RefVIP CanCleanSweep): at VIP 0 the button is refused
             // before the price of the sweeps past the free ones is asked.
-            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping/Lbl_Num = \"扫荡7次\"", dumps[9]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping/Lbl_Num = \"扫荡3次\"", dumps[9]);
             Assert.DoesNotContain("UI Root/SystemPromptWindow", dumps[9]);
             Assert.Equal(1, player.levelAttempts[102]);
+            // Level 102 won opens the elite level 201, whose monster (RefRefreshMob 20101: card 1130) beats the new role's card:
+            // the fight is lost (nothing kept), the lose window's damage button shows the card's damage and its
+            // divination button leads to the city's divination window.
+            Assert.Contains("UI Root/LoseWindow/Tex_Title", dumps[10]);
+            Assert.DoesNotContain(Win, dumps[10]);
+            Assert.False(player.levelStars.ContainsKey(201));
+            Assert.Matches("UI Root/ElementDamageWindow/UISv_Dps/Panel/UIGrid/Prefab_Damage\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9]", dumps[11]);
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Normal", dumps[12]);
+            Assert.DoesNotContain("UI Root/LoseWindow", dumps[12]);
 
             // At VIP 1 (as a purchase would raise it), the next login: level 101's story, played, is
-            // not played again; the 7 tries left of level 102 sweep at once (energy 6 each), and
-            // what energy is left (2) is refused the next fight by the client's check.
+            // not played again; the 3 tries left of level 102 sweep at once (energy 6 each, free:
+            // RefVIP DailyFreeLevelSweep 5), its tries are bought again (RefCrystalPrice
+            // BuyEliteLevelChallengeCost) and sweep, 2 past the free ones (BuyLevelSweep 10 + 20),
+            // the next buy is refused (RefVIP DailyEliteLevelResetRepeatLimit: 1 at VIP 1), and
+            // what energy is left (2) is refused the next fight by the client's check; a sweep bought
+            // (RefGeneral OnceBuySweep 1) continues the sweeps' prices (40), the next lacks crystal.
             player.vipLevel = 1;
             screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
@@ -147,23 +166,34 @@ namespace Game.Tests
                 "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
                 "click " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
                 "click " + Map + "Level_102\nwait 2\n" +
-                "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 2\n" +
-                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 3\ndump\n" +
+                "click " + Info + "Btn_ManySweeping\nwait 3\nclick UI Root/SweepResultWindow/Container_Ok/Btn_OK\nwait 1\n" +
+                "click " + Info + "Btn_BuyTimes\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\n" +
+                "click " + Info + "Btn_ManySweeping\nwait 1\ndump\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 3\n" +
+                "click " + Info + "Btn_BuyTimes\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
-                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 3\ndump\n", home);
+                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 3\ndump\n" +
+                "click " + Info + "Container_SweepTime/Btn_BuySweepTimes\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\n" +
+                "click " + Info + "Container_SweepTime/Btn_BuySweepTimes\nwait 1\ndump\n", home);
             dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
 
             Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
             Assert.DoesNotContain("UI Root/DialogueGuideWindow", dumps[1]);
-            Assert.Contains("UI Root/SweepResultWindow/Panel/Table/2147483647/Lbl_SweepTime = \"第1次扫荡\"", dumps[2]);
-            Assert.Equal(8, player.levelAttempts[102]);
+            Assert.Contains(Prompt + "花费20钻石重置挑战次数？今日已重置0次[-]\"", dumps[2]);
+            Assert.Contains(Info + "Lbl_HowMany = \"[FFFFFF]4[-]/4\"", dumps[3]);
+            Assert.Contains(Prompt + "扫荡券不足，是否花费30钻石扫荡？[-]\"", dumps[3]);
+            Assert.Contains(Prompt + "今日购买次数已用完，提升VIP等级可购买更多次数[-]\"", dumps[4]);
+            Assert.Equal(4, player.levelAttempts[102]);
             Assert.Equal(2, player.activity);
-            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[3]);
-            Assert.DoesNotContain("UI Root/CombatWindow", dumps[3]);
-            Assert.DoesNotContain("UI Root/SystemPromptWindow", dumps[3]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Lbl_HowMany = \"[FFFFFF]8[-]/10\"", dumps[5]);
+            Assert.DoesNotContain("UI Root/CombatWindow", dumps[5]);
+            Assert.DoesNotContain("UI Root/SystemPromptWindow", dumps[5]);
             Assert.Equal(2, player.levelAttempts[101]);
+            Assert.Contains(Prompt + "是否花费40钻石购买1次扫荡次数？[-]\"", dumps[6]);
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"钻石不足\"", dumps[7]);
+            Assert.Equal(100 - 20 - 30 - 40, player.crystal);
         }
 
         [Fact]
