@@ -162,7 +162,7 @@ public class OnlineTimeWindow : BaseWindowWrapper<OnlineTimeWindow>
 		{
 			return;
 		}
-		dailyOnlineTitle.text = refOnlineAward.IsCycle ? "$Win_DailyOnlineTime_Title" : "$Win_OnlineTime_Title";
+		dailyOnlineTitle.text = GameMessage.GetLang(refOnlineAward.IsCycle ? "$Win_DailyOnlineTime_Title" : "$Win_OnlineTime_Title");
 
 		// Every pooled cell is hidden first, so a shorter reward list leaves no stale cells
 		// visible.

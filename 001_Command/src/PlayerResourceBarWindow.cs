@@ -489,8 +489,7 @@ public partial class PlayerResourceBarWindow : BaseWindowWrapper<PlayerResourceB
                 EventDelegate.Set(levelBack.onClick, SpecialDivinationWindow.instance.OnReturn);
                 break;
             case ToggleWindow.RechargeMall:
-                // This caption is assigned literally, without GameMessage.GetLang, unlike the
-                // other cases.
+                // This caption is given as its `$` id, whose text the label shows.
                 levelBack.content.text = "$Win_Vip_Recharge";
                 EventDelegate.Set(levelBack.onClick, ShopBuyCrystalWindow.instance.OnReturn);
                 showCurrency = false;

@@ -127,7 +127,7 @@ public class SpecialDivinationElementWindow : BaseWindowWrapper<SpecialDivinatio
             var aliveTime = (int)(Singleton<LotteryMgr>.Instance.divinationData.elementCompleteTime - DateTime.Now).TotalSeconds;
             if (aliveTime <= 0)
             {
-                // All free draws used: a "$freetimeout" key is shown, or nothing when the pool has
+                // All free draws used: the "$freetimeout" text is shown, or nothing when the pool has
                 // no free draws.
                 if (Singleton<LotteryMgr>.Instance.divinationData.alreadyElementFree >= random.FreeTimes)
                 {

@@ -196,7 +196,7 @@ public class TDStealWindow : BaseWindowWrapper<TDStealWindow>
 
         if (toggleCardList.value && otherCardList.wrapData.Count <= 0)
         {
-            // The raw keys are set as text, presumably localised by the label itself.
+            // The `$` ids are set as text; the label shows their text.
             noneTips.text = "$Win_GuildLevelPrepare_IfNo2";
         }
         else if (toggleCardList.value == false && selfCardList.wrapData.Count <= 0)

@@ -4,10 +4,17 @@ using UnityEngine;
 /// <summary>
 /// The game's label: an NGUI label that also runs UpdateCallBack every frame while it is active
 /// (windows hang their countdowns and count-up animations on it), and shows itself or sets its
-/// text in one call.
+/// text in one call. A text that is a `$` id ("$nameempty") shows that id's text, as
+/// GameMessage.GetLang gives it.
 /// </summary>
 public class UILabelEx : UILabel
 {
+    public new string text
+    {
+        get { return base.text; }
+        set { base.text = value != null && value.StartsWith("$") ? GameMessage.GetLang(value) : value; }
+    }
+
     /// <summary>
     /// Run once per frame while the label is active and enabled.
     /// </summary>
