@@ -326,7 +326,7 @@ public class GuildQueryWindow : BaseWindowWrapper<GuildQueryWindow>
                 BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("CreateGuildSuccess"), OnReturn);
                 break;
             case core.ProtoEnum.GuildCreateResult.FAILURE_DOCUMENTTAKEN:
-                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip("AlreadyJoinGuild", OnReturn);
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("GuildNameTaken"), OnReturn);
                 break;
             default:
                 GameMessage.ShowMessage(_data.reason.ToString());
@@ -356,7 +356,7 @@ public class GuildQueryWindow : BaseWindowWrapper<GuildQueryWindow>
             case core.ProtoEnum.GuildJoinResult.FAILURE_DOCUMENTTAKEN:
                 //已加入
             case core.ProtoEnum.GuildJoinResult.FAILURE_ALREADYJOIN:
-                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip("AlreadyJoinGuild", OnReturn);
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("AlreadyJoinGuild"), OnReturn);
                 break;
             default:
                 GameMessage.ShowMessage(_data.result.ToString());
