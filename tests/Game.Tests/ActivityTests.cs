@@ -44,7 +44,7 @@ namespace Game.Tests
             string screen = Servers.RunHost(Servers.ToCity("Act1") +
                 "click UI Root/MainWindow/Btn_Activity\nwait 3\ndump\n" +
                 Claim("eAT_SevenLogin", "ActivitySevenLogin", "UISv_Login/Panel/UIGrid/a0000000001/Btn_Get") +
-                Claim("eAT_LevelReward", "ActivityLevelReward", "UISv_Level/Panel/UIGrid/a0000000001/Btn_Get") +
+                Tabs + "eAT_LevelReward\nwait 0.7\ndump\nclick UI Root/ActivityLevelReward/UISv_Level/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n" +
                 Claim("eAT_Unfixed", "ActivityFestival", "UISv_Login/Panel/UIGrid/a0000000001/Btn_Get") +
                 Claim("eAT_ExclusiveActivity", "ActivityLimitGift", "Btn_Go") +
                 Claim("eAT_Vip", "ActivityVipGift", "Btn_Go") +
@@ -74,15 +74,18 @@ namespace Game.Tests
             AssertTab(dumps[1], "eAT_InvestmentEn", "英雄投资");
             AssertTab(dumps[1], "eAT_FateDrawCard", "命运抽牌");
             AssertTab(dumps[1], "eAT_SingIn", "每日签到");
+            // The level reward's buttons: level 1's prize to take, level 5's for a higher level.
+            Assert.Contains("ActivityLevelReward/UISv_Level/Panel/UIGrid/a0000000001/Btn_Get/Lbl_Content = \"领取\"", dumps[2]);
+            Assert.Contains("ActivityLevelReward/UISv_Level/Panel/UIGrid/a0000000005/Btn_Get/Lbl_Content = \"等级不足\"", dumps[2]);
 
             // Gold: seven-day login day 1 (RefReward 2311: 1000 and card 1033), level 1, VIP 0, new server day 1,
             // returning day 1 and sprint level (101: 1000 each). Crystal: festival day 1 (102: +20), the plan
             // bought (-50) and its level 1 (RefInvest: +50), the new plan bought (RefInvestmentreward: -50)
             // and its day 1 (102: +20).
-            Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 6000) + "\"", dumps[2]);
-            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"" + (servers.settings.newPlayer["crystal"] - 10) + "\"", dumps[2]);
-            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/b0000000001/RewardList/5000002/Lbl_Num = \"20\"", dumps[2]);
-            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/a0000000002/Btn_Get/Lbl_Content = \"$Win_ActivityReward_MissDay\"", dumps[2]);
+            Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 6000) + "\"", dumps[3]);
+            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"" + (servers.settings.newPlayer["crystal"] - 10) + "\"", dumps[3]);
+            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/b0000000001/RewardList/5000002/Lbl_Num = \"20\"", dumps[3]);
+            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/a0000000002/Btn_Get/Lbl_Content = \"已错过\"", dumps[3]);
             GameServer.Player p = GameServer.Store.FindPlayerByName("Act1");
             foreach (int activity in new[] { 1, 2, 1009, 1016 })
             {
@@ -95,8 +98,8 @@ namespace Game.Tests
             // The hero from the seven-day login (its max star 7) is chosen; the card turned at position 3 is one of the row's prizes.
             Assert.Contains(p.cards, c => c.cardId == 1033);
             Assert.Contains(3, p.fate.drawnAt);
-            Assert.Matches("UI Root/ActivityFate/Reward/Reward3/Front/[0-9]+/Lbl_Name = \"(金币|钻石|体力药水|小宝箱)\"", dumps[3]);
-            Assert.Contains("UI Root/ActivityFate/Lbl_Time = \"今日剩余次数 [FF0000]0[-]\"", dumps[3]);
+            Assert.Matches("UI Root/ActivityFate/Reward/Reward3/Front/[0-9]+/Lbl_Name = \"(金币|钻石|体力药水|小宝箱)\"", dumps[4]);
+            Assert.Contains("UI Root/ActivityFate/Lbl_Time = \"今日剩余次数 [FF0000]0[-]\"", dumps[4]);
         }
 
         [Fact]

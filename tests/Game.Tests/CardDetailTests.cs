@@ -21,6 +21,9 @@ namespace Game.Tests
             Assert.Contains(Hero + "Lbl_CardExp = \"0/50\"", screen);
             Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Lbl_CardAmount = \"[00FF00]1[-]/100\"", screen);
             Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/Card1/Lbl_Level = \"Lv.1\"", screen);
+            // The tabs show their names (each tab's `$` id).
+            Assert.Contains("UI Root/CardDetailWindow/Tge_Table/Tge_Hero/Lbl_Content = \"英雄\"", screen);
+            Assert.Contains("UI Root/CardDetailWindow/Tge_Table/Tge_Break/Checkmark1/Lbl_NewName = \"升星\"", screen);
             // The detail tab: base plus growth times level (RefCard MaxHp 1000 + 50.5, Attack 300 + 10.5, Defense 50 + 5.2).
             const string Attribute = "UI Root/CardDetailWindow/Container_Detail/Container_Attribute/";
             Assert.Contains(Attribute + "Lbl_LiveValue = \"1050\"", screen);

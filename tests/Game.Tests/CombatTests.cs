@@ -118,7 +118,8 @@ namespace Game.Tests
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player player = GameServer.Store.FindPlayerByName("Combat2");
 
-            // The first win's card experience (card Lv 2) is pushed: the next level's team shows it.
+            // The first win's card experience (card Lv 2) is pushed: the next level's team shows it, under its own title.
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第二关\"", dumps[1]);
             Assert.Contains("UI Root/LevelInfoWindow/RoleList/UISpr_Role_0/OwnCard/Lbl_Level = \"Lv.2\"", dumps[1]);
             // Level 102's first monster (RefRefreshMob 10201) is no boss: its share of the level's gold
             // (100 over 2 monsters) drops and counts on the combat window before the boss comes.

@@ -45,12 +45,14 @@ namespace Game.Tests
                     "type " + Query + "Container_Create/Ipt_GuildName Lions\n" +
                     "click " + Query + "Container_Create/UISv_SocietyBadge/Panel/UIGrid/Spt_GuldIconTemp(Clone)#3\n" +
                     "click " + Query + "Container_Create/Btn_Create\nwait 2\ndump\n" + Accept);
-                // The member puts the starting kit's sword on its card (it goes with the card when hired as a mercenary).
+                // The member puts the starting kit's sword on its card (it goes with the card when hired as a mercenary),
+                // then would found a guild under a name another guild has.
                 b.Send(Servers.ToCity("GMember") + "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Equip\nwait 2\n" +
                     "click UI Root/EquipWindow/EquipSlots/Tge_Arm\nwait 2\nclick UI Root/EquipDetailWindow/EquipDetial/Equip/Btn_Equip\nwait 2\n" + Back +
-                    "click UI Root/MainWindow/Tge_Function\nwait 1\n");
+                    "click UI Root/MainWindow/Tge_Function\nwait 1\n" + ToGuild + "click " + Query + "Tge_CreateGuild\nwait 1\n" +
+                    "type " + Query + "Container_Create/Ipt_GuildName Rival1\nclick " + Query + "Container_Create/Btn_Create\nwait 2\ndump\n" + Accept);
                 string created = SocialTests.Screen(a.Done());
-                b.Done();
+                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]该公会名称已被使用[-]\"", SocialTests.Screen(b.Done()));
                 Assert.Equal(4, created.Split(new[] { "UISv_SocietyBadge/Panel/UIGrid/Spt_GuldIconTemp(Clone)/Spt_Icon" }, StringSplitOptions.None).Length - 1);
                 Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]公会创建成功[-]\"", created);
                 Assert.Contains("Group_Gold/Lbl_Value = \"9500\"", created);
@@ -148,6 +150,8 @@ namespace Game.Tests
                 Assert.InRange(rank, 0, 3);
                 Assert.Contains(match + (rank < 2 ? "Guild1" : "Guild2") + "/Lbl_Name = \"Tigers\"", war[4]);
                 Assert.Contains("UI Root/GuildWarFinalPlanWindow/GuildList23/Guild2/Lbl_Name", war[4]);
+                Assert.Contains(match + "Btn_ViewBattlefield/Lbl_Open = \"比赛进行中\"", war[4]);
+                Assert.Contains("UI Root/GuildWarFinalPlanWindow/GuildListFinal/Btn_ViewBattlefield/Lbl_Open = \"比赛未开始\"", war[4]);
                 Assert.Matches("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", war[5]);
                 Assert.Matches("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"" + opponent + "\"", war[5]);
                 Assert.Contains("UI Root/GuildWarFinalPointWindow/Lbl_Title = \"Tigers\"", war[6]);

@@ -104,6 +104,39 @@ namespace Game.Tests
             Assert.True(faults.Count == 0, faults.Count + " faults:\n" + string.Join("\n", faults));
         }
 
+        /// <summary>
+        /// The `$` ids the code sets straight into a label, or hands to a window that does: the game's
+        /// label (UILabelEx) shows each as its text, so each has a row. A literal followed by "+" is the
+        /// head of an id built from an enum's name; GetRuLang's forms serve the Russian release only.
+        /// </summary>
+        [Fact]
+        public void EveryDollarIdTheCodeSetsStraightIntoALabelHasARow()
+        {
+            TableTests.LoadShippedTables();
+
+            var faults = new List<string>();
+            foreach (string dir in new[] { "001_Command/src", "002_core/src" })
+            {
+                foreach (string file in Directory.GetFiles(Path.Combine(SourceRoot(), dir), "*.cs", SearchOption.AllDirectories))
+                {
+                    string code = WithoutComments(File.ReadAllText(file));
+                    var plural = new List<int[]>();
+                    foreach (Match m in Regex.Matches(code, @"\bGetRuLang\s*\("))
+                    {
+                        int close;
+                        Arguments(code, m.Index + m.Length - 1, out close);
+                        plural.Add(new[] { m.Index, close });
+                    }
+                    foreach (Match m in Regex.Matches(code, @"""(\$[A-Za-z_]\w*)""(?!\s*\+)"))
+                    {
+                        if (!plural.Any(r => m.Index > r[0] && m.Index < r[1]) && !RefLanguage.language.ContainsKey(m.Groups[1].Value))
+                            faults.Add(Path.GetRelativePath(SourceRoot(), file) + ":" + (code.Take(m.Index).Count(c => c == '\n') + 1) + " " + m.Groups[1].Value + ": no row");
+                    }
+                }
+            }
+            Assert.True(faults.Count == 0, faults.Count + " faults:\n" + string.Join("\n", faults));
+        }
+
         static string SourceRoot()
         {
             string root = AppContext.BaseDirectory;

@@ -28,6 +28,7 @@ namespace Game.Tests
             Assert.Contains(Map + "Level_101/Spt_Select\n", dumps[1]);
             Assert.Contains(Map + "Level_102\n", dumps[1]);
             Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox/Lbl_StarTag = \"0/3\"", dumps[1]);
+            Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox/Container_Reward/Reward/Container_RewardBox0/Lbl_State = \"未达成\"", dumps[1]);
             // The second level stays closed until the first is cleared.
             Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"关卡未开启\"", dumps[2]);
             Assert.DoesNotContain(Info, dumps[2]);

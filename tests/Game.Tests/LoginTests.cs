@@ -33,12 +33,16 @@ namespace Game.Tests
                 "click UI Root/SeverListWindow/ServerGrid/server2147483646\nwait 1\n" +
                 "click UI Root/GameLoginWindow/Btn_Login\nwait 4\n" +
                 "click UI Root/CreateRoleWindow/Btn_Begin\nwait 1\ndump\n" +
+                "type UI Root/CreateRoleWindow/Ipt_InputName T\nwait 1\ndump\n" +
                 "type UI Root/CreateRoleWindow/Ipt_InputName Tester7\n" +
                 "click UI Root/CreateRoleWindow/Btn_Begin\nwait 6\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\ndump\n");
 
-            // The client refuses the empty name itself; the typed one is the role the server keeps.
-            Assert.Contains("UI Root/CreateRoleWindow/Lbl_Tpis = \"$nameempty\"", screen);
+            // The client refuses the empty and the one-letter name itself, each with its text under
+            // the name; the typed one is the role the server keeps.
+            string[] dumps = screen.Split(new[] { "> dump" }, System.StringSplitOptions.None);
+            Assert.Contains("UI Root/CreateRoleWindow/Lbl_Tpis = \"名字不能为空\"", dumps[1]);
+            Assert.Contains("UI Root/CreateRoleWindow/Lbl_Tpis = \"名字长度不符合要求\"", dumps[2]);
             GameServer.Player player = Store.FindPlayerByName("Tester7");
             Assert.NotNull(player);
             Assert.Contains("Container_Main/Group_Player/Lbl_Name = \"Tester7\"", screen);

@@ -67,6 +67,7 @@ namespace Game.Tests
                 "click UI Root/ShopBuyCrystalWindow/UISv_Item/Panel/UIGrid/ShopItem_Template(Clone)/Btn_Buy\nwait 4\ndump\n");
 
             Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]Payment was not completed.[-]\"", screen);
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"充值\"", screen);
             Assert.Equal(servers.settings.newPlayer["crystal"], GameServer.Store.FindPlayerByName("Buyer1").crystal);
         }
     }
