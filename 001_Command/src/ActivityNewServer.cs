@@ -55,11 +55,19 @@ public class ActivityNewServer : ActivitySubWindow
 		// The open request goes out only when the event still has something pending.
 		if (PluginSingleton<ActivityMgr>.Instance.CheckHasActivityTODO(eActivityType.NewServerTheSeven))
 			PluginSingleton<ActivityMgr>.Instance.Send_OpenActivityPanel(1016);
+		// The panel the server sends again after a claim redraws the open tab.
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x0c, 0x5a, S0c5a_NewServerPanel);
 	}
 
 	protected override void OnPreClose()
 	{
 		base.OnPreClose();
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x0c, 0x5a, S0c5a_NewServerPanel);
+	}
+
+	void S0c5a_NewServerPanel(CrystalNetClient.NetworkPacket _msg)
+	{
+		Refresh();
 	}
 
 	protected override void Refresh()

@@ -1680,7 +1680,6 @@ public enum PrizeType
 	PRIZE_STONE,
 	PRIZE_TITLE,
 	PRIZE_TYPE_CHIP,
-	PRIZE_UNBIND_GOLD,
 	PRIZE_USER,
 	PRIZE_VIP_FUND,
 	PRIZE_WAKE_STONE,
@@ -1735,6 +1734,8 @@ public enum PrizeType
 	Silver = Gold,
 	// Gold as the tower's floor prizes name it.
 	PT_MONEY = Gold,
+	// Gold as the turntable's draws price it.
+	PRIZE_UNBIND_GOLD = Gold,
 	Honor = Fame,
 	// The energy (stamina) under the names the level, trial, team and reward windows give it.
 	APoint = Activity,
@@ -2296,17 +2297,18 @@ public enum TowerEntranceType
 	BlackMarket,
 	Boss,
 	CHECK_POINT,
-	ET_EndlessActivity,
 	Endless,
 	Jump,
-	LevelTower,
-	Tower,
-	TowerEntranceType_ActivityTower,
 	TowerEntranceType_SEVEN,
 	// The endless tower's other names (the level group's entrance, the dungeon's, the win window's).
 	Normal = Endless,
 	ET_Endless = Endless,
 	AllHero = Endless,
+	// The activity tower's other names (its prepare window's, its fight's, its dungeon's).
+	ET_EndlessActivity = Activity,
+	LevelTower = Activity,
+	Tower = Activity,
+	TowerEntranceType_ActivityTower = Activity,
 }
 
 public enum TrialLevelType

@@ -33,6 +33,7 @@ namespace GameServer
             On("CrystalDraw", OnCrystalDraw);
             activityPanels["eAT_Turntable"] = (c, row) => c.Send(0x17, 0x71, TurnDrawPanel(row));
             On("TurnDraw_OneDraw", OnTurnDrawOne);
+            On("TurnDraw_TenDraw", OnTurnDrawTen);
             activityPanels["eAT_TreasureHunt"] = (c, row) => c.Send(0x0c, 0x95, TreasureHuntPanel(c.player, row));
             On("QueryTreasureHuntRank", OnQueryTreasureHuntRank);
             On("SubmitTreasureHunt", OnSubmitTreasureHunt);
@@ -150,7 +151,33 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_TurnDraw_OneDraw.data { result = core.ProtoEnum.GeneralErrorResult.OK, aid = grid + 1 });
         }
 
-        // ---- treasure hunt: Stages = free hunts a day, the ten-hunt price, then hunt counts with a prize; Price = one hunt ----
+        /// <summary> Ten draws for the ten-draw price (Stages[0] gold): ids are the ten grids drawn, from 1. </summary>
+        private void OnTurnDrawTen(Connection conn, NetworkPacket packet)
+        {
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_Turntable");
+            if (row == null)
+            {
+                return;
+            }
+            if (!Pay(conn, true, Ints(row, "Stages")[0]))
+            {
+                conn.Reply(packet, new c2g.S_TurnDraw_TenDraw.data { result = core.ProtoEnum.GeneralErrorResult.kNoPower });
+                return;
+            }
+            List<int> rewards = Ints(row, "Rewards");
+            c2g.S_TurnDraw_TenDraw.data reply = new c2g.S_TurnDraw_TenDraw.data { result = core.ProtoEnum.GeneralErrorResult.OK };
+            for (int i = 0; i < 10; i++)
+            {
+                int grid = activityRandom.Next(rewards.Count);
+                GiveReward(conn, rewards[grid]);
+                reply.ids.Add(grid + 1);
+            }
+            reply.lastAid = reply.ids[9];
+            conn.Reply(packet, reply);
+        }
+
+        // ---- treasure hunt: Stages = free hunts a day, 0 (not read), then hunt counts with a prize; the prices of one hunt and ten
+        // are RefGeneral's TreasyreOnceCost and TreasyreTenCost, which the client's window shows ----
 
         private static c2g.S_TreasureHuntPanel.data TreasureHuntPanel(Player p, Dictionary<string, string> row)
         {
@@ -164,8 +191,8 @@ namespace GameServer
                 title = row["Title"],
                 freeNum = Math.Max(0, limits[0] - DrawsToday(p, id)),
                 huntNum = Count(p, id),
-                onceCost = Tables.Int(row, "Price", 0),
-                tenCost = limits[1],
+                onceCost = Tables.Int(Tables.Row("RefGeneral", "Key", "TreasyreOnceCost"), "Value", 0),
+                tenCost = Tables.Int(Tables.Row("RefGeneral", "Key", "TreasyreTenCost"), "Value", 0),
                 maxStage = limits[limits.Count - 1],
             };
             panel.numAwards.AddRange(HuntNumAwards(p, row));
@@ -202,7 +229,7 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
-        /// <summary> One hunt (free while the day's free hunts last, else Price crystal) or ten: prizes among the first eight Rewards. </summary>
+        /// <summary> One hunt (free while the day's free hunts last, else its price in crystal) or ten: prizes among the first eight Rewards. </summary>
         private void OnSubmitTreasureHunt(Connection conn, NetworkPacket packet)
         {
             c2g.C_SubmitTreasureHunt.data req = packet.GetPacketData<c2g.C_SubmitTreasureHunt.data>();
@@ -213,8 +240,9 @@ namespace GameServer
             }
             int id = ActivityId(row);
             bool ten = req.type == 10;
-            bool free = !ten && TreasureHuntPanel(conn.player, row).freeNum > 0;
-            if (!free && !Pay(conn, false, ten ? Ints(row, "Stages")[1] : Tables.Int(row, "Price", 0)))
+            c2g.S_TreasureHuntPanel.data prices = TreasureHuntPanel(conn.player, row);
+            bool free = !ten && prices.freeNum > 0;
+            if (!free && !Pay(conn, false, ten ? prices.tenCost : prices.onceCost))
             {
                 conn.Reply(packet, new c2g.S_TreasureHuntSubmit.data { ret = core.ProtoEnum.GeneralErrorResult.kNoPower });
                 return;

@@ -1,6 +1,6 @@
 // Stand-in for the game server: the activities that trade items or crystal for prizes (festival
 // collection, agate, salt equipment, trade club), those that only show a panel (the wonderful
-// activity's notice, the level tower's entry, the flame gold ranking), and the level and power
+// activity's notice, the flame gold ranking), the level tower (its floors fought), and the level and power
 // competitions' tabs (the power ranking by the team's cards). Items asked for are taken from the bag (8/3), prizes given as RefReward rows.
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +8,12 @@ using CrystalNetClient;
 
 namespace GameServer
 {
+    public partial class Player
+    {
+        /// <summary> The level tower's floors cleared (RefLevelTower ids from 1). </summary>
+        public int levelTower;
+    }
+
     public partial class GameServerStub
     {
         private void RegisterActivityExchange()
@@ -22,8 +28,10 @@ namespace GameServer
             activityPanels["eAT_SamTradeClub"] = (c, row) => c.Send(0x0c, 0xf9, SamTradePanel(c.player, row));
             On("SamTradeExchange", OnSamTradeExchange);
             activityPanels["eAT_WonderfulAct"] = (c, row) => c.Send(0x0c, 0x62, new c2g.S_WonderfulActivity.data { content = row["Title"] });
-            activityPanels["eAT_LevelTower"] = (c, row) => c.Send(0x05, 0x80, LevelTowerInfo(row));
-            On("QueryLevelTowerInfo", (c, p) => { if (PlayerActivity(c, "eAT_LevelTower") != null) c.Reply(p, LevelTowerInfo(ActivityRow("eAT_LevelTower"))); });
+            activityPanels["eAT_LevelTower"] = (c, row) => c.Send(0x05, 0x80, LevelTowerInfo(c.player, row));
+            On("QueryLevelTowerInfo", (c, p) => { if (PlayerActivity(c, "eAT_LevelTower") != null) c.Reply(p, LevelTowerInfo(c.player, ActivityRow("eAT_LevelTower"))); });
+            On("EnterLevelTower", OnEnterLevelTower);
+            On("CommitLevelTowerFight", OnCommitLevelTowerFight);
             On("QueryLevelTowerRankingList", (c, p) => c.Reply(p, new c2g.S_QueryLevelTowerRankingList.data()));
             activityPanels["eAT_FlameGold"] = (c, row) => c.Send(0x0c, 0xbc, FlameGoldPanel(row));
             On("QueryFlameGoldRank", OnQueryFlameGoldRank);
@@ -123,11 +131,15 @@ namespace GameServer
         {
             c2g.C_AgateActivityBuy.data req = packet.GetPacketData<c2g.C_AgateActivityBuy.data>();
             Dictionary<string, string> row = PlayerActivity(conn, "eAT_Agate");
-            if (row == null || AgatePanel(conn.player, row).info.awardAid != req.aid || !Pay(conn, false, Ints(row, "Stages")[req.aid - 1]))
+            if (row == null)
             {
                 return;
             }
-            ClaimStage(conn, ActivityId(row), req.aid, Ints(row, "Rewards")[req.aid - 1], true);
+            // Past the last row (aid 0) or short of crystal, the panel answers unchanged.
+            if (req.aid > 0 && AgatePanel(conn.player, row).info.awardAid == req.aid && Pay(conn, false, Ints(row, "Stages")[req.aid - 1]))
+            {
+                ClaimStage(conn, ActivityId(row), req.aid, Ints(row, "Rewards")[req.aid - 1], true);
+            }
             conn.Send(0x0c, 0xf7, AgatePanel(conn.player, row));
         }
 
@@ -201,14 +213,38 @@ namespace GameServer
 
         // ---- panels only ----
 
-        /// <summary> The level tower's entry: the card that counts double (Stages[0]); the climb itself is the tower's fights. </summary>
-        private static c2g.S_QueryLevelTowerInfo.data LevelTowerInfo(Dictionary<string, string> row)
+        /// <summary> The level tower's entry: the card that counts double (Stages[0]) and the floors the player cleared. </summary>
+        private static c2g.S_QueryLevelTowerInfo.data LevelTowerInfo(Player p, Dictionary<string, string> row)
         {
             return new c2g.S_QueryLevelTowerInfo.data
             {
                 towerInfo = new core.LevelTowerActivity.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), multipleCard = Ints(row, "Stages")[0], title = row["Title"] },
-                progress = new core.LevelTowerInfo.data(),
+                progress = new core.LevelTowerInfo.data { currentLevel = p.levelTower, maxLevel = p.levelTower },
             };
+        }
+
+        /// <summary> The level tower's next floor (05/83), while the tower runs and has one. </summary>
+        private void OnEnterLevelTower(Connection conn, NetworkPacket packet)
+        {
+            int floor = conn.player == null ? 0 : conn.player.levelTower + 1;
+            bool open = PlayerActivity(conn, "eAT_LevelTower") != null && Tables.Row("RefLevelTower", "ID", floor.ToString()) != null;
+            conn.Reply(packet, new c2g.S_EnterLevelTower.data { res = open ? core.ProtoEnum.EndlessResult.SUCCESS : default(core.ProtoEnum.EndlessResult), level = floor });
+        }
+
+        /// <summary> A floor's result (05/84, res 0 won): a win clears the floor and gives its RefLevelTower Reward; the progress is pushed (05/80). </summary>
+        private void OnCommitLevelTowerFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CommitLevelTowerFight.data req = packet.GetPacketData<c2g.C_CommitLevelTowerFight.data>();
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_LevelTower");
+            Dictionary<string, string> floor = Tables.Row("RefLevelTower", "ID", req.levelID.ToString());
+            c2g.S_CommitLevelTowerFight.data reply = new c2g.S_CommitLevelTowerFight.data { success = row != null && floor != null && req.levelID == conn.player.levelTower + 1 };
+            if (reply.success && req.res == 0)
+            {
+                conn.player.levelTower = req.levelID;
+                GiveReward(conn, Tables.Int(floor, "Reward", 0), reply.prizeList);
+                conn.Send(0x05, 0x80, LevelTowerInfo(conn.player, row));
+            }
+            conn.Reply(packet, reply);
         }
 
         /// <summary> The flame gold ranking: the cards shown (Stages) and the rank prizes (Rewards). </summary>

@@ -335,8 +335,10 @@ namespace GameServer
             c2g.C_ReceiveNewServerReward.data req = packet.GetPacketData<c2g.C_ReceiveNewServerReward.data>();
             Dictionary<string, string> row = PlayerActivity(conn, "eAT_NewServerPrize");
             core.NSTask.data task = row == null ? null : NewServerPanel(conn.player, row).taskList.FirstOrDefault(t => t.awardID == req.awardID);
-            if (task != null && ClaimStage(conn, ActivityId(row), req.awardID, Ints(row, "Rewards")[req.awardID - 1], task.status == 1))
+            // A day not reached or taken already is refused: the panel answers unchanged.
+            if (task != null)
             {
+                ClaimStage(conn, ActivityId(row), req.awardID, Ints(row, "Rewards")[req.awardID - 1], task.status == 1);
                 conn.Send(0x0c, 0x5a, NewServerPanel(conn.player, row));
             }
         }

@@ -225,6 +225,7 @@ namespace GameServer
                 int cardId = Tables.Int(cardRow, "ID", 0);
                 p.iconId = cardId;
                 Card card = Store.AddCard(p, cardId);
+                card.level = settings.NewPlayer("cardLevel", card.level);
                 p.initCardSid = card.sid;
                 Team normal = new Team();
                 normal.battle.Add(card.sid);

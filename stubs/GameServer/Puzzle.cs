@@ -6,7 +6,9 @@
 // fall into their places, and the new gems at the columns' tops come back as the link's drops. 17/62
 // (the crystal link) clears the whole board for RefFactor CrystalLinkCostTimes links and
 // CrystalLinkCostCrystal crystal: every gem adds one point to its colour, and the new board comes back
-// as the link's drops.
+// as the link's drops. 17/66 opens a RefPuzzleBoxScore chest whose colour reached its needScore, once:
+// its rewardID is given. 17/64 ranks this server's players by their score, from RefGeneral
+// ThreeMatchRankMinScore; 17/65 the log: no link prize now, and the prizes of the chests opened.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +24,8 @@ namespace GameServer
         public PuzzleColor[,] puzzleBoard;
         /// <summary> Puzzle score by colour. </summary>
         public Dictionary<PuzzleColor, int> puzzleScores = new Dictionary<PuzzleColor, int>();
+        /// <summary> The RefPuzzleBoxScore chests opened (their IDs). </summary>
+        public List<int> puzzleBoxes = new List<int>();
     }
 
     public partial class GameServerStub
@@ -36,6 +40,9 @@ namespace GameServer
             On("Puzzle_ReqInfo", OnPuzzleReqInfo);
             On("Puzzle_Link", OnPuzzleLink);
             On("Puzzle_CrystalLink", OnPuzzleCrystalLink);
+            On("Puzzle_OpenTreasureBox", OnPuzzleOpenTreasureBox);
+            On("Puzzle_GetRankList", OnPuzzleGetRankList);
+            On("Puzzle_GetPrizeLogList", OnPuzzleGetPrizeLogList);
         }
 
         private void OnPuzzleReqInfo(Connection conn, NetworkPacket packet)
@@ -115,6 +122,57 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
+        /// <summary> 17/66: a chest not opened yet whose colour's score reached its needScore; the chests are pushed again. </summary>
+        private void OnPuzzleOpenTreasureBox(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_Puzzle_OpenTreasureBox.data req = packet.GetPacketData<c2g.C_Puzzle_OpenTreasureBox.data>();
+            Player p = conn.player;
+            Dictionary<string, string> box = Tables.Rows("RefPuzzleBoxScore").FirstOrDefault(row => BoxColor(row) == req.color && Tables.Int(row, "index", -1) == req.index);
+            c2g.S_Puzzle_OpenTreasureBox.data reply = new c2g.S_Puzzle_OpenTreasureBox.data { result = GeneralErrorResult.kNotActive };
+            if (p != null && box != null && !p.puzzleBoxes.Contains(Tables.Int(box, "ID", 0))
+                && (p.puzzleScores.TryGetValue(req.color, out int score) ? score : 0) >= Tables.Int(box, "needScore", 0))
+            {
+                p.puzzleBoxes.Add(Tables.Int(box, "ID", 0));
+                GiveReward(conn, Tables.Int(box, "rewardID", 0), reply.prizes);
+                reply.result = GeneralErrorResult.OK;
+                PushPuzzleState(conn, p);
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> 17/64: this server's players whose score reached RefGeneral ThreeMatchRankMinScore, the highest first. </summary>
+        private void OnPuzzleGetRankList(Connection conn, NetworkPacket packet)
+        {
+            int min = Tables.Int(Tables.Row("RefGeneral", "Key", "ThreeMatchRankMinScore"), "Value", 1800);
+            c2g.S_Puzzle_GetRankList.data reply = new c2g.S_Puzzle_GetRankList.data();
+            if (conn.player != null)
+            {
+                reply.ranks.AddRange(ServerPlayers(conn.player).Where(x => x.puzzleScores.Values.Sum() >= min).OrderByDescending(x => x.puzzleScores.Values.Sum()).ThenBy(x => x.id)
+                    .Select(x => new PuzzleRank { cid = x.id, playerName = x.name, guildName = GuildName(x), icon = x.iconId, iconBorder = x.borderId, score = x.puzzleScores.Values.Sum() }));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> 17/65: the link's prize now (none: links give no prize here) and the log, the chests' prizes summed by item (three kinds). </summary>
+        private void OnPuzzleGetPrizeLogList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_Puzzle_GetPrizeLogList.data reply = new c2g.S_Puzzle_GetPrizeLogList.data();
+            if (conn.player != null)
+            {
+                List<KeyValuePair<int, int>> items = conn.player.puzzleBoxes.SelectMany(id => RewardItems(Tables.Int(Tables.Row("RefPuzzleBoxScore", "ID", id.ToString()), "rewardID", 0)))
+                    .GroupBy(item => item.Key).Select(g => new KeyValuePair<int, int>(g.Key, g.Sum(item => item.Value))).ToList();
+                Func<int, KeyValuePair<int, int>> at = i => i < items.Count ? items[i] : default(KeyValuePair<int, int>);
+                reply.prizes.Add(new PuzzlePrize());
+                reply.prizes.Add(new PuzzlePrize { uItemID1 = at(0).Key, uItemCount1 = at(0).Value, uItemID2 = at(1).Key, uItemCount2 = at(1).Value, uItemID3 = at(2).Key, uItemCount3 = at(2).Value });
+            }
+            conn.Reply(packet, reply);
+        }
+
+        private static PuzzleColor BoxColor(Dictionary<string, string> row)
+        {
+            return (PuzzleColor)Enum.Parse(typeof(PuzzleColor), row["color"]);
+        }
+
         private int PuzzleLinksLeft(Player p)
         {
             ResetDaily(p);
@@ -144,7 +202,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> The links left (17/68), the scores (17/69) and the RefPuzzleBoxScore chests, none opened (17/6a). </summary>
+        /// <summary> The links left (17/68), the scores (17/69) and the RefPuzzleBoxScore chests, those opened marked (17/6a). </summary>
         private void PushPuzzleState(Connection conn, Player p)
         {
             conn.Send(0x17, 0x68, new c2g.S_Puzzle_LinkTimesUpdate.data { times = PuzzleLinksLeft(p) });
@@ -153,8 +211,9 @@ namespace GameServer
             c2g.S_Puzzle_TreasureBoxUpdate.data boxes = new c2g.S_Puzzle_TreasureBoxUpdate.data();
             boxes.boxes.AddRange(Tables.Rows("RefPuzzleBoxScore").Select(row => new TreaureBox
             {
-                color = (PuzzleColor)Enum.Parse(typeof(PuzzleColor), row["color"]),
+                color = BoxColor(row),
                 index = Tables.Int(row, "index", 0),
+                isOpen = p.puzzleBoxes.Contains(Tables.Int(row, "ID", 0)) ? 1 : 0,
             }));
             conn.Send(0x17, 0x6a, boxes);
         }

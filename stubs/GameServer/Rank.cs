@@ -21,12 +21,21 @@ namespace GameServer
 
         /// <summary>
         /// The team level ranking (10/71): this server's players by team level (then experience),
-        /// answered as the competition info (10/73, type 1) the client reads it from.
+        /// answered as the competition info (10/73, type 1) the client reads it from, with the level
+        /// race's times and rank prizes (its eAT_LevelRank row) while it runs.
         /// </summary>
         private void OnOpenLvCompetitionUI(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
             c2g.S_CompetitionInfo.data reply = new c2g.S_CompetitionInfo.data { type = 1 };
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_LevelRank");
+            if (row != null)
+            {
+                reply.beginTime = (int)ActivityBegin(row);
+                reply.endTime = (int)ActivityEnd(row);
+                reply.title = row["Title"];
+                reply.rewardList.AddRange(RankAwards(row));
+            }
             if (p != null)
             {
                 List<Player> ranked = LevelOrder(p);
