@@ -97,7 +97,6 @@ public enum OwnCardType
     AngelRefreshCards,
     CAMP_CARD_SELECT,
     HandbookCase,
-    JuQingCard,
     LeaderCardCase,
     MercenaryCardCase,
     OwnSelf,
@@ -110,6 +109,8 @@ public enum OwnCardType
     Mercenary = MercenaryCardCase,
     OwnOther = MercenaryCardCase,
     OtherCard = MercenaryCardCase,
+    // The activity climb tower's own cards (its prepare window's list).
+    JuQingCard = EnClimbTowerActivity,
 }
 
 public enum EntryType
