@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using CrystalNetClient;
 
@@ -48,7 +49,7 @@ namespace Game.Tests
                 Claim("eAT_Unfixed", "ActivityFestival", "UISv_Login/Panel/UIGrid/a0000000001/Btn_Get") +
                 Claim("eAT_ExclusiveActivity", "ActivityLimitGift", "Btn_Go") +
                 Claim("eAT_Vip", "ActivityVipGift", "Btn_Go") +
-                Claim("NewServerTheSeven", "ActivityNewServer", "Container_Info/Btn_Go") +
+                Claim("NewServerTheSeven", "ActivityNewServer", "Container_Info/Btn_Go") + "dump\n" +
                 Claim("eAT_PlayerReturn", "ActivityPlayerReturn", "UISv_Reward/Panel/UIGrid/a0000000001/Btn_Get") +
                 Claim("eAT_QuickLevel", "ActivityQuickLevel", "Btn_Green") +
                 Claim("eAT_LevelUp", "ActivityInvestment", "Container_Before/Btn_Green") +
@@ -79,10 +80,13 @@ namespace Game.Tests
             // returning day 1 and sprint level (101: 1000 each). Crystal: festival day 1 (102: +20), the plan
             // bought (-50) and its level 1 (RefInvest: +50), the new plan bought (RefInvestmentreward: -50)
             // and its day 1 (102: +20).
-            Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 6000) + "\"", dumps[2]);
-            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"" + (servers.settings.newPlayer["crystal"] - 10) + "\"", dumps[2]);
-            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/b0000000001/RewardList/5000002/Lbl_Num = \"20\"", dumps[2]);
-            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/a0000000002/Btn_Get/Lbl_Content = \"$Win_ActivityReward_MissDay\"", dumps[2]);
+            Assert.Contains(Bar + "Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 6000) + "\"", dumps[3]);
+            Assert.Contains(Bar + "Group_Crystal/Lbl_Value = \"" + (servers.settings.newPlayer["crystal"] - 10) + "\"", dumps[3]);
+            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/b0000000001/RewardList/5000002/Lbl_Num = \"20\"", dumps[3]);
+            Assert.Contains("ActivityInvestmentEn/Container_After/UISv_List/Panel/UIGrid/a0000000002/Btn_Get/Lbl_Content = \"$Win_ActivityReward_MissDay\"", dumps[3]);
+            // The new server's first day, claimed, shows done at once (the panel its claim answers redraws the tab): no button claims it again.
+            Assert.Contains("UI Root/ActivityNewServer/Container_Info/Spt_Done\n", dumps[2]);
+            Assert.DoesNotContain("UI Root/ActivityNewServer/Container_Info/Btn_Go", dumps[2]);
             GameServer.Player p = GameServer.Store.FindPlayerByName("Act1");
             foreach (int activity in new[] { 1, 2, 1009, 1016 })
             {
@@ -95,8 +99,8 @@ namespace Game.Tests
             // The hero from the seven-day login (its max star 7) is chosen; the card turned at position 3 is one of the row's prizes.
             Assert.Contains(p.cards, c => c.cardId == 1033);
             Assert.Contains(3, p.fate.drawnAt);
-            Assert.Matches("UI Root/ActivityFate/Reward/Reward3/Front/[0-9]+/Lbl_Name = \"(金币|钻石|体力药水|小宝箱)\"", dumps[3]);
-            Assert.Contains("UI Root/ActivityFate/Lbl_Time = \"今日剩余次数 [FF0000]0[-]\"", dumps[3]);
+            Assert.Matches("UI Root/ActivityFate/Reward/Reward3/Front/[0-9]+/Lbl_Name = \"(金币|钻石|体力药水|小宝箱)\"", dumps[4]);
+            Assert.Contains("UI Root/ActivityFate/Lbl_Time = \"今日剩余次数 [FF0000]0[-]\"", dumps[4]);
         }
 
         [Fact]
@@ -120,7 +124,11 @@ namespace Game.Tests
                 Tabs + "eAT_CallFriend\nwait 2\ndump\n" +
                 Tabs + "eAT_RebateActivity\nwait 1\ndump\n" +
                 Tabs + "eAT_PowerCompetition\nwait 1\ndump\n" +
-                Tabs + "eAT_Turntable\nwait 0.7\ndump\n" +
+                Tabs + "eAT_Turntable\nwait 0.7\nclick UI Root/GetRewardWindow/Btn_OK\nwait 0.5\ndump\n" +
+                "click UI Root/ActivityRuntableDraw/Btn_DrawTen\nwait 1.5\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 0.5\nclick UI Root/ActivityRuntableDraw/Btn_DrawTen\nwait 1\ndump\n" +
+                Claim("eAT_AgateActivity", "ActivityBuy", "Btn_Buy") + "click UI Root/ActivityBuy/Btn_Buy\nwait 1\ndump\n" +
+                Tabs + "eAT_LevelRank\nwait 1\ndump\n" +
                 Claim("eAT_DrawCardActivity", "ActivityDivination", "Btn_DrawOnce", 2) + "dump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player p = GameServer.Store.FindPlayerByName("Act2");
@@ -133,11 +141,13 @@ namespace Game.Tests
             Assert.Equal(1, p.activityCount[2001]);
             // The hunt's effects fly to its bar and the result window shows the prize drawn.
             Assert.Matches("UI Root/OpenChestsWindow/Reward\\(Clone\\)/Lbl_Name = \"(金币|钻石|体力药水|小宝箱)\"", dumps[2]);
+            // The free hunt used, the hunt's button shows the price the server takes for it (RefGeneral TreasyreOnceCost).
+            Assert.Contains("UI Root/ActivitySearch/Grid/Btn_DrawOnce/Lbl_Cost = \"100\"", dumps[2]);
 
             // Festival collection and trade club each took a potion (of the two the exclusive gift gave);
             // agate (10 crystal) and salt equipment (half of 20) were bought: 20 crystal spent.
             Assert.Contains("UI Root/ActivityArmoryEn/UISv_List/Panel/UIGrid/1/Btn_Buy/Lbl_Content = \"已购买\"", dumps[3]);
-            foreach (int activity in new[] { 1010, 1025, 1022, 1023 })
+            foreach (int activity in new[] { 1010, 1025, 1023 })
             {
                 Assert.Equal(new[] { 1 }, Claimed(p, activity));
             }
@@ -158,8 +168,27 @@ namespace Game.Tests
             // 300 + 10.5 attack, 50 + 5.2 defence, 1000 + 50.5 life).
             Assert.Contains("UI Root/ActivityPowerRank/Info/Lbl_Score = \"471\"", dumps[8]);
             Assert.DoesNotContain("UI Root/ActivityPowerRank/Info/Lbl_Rank = \"0\"", dumps[8]);
+            // The turntable's ten draw takes its price (Stages[0]: 9000 gold) and gives ten prizes, shown together; the
+            // gold among them is on the bar. Short of the price again, a second ten draw is refused.
+            Func<string, int> gold = dump => int.Parse(Regex.Match(dump, "Group_Gold/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
+            MatchCollection prizes = Regex.Matches(dumps[10], "GetRewardWindow/AttachmentExample/\\w+Grid/(\\d+)/Lbl_Num = \"(\\d+)\"");
+            Assert.Equal(10, prizes.Count);
+            int goldWon = prizes.Cast<Match>().Where(m => m.Groups[1].Value == "3000001").Sum(m => int.Parse(m.Groups[2].Value));
+            Assert.Equal(gold(dumps[9]) - 9000 + goldWon, gold(dumps[10]));
+            if (gold(dumps[10]) < 9000)
+            {
+                Assert.Matches("UI Root/CenterTipsWindow/[^\\n]* = \"金币不足\"", dumps[11]);
+                Assert.Equal(gold(dumps[10]), gold(dumps[11]));
+            }
+            // The agate's last row bought, a click past it is answered: the tab shows it sold out.
+            Assert.Equal(new[] { 1, 2 }, Claimed(p, 1022));
+            Assert.Contains("UI Root/ActivityBuy/Spt_Finish\n", dumps[12]);
+            // The level race shows the time left of its RefActivity row and its prizes by rank (RefReward 101, 102).
+            Assert.Contains("UI Root/ActivityLevelRank/Lbl_Time = \"6d ", dumps[13]);
+            Assert.Contains("UI Root/ActivityLevelRank/UISv_Rank/Panel/UIGrid/Item1/RewardList/Prefab_Reward0/Lbl_Num = \"1000\"", dumps[13]);
+            Assert.Contains("UI Root/ActivityLevelRank/UISv_Rank/Panel/UIGrid/Item2/RewardList/Prefab_Reward0/Lbl_Num = \"20\"", dumps[13]);
             // The divination draw is the card draw of RefRandomCard's Activity row: a card is added and revealed.
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[10]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[14]);
             Assert.Equal(2, p.cards.Count);
             // No panel shows a RefLanguage id for its text (the turntable's name, the salt equipment's goods).
             Assert.DoesNotMatch("= \"(\\[\\w+\\])*[A-Za-z]\\w*_\\w+\"", screen);

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The three-match puzzle, a finger's drag on a card list, the TD mines and the gold trial, driven from the city as players drive them.</summary>
+    /// <summary>The three-match puzzle (its chests, ranking and log), a finger's drag on a card list, the TD mines and the gold trial, driven from the city as players drive them.</summary>
     public class ChallengeMoreTests
     {
         const string Puzzle = "UI Root/ThreeMatchWindow/";
@@ -16,9 +16,9 @@ namespace Game.Tests
         const string Cards = "UI Root/CardDetailWindow/UISv_CardList/Panel/UIGrid/";
 
         [Fact]
-        public void TheOneKeyLinkScoresTheBoardADragLinksGemsAndScrollsTheCardsATDMineIsChosenDefendedGarrisonedSweptAndRaidedAndTheGoldTrialPays()
+        public void TheOneKeyLinkScoresTheBoardADragLinksGemsAReachedChestPaysIntoTheLogTheRankingListsTheScoresAndScrollsTheCardsATDMineIsChosenDefendedGarrisonedSweptAndRaidedAndTheGoldTrialPays()
         {
-            Servers.Start();
+            Servers servers = Servers.Start();
             using (SocialTests.HostRun a = new SocialTests.HostRun())
             using (SocialTests.HostRun b = new SocialTests.HostRun())
             {
@@ -31,7 +31,13 @@ namespace Game.Tests
                     "click " + Puzzle + "Btn_OneKeyLine\nwait 0.5\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 7\ndump\n");
                 string[] puzzle = shown.Split(new[] { "> dump" }, StringSplitOptions.None);
+                // The first colour whose first chest (5 points) the 25 points reached.
+                int open = Enumerable.Range(0, 3).First(i => puzzle[2].Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Btn_Reward1/Spt_Open\n"));
                 string[] cards = a.Step("swipe " + string.Join(";", Chain(shown)) + "\nwait 3\ndump\n" +
+                    "click " + Puzzle + "Container_Reward/UIPrg_Progress" + open + "/Btn_Reward1\nwait 1\nclick UI Root/ThreeMatchRewardWindow/Btn_Get\nwait 2\ndump\n" +
+                    "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 0.5\nclick " + Puzzle + "Btn_Rank\nwait 1\ndump\n" +
+                    "click UI Root/ThreeMatchRankWindow/Btn_Out\nwait 0.5\nclick " + Puzzle + "Btn_RewardLog\nwait 1\ndump\n" +
+                    "click UI Root/ThreeMatchLogWindow/Btn_Close\nwait 0.5\n" +
                     "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
                     "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/Btn_DrawTen\nwait 10\n" +
@@ -100,16 +106,26 @@ namespace Game.Tests
                     Assert.Equal(score >= 5, cards[1].Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Btn_Reward1/Spt_Open\n"));
                 }
                 Assert.Equal(28, player.puzzleScores.Values.Sum());
+                // The chest opened pays its RefPuzzleBoxScore prize (RefReward 101: 1000 gold) once and shows opened; the
+                // ranking lists the players by score from RefGeneral ThreeMatchRankMinScore (20): Chm1 alone; the log
+                // lists the chests' prizes.
+                Assert.Contains("Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 1000) + "\"", cards[2]);
+                Assert.Contains(Puzzle + "Container_Reward/UIPrg_Progress" + open + "/Btn_Reward1/Spt_Opened\n", cards[2]);
+                Assert.Equal(new[] { 1 + 3 * open }, player.puzzleBoxes);
+                Assert.Contains("UI Root/ThreeMatchRankWindow/UISv_RankList/Panel/UIGrid/0/Prefab_PlayerGroup/Lbl_Name = \"Chm1\"", cards[3]);
+                Assert.Contains("UI Root/ThreeMatchRankWindow/UISv_RankList/Panel/UIGrid/0/Prefab_PlayerGroup/Lbl_Score = \"28\"", cards[3]);
+                Assert.DoesNotContain("UISv_RankList/Panel/UIGrid/1/", cards[3]);
+                Assert.Contains("UI Root/ThreeMatchLogWindow/UISv_RewradAll/Panel/UIGrid/00000000/Lbl_Num = \"1000\"", cards[4]);
 
                 // After a ten draw the hero list holds 11 cards in its five rows, the first (the team's card)
                 // selected. A drag of six rows shows the last cards; the first has left the rows, and a click
                 // on the first row picks the list's last card, 1001 (by quality, star, level and id down).
-                Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Lbl_CardAmount = \"[00FF00]11[-]/100\"", cards[2]);
-                Assert.Contains(Cards + "Card1/Spt_Select\n", cards[2]);
-                Assert.DoesNotContain("/CardPreview/Lbl_CardName = \"[b]剑士\"", cards[2]);
-                Assert.DoesNotMatch("(?m)^" + Regex.Escape(Cards) + ".*/Spt_Select$", cards[3]);
-                Assert.Contains(Cards + "Card1/Spt_Select\n", cards[4]);
-                Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]剑士\"", cards[4]);
+                Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Lbl_CardAmount = \"[00FF00]11[-]/100\"", cards[5]);
+                Assert.Contains(Cards + "Card1/Spt_Select\n", cards[5]);
+                Assert.DoesNotContain("/CardPreview/Lbl_CardName = \"[b]剑士\"", cards[5]);
+                Assert.DoesNotMatch("(?m)^" + Regex.Escape(Cards) + ".*/Spt_Select$", cards[6]);
+                Assert.Contains(Cards + "Card1/Spt_Select\n", cards[7]);
+                Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]剑士\"", cards[7]);
 
                 // The mines' window: a new role holds no mine, so its list's one entry is the search for one.
                 Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\n", dumps[1]);

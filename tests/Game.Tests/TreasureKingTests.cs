@@ -5,12 +5,12 @@ namespace Game.Tests
 {
     /// <summary>
     /// The treasure king tab of the activity window: picks score the cards on show, and the score prize is
-    /// taken through the server.
+    /// taken through the server; the activity tower's tab: its first floor fought.
     /// </summary>
     public class TreasureKingTests
     {
         [Fact]
-        public void PicksOfTheCardsOnShowScoreAndTheReachedScorePrizeIsTaken()
+        public void PicksOfTheCardsOnShowScoreTheReachedScorePrizeIsTakenAndTheActivityTowersFirstFloorIsFoughtToItsResult()
         {
             Servers servers = Servers.Start();
             const string Window = "UI Root/ActivityTreasure/";
@@ -20,11 +20,26 @@ namespace Game.Tests
                 picks += "click " + Window + "Select/Select" + i + "\nwait 1.3\n";
             }
 
-            string screen = Servers.RunHost(Servers.ToCity("King1") +
-                "click UI Root/MainWindow/Btn_Activity\nwait 2\n" +
-                "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_TreasureKing\nwait 1\ndump\n" +
-                picks + "dump\n" +
-                "click UI Root/ActivityTreasureReward/Btn_Signup\nwait 1\ndump\n");
+            // The activity tower lists only cards of level 15 and more: the role starts with one.
+            servers.settings.newPlayer["cardLevel"] = 15;
+            string screen;
+            try
+            {
+                screen = Servers.RunHost(Servers.ToCity("King1") +
+                    "click UI Root/MainWindow/Btn_Activity\nwait 2\n" +
+                    "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_TreasureKing\nwait 1\ndump\n" +
+                    picks + "dump\n" +
+                    "click UI Root/ActivityTreasureReward/Btn_Signup\nwait 1\ndump\n" +
+                    "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\n" +
+                    "click UI Root/ActivityTower/Information/Btn_Go\nwait 2\n" +
+                    "click UI Root/ClimbTowerInforJpWindow/LevelPoint/Level1\nwait 2\ndump\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n");
+            }
+            finally
+            {
+                servers.settings.newPlayer.Remove("cardLevel");
+            }
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player p = GameServer.Store.FindPlayerByName("King1");
 
@@ -42,6 +57,12 @@ namespace Game.Tests
             Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Main/Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 1000) + "\"", dumps[3]);
             Assert.Contains("UI Root/ActivityTreasureReward/Reward/Reward1/Spt_Sure", dumps[3]);
             Assert.Equal(new[] { 10 }, p.activityClaimed[2002]);
+
+            // The tower's first floor (RefLevelTower 1, on RefLevel 3001) is fought with the card picked, as the server lets it
+            // (05/83), and won: the floor's prize (RefReward 101: 1000 gold) in the result window, the floor cleared.
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第1层 ", dumps[4]);
+            Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"1000\"", dumps[5]);
+            Assert.Equal(1, p.levelTower);
         }
     }
 }
