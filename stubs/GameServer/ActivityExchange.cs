@@ -211,7 +211,7 @@ namespace GameServer
             conn.Send(0x0c, 0xf9, SamTradePanel(conn.player, row));
         }
 
-        // ---- panels only ----
+        // ---- panels only, and the level tower's floors ----
 
         /// <summary> The level tower's entry: the card that counts double (Stages[0]) and the floors the player cleared. </summary>
         private static c2g.S_QueryLevelTowerInfo.data LevelTowerInfo(Player p, Dictionary<string, string> row)
