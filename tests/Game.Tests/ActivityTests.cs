@@ -127,7 +127,7 @@ namespace Game.Tests
                 Tabs + "eAT_CallFriend\nwait 2\ndump\n" +
                 Tabs + "eAT_RebateActivity\nwait 1\ndump\n" +
                 Tabs + "eAT_PowerCompetition\nwait 1\ndump\n" +
-                Tabs + "eAT_Turntable\nwait 0.7\nclick UI Root/GetRewardWindow/Btn_OK\nwait 0.5\ndump\n" +
+                Tabs + "eAT_Turntable\nwait 0.7\nclick UI Root/GetRewardWindow/Btn_OK\nwait 2\ndump\n" +
                 "click UI Root/ActivityRuntableDraw/Btn_DrawTen\nwait 1.5\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 0.5\nclick UI Root/ActivityRuntableDraw/Btn_DrawTen\nwait 1\ndump\n" +
                 Claim("eAT_AgateActivity", "ActivityBuy", "Btn_Buy") + "click UI Root/ActivityBuy/Btn_Buy\nwait 1\ndump\n" +
@@ -174,6 +174,7 @@ namespace Game.Tests
             // The turntable's ten draw takes its price (Stages[0]: 9000 gold) and gives ten prizes, shown together; the
             // gold among them is on the bar. Short of the price again, a second ten draw is refused.
             Func<string, int> gold = dump => int.Parse(Regex.Match(dump, "Group_Gold/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
+            Assert.DoesNotContain("UI Root/GetRewardWindow\n", dumps[9]);
             MatchCollection prizes = Regex.Matches(dumps[10], "GetRewardWindow/AttachmentExample/\\w+Grid/(\\d+)/Lbl_Num = \"(\\d+)\"");
             Assert.Equal(10, prizes.Count);
             int goldWon = prizes.Cast<Match>().Where(m => m.Groups[1].Value == "3000001").Sum(m => int.Parse(m.Groups[2].Value));
