@@ -54,7 +54,10 @@ namespace Game.Tests
             // other pool card, then one more of each, a copy of 1030 among them.
             string[] dumps = Dumps(RunAtTeamLevel(20, Servers.ToCity("Grow1") +
                 Draw + "Btn_DrawTen\nwait 10\n" + DrawEnd +
-                Hero + "click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade\nwait 5\ndump\n" +
+                Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 1\n" +
+                "click UI Root/CardDetailWindow/Container_Break/Container_Awake/Btn_WakeUp\nwait 0.3\ndump\n" +
+                "click UI Root/CardDetailWindow/Tge_Table/Tge_Hero\nwait 1\n" +
+                "click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade\nwait 5\ndump\n" +
                 "click UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 1\n" +
                 "click UI Root/CardDetailWindow/Container_Break/Container_Awake/Btn_WakeUp\nwait 5\ndump\n" +
                 HeroClose +
@@ -64,10 +67,14 @@ namespace Game.Tests
                 "click UI Root/UpgradeCardWindow/Content_UpGrade/Container_Select/Container_UseCard/Btn_Upgrade\nwait 5\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Skill\nwait 1\n" +
-                "click UI Root/CardDetailWindow/Container_Skill/Container_Skill/Btn_Upgrade\nwait 2\ndump\n" +
+                "click UI Root/CardDetailWindow/Container_Skill/Container_Skill/Btn_Upgrade\nwait 1\ndump\n" +
                 HeroClose + Draw + "Btn_DrawTen\nwait 1\ndump\n"));
             GameServer.Player player = GameServer.Store.FindPlayerByName("Grow1");
             GameServer.Card card = player.cards.Single(c => c.sid == player.initCardSid);
+            // At one star the awakening (two stars) is refused with its notice.
+            const string Tip = "UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = ";
+            Assert.Contains(Tip + "\"星级需达到2\"", dumps[0]);
+            dumps = dumps.Skip(1).ToArray();
 
             // Star up: the copy of 1030 is eaten for its second star.
             Assert.Contains("UI Root/StarUpSuccessWindow/After/Container_Star/Spt_Star2", dumps[0]);
@@ -88,6 +95,7 @@ namespace Game.Tests
             const string Skill = "UI Root/CardDetailWindow/Container_Skill/";
             Assert.Contains(Skill + "Tge_Skill0/Lbl_Level = \"2\"", dumps[3]);
             Assert.Contains(Skill + "Container_Skill/Btn_Upgrade/Lbl_Gold = \"100\"", dumps[3]);
+            Assert.Contains(Tip + "\"被动技能升级成功\"", dumps[3]);
             Assert.Equal(new[] { 1130, 2, 6, 150, 2 }, new[] { card.cardId, card.starLevel, card.level, card.exp, card.passiveSkillLv[0] });
             // Ten draw 9000, star up 300, awakening 100, 900 experience at GoldExpendFactor 0.5, skill 50.
             Assert.Equal(100, player.money);

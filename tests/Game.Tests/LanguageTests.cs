@@ -137,6 +137,33 @@ namespace Game.Tests
             Assert.True(faults.Count == 0, faults.Count + " faults:\n" + string.Join("\n", faults));
         }
 
+        /// <summary>
+        /// The ids the code builds from an enum's name, with the values it builds them from. A value
+        /// with several names prints as any of them, so each name has its row.
+        /// </summary>
+        [Fact]
+        public void EveryIdBuiltFromAnEnumsNameHasARowForEachNameOfTheValue()
+        {
+            TableTests.LoadShippedTables();
+
+            var built = new (string Where, string Prefix, Enum[] Values)[]
+            {
+                ("ShopMarketMgr.cs:220", "MoneyName_", new Enum[] { PrizeType.Crystal, PrizeType.Fame, PrizeType.DreamCoin, PrizeType.GuildDonate, PrizeType.EvolveStone, PrizeType.PetSoul }),
+                ("PlayerInforMgr.cs:294", "", new Enum[] { PrizeType.Gold, PrizeType.Activity }),
+                ("ActivityRebateStore.cs:66", "ShopName_", new Enum[] { StoreType.GoldStore, StoreType.GuildStore }),
+                ("ActivityWindow.cs:982", "ActName_", new Enum[] { eActivityType.eAT_SingIn, eActivityType.eAT_LevelReward, eActivityType.eAT_FateDrawCard, eActivityType.eAT_DailyRecharge2, eActivityType.eAT_Turntable }),
+                ("CardTeamWindow.cs:1027", "TeamType_", new Enum[] { TeamType.Normal, TeamType.Arena, TeamType.GloryAttack, TeamType.GloryDefense }),
+                ("CardDetailWindow.UI.cs:2340", "$Win_CardDetail_", new Enum[] { CardDetailType.Hero, CardDetailType.Detail, CardDetailType.Skill, CardDetailType.Break }),
+                ("GuildDonateWindow.cs:160", "", new Enum[] { GuildBuildingType.Pve, GuildBuildingType.Present, GuildBuildingType.Pvp }),
+            };
+            List<string> faults = (from b in built
+                                   from v in b.Values
+                                   from name in Enum.GetNames(v.GetType())
+                                   where Enum.Parse(v.GetType(), name).Equals(v) && !RefLanguage.language.ContainsKey(b.Prefix + name)
+                                   select b.Where + " " + b.Prefix + name).ToList();
+            Assert.True(faults.Count == 0, faults.Count + " ids without a row:\n" + string.Join("\n", faults));
+        }
+
         static string SourceRoot()
         {
             string root = AppContext.BaseDirectory;

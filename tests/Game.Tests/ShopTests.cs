@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -57,7 +58,7 @@ namespace Game.Tests
             {
                 screen = Servers.RunHost(Servers.ToCity("Shop2") +
                     "click UI Root/MainWindow/Btn_Mall\nwait 2\nclick " + Goods + "0000000001\n" + Buy +
-                    "click UI Root/ShopMarketWindow/Content_Shop/Btn_Refresh\nwait 1\n" +
+                    "click UI Root/ShopMarketWindow/Content_Shop/Btn_Refresh\nwait 1\ndump\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
                     "click UI Root/ShopMarketWindow/Tge_Shop\nwait 1\nclick " + Goods + "0000000004\n" + Buy +
                     "click UI Root/ShopMarketWindow/Tge_LimitShop\nwait 1\nclick " + Goods + "0000000006\n" + Buy +
@@ -82,6 +83,9 @@ namespace Game.Tests
             }
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             const string Reward = "UI Root/GetRewardWindow/AttachmentExample/ItemGrid/";
+            // The refresh prompt names its cost's currency, Crystal (which prints as PRIZE_TOKEN).
+            Assert.Contains("是否花费10钻石刷新商品", dumps[2]);
+            dumps = dumps.Where((dump, i) => i != 2).ToArray();
 
             // Gold store: the popup shows the one bought, the row is sold out; a refresh (10 crystal,
             // RefCrystalPrice 0) puts it back.
