@@ -97,7 +97,6 @@ public enum OwnCardType
     AngelRefreshCards,
     CAMP_CARD_SELECT,
     HandbookCase,
-    JuQingCard,
     LeaderCardCase,
     MercenaryCardCase,
     OwnSelf,
@@ -110,6 +109,8 @@ public enum OwnCardType
     Mercenary = MercenaryCardCase,
     OwnOther = MercenaryCardCase,
     OtherCard = MercenaryCardCase,
+    // The activity climb tower's own cards (its prepare window's list).
+    JuQingCard = EnClimbTowerActivity,
 }
 
 public enum EntryType
@@ -1681,7 +1682,6 @@ public enum PrizeType
 	PRIZE_STONE,
 	PRIZE_TITLE,
 	PRIZE_TYPE_CHIP,
-	PRIZE_UNBIND_GOLD,
 	PRIZE_USER,
 	PRIZE_VIP_FUND,
 	PRIZE_WAKE_STONE,
@@ -1736,6 +1736,8 @@ public enum PrizeType
 	Silver = Gold,
 	// Gold as the tower's floor prizes name it.
 	PT_MONEY = Gold,
+	// Gold as the turntable's draws price it.
+	PRIZE_UNBIND_GOLD = Gold,
 	Honor = Fame,
 	// The energy (stamina) under the names the level, trial, team and reward windows give it.
 	APoint = Activity,
@@ -2297,17 +2299,18 @@ public enum TowerEntranceType
 	BlackMarket,
 	Boss,
 	CHECK_POINT,
-	ET_EndlessActivity,
 	Endless,
 	Jump,
-	LevelTower,
-	Tower,
-	TowerEntranceType_ActivityTower,
 	TowerEntranceType_SEVEN,
 	// The endless tower's other names (the level group's entrance, the dungeon's, the win window's).
 	Normal = Endless,
 	ET_Endless = Endless,
 	AllHero = Endless,
+	// The activity tower's other names (its prepare window's, its fight's, its dungeon's).
+	ET_EndlessActivity = Activity,
+	LevelTower = Activity,
+	Tower = Activity,
+	TowerEntranceType_ActivityTower = Activity,
 }
 
 public enum TrialLevelType
