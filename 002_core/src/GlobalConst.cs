@@ -97,7 +97,6 @@ public enum OwnCardType
     AngelRefreshCards,
     CAMP_CARD_SELECT,
     HandbookCase,
-    JuQingCard,
     LeaderCardCase,
     MercenaryCardCase,
     OwnSelf,
@@ -110,6 +109,8 @@ public enum OwnCardType
     Mercenary = MercenaryCardCase,
     OwnOther = MercenaryCardCase,
     OtherCard = MercenaryCardCase,
+    // The activity climb tower's own cards (its prepare window's list).
+    JuQingCard = EnClimbTowerActivity,
 }
 
 public enum EntryType
@@ -1403,31 +1404,6 @@ public enum MessageWindowType
 	Wallpaper,
 	NpcPrompt,
 	Achievement,
-	ALERT,
-	ARENA,
-	BattleResultTips,
-	ChatDetailMessage,
-	ChatMessage,
-	Dialog,
-	ErrorTip,
-	FLOAT_TEXT,
-	IconTips,
-	MWT_ConfirmChoice,
-	MWT_YELLOW,
-	MessageWindowType_ERR,
-	Modal,
-	NORMAL_MSG,
-	NormalTop,
-	Notice,
-	OK,
-	PopMessage,
-	Red,
-	RedSmallTipsDisplayForTenSecond,
-	RedSmallTipsDisplayForThreeSecond,
-	StaticUI,
-	System,
-	SystemNotice,
-	Tips,
 	Plugin = Log,
 	Console = Warning,
 	MsgBox = SystemPrompt,
@@ -1438,6 +1414,32 @@ public enum MessageWindowType
 	DESCRIPTION = NpcPrompt,
 	ReachTip = Achievement,
 	OneBtn = SystemPrompt,
+	// The notices the windows name by their look: the fly-up tips and the prompt boxes.
+	ARENA = FlyUp,
+	BattleResultTips = FlyUp,
+	ChatDetailMessage = FlyUp,
+	ChatMessage = FlyUp,
+	ErrorTip = FlyUp,
+	FLOAT_TEXT = FlyUp,
+	IconTips = FlyUp,
+	MWT_YELLOW = FlyUp,
+	MessageWindowType_ERR = FlyUp,
+	NORMAL_MSG = FlyUp,
+	NormalTop = FlyUp,
+	Notice = FlyUp,
+	PopMessage = FlyUp,
+	Red = FlyUp,
+	RedSmallTipsDisplayForTenSecond = FlyUp,
+	RedSmallTipsDisplayForThreeSecond = FlyUp,
+	SystemNotice = FlyUp,
+	Tips = FlyUp,
+	StaticUI = FlyUp,
+	System = FlyUp,
+	ALERT = SystemPrompt,
+	Dialog = SystemPrompt,
+	Modal = SystemPrompt,
+	MWT_ConfirmChoice = SystemPrompt,
+	OK = SystemPrompt,
 }
 
 public enum MinePointStatus
@@ -1662,7 +1664,6 @@ public enum PrizeType
 	PRIZE_COIN_SOULSTONE,
 	PRIZE_COLOSSEUMMONEY,
 	PRIZE_DIAMOND,
-	PRIZE_DUST,
 	PRIZE_EQUIPFRAGMENT,
 	PRIZE_FIRE_COIN,
 	PRIZE_FRAGMENT,
@@ -1680,7 +1681,6 @@ public enum PrizeType
 	PRIZE_STONE,
 	PRIZE_TITLE,
 	PRIZE_TYPE_CHIP,
-	PRIZE_UNBIND_GOLD,
 	PRIZE_USER,
 	PRIZE_VIP_FUND,
 	PRIZE_WAKE_STONE,
@@ -1699,7 +1699,6 @@ public enum PrizeType
 	PrizeType_RuneMess,
 	PrizeType_SP,
 	RandomItem5,
-	Ruby,
 	T_Yuanbao,
 	TreasureCertificate,
 	TypeCrystal,
@@ -1735,12 +1734,17 @@ public enum PrizeType
 	Silver = Gold,
 	// Gold as the tower's floor prizes name it.
 	PT_MONEY = Gold,
+	// Gold as the turntable's draws price it.
+	PRIZE_UNBIND_GOLD = Gold,
 	Honor = Fame,
 	// The energy (stamina) under the names the level, trial, team and reward windows give it.
 	APoint = Activity,
 	ENERGY = Activity,
 	Energy = Activity,
 	PT_ENERGY = Activity,
+	// The crystal as the level window's buys of tries and sweeps name it; the experience dust a crystal mine yields.
+	Ruby = Crystal,
+	PRIZE_DUST = ExpDust,
 }
 
 public enum RandomCard_Type
@@ -2296,17 +2300,18 @@ public enum TowerEntranceType
 	BlackMarket,
 	Boss,
 	CHECK_POINT,
-	ET_EndlessActivity,
 	Endless,
 	Jump,
-	LevelTower,
-	Tower,
-	TowerEntranceType_ActivityTower,
 	TowerEntranceType_SEVEN,
 	// The endless tower's other names (the level group's entrance, the dungeon's, the win window's).
 	Normal = Endless,
 	ET_Endless = Endless,
 	AllHero = Endless,
+	// The activity tower's other names (its prepare window's, its fight's, its dungeon's).
+	ET_EndlessActivity = Activity,
+	LevelTower = Activity,
+	Tower = Activity,
+	TowerEntranceType_ActivityTower = Activity,
 }
 
 public enum TrialLevelType
