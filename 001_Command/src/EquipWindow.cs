@@ -100,7 +100,7 @@ public class EquipWindow : BaseWindowWrapper<EquipWindow>
     protected override void OnPreOpen()
     {
         base.OnPreOpen();
-        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.None);
+        BaseWindowWrapper<PlayerResourceBarWindow>.instance.SwitchWindow(ToggleWindow.Equip);
         // Everything added here is removed in OnPreClose with matching arguments; adding a handler
         // in one place without removing it in the other leaves it firing after close.
         EventDelegate.Add(Launch.OnClickReturn, new EventDelegate.Callback(this.OnReturn));
