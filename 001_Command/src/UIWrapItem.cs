@@ -116,21 +116,12 @@ public class UIWrapItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Scrolls back to the start of the list and fills every row again from the first entry.
+    /// Fills every row again from the first entry and scrolls the view to the start of these rows.
     /// Rows past the end of the list are hidden.
     /// </summary>
     public void ResetPosition()
     {
         Init();
-
-        if (scrollView != null)
-        {
-            scrollView.ResetPosition();
-        }
-        if (panel != null)
-        {
-            startClipOffset = panel.clipOffset;
-        }
 
         firstItemIndex = 0;
         for (int i = 0; i < rows.Count; i++)
@@ -138,6 +129,18 @@ public class UIWrapItem : MonoBehaviour
             int oldIndex = rowIndex[i];
             rowIndex[i] = i;
             PlaceRow(i, oldIndex, i);
+        }
+
+        // The view's move to the start is no scrolling of the list.
+        if (scrollView != null && panel != null)
+        {
+            panel.onClipMove -= OnClipMove;
+            scrollView.ResetPosition();
+            panel.onClipMove += OnClipMove;
+        }
+        if (panel != null)
+        {
+            startClipOffset = panel.clipOffset;
         }
     }
 

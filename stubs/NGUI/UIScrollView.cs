@@ -173,7 +173,8 @@ public class UIScrollView : MonoBehaviour
         mIgnoreCallbacks = before;
     }
 
-    // Pressing stops any spring; releasing after a drag reports the end of the drag.
+    // Pressing stops any spring; releasing springs the content back within the clip region and,
+    // after a drag, reports the end of the drag.
     public void Press(bool pressed)
     {
         if (pressed)
@@ -184,6 +185,7 @@ public class UIScrollView : MonoBehaviour
             return;
         }
         mPressed = false;
+        RestrictWithinBounds();
         if (mDragStarted)
         {
             mDragStarted = false;
@@ -199,6 +201,31 @@ public class UIScrollView : MonoBehaviour
         Vector3 offset = new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f);
         if (movement == Movement.Custom) offset = new Vector3(delta.x * customMovement.x, delta.y * customMovement.y, 0f);
         MoveRelative(offset);
+    }
+
+    // Content of a clipping panel dragged past its end springs back until it fills the clip region
+    // (or, smaller than the region, lies within it), as NGUI's restrictWithinPanel with its
+    // MomentumAndSpring drag does; a panel that does not clip is not restricted.
+    void RestrictWithinBounds()
+    {
+        UIPanel p = panel;
+        if (p == null || p.clipping == UIDrawCall.Clipping.None) return;
+        Bounds b = bounds;
+        Vector4 clip = finalClipRegion;
+        Vector3 constraint = new Vector3(canMoveHorizontally ? Constrain(b.min.x, b.max.x, clip.x, clip.z) : 0f,
+            canMoveVertically ? Constrain(b.min.y, b.max.y, clip.y, clip.w) : 0f, 0f);
+        if (constraint.sqrMagnitude > 0.1f) SpringPanel.Begin(gameObject, transform.localPosition + constraint, 8f);
+    }
+
+    // How far content from min to max moves along one axis to be held within the region of this
+    // centre and size; content longer than the region only has to cover it.
+    static float Constrain(float min, float max, float centre, float size)
+    {
+        float spare = Mathf.Max(0f, max - min - size);
+        float low = centre - size * 0.5f - spare;
+        float high = centre + size * 0.5f + spare;
+        if (min < low) return low - min;
+        return max > high ? high - max : 0f;
     }
 
     void DisableSpring()
