@@ -54,6 +54,7 @@ namespace Game.Tests
             // other pool card, then one more of each, a copy of 1030 among them.
             string[] dumps = Dumps(RunAtTeamLevel(20, Servers.ToCity("Grow1") +
                 Draw + "Btn_DrawTen\nwait 10\n" + DrawEnd +
+                Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 1\n" + HeroClose +
                 Hero + "click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade\nwait 5\ndump\n" +
                 "click UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 1\n" +
                 "click UI Root/CardDetailWindow/Container_Break/Container_Awake/Btn_WakeUp\nwait 5\ndump\n" +
@@ -69,7 +70,8 @@ namespace Game.Tests
             GameServer.Player player = GameServer.Store.FindPlayerByName("Grow1");
             GameServer.Card card = player.cards.Single(c => c.sid == player.initCardSid);
 
-            // Star up: the copy of 1030 is eaten for its second star.
+            // The detail opened again shows its hero tab alone. Star up: the copy of 1030 is eaten for its second star.
+            Assert.DoesNotContain("\nUI Root/CardDetailWindow/Container_Break\n", dumps[0]);
             Assert.Contains("UI Root/StarUpSuccessWindow/After/Container_Star/Spt_Star2", dumps[0]);
             Assert.DoesNotContain("UI Root/StarUpSuccessWindow/Before/Container_Star/Spt_Star2", dumps[0]);
             Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Container_StarLevel/Spt_Star2", dumps[0]);
@@ -84,6 +86,10 @@ namespace Game.Tests
             Assert.Contains(Select + "BeforCardInfo/Lbl_RoleLevel = \"6\"", dumps[2]);
             Assert.Contains(Select + "UIPrg_Exp = \"150/300\"", dumps[2]);
             Assert.Contains("UI Root/UpgradeCardWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", dumps[2]);
+            // The resource bar's back button is the upgrade window's own (as the draw window's is), and leaves it.
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"卡牌培养\"", dumps[2]);
+            Assert.DoesNotContain("UI Root/UpgradeWindow", dumps[3]);
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"占卜\"", dumps[4]);
             // The passive skill (slot 1, below the card's level) rises to level 2; the next costs 100 gold.
             const string Skill = "UI Root/CardDetailWindow/Container_Skill/";
             Assert.Contains(Skill + "Tge_Skill0/Lbl_Level = \"2\"", dumps[3]);

@@ -40,6 +40,7 @@ namespace Game.Tests
                     "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\ndump\n" +
                     "drag " + Cards + "Card1 -600 0\nwait 0.5\ndump\n" +
                     "click " + Cards + "Card1\nwait 1\ndump\n" +
+                    "drag " + Cards + "Card1 -2000 0\nwait 2\ndump\ndrag " + Cards + "Card1 2000 0\nwait 2\nclick " + Cards + "Card1\nwait 1\ndump\n" +
                     "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 string[] dumps = a.Step("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
@@ -110,6 +111,10 @@ namespace Game.Tests
                 Assert.DoesNotMatch("(?m)^" + Regex.Escape(Cards) + ".*/Spt_Select$", cards[3]);
                 Assert.Contains(Cards + "Card1/Spt_Select\n", cards[4]);
                 Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]剑士\"", cards[4]);
+                // Dragged far past its end, the list springs back to its last rows (the last card, picked, in the
+                // first row); dragged back as far, to its first rows, whose first row is the team's card again.
+                Assert.Contains(Cards + "Card1/Spt_Select\n", cards[5]);
+                Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]骑士\"", cards[6]);
 
                 // The mines' window: a new role holds no mine, so its list's one entry is the search for one.
                 Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\n", dumps[1]);

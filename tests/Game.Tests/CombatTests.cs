@@ -138,13 +138,16 @@ namespace Game.Tests
             // At VIP 1 (as a purchase would raise it), the next login: level 101's story, played, is
             // not played again; the 7 tries left of level 102 sweep at once (energy 6 each), and
             // what energy is left (2) is refused the next fight by the client's check.
+            // 50 experience short of team level 3 (RefTeamexp: 200), the win levels the team: the
+            // level-up window shows over the result and closes on a tap beside it, and the result goes on.
             player.vipLevel = 1;
+            player.exp = 150;
             screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
-                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\ndump\n" +
-                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
+                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\n" +
+                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\ndump\nclick UI Root/LevelUpWindow/CloseOnBlur(Clone)\nwait 1\n" +
                 "click " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
                 "click " + Map + "Level_102\nwait 2\n" +
                 "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 2\n" +
@@ -157,6 +160,7 @@ namespace Game.Tests
 
             Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
             Assert.DoesNotContain("UI Root/DialogueGuideWindow", dumps[1]);
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"3\"", dumps[1]);
             Assert.Contains("UI Root/SweepResultWindow/Panel/Table/2147483647/Lbl_SweepTime = \"第1次扫荡\"", dumps[2]);
             Assert.Equal(8, player.levelAttempts[102]);
             Assert.Equal(2, player.activity);

@@ -28,7 +28,7 @@ namespace Game.Tests
         [Fact]
         public void BagItemsSellUseOpenMergeAndShowWhereTheyAreGot()
         {
-            // The chest holds the chips; the chip tab then follows the items tab (taken off first).
+            // The chest holds the chips; the chip tab shows them on its first click, the items tab its items.
             string[] dumps = Run("Items1",
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
                 "click " + Grid + "8000012\nclick " + Detail + "Btn_Sell\nwait 1\n" +
@@ -39,14 +39,14 @@ namespace Game.Tests
                 "click UI Root/GetRewardWindow/Btn_OK\n" +
                 "click " + Grid + "8000011\nclick " + Detail + "Btn_Use\nwait 1\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\n" +
-                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nclick UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Piece\nwait 1\n" +
+                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Piece\nwait 1\n" +
                 "click " + Grid + "14001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
                 "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\n" +
                 "click " + Grid + "11001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
                 "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\n" +
-                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Piece\nclick UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
+                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
                 "click " + Grid + "8001813\nclick " + Detail + "Btn_GetWay\nwait 1\n" +
                 "click UI Root/GoodsApproachWindow/UISv_List/Panel/UIGrid/Prefab_Way(Clone)\nwait 1\ndump\n");
             GameServer.Player p = Store.FindPlayerByName("Items1");
@@ -162,7 +162,8 @@ namespace Game.Tests
                 "click UI Root/RecyleWindow/Content_Relive/UISv_CardList/Tge_Equip\nwait 1\n" +
                 "click UI Root/RecyleWindow/Content_Relive/UISv_CardList/Panel/UIGrid/Item1\nwait 1\n" +
                 "click UI Root/RecyleWindow/Content_Relive/Btn_Relive\nwait 1\n" +
-                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 5\ndump\n");
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 5\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\ndump\n");
             GameServer.Player p = Store.FindPlayerByName("Items3");
             Card card = p.cards.Single();
 
@@ -183,6 +184,10 @@ namespace Game.Tests
             Assert.Contains("UISv_ElementStoneEffect/Panel/UIGrid/00000001/Lbl_Value = \"+10\"", dumps[3]);
             // The enhanced, unworn sword is reborn for 10 crystal: its 100 enhancing gold comes back.
             Assert.Contains("UI Root/RecyleSuccessWindow/Resources/Lbl_Gold = \"100\"", dumps[4]);
+            // The resource bar's back button is the recycle window's own, and leaves it for the city.
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"回收\"", dumps[4]);
+            Assert.DoesNotContain("\nUI Root/RecyleWindow\n", dumps[5]);
+            Assert.Contains("UI Root/MainWindow", dumps[5]);
             Assert.Equal(0, p.equips.Single(e => e.refId == 1801).enhanceLevel);
             Assert.Equal(90, p.crystal);
         }

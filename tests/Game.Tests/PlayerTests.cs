@@ -94,6 +94,7 @@ namespace Game.Tests
                 "click " + Detail + "Btn_ExchangeGift\nwait 1\n" +
                 "type UI Root/ExchangeCodeWindow/Ipt_Input NOPE\n" +
                 "click UI Root/ExchangeCodeWindow/Btn_OK\nwait 1\ndump\n" +
+                "click UI Root/ExchangeCodeWindow/CloseOnBlur(Clone)\nwait 1\ndump\nclick " + Detail + "Btn_ExchangeGift\nwait 1\n" +
                 "type UI Root/ExchangeCodeWindow/Ipt_Input WELCOME\n" +
                 "click UI Root/ExchangeCodeWindow/Btn_OK\nwait 2\ndump\n" +
                 "click " + Detail + "Btn_ChangeName\nwait 1\ntype UI Root/PlayerChangeNameWindow/Ipt_NewName Zq124\n" +
@@ -120,14 +121,15 @@ namespace Game.Tests
             // The help window lists RefHelpSystem; a topic opens its text.
             Assert.Contains("UI Root/HelpSysWindow/UISv_Button/Panel/0/Lbl_Title = \"基础\"", dumps[4]);
             Assert.Contains("= \"上阵卡牌参与战斗，升级可提升属性。\"", dumps[4]);
-            // A wrong gift code is refused and the window stays; the settings' code gives its prize once.
+            // A wrong gift code is refused and the window stays, until a tap beside it; the settings' code gives its prize once.
             Assert.Contains("UI Root/ExchangeCodeWindow/Ipt_Input", dumps[5]);
             Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"10000\"", dumps[5]);
-            Assert.DoesNotContain("UI Root/ExchangeCodeWindow", dumps[6]);
-            Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"10500\"", dumps[6]);
+            Assert.DoesNotContain("\nUI Root/ExchangeCodeWindow\n", dumps[6]);
+            Assert.DoesNotContain("UI Root/ExchangeCodeWindow", dumps[7]);
+            Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"10500\"", dumps[7]);
             Assert.Equal(3, player.items[10]);
             // The second rename (Zq124) takes the role's crystal (RefFactor RenamePlayerCost); the third, without it, is refused with its text.
-            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]钻石不足[-]\"", dumps[7]);
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]钻石不足[-]\"", dumps[8]);
         }
 
         [Fact]

@@ -29,6 +29,9 @@ namespace Game.Tests
             // (RefActivity 1011: the gold store at 80 percent), is bought at that price and sold out.
             Assert.Contains("UISv_Item/Panel/0000000001/Spt_Cost/Lbl_Cost = \"100\"", dumps[1]);
             Assert.Contains("UISv_Item/Panel/0000000001/Lbl_DisCost = \"80\"", dumps[1]);
+            // The resource bar's back button is the market's own; it leaves the market for the city.
+            Assert.Contains(Bar + "Container_Back/Btn_Back = \"商店\"", dumps[1]);
+            Assert.DoesNotContain("UI Root/ShopMarketWindow", dumps[3]);
             Assert.Contains(Bar + "Container_Back/Group_Gold/Lbl_Value = \"9920\"", dumps[2]);
             Assert.Contains("UISv_Item/Panel/0000000001/Spt_LockMask", dumps[2]);
             // Gold for crystal (RefSacrificeInfo 1: 10 crystal, 1000 gold), one of the day's five used.

@@ -25,6 +25,7 @@ namespace Game.Tests
                 "click " + Achieve + "0_0000000001/Btn_Get\nwait 2\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 3\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
+                "click UI Root/MainWindow/Btn_OnlineTime\nwait 2\nclick UI Root/OnlineTimeWindow/CloseOnBlur(Clone)\nwait 1\ndump\n" +
                 "click UI Root/MainWindow/Btn_OnlineTime\nwait 2\n" +
                 "click UI Root/OnlineTimeWindow/Btn_Get\nwait 2\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
@@ -44,9 +45,10 @@ namespace Game.Tests
             Assert.Contains("Container_Back/Group_Crystal/Lbl_Value = \"120\"", dumps[4]);
             Assert.Contains(Achieve + "1_0000000001/Lbl_Now = \"1/5\"", dumps[5]);
             Assert.DoesNotContain(Achieve + "1_0000000001/Btn_Get", dumps[5]);
-            // Twenty seconds online: the first online reward (RefReward 107: 200 gold, an item).
-            Assert.Contains("GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"200\"", dumps[6]);
-            Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"11500\"", dumps[6]);
+            // The online reward window closes on a tap beside it. Twenty seconds online: the first online reward (RefReward 107: 200 gold, an item).
+            Assert.DoesNotContain("\nUI Root/OnlineTimeWindow\n", dumps[6]);
+            Assert.Contains("GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"200\"", dumps[7]);
+            Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"11500\"", dumps[7]);
         }
 
         [Fact]
