@@ -24,7 +24,6 @@ public enum StoreType
 	LimitedActivityStore,
 	EquipStore,
 	PetStore,
-	Arena,
 	EndlessTowerShop,
 	Gold,
 	HERO_STORE,
@@ -57,6 +56,8 @@ public enum StoreType
 	Guild = GuildStore,
 	SHOP_TYPE_GUILD = GuildStore,
 	StoreGuild = GuildStore,
+	// The arena shop as the arena's prepare window names it.
+	Arena = ArenaStore,
 }
 
 public enum MarkType
@@ -1361,12 +1362,13 @@ public enum MailType
 	Prize,
 	Custom,
 	CustomReward,
-	ACTIVITY_REWARD,
-	CopyReward,
-	GIFT_CODE,
-	PrizeId,
-	SERVER_INFO,
-	SYSTEM_MESSAGE,
+	// The kinds as the mail windows and the mail info name them: a notice, a table prize, a custom mail and its reward.
+	SERVER_INFO = Message,
+	SYSTEM_MESSAGE = Prize,
+	PrizeId = Prize,
+	GIFT_CODE = Custom,
+	ACTIVITY_REWARD = CustomReward,
+	CopyReward = CustomReward,
 }
 
 public enum MarketTab

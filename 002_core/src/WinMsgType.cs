@@ -345,7 +345,6 @@ public enum WinMsgType
     MAIN_TASK_RENEW,
     M_WC1319_KAKAO_INVITE_REWARD_LIST,
     M_WS1315_KAKAO_INVITE_INFO,
-    MailPickAll,
     OBTAIN_GOODS,
     OPENUNLOCKFUNCTION,
     OPEN_WINDOW,
@@ -419,4 +418,6 @@ public enum WinMsgType
     // fights' log listen under the first names.
     UpdateChampionshipMainLine = UpdateChampionshipEntry,
     UpdateChampionshipReward = WM_ChampionshipReward,
+    // The mails' rewards taken together, as the mail manager sends them.
+    MailPickAll = GetCombineReward,
 }

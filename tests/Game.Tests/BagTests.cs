@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using GameServer;
 using Xunit;
 
@@ -12,30 +11,37 @@ namespace Game.Tests
         {
             Servers.Start();
             string home = Servers.NewHome();
-            string mails = Servers.RunHost(Servers.ToCity("Bag1") +
-                "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Mail\nwait 3\ndump\n", home);
-            // The mail's row is named by its send time; the player taps the row seen on the screen.
-            string row = Regex.Match(mails, "UI Root/MailWindow/UISv_MailBox/Panel/UIGrid/([0-9]+)/Btn_Function").Groups[1].Value;
+            // All-receive takes the welcome mail (RefMail 1, a prize mail) and shows its prize.
+            string all = Servers.RunHost(Servers.ToCity("Bag1") +
+                "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Mail\nwait 3\n" +
+                "click UI Root/MailWindow/Btn_AllReceive\nwait 3\ndump\n", home);
+            lock (Listener.Gate)
+            {
+                Store.AddMail(Store.FindPlayerByName("Bag1"), 1);
+            }
 
+            // A mail's row (named by its send time, unread rows first) opened and taken alone.
             string screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Mail\nwait 3\n" +
-                "click UI Root/MailWindow/UISv_MailBox/Panel/UIGrid/" + row + "/Btn_Function\nwait 2\ndump\n" +
-                "click UI Root/ActivityRewardWindow/Btn_Get\nwait 3\n" +
-                "click UI Root/MailWindow/UISv_MailBox/Panel/UIGrid/1" + row.Substring(1) + "/Btn_Function\nwait 2\ndump\n" +
-                "click UI Root/MailWindow/Btn_Return\nwait 2\n" +
+                "click UI Root/MailWindow/UISv_MailBox/Panel/UIGrid/0*/Btn_Function\nwait 2\ndump\n" +
+                "click UI Root/ActivityRewardWindow/Btn_Get\nwait 3\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick UI Root/MailWindow/Btn_Return\nwait 2\n" +
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 4\ndump\n", home);
 
-            Assert.Equal(5, Store.FindPlayerByName("Bag1").items[10]);
-            // The mail (RefMail 1, a prize-id mail) lists its prize before it is taken and when opened again after.
+            Assert.Equal(10, Store.FindPlayerByName("Bag1").items[10]);
+            Assert.DoesNotContain("UI Root/MailWindow/UISv_MailBox/Panel/UIGrid/0", all);
             string[] dumps = screen.Split(new[] { "> dump" }, System.StringSplitOptions.None);
-            foreach (int taken in new[] { 1, 2 })
+            // The mail lists its prize before it is taken; taken, alone or with the others, its prize shows.
+            Assert.Contains("UI Root/ActivityRewardWindow/AttachmentExample/ItemGrid/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[1]);
+            Assert.Contains("UI Root/ActivityRewardWindow/AttachmentExample/CurrencyGrid/Currency(Clone)/Lbl_Name = \"金币\"", dumps[1]);
+            foreach (string taken in new[] { all, dumps[2] })
             {
-                Assert.Contains("UI Root/ActivityRewardWindow/AttachmentExample/ItemGrid/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[taken]);
-                Assert.Contains("UI Root/ActivityRewardWindow/AttachmentExample/CurrencyGrid/Currency(Clone)/Lbl_Name = \"金币\"", dumps[taken]);
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"5\"", taken);
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"100\"", taken);
             }
             Assert.Contains("UI Root/BagWindow/Container_BG/UISv_Bag/Panel/UIGrid/8000010/Lbl_Name = \"体力药水\"", screen);
-            Assert.Contains("UI Root/BagWindow/Container_BG/UISv_Bag/Panel/UIGrid/8000010/Lbl_Num = \"5\"", screen);
+            Assert.Contains("UI Root/BagWindow/Container_BG/UISv_Bag/Panel/UIGrid/8000010/Lbl_Num = \"10\"", screen);
         }
     }
 }
