@@ -282,6 +282,7 @@ public class PlayerInforMgr : PluginSingleton<PlayerInforMgr>
             case PrizeType.FlameGold: have = playerInfo.flameGold; break;
             case PrizeType.PetSoul: have = playerInfo.petSoul; break;
             case PrizeType.GuardianMat: have = playerInfo.guardian; break;
+            case PrizeType.GuildDonate: have = PluginSingleton<GuildMgr>.Instance.memberInfo.leftDonate; break;
             default: have = int.MaxValue; break;
         }
         if (have >= _count)

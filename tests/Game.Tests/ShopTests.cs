@@ -71,6 +71,8 @@ namespace Game.Tests
                     "click UI Root/ShopStaticWindow/Btn_Close\nwait 1\n" +
                     "click " + Arena + "Container_LadderArena/Container_Info/Btn_Shop\nwait 2\ndump\n" +
                     "click UI Root/ShopStaticWindow/Btn_Close\nwait 1\n" +
+                    "click " + Arena + "Container_Arena\nwait 3\nclick UI Root/ArenaPrepareWindow/Btn_Shop\nwait 2\ndump\n" +
+                    "click UI Root/ShopStaticWindow/Btn_Close\nwait 1\n" +
                     "click " + Bar + "Btn_Back\nwait 3\n" +
                     "click UI Root/MainWindow/Btn_FirstBuy\nwait 2\ndump\n" +
                     "click UI Root/FirstBuyWindow/Btn_BuyCrystal\nwait 2\n" +
@@ -111,9 +113,11 @@ namespace Game.Tests
             Assert.Contains("UI Root/ShopStaticWindow/Lbl_CoinValue = \"0\"", dumps[6]);
             Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[7]);
             Assert.DoesNotContain("0000000007", dumps[7]);
+            // The arena's own shop button opens the same arena shop.
+            Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000008/Lbl_Name = \"小宝箱\"", dumps[8]);
             // The first-purchase offer shows its prize; buying ends unpaid.
-            Assert.Contains("UI Root/FirstBuyWindow/UISv_Reward/Lbl_Crystal = \"60\"", dumps[8]);
-            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]Payment was not completed.[-]\"", dumps[9]);
+            Assert.Contains("UI Root/FirstBuyWindow/UISv_Reward/Lbl_Crystal = \"60\"", dumps[9]);
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]Payment was not completed.[-]\"", dumps[10]);
         }
 
         [Fact]
