@@ -106,6 +106,8 @@ namespace GameServer
         public int honorArenaFightCD = 600;
         /// <summary> The points a won war final fight earns its attacker. </summary>
         public int guildFinalWinPoints = 10;
+        /// <summary> The RefReward prize a vote for a statue (a ranking's top three) gives. </summary>
+        public int statueVotePrize;
 
         public int NewPlayer(string key, int fallback)
         {
@@ -176,6 +178,7 @@ namespace GameServer
                     case "honorArenaLikePrize": s.honorArenaLikePrize = Int(kv.Value); break;
                     case "honorArenaFightCD": s.honorArenaFightCD = Int(kv.Value); break;
                     case "guildFinalWinPoints": s.guildFinalWinPoints = Int(kv.Value); break;
+                    case "statueVotePrize": s.statueVotePrize = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {

@@ -29,6 +29,7 @@ namespace GameServer
             On("QueryStatueList", OnQueryStatueList);
             On("QueryStatueNoteList", OnQueryStatueNoteList);
             On("WriteStatueNote", OnWriteStatueNote);
+            On("VoteStatue", OnVoteStatue);
             On("EntertainCode", OnEntertainCode);
             On("UseEntertainCode", OnUseEntertainCode);
             On("AcceptEntertainPrize", OnAcceptEntertainPrize);
@@ -334,8 +335,41 @@ namespace GameServer
                         guildName = o.guildName,
                         serverId = o.serverId,
                         leaderCard = leader == null ? 0 : leader.cardId,
+                        voteNum = StatueVotes(req.statueType, i + 1),
                     });
                 }
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> Votes on each statue (type/slot). </summary>
+        private static readonly Dictionary<string, int> statueVotes = new Dictionary<string, int>();
+
+        private static int StatueVotes(int type, int slot)
+        {
+            int votes;
+            statueVotes.TryGetValue(type + "/" + slot, out votes);
+            return votes;
+        }
+
+        /// <summary>
+        /// A vote for a statue (17/17), within the VIP level's StatueVoteMaxCount a day (the day's count pushed, 04/02):
+        /// counted on the statue, with settings.statueVotePrize given.
+        /// </summary>
+        private void OnVoteStatue(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_VoteStatue.data req = packet.GetPacketData<c2g.C_VoteStatue.data>();
+            int key = (int)DailyRefresh_ValueType.DRV_STATUE_VOTE_COUNT;
+            c2g.S_VoteStatue.data reply = new c2g.S_VoteStatue.data { eResult = core.ProtoEnum.VoteStatueResult.VSR_NoTimes, eStatueType = req.statueType, iSlot = req.slot };
+            if (DailyLeft(conn.player, key, "StatueVoteMaxCount") > 0)
+            {
+                int used;
+                conn.player.daily.TryGetValue(key, out used);
+                SetDaily(conn, key, used + 1);
+                statueVotes[req.statueType + "/" + req.slot] = StatueVotes(req.statueType, req.slot) + 1;
+                GiveReward(conn, settings.statueVotePrize);
+                reply.eResult = core.ProtoEnum.VoteStatueResult.VSR_OK;
+                reply.rewardId = settings.statueVotePrize;
             }
             conn.Reply(packet, reply);
         }

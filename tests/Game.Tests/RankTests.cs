@@ -9,16 +9,20 @@ namespace Game.Tests
     public class RankTests
     {
         const string Rank = "UI Root/AllRankWindow/";
+        const string Three = Rank + "UISv_Rank/RankSystem_ArenaTopThree/";
 
         [Fact]
         public void RankingsListTheServersPlayersWithThePlayersOwnRank()
         {
-            Servers.Start();
+            Servers servers = Servers.Start();
             Servers.RunHost(Servers.ToCity("RkFoe1"));
 
             string screen = Servers.RunHost(Servers.ToCity("Rank1") +
                 "click UI Root/MainWindow/Btn_Rank\nwait 3\ndump\n" +
-                "click " + Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Now\nwait 3\ndump\n");
+                "click " + Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Now\nwait 3\ndump\n" +
+                "click " + Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Last_Three\nwait 3\n" +
+                "click " + Three + "Panel/Top1/Btn_Praise\nwait 2\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Three + "Panel/Top1/Btn_Praise\nwait 2\n");
             string[] dumps = screen.Split(new[] { "> dump" }, System.StringSplitOptions.None);
 
             GameServer.Player me = Store.FindPlayerByName("Rank1");
@@ -34,6 +38,13 @@ namespace Game.Tests
             // The arena tab asks for the arena list, headed by the best arena score.
             Assert.Contains(Rank + "Lbl_RankTitle = \"竞技场排行\"", dumps[2]);
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + arenaTop + "\"", dumps[2]);
+            // A vote for the arena's first (17/17) counts and pays its prize (settings statueVotePrize: RefReward 105,
+            // 300 gold); VIP 0's one vote a day (RefVIP StatueVoteMaxCount) is then used, and a second tap gives nothing.
+            Assert.Contains(Three + "Panel/Top1/Lbl_Name = \"" + arenaTop + "\"", dumps[3]);
+            Assert.Contains(Three + "Panel/Top1/Lbl_Num = \"票数：1\"", dumps[3]);
+            Assert.Contains(Three + "Lbl_Remain = \"剩余次数：0/1\"", dumps[3]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[3]);
+            Assert.Equal(servers.settings.newPlayer["money"] + 300, me.money);
         }
     }
 }

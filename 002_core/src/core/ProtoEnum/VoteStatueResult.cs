@@ -7,5 +7,7 @@ namespace core.ProtoEnum
       VoteOk = 0,
             [global::ProtoBuf.ProtoEnum(Name=@"VSR_OK", Value=0)]
       VSR_OK = 0,
+            [global::ProtoBuf.ProtoEnum(Name=@"VSR_NoTimes", Value=1)]
+      VSR_NoTimes = 1,
     }
 }
