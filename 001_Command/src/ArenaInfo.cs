@@ -39,6 +39,9 @@ public class ArenaInfo
     public void SetData(core.TJArenaDefender.data _data)
     {
         cid = _data.cid;
+        name = _data.name;
+        icon = _data.icon;
+        teamLevel = _data.teamLevel;
         score = _data.score;
         isSelf = IsSelf();
     }

@@ -58,6 +58,7 @@ public class ArenaOpponentInfo : ArenaInfo
         name = _data.name;
         icon = _data.icon;
         fightPower = _data.fightPower;
+        teamLevel = _data.teamLevel;
         isSelf = cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id;
     }
 

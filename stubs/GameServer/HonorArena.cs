@@ -145,7 +145,7 @@ namespace GameServer
 
         private static c2g.S_GloryArenaRankList.rankPlayer HonorRankPlayer(Player o, int rank)
         {
-            return new c2g.S_GloryArenaRankList.rankPlayer { cid = o.id, serverId = o.serverId, rank = rank, name = o.name, icon = o.iconId };
+            return new c2g.S_GloryArenaRankList.rankPlayer { cid = o.id, serverId = o.serverId, rank = rank, name = o.name, icon = o.iconId, teamLevel = o.teamLevel, fightPower = Power(o) };
         }
 
         /// <summary> The entrants ranked (17/02), the entrant the player backed this season and the prize it promises, the likes left today. </summary>

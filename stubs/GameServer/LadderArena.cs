@@ -171,7 +171,7 @@ namespace GameServer
             {
                 ret = core.ProtoEnum.GeneralErrorResult.SUCCESS,
                 fightID = p.ladderFight.id,
-                opponentInfo = new core.RankSystemInfo.data { cid = rival.id, name = rival.name, icon = rival.iconId, rank = LadderRanked(rival).IndexOf(rival) + 1 },
+                opponentInfo = LadderPlayer(rival),
                 fightInfo = LadderTeamDetail(rival),
             });
         }

@@ -88,7 +88,7 @@ namespace GameServer
             c2g.S_GetTJArenaDefenders.data reply = new c2g.S_GetTJArenaDefenders.data { ret = core.ProtoEnum.GeneralErrorResult.Ok };
             foreach (Player o in ServerPlayers(p).Where(x => x != p).OrderBy(x => Math.Abs(x.arenaScore - p.arenaScore)).ThenBy(x => x.id).Take(3))
             {
-                reply.defenders.Add(new core.TJArenaDefender.data { cid = o.id, grade = ArenaGrade(o.arenaScore), score = (int)o.arenaScore });
+                reply.defenders.Add(new core.TJArenaDefender.data { cid = o.id, grade = ArenaGrade(o.arenaScore), score = (int)o.arenaScore, name = o.name, icon = o.iconId, teamLevel = o.teamLevel });
             }
             conn.Reply(packet, reply);
         }

@@ -47,7 +47,7 @@ namespace Game.Tests
                 "click UI Root/ArenaPrepareWindow/Btn_Viewreward\nwait 1\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 Pvp + SkyArena +
-                "click " + Sky + "Btn/Btn_Fight\nwait 2\n" +
+                "click " + Sky + "Btn/Btn_Fight\nwait 2\ndump\n" +
                 "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 15\ndump\n" +
                 "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                 Pvp + SkyArena +
@@ -73,15 +73,18 @@ namespace Game.Tests
             Assert.Contains("UISv_RankList/Panel/UIGrid/9999999/Lbl_Gold = \"500\"", dumps[2]);
             Assert.Contains("UISv_RankList/Panel/UIGrid/9999990/Lbl_Crystal = \"50\"", dumps[2]);
 
-            // The sky arena's fight ran to its result window and counted in the run. Giving up ends
-            // the run with its win count's prize (RefTJArenaGrade: 200 gold and a potion a win
-            // more); the day's other run is then swept at that win count.
-            Assert.Contains("UI Root/ArenaResultWindow/Lbl_SkyGold", dumps[3]);
+            // The sky arena's rivals show their name and team level; the fight ran to its result window and
+            // counted in the run. Giving up ends the run with its win count's prize (RefTJArenaGrade: 200 gold
+            // and a potion a win more); the day's other run is then swept at that win count.
+            const string Rival = "UI Root/SkyArenaSelectWindow/Spt_Opponent1/Prefab_PlayerGroup/";
+            string rival = System.Text.RegularExpressions.Regex.Match(dumps[3], Rival + "Lbl_Name = \"([^\"]+)\"").Groups[1].Value;
+            Assert.Contains(Rival + "Lbl_Lv = \"" + Store.FindPlayerByName(rival).teamLevel + "\"", dumps[3]);
+            Assert.Contains("UI Root/ArenaResultWindow/Lbl_SkyGold", dumps[4]);
             Assert.Equal(player.tjWinTotal, player.tjBestWin);
             string gold = (200 * (player.tjBestWin + 1)).ToString();
-            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"" + gold + "\"", dumps[4]);
-            Assert.Matches("UI Root/SkyArenaSweepWindow/Panel/Table/[0-9]+/Lbl_Gold = \"" + gold + "\"", dumps[4]);
-            Assert.Contains(Sky + "Lbl_FightTime = \"[ff0000]0[-]\"", dumps[4]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"" + gold + "\"", dumps[5]);
+            Assert.Matches("UI Root/SkyArenaSweepWindow/Panel/Table/[0-9]+/Lbl_Gold = \"" + gold + "\"", dumps[5]);
+            Assert.Contains(Sky + "Lbl_FightTime = \"[ff0000]0[-]\"", dumps[5]);
         }
 
         [Fact]
@@ -112,7 +115,9 @@ namespace Game.Tests
             // The window opens on the qualifying mode; a team holds one card each (the role's and the
             // week's free cards), so the teams are not full, which the player accepts.
             Assert.Contains("UI Root/TeamArenaWindow/Btn_Open", dumps[1]);
-            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name", dumps[2]);
+            // The rival window shows the rival with its team level.
+            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name = \"ArFoe3\"", dumps[2]);
+            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Lv = \"" + foe.teamLevel + "\"", dumps[2]);
             // Two rounds won decide the fight: the server scores it and the result window shows the
             // score and grade progress it sent.
             Assert.Equal(1, player.ladderFights);

@@ -71,6 +71,8 @@ namespace Game.Tests
                 Assert.Contains(Honor + "/Container_Info/Btn_Rank", signUp[1]);
                 Assert.DoesNotContain(Honor + "/Container_Info/Btn_Enter", signUp[1]);
                 Assert.Contains("UI Root/HonorVoteWindow/Vote/Prefab_PlayerGroup/Lbl_Name = \"" + top.name + "\"", signUp[2]);
+                Assert.Contains("UI Root/HonorVoteWindow/Vote/Prefab_PlayerGroup/Lbl_Lv = \"" + top.teamLevel + "\"", signUp[2]);
+                Assert.Matches("UI Root/HonorVoteWindow/Vote/Lbl_BattleForce = \"战力：[1-9][0-9]*\"", signUp[2]);
                 Assert.Contains("UI Root/HonorVoteWindow/Container_Gold/Hope/Lbl_Vote = \"[FFFFFF]500\"", signUp[2]);
                 // A like of the top entrant: one of the day's three likes, five crystal.
                 Assert.Contains("UI Root/HonorArenaRankWindow/Lbl_PraiseTodayTime = \"今日点赞次数：2\"", signUp[2]);

@@ -98,6 +98,14 @@ namespace c2g
                 get { return _fightPower; }
                 set { _fightPower = value; }
             }
+            private int _teamLevel = default(int);
+            [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"teamLevel", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int teamLevel
+            {
+                get { return _teamLevel; }
+                set { _teamLevel = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }

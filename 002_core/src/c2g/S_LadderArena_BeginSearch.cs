@@ -24,9 +24,9 @@ namespace c2g
                 get { return _fightID; }
                 set { _fightID = value; }
             }
-            private core.RankSystemInfo.data _opponentInfo = null;
+            private core.LadderPlayerInfo.data _opponentInfo = null;
             [global::ProtoBuf.ProtoMember(3, IsRequired = false, Name=@"opponentInfo", DataFormat = global::ProtoBuf.DataFormat.Default)]
-            public core.RankSystemInfo.data opponentInfo
+            public core.LadderPlayerInfo.data opponentInfo
             {
                 get { return _opponentInfo; }
                 set { _opponentInfo = value; }

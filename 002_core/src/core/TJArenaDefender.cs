@@ -32,6 +32,30 @@ namespace core
                 get { return _score; }
                 set { _score = value; }
             }
+            private string _name = "";
+            [global::ProtoBuf.ProtoMember(4, IsRequired = false, Name=@"name", DataFormat = global::ProtoBuf.DataFormat.Default)]
+            [global::System.ComponentModel.DefaultValue("")]
+            public string name
+            {
+                get { return _name; }
+                set { _name = value; }
+            }
+            private int _icon = default(int);
+            [global::ProtoBuf.ProtoMember(5, IsRequired = false, Name=@"icon", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int icon
+            {
+                get { return _icon; }
+                set { _icon = value; }
+            }
+            private int _teamLevel = default(int);
+            [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"teamLevel", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
+            [global::System.ComponentModel.DefaultValue(default(int))]
+            public int teamLevel
+            {
+                get { return _teamLevel; }
+                set { _teamLevel = value; }
+            }
             private global::ProtoBuf.IExtension extensionObject;
             global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
             { return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
