@@ -94,7 +94,9 @@ namespace Game.Tests
                     "click " + Info + "UISv_Member/Panel/UIGrid/000012147483646/Btn_Worship\nwait 1\n" +
                     "click UI Root/GuildWorshipWindow/Container_Worship1\nwait 1\ndump\n" + Back + ToGuild +
                     "click UI Root/GuildStageWindow/Btn_Chat\nwait 2\ntype UI Root/ChatWindow/Group_Guild/Ipt_NewName Hello guild\n" +
-                    "click UI Root/ChatWindow/Group_Guild/Btn_Send\nwait 1\n");
+                    "click UI Root/ChatWindow/Group_Guild/Btn_Send\nwait 1\nclick UI Root/ChatWindow/Btn_Close\nwait 1\n" +
+                    "click GuildStage/BD_05\nwait 2\nclick UI Root/ShopStaticWindow/UISv_Item/Panel/0000000011\nwait 1\n" +
+                    "click UI Root/SureBuyWindow/Btn_Sure\nwait 1\ndump\n");
                 const string Donate = "click UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate\nwait 1\n";
                 a.Send(Back + ToGuild + "click GuildStage/BD_01\nwait 2\n" + Donate + "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Donate + "dump\n" +
                     "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Back + ToGuild + "click GuildStage/BD_04\nwait 2\n" +
@@ -104,6 +106,9 @@ namespace Game.Tests
                 string[] donated = Dumps(a.Done());
                 Assert.Contains("UI Root/GuildMercenaryWindow/Container_My/Lbl_Num = \"[FFFFFF]1[-]/2\"", joined[1]);
                 Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Group_Strength/Lbl_Value = \"[00FF00]63[-]/61\"", joined[2]);
+                // The member, with no guild contribution, is refused the guild shop's goods with a text; the buy stays open.
+                Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"公会贡献不足\"", joined[3]);
+                Assert.Contains("UI Root/SureBuyWindow/Btn_Sure", joined[3]);
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Lbl_BufLevel = \"Lv 2\"", donated[1]);
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate/Lbl_T = \"[FFFFFF]1[-]/3\"", donated[1]);
                 Assert.Contains("Group_Gold/Lbl_Value = \"7500\"", donated[2]);
@@ -191,10 +196,18 @@ namespace Game.Tests
 
                 // The won level's result goes on to the next level (the level's prepare window) and closes; the guild
                 // shop (BD_05) lists its goods (RefGoodsInfo GuildStore) with their next refresh and sells one for guild
-                // contribution (the two donations' 1000).
+                // contribution (the two donations' 1000). Then the member garrisons a second card, an archer (RefCard 1002),
+                // whose tips show its own name and attack.
+                lock (Listener.Gate)
+                {
+                    lions.mercenaries.Add(new Mercenary { cardSid = Store.AddCard(member, 1002).sid, owner = member.id, price = 100 });
+                }
                 string[] shop = Dumps(a.Step("click UI Root/GuildLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 5\ndump\n" +
                     Back + ToGuild + "wait 2\nclick GuildStage/BD_05\nwait 2\ndump\n" +
-                    "click UI Root/ShopStaticWindow/UISv_Item/Panel/0000000011\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 2\ndump\n"));
+                    "click UI Root/ShopStaticWindow/UISv_Item/Panel/0000000011\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 2\ndump\n" +
+                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick UI Root/ShopStaticWindow/Btn_Close\nwait 1\nclick GuildStage/BD_04\nwait 2\n" +
+                    "click " + Info + "GuildNotice/Panel/UIGrid/Btn_Friend\nwait 1\nclick UI Root/GuildMercenaryWindow/Tge_All\nwait 1\n" +
+                    "click UI Root/GuildMercenaryWindow/Container_All/UISv_Friend/Panel/UIGrid/Card2\nwait 1\ndump\n"));
                 Assert.Contains("UI Root/GuildLevelWindow/LevelPoint/Level1/Spt_Done", shop[1]);
                 Assert.DoesNotContain("UI Root/GuildLevelResultWindow", shop[1]);
                 const string Shop = "UI Root/ShopStaticWindow/";
@@ -205,6 +218,9 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000011/Lbl_Num = \"1\"", shop[3]);
                 Assert.Contains(Shop + "Lbl_CoinValue = \"700\"", shop[3]);
                 Assert.Equal(700, Store.FindPlayerByName("GMaster").guildContribution);
+                Assert.Contains("UI Root/CardTipsWindow/Lbl_RoleName = \"弓手\"", shop[4]);
+                Assert.Contains("UI Root/CardTipsWindow/RoleDetail/Lbl_ATK = \"72\"", shop[4]);
+                Assert.DoesNotContain("冲锋斩", shop[4]);
             }
         }
 
