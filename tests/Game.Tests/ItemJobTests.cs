@@ -148,7 +148,7 @@ namespace Game.Tests
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Equip\nwait 2\n" +
                 "click UI Root/EquipWindow/EquipSlots/Tge_Signet\nwait 2\n" +
-                "click UI Root/EquipDetailWindow/EquipDetial/Signet/UISv_Signet/Panel/UIGrid/0000000000/Btn_Equip\nwait 4\n" +
+                "click UI Root/EquipDetailWindow/EquipDetial/Signet/UISv_Signet/Panel/UIGrid/0000000000/Btn_Equip\nwait 4\ndump\n" +
                 "click UI Root/EquipDetailWindow/EquipDetial/Signet/Btn_SignetEffect\nwait 1\n" +
                 "click UI Root/SignetEquipWindow/Point/Point1\nwait 1\n" +
                 "click UI Root/SignetEquipWindow/UISv_ElementStone/Panel/UIGrid/Item1\nwait 1\n" +
@@ -173,16 +173,21 @@ namespace Game.Tests
             // One gem fed the other three (3 x 50 experience, 150 gold): level 3 (RefGem 1863, from 200).
             Assert.Contains("UI Root/UpgradeGemWindow/UISv_CardList/Panel/UIGrid/Item1/Lbl_Level = \"Lv.3\"", dumps[2]);
             Assert.Contains("UI Root/UpgradeGemWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", dumps[2]);
-            // The card wears the fire signet; the gem set into its first slot gives attack and meets its first condition.
+            // The card wears the fire signet, as its tab shows once the equip's effects end; the gem set into its
+            // first slot gives attack and meets its first condition.
             Assert.Equal(1871, p.cardSignet[card.sid]);
+            const string Signet = "UI Root/EquipDetailWindow/EquipDetial/Signet/";
+            Assert.Contains(Signet + "Weapon/Lbl_Name = \"[412712]火之印玺[-]\"", dumps[3]);
+            Assert.Contains(Signet + "UISv_Signet/Panel/UIGrid/0000000000/Spt_Equiped", dumps[3]);
+            Assert.DoesNotContain(Signet + "UISv_Signet/Panel/UIGrid/0000000000/Btn_Equip", dumps[3]);
             Gem gem = p.gems.Single();
             Assert.Equal(1863, gem.refId);
             Assert.Equal(card.sid, gem.cardSid);
             Assert.Equal(1, gem.idx);
-            Assert.Contains("UISv_ElementStoneEffect/Panel/UIGrid/00000000/Lbl_Value = \"+40\"", dumps[3]);
-            Assert.Contains("UISv_ElementStoneEffect/Panel/UIGrid/00000001/Lbl_Value = \"+10\"", dumps[3]);
+            Assert.Contains("UISv_ElementStoneEffect/Panel/UIGrid/00000000/Lbl_Value = \"+40\"", dumps[4]);
+            Assert.Contains("UISv_ElementStoneEffect/Panel/UIGrid/00000001/Lbl_Value = \"+10\"", dumps[4]);
             // The enhanced, unworn sword is reborn for 10 crystal: its 100 enhancing gold comes back.
-            Assert.Contains("UI Root/RecyleSuccessWindow/Resources/Lbl_Gold = \"100\"", dumps[4]);
+            Assert.Contains("UI Root/RecyleSuccessWindow/Resources/Lbl_Gold = \"100\"", dumps[5]);
             Assert.Equal(0, p.equips.Single(e => e.refId == 1801).enhanceLevel);
             Assert.Equal(90, p.crystal);
         }
