@@ -164,11 +164,13 @@ namespace GameServer
             GiveReward(conn, Tables.Int(level, "Reward", 0), prizes);
         }
 
-        /// <summary> The level's stars and tries of the day, pushed (5/2). </summary>
+        /// <summary> The level's stars (none for a level swept without a starred fight) and tries of the day, pushed (5/2). </summary>
         private static void PushLevelProgress(Connection conn, int id)
         {
+            int stars;
+            conn.player.levelStars.TryGetValue(id, out stars);
             c2g.S_LevelProgressUpdate.data progress = new c2g.S_LevelProgressUpdate.data();
-            progress.progressList.Add(new core.LevelProgress.data { levelId = id, evaluate = conn.player.levelStars[id], attempts = conn.player.levelAttempts[id] });
+            progress.progressList.Add(new core.LevelProgress.data { levelId = id, evaluate = stars, attempts = conn.player.levelAttempts[id] });
             conn.Send(0x05, 0x02, progress);
         }
 

@@ -204,7 +204,10 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
-        /// <summary> A sweep of a trial fought before: a clear of the difficulty's level paid as the best fight's score. </summary>
+        /// <summary>
+        /// A sweep of a trial fought before: a clear of the difficulty's level paid as the best fight's score; the trial's
+        /// state (05/52) and the level's progress (05/02), which the trial window refreshes on, go before the answer.
+        /// </summary>
         private void OnSweepTrialLevel(Connection conn, NetworkPacket packet)
         {
             c2g.C_SweepTrialLevel.data req = packet.GetPacketData<c2g.C_SweepTrialLevel.data>();
@@ -224,6 +227,10 @@ namespace GameServer
                 ClearLevel(conn, level, null);
                 reply.prizeList.Add(Tables.Int(level, "Reward", 0));
                 reply.totalReward = best + PayTrialScore(conn, req.trialTypeId, best);
+                c2g.S_QueryTrialInfo.data state = new c2g.S_QueryTrialInfo.data();
+                state.trialList.Add(TrialInfo(conn.player, Tables.Row("RefTrial", "ID", req.trialTypeId.ToString())));
+                conn.Send(0x05, 0x52, state);
+                PushLevelProgress(conn, Tables.Int(level, "ID", 0));
             }
             conn.Reply(packet, reply);
         }

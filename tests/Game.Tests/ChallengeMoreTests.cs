@@ -73,6 +73,9 @@ namespace Game.Tests
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Trial\nwait 2\n" +
                     "click UI Root/TrialSelectWindow/Btn_Trial5/Container_Unlock\nwait 2\n" +
                     "click UI Root/TrialReadyWindow/Btn/Btn_Fight\nwait 7\ndump\n"));
+                int scored = player.trialScores[5], fought = player.money;
+                string sweep = SocialTests.Screen(a.Step("click UI Root/TrailEndWindow/Container_Btn/Btn_OneMoreTime\nwait 6\n" +
+                    "click UI Root/TrialReadyWindow/Btn/Btn_Sweep\nwait 4\ndump\n"));
 
                 // The puzzle opens on the server's board of 5 x 5 gems, with the day's 10 links and no score.
                 Assert.Equal(25, CountGems(puzzle[1]));
@@ -160,9 +163,14 @@ namespace Game.Tests
                 int paid = int.Parse(trial.Split(End + "Lbl_ResultValue = \"")[1].Split('"')[0]);
                 Assert.True(damage > 0);
                 Assert.Contains(End + "Lbl_PointRewardValue = \"" + damage / 10 + "\"", trial);
-                Assert.Equal(damage / 10, player.trialScores[5]);
+                Assert.Equal(damage / 10, scored);
                 Assert.True(paid >= damage / 10);
-                Assert.Equal(money + paid + 100, player.money);
+                Assert.Equal(money + paid + 100, fought);
+                // Its sweep pays the same again and shows it; the day's last fight is used and the damage adds up.
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000000/Lbl_Num = \"" + paid + "\"", sweep);
+                Assert.Contains("UI Root/TrialReadyWindow/Lbl_AtkTime = \"今日剩余次数：0\"", sweep);
+                Assert.Contains("UI Root/TrialReadyWindow/Reward/Lbl_Number = \"累计伤害：" + 2 * scored + "\"", sweep);
+                Assert.Equal(fought + paid + 100, player.money);
             }
         }
 
