@@ -104,6 +104,66 @@ namespace Game.Tests
             Assert.True(faults.Count == 0, faults.Count + " faults:\n" + string.Join("\n", faults));
         }
 
+        /// <summary>
+        /// The `$` ids the code sets straight into a label, or hands to a window that does: the game's
+        /// label (UILabelEx) shows each as its text, so each has a row. A literal followed by "+" is the
+        /// head of an id built from an enum's name; GetRuLang's forms serve the Russian release only.
+        /// </summary>
+        [Fact]
+        public void EveryDollarIdTheCodeSetsStraightIntoALabelHasARow()
+        {
+            TableTests.LoadShippedTables();
+
+            var faults = new List<string>();
+            foreach (string dir in new[] { "001_Command/src", "002_core/src" })
+            {
+                foreach (string file in Directory.GetFiles(Path.Combine(SourceRoot(), dir), "*.cs", SearchOption.AllDirectories))
+                {
+                    string code = WithoutComments(File.ReadAllText(file));
+                    var plural = new List<int[]>();
+                    foreach (Match m in Regex.Matches(code, @"\bGetRuLang\s*\("))
+                    {
+                        int close;
+                        Arguments(code, m.Index + m.Length - 1, out close);
+                        plural.Add(new[] { m.Index, close });
+                    }
+                    foreach (Match m in Regex.Matches(code, @"""(\$[A-Za-z_]\w*)""(?!\s*\+)"))
+                    {
+                        if (!plural.Any(r => m.Index > r[0] && m.Index < r[1]) && !RefLanguage.language.ContainsKey(m.Groups[1].Value))
+                            faults.Add(Path.GetRelativePath(SourceRoot(), file) + ":" + (code.Take(m.Index).Count(c => c == '\n') + 1) + " " + m.Groups[1].Value + ": no row");
+                    }
+                }
+            }
+            Assert.True(faults.Count == 0, faults.Count + " faults:\n" + string.Join("\n", faults));
+        }
+
+        /// <summary>
+        /// The ids the code builds from an enum's name, with the values it builds them from. A value
+        /// with several names prints as any of them, so each name has its row.
+        /// </summary>
+        [Fact]
+        public void EveryIdBuiltFromAnEnumsNameHasARowForEachNameOfTheValue()
+        {
+            TableTests.LoadShippedTables();
+
+            var built = new (string Where, string Prefix, Enum[] Values)[]
+            {
+                ("ShopMarketMgr.cs:220", "MoneyName_", new Enum[] { PrizeType.Crystal, PrizeType.Fame, PrizeType.DreamCoin, PrizeType.GuildDonate, PrizeType.EvolveStone, PrizeType.PetSoul }),
+                ("PlayerInforMgr.cs:295", "", new Enum[] { PrizeType.Gold, PrizeType.Activity, PrizeType.GuildDonate }),
+                ("ActivityRebateStore.cs:66", "ShopName_", new Enum[] { StoreType.GoldStore, StoreType.GuildStore }),
+                ("ActivityWindow.cs:982", "ActName_", new Enum[] { eActivityType.eAT_SingIn, eActivityType.eAT_LevelReward, eActivityType.eAT_FateDrawCard, eActivityType.eAT_DailyRecharge2, eActivityType.eAT_Turntable }),
+                ("CardTeamWindow.cs:1027", "TeamType_", new Enum[] { TeamType.Normal, TeamType.Arena, TeamType.GloryAttack, TeamType.GloryDefense }),
+                ("CardDetailWindow.UI.cs:2340", "$Win_CardDetail_", new Enum[] { CardDetailType.Hero, CardDetailType.Detail, CardDetailType.Skill, CardDetailType.Break }),
+                ("GuildDonateWindow.cs:160", "", new Enum[] { GuildBuildingType.Pve, GuildBuildingType.Present, GuildBuildingType.Pvp }),
+            };
+            List<string> faults = (from b in built
+                                   from v in b.Values
+                                   from name in Enum.GetNames(v.GetType())
+                                   where Enum.Parse(v.GetType(), name).Equals(v) && !RefLanguage.language.ContainsKey(b.Prefix + name)
+                                   select b.Where + " " + b.Prefix + name).ToList();
+            Assert.True(faults.Count == 0, faults.Count + " ids without a row:\n" + string.Join("\n", faults));
+        }
+
         static string SourceRoot()
         {
             string root = AppContext.BaseDirectory;
