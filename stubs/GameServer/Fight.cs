@@ -246,13 +246,14 @@ namespace GameServer
             conn.Send(0x05, 0x02, progress);
         }
 
-        /// <summary> A level's best stars, tries of the day and the day's buys of its tries. </summary>
+        /// <summary> A level's best stars (none for a level swept without a starred fight), tries of the day and the day's buys of its tries. </summary>
         private static core.LevelProgress.data LevelProgress(Player p, int id)
         {
-            int attempts, resets;
+            int stars, attempts, resets;
+            p.levelStars.TryGetValue(id, out stars);
             p.levelAttempts.TryGetValue(id, out attempts);
             p.daily.TryGetValue(DailyLevelResets + id, out resets);
-            return new core.LevelProgress.data { levelId = id, evaluate = p.levelStars[id], attempts = attempts, resetCount = resets };
+            return new core.LevelProgress.data { levelId = id, evaluate = stars, attempts = attempts, resetCount = resets };
         }
 
         /// <summary> The battle team's cards take the experience; their levels rise by RefCardExp, each card pushed (3/2). </summary>
