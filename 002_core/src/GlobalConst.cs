@@ -24,7 +24,6 @@ public enum StoreType
 	LimitedActivityStore,
 	EquipStore,
 	PetStore,
-	Arena,
 	EndlessTowerShop,
 	Gold,
 	HERO_STORE,
@@ -57,6 +56,8 @@ public enum StoreType
 	Guild = GuildStore,
 	SHOP_TYPE_GUILD = GuildStore,
 	StoreGuild = GuildStore,
+	// The arena shop as the arena's prepare window names it.
+	Arena = ArenaStore,
 }
 
 public enum MarkType
@@ -1362,12 +1363,13 @@ public enum MailType
 	Prize,
 	Custom,
 	CustomReward,
-	ACTIVITY_REWARD,
-	CopyReward,
-	GIFT_CODE,
-	PrizeId,
-	SERVER_INFO,
-	SYSTEM_MESSAGE,
+	// The kinds as the mail windows and the mail info name them: a notice, a table prize, a custom mail and its reward.
+	SERVER_INFO = Message,
+	SYSTEM_MESSAGE = Prize,
+	PrizeId = Prize,
+	GIFT_CODE = Custom,
+	ACTIVITY_REWARD = CustomReward,
+	CopyReward = CustomReward,
 }
 
 public enum MarketTab
@@ -2232,12 +2234,7 @@ public enum ToggleWindow
 	ClimbTowerInfor,
 	ClimbingTower,
 	ClimbingTowerJP,
-	DivinationWindowBar,
-	Divition,
-	ECoin,
 	ElementReady,
-	Equip,
-	EquipDeatils,
 	Equip_Boss,
 	ExitButton,
 	GuildInfo,
@@ -2248,12 +2245,10 @@ public enum ToggleWindow
 	HonorPurity,
 	MAIN_UI,
 	MagicLottery,
-	Market,
 	Mask_TD,
 	NoBar,
 	OtherWindow,
 	RebornCurrency,
-	RecyleWindow,
 	ResourceCommon,
 	ResourceReturn,
 	RichRisk,
@@ -2267,12 +2262,10 @@ public enum ToggleWindow
 	SpecialDivinationElementSelect,
 	SpecialLottery,
 	TeamArena,
-	ToggleEquip,
 	ToggleWindowType_SearchLevel,
 	TongDianWindow,
 	Trail,
 	TrailReady,
-	Upgrade,
 	WINDOW_SEARCH_LEVEL_REWARD,
 	arena_team,
 	DailySign = SignIn,
@@ -2291,6 +2284,15 @@ public enum ToggleWindow
 	SearchLevel = ArenaSelect,
 	BUY_CRYSTAL = Recharge,
 	RechargeMall = Recharge,
+	Market = Shop,
+	Divition = Divination,
+	DivinationWindowBar = Divination,
+	RecyleWindow = Recyle,
+	Upgrade = UpgradeCard,
+	ECoin = UpgradeCard,
+	Equip = EquipBag,
+	EquipDeatils = EquipDetail,
+	ToggleEquip = EquipDetail,
 }
 
 public enum TowerEntranceType

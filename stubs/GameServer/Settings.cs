@@ -113,6 +113,8 @@ namespace GameServer
         public double guildFinalSignUpBegin;
         public int guildFinalSignUpMinutes;
         public int guildFinalMembers = 2;
+        /// <summary> The RefReward prize a vote for a statue (a ranking's top three) gives. </summary>
+        public int statueVotePrize;
 
         public int NewPlayer(string key, int fallback)
         {
@@ -186,6 +188,7 @@ namespace GameServer
                     case "guildFinalSignUpBegin": s.guildFinalSignUpBegin = kv.Value.GetDouble(); break;
                     case "guildFinalSignUpMinutes": s.guildFinalSignUpMinutes = Int(kv.Value); break;
                     case "guildFinalMembers": s.guildFinalMembers = Int(kv.Value); break;
+                    case "statueVotePrize": s.statueVotePrize = Int(kv.Value); break;
                     case "crystalGoods":
                         foreach (JsonElement g in kv.Value.EnumerateArray())
                         {

@@ -46,6 +46,7 @@ namespace Game.Tests
                     "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\ndump\n" +
                     "drag " + Cards + "Card1 -600 0\nwait 0.5\ndump\n" +
                     "click " + Cards + "Card1\nwait 1\ndump\n" +
+                    "drag " + Cards + "Card1 -2000 0\nwait 2\ndump\ndrag " + Cards + "Card1 2000 0\nwait 2\nclick " + Cards + "Card1\nwait 1\ndump\n" +
                     "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 string[] dumps = a.Step("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
@@ -89,6 +90,9 @@ namespace Game.Tests
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Trial\nwait 2\n" +
                     "click UI Root/TrialSelectWindow/Btn_Trial5/Container_Unlock\nwait 2\n" +
                     "click UI Root/TrialReadyWindow/Btn/Btn_Fight\nwait 7\ndump\n"));
+                int scored = player.trialScores[5], fought = player.money;
+                string sweep = SocialTests.Screen(a.Step("click UI Root/TrailEndWindow/Container_Btn/Btn_OneMoreTime\nwait 6\n" +
+                    "click UI Root/TrialReadyWindow/Btn/Btn_Sweep\nwait 4\ndump\n"));
 
                 // The puzzle opens on the server's board of 5 x 5 gems, with the day's 10 links and no score.
                 Assert.Equal(25, CountGems(puzzle[1]));
@@ -136,6 +140,10 @@ namespace Game.Tests
                 Assert.DoesNotMatch("(?m)^" + Regex.Escape(Cards) + ".*/Spt_Select$", cards[6]);
                 Assert.Contains(Cards + "Card1/Spt_Select\n", cards[7]);
                 Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]剑士\"", cards[7]);
+                // Dragged far past its end, the list springs back to its last rows (the last card, picked, in the
+                // first row); dragged back as far, to its first rows, whose first row is the team's card again.
+                Assert.Contains(Cards + "Card1/Spt_Select\n", cards[8]);
+                Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]骑士\"", cards[9]);
 
                 // The mines' window: a new role holds no mine, so its list's one entry is the search for one.
                 Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\n", dumps[1]);
@@ -203,9 +211,14 @@ namespace Game.Tests
                 int paid = int.Parse(trial.Split(End + "Lbl_ResultValue = \"")[1].Split('"')[0]);
                 Assert.True(damage > 0);
                 Assert.Contains(End + "Lbl_PointRewardValue = \"" + damage / 10 + "\"", trial);
-                Assert.Equal(damage / 10, player.trialScores[5]);
+                Assert.Equal(damage / 10, scored);
                 Assert.True(paid >= damage / 10);
-                Assert.Equal(money + paid + 100, player.money);
+                Assert.Equal(money + paid + 100, fought);
+                // Its sweep pays the same again and shows it; the day's last fight is used and the damage adds up.
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000000/Lbl_Num = \"" + paid + "\"", sweep);
+                Assert.Contains("UI Root/TrialReadyWindow/Lbl_AtkTime = \"今日剩余次数：0\"", sweep);
+                Assert.Contains("UI Root/TrialReadyWindow/Reward/Lbl_Number = \"累计伤害：" + 2 * scored + "\"", sweep);
+                Assert.Equal(fought + paid + 100, player.money);
             }
         }
 

@@ -158,13 +158,16 @@ namespace Game.Tests
             // the next buy is refused (RefVIP DailyEliteLevelResetRepeatLimit: 1 at VIP 1), and
             // what energy is left (2) is refused the next fight by the client's check; a sweep bought
             // (RefGeneral OnceBuySweep 1) continues the sweeps' prices (40), the next lacks crystal.
+            // 50 experience short of team level 3 (RefTeamexp: 200), the win levels the team: the
+            // level-up window shows over the result and closes on a tap beside it, and the result goes on.
             player.vipLevel = 1;
+            player.exp = 150;
             screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
-                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\ndump\n" +
-                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
+                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\n" +
+                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\ndump\nclick UI Root/LevelUpWindow/CloseOnBlur(Clone)\nwait 1\n" +
                 "click " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
                 "click " + Map + "Level_102\nwait 2\n" +
                 "click " + Info + "Btn_ManySweeping\nwait 3\nclick UI Root/SweepResultWindow/Container_Ok/Btn_OK\nwait 1\n" +
@@ -182,6 +185,7 @@ namespace Game.Tests
 
             Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
             Assert.DoesNotContain("UI Root/DialogueGuideWindow", dumps[1]);
+            Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"3\"", dumps[1]);
             Assert.Contains(Prompt + "花费20钻石重置挑战次数？今日已重置0次[-]\"", dumps[2]);
             Assert.Contains(Info + "Lbl_HowMany = \"[FFFFFF]4[-]/4\"", dumps[3]);
             Assert.Contains(Prompt + "扫荡券不足，是否花费30钻石扫荡？[-]\"", dumps[3]);

@@ -30,6 +30,9 @@ namespace Game.Tests
             // (RefActivity 1011: the gold store at 80 percent), is bought at that price and sold out.
             Assert.Contains("UISv_Item/Panel/0000000001/Spt_Cost/Lbl_Cost = \"100\"", dumps[1]);
             Assert.Contains("UISv_Item/Panel/0000000001/Lbl_DisCost = \"80\"", dumps[1]);
+            // The resource bar's back button is the market's own; it leaves the market for the city.
+            Assert.Contains(Bar + "Container_Back/Btn_Back = \"商店\"", dumps[1]);
+            Assert.DoesNotContain("UI Root/ShopMarketWindow", dumps[3]);
             Assert.Contains(Bar + "Container_Back/Group_Gold/Lbl_Value = \"9920\"", dumps[2]);
             Assert.Contains("UISv_Item/Panel/0000000001/Spt_LockMask", dumps[2]);
             // Gold for crystal (RefSacrificeInfo 1: 10 crystal, 1000 gold), one of the day's five used.
@@ -71,6 +74,8 @@ namespace Game.Tests
                     "click " + Arena + "Container_Arena/Container_Info/Btn_Shop\nwait 2\ndump\n" +
                     "click UI Root/ShopStaticWindow/Btn_Close\nwait 1\n" +
                     "click " + Arena + "Container_LadderArena/Container_Info/Btn_Shop\nwait 2\ndump\n" +
+                    "click UI Root/ShopStaticWindow/Btn_Close\nwait 1\n" +
+                    "click " + Arena + "Container_Arena\nwait 3\nclick UI Root/ArenaPrepareWindow/Btn_Shop\nwait 2\ndump\n" +
                     "click UI Root/ShopStaticWindow/Btn_Close\nwait 1\n" +
                     "click " + Bar + "Btn_Back\nwait 3\n" +
                     "click UI Root/MainWindow/Btn_FirstBuy\nwait 2\ndump\n" +
@@ -115,9 +120,11 @@ namespace Game.Tests
             Assert.Contains("UI Root/ShopStaticWindow/Lbl_CoinValue = \"0\"", dumps[6]);
             Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[7]);
             Assert.DoesNotContain("0000000007", dumps[7]);
+            // The arena's own shop button opens the same arena shop.
+            Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000008/Lbl_Name = \"小宝箱\"", dumps[8]);
             // The first-purchase offer shows its prize; buying ends unpaid.
-            Assert.Contains("UI Root/FirstBuyWindow/UISv_Reward/Lbl_Crystal = \"60\"", dumps[8]);
-            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]Payment was not completed.[-]\"", dumps[9]);
+            Assert.Contains("UI Root/FirstBuyWindow/UISv_Reward/Lbl_Crystal = \"60\"", dumps[9]);
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]Payment was not completed.[-]\"", dumps[10]);
         }
 
         [Fact]
