@@ -140,9 +140,8 @@ public enum BuffType
     FixationWithIce,
     FixationWithStone,
     FixedMagicDefense,
-    FixedPhysicsAtk,
-    FixedPhysicsDefense,
-    HealAdd,
+    // FixedPhysicsAtk and FixedPhysicsDefense stand at the end; HealAdd keeps its number.
+    HealAdd = FixedMagicDefense + 3,
     HealAddition,
     HealUpNum,
     HealedAddition,
@@ -153,10 +152,8 @@ public enum BuffType
     HpLeech,
     HpSourcePer,
     Hypnosis,
-    IN_Armor,
-    IN_Damage,
-    IN_MaxHP,
-    ImmuneAndRemove,
+    // IN_Armor, IN_Damage and IN_MaxHP stand at the end; ImmuneAndRemove keeps its number.
+    ImmuneAndRemove = Hypnosis + 4,
     Imprisonment,
     InAttackLimit,
     KNOCK_BACK,
@@ -233,9 +230,17 @@ public enum BuffType
     WesternDmgPer,
     WindDefPer,
     WindDmgPer,
-    eBuffEnum_Attack,
-    eBuffEnum_Defence,
-    eBuffEnum_finalDealRatio,
-    eBuffEnum_finalTakeRatio,
-    eBuffEnum_maxHP,
+    // What a guardian gives the card it protects, as the guardian windows name it: CardInfo takes
+    // its MaxHp, Attack, Defend and the final damage ratios DamagePer and DefensePer; the growth's
+    // physical attack and defence are the card's attack and defence (PlayerFightObj's PhyAtk, PhyDef).
+    IN_MaxHP = MaxHp,
+    eBuffEnum_maxHP = MaxHp,
+    FixedPhysicsAtk = Attack,
+    IN_Damage = Attack,
+    eBuffEnum_Attack = Attack,
+    FixedPhysicsDefense = Defend,
+    IN_Armor = Defend,
+    eBuffEnum_Defence = Defend,
+    eBuffEnum_finalDealRatio = DamagePer,
+    eBuffEnum_finalTakeRatio = DefensePer,
 }

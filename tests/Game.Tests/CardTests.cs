@@ -169,16 +169,26 @@ namespace Game.Tests
             GameServer.Guardian keeper = player.guardians.Single();
             const string Guardian = "UI Root/GuardianWindow/Module_Guardian/";
             Assert.Contains(Guardian + "Growth/Value/1/Lbl_Start = \"10\"", dumps[4]);
+            // What it gives its card: its growth's attack and defence (RefGuardian GrowBounsValue 10, 5 a level); no table gives it life.
+            const string Effect = "UI Root/GuardianWindow/Effect/";
+            Assert.Contains(Effect + "Lbl_Hp = \"0\"\n" + Effect + "Lbl_Atk = \"10\"\n" + Effect + "Lbl_Def = \"5\"", dumps[4]);
             Assert.Contains(Guardian + "Basis/Lbl_Lv = \"成长期\"", dumps[5]);
             Assert.Contains(Guardian + "Growth/Value/1/Lbl_Start = \"20\"", dumps[5]);
             Assert.Contains(Guardian + "Train/Btn_Normal/Lbl_Limit/Lbl_Limit1 = \"[FF0000]0[-]/2\"", dumps[5]);
             Assert.Contains("UI Root/UpgradeGuardianUpWindow/Skill/Lbl_Name = \"战意\"", dumps[5]);
+            const string Up = "UI Root/UpgradeGuardianUpWindow/";
+            Assert.Contains(Up + "Lbl_Num2 = \"10\"", dumps[5]);
+            Assert.Contains(Up + "Lbl_NextNum2 = \"20\"", dumps[5]);
+            Assert.Contains(Up + "Lbl_Num3 = \"5\"", dumps[5]);
+            Assert.Contains(Up + "Lbl_NextNum3 = \"10\"", dumps[5]);
+            Assert.Contains(Effect + "Lbl_Atk = \"20\"", dumps[5]);
             Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]今日培养次数已用完，是否前往充值提升VIP等级？[-]\"", dumps[6]);
             // Tamed (RefGuardiantame level 0: free) to a 1% shield; grown (RefGuardiangrowup level 0: a stamina
             // potion) to growth rate 1.2.
             Assert.Contains(Guardian + "Tame/Battle/Addition/Lbl_Current = \"1.00 %\"", dumps[7]);
             Assert.Contains("UI Root/GuardianWindow/Effect/Lbl_Damage = \"1.00 %\"", dumps[7]);
             Assert.Contains(Guardian + "Growth/Value/1/Lbl_Start = \"24\"", dumps[7]);
+            Assert.Contains(Effect + "Lbl_Atk = \"24\"\n" + Effect + "Lbl_Def = \"12\"", dumps[7]);
             Assert.Equal(new[] { 2, 0, 1, 1 }, new[] { keeper.level, keeper.exp, keeper.tameLevel, keeper.growLevel });
             Assert.Equal(1, player.items[10]);
             Assert.Equal(10000 + 200 - 3000 + 1000, player.money);
