@@ -165,7 +165,7 @@ namespace GameServer
             PushGuardians(conn, changed.ToArray());
             conn.Reply(packet, reply);
         }
-    
+
         /// <summary>
         /// A training (11/a1): type 1 within the VIP level's DailyNormalTrainCount (RefVIP) a day, for the
         /// NormalGuardianCostGold gold of the RefCrystalPrice row of the day's trainings (the last row past them);
@@ -186,10 +186,9 @@ namespace GameServer
                 ResetDaily(p);
                 p.daily.TryGetValue(key, out used);
             }
-            Dictionary<string, string> price = Tables.Row("RefCrystalPrice", "Index", used.ToString()) ?? Tables.Rows("RefCrystalPrice").LastOrDefault();
             int material = (int)General("SpecialGuardianCostMat", 0);
             if (g == null || Tables.Row("RefGuardianLevel", "Level", (g.level + 1).ToString()) == null
-                || !(req.type == 1 ? used < Tables.Int(VipRow(p), "DailyNormalTrainCount", 0) && Pay(conn, true, Tables.Int(price, "NormalGuardianCostGold", 0))
+                || !(req.type == 1 ? used < Tables.Int(VipRow(p), "DailyNormalTrainCount", 0) && Pay(conn, true, CrystalPrice(used, "NormalGuardianCostGold"))
                     : req.type == 2 && p.guardian >= material))
             {
                 conn.Reply(packet, reply);
