@@ -191,8 +191,8 @@ namespace GameServer
                 title = row["Title"],
                 freeNum = Math.Max(0, limits[0] - DrawsToday(p, id)),
                 huntNum = Count(p, id),
-                onceCost = Tables.Int(Tables.Row("RefGeneral", "Key", "TreasyreOnceCost"), "Value", 0),
-                tenCost = Tables.Int(Tables.Row("RefGeneral", "Key", "TreasyreTenCost"), "Value", 0),
+                onceCost = (int)General("TreasyreOnceCost", 0),
+                tenCost = (int)General("TreasyreTenCost", 0),
                 maxStage = limits[limits.Count - 1],
             };
             panel.numAwards.AddRange(HuntNumAwards(p, row));

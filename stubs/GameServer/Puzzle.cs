@@ -143,7 +143,7 @@ namespace GameServer
         /// <summary> 17/64: this server's players whose score reached RefGeneral ThreeMatchRankMinScore, the highest first. </summary>
         private void OnPuzzleGetRankList(Connection conn, NetworkPacket packet)
         {
-            int min = Tables.Int(Tables.Row("RefGeneral", "Key", "ThreeMatchRankMinScore"), "Value", 1800);
+            int min = (int)General("ThreeMatchRankMinScore", 1800);
             c2g.S_Puzzle_GetRankList.data reply = new c2g.S_Puzzle_GetRankList.data();
             if (conn.player != null)
             {
