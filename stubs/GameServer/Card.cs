@@ -545,8 +545,7 @@ namespace GameServer
             {
                 card.level = 1;
                 card.exp = 0;
-                p.expDust += (int)exp;
-                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.ExpDust, value = p.expDust });
+                GiveItem(conn, UniformExpDust, (int)exp);
                 reply.recycleItem.expDust = (int)exp;
             }
             PushCard(conn, card.sid);

@@ -50,7 +50,7 @@ namespace GameServer
         private const int DailyTDRaids = 6401;
         /// <summary> Seconds a mine found to raid stays the player's target (the raid's time limit). </summary>
         private const int TDRaidSeconds = 120;
-        /// <summary> The RefUniformItem row of the experience dust, a crystal mine's output. </summary>
+        /// <summary> The RefUniformItem row of the experience dust (a crystal mine's output, a trial's prize, a reborn card's experience). </summary>
         private const int UniformExpDust = 4;
         /// <summary> The raids' fight reviews (12/22) by fight id, for the records' damage statistics (12/24). </summary>
         private static readonly Dictionary<long, core.FightReviewInfo.data> tdReviews = new Dictionary<long, core.FightReviewInfo.data>();

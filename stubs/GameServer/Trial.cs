@@ -49,6 +49,14 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
+        /// <summary> Pushes a trial's state (05/52), as the trial window refreshes on it. </summary>
+        private static void PushTrialInfo(Connection conn, Dictionary<string, string> trial)
+        {
+            c2g.S_QueryTrialInfo.data state = new c2g.S_QueryTrialInfo.data();
+            state.trialList.Add(TrialInfo(conn.player, trial));
+            conn.Send(0x05, 0x52, state);
+        }
+
         /// <summary>
         /// A trial's state: open, fights of the day used and allowed (RefTrial Times, a column read by this server only),
         /// the score gathered, the best fight and each RefTrialScoreRankPrize row's status (2 claimed, 1 reached, 0 not) by
@@ -162,16 +170,7 @@ namespace GameServer
         /// <summary> Pays a trial's prize: gold for the gold trial, experience dust for the others. </summary>
         private static void PayTrial(Connection conn, int type, int amount)
         {
-            Player p = conn.player;
-            if (type == (int)TrialLevelType.GoldTrialLevel)
-            {
-                GiveItem(conn, 1, amount);
-            }
-            else
-            {
-                p.expDust += amount;
-                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.ExpDust, value = p.expDust });
-            }
+            GiveItem(conn, type == (int)TrialLevelType.GoldTrialLevel ? 1 : UniformExpDust, amount);
         }
 
         /// <summary>
@@ -197,9 +196,7 @@ namespace GameServer
                     PayTrial(conn, req.trialTypeId, Tables.Int(prize, req.trialTypeId == (int)TrialLevelType.GoldTrialLevel ? "Gold" : "Exp", 0));
                 }
                 reply.trialScoreId.AddRange(req.trialScoreId);
-                c2g.S_QueryTrialInfo.data state = new c2g.S_QueryTrialInfo.data();
-                state.trialList.Add(TrialInfo(p, trial));
-                conn.Send(0x05, 0x52, state);
+                PushTrialInfo(conn, trial);
             }
             conn.Reply(packet, reply);
         }
@@ -227,9 +224,7 @@ namespace GameServer
                 ClearLevel(conn, level, null);
                 reply.prizeList.Add(Tables.Int(level, "Reward", 0));
                 reply.totalReward = best + PayTrialScore(conn, req.trialTypeId, best);
-                c2g.S_QueryTrialInfo.data state = new c2g.S_QueryTrialInfo.data();
-                state.trialList.Add(TrialInfo(conn.player, Tables.Row("RefTrial", "ID", req.trialTypeId.ToString())));
-                conn.Send(0x05, 0x52, state);
+                PushTrialInfo(conn, Tables.Row("RefTrial", "ID", req.trialTypeId.ToString()));
                 PushLevelProgress(conn, Tables.Int(level, "ID", 0));
             }
             conn.Reply(packet, reply);
