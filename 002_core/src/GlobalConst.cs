@@ -95,7 +95,6 @@ public enum OwnCardType
     IgnoreSameCard,
     LadderCards,
     EnClimbTowerActivity,
-    AngelRefreshCards,
     CAMP_CARD_SELECT,
     HandbookCase,
     LeaderCardCase,
@@ -104,7 +103,6 @@ public enum OwnCardType
     SelfCard,
     SelfCardCase,
     Self_Level_Artifice_Tower,
-    Self_Mercenary,
     TOWER,
     // The guild's mercenaries (the guild mercenary window's list of all, the guild level's and the mine raid's hire lists).
     Mercenary = MercenaryCardCase,
@@ -112,6 +110,9 @@ public enum OwnCardType
     OtherCard = MercenaryCardCase,
     // The activity climb tower's own cards (its prepare window's list).
     JuQingCard = EnClimbTowerActivity,
+    // The ladder arena's cards, the player's and the week's free cards (the ladder team window's list).
+    AngelRefreshCards = LadderCards,
+    Self_Mercenary = LadderCards,
 }
 
 public enum EntryType

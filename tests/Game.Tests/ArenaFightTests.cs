@@ -101,8 +101,13 @@ namespace Game.Tests
                 foe.ladderTeams.Add(team);
             }
             const string Ladder = "click " + Select + "Container_LadderArena\nwait 2\nclick " + Select + "Container_LadderArena\nwait 3\n";
+            const string Row = "click UI Root/TeamArenaTeamWindow/UISv_CardList/Panel/UIGrid/Card";
             string screen = Servers.RunHost(Servers.ToCity("LdFgt1") +
                 Pvp + Ladder + "dump\n" +
+                "click UI Root/TeamArenaWindow/Btn_Change\nwait 2\n" +
+                Row + "1\nwait 1\n" + Row + "3\nwait 1\n" + Row + "1\nwait 1\n" +
+                "click UI Root/TeamArenaTeamWindow/Btn_Right\nwait 1\n" + Row + "3\nwait 1\n" +
+                "click UI Root/TeamArenaTeamWindow/Btn_EnterFight\nwait 2\n" +
                 "click UI Root/TeamArenaWindow/Btn_Open\nwait 1\n" +
                 "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 6\ndump\n" +
                 "click UI Root/TeamArenaRivalWindow/Btn_EnterFight\nwait 26\ndump\n" +
@@ -115,6 +120,15 @@ namespace Game.Tests
             // The window opens on the qualifying mode; a team holds one card each (the role's and the
             // week's free cards), so the teams are not full, which the player accepts.
             Assert.Contains("UI Root/TeamArenaWindow/Btn_Open", dumps[1]);
+            // The team window lists the week's free cards (first) and the role's card: the first free card,
+            // team 2's, taken out of it, the role's card out of team 1, the free card picked into team 1 and
+            // the role's card into team 2 are saved; the server keeps them and the arena reopened shows them.
+            Assert.True(player.ladderTeams[0].battle[0] < 0);
+            Assert.Equal(player.cards[0].sid, player.ladderTeams[1].battle[0]);
+            const string Power = "UI Root/TeamArenaWindow/Prafab_Temp{0}/Lbl_Power = \"{1}\"";
+            Func<int, string> power = team => System.Text.RegularExpressions.Regex.Match(dumps[1], string.Format(Power, team, "([0-9]+)")).Groups[1].Value;
+            Assert.Contains(string.Format(Power, 1, power(2)), dumps[4]);
+            Assert.Contains(string.Format(Power, 2, power(1)), dumps[4]);
             // The rival window shows the rival with its team level.
             Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name = \"ArFoe3\"", dumps[2]);
             Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Lv = \"" + foe.teamLevel + "\"", dumps[2]);
