@@ -2236,7 +2236,6 @@ public enum ToggleWindow
 	ClimbingTower,
 	ClimbingTowerJP,
 	ElementReady,
-	Equip_Boss,
 	ExitButton,
 	GuildInfo,
 	GuildLevelBack,
@@ -2294,6 +2293,7 @@ public enum ToggleWindow
 	Equip = EquipBag,
 	EquipDeatils = EquipDetail,
 	ToggleEquip = EquipDetail,
+	Equip_Boss = BossLevel,
 }
 
 public enum TowerEntranceType

@@ -27,6 +27,8 @@ namespace Game.Tests
                 "click UI Root/BossLevelWindow/Btn_Fight\nwait 3\ndump\n" +
                 "click UI Root/BossLevelInfoWindow/Btn_Fight\nwait 14\ndump\n" +
                 "click UI Root/BossLevelResultWindow/Container_Btn/Btn_Home\nwait 10\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp\nwait 3\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Btn_Boss\nwait 3\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
                 "click UI Root/MainWindow/Btn_Activity\nwait 3\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_FlameGold\nwait 1\ndump\n" +
@@ -63,6 +65,9 @@ namespace Game.Tests
             Assert.Matches("UI Root/BossLevelWindow/UISv_MySelf/Panel/UIGrid/a[0-9]+/Lbl_Name = \"水晶守卫\"", dumps[5]);
             Assert.Empty(player.bosses);
             Assert.Single(player.bossPrizes);
+            // Opened after the arena, the boss window's back button reads its own name and closes it.
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"首领关卡\"", dumps[5]);
+            Assert.DoesNotContain("UI Root/BossLevelWindow", dumps[6]);
             // The fight's flame gold (RefBossLevel FlameGold) ranks the role, the one that fought a boss, in the flame gold activity.
             Assert.Contains("UI Root/ActivityFlameGold/Information/Lbl_Score = \"20\"", dumps[6]);
             Assert.Contains("UI Root/ActivityFlameGold/Information/Lbl_Rank = \"第1名\"", dumps[6]);
