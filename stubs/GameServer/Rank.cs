@@ -80,6 +80,7 @@ namespace GameServer
                 borderId = o.borderId,
                 teamLevel = o.teamLevel,
                 vipLevel = o.vipLevel,
+                fightPower = Power(o),
                 ranking = ranking,
                 score = o.arenaScore,
             };

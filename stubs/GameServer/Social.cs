@@ -336,6 +336,7 @@ namespace GameServer
                         serverId = o.serverId,
                         leaderCard = leader == null ? 0 : leader.cardId,
                         voteNum = StatueVotes(req.statueType, i + 1),
+                        fightPower = o.fightPower,
                     });
                 }
             }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GameServer;
 using Xunit;
 
@@ -19,10 +20,11 @@ namespace Game.Tests
 
             string screen = Servers.RunHost(Servers.ToCity("Rank1") +
                 "click UI Root/MainWindow/Btn_Rank\nwait 3\ndump\n" +
-                "click " + Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Now\nwait 3\ndump\n" +
                 "click " + Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Last_Three\nwait 3\n" +
                 "click " + Three + "Panel/Top1/Btn_Praise\nwait 2\ndump\n" +
-                "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Three + "Panel/Top1/Btn_Praise\nwait 2\n");
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Three + "Panel/Top1/Btn_Praise\nwait 2\n" +
+                "click " + Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Now\nwait 3\ndump\n" +
+                "click " + Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1\nwait 1\nclick UI Root/ChatInfoWindow/Group_Funcs/Btn_Info\nwait 2\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, System.StringSplitOptions.None);
 
             GameServer.Player me = Store.FindPlayerByName("Rank1");
@@ -36,15 +38,24 @@ namespace Game.Tests
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_TeamLevel/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + levelTop + "\"", dumps[1]);
             Assert.Contains(Rank + "Lbl_MyRank = \"排名：" + players.Count + "\"", dumps[1]);
             // The arena tab asks for the arena list, headed by the best arena score.
-            Assert.Contains(Rank + "Lbl_RankTitle = \"竞技场排行\"", dumps[2]);
-            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + arenaTop + "\"", dumps[2]);
+            Assert.Contains(Rank + "Lbl_RankTitle = \"竞技场排行\"", dumps[3]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + arenaTop + "\"", dumps[3]);
             // A vote for the arena's first (17/17) counts and pays its prize (settings statueVotePrize: RefReward 105,
             // 300 gold); VIP 0's one vote a day (RefVIP StatueVoteMaxCount) is then used, and a second tap gives nothing.
-            Assert.Contains(Three + "Panel/Top1/Lbl_Name = \"" + arenaTop + "\"", dumps[3]);
-            Assert.Contains(Three + "Panel/Top1/Lbl_Num = \"票数：1\"", dumps[3]);
-            Assert.Contains(Three + "Lbl_Remain = \"剩余次数：0/1\"", dumps[3]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[3]);
+            Assert.Contains(Three + "Panel/Top1/Lbl_Name = \"" + arenaTop + "\"", dumps[2]);
+            Assert.Contains(Three + "Panel/Top1/Lbl_Num = \"票数：1\"", dumps[2]);
+            Assert.Contains(Three + "Lbl_Remain = \"剩余次数：0/1\"", dumps[2]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[2]);
             Assert.Equal(servers.settings.newPlayer["money"] + 300, me.money);
+            // The arena's first shows, in the ranking and on its statue, the power the client counts from its team
+            // (its team window); each statue shows the power its player's row of the ranking shows.
+            string power = Regex.Match(dumps[4], "UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"([1-9][0-9]*)\"").Groups[1].Value;
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1/Lbl_BattleForce/Lbl_Number = \"" + power + "\"", dumps[3]);
+            for (int i = 1; i <= System.Math.Min(3, players.Count); i++)
+            {
+                string row = Regex.Match(dumps[3], "RankSystem_ArenaNow/Item" + i + "/Lbl_BattleForce/Lbl_Number = \"([1-9][0-9]*)\"").Groups[1].Value;
+                Assert.Contains(Three + "Panel/Top" + i + "/Lbl_Dps = \"战力：" + row + "\"", dumps[2]);
+            }
         }
     }
 }
