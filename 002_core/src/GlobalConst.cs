@@ -24,14 +24,12 @@ public enum StoreType
 	LimitedActivityStore,
 	EquipStore,
 	PetStore,
-	EndlessTowerShop,
 	Gold,
 	HERO_STORE,
 	HonorArena,
 	HonorPoint,
 	SHOP_TYPE_EVOLVE,
 	SHOP_TYPE_PET,
-	SHOP_TYPE_SECRET,
 	SHOP_TYPE_STATIC,
 	SOTRE_LIMIT,
 	STORE_CARD,
@@ -47,9 +45,7 @@ public enum StoreType
 	StoreType_GloryArena,
 	StoreType_SecretTemple,
 	StoreType_VIP,
-	Team,
 	Treasure,
-	store_tjarean,
 	SHOP_TYPE_ARENA = ArenaStore,
 	StoreType_PVP = ArenaStore,
 	// The guild shop as the guild hall, the help's link and the shop window's title name it.
@@ -58,6 +54,14 @@ public enum StoreType
 	StoreGuild = GuildStore,
 	// The arena shop as the arena's prepare window names it.
 	Arena = ArenaStore,
+	// The arena shop as the sky arena's shop button (gotoArenaStoreButton) names it.
+	store_tjarean = ArenaStore,
+	// The challenge store, paid in dream coins: the climb tower's (its floors are dream levels) and the shop
+	// window's tab that shows the challenge shop's title and the dream coins.
+	EndlessTowerShop = ChallengeStore,
+	SHOP_TYPE_SECRET = ChallengeStore,
+	// The ladder's shop as the team arena window names it; the arena select window's ladder card opens it as StoreType_GloryArena.
+	Team = StoreType_GloryArena,
 }
 
 public enum MarkType

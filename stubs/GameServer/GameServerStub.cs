@@ -172,6 +172,8 @@ namespace GameServer
                 crystal = p.crystal,
                 activity = p.activity,
                 soulStone = p.soulStone,
+                fame = p.fame,
+                dreamCoins = p.dreamCoins,
                 skillPoint = p.skillPoint,
                 friendPoint = p.friendPoint,
                 initCardSid = p.initCardSid,

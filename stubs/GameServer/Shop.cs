@@ -1,5 +1,5 @@
-// Stand-in for the game server: the shops of the market window and the arena and ladder shops (goods
-// from RefGoodsInfo, bought with gold or crystal, restocked by a crystal refresh), the time-limited goods
+// Stand-in for the game server: the shops of the market window and the arena, ladder, guild and challenge shops (goods
+// from RefGoodsInfo, bought with the money of their row, restocked by a crystal refresh), the time-limited goods
 // of the settings, buying gold with
 // crystal (RefSacrificeInfo) and buying stamina with crystal (RefCrystalPrice), each checked against
 // the player's money and the day's buys.
@@ -81,7 +81,7 @@ namespace GameServer
         /// <summary>
         /// A buy (9/18): the goods at goodsIdx of the store must be the one named and not sold out; the
         /// price (the rebate store's percent of Price while it runs, else Discount if set, else Price, times
-        /// the count) is taken from the money it is priced in (2/3; guild contribution: 10/15), the item
+        /// the count) is taken from the money it is priced in (PayIn), the item
         /// goes into the bag (8/2), the answer carries the count left and the goods row is sent again (9/11).
         /// </summary>
         private void OnBuyStoreGoods(Connection conn, NetworkPacket packet)
@@ -106,9 +106,9 @@ namespace GameServer
             int discount = Tables.Int(row, "Discount", 0);
             int rebate = RebatePercent(req.storeType, Tables.Int(row, "DiscountType", 0));
             int price = (rebate > 0 ? (Tables.Int(row, "Price", 0) * rebate + 50) / 100 : discount == 0 ? Tables.Int(row, "Price", 0) : discount) * info.count;
-            bool gold = row["MoneyType"] == "Gold";
-            bool guild = row["MoneyType"] == "GuildDonate";
-            if (info.count == 0 || req.buyCount != info.count || (!gold && !guild && row["MoneyType"] != "Crystal") || row["GoodsType"] != "Item" || !(guild ? PayGuildContribution(p, price) : Pay(conn, gold, price)))
+            PrizeType money;
+            Enum.TryParse(row["MoneyType"], out money);
+            if (info.count == 0 || req.buyCount != info.count || row["GoodsType"] != "Item" || !PayIn(conn, money, price))
             {
                 conn.Reply(packet, reply);
                 return;
@@ -120,6 +120,38 @@ namespace GameServer
             reply.goodsCount = info.count;
             conn.Reply(packet, reply);
             conn.Send(0x09, 0x11, new c2g.S_UpdateStoreGoodsInfo.data { storeType = req.storeType, uniqueId = info.uniqueId, info = info });
+        }
+
+        /// <summary> Takes a goods' price in the money it is priced in: gold or crystal (Pay), guild contribution (10/15), fame or dream coins (2/3); no other money. </summary>
+        private bool PayIn(Connection conn, PrizeType money, int price)
+        {
+            Player p = conn.player;
+            switch (money)
+            {
+                case PrizeType.Gold:
+                case PrizeType.Crystal:
+                    return Pay(conn, money == PrizeType.Gold, price);
+                case PrizeType.GuildDonate:
+                    return PayGuildContribution(p, price);
+                case PrizeType.Fame:
+                    return PayCount(conn, ref p.fame, money, price);
+                case PrizeType.DreamCoin:
+                    return PayCount(conn, ref p.dreamCoins, money, price);
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary> Takes a price from a money the player holds as a count when it holds that much, pushing the new amount (2/3). </summary>
+        private static bool PayCount(Connection conn, ref int have, PrizeType money, int price)
+        {
+            if (have < price)
+            {
+                return false;
+            }
+            have -= price;
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)money, value = have });
+            return true;
         }
 
         /// <summary> The time-limited goods of the settings (uniqueId: place + 1), each sold out once bought today, on sale to the day's end. </summary>

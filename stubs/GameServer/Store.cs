@@ -105,6 +105,9 @@ namespace GameServer
         public int activity;
         public int vipLevel;
         public int soulStone;
+        /// <summary> The arena shops' fame and the challenge store's dream coins. </summary>
+        public int fame;
+        public int dreamCoins;
         public int skillPoint;
         public int friendPoint;
         public int guardian;
@@ -212,6 +215,8 @@ namespace GameServer
                 activity = Tables.Int(Tables.Row("RefTeamexp", "Level", s.NewPlayer("teamLevel", 1).ToString()), "MaxEnergy", s.NewPlayer("activity", 0)),
                 vipLevel = s.NewPlayer("vipLevel", 0),
                 soulStone = s.NewPlayer("soulStone", 0),
+                fame = s.NewPlayer("fame", 0),
+                dreamCoins = s.NewPlayer("dreamCoins", 0),
                 skillPoint = s.NewPlayer("skillPoint", 0),
                 friendPoint = s.NewPlayer("friendPoint", 0),
                 createTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),

@@ -11,6 +11,7 @@ namespace Game.Tests
         const string Pvp = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Pvp\nwait 3\n";
         const string Select = "UI Root/ArenaSelectWindow/UISv_Select/Panel/";
         const string Sky = "UI Root/SkyArenaWindow/";
+        const string Shop = "UI Root/ShopStaticWindow/";
         // A tap centres the sky arena's card, the next opens it (one does both when it is centred).
         const string SkyArena = "click " + Select + "Container_SkyArena\nwait 2\nclick " + Select + "Container_SkyArena\nwait 2\n";
 
@@ -38,21 +39,35 @@ namespace Game.Tests
         public void AnArenaFightChangesScoreAndRankAndASkyArenaRunIsFoughtGivenUpAndSwept()
         {
             Foe("ArFoe2");
-            string screen = Servers.RunHost(Servers.ToCity("ArFgt1") +
-                Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
-                "click UI Root/ArenaPrepareWindow/Spt_Opponent1/Btn_Challenge\nwait 15\n" +
-                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n" +
-                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
-                Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
-                "click UI Root/ArenaPrepareWindow/Btn_Viewreward\nwait 1\ndump\n" +
-                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
-                Pvp + SkyArena +
-                "click " + Sky + "Btn/Btn_Fight\nwait 2\ndump\n" +
-                "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 15\ndump\n" +
-                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
-                Pvp + SkyArena +
-                "click " + Sky + "Btn_GiveUp\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 3\n" +
-                "click " + Sky + "Btn/Btn_Sweep\nwait 3\ndump\n");
+            // The role holds 150 fame for the sky arena's shop.
+            Servers servers = Servers.Start();
+            int fame = servers.settings.newPlayer["fame"];
+            servers.settings.newPlayer["fame"] = 150;
+            string screen;
+            try
+            {
+                screen = Servers.RunHost(Servers.ToCity("ArFgt1") +
+                    Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
+                    "click UI Root/ArenaPrepareWindow/Spt_Opponent1/Btn_Challenge\nwait 15\n" +
+                    "click UI Root/ArenaResultWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n" +
+                    "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
+                    Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
+                    "click UI Root/ArenaPrepareWindow/Btn_Viewreward\nwait 1\ndump\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                    Pvp + SkyArena +
+                    "click " + Sky + "Btn/Btn_Fight\nwait 2\ndump\n" +
+                    "click UI Root/SkyArenaSelectWindow/Spt_Opponent1/Btn_Challenge\nwait 15\ndump\n" +
+                    "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
+                    Pvp + SkyArena +
+                    "click " + Sky + "Btn_GiveUp\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 3\n" +
+                    "click " + Sky + "Btn/Btn_Sweep\nwait 3\ndump\n" +
+                    "click " + Sky + "Btn_Shop\nwait 2\nclick " + Shop + "UISv_Item/Panel/0000000007\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 2\ndump\n" +
+                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Shop + "UISv_Item/Panel/0000000008\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 1\ndump\n");
+            }
+            finally
+            {
+                servers.settings.newPlayer["fame"] = fame;
+            }
             string[] dumps = Dumps(screen);
             GameServer.Player player = Store.FindPlayerByName("ArFgt1");
 
@@ -85,6 +100,14 @@ namespace Game.Tests
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"" + gold + "\"", dumps[5]);
             Assert.Matches("UI Root/SkyArenaSweepWindow/Panel/Table/[0-9]+/Lbl_Gold = \"" + gold + "\"", dumps[5]);
             Assert.Contains(Sky + "Lbl_FightTime = \"[ff0000]0[-]\"", dumps[5]);
+
+            // The sky arena's shop is the arena shop (RefGoodsInfo ArenaStore) with the player's fame: its first goods
+            // is bought for 100 of the 150, the 300 of the second is refused and the buy window stays.
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000008/Lbl_Name = \"小宝箱\"", dumps[6]);
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000007/Spt_LockMask", dumps[6]);
+            Assert.Contains(Shop + "Lbl_CoinValue = \"50\"", dumps[6]);
+            Assert.Contains("UI Root/SureBuyWindow/Btn_Sure", dumps[7]);
+            Assert.Equal(50, player.fame);
         }
 
         [Fact]
@@ -108,7 +131,8 @@ namespace Game.Tests
                 "click UI Root/TeamArenaRivalWindow/Btn_EnterFight\nwait 26\ndump\n" +
                 "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                 Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n" +
-                "click UI Root/TeamArenaWindow/Btn_Rank\nwait 2\ndump\n");
+                "click UI Root/TeamArenaWindow/Btn_Rank\nwait 2\ndump\n" +
+                "click UI Root/TeamArenaWindow/Btn_Shop\nwait 2\ndump\n");
             string[] dumps = Dumps(screen);
             GameServer.Player player = Store.FindPlayerByName("LdFgt1");
 
@@ -132,6 +156,8 @@ namespace Game.Tests
             Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[5]);
             Assert.Matches(Rank + "Lbl_Record/Lbl_Number = \"" + player.ladderScore + "\"", dumps[5]);
             Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"(?!LdFgt1\")[^\"]+\"", dumps[5]);
+            // The window's shop is the ladder shop (RefGoodsInfo StoreType_GloryArena), as the arena select window's.
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[6]);
         }
 
         [Fact]

@@ -12,14 +12,17 @@ namespace Game.Tests
         const string Challenge = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n";
         const string Modes = "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_";
         const string Back = "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n";
+        const string Shop = "UI Root/ShopStaticWindow/";
 
         [Fact]
         public void ATowerFloorFoughtGivesItsPrizeAndABuffASweepTheFloorsBelowTheBestAndAWorldBossAttackAndReviveRecordTheirDamage()
         {
             GameServer.Settings settings = Servers.Start().settings;
             int vip = settings.newPlayer["vipLevel"];
-            // The tower's sweep opens at VIP 1 (RefVIP CanEndlessCleanSweep).
+            int dreamCoins = settings.newPlayer["dreamCoins"];
+            // The tower's sweep opens at VIP 1 (RefVIP CanEndlessCleanSweep); the role holds 100 dream coins for its shop.
             settings.newPlayer["vipLevel"] = 1;
+            settings.newPlayer["dreamCoins"] = 100;
             string screen;
             GameServer.Player p;
             try
@@ -44,7 +47,9 @@ namespace Game.Tests
                     "click UI Root/WorldBossWindow/Tge_AutoEnter\nwait 0.5\n" +
                     "click UI Root/WorldBossWindow/Btn_ReviveNow\nwait 1.5\ndump\n" + Back + Challenge +
                     Modes + "ClimbTower\nwait 2\ndump\n" +
-                    "click UI Root/ClimbTowerReward/Btn_AllReceive\nwait 1.5\ndump\n"));
+                    "click UI Root/ClimbTowerReward/Btn_AllReceive\nwait 1.5\ndump\n" +
+                    "click UI Root/ClimbTowerInforWindow/Btn_Award\nwait 2\nclick " + Shop + "UISv_Item/Panel/0000000012\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 2\ndump\n" +
+                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Shop + "UISv_Item/Panel/0000000013\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 1\ndump\n"));
                 // The role fights the tower's first two floors in the run; its best floor is then the fifth, as a
                 // role's that climbed five floors before a reset (the run climbs no further), so the floors
                 // between are swept.
@@ -58,6 +63,7 @@ namespace Game.Tests
             finally
             {
                 settings.newPlayer["vipLevel"] = vip;
+                settings.newPlayer["dreamCoins"] = dreamCoins;
             }
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
 
@@ -109,6 +115,13 @@ namespace Game.Tests
             Assert.Contains("Group_Crystal/Lbl_Value = \"120\"", dumps[10]);
             Assert.Equal(5, p.endlessCurrent);
             Assert.Contains("UI Root/ClimbTowerInforWindow/LevelPoint/Level4/Spt_Done", dumps[10]);
+            // The tower's shop is the challenge store (RefGoodsInfo ChallengeStore) with the player's dream coins: its
+            // first goods is bought for 50 of the 100, the 200 of the second is refused and the buy window stays.
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000013/Lbl_Name = \"小宝箱\"", dumps[11]);
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000012/Spt_LockMask", dumps[11]);
+            Assert.Contains(Shop + "Lbl_CoinValue = \"50\"", dumps[11]);
+            Assert.Contains("UI Root/SureBuyWindow/Btn_Sure", dumps[12]);
+            Assert.Equal(50, p.dreamCoins);
         }
 
         [Fact]

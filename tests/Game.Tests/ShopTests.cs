@@ -144,7 +144,7 @@ namespace Game.Tests
                 Assert.Equal(70, link.player.crystal);
                 Assert.False(refresh(StoreType.GoldStore).success);
                 Assert.Equal(2, link.Request<c2g.S_QueryStoreRefreshInfo.data>(c2g.make_C0912_QueryStoreRefreshInfo.Make((int)StoreType.GoldStore), 0x09, 0x12).currentRefreshTimes);
-                // The arena shop refreshes with fame, which this server does not keep: refused, nothing taken.
+                // The arena shop refreshes with fame; this server's refreshes are paid in crystal only: refused, nothing taken.
                 Assert.False(refresh(StoreType.ArenaStore).success);
                 Assert.Equal(70, link.player.crystal);
             }
