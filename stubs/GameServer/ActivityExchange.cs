@@ -1,6 +1,6 @@
 // Stand-in for the game server: the activities that trade items or crystal for prizes (festival
 // collection, agate, salt equipment, trade club), those that only show a panel (the wonderful
-// activity's notice, the flame gold ranking), the level tower (its floors fought), and the level and power
+// activity's notice, the flame gold ranking), the level tower (its floors fought, a star buff picked after each), and the level and power
 // competitions' tabs (the power ranking by the team's cards). Items asked for are taken from the bag (8/3), prizes given as RefReward rows.
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +10,10 @@ namespace GameServer
 {
     public partial class Player
     {
-        /// <summary> The level tower's floors cleared (RefLevelTower ids from 1). </summary>
+        /// <summary> The level tower's floors cleared (RefLevelTower ids from 1), the stars of each and the star buffs picked. </summary>
         public int levelTower;
+        public List<int> levelTowerStars = new List<int>();
+        public List<int> levelTowerBuffs = new List<int>();
     }
 
     public partial class GameServerStub
@@ -32,6 +34,7 @@ namespace GameServer
             On("QueryLevelTowerInfo", (c, p) => { if (PlayerActivity(c, "eAT_LevelTower") != null) c.Reply(p, LevelTowerInfo(c.player, ActivityRow("eAT_LevelTower"))); });
             On("EnterLevelTower", OnEnterLevelTower);
             On("CommitLevelTowerFight", OnCommitLevelTowerFight);
+            On("SelectLevelTowerReward", OnSelectLevelTowerReward);
             On("QueryLevelTowerRankingList", (c, p) => c.Reply(p, new c2g.S_QueryLevelTowerRankingList.data()));
             activityPanels["eAT_FlameGold"] = (c, row) => c.Send(0x0c, 0xbc, FlameGoldPanel(row));
             On("QueryFlameGoldRank", OnQueryFlameGoldRank);
@@ -213,14 +216,16 @@ namespace GameServer
 
         // ---- panels only, and the level tower's floors ----
 
-        /// <summary> The level tower's entry: the card that counts double (Stages[0]) and the floors the player cleared. </summary>
+        /// <summary> The level tower's entry: the card that counts double (Stages[0]), the floors the player cleared and the buffs picked. </summary>
         private static c2g.S_QueryLevelTowerInfo.data LevelTowerInfo(Player p, Dictionary<string, string> row)
         {
-            return new c2g.S_QueryLevelTowerInfo.data
+            c2g.S_QueryLevelTowerInfo.data info = new c2g.S_QueryLevelTowerInfo.data
             {
                 towerInfo = new core.LevelTowerActivity.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), multipleCard = Ints(row, "Stages")[0], title = row["Title"] },
                 progress = new core.LevelTowerInfo.data { currentLevel = p.levelTower, maxLevel = p.levelTower },
             };
+            info.progress.buffIds.AddRange(p.levelTowerBuffs);
+            return info;
         }
 
         /// <summary> The level tower's next floor (05/83), while the tower runs and has one. </summary>
@@ -231,7 +236,7 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_EnterLevelTower.data { res = open ? core.ProtoEnum.EndlessResult.SUCCESS : default(core.ProtoEnum.EndlessResult), level = floor });
         }
 
-        /// <summary> A floor's result (05/84, res 0 won): a win clears the floor and gives its RefLevelTower Reward; the progress is pushed (05/80). </summary>
+        /// <summary> A floor's result (05/84, res 0 won): a win clears the floor (its stars noted) and gives its RefLevelTower Reward; the progress is pushed (05/80). </summary>
         private void OnCommitLevelTowerFight(Connection conn, NetworkPacket packet)
         {
             c2g.C_CommitLevelTowerFight.data req = packet.GetPacketData<c2g.C_CommitLevelTowerFight.data>();
@@ -241,10 +246,26 @@ namespace GameServer
             if (reply.success && req.res == 0)
             {
                 conn.player.levelTower = req.levelID;
+                conn.player.levelTowerStars.Add(req.star);
                 GiveReward(conn, Tables.Int(floor, "Reward", 0), reply.prizeList);
                 conn.Send(0x05, 0x80, LevelTowerInfo(conn.player, row));
             }
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> A star buff of the level tower's floor just cleared (05/85), kept as the climb tower's (KeepStarBuff); the progress is pushed (05/80). </summary>
+        private void OnSelectLevelTowerReward(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SelectLevelTowerReward.data req = packet.GetPacketData<c2g.C_SelectLevelTowerReward.data>();
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_LevelTower");
+            Player p = conn.player;
+            if (row == null || req.levelId != p.levelTower
+                || !KeepStarBuff(Tables.Row("RefLevelTower", "ID", req.levelId.ToString()), p.levelTowerStars, p.levelTowerBuffs, req.skillId))
+            {
+                return;
+            }
+            conn.Send(0x05, 0x80, LevelTowerInfo(p, row));
+            conn.Reply(packet, new c2g.S_SelectLevelTowerReward.data { buffId = req.skillId });
         }
 
         /// <summary> The flame gold ranking: the cards shown (Stages) and the rank prizes (Rewards). </summary>

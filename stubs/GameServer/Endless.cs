@@ -133,19 +133,30 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
+        /// <summary>
+        /// Keeps a star buff of a tower's floor just cleared (this tower's or the level tower's): one of the floor's
+        /// BuffList of the stars its win took (the last of stars), one a won floor; false, keeping none, otherwise.
+        /// </summary>
+        private static bool KeepStarBuff(Dictionary<string, string> floor, List<int> stars, List<int> buffs, int skillId)
+        {
+            int star = stars.Count > 0 ? stars[stars.Count - 1] : 0;
+            if (floor == null || !Ints(floor, "BuffList" + star).Contains(skillId) || buffs.Count >= stars.Count)
+            {
+                return false;
+            }
+            buffs.Add(skillId);
+            return true;
+        }
+
         /// <summary> A star buff of the floor just cleared (its BuffList of the stars won), kept for the next floors. </summary>
         private void OnSelectFightReward(Connection conn, NetworkPacket packet)
         {
             c2g.C_SelectFightReward.data req = packet.GetPacketData<c2g.C_SelectFightReward.data>();
             Player p = conn.player;
-            Dictionary<string, string> floor = EndlessFloor(req.levelId);
-            int stars = p != null && p.endlessStars.Count > 0 ? p.endlessStars[p.endlessStars.Count - 1] : 0;
-            if (p == null || floor == null || req.levelId != p.endlessCurrent || !Ints(floor, "BuffList" + stars).Contains(req.skillId)
-                || p.endlessBuffs.Count >= p.endlessStars.Count)
+            if (p == null || req.levelId != p.endlessCurrent || !KeepStarBuff(EndlessFloor(req.levelId), p.endlessStars, p.endlessBuffs, req.skillId))
             {
                 return;
             }
-            p.endlessBuffs.Add(req.skillId);
             conn.Send(0x05, 0x40, new c2g.S_QueryEndlessInfo.data { info = EndlessInfo(p) });
             conn.Reply(packet, new c2g.S_SelectFightReward.data { buffId = req.skillId });
         }

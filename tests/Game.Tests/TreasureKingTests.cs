@@ -5,7 +5,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The treasure king tab of the activity window: picks score the cards on show, and the score prize is
-    /// taken through the server; the activity tower's tab: its first floor fought.
+    /// taken through the server; the activity tower's tab: its first floor fought, a buff picked and the next floor fought.
     /// </summary>
     public class TreasureKingTests
     {
@@ -33,6 +33,10 @@ namespace Game.Tests
                     "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\n" +
                     "click UI Root/ActivityTower/Information/Btn_Go\nwait 2\n" +
                     "click UI Root/ClimbTowerInforJpWindow/LevelPoint/Level1\nwait 2\ndump\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n" +
+                    "click UI Root/ClimbTowerBuffWindow/Btn_Buff2\nwait 1\n" +
+                    "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\ndump\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n");
             }
@@ -62,7 +66,14 @@ namespace Game.Tests
             // (05/83), and won: the floor's prize (RefReward 101: 1000 gold) in the result window, the floor cleared.
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第1层 ", dumps[4]);
             Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"1000\"", dumps[5]);
-            Assert.Equal(1, p.levelTower);
+            // The won floor offers its buffs (RefLevelTower BuffListN, RefEndlessStarSkill); the one picked is kept by the
+            // server and shows on the next floor, the boss floor 2, fought and won for its prize (RefReward 102: 20 crystal).
+            Assert.Contains("UI Root/ClimbTowerBuffWindow/Btn_Buff2/Lbl_Content = \"防御提升\"", dumps[5]);
+            Assert.Equal(new[] { 2 }, p.levelTowerBuffs);
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第2层 ", dumps[6]);
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Buff/Spt_Buff_0", dumps[6]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"20\"", dumps[7]);
+            Assert.Equal(2, p.levelTower);
         }
     }
 }
