@@ -8,7 +8,8 @@
 // CrystalLinkCostCrystal crystal: every gem adds one point to its colour, and the new board comes back
 // as the link's drops. 17/66 opens a RefPuzzleBoxScore chest whose colour reached its needScore, once:
 // its rewardID is given. 17/64 ranks this server's players by their score, from RefGeneral
-// ThreeMatchRankMinScore; 17/65 the log: no link prize now, and the prizes of the chests opened.
+// ThreeMatchRankMinScore; 17/65 the log: the last link's gems and score (17/61 or 17/62), no link prize
+// now, and the prizes of the chests opened.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +27,9 @@ namespace GameServer
         public Dictionary<PuzzleColor, int> puzzleScores = new Dictionary<PuzzleColor, int>();
         /// <summary> The RefPuzzleBoxScore chests opened (their IDs). </summary>
         public List<int> puzzleBoxes = new List<int>();
+        /// <summary> The last link's gems and the score it gave (17/65). </summary>
+        public int puzzleLastLink;
+        public int puzzleLastScore;
     }
 
     public partial class GameServerStub
@@ -78,6 +82,7 @@ namespace GameServer
             }
             p.daily[DailyPuzzleLinks] = p.daily.TryGetValue(DailyPuzzleLinks, out int used) ? used + 1 : 1;
             p.puzzleScores[linked[0].color] = (p.puzzleScores.TryGetValue(linked[0].color, out int score) ? score : 0) + linked.Count;
+            p.puzzleLastLink = p.puzzleLastScore = linked.Count;
             c2g.S_Puzzle_Link.data reply = new c2g.S_Puzzle_Link.data { result = GeneralErrorResult.OK };
             for (int x = 0; x < PuzzleSize; x++)
             {
@@ -115,6 +120,7 @@ namespace GameServer
             {
                 p.puzzleScores[color] = (p.puzzleScores.TryGetValue(color, out int score) ? score : 0) + 1;
             }
+            p.puzzleLastLink = p.puzzleLastScore = p.puzzleBoard.Length;
             NewPuzzles(p);
             c2g.S_Puzzle_CrystalLink.data reply = new c2g.S_Puzzle_CrystalLink.data { result = GeneralErrorResult.OK };
             reply.dropPuzzles.AddRange(PuzzleItems(p));
@@ -153,12 +159,14 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
-        /// <summary> 17/65: the link's prize now (none: links give no prize here) and the log, the chests' prizes summed by item (three kinds). </summary>
+        /// <summary> 17/65: the last link's gems and score, its prize (none: links give no prize here) and the log, the chests' prizes summed by item (three kinds). </summary>
         private void OnPuzzleGetPrizeLogList(Connection conn, NetworkPacket packet)
         {
             c2g.S_Puzzle_GetPrizeLogList.data reply = new c2g.S_Puzzle_GetPrizeLogList.data();
             if (conn.player != null)
             {
+                reply.lastLinkNum = conn.player.puzzleLastLink;
+                reply.lastScore = conn.player.puzzleLastScore;
                 List<KeyValuePair<int, int>> items = conn.player.puzzleBoxes.SelectMany(id => RewardItems(Tables.Int(Tables.Row("RefPuzzleBoxScore", "ID", id.ToString()), "rewardID", 0)))
                     .GroupBy(item => item.Key).Select(g => new KeyValuePair<int, int>(g.Key, g.Sum(item => item.Value))).ToList();
                 Func<int, KeyValuePair<int, int>> at = i => i < items.Count ? items[i] : default(KeyValuePair<int, int>);

@@ -22,8 +22,18 @@ namespace Game.Tests
             using (SocialTests.HostRun a = new SocialTests.HostRun())
             using (SocialTests.HostRun b = new SocialTests.HostRun())
             {
-                // Meanwhile a second role, Chm2, comes to the city and opens the mines' window, to raid Chm1's mine.
-                b.Send(Servers.ToCity("Chm2") + "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                // A second role, Chm2, comes to the city first, its starting card at level 15, to raid Chm1's mine garrisoned with
+                // Chm1's starting card at level 1: the raid is won whatever the fight's rolls. Meanwhile it opens the mines' window.
+                servers.settings.newPlayer["cardLevel"] = 15;
+                try
+                {
+                    b.Step(Servers.ToCity("Chm2"));
+                }
+                finally
+                {
+                    servers.settings.newPlayer.Remove("cardLevel");
+                }
+                b.Send("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n");
                 string shown = a.Step(Servers.ToCity("Chm1") +
                     "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
@@ -122,7 +132,7 @@ namespace Game.Tests
                 Assert.Equal(28, player.puzzleScores.Values.Sum());
                 // The chest opened pays its RefPuzzleBoxScore prize (RefReward 101: 1000 gold) once and shows opened; the
                 // ranking lists the players by score from RefGeneral ThreeMatchRankMinScore (20): Chm1 alone; the log
-                // lists the chests' prizes.
+                // tells of the last link (the drag's three gems, three points) and lists the chests' prizes.
                 Assert.Contains("Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 1000) + "\"", cards[2]);
                 Assert.Contains(Puzzle + "Container_Reward/UIPrg_Progress" + open + "/Btn_Reward1/Spt_Opened\n", cards[2]);
                 Assert.Equal(new[] { 1 + 3 * open }, player.puzzleBoxes);
@@ -130,6 +140,7 @@ namespace Game.Tests
                 Assert.Contains("UI Root/ThreeMatchRankWindow/UISv_RankList/Panel/UIGrid/0/Prefab_PlayerGroup/Lbl_Score = \"28\"", cards[3]);
                 Assert.DoesNotContain("UISv_RankList/Panel/UIGrid/1/", cards[3]);
                 Assert.Contains("UI Root/ThreeMatchLogWindow/UISv_RewradAll/Panel/UIGrid/00000000/Lbl_Num = \"1000\"", cards[4]);
+                Assert.Contains("UI Root/ThreeMatchLogWindow/RewardNow/Lbl_Score = \"本次连击3个，获得3积分\"", cards[4]);
 
                 // After a ten draw the hero list holds 11 cards in its five rows, the first (the team's card)
                 // selected. A drag of six rows shows the last cards; the first has left the rows, and a click
