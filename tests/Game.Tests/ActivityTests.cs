@@ -191,6 +191,9 @@ namespace Game.Tests
             Assert.Contains("UI Root/ActivityLevelRank/Lbl_Time = \"6d ", dumps[13]);
             Assert.Contains("UI Root/ActivityLevelRank/UISv_Rank/Panel/UIGrid/Item1/RewardList/Prefab_Reward0/Lbl_Num = \"1000\"", dumps[13]);
             Assert.Contains("UI Root/ActivityLevelRank/UISv_Rank/Panel/UIGrid/Item2/RewardList/Prefab_Reward0/Lbl_Num = \"20\"", dumps[13]);
+            // The first rank's row shows its player's level (the role's own row on a server of its own).
+            string first = Regex.Match(dumps[13], "ActivityLevelRank/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Name = \"([^\"]+)\"").Groups[1].Value;
+            Assert.Contains("ActivityLevelRank/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Score = \"等级" + GameServer.Store.FindPlayerByName(first).teamLevel + "\"", dumps[13]);
             // The divination draw is the card draw of RefRandomCard's Activity row: a card is added and revealed.
             Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[14]);
             Assert.Equal(2, p.cards.Count);

@@ -261,12 +261,16 @@ namespace Game.Tests
 
         /// <summary>
         /// The arguments of the string.Format (or AppendFormat) whose text is the call from start
-        /// to close, given whole or through the variable the call's text is put in; 0 otherwise.
+        /// to close, given whole or through the variable the call's text is put in; a rank list's
+        /// title (WrapRankAndReward.Init), which each row formats with its player's score, gets 1;
+        /// 0 otherwise.
         /// </summary>
         static int OuterFormatArguments(string code, int start, int close)
         {
             string before = Regex.Replace(code.Substring(0, start), @"(GameMessage|RefLanguage)\s*\.\s*$", "");
             string after = code.Substring(close + 1).TrimStart();
+            if (Regex.IsMatch(before, @"\brankRewardView\s*\.\s*Init\s*\([^;]*,\s*$") && after.StartsWith(")"))
+                return 1;
             Match format = Regex.Match(before, @"Format\s*\(\s*$");
             Match variable = Regex.Match(before, @"(\w+)\s*=\s*$");
             if (variable.Success && after.StartsWith(";"))
