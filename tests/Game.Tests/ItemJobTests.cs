@@ -181,6 +181,9 @@ namespace Game.Tests
             Assert.Contains(Signet + "Weapon/Lbl_Name = \"[412712]火之印玺[-]\"", dumps[3]);
             Assert.Contains(Signet + "UISv_Signet/Panel/UIGrid/0000000000/Spt_Equiped", dumps[3]);
             Assert.DoesNotContain(Signet + "UISv_Signet/Panel/UIGrid/0000000000/Btn_Equip", dumps[3]);
+            // The unlocked signet offers no unlock: its activation item (RefSignet ActivationUniItem) has its RefUniformItem row.
+            Assert.DoesNotContain(Signet + "UISv_Signet/Panel/UIGrid/0000000000/Btn_Unlock", dumps[3]);
+            Assert.DoesNotContain("UniformItem key:0", string.Concat(dumps));
             Gem gem = p.gems.Single();
             Assert.Equal(1863, gem.refId);
             Assert.Equal(card.sid, gem.cardSid);
