@@ -35,6 +35,8 @@ namespace Game.Tests
             // The mail lists its prize before it is taken; taken, alone or with the others, its prize shows.
             Assert.Contains("UI Root/ActivityRewardWindow/AttachmentExample/ItemGrid/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[1]);
             Assert.Contains("UI Root/ActivityRewardWindow/AttachmentExample/CurrencyGrid/Currency(Clone)/Lbl_Name = \"金币\"", dumps[1]);
+            // Its currency grid lays out five to a line (the window's prefab), so placing the items divides by no zero.
+            Assert.DoesNotContain("DivideByZeroException", screen);
             foreach (string taken in new[] { all, dumps[2] })
             {
                 Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"5\"", taken);
