@@ -171,6 +171,8 @@ namespace Game.Tests
             // 300 + 10.5 attack, 50 + 5.2 defence, 1000 + 50.5 life).
             Assert.Contains("UI Root/ActivityPowerRank/Info/Lbl_Score = \"471\"", dumps[8]);
             Assert.DoesNotContain("UI Root/ActivityPowerRank/Info/Lbl_Rank = \"0\"", dumps[8]);
+            // Each rank's row shows its player's power in the title's {0}, as the level race's its level.
+            Assert.Matches("ActivityPowerRank/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Score = \"战力[1-9][0-9]*\"", dumps[8]);
             // The turntable's ten draw takes its price (Stages[0]: 9000 gold) and gives ten prizes, shown together; the
             // gold among them is on the bar. Short of the price again, a second ten draw is refused.
             Func<string, int> gold = dump => int.Parse(Regex.Match(dump, "Group_Gold/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
