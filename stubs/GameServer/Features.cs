@@ -286,21 +286,27 @@ namespace GameServer
         private static bool Pay(Connection conn, bool gold, int price)
         {
             Player p = conn.player;
-            if ((gold ? p.money : p.crystal) < price)
+            if (gold)
+            {
+                return PayCount(conn, ref p.money, PrizeGold, price);
+            }
+            if (!PayCount(conn, ref p.crystal, PrizeCrystal, price))
             {
                 return false;
             }
-            if (gold)
+            CrystalSpent(conn, price);
+            return true;
+        }
+
+        /// <summary> Takes a price from a money the player holds as a count when it holds that much, pushing the new amount (2/3, type: its PrizeType number). </summary>
+        private static bool PayCount(Connection conn, ref int have, int type, int price)
+        {
+            if (have < price)
             {
-                p.money -= price;
-                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeGold, value = p.money });
+                return false;
             }
-            else
-            {
-                p.crystal -= price;
-                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeCrystal, value = p.crystal });
-                CrystalSpent(conn, price);
-            }
+            have -= price;
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = type, value = have });
             return true;
         }
 

@@ -134,24 +134,12 @@ namespace GameServer
                 case PrizeType.GuildDonate:
                     return PayGuildContribution(p, price);
                 case PrizeType.Fame:
-                    return PayCount(conn, ref p.fame, money, price);
+                    return PayCount(conn, ref p.fame, (int)money, price);
                 case PrizeType.DreamCoin:
-                    return PayCount(conn, ref p.dreamCoins, money, price);
+                    return PayCount(conn, ref p.dreamCoins, (int)money, price);
                 default:
                     return false;
             }
-        }
-
-        /// <summary> Takes a price from a money the player holds as a count when it holds that much, pushing the new amount (2/3). </summary>
-        private static bool PayCount(Connection conn, ref int have, PrizeType money, int price)
-        {
-            if (have < price)
-            {
-                return false;
-            }
-            have -= price;
-            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)money, value = have });
-            return true;
         }
 
         /// <summary> The time-limited goods of the settings (uniqueId: place + 1), each sold out once bought today, on sale to the day's end. </summary>
