@@ -43,8 +43,13 @@ namespace Game.Tests
                 string[] puzzle = shown.Split(new[] { "> dump" }, StringSplitOptions.None);
                 // The first colour whose first chest (5 points) the 25 points reached.
                 int open = Enumerable.Range(0, 3).First(i => puzzle[2].Contains(Puzzle + "Container_Reward/UIPrg_Progress" + i + "/Btn_Reward1/Spt_Open\n"));
-                string[] cards = a.Step("swipe " + string.Join(";", Chain(shown)) + "\nwait 3\ndump\n" +
-                    "click " + Puzzle + "Container_Reward/UIPrg_Progress" + open + "/Btn_Reward1\nwait 1\nclick UI Root/ThreeMatchRewardWindow/Btn_Get\nwait 2\ndump\n" +
+                // The link's new gems fall a row each 0.2 s once its effects have played; on a busy machine the board is looked at again until they are down.
+                string linked = SocialTests.Screen(a.Step("swipe " + string.Join(";", Chain(shown)) + "\nwait 3\ndump\n"));
+                for (int i = 0; i < 5 && CountGems(linked) < 25; i++)
+                {
+                    linked = SocialTests.Screen(a.Step("wait 1\ndump\n"));
+                }
+                string[] cards = (linked + a.Step("click " + Puzzle + "Container_Reward/UIPrg_Progress" + open + "/Btn_Reward1\nwait 1\nclick UI Root/ThreeMatchRewardWindow/Btn_Get\nwait 2\ndump\n" +
                     "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 0.5\nclick " + Puzzle + "Btn_Rank\nwait 1\ndump\n" +
                     "click UI Root/ThreeMatchRankWindow/Btn_Out\nwait 0.5\nclick " + Puzzle + "Btn_RewardLog\nwait 1\ndump\n" +
                     "click UI Root/ThreeMatchLogWindow/Btn_Close\nwait 0.5\n" +
@@ -57,7 +62,7 @@ namespace Game.Tests
                     "drag " + Cards + "Card1 -600 0\nwait 0.5\ndump\n" +
                     "click " + Cards + "Card1\nwait 1\ndump\n" +
                     "drag " + Cards + "Card1 -2000 0\nwait 2\ndump\ndrag " + Cards + "Card1 2000 0\nwait 2\nclick " + Cards + "Card1\nwait 1\ndump\n" +
-                    "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                    "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n")).Split(new[] { "> dump" }, StringSplitOptions.None);
                 string[] dumps = a.Step("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
                     "click UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
