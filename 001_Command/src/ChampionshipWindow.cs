@@ -219,7 +219,7 @@ public class ChampionshipWindow : BaseWindowWrapper<ChampionshipWindow>
         int cost = 0;
         // The cost is read back from the label text. If parsing fails, the cost stays 0.
         int.TryParse(lblSignCost.text, out cost);
-        bool enough = ItemMgr.CheckItemCount(PrizeType.PRIZE_STONE, cost);
+        bool enough = ItemMgr.CheckItemCount(PrizeType.PRIZE_STONE, cost, 0, false);
         lblSignCost.color = enough ? Color.white : Color.red;
     }
 
@@ -230,7 +230,7 @@ public class ChampionshipWindow : BaseWindowWrapper<ChampionshipWindow>
     {
         int cost = 0;
         int.TryParse(lblAutoFightCost.text, out cost);
-        bool enough = ItemMgr.CheckItemCount(PrizeType.Gold, cost);
+        bool enough = ItemMgr.CheckItemCount(PrizeType.Gold, cost, 0, false);
         lblAutoFightCost.color = enough ? Color.white : Color.red;
     }
 

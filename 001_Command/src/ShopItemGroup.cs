@@ -266,7 +266,7 @@ public class ShopItemGroup : UIGroup
             Debug.LogError(e.ToString());
             return;
         }
-        bool ret = ItemMgr.CheckItemCount(goods.moneyType, itemCnt);
+        bool ret = ItemMgr.CheckItemCount(goods.moneyType, itemCnt, 0, false);
         if (!ret)
         {
             // Unaffordable prices turn red; affordable discounted ones yellow.

@@ -154,7 +154,7 @@ public class ShoperAppearWindow : BaseWindowWrapper<ShoperAppearWindow>
 		RefreshTime();
 		// The check covers the whole bundle, the unit price times the item count; for example 3
 		// items at 50 need 150.
-		btnBuy.isEnabled = ItemMgr.CheckItemCount(goods.moneyType, goods.CurrentPrice * goods.item.count);
+		btnBuy.isEnabled = ItemMgr.CheckItemCount(goods.moneyType, goods.CurrentPrice * goods.item.count, 0, false);
 	}
 
 	private void SetCost()
@@ -197,7 +197,7 @@ public class ShoperAppearWindow : BaseWindowWrapper<ShoperAppearWindow>
 		// Reads the total back from the label that SetCost last wrote, so SetCost must run first.
 		// On a parse failure the value stays 0.
 		int.TryParse(goods.HasDiscount ? lblDiscountCost.text : lblCurPrice.text, out ownMoney);
-		var enough = ItemMgr.CheckItemCount(goods.moneyType, ownMoney);
+		var enough = ItemMgr.CheckItemCount(goods.moneyType, ownMoney, 0, false);
 		// Only lblCurPrice is recoloured, even when the discount price is the one shown.
 		lblCurPrice.color = enough ? Color.white : Color.red;
 	}

@@ -355,7 +355,7 @@ public class SureBuyWindow : BaseWindowWrapper<SureBuyWindow>
             Debug.LogError(e.ToString());
             return;
         }
-        var enough = ItemMgr.CheckItemCount((PrizeType)goods.moneyType, priceValue);
+        var enough = ItemMgr.CheckItemCount((PrizeType)goods.moneyType, priceValue, 0, false);
         if (!enough)
         {
             cost.color = Color.red;

@@ -106,6 +106,9 @@ namespace Game.Tests
             Assert.Contains(Shop + "UISv_Item/Panel/0000000008/Lbl_Name = \"小宝箱\"", dumps[6]);
             Assert.Contains(Shop + "UISv_Item/Panel/0000000007/Spt_LockMask", dumps[6]);
             Assert.Contains(Shop + "Lbl_CoinValue = \"50\"", dumps[6]);
+            // The prices the 50 left can't pay turn red without a shortage tip; the refused buy shows one.
+            Assert.DoesNotContain("声望不足", dumps[6]);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(dumps[7], "= \"声望不足\""));
             Assert.Contains("UI Root/SureBuyWindow/Btn_Sure", dumps[7]);
             Assert.Equal(50, player.fame);
         }
