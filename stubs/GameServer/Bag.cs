@@ -175,9 +175,7 @@ namespace GameServer
                 case PrizeType.Equip:
                     for (int i = 0; i < count; i++)
                     {
-                        Equip e = new Equip { sid = nextBagSid++, refId = id };
-                        p.equips.Add(e);
-                        Push(conn, 0x08, 0x4a, new c2g.S_AddEquip.data { newEquip = EquipData(e) });
+                        AddEquip(conn, p, id);
                     }
                     break;
                 case PrizeType.Gem:
@@ -205,6 +203,19 @@ namespace GameServer
                     return null;
             }
             return new core.FightPrize.data { prizeType = (int)type, prizeID = id, amount = count };
+        }
+
+        /// <summary> New equipment into the bag (08/4a); a kind not owned before unlocks in the equipment atlas (02/3c). </summary>
+        private static void AddEquip(Connection conn, Player p, int refId)
+        {
+            Equip e = new Equip { sid = nextBagSid++, refId = refId };
+            p.equips.Add(e);
+            Push(conn, 0x08, 0x4a, new c2g.S_AddEquip.data { newEquip = EquipData(e) });
+            if (!p.manualEquips.Contains(refId))
+            {
+                p.manualEquips.Add(refId);
+                Push(conn, 0x02, 0x3c, new c2g.S_UnlockEquipe.data { success = true, equipeID = refId });
+            }
         }
 
         private static void Push(Connection conn, int main, int sub, object body)
@@ -413,9 +424,7 @@ namespace GameServer
             {
                 for (int i = 0; i < req.count; i++)
                 {
-                    Equip e = new Equip { sid = nextBagSid++, refId = req.refid };
-                    p.equips.Add(e);
-                    conn.Send(0x08, 0x4a, new c2g.S_AddEquip.data { newEquip = EquipData(e) });
+                    AddEquip(conn, p, req.refid);
                 }
                 reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
             }

@@ -17,6 +17,8 @@ namespace GameServer
         public int expDust;
         /// <summary> The card kinds the player has owned (the card manual), in the order first owned. </summary>
         public List<int> manualCards = new List<int>();
+        /// <summary> The equipment kinds the player has owned (the equipment atlas). </summary>
+        public List<int> manualEquips = new List<int>();
     }
 
     public partial class Card

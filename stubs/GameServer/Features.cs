@@ -252,13 +252,14 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
-        /// <summary> The card manual: the card kinds the player has owned. </summary>
+        /// <summary> The card manual and the equipment atlas: the card and equipment kinds the player has owned. </summary>
         private void OnLoadManualData(Connection conn, NetworkPacket packet)
         {
             c2g.S_LoadManualData.data reply = new c2g.S_LoadManualData.data();
             if (conn.player != null)
             {
                 reply.unlockCards.AddRange(conn.player.manualCards);
+                reply.unlockEquips.AddRange(conn.player.manualEquips);
             }
             conn.Reply(packet, reply);
         }

@@ -180,6 +180,7 @@ namespace GameServer
                 vipLevel = p.vipLevel,
                 guardian = p.guardian,
                 flameGold = p.flameGold,
+                expDust = p.expDust,
                 tdActivity = TDActivity(p),
             };
         }

@@ -125,19 +125,25 @@ namespace GameServer
         {
             Dictionary<string, string> row = Tables.Row("RefTDMine", "ID", m.refMineId.ToString());
             int remain = System.Math.Max(0, (int)(m.end - System.DateTime.Now).TotalSeconds);
+            int total = Tables.Int(row, "OutputNumber", 0), time = Tables.Int(row, "Time", 0);
+            // The output gathered so far (less what raids took) and the output still to come.
+            int gathered = time > 0 ? (int)((long)total * System.Math.Max(0, time - remain) / time) : total;
             c2g.S_GuildTD_AddOrUpdateMine.mineInfo info = new c2g.S_GuildTD_AddOrUpdateMine.mineInfo
             {
                 mineID = m.mineId,
                 refMineId = m.refMineId,
                 owner = new core.ArenaPlayerInfo.data { cid = p.id, serverId = p.serverId, name = p.name, teamLevel = p.teamLevel, vipLevel = p.vipLevel },
+                pvpBuildingId = GuildPvpLevel(p),
                 status = (int)(remain > 0 ? TDMineStatus.Mining : TDMineStatus.Completed),
                 remainTime = remain,
                 dueRemainTime = dueSeconds,
-                totalIncome = Tables.Int(row, "OutputNumber", 0),
+                totalIncome = total,
+                income = System.Math.Max(0, gathered - m.robbed),
+                leftTotoIncome = total - gathered,
             };
             foreach (KeyValuePair<int, List<long>> team in m.teams)
             {
-                c2g.S_GuildTD_AddOrUpdateMine.mineTeam data = new c2g.S_GuildTD_AddOrUpdateMine.mineTeam { position = team.Key, ownerCid = p.id, ownerName = p.name, ownerTeamLvl = p.teamLevel };
+                c2g.S_GuildTD_AddOrUpdateMine.mineTeam data = new c2g.S_GuildTD_AddOrUpdateMine.mineTeam { position = team.Key, ownerCid = p.id, ownerName = p.name, ownerTeamLvl = p.teamLevel, guardian = BattleGuardian(p) };
                 data.cards.AddRange(p.cards.Where(c => team.Value.Contains(c.sid)).Select(c => CardInfo(p, c)));
                 info.teams.Add(data);
                 info.useCards.AddRange(team.Value);

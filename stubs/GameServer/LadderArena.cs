@@ -145,13 +145,14 @@ namespace GameServer
         /// <summary> A player's three teams as a fight reads them: the teams' sids in turn and those cards. </summary>
         private static c2g.S_LadderArena_BeginSearch.teamDetail LadderTeamDetail(Player o)
         {
-            c2g.S_LadderArena_BeginSearch.teamDetail detail = new c2g.S_LadderArena_BeginSearch.teamDetail { guardianInfo = new core.GuardianInfo.data() };
+            c2g.S_LadderArena_BeginSearch.teamDetail detail = new c2g.S_LadderArena_BeginSearch.teamDetail { guardianInfo = BattleGuardian(o), guildPVPLv = GuildPvpLevel(o) };
             List<Card> cards = o.cards.Concat(LadderFreeCards()).ToList();
             foreach (Team team in LadderTeams(o))
             {
                 detail.teamList.Add(team.battle.Count > 0 ? team.battle[0] : 0);
             }
             detail.cardList.AddRange(cards.Where(c => detail.teamList.Contains(c.sid)).Select(c => CardInfo(o, c)));
+            detail.equipList.AddRange(WornEquips(o, detail.teamList));
             return detail;
         }
 

@@ -272,10 +272,31 @@ namespace GameServer
                 reply.reserveList.AddRange(team.reserve);
                 reply.cheerList.AddRange(team.cheer);
                 reply.cardList.AddRange(o.cards.Where(c => team.battle.Contains(c.sid) || team.reserve.Contains(c.sid) || team.cheer.Contains(c.sid)).Select(c => CardInfo(o, c)));
-                // The team's guardian, which a fight against the team reads: none raised (guardian 0).
-                reply.guardianInfo = new core.GuardianInfo.data();
+                reply.equipList.AddRange(WornEquips(o, reply.cardList.Select(c => c.sId)));
+                reply.guardianInfo = BattleGuardian(o);
+                reply.guildPVPLv = GuildPvpLevel(o);
             }
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> The equipment another player's cards wear, which a fight against them and their team's power read. </summary>
+        private static IEnumerable<core.EquipInfo.data> WornEquips(Player o, IEnumerable<long> cardSids)
+        {
+            return o.equips.Where(e => e.cardSid != 0 && cardSids.Contains(e.cardSid)).Select(EquipData);
+        }
+
+        /// <summary> The guardian another player's team fights with: the one in battle (status 1); none (guardian 0) else. </summary>
+        private static core.GuardianInfo.data BattleGuardian(Player o)
+        {
+            Guardian g = o.guardians.FirstOrDefault(x => x.status == 1);
+            return g == null ? new core.GuardianInfo.data() : GuardianData(g);
+        }
+
+        /// <summary> Another player's guild PVP building as a fight reads it (its RefGuildBuildingLevel id); 0 without a guild. </summary>
+        private static int GuildPvpLevel(Player o)
+        {
+            Guild g = GuildOf(o);
+            return g == null ? 0 : BuildingInfo(g, (int)GuildBuildingType.Pvp).refId;
         }
 
         private const int DailyFriendFights = 6300;

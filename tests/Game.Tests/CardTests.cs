@@ -146,7 +146,9 @@ namespace Game.Tests
                 "click UI Root/CardTeamWindow/BattleView/Spt_Guardian\nwait 2\ndump\n" +
                 "click UI Root/TeamGuardianWindow/Btn_Close\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\n" +
                 "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card3\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\n" +
-                Function + "PanelHorizontal/Function/Btn_Team\nwait 3\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\ndump\n"));
+                Function + "PanelHorizontal/Function/Btn_Team\nwait 3\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\ndump\n" +
+                "click UI Root/CardTeamWindow/Btn_Save\nwait 2\n" + Function + "PanelHorizontal/Function/Btn_Atlas\nwait 3\n" +
+                "click UI Root/CardManualWindow/Tge_Manual\nwait 1\ndump\n"));
 
             // Fate: 1030's bond with 1001 (RefCardFate) is shown closed, then opens with 1001 in the team.
             const string FateNum = "UI Root/CardDetailWindow/Container_Hero/Container_Fate/Lbl_Num = ";
@@ -199,6 +201,8 @@ namespace Game.Tests
             // The seven-day login's hero (1033) set in the first open cheer slot stays there after the team is saved.
             Assert.Contains("UI Root/CardTeamWindow/Cheer/Cheer1/OwnCard/Lbl_Level", dumps[9]);
             Assert.Equal(player.cards.Single(c => c.cardId == 1033).sid, player.teams[0].cheer[0]);
+            // The equipment atlas counts the starting kit's sword among its kinds (02/39 unlockEquips).
+            Assert.Contains("UI Root/CardManualWindow/Container_Equip/Lbl_CollectNumber = \"1/", dumps[10]);
         }
 
         [Fact]

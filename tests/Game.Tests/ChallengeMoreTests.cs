@@ -185,6 +185,8 @@ namespace Game.Tests
                 // Back in the city, the mines' window lists the mine, mining its RefTDMine output for its hour.
                 Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000/Spt_Mining\n", dumps[6]);
                 Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_RewardHour = \"1000\"", dumps[6]);
+                // The output gathered so far shows beside it (income and leftTotoIncome).
+                Assert.Matches("UI Root/TDInfoWindow/Container_State/Lbl_Reward = \"[0-9]+\"", dumps[6]);
                 Assert.Contains("UI Root/TDInfoWindow/Container_State/Lbl_ClearTime = \"00:59:", dumps[6]);
                 // Its three points wait for a garrison; the card saved at the first (12/15) stands there.
                 Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\n", dumps[6]);

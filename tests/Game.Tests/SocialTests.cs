@@ -114,9 +114,13 @@ namespace Game.Tests
             using (HostRun a = new HostRun())
             using (HostRun b = new HostRun())
             {
-                a.Send(Servers.ToCity("SocAnn"));
+                // Ann puts the starting kit's sword on her card: her team's power rises.
+                a.Send(Servers.ToCity("SocAnn") + "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Equip\nwait 2\n" +
+                    "click UI Root/EquipWindow/EquipSlots/Tge_Arm\nwait 2\nclick UI Root/EquipDetailWindow/EquipDetial/Equip/Btn_Equip\nwait 2\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team\nwait 3\ndump\nclick UI Root/CardTeamWindow/Btn_Back\nwait 2\n");
                 b.Send(Servers.ToCity("SocBob"));
-                a.Done();
+                string annPower = System.Text.RegularExpressions.Regex.Match(a.Done(), "UI Root/CardTeamWindow/Team/Lbl_Power = \"([0-9]+)\"").Groups[1].Value;
                 b.Done();
                 GameServer.Player ann = Store.FindPlayerByName("SocAnn");
                 GameServer.Player bob = Store.FindPlayerByName("SocBob");
@@ -143,6 +147,8 @@ namespace Game.Tests
                 string team = b.Step("click " + annRow + "Btn_Check\nwait 2\ndump\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
                     openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n");
                 Assert.Contains("UI Root/CheckOtherTeamWindow/TeamRoleInfo_0/Lbl_Name = \"骑士\"", team);
+                // Her team shows with the sword she wears (06/34 equipList): the power her own team window shows.
+                Assert.Contains("UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"" + annPower + "\"", team);
                 Assert.Contains("UI Root/CheckOtherTeamWindow/Btn_Fight/Lbl_Time = \"今日剩余次数 3\"", team);
                 // Bob writes to Ann from her row in his friend list.
                 string friendChat = b.Step("click " + annRow + "Btn_Chat\nwait 2\n" +
