@@ -69,13 +69,19 @@ namespace Game.Tests
             string home = Servers.NewHome();
             Servers.RunHost(Servers.ToCity("Again8"), home);
             int players = Store.players.Count;
+            // The role holds experience dust, which the server keeps (as an experience trial pays it).
+            Store.FindPlayerByName("Again8").expDust = 105;
 
             string screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
-                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\ndump\n", home);
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\ndump\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Cultivate\nwait 2\nclick UI Root/UpgradeCardWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 1\n" +
+                "click UI Root/UpgradeCardWindow/Tge_Exp\nwait 1\ndump\n", home);
 
             Assert.Equal(players, Store.players.Count);
             Assert.DoesNotContain("UI Root/CreateRoleWindow", screen);
             Assert.Contains("Container_Main/Group_Player/Lbl_Name = \"Again8\"", screen);
+            // The login's role (02/01) brings the dust held.
+            Assert.Contains("Container_ExpDust/Lbl_ExpDustCount = \"105\"", screen);
         }
 
         [Fact]
