@@ -87,6 +87,9 @@ namespace Game.Tests
             Assert.Contains("UI Root/ArenaPrepareWindow/Lbl_Ranking = \"" + rank + "\"", dumps[2]);
             Assert.Contains("UISv_RankList/Panel/UIGrid/9999999/Lbl_Gold = \"500\"", dumps[2]);
             Assert.Contains("UISv_RankList/Panel/UIGrid/9999990/Lbl_Crystal = \"50\"", dumps[2]);
+            // The ranking's prizes (RefArenaRankingPrize, each band's mail's prize): the first place's gold, then a band's places.
+            Assert.Contains("UISv_RankList/Panel/UIRankGrid/00000001/Lbl_Gold = \"5000\"", dumps[2]);
+            Assert.Contains("UISv_RankList/Panel/UIRankGrid/00000002/Lbl_Rank = \"2ArenaRank~10\"", dumps[2]);
 
             // The sky arena's rivals show their name and team level; the fight ran to its result window and
             // counted in the run. Giving up ends the run with its win count's prize (RefTJArenaGrade: 200 gold
