@@ -143,6 +143,9 @@ namespace Game.Tests
                 Assert.Equal(new[] { 1 + 3 * open }, player.puzzleBoxes);
                 Assert.Contains("UI Root/ThreeMatchRankWindow/UISv_RankList/Panel/UIGrid/0/Prefab_PlayerGroup/Lbl_Name = \"Chm1\"", cards[3]);
                 Assert.Contains("UI Root/ThreeMatchRankWindow/UISv_RankList/Panel/UIGrid/0/Prefab_PlayerGroup/Lbl_Score = \"28\"", cards[3]);
+                // The ranking's prizes (RefPuzzlerankingprize, each band's mail's prize): the first place's gold, then a band's places.
+                Assert.Contains("UI Root/ThreeMatchRankWindow/UISv_RewradList/Panel/UIGrid/0/RewardList/Prefab_Reward0/Lbl_Num = \"1500\"", cards[3]);
+                Assert.Contains("UI Root/ThreeMatchRankWindow/UISv_RewradList/Panel/UIGrid/1/Lbl_Other = \"2ArenaRank~10\"", cards[3]);
                 Assert.DoesNotContain("UISv_RankList/Panel/UIGrid/1/", cards[3]);
                 Assert.Contains("UI Root/ThreeMatchLogWindow/UISv_RewradAll/Panel/UIGrid/00000000/Lbl_Num = \"1000\"", cards[4]);
                 Assert.Contains("UI Root/ThreeMatchLogWindow/RewardNow/Lbl_Score = \"本次连击3个，获得3积分\"", cards[4]);
