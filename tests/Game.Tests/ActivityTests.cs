@@ -59,7 +59,8 @@ namespace Game.Tests
                 Claim("eAT_FateDrawCard", "ActivityFate", "Btn_Select") +
                 "click UI Root/FateSelectHeroWindow/UISv_CardList/Panel/UIGrid/Card1\n" +
                 "click UI Root/FateSelectHeroWindow/Btn_Go\nwait 2\n" +
-                "click UI Root/ActivityFate/Reward/Reward3/Back\nwait 2\ndump\n");
+                "click UI Root/ActivityFate/Reward/Reward3/Back\nwait 2\ndump\n" +
+                Claim("eAT_Vip", "ActivityVipGift", "Btn_Rule", 0.5) + "click UI Root/VipGiftRewardRuleWindow/Btn_Daily\nwait 0.5\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
 
             // A tab for each activity the server runs, titled from its row (RefActivity Title, RefLanguage).
@@ -104,6 +105,12 @@ namespace Game.Tests
             Assert.Contains(3, p.fate.drawnAt);
             Assert.Matches("UI Root/ActivityFate/Reward/Reward3/Front/[0-9]+/Lbl_Name = \"(金币|钻石|体力药水|小宝箱)\"", dumps[5]);
             Assert.Contains("UI Root/ActivityFate/Lbl_Time = \"今日剩余次数 [FF0000]0[-]\"", dumps[5]);
+            // The VIP gift's rules, daily tab: the gifts of VIP 0 and the next level (RefVipAward 2000 + level).
+            const string Daily = "UI Root/VipGiftRewardRuleWindow/UISv_VipGift/";
+            Assert.Contains(Daily + "Spt_1/Lbl_Vip = \"VIP0\"", dumps[6]);
+            Assert.Contains(Daily + "Spt_1/Panel/UIGrid/3000001/Lbl_Num = \"1000\"", dumps[6]);
+            Assert.Contains(Daily + "Spt_2/Lbl_Vip = \"VIP1\"", dumps[6]);
+            Assert.Contains(Daily + "Spt_2/Panel/UIGrid/5000002/Lbl_Num = \"10\"", dumps[6]);
         }
 
         [Fact]
