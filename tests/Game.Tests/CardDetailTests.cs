@@ -29,6 +29,8 @@ namespace Game.Tests
             Assert.Contains(Attribute + "Lbl_LiveValue = \"1050\"", screen);
             Assert.Contains(Attribute + "Lbl_ATKValue = \"310\"", screen);
             Assert.Contains(Attribute + "Lbl_DefValue = \"55\"", screen);
+            // One Wei hero held reaches no camp bonus (RefCampSkill: two), so the hit has no addition.
+            Assert.Contains(Attribute + "Lbl_HitValueAdd\n", screen);
         }
     }
 }

@@ -146,7 +146,8 @@ namespace Game.Tests
                 "click UI Root/CardTeamWindow/BattleView/Spt_Guardian\nwait 2\ndump\n" +
                 "click UI Root/TeamGuardianWindow/Btn_Close\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\n" +
                 "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card3\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\n" +
-                Function + "PanelHorizontal/Function/Btn_Team\nwait 3\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\ndump\n"));
+                Function + "PanelHorizontal/Function/Btn_Team\nwait 3\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\ndump\n" +
+                "click UI Root/CardTeamWindow/Btn_Back\nwait 1\n" + Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n"));
 
             // Fate: 1030's bond with 1001 (RefCardFate) is shown closed, then opens with 1001 in the team.
             const string FateNum = "UI Root/CardDetailWindow/Container_Hero/Container_Fate/Lbl_Num = ";
@@ -159,6 +160,10 @@ namespace Game.Tests
             string[] grey = Regex.Matches(dumps[3], "UIGrid/(\\d+)/Spt_Gray").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
             Assert.Equal(new[] { "00000000", "00000002", "00000003", "00000005", "00000006" }, grey);
             Assert.Contains(Manual + "UISv_RoleContain/Panel/UIGrid/00000001/Spt_Sign_New", dumps[3]);
+            // Two Wei heroes held reach the camp's first bonus (RefCampSkill 1703: its skill's hit +50), which the cards' hit adds.
+            Assert.Contains(Manual + "Container_Buff/Lbl_Name = \"魏国之志\"\n" + Manual + "Container_Buff/Lbl_Level = \"LV1\"", dumps[3]);
+            Assert.Contains(Manual + "Container_Buff/UIPrg_Level/Lbl_Content = \"2/2\"\n" + Manual + "Container_Buff/Lbl_Explain = \"魏国英雄命中 +50\"", dumps[3]);
+            Assert.Contains("UI Root/CardDetailWindow/Container_Detail/Container_Attribute/Lbl_HitValueAdd = \"+50\"", dumps[10]);
             // Guardians: the first comes with the unlock, is named and goes into battle.
             Assert.Contains("UI Root/GuardianWindow/Lbl_Name = \"Keeper\"", dumps[4]);
 
