@@ -152,6 +152,7 @@ namespace Game.Tests
                     "click UI Root/GuildGiftWindow/Btn_Close\nwait 1\n" +
                     "click GuildStage/BD_02\nwait 2\ndump\nclick " + match + "Btn_ViewBattlefield\nwait 2\n" +
                     "click UI Root/GuildWarFinalWindow/Info/Btn_Rank\nwait 1\ndump\nclick UI Root/GuildWarFinalRankWindow/Btn_Out\nwait 1\n" +
+                    "click UI Root/GuildWarFinalWindow/Info/Btn_Reward\nwait 1\ndump\nclick UI Root/GuildWarFinalRewardWindow/Btn_Out\nwait 1\n" +
                     "click UI Root/GuildWarFinalWindow/" + (rank < 2 ? "Container_HoldAttack" : "Container_HoldDefend") + "\nwait 2\ndump\n" +
                     "click UI Root/GuildWarFinalPointWindow/Btn_Record\nwait 1\ndump\n"));
                 Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"1000\"", war[1]);
@@ -166,9 +167,12 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GuildWarFinalPlanWindow/GuildListFinal/Btn_ViewBattlefield/Lbl_Open = \"比赛未开始\"", war[4]);
                 Assert.Matches("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", war[5]);
                 Assert.Matches("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"" + opponent + "\"", war[5]);
-                Assert.Contains("UI Root/GuildWarFinalPointWindow/Lbl_Title = \"Tigers\"", war[6]);
-                Assert.Matches("UI Root/GuildWarFinalPointWindow/UISv_Player/Panel/UIGrid/Player[0-9]/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", war[6]);
-                Assert.Contains("UI Root/GuildWarFinalLogWindow/UISv_RecordList", war[7]);
+                // The final's prizes (RefGuildFinalGuildPrize and RefGuildFinalSinglePrize, each band's mail's prize).
+                Assert.Matches("GuildWarFinalRewardWindow/UISv_RankList/Panel/UIGuildGrid/[^/\n]+/Lbl_Other = \"3ArenaRank~4\"", war[6]);
+                Assert.Matches("GuildWarFinalRewardWindow/UISv_RankList/Panel/UISingleGrid/[^/\n]+/Lbl_Other = \"2ArenaRank~10\"", war[6]);
+                Assert.Contains("UI Root/GuildWarFinalPointWindow/Lbl_Title = \"Tigers\"", war[7]);
+                Assert.Matches("UI Root/GuildWarFinalPointWindow/UISv_Player/Panel/UIGrid/Player[0-9]/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", war[7]);
+                Assert.Contains("UI Root/GuildWarFinalLogWindow/UISv_RecordList", war[8]);
 
                 // The master fights the other guild's master from its point: the win's points (settings guildFinalWinPoints)
                 // are his and his guild's on his point, whose log lists the fight.
