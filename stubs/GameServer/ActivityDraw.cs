@@ -2,7 +2,7 @@
 // ids, one a grid or card) at random and gives the drawn prize: the crystal draw, the turntable, the
 // treasure hunt (with prizes at hunt counts), the fate draw (eight cards for a chosen hero, rounds a
 // day from RefVIP FateDrawCardNumAdd, prices from RefCrystalPrice), and the time-limited divination
-// (its panel; its draws are the card draw's, type Activity of RefRandomCard).
+// (its panel and its points' ranking; its draws are the card draw's, type Activity of RefRandomCard).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -176,7 +176,7 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
-        // ---- treasure hunt: Stages = free hunts a day, 0 (not read), then hunt counts with a prize; the prices of one hunt and ten
+        // ---- treasure hunt: Stages = free hunts a day, the hunts that rank, then hunt counts with a prize; the prices of one hunt and ten
         // are RefGeneral's TreasyreOnceCost and TreasyreTenCost, which the client's window shows ----
 
         private static c2g.S_TreasureHuntPanel.data TreasureHuntPanel(Player p, Dictionary<string, string> row)
@@ -194,12 +194,14 @@ namespace GameServer
                 onceCost = (int)General("TreasyreOnceCost", 0),
                 tenCost = (int)General("TreasyreTenCost", 0),
                 maxStage = limits[limits.Count - 1],
+                limitNum = limits[1],
             };
             panel.numAwards.AddRange(HuntNumAwards(p, row));
+            panel.rankAwards.AddRange(RankAwards(row, 6 + limits.Count));
             return panel;
         }
 
-        /// <summary> The prizes at hunt counts: Stages from the third on, each with the Rewards entry after the grids' eight. </summary>
+        /// <summary> The prizes at hunt counts: Stages from the third on, each with the Rewards entry after the grids' eight (the rank prizes follow them). </summary>
         private static List<core.HuntNumAward.data> HuntNumAwards(Player p, Dictionary<string, string> row)
         {
             List<int> limits = Ints(row, "Stages");
@@ -214,17 +216,14 @@ namespace GameServer
             return awards;
         }
 
+        /// <summary> The hunt ranking (0c/96): the players by hunts, from Stages[1] hunts on. </summary>
         private void OnQueryTreasureHuntRank(Connection conn, NetworkPacket packet)
         {
             Dictionary<string, string> row = PlayerActivity(conn, "eAT_TreasureHunt");
             c2g.S_QueryTreasureHuntRank.data reply = new c2g.S_QueryTreasureHuntRank.data();
             if (row != null)
             {
-                List<Player> ranked = ServerPlayers(conn.player).Where(x => Count(x, ActivityId(row)) > 0).OrderByDescending(x => Count(x, ActivityId(row))).ThenBy(x => x.id).ToList();
-                for (int i = 0; i < ranked.Count; i++)
-                {
-                    reply.rankList.Add(new core.ActivityRankPlayer.data { cid = ranked[i].id, name = ranked[i].name, icon = ranked[i].iconId, rank = i + 1, score = Count(ranked[i], ActivityId(row)), teamLv = ranked[i].teamLevel });
-                }
+                ActivityRank(conn.player, x => Count(x, ActivityId(row)) >= Ints(row, "Stages")[1] ? Count(x, ActivityId(row)) : 0, reply.rankList);
             }
             conn.Reply(packet, reply);
         }
@@ -293,13 +292,25 @@ namespace GameServer
             };
         }
 
-        /// <summary> The divination ranking: no points are kept (its draws are the card draw's), so nobody is ranked yet; the prizes by rank (Rewards). </summary>
+        /// <summary> A draw of the divination's cards (the card draw's Activity row, Hero.cs) scores Stages[1] points a card. </summary>
+        private static void DivinationPoints(Player p, int cards)
+        {
+            Dictionary<string, string> row = ActivityRow("eAT_DrawCardActivity");
+            if (row != null)
+            {
+                p.activityCount[ActivityId(row)] = Count(p, ActivityId(row)) + Ints(row, "Stages")[1] * cards;
+            }
+        }
+
+        /// <summary> The divination ranking (0c/1b): the players by points; the prizes by rank (Rewards). </summary>
         private void OnQueryTimeDivinationRank(Connection conn, NetworkPacket packet)
         {
             Dictionary<string, string> row = PlayerActivity(conn, "eAT_DrawCardActivity");
             c2g.S_QueryTimeDivinationRank.data reply = new c2g.S_QueryTimeDivinationRank.data();
             if (row != null)
             {
+                reply.rank = ActivityRank(conn.player, x => Count(x, ActivityId(row)), reply.rankList);
+                reply.score = Count(conn.player, ActivityId(row));
                 reply.rewards.AddRange(RankAwards(row));
             }
             conn.Reply(packet, reply);

@@ -1,7 +1,8 @@
 // Stand-in for the game server: the activities that trade items or crystal for prizes (festival
 // collection, agate, salt equipment, trade club), those that only show a panel (the wonderful
-// activity's notice, the flame gold ranking), the level tower (its floors fought, a star buff picked after each), and the level and power
+// activity's notice, the flame gold ranking), the level tower (its floors fought, a star buff picked after each, the players ranked by floors), and the level and power
 // competitions' tabs (the power ranking by the team's cards). Items asked for are taken from the bag (8/3), prizes given as RefReward rows.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using CrystalNetClient;
@@ -35,7 +36,7 @@ namespace GameServer
             On("EnterLevelTower", OnEnterLevelTower);
             On("CommitLevelTowerFight", OnCommitLevelTowerFight);
             On("SelectLevelTowerReward", OnSelectLevelTowerReward);
-            On("QueryLevelTowerRankingList", (c, p) => c.Reply(p, new c2g.S_QueryLevelTowerRankingList.data()));
+            On("QueryLevelTowerRankingList", OnQueryLevelTowerRankingList);
             activityPanels["eAT_FlameGold"] = (c, row) => c.Send(0x0c, 0xbc, FlameGoldPanel(row));
             On("QueryFlameGoldRank", OnQueryFlameGoldRank);
             On("QueryFlameGoldDamageRank", (c, p) => c.Reply(p, new c2g.S_QueryFlameGoldDamageRank.data()));
@@ -45,18 +46,29 @@ namespace GameServer
             On("OpenPowerCompetitionUI", OnOpenPowerCompetitionUI);
         }
 
-        /// <summary> Rank prizes of a row: rank i + 1 gets Rewards[i]. </summary>
-        private static List<core.RankAward.data> RankAwards(Dictionary<string, string> row)
+        /// <summary> Rank prizes of a row: rank i + 1 gets Rewards[first + i]. </summary>
+        private static List<core.RankAward.data> RankAwards(Dictionary<string, string> row, int first = 0)
         {
             List<int> rewards = Ints(row, "Rewards");
             List<core.RankAward.data> awards = new List<core.RankAward.data>();
-            for (int i = 0; i < rewards.Count; i++)
+            for (int i = 0; first + i < rewards.Count; i++)
             {
                 core.RankAward.data award = new core.RankAward.data { minRank = i + 1, maxRank = i + 1 };
-                award.itemList.AddRange(PrizeItems(rewards[i]));
+                award.itemList.AddRange(PrizeItems(rewards[first + i]));
                 awards.Add(award);
             }
             return awards;
+        }
+
+        /// <summary>
+        /// An activity's ranking: this server's players with a score, the highest first (then the older role), as its rank rows;
+        /// the player's rank (0: unranked).
+        /// </summary>
+        private static int ActivityRank(Player p, Func<Player, int> score, List<core.ActivityRankPlayer.data> rows)
+        {
+            List<Player> ranked = ServerPlayers(p).Where(x => score(x) > 0).OrderByDescending(score).ThenBy(x => x.id).ToList();
+            rows.AddRange(ranked.Select((o, i) => new core.ActivityRankPlayer.data { cid = o.id, name = o.name, icon = o.iconId, rank = i + 1, score = score(o), teamLv = o.teamLevel, guildName = GuildName(o) }));
+            return ranked.IndexOf(p) + 1;
         }
 
         /// <summary> Takes items from the bag (8/3); false, taking none, when one is short. </summary>
@@ -268,6 +280,22 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_SelectLevelTowerReward.data { buffId = req.skillId });
         }
 
+        /// <summary> The level tower's ranking (05/86): the players by floors cleared, and its rank prizes (Rewards). </summary>
+        private void OnQueryLevelTowerRankingList(Connection conn, NetworkPacket packet)
+        {
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_LevelTower");
+            c2g.S_QueryLevelTowerRankingList.data reply = new c2g.S_QueryLevelTowerRankingList.data();
+            if (row != null)
+            {
+                List<core.ActivityRankPlayer.data> rows = new List<core.ActivityRankPlayer.data>();
+                reply.myRank = ActivityRank(conn.player, x => x.levelTower, rows);
+                reply.myScore = conn.player.levelTower;
+                reply.rankList.AddRange(rows.Select(r => new core.ArenaPlayerInfo.data { cid = r.cid, name = r.name, icon = r.icon, teamLevel = r.teamLv, guildName = r.guildName, ranking = r.rank, score = r.score }));
+                reply.rewards.AddRange(RankAwards(row));
+            }
+            conn.Reply(packet, reply);
+        }
+
         /// <summary> The flame gold ranking: the cards shown (Stages) and the rank prizes (Rewards). </summary>
         private static c2g.S_FlameGoldPanel.data FlameGoldPanel(Dictionary<string, string> row)
         {
@@ -284,13 +312,7 @@ namespace GameServer
             c2g.S_QueryFlameGoldRank.data reply = new c2g.S_QueryFlameGoldRank.data();
             if (PlayerActivity(conn, "eAT_FlameGold") != null)
             {
-                List<Player> ranked = ServerPlayers(conn.player).Where(x => x.flameGold > 0).OrderByDescending(x => x.flameGold).ThenBy(x => x.id).ToList();
-                for (int i = 0; i < ranked.Count; i++)
-                {
-                    Player o = ranked[i];
-                    reply.rankList.Add(new core.ActivityRankPlayer.data { cid = o.id, name = o.name, icon = o.iconId, rank = i + 1, score = o.flameGold, teamLv = o.teamLevel, guildName = GuildName(o) });
-                }
-                reply.rank = ranked.IndexOf(conn.player) + 1;
+                reply.rank = ActivityRank(conn.player, x => x.flameGold, reply.rankList);
                 reply.score = conn.player.flameGold;
             }
             conn.Reply(packet, reply);
@@ -325,13 +347,7 @@ namespace GameServer
                 reply.endTime = (int)ActivityEnd(row);
                 reply.title = row["Title"];
                 reply.rewardList.AddRange(RankAwards(row));
-                List<Player> ranked = ServerPlayers(conn.player).OrderByDescending(Power).ThenBy(x => x.id).ToList();
-                for (int i = 0; i < ranked.Count; i++)
-                {
-                    Player o = ranked[i];
-                    reply.rankList.Add(new core.ActivityRankPlayer.data { cid = o.id, name = o.name, icon = o.iconId, rank = i + 1, score = Power(o), teamLv = o.teamLevel, guildName = GuildName(o) });
-                }
-                reply.myRank = ranked.IndexOf(conn.player) + 1;
+                reply.myRank = ActivityRank(conn.player, Power, reply.rankList);
                 reply.myScore = Power(conn.player);
             }
             conn.Send(0x10, 0x73, reply);

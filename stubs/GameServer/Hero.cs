@@ -1,6 +1,7 @@
 // Stand-in for the game server: the card draw (divination, main 0x03): the draw state a player
 // sees and draws paid with gold or crystal (or free) from the shipped RefRandomCard settings,
-// each card the one of the shipped RefCard pool the player holds fewest of, added to the player's cards.
+// each card the one of the shipped RefCard pool the player holds fewest of, added to the player's cards
+// (a draw of the time-limited divination's Activity row also scores its points, ActivityDraw.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -124,6 +125,10 @@ namespace GameServer
                 // Prize type 8: a card (the client's FightPrize reading).
                 reply.cards.Add(new core.FightPrize.data { prizeType = 8, amount = 1, prizeID = card.cardId });
                 Console.WriteLine("  drew card " + card.cardId + " (sid " + card.sid + ")");
+            }
+            if (row["Type"] == "Activity")
+            {
+                DivinationPoints(p, reply.cards.Count);
             }
             conn.Reply(packet, reply);
             conn.Send(0x03, 0x20, DrawInfo(p));

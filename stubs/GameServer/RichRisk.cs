@@ -7,7 +7,8 @@
 // number asked); 17/42 the square the roll reaches: a reward square gives its event's RewardId (a
 // RefRichRiskEvent column read by this server only), a lucky square a lucky die, the end square the
 // chapter's prize (RefRichRiskReward of its RewardId and the team level, each item between its least
-// and most) and opens the next chapter.
+// and most) and opens the next chapter. A move scores the squares it walks; 17/4a ranks the players by
+// score while the RichRiskRank activity (its RefActivity row) runs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +22,7 @@ namespace GameServer
         public int richSquare;
         public int richMove;
         public int richLuckyDice;
+        public int richScore;
     }
 
     public partial class GameServerStub
@@ -38,6 +40,7 @@ namespace GameServer
             On("RichRiskPlayerInfo", (c, p) => c.Reply(p, RichRiskPlayerInfo(c.player)));
             On("RichRiskDice", OnRichRiskDice);
             On("RichRiskSelectDest", OnRichRiskSelectDest);
+            On("RichRiskRankList", OnRichRiskRankList);
         }
 
         /// <summary> A chapter's squares in walking order: (kind, event id). </summary>
@@ -107,6 +110,7 @@ namespace GameServer
                 info.luckyDice = p.richLuckyDice;
                 info.moveNumber = p.richMove;
                 info.position = RichRiskTile(p.richSquare);
+                info.score = p.richScore;
             }
             return info;
         }
@@ -174,6 +178,7 @@ namespace GameServer
             {
                 return;
             }
+            p.richScore += dest - p.richSquare;
             p.richSquare = dest;
             p.richMove = 0;
             c2g.S_RichRiskSelectDest.data reply = new c2g.S_RichRiskSelectDest.data { rslt = core.ProtoEnum.RichRiskResult.Success, dest = tile };
@@ -197,6 +202,21 @@ namespace GameServer
             }
             conn.Reply(packet, reply);
             conn.Send(0x17, 0x43, RichRiskPlayerInfo(p));
+        }
+
+        /// <summary> The ranking by score (17/4a) and its rank prizes (the RichRiskRank row's Rewards). </summary>
+        private void OnRichRiskRankList(Connection conn, NetworkPacket packet)
+        {
+            Dictionary<string, string> row = PlayerActivity(conn, "RichRiskRank");
+            c2g.S_RichRiskRankList.data reply = new c2g.S_RichRiskRankList.data();
+            if (row != null)
+            {
+                reply.info = new core.RichRisk.ActivityInfo { beginTime = ActivityBegin(row), endTime = ActivityEnd(row), rankLimit = Ints(row, "Rewards").Count };
+                reply.rank = ActivityRank(conn.player, x => x.richScore, reply.rankList);
+                reply.score = conn.player.richScore;
+                reply.rewards.AddRange(RankAwards(row));
+            }
+            conn.Reply(packet, reply);
         }
 
         /// <summary> The chapter's prize for the team level: each item of its PrizeList between its least and most. </summary>
