@@ -132,7 +132,9 @@ namespace Game.Tests
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 0.5\nclick UI Root/ActivityRuntableDraw/Btn_DrawTen\nwait 1\ndump\n" +
                 Claim("eAT_AgateActivity", "ActivityBuy", "Btn_Buy") + "click UI Root/ActivityBuy/Btn_Buy\nwait 1\ndump\n" +
                 Tabs + "eAT_LevelRank\nwait 1\ndump\n" +
-                Claim("eAT_DrawCardActivity", "ActivityDivination", "Btn_DrawOnce", 2) + "dump\n");
+                Tabs + "eAT_DrawCardActivity\nwait 0.7\ndump\nclick UI Root/ActivityDivination/Btn_DrawOnce\nwait 2\ndump\n" +
+                "wait 3.5\nclick UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\ndump\n" +
+                Tabs + "eAT_TreasureHunt\nwait 0.7\nclick UI Root/ActivitySearch/Btn_Rank\nwait 1\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player p = GameServer.Store.FindPlayerByName("Act2");
 
@@ -197,8 +199,21 @@ namespace Game.Tests
             string first = Regex.Match(dumps[13], "ActivityLevelRank/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Name = \"([^\"]+)\"").Groups[1].Value;
             Assert.Contains("ActivityLevelRank/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Score = \"等级" + GameServer.Store.FindPlayerByName(first).teamLevel + "\"", dumps[13]);
             // The divination draw is the card draw of RefRandomCard's Activity row: a card is added and revealed.
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[14]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards", dumps[15]);
             Assert.Equal(2, p.cards.Count);
+            // Before it the role has no divination points and is unranked; the card drawn scores the row's
+            // points (Stages[1]: 10), which rank it (the one that draws them) first in the tab and its rows.
+            Assert.Contains("UI Root/ActivityDivination/Info/Lbl_Score = \"当前积分：0\"", dumps[14]);
+            Assert.Contains("UI Root/ActivityDivination/Info/Lbl_Rank = \"未进入前3名\"", dumps[14]);
+            Assert.Contains("UI Root/ActivityDivination/Info/Lbl_Score = \"当前积分：10\"", dumps[16]);
+            Assert.Contains("UI Root/ActivityDivination/Info/Lbl_Rank = \"第1名\"", dumps[16]);
+            Assert.Contains("UI Root/ActivityDivination/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Name = \"Act2\"", dumps[16]);
+            Assert.Contains("UI Root/ActivityDivination/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Score = \"积分10\"", dumps[16]);
+            // The hunt's ranking window lists the role by its one hunt (the hunts to rank: Stages[1], 1), with the rank prizes.
+            Assert.Contains("UI Root/ActivitySearchRankWindow/Lbl_LimitTip = \"寻宝1次以上可上榜\"", dumps[17]);
+            Assert.Contains("UI Root/ActivitySearchRankWindow/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Name = \"Act2\"", dumps[17]);
+            Assert.Contains("UI Root/ActivitySearchRankWindow/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Score = \"积分1\"", dumps[17]);
+            Assert.Contains("UI Root/ActivitySearchRankWindow/UISv_Rank/Panel/UIGrid/Item2/RewardList/Prefab_Reward0/Lbl_Num = \"20\"", dumps[17]);
             // No panel shows a RefLanguage id for its text (the turntable's name, the salt equipment's goods).
             Assert.DoesNotMatch("= \"(\\[\\w+\\])*[A-Za-z]\\w*_\\w+\"", screen);
         }

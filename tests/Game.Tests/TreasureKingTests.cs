@@ -5,7 +5,7 @@ namespace Game.Tests
 {
     /// <summary>
     /// The treasure king tab of the activity window: picks score the cards on show, and the score prize is
-    /// taken through the server; the activity tower's tab: its first floor fought, a buff picked and the next floor fought.
+    /// taken through the server; the activity tower's tab: its first floor fought, a buff picked and the next floor fought, which rank the role.
     /// </summary>
     public class TreasureKingTests
     {
@@ -30,7 +30,7 @@ namespace Game.Tests
                     "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_TreasureKing\nwait 1\ndump\n" +
                     picks + "dump\n" +
                     "click UI Root/ActivityTreasureReward/Btn_Signup\nwait 1\ndump\n" +
-                    "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\n" +
+                    "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\ndump\n" +
                     "click UI Root/ActivityTower/Information/Btn_Go\nwait 2\n" +
                     "click UI Root/ClimbTowerInforJpWindow/LevelPoint/Level1\nwait 2\ndump\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
@@ -38,7 +38,10 @@ namespace Game.Tests
                     "click UI Root/ClimbTowerBuffWindow/Btn_Buff2\nwait 1\n" +
                     "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\ndump\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
-                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n");
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n" +
+                    "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 1\nclick UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Btn_Activity\nwait 2\n" +
+                    "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\ndump\n");
             }
             finally
             {
@@ -62,18 +65,26 @@ namespace Game.Tests
             Assert.Contains("UI Root/ActivityTreasureReward/Reward/Reward1/Spt_Sure", dumps[3]);
             Assert.Equal(new[] { 10 }, p.activityClaimed[2002]);
 
+            // The tower's tab before a floor is won: no floors, unranked.
+            Assert.Contains("UI Root/ActivityTower/Information/Lbl_Score = \"0\"", dumps[4]);
+            Assert.Contains("UI Root/ActivityTower/Information/Lbl_Rank = \"未上榜\"", dumps[4]);
             // The tower's first floor (RefLevelTower 1, on RefLevel 3001) is fought with the card picked, as the server lets it
             // (05/83), and won: the floor's prize (RefReward 101: 1000 gold) in the result window, the floor cleared.
-            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第1层 ", dumps[4]);
-            Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"1000\"", dumps[5]);
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第1层 ", dumps[5]);
+            Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"1000\"", dumps[6]);
             // The won floor offers its buffs (RefLevelTower BuffListN, RefEndlessStarSkill); the one picked is kept by the
             // server and shows on the next floor, the boss floor 2, fought and won for its prize (RefReward 102: 20 crystal).
-            Assert.Contains("UI Root/ClimbTowerBuffWindow/Btn_Buff2/Lbl_Content = \"防御提升\"", dumps[5]);
+            Assert.Contains("UI Root/ClimbTowerBuffWindow/Btn_Buff2/Lbl_Content = \"防御提升\"", dumps[6]);
             Assert.Equal(new[] { 2 }, p.levelTowerBuffs);
-            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第2层 ", dumps[6]);
-            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Buff/Spt_Buff_0", dumps[6]);
-            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"20\"", dumps[7]);
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第2层 ", dumps[7]);
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Buff/Spt_Buff_0", dumps[7]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"20\"", dumps[8]);
             Assert.Equal(2, p.levelTower);
+            // The two floors won rank the role (the one that climbs the tower) first in the tab and in its rank rows.
+            Assert.Contains("UI Root/ActivityTower/Information/Lbl_Score = \"2\"", dumps[9]);
+            Assert.Contains("UI Root/ActivityTower/Information/Lbl_Rank = \"第1名\"", dumps[9]);
+            Assert.Contains("UI Root/ActivityTower/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Name = \"King1\"", dumps[9]);
+            Assert.Contains("UI Root/ActivityTower/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Score = \"层数2\"", dumps[9]);
         }
     }
 }
