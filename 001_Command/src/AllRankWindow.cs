@@ -358,6 +358,9 @@ public class AllRankWindow : BaseWindowWrapper<AllRankWindow>
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)ModuleID.ModuleID_Rank, (int)RankCmd.BountyQueryRankInfo_S, GetRankSystemInfo);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)ModuleID.ModuleID_Guild, (int)GuildCmd.GetRelationRank, GetRankSystemInfo);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x17, 0x16, GetRankSystemInfo);
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x17, 0x02, GetRankSystemInfo);
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x0a, 0x33, GetRankSystemInfo);
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x0a, 0x34, GetRankSystemInfo);
 
 		RefreshTabList();
 		// RefreshTabList must run first, because the fallback below reads each group's active
@@ -427,6 +430,9 @@ public class AllRankWindow : BaseWindowWrapper<AllRankWindow>
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)ModuleID.ModuleID_Rank, (int)RankCmd.BountyQueryRankInfo_S, GetRankSystemInfo);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)ModuleID.ModuleID_Guild, (int)GuildCmd.GetRelationRank, GetRankSystemInfo);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x17, 0x16, GetRankSystemInfo);
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x17, 0x02, GetRankSystemInfo);
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x0a, 0x33, GetRankSystemInfo);
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x0a, 0x34, GetRankSystemInfo);
 	}
 	
 	protected override void OnClose()

@@ -11,7 +11,8 @@ public class Guild
     public string masterName = string.Empty;
     public int icon;
     public long score;
-    public RefGuildLevel guildLevel;
+    /// <summary>The guild's level row; a guild of the power or donation ranking (RankSystemInfo) carries no level.</summary>
+    public RefGuildLevel guildLevel = new RefGuildLevel();
 
     public void SetData(core.RankSystemInfo.data _data)
     {

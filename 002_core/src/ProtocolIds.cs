@@ -77,7 +77,7 @@ public enum ClientSubType
 public enum ClimbingTowerCmd
 {
     PreRank = 0x75,
-    Rank = 0x75,
+    Rank = 0x46,
 }
 public enum CommandID
 {
@@ -192,7 +192,7 @@ public enum GuildActivityMsgID
 public enum GuildCmd
 {
     GetPreRelationRank = 0x75,
-    GetRelationRank = 0x75,
+    GetRelationRank = 0x3b,
 }
 public enum GuildLevelService_oc
 {
@@ -242,7 +242,7 @@ public enum ItemExchangeCmd
 }
 public enum LadderCmd
 {
-    LadderCmd_Rank = 0x75,
+    LadderCmd_Rank = 0xc0,
 }
 public enum LockSubType
 {
@@ -265,9 +265,9 @@ public enum ModuleID
 {
     ModuleID_Activity = 0x10,
     ModuleID_Arena = 0x06,
-    ModuleID_ClimbingTower = 0x10,
+    ModuleID_ClimbingTower = 0x05,
     ModuleID_Guild = 0x10,
-    ModuleID_LadderArena = 0x10,
+    ModuleID_LadderArena = 0x0b,
     ModuleID_Rank = 0x10,
 }
 public enum ModuleId

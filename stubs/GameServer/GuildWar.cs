@@ -47,6 +47,8 @@ namespace GameServer
             On("GuildFinals_BeginPVPFight", OnGuildFinalsBeginPVPFight);
             On("GuildFinals_CommitPVPFight", OnGuildFinalsCommitPVPFight);
             On("GuildFinals_PointFightRecords", OnGuildFinalsPointFightRecords);
+            On("GuildWar_GuildRankList", OnGuildWarGuildRankList);
+            On("GuildWar_SingleRankList", OnGuildWarSingleRankList);
         }
 
         /// <summary> The match a guild fights in (GuildMatchType: an eighth final during the sign-up, else a semifinal), and the other guild of it; 0 and null for none. </summary>
@@ -191,14 +193,41 @@ namespace GameServer
                     guildID = g.sid,
                     pvpCount = FinalFights(type).Count(f => f.attackerGuild == g.sid && f.won),
                 };
-                field.memberList.AddRange(Players(g.members.Keys)
-                    .Select(p => new { p, points = FinalFights(type).Where(f => f.attacker == p.id).Sum(f => f.points) })
-                    .OrderByDescending(x => x.points).ThenBy(x => x.p.id)
-                    .Select((x, i) => { core.ArenaPlayerInfo.data row = ArenaPlayer(x.p, i + 1); row.score = x.points; return row; }));
+                field.memberList.AddRange(WarPointsRanked(Players(g.members.Keys), FinalFights(type)));
                 reply.guildBattleList.Add(field);
             }
             conn.Reply(packet, reply);
         }
+
+        /// <summary> Players by the points their fights won, then the older role, as the arena lists show them, the points as score. </summary>
+        private static IEnumerable<core.ArenaPlayerInfo.data> WarPointsRanked(IEnumerable<Player> players, IEnumerable<GuildFinalFight> fights)
+        {
+            return players.Select(p => new { p, points = fights.Where(f => f.attacker == p.id).Sum(f => f.points) })
+                .OrderByDescending(x => x.points).ThenBy(x => x.p.id)
+                .Select((x, i) => { core.ArenaPlayerInfo.data row = ArenaPlayer(x.p, i + 1); row.score = x.points; return row; });
+        }
+
+        /// <summary> The war's guild ranking (0a/33): the guilds of the finals in order, as 0a/50 lists them. </summary>
+        private void OnGuildWarGuildRankList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_GuildWar_GuildRankList.data reply = new c2g.S_GuildWar_GuildRankList.data();
+            reply.guildList.AddRange(FinalMatchInfo(conn.player).finalMatchInfo.guildList);
+            reply.myRank = reply.guildList.FindIndex(g => conn.player != null && g.sid == conn.player.guildSid) + 1;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The war's player ranking (0a/34): this server's guild members by the points their final fights won. </summary>
+        private void OnGuildWarSingleRankList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_GuildWar_SingleRankList.data reply = new c2g.S_GuildWar_SingleRankList.data();
+            if (conn.player != null)
+            {
+                reply.playerList.AddRange(WarPointsRanked(ServerPlayers(conn.player).Where(x => x.guildSid != 0), finalFights));
+                reply.myRank = reply.playerList.FindIndex(x => x.cid == conn.player.id) + 1;
+            }
+            conn.Reply(packet, reply);
+        }
+
         /// <summary>
         /// The player's challenges (0a/52): the fights he won today in his guild's match; no cooldowns. The arena team he
         /// fights them with (03/08), which the client has not asked for, goes before.

@@ -1,4 +1,5 @@
-// Stand-in for the game server: the ranking lists (team level, arena) of this server's players.
+// Stand-in for the game server: the ranking lists (team level, arena, the ranking window's guild power and
+// donations, card atlas, world boss damage and maze) of this server's players.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +13,7 @@ namespace GameServer
         {
             On("OpenLvCompetitionUI", OnOpenLvCompetitionUI);
             On("QueryArenaRankingList", OnQueryArenaRankingList);
+            On("GetRankSystemInfo", OnGetRankSystemInfo);
         }
 
         private static List<Player> ServerPlayers(Player p)
@@ -106,6 +108,49 @@ namespace GameServer
                     Player o = ranked[i];
                     reply.current.Add(ArenaPlayer(o, i + 1));
                 }
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// The ranking window's lists (10/75, by type): guilds by their members' power or their donations; this server's
+        /// players by the card kinds they have owned (the card manual), the day's world boss damage, or the maze reached,
+        /// then its stages cleared. The score in hisDonate, the value the client's ranking rows read.
+        /// </summary>
+        private void OnGetRankSystemInfo(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_GetRankSystemInfo.data req = packet.GetPacketData<c2g.C_GetRankSystemInfo.data>();
+            if (conn.player == null)
+            {
+                return;
+            }
+            c2g.S_GetRankSystemInfo.data reply = new c2g.S_GetRankSystemInfo.data { type = req.type };
+            IEnumerable<Player> players = ServerPlayers(conn.player);
+            Func<Player, long> score = x => x.manualCards.Count, then = x => 0;
+            switch (req.type)
+            {
+                case core.ProtoEnum.RankSystemType.GuildPower:
+                case core.ProtoEnum.RankSystemType.GuildDonate:
+                    Func<Guild, long> guildScore = g => req.type == core.ProtoEnum.RankSystemType.GuildDonate ? g.donate : Players(g.members.Keys).Sum(x => (long)Power(x));
+                    foreach (Guild g in Store.guilds.Values.OrderByDescending(guildScore).ThenBy(g => g.sid))
+                    {
+                        reply.rankList.Add(new core.RankSystemInfo.data { rank = reply.rankList.Count + 1, cid = g.sid, icon = g.icon, name = g.name, hisDonate = guildScore(g) });
+                    }
+                    conn.Reply(packet, reply);
+                    return;
+                case core.ProtoEnum.RankSystemType.WorldDamage:
+                    players = players.Where(x => x.worldBossDay == DateTime.Today && x.worldBossDamage > 0);
+                    score = x => x.worldBossDamage;
+                    break;
+                case core.ProtoEnum.RankSystemType.Search:
+                    players = players.Where(x => x.mazeStages != null);
+                    score = x => x.mazeId;
+                    then = x => x.mazeStages.Count(stage => stage.cleared);
+                    break;
+            }
+            foreach (Player o in players.OrderByDescending(score).ThenByDescending(then).ThenBy(x => x.id))
+            {
+                reply.playerList.Add(new core.RankSystemInfo.data { rank = reply.playerList.Count + 1, cid = o.id, icon = o.iconId, name = o.name, fightPower = Power(o), hisDonate = score(o) });
             }
             conn.Reply(packet, reply);
         }

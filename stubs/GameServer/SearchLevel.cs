@@ -53,7 +53,6 @@ namespace GameServer
             On("SearchLevel_OpenNewLevel", OnSearchLevelOpenNewLevel);
             On("SearchLevel_FetchSmallTreasure", OnSearchLevelFetchSmallTreasure);
             On("SearchLevel_FetchBigTreasure", OnSearchLevelFetchBigTreasure);
-            On("GetRankSystemInfo", OnGetRankSystemInfo);
         }
 
         /// <summary> The player's maze: the day's energy refilled, the first maze's stages laid out on the first visit. </summary>
@@ -296,24 +295,6 @@ namespace GameServer
                 SetDaily(conn, counter, p.daily[counter]);
                 GiveReward(conn, Tables.Int(Tables.Row("RefSearchLevelReward", "ID", req.palaceId.ToString()), "RewardTypeSS", 0), reply.prizeList);
                 reply.result = core.ProtoEnum.GeneralErrorResult.SUCCESS;
-            }
-            conn.Reply(packet, reply);
-        }
-
-        /// <summary> The maze ranking (RankSystemType Search): this server's players by the maze reached, then its stages cleared; the maze in hisDonate, the value the client's ranking rows read. </summary>
-        private void OnGetRankSystemInfo(Connection conn, NetworkPacket packet)
-        {
-            c2g.C_GetRankSystemInfo.data req = packet.GetPacketData<c2g.C_GetRankSystemInfo.data>();
-            if (conn.player == null || req.type != core.ProtoEnum.RankSystemType.Search)
-            {
-                return;
-            }
-            c2g.S_GetRankSystemInfo.data reply = new c2g.S_GetRankSystemInfo.data { type = req.type };
-            List<Player> ranked = ServerPlayers(conn.player).Where(x => x.mazeStages != null)
-                .OrderByDescending(x => x.mazeId).ThenByDescending(x => x.mazeStages.Count(stage => stage.cleared)).ThenBy(x => x.id).ToList();
-            for (int i = 0; i < ranked.Count; i++)
-            {
-                reply.playerList.Add(new core.RankSystemInfo.data { rank = i + 1, cid = ranked[i].id, icon = ranked[i].iconId, name = ranked[i].name, hisDonate = ranked[i].mazeId });
             }
             conn.Reply(packet, reply);
         }

@@ -75,12 +75,12 @@ namespace core.ProtoEnum
       StatueMountRank = 20,
             [global::ProtoBuf.ProtoEnum(Name=@"StatueTalentRank", Value=21)]
       StatueTalentRank = 21,
-            [global::ProtoBuf.ProtoEnum(Name=@"RankSystemType_Arena_Before", Value=22)]
-      RankSystemType_Arena_Before = 22,
-            [global::ProtoBuf.ProtoEnum(Name=@"RankSystemType_Honor_Before", Value=23)]
-      RankSystemType_Honor_Before = 23,
-            [global::ProtoBuf.ProtoEnum(Name=@"RankSystemType_Ladder_Before", Value=24)]
-      RankSystemType_Ladder_Before = 24,
+            [global::ProtoBuf.ProtoEnum(Name=@"RankSystemType_Arena_Before", Value=7)]
+      RankSystemType_Arena_Before = PlayerDefeatedCount,
+            [global::ProtoBuf.ProtoEnum(Name=@"RankSystemType_Honor_Before", Value=9)]
+      RankSystemType_Honor_Before = GloryArenaMaxWinCount,
+            [global::ProtoBuf.ProtoEnum(Name=@"RankSystemType_Ladder_Before", Value=11)]
+      RankSystemType_Ladder_Before = LadderArenaMaxWinCount,
             [global::ProtoBuf.ProtoEnum(Name=@"RankSystemType_Arena_Last_Three", Value=25)]
       RankSystemType_Arena_Last_Three = 25,
             [global::ProtoBuf.ProtoEnum(Name=@"RankSystemType_Honor_Last_Three", Value=26)]
