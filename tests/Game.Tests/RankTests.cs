@@ -11,20 +11,28 @@ namespace Game.Tests
     {
         const string Rank = "UI Root/AllRankWindow/";
         const string Three = Rank + "UISv_Rank/RankSystem_ArenaTopThree/";
+        const string Tabs = Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/";
 
         [Fact]
         public void RankingsListTheServersPlayersWithThePlayersOwnRank()
         {
             Servers servers = Servers.Start();
             Servers.RunHost(Servers.ToCity("RkFoe1"));
+            using (GameLink founder = new GameLink(servers, "RkFounder"))
+            {
+                founder.Request(c2g.make_C1011_CreateGuild.Make("RkLions", 0), 0x10, 0x11);
+            }
 
             string screen = Servers.RunHost(Servers.ToCity("Rank1") +
                 "click UI Root/MainWindow/Btn_Rank\nwait 3\ndump\n" +
-                "click " + Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Last_Three\nwait 3\n" +
+                "click " + Tabs + "RankSystemType_Arena_Last_Three\nwait 3\n" +
                 "click " + Three + "Panel/Top1/Btn_Praise\nwait 2\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Three + "Panel/Top1/Btn_Praise\nwait 2\n" +
-                "click " + Rank + "UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Now\nwait 3\ndump\n" +
-                "click " + Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1\nwait 1\nclick UI Root/ChatInfoWindow/Group_Funcs/Btn_Info\nwait 2\ndump\n");
+                "click " + Tabs + "ArenaPk\nwait 3\ndump\n" +
+                "click " + Tabs + "RankSystemType_TeamLevel\nwait 2\ndump\nclick " + Tabs + "RankSystemType_Guild_Donate\nwait 2\ndump\nclick " + Tabs + "ArenaPk\nwait 2\n" +
+                "click " + Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1\nwait 1\nclick UI Root/ChatInfoWindow/Group_Funcs/Btn_Info\nwait 2\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Search\nwait 2\nclick UI Root/SearchLevelWindow/Btn_Rank\nwait 2\ndump\n");
             string[] dumps = screen.Split(new[] { "> dump" }, System.StringSplitOptions.None);
 
             GameServer.Player me = Store.FindPlayerByName("Rank1");
@@ -49,13 +57,29 @@ namespace Game.Tests
             Assert.Equal(servers.settings.newPlayer["money"] + 300, me.money);
             // The arena's first shows, in the ranking and on its statue, the power the client counts from its team
             // (its team window); each statue shows the power its player's row of the ranking shows.
-            string power = Regex.Match(dumps[4], "UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"([1-9][0-9]*)\"").Groups[1].Value;
+            string power = Regex.Match(dumps[6], "UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"([1-9][0-9]*)\"").Groups[1].Value;
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1/Lbl_BattleForce/Lbl_Number = \"" + power + "\"", dumps[3]);
             for (int i = 1; i <= System.Math.Min(3, players.Count); i++)
             {
                 string row = Regex.Match(dumps[3], "RankSystem_ArenaNow/Item" + i + "/Lbl_BattleForce/Lbl_Number = \"([1-9][0-9]*)\"").Groups[1].Value;
                 Assert.Contains(Three + "Panel/Top" + i + "/Lbl_Dps = \"战力：" + row + "\"", dumps[2]);
             }
+            // A tab for each ranking of the city's group (its RefRankSystem row), named by its name's text; the team
+            // level tab, tapped again after the arena's, shows its list again (and the arena's after others, its first row
+            // tapped above).
+            foreach (Dictionary<string, string> row in Tables.Rows("RefRankSystem").Where(r => r["UnlockType"] == "UT_AllRank"))
+            {
+                Assert.Contains("/Background/Lbl_NewName = \"" + Tables.Row("RefLanguage", "ID", row["Name"])["zhCN"] + "\"", dumps[1]);
+            }
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_TeamLevel/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + levelTop + "\"", dumps[4]);
+            // The guild donation ranking (10/75) heads with the guild that gave most.
+            GameServer.Guild donor = Store.guilds.Values.OrderByDescending(g => g.donate).ThenBy(g => g.sid).First();
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_GuildDonate/Item1/Lbl_GuildName = \"" + donor.name + "\"", dumps[5]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_GuildDonate/Item1/Lbl_Score = \"捐献: " + donor.donate + "\"", dumps[5]);
+            // The maze's rank button opens the maze ranking, the player in it once the maze is seen.
+            Assert.Contains(Rank + "Lbl_RankTitle = \"通缉排行\"", dumps[7]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_SearchLevel/Item1/Prefab_PlayerGroup/Lbl_Name", dumps[7]);
+            Assert.DoesNotContain("Exception", screen);
         }
     }
 }
