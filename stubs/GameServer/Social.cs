@@ -1,6 +1,6 @@
 // Stand-in for the game server: friends (main 0x44) and guilds (main 0x10), kept between the
 // players of this server in memory; another player's team (06/34) and friendly duels left (05/36);
-// the top three of the arena shown as statues and the comments written on them (0x17); the
+// the top three of the arena, guild, honor arena and ladder rankings shown as statues and the comments written on them (0x17); the
 // player's call-friend code (02/2b), used by a new role (49/01), and its prizes (02/2d).
 using System;
 using System.Collections.Generic;
@@ -313,32 +313,32 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The statues of a ranking: for the arena (type 1) the top three of this server in arena
-        /// order (slot = place, leader = a card of the normal team in battle); no other ranking keeps statues here.
+        /// The statues of a ranking: the top three of this server in the order of the arena (type 1), the guilds (2: each
+        /// guild's master, its badge in place of the leader), the honor arena's entrants (3) or the ladder (4) (slot = place,
+        /// leader = a card of the normal team in battle); no other ranking keeps statues here.
         /// </summary>
         private void OnQueryStatueList(Connection conn, NetworkPacket packet)
         {
             c2g.C_QueryStatueList.data req = packet.GetPacketData<c2g.C_QueryStatueList.data>();
             c2g.S_QueryStatueList.data reply = new c2g.S_QueryStatueList.data { eStatueType = req.statueType };
-            if (req.statueType == 1)
+            DTStatueType type = (DTStatueType)req.statueType;
+            List<Player> ranked = type == DTStatueType.Arena ? ArenaRanked(conn.player) : type == DTStatueType.Honor ? HonorEntrants(conn.player)
+                : type == DTStatueType.Ladder ? LadderRanked(conn.player) : type == DTStatueType.GuildWar ? Players(RankedGuilds().Select(g => g.masterId)).ToList() : new List<Player>();
+            for (int i = 0; i < Math.Min(3, ranked.Count); i++)
             {
-                List<Player> ranked = ArenaRanked(conn.player);
-                for (int i = 0; i < Math.Min(3, ranked.Count); i++)
+                core.ArenaPlayerInfo.data o = ArenaPlayer(ranked[i], i + 1);
+                Team team = StoredTeam(ranked[i], 0);
+                Card leader = ranked[i].cards.FirstOrDefault(c => team.battle.Contains(c.sid));
+                reply.vStatueList.Add(new core.DTStatueInfo.data
                 {
-                    core.ArenaPlayerInfo.data o = ArenaPlayer(ranked[i], i + 1);
-                    Team team = StoredTeam(ranked[i], 0);
-                    Card leader = ranked[i].cards.FirstOrDefault(c => team.battle.Contains(c.sid));
-                    reply.vStatueList.Add(new core.DTStatueInfo.data
-                    {
-                        iSlot = i + 1,
-                        playerName = o.name,
-                        guildName = o.guildName,
-                        serverId = o.serverId,
-                        leaderCard = leader == null ? 0 : leader.cardId,
-                        voteNum = StatueVotes(req.statueType, i + 1),
-                        fightPower = o.fightPower,
-                    });
-                }
+                    iSlot = i + 1,
+                    playerName = o.name,
+                    guildName = o.guildName,
+                    serverId = o.serverId,
+                    leaderCard = type == DTStatueType.GuildWar ? Store.guilds[ranked[i].guildSid].icon : leader == null ? 0 : leader.cardId,
+                    voteNum = StatueVotes(req.statueType, i + 1),
+                    fightPower = o.fightPower,
+                });
             }
             conn.Reply(packet, reply);
         }

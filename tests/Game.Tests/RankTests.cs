@@ -29,7 +29,8 @@ namespace Game.Tests
                 "click " + Three + "Panel/Top1/Btn_Praise\nwait 2\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Three + "Panel/Top1/Btn_Praise\nwait 2\n" +
                 "click " + Tabs + "ArenaPk\nwait 3\ndump\n" +
-                "click " + Tabs + "RankSystemType_TeamLevel\nwait 2\ndump\nclick " + Tabs + "RankSystemType_Guild_Donate\nwait 2\ndump\nclick " + Tabs + "ArenaPk\nwait 2\n" +
+                "click " + Tabs + "RankSystemType_TeamLevel\nwait 2\ndump\nclick " + Tabs + "RankSystemType_Guild_Donate\nwait 2\ndump\n" +
+                "click " + Tabs + "RankSystemType_Guild_Last_Three\nwait 2\ndump\nclick " + Tabs + "ArenaPk\nwait 2\n" +
                 "click " + Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1\nwait 1\nclick UI Root/ChatInfoWindow/Group_Funcs/Btn_Info\nwait 2\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                 "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Search\nwait 2\nclick UI Root/SearchLevelWindow/Btn_Rank\nwait 2\ndump\n");
@@ -57,7 +58,7 @@ namespace Game.Tests
             Assert.Equal(servers.settings.newPlayer["money"] + 300, me.money);
             // The arena's first shows, in the ranking and on its statue, the power the client counts from its team
             // (its team window); each statue shows the power its player's row of the ranking shows.
-            string power = Regex.Match(dumps[6], "UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"([1-9][0-9]*)\"").Groups[1].Value;
+            string power = Regex.Match(dumps[7], "UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"([1-9][0-9]*)\"").Groups[1].Value;
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1/Lbl_BattleForce/Lbl_Number = \"" + power + "\"", dumps[3]);
             for (int i = 1; i <= System.Math.Min(3, players.Count); i++)
             {
@@ -76,9 +77,12 @@ namespace Game.Tests
             GameServer.Guild donor = Store.guilds.Values.OrderByDescending(g => g.donate).ThenBy(g => g.sid).First();
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_GuildDonate/Item1/Lbl_GuildName = \"" + donor.name + "\"", dumps[5]);
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_GuildDonate/Item1/Lbl_Score = \"捐献: " + donor.donate + "\"", dumps[5]);
+            // The guilds' top three (17/16, type 2) show the first guild's master first, as the guild ranking orders them.
+            GameServer.Guild first = Store.guilds.Values.OrderByDescending(g => g.level).ThenByDescending(g => g.donate).ThenBy(g => g.sid).First();
+            Assert.Contains(Rank + "UISv_Rank/RankSystem_GuildTopThree/Panel/Top1/Lbl_Name = \"" + Store.players[first.masterId].name + "\"", dumps[6]);
             // The maze's rank button opens the maze ranking, the player in it once the maze is seen.
-            Assert.Contains(Rank + "Lbl_RankTitle = \"通缉排行\"", dumps[7]);
-            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_SearchLevel/Item1/Prefab_PlayerGroup/Lbl_Name", dumps[7]);
+            Assert.Contains(Rank + "Lbl_RankTitle = \"通缉排行\"", dumps[8]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_SearchLevel/Item1/Prefab_PlayerGroup/Lbl_Name", dumps[8]);
             Assert.DoesNotContain("Exception", screen);
         }
     }
