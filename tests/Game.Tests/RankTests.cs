@@ -80,7 +80,7 @@ namespace Game.Tests
             // The guilds' top three (17/16, type 2) show the first guild's master first, as the guild ranking orders them.
             GameServer.Guild first = Store.guilds.Values.OrderByDescending(g => g.level).ThenByDescending(g => g.donate).ThenBy(g => g.sid).First();
             Assert.Contains(Rank + "UISv_Rank/RankSystem_GuildTopThree/Panel/Top1/Lbl_Name = \"" + Store.players[first.masterId].name + "\"", dumps[6]);
-            // The maze's rank button opens the maze ranking, the player in it once the maze is seen.
+            // The maze's rank button opens the maze ranking with its rows, and nothing is thrown.
             Assert.Contains(Rank + "Lbl_RankTitle = \"通缉排行\"", dumps[8]);
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_SearchLevel/Item1/Prefab_PlayerGroup/Lbl_Name", dumps[8]);
             Assert.DoesNotContain("Exception", screen);
