@@ -320,7 +320,7 @@ public class RecyleMeltGroup : RecyleBaseGroup
                             cardChipMelt.Add(itemData.item.ItemID);
                             cardChipCount.Add(itemData.item.count);
                             break;
-                        case PrizeType.Item:
+                        case PrizeType.Equip:
                             equipMelt.Add(itemData.sid);
                             break;
                         case PrizeType.Equipchip:

@@ -474,10 +474,10 @@ public enum Recyle_ItemType
     CAR_CHIP,
     CONSOLE_SPACE_CHIP,
     Compensate,
-    Hero,
     Item,
     MATERIAL,
     Recyle_Item_DragonSlave,
+    Hero = Card,
 }
 
 public enum LightenType
@@ -1687,7 +1687,6 @@ public enum PrizeType
 	PRIZE_SILVER,
 	PRIZE_STONE,
 	PRIZE_TITLE,
-	PRIZE_TYPE_CHIP,
 	PRIZE_USER,
 	PRIZE_VIP_FUND,
 	PRIZE_WAKE_STONE,
@@ -1752,6 +1751,8 @@ public enum PrizeType
 	// The crystal as the level window's buys of tries and sweeps name it; the experience dust a crystal mine yields.
 	Ruby = Crystal,
 	PRIZE_DUST = ExpDust,
+	// The card chips as the melt tab names them.
+	PRIZE_TYPE_CHIP = Cardchip,
 }
 
 public enum RandomCard_Type
@@ -1794,12 +1795,12 @@ public enum Recyle_Type
 	Sell,
 	Merge,
 	Break,
-	Break_Card,
-	Gem,
-	R_Merge,
-	Recyle_Equips,
-	SoulStone,
-	Undefined,
+	Break_Card = Break,
+	Gem = Sell,
+	R_Merge = Merge,
+	Recyle_Equips = Break,
+	SoulStone = Melt,
+	Undefined = None,
 }
 
 public enum Recyle_ViewType
@@ -1810,13 +1811,13 @@ public enum Recyle_ViewType
 	Rune,
 	CardAndEqup,
 	Guardian,
-	CardView,
-	EquipChip,
-	EquipView,
-	Item,
 	SELL_SUCCESS,
-	V_Equip,
-	V_Rune,
+	CardView = Card,
+	EquipChip = Guardian,
+	EquipView = Equip,
+	Item = Equip,
+	V_Equip = Equip,
+	V_Rune = Rune,
 	CardRecyle = Card,
 	EquipRecyle = Equip,
 	GuardianRecyle = Guardian,

@@ -79,6 +79,8 @@ namespace GameServer
             On("RedEquip", OnRedEquip);
             On("EnchantEquip", OnEnchantEquip);
             On("EquipRebirth", OnEquipRebirth);
+            On("RecycleItem", OnRecycleItem);
+            On("CardBatchSolve", OnCardBatchSolve);
             On("RuneList", OnRuneList);
             On("PutonRune", OnPutonRune);
             On("SynthesisRune", OnSynthesisRune);
@@ -812,6 +814,93 @@ namespace GameServer
             conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
             reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
             reply.recycleItem = returned;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The player's cards and unworn equipment of these sids, when all are there and none is the starting card or a team member; else null. </summary>
+        private static List<object> RecycledGoods(Player p, List<long> cardSids, List<long> equipSids)
+        {
+            List<object> goods = cardSids.Select(sid => (object)FindCard(p, sid)).Concat(equipSids.Select(sid => (object)FindEquip(p, sid))).ToList();
+            bool ok = goods.Distinct().Count() == goods.Count && goods.All(g => g is Card ? ((Card)g).sid != p.initCardSid && !InAnyTeam(p, ((Card)g).sid) : g != null && ((Equip)g).cardSid == 0);
+            return ok ? goods : null;
+        }
+
+        /// <summary> Removes recycled cards (3/3) and equipment (8/4b) from the player. </summary>
+        private static void RemoveGoods(Connection conn, List<object> goods)
+        {
+            RemoveCards(conn, goods.OfType<Card>().ToList());
+            foreach (Equip e in goods.OfType<Equip>())
+            {
+                conn.player.equips.Remove(e);
+                conn.Send(0x08, 0x4b, new c2g.S_DelEquip.data { sId = e.sid });
+            }
+        }
+
+        /// <summary> A RefUniformItem row's column for a card or equipment of this RefCard / RefEquipInfo id. </summary>
+        private static int UniformInt(string type, int id, string column)
+        {
+            return Tables.Int(Tables.Rows("RefUniformItem").FirstOrDefault(r => r["ItemType"] == type && r["ItemID"] == id.ToString()), column, 0);
+        }
+
+        /// <summary>
+        /// Selling cards and equipment (03/1a): each card for its RefUniformItem Price, each piece of equipment for its
+        /// Price and enhancing gold times RefGeneral EquipRecycleGoldFactor; they leave the player, the gold comes (2/3).
+        /// </summary>
+        private void OnRecycleItem(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RecycleItem.data req = packet.GetPacketData<c2g.C_RecycleItem.data>();
+            c2g.S_RecycleItem.data reply = new c2g.S_RecycleItem.data { result = (core.ProtoEnum.ItemRecycleResult)1 };
+            List<object> goods = RecycledGoods(conn.player, req.cardSIdList, req.equipSIdList);
+            if (goods != null && goods.Count > 0)
+            {
+                reply.gold = goods.OfType<Card>().Sum(c => UniformInt("Card", c.cardId, "Price"))
+                    + goods.OfType<Equip>().Sum(e => (int)((UniformInt("Equip", e.refId, "Price") + e.enhanceCost) * General("EquipRecycleGoldFactor", 0)));
+                RemoveGoods(conn, goods);
+                Grant(conn.player, conn, 1, reply.gold);
+                reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Melting (03/23) cards, equipment, card chips and equipment chips into soul stone: each its RefCard, RefEquipInfo,
+        /// RefCardChip or RefEquipChip SoulStone (a chip's times its count). They leave the player (3/3, 8/4b, 8/33, 8/13)
+        /// and the soul stone comes (2/3), listed in the reply as its soulCrystalCount. Refused when one is not held.
+        /// </summary>
+        private void OnCardBatchSolve(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardBatchSolve.data req = packet.GetPacketData<c2g.C_CardBatchSolve.data>();
+            Player p = conn.player;
+            c2g.S_CardBatchSolve.data reply = new c2g.S_CardBatchSolve.data { result = (core.ProtoEnum.ItemRecycleResult)1, recycleItem = new core.RecycleItemInfo.data() };
+            List<object> goods = RecycledGoods(p, req.cardSIDs, req.equipSIDs);
+            Dictionary<int, int> cardChips = new Dictionary<int, int>(p.cardChips), equipChips = new Dictionary<int, int>(p.equipChips);
+            bool held = goods != null && req.guardianChipIds.Count == 0
+                && req.cardChipIds.Select((id, i) => Take(cardChips, id, req.cardChipCounts[i])).All(x => x)
+                && req.equipChipIds.Select((id, i) => Take(equipChips, id, req.equipChipCounts[i])).All(x => x);
+            if (!held || goods.Count + req.cardChipIds.Count + req.equipChipIds.Count == 0)
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            int soul = goods.OfType<Card>().Sum(c => Tables.Int(Tables.Row("RefCard", "ID", c.cardId.ToString()), "SoulStone", 0))
+                + goods.OfType<Equip>().Sum(e => Tables.Int(Tables.Row("RefEquipInfo", "ID", e.refId.ToString()), "SoulStone", 0))
+                + req.cardChipIds.Select((id, i) => Tables.Int(Tables.Row("RefCardChip", "ID", id.ToString()), "SoulStone", 0) * req.cardChipCounts[i]).Sum()
+                + req.equipChipIds.Select((id, i) => Tables.Int(Tables.Row("RefEquipChip", "ID", id.ToString()), "SoulStone", 0) * req.equipChipCounts[i]).Sum();
+            RemoveGoods(conn, goods);
+            for (int i = 0; i < req.cardChipIds.Count; i++)
+            {
+                conn.Send(0x08, 0x33, new c2g.S_DelCardchip.data { chipId = req.cardChipIds[i], count = req.cardChipCounts[i] });
+            }
+            for (int i = 0; i < req.equipChipIds.Count; i++)
+            {
+                conn.Send(0x08, 0x13, new c2g.S_DelEquipchip.data { chipId = req.equipChipIds[i], count = req.equipChipCounts[i] });
+            }
+            p.cardChips = cardChips;
+            p.equipChips = equipChips;
+            p.soulStone += soul;
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeSoulStone, value = p.soulStone });
+            reply.recycleItem.soulCrystalCount = soul;
+            reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
             conn.Reply(packet, reply);
         }
 

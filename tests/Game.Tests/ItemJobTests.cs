@@ -18,6 +18,7 @@ namespace Game.Tests
         const string Detail = Bag + "Container_ItemDetial/Grid/";
         const string Gold = "UI Root/PlayerResourceBarWindow/Container_Back/Group_Gold/Lbl_Value = ";
         const string Equip = "UI Root/EquipDetailWindow/EquipDetial/Equip/";
+        const string Sell = "UI Root/RecyleWindow/Content_Sell/";
 
         static string[] Run(string role, string commands)
         {
@@ -45,7 +46,11 @@ namespace Game.Tests
                 "click UI Root/GetRewardWindow/Btn_OK\n" +
                 "click " + Grid + "11001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
                 "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
-                "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
+                "click " + Sell + "Btn_OneKeySelect\nwait 1\nclick " + Sell + "Btn_Sell\nwait 4\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
                 "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
                 "click " + Grid + "8001813\nclick " + Detail + "Btn_GetWay\nwait 1\n" +
                 "click UI Root/GoodsApproachWindow/UISv_List/Panel/UIGrid/Prefab_Way(Clone)\nwait 1\ndump\n");
@@ -70,10 +75,14 @@ namespace Game.Tests
             Assert.Contains(Gold + "\"9200\"", dumps[5]);
             Assert.Equal(2, p.cards.Count);
             Assert.Empty(p.cardChips);
-            Assert.Single(p.equips, e => e.refId == 1802);
+            // The recycle window opens on its sell tab; the helmet, picked by the one-key select, is sold for its price
+            // (RefUniformItem 100) times RefGeneral EquipRecycleGoldFactor (0.5).
+            Assert.Contains(Sell + "Lbl_SelectedNum = \"0/10\"", dumps[6]);
+            Assert.Contains(Gold + "\"9250\"", dumps[6]);
+            Assert.DoesNotContain(p.equips, e => e.refId == 1802);
             // The refine stone's source (RefProduce 101) leads to the level that drops it.
-            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[6]);
-            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[6]);
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[7]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[7]);
         }
 
         [Fact]
@@ -163,7 +172,11 @@ namespace Game.Tests
                 "click UI Root/RecyleWindow/Content_Relive/UISv_CardList/Panel/UIGrid/Item1\nwait 1\n" +
                 "click UI Root/RecyleWindow/Content_Relive/Btn_Relive\nwait 1\n" +
                 "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 5\ndump\n" +
-                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\ndump\n");
+                "click UI Root/RecyleSuccessWindow/Btn_Sure\nclick UI Root/RecyleWindow/Tge_Soul\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Soul/UISv_CardList/Tge_Equip\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Soul/UISv_CardList/Panel/UIGrid/Item1\nclick UI Root/RecyleWindow/Content_Soul/Btn_Soul\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\ndump\n");
             GameServer.Player p = Store.FindPlayerByName("Items3");
             Card card = p.cards.Single();
 
@@ -194,10 +207,13 @@ namespace Game.Tests
             Assert.Contains("UI Root/RecyleSuccessWindow/Resources/Lbl_Gold = \"100\"", dumps[5]);
             // The resource bar's back button is the recycle window's own, and leaves it for the city.
             Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"回收\"", dumps[5]);
-            Assert.DoesNotContain("\nUI Root/RecyleWindow\n", dumps[6]);
-            Assert.Contains("UI Root/MainWindow", dumps[6]);
-            Assert.Equal(0, p.equips.Single(e => e.refId == 1801).enhanceLevel);
+            Assert.DoesNotContain("\nUI Root/RecyleWindow\n", dumps[7]);
+            Assert.Contains("UI Root/MainWindow", dumps[7]);
             Assert.Equal(90, p.crystal);
+            // The reborn sword, melted on the melt tab's equipment list, leaves for its RefEquipInfo SoulStone (10).
+            Assert.Contains("UI Root/RecyleWindow/Content_Soul/Lbl_CoinValue = \"10\"", dumps[6]);
+            Assert.DoesNotContain(p.equips, e => e.refId == 1801);
+            Assert.Equal(10, p.soulStone);
         }
 
         /// <summary> A gem row of the signet window's list, with the children it looks up. </summary>
