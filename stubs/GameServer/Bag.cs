@@ -81,6 +81,7 @@ namespace GameServer
             On("EquipRebirth", OnEquipRebirth);
             On("RecycleItem", OnRecycleItem);
             On("CardBatchSolve", OnCardBatchSolve);
+            On("EquipBreak", OnEquipBreak);
             On("RuneList", OnRuneList);
             On("PutonRune", OnPutonRune);
             On("SynthesisRune", OnSynthesisRune);
@@ -157,6 +158,10 @@ namespace GameServer
                 case PrizeType.SoulStone:
                     p.soulStone += count;
                     Push(conn, 0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeSoulStone, value = p.soulStone });
+                    break;
+                case PrizeType.DreamCoin:
+                    p.dreamCoins += count;
+                    Push(conn, 0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.DreamCoin, value = p.dreamCoins });
                     break;
                 case PrizeType.Item:
                     Add(p.items, id, count);
@@ -900,6 +905,30 @@ namespace GameServer
             p.soulStone += soul;
             conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeSoulStone, value = p.soulStone });
             reply.recycleItem.soulCrystalCount = soul;
+            reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Breaking unworn equipment (03/1f): each piece's RefDecomposition row (RefEquipInfo DecompositionID) costs its
+        /// DcCost in gold and gives its DreamCoin dream coins (read by this server only; RefUniformItem 14); the pieces
+        /// leave (8/4b). Refused for a piece not held, worn or without a row, or short of gold.
+        /// </summary>
+        private void OnEquipBreak(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_EquipBreak.data reply = new c2g.S_EquipBreak.data { result = (core.ProtoEnum.ItemRecycleResult)1, recycleItem = new core.RecycleItemInfo.data() };
+            List<object> goods = RecycledGoods(conn.player, new List<long>(), packet.GetPacketData<c2g.C_EquipBreak.data>().eqSIdList);
+            List<Dictionary<string, string>> rows = goods == null ? null : goods.Select(e => Tables.Row("RefDecomposition", "ID", Tables.Int(Tables.Row("RefEquipInfo", "ID", ((Equip)e).refId.ToString()), "DecompositionID", 0).ToString())).ToList();
+            if (rows == null || rows.Count == 0 || rows.Contains(null) || !Pay(conn, true, rows.Sum(r => Tables.Int(r, "DcCost", 0))))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            RemoveGoods(conn, goods);
+            int coins = rows.Sum(r => Tables.Int(r, "DreamCoin", 0));
+            Grant(conn.player, conn, 14, coins);
+            reply.recycleItem.uniformItemIdList.Add(14);
+            reply.recycleItem.uniformItemCountList.Add(coins);
             reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
             conn.Reply(packet, reply);
         }

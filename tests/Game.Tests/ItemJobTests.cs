@@ -49,7 +49,10 @@ namespace Game.Tests
                 "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
                 "click " + Sell + "Btn_OneKeySelect\nwait 1\nclick " + Sell + "Btn_Sell\nwait 4\ndump\n" +
-                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/RecyleWindow/Tge_Resolve\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Resolve/UISv_CardList/Panel/UIGrid/Item1\nclick UI Root/RecyleWindow/Content_Resolve/Btn_Soul\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n" +
+                "click UI Root/GetRewardMoreWindow/Btn_Sure\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
                 "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
                 "click " + Grid + "8001813\nclick " + Detail + "Btn_GetWay\nwait 1\n" +
@@ -80,9 +83,14 @@ namespace Game.Tests
             Assert.Contains(Sell + "Lbl_SelectedNum = \"0/10\"", dumps[6]);
             Assert.Contains(Gold + "\"9250\"", dumps[6]);
             Assert.DoesNotContain(p.equips, e => e.refId == 1802);
+            // The sword is broken on the break tab for its RefDecomposition row's DcCost (100 gold) and DreamCoin (20).
+            Assert.Contains("UI Root/GetRewardMoreWindow/UISv_Item/Panel/UIGrid/15000014/Lbl_Num = \"20\"", dumps[7]);
+            Assert.Equal(20, p.dreamCoins);
+            Assert.Contains(Gold + "\"9150\"", dumps[7]);
+            Assert.Empty(p.equips);
             // The refine stone's source (RefProduce 101) leads to the level that drops it.
-            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[7]);
-            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[7]);
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[8]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[8]);
         }
 
         [Fact]
