@@ -14,6 +14,8 @@ namespace GameServer
         /// <summary> Head frames owned; null until first asked, then the settings' frames of a new role. </summary>
         public List<int> borders;
         public int changeNameNum;
+        /// <summary> Room bought, by SettingType (cards, equipment, gems): the purchases made. </summary>
+        public Dictionary<int, int> gridBuys = new Dictionary<int, int>();
         public List<string> usedGiftCodes = new List<string>();
     }
 
@@ -34,6 +36,7 @@ namespace GameServer
             On("QueryClientData", OnQueryClientData);
             On("GetPlayerBorderList", OnGetPlayerBorderList);
             On("ChangePlayerName", OnChangePlayerName);
+            On("BuyGridLimit", OnBuyGridLimit);
             On("ChangeIconBorder", OnChangeIconBorder);
             On("ChangePlayerIcon", OnChangePlayerIcon);
             // The server gives no addition buffs.
@@ -118,6 +121,25 @@ namespace GameServer
             if (conn.player != null)
             {
                 reply.borderList.AddRange(Borders(conn.player));
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Room bought (0b/06) for cards, equipment or gems: the RefCrystalPrice row of the purchases made so far
+        /// (BuyOwnLimitCard, BuyOwnLimitEquip, BuyOwnLimitGem) in crystal; the reply counts the purchases.
+        /// </summary>
+        private void OnBuyGridLimit(Connection conn, NetworkPacket packet)
+        {
+            core.ProtoEnum.SettingType type = packet.GetPacketData<c2g.C_BuyGridLimit.data>().type;
+            int bought;
+            conn.player.gridBuys.TryGetValue((int)type, out bought);
+            c2g.S_BuyGridLimit.data reply = new c2g.S_BuyGridLimit.data { ret = (core.ProtoEnum.SettingResult)1, type = type, buyNum = bought };
+            string column = type == core.ProtoEnum.SettingType.BuyMyCardLimit ? "BuyOwnLimitCard" : type == core.ProtoEnum.SettingType.BuyMyEquipLimit ? "BuyOwnLimitEquip" : "BuyOwnLimitGem";
+            if (Pay(conn, false, CrystalPrice(bought, column)))
+            {
+                conn.player.gridBuys[(int)type] = reply.buyNum = bought + 1;
+                reply.ret = core.ProtoEnum.SettingResult.SUCCESS;
             }
             conn.Reply(packet, reply);
         }

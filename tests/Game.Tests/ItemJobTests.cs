@@ -54,6 +54,8 @@ namespace Game.Tests
                 "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n" +
                 "click UI Root/GetRewardMoreWindow/Btn_Sure\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
+                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_ElementStone\nwait 1\nclick UI Root/BagWindow/Lbl_EquipNum/Btn_Add\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
                 "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
                 "click " + Grid + "8001813\nclick " + Detail + "Btn_GetWay\nwait 1\n" +
                 "click UI Root/GoodsApproachWindow/UISv_List/Panel/UIGrid/Prefab_Way(Clone)\nwait 1\ndump\n");
@@ -88,9 +90,12 @@ namespace Game.Tests
             Assert.Equal(20, p.dreamCoins);
             Assert.Contains(Gold + "\"9150\"", dumps[7]);
             Assert.Empty(p.equips);
+            // The gem tab's room bought for its first RefCrystalPrice BuyOwnLimitGem (20 crystal): RefFactor OwnLimitGemAdd more.
+            Assert.Contains("UI Root/BagWindow/Lbl_EquipNum = \"[00FF00]4[-]/110\"", dumps[8]);
+            Assert.Equal(80, p.crystal);
             // The refine stone's source (RefProduce 101) leads to the level that drops it.
-            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[8]);
-            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[8]);
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[9]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[9]);
         }
 
         [Fact]
