@@ -78,6 +78,7 @@ namespace GameServer
             On("RefineEquip", OnRefineEquip);
             On("RedEquip", OnRedEquip);
             On("EnchantEquip", OnEnchantEquip);
+            On("AdvancedEnchant", OnAdvancedEnchant);
             On("EquipRebirth", OnEquipRebirth);
             On("RecycleItem", OnRecycleItem);
             On("CardBatchSolve", OnCardBatchSolve);
@@ -711,19 +712,16 @@ namespace GameServer
 
         /// <summary>
         /// Enchanting (11/14): the RefEnchantCost row of the equipment's quality, CostCount of its
-        /// CostItem (cost type 0) or Crystal (1), doubled for each locked slot. Each open slot (the
-        /// RefEnchantInfo row of its number reached by the team level) that is not locked gets a random
-        /// RefEnchantValue attribute of that level and quality, up to the row's highest value; the
-        /// attributes are the equipment's at once (8/4c).
+        /// CostItem (cost type 0) or Crystal (1), doubled for each locked slot; the slots not locked get
+        /// new attributes (Enchant).
         /// </summary>
         private void OnEnchantEquip(Connection conn, NetworkPacket packet)
         {
             c2g.C_EnchantEquip.data req = packet.GetPacketData<c2g.C_EnchantEquip.data>();
             Player p = conn.player;
             Equip e = FindEquip(p, req.eqSid);
-            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
-            string quality = row == null ? string.Empty : ((CardQuality_Type)Tables.Int(row, "Quality", 0)).ToString();
-            Dictionary<string, string> cost = Tables.Rows("RefEnchantCost").FirstOrDefault(r => r["Quality"] == quality);
+            string quality;
+            Dictionary<string, string> cost = EnchantCost(e, out quality);
             c2g.S_EnchantEquip.data reply = new c2g.S_EnchantEquip.data { sid = req.eqSid };
             int multiplier = 1 << req.list.Count(x => x != 0);
             List<KeyValuePair<int, int>> price = req.costType == 0
@@ -735,15 +733,65 @@ namespace GameServer
                 return;
             }
             PayAll(conn, price);
+            Enchant(conn, e, quality, i => i < req.list.Count && req.list[i] != 0);
+            reply.result = core.ProtoEnum.EnchantEquip.Success;
+            reply.attrs.AddRange(WashAttrs(e.enchantedAttrs));
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Advanced enchanting (11/15): the lines picked (1 in the list) of equipment enchanted before get new attributes as
+        /// an enchant's, for the RefEnchantCost row's HighCostCount of its HighCostItem (cost type 0) or SuperCostCount of
+        /// its SuperCostItem (1) a line picked.
+        /// </summary>
+        private void OnAdvancedEnchant(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_AdvancedEnchant.data req = packet.GetPacketData<c2g.C_AdvancedEnchant.data>();
+            Player p = conn.player;
+            Equip e = FindEquip(p, req.eqSid);
+            string quality;
+            Dictionary<string, string> cost = EnchantCost(e, out quality);
+            string kind = req.costType == 0 ? "High" : "Super";
+            int picked = req.list.Count(x => x != 0);
+            List<KeyValuePair<int, int>> price = new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(Tables.Int(cost, kind + "CostItem", 0), Tables.Int(cost, kind + "CostCount", 0) * picked) };
+            c2g.S_AdvancedEnchant.data reply = new c2g.S_AdvancedEnchant.data { sid = req.eqSid };
+            if (cost == null || picked == 0 || e.enchantedAttrs.Count == 0 || !CanPay(p, price))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            PayAll(conn, price);
+            Enchant(conn, e, quality, i => i >= req.list.Count || req.list[i] == 0);
+            reply.result = core.ProtoEnum.EnchantEquip.Success;
+            reply.attrs.AddRange(WashAttrs(e.enchantedAttrs));
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The RefEnchantCost row of the equipment's quality (its name in `quality`); null without either. </summary>
+        private static Dictionary<string, string> EnchantCost(Equip e, out string quality)
+        {
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            quality = row == null ? string.Empty : ((CardQuality_Type)Tables.Int(row, "Quality", 0)).ToString();
+            string name = quality;
+            return Tables.Rows("RefEnchantCost").FirstOrDefault(r => r["Quality"] == name);
+        }
+
+        /// <summary>
+        /// Each open slot (the RefEnchantInfo row of its number reached by the team level) that is not kept gets a random
+        /// RefEnchantValue attribute of that level and quality, up to the row's highest value; the attributes are the
+        /// equipment's at once (8/4c).
+        /// </summary>
+        private static void Enchant(Connection conn, Equip e, string quality, Func<int, bool> kept)
+        {
             List<int[]> attrs = new List<int[]>();
             for (int i = 0; i < 4; i++)
             {
                 Dictionary<string, string> slot = Tables.Row("RefEnchantInfo", "ID", (i + 1).ToString());
-                if (slot == null || Tables.Int(slot, "unlockLevel", 0) > p.teamLevel)
+                if (slot == null || Tables.Int(slot, "unlockLevel", 0) > conn.player.teamLevel)
                 {
                     break;
                 }
-                if (i < req.list.Count && req.list[i] != 0 && i < e.enchantedAttrs.Count)
+                if (kept(i) && i < e.enchantedAttrs.Count)
                 {
                     attrs.Add(e.enchantedAttrs[i]);
                     continue;
@@ -761,9 +809,6 @@ namespace GameServer
             }
             e.enchantedAttrs = attrs;
             conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
-            reply.result = core.ProtoEnum.EnchantEquip.Success;
-            reply.attrs.AddRange(WashAttrs(attrs));
-            conn.Reply(packet, reply);
         }
 
         /// <summary>

@@ -112,7 +112,9 @@ namespace Game.Tests
                 "click " + Equip + "Btn_Refining\nwait 2\nclick UI Root/EquipRefiningWindow/Btn_Refining\nwait 2\ndump\n" +
                 "click UI Root/EquipRefiningWindow/Btn_Close\nwait 1\n" +
                 "click " + Equip + "Btn_Enchanting\nwait 2\nclick UI Root/EquipEnchantingWindow/Btn_Stone\nwait 2\ndump\n" +
-                "click UI Root/EquipEnchantingWindow/Btn_Out\nwait 1\n" +
+                "click UI Root/EquipEnchantingWindow/Btn_Highest\nwait 1\nclick UI Root/EquipEnchantingHighestWindow/Info/Container_1/Tge_Select\n" +
+                "click UI Root/EquipEnchantingHighestWindow/Btn_High1\nwait 2\ndump\n" +
+                "click UI Root/EquipEnchantingHighestWindow/Btn_Out\nclick UI Root/EquipEnchantingWindow/Btn_Out\nwait 1\n" +
                 "click " + Equip + "Btn_Refining\nwait 2\n" + string.Concat(Enumerable.Repeat("click UI Root/EquipRefiningWindow/Btn_Refining\nwait 1.5\n", 4)) +
                 "dump\nclick UI Root/EquipRedEquipWindow/RedEquip/Btn_Exchange\nwait 2\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
@@ -139,18 +141,21 @@ namespace Game.Tests
             Assert.False(Store.FindPlayerByName("Items2").items.ContainsKey(1813));
             // Enchanted with a stone: the two open slots (RefEnchantInfo 1, 2) show their attributes.
             Assert.Equal(2, sword.enchantedAttrs.Count);
-            Assert.Contains("UI Root/EquipEnchantingWindow/Info/Container_1/Lbl_Value = \"" + sword.enchantedAttrs[0][1] + "\"", dumps[5]);
-            Assert.Equal(4, Store.FindPlayerByName("Items2").items[1814]);
+            Assert.Contains("UI Root/EquipEnchantingWindow/Info/Container_2/Lbl_Value = \"" + sword.enchantedAttrs[1][1] + "\"", dumps[5]);
+            // Advanced-enchanted (high) on its first line for RefEnchantCost HighCostCount (2) stones: the line shows its new attribute.
+            Assert.Equal(2, Store.FindPlayerByName("Items2").items[1814]);
+            Assert.Contains("UI Root/EquipEnchantingHighestWindow/Info/Container_1/Lbl_Value = \"" + sword.enchantedAttrs[0][1] + "\"", dumps[6]);
+            Assert.Contains("UI Root/EquipEnchantingHighestWindow/Lbl_Cost1 = \"2\"", dumps[6]);
             // The fifth refine (1000 gold each) opens the red equipment window: the red sword (RefEquipInfo
             // ConnectionID 1811) for its RaiseToRedID row's 2000 gold; the exchange makes the sword red.
             const string Red = "UI Root/EquipRedEquipWindow/RedEquip/";
-            Assert.Contains(Red + "RedEquip/Lbl_Name = \"真红青铜剑\"", dumps[6]);
-            Assert.Contains(Red + "UISv_Cost/Panel/UIGrid/00000000/Lbl_Num = \"2000\"", dumps[6]);
+            Assert.Contains(Red + "RedEquip/Lbl_Name = \"真红青铜剑\"", dumps[7]);
+            Assert.Contains(Red + "UISv_Cost/Panel/UIGrid/00000000/Lbl_Num = \"2000\"", dumps[7]);
             Assert.Equal(1811, sword.refId);
             Assert.Equal(2400, Store.FindPlayerByName("Items2").money);
             // The card's attack gains the worn red sword's, 150 + 15 (the base 110 stays apart).
             int enchanted = sword.enchantedAttrs.Where(a => a[0] == (int)BuffType.Attack).Sum(a => a[1]);
-            Assert.Contains("Lbl_ATKValueAdd = \"+" + (165 + washed + enchanted) + "\"", dumps[7]);
+            Assert.Contains("Lbl_ATKValueAdd = \"+" + (165 + washed + enchanted) + "\"", dumps[8]);
         }
 
         [Fact]
