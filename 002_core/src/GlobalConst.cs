@@ -1644,7 +1644,6 @@ public enum PrizeType
 	DrawCert,
 	EPrizeType_Money,
 	EnhancingItem,
-	EquipItem,
 	EquipmentStrength,
 	EquipmentStuff,
 	FUELNUM,
@@ -1751,8 +1750,9 @@ public enum PrizeType
 	// The crystal as the level window's buys of tries and sweeps name it; the experience dust a crystal mine yields.
 	Ruby = Crystal,
 	PRIZE_DUST = ExpDust,
-	// The card chips as the melt tab names them.
+	// The card chips as the melt tab names them; the equipment the recycle result window lists.
 	PRIZE_TYPE_CHIP = Cardchip,
+	EquipItem = Equip,
 }
 
 public enum RandomCard_Type

@@ -83,6 +83,7 @@ namespace GameServer
             On("RecycleItem", OnRecycleItem);
             On("CardBatchSolve", OnCardBatchSolve);
             On("EquipBreak", OnEquipBreak);
+            On("CompositeItem", OnCompositeItem);
             On("RuneList", OnRuneList);
             On("PutonRune", OnPutonRune);
             On("SynthesisRune", OnSynthesisRune);
@@ -886,7 +887,7 @@ namespace GameServer
             }
         }
 
-        /// <summary> A RefUniformItem row's column for a card or equipment of this RefCard / RefEquipInfo id. </summary>
+        /// <summary> A RefUniformItem row's column for a card or equipment of this RefCard / RefEquipInfo id (0 without the row). </summary>
         private static int UniformInt(string type, int id, string column)
         {
             return Tables.Int(Tables.Rows("RefUniformItem").FirstOrDefault(r => r["ItemType"] == type && r["ItemID"] == id.ToString()), column, 0);
@@ -951,6 +952,34 @@ namespace GameServer
             conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeSoulStone, value = p.soulStone });
             reply.recycleItem.soulCrystalCount = soul;
             reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Merging (03/1b) five unworn pieces of equipment of one quality: the RefCompositeitem row of that quality (Type
+        /// P_Equipment1) costs its CostMoney gold; at its SuccRate (percent) the five become the first RefEquipInfo row of
+        /// the next quality, else one of them comes back (8/4b, 8/4a). Runes are not merged.
+        /// </summary>
+        private void OnCompositeItem(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.S_CompositeItem.data reply = new c2g.S_CompositeItem.data { result = (core.ProtoEnum.ItemCompositeResult)1 };
+            List<object> goods = RecycledGoods(p, new List<long>(), packet.GetPacketData<c2g.C_CompositeItem.data>().equipSIdList);
+            List<int> qualities = goods == null ? new List<int>() : goods.Select(e => Tables.Int(Tables.Row("RefEquipInfo", "ID", ((Equip)e).refId.ToString()), "Quality", 0)).Distinct().ToList();
+            Dictionary<string, string> row = goods == null || goods.Count != 5 || qualities.Count != 1 ? null
+                : Tables.Rows("RefCompositeitem").FirstOrDefault(r => r["Type"] == "P_Equipment1" && r["Quality"] == ((CardQuality_Type)qualities[0]).ToString());
+            Dictionary<string, string> made = row == null ? null : Tables.Rows("RefEquipInfo").FirstOrDefault(r => Tables.Int(r, "Quality", 0) == qualities[0] + 1);
+            if (made == null || !Pay(conn, true, Tables.Int(row, "CostMoney", 0)))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            RemoveGoods(conn, goods);
+            reply.success = bagRandom.Next(100) < Tables.Int(row, "SuccRate", 0);
+            int id = reply.success ? Tables.Int(made, "ID", 0) : ((Equip)goods[0]).refId;
+            Grant(p, conn, UniformInt("Equip", id, "UniformID"), 1);
+            reply.successobjid = reply.failedobjid = id;
+            reply.result = core.ProtoEnum.ItemCompositeResult.Success;
             conn.Reply(packet, reply);
         }
 

@@ -20,16 +20,18 @@ namespace Game.Tests
         const string Equip = "UI Root/EquipDetailWindow/EquipDetial/Equip/";
         const string Sell = "UI Root/RecyleWindow/Content_Sell/";
 
-        static string[] Run(string role, string commands)
+        static string[] Run(string role, string commands, string home = null)
         {
             Servers.Start();
-            return Servers.RunHost(Servers.ToCity(role) + commands).Split(new[] { "> dump" }, StringSplitOptions.None);
+            return Servers.RunHost((role == null ? "wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" : Servers.ToCity(role)) + commands, home).Split(new[] { "> dump" }, StringSplitOptions.None);
         }
 
         [Fact]
         public void BagItemsSellUseOpenMergeAndShowWhereTheyAreGot()
         {
             // The chest holds the chips; the chip tab shows them on its first click, the items tab its items.
+            string home = Servers.NewHome();
             string[] dumps = Run("Items1",
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
                 "click " + Grid + "8000012\nclick " + Detail + "Btn_Sell\nwait 1\n" +
@@ -58,7 +60,7 @@ namespace Game.Tests
                 "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
                 "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
                 "click " + Grid + "8001813\nclick " + Detail + "Btn_GetWay\nwait 1\n" +
-                "click UI Root/GoodsApproachWindow/UISv_List/Panel/UIGrid/Prefab_Way(Clone)\nwait 1\ndump\n");
+                "click UI Root/GoodsApproachWindow/UISv_List/Panel/UIGrid/Prefab_Way(Clone)\nwait 1\ndump\n", home);
             GameServer.Player p = Store.FindPlayerByName("Items1");
 
             // Selling 3 of the 5 money bags (RefUniformItem 12: 100 gold each).
@@ -96,6 +98,19 @@ namespace Game.Tests
             // The refine stone's source (RefProduce 101) leads to the level that drops it.
             Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[9]);
             Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[9]);
+
+            // Five helmets, merged on the merge tab (one-key select) for RefCompositeitem SSR's 1000 gold (SuccRate 100),
+            // make the next quality's helmet.
+            lock (Listener.Gate)
+            {
+                p.equips.AddRange(Enumerable.Range(1, 5).Select(i => new GameServer.Equip { sid = 1900000000 + i, refId = 1802 }));
+            }
+            dumps = Run(null, "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
+                "click UI Root/RecyleWindow/Tge_Merge\nwait 1\nclick UI Root/RecyleWindow/Content_Merge/Btn_OneKeySelect\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Merge/Btn_Merge\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n", home);
+            Assert.Equal(1803, p.equips.Single().refId);
+            Assert.Equal(8150, p.money);
+            Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"白银盔\"", dumps[1]);
         }
 
         [Fact]
