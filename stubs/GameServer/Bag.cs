@@ -720,9 +720,9 @@ namespace GameServer
         {
             c2g.C_EnchantEquip.data req = packet.GetPacketData<c2g.C_EnchantEquip.data>();
             Player p = conn.player;
-            Equip e = FindEquip(p, req.eqSid);
+            Equip e;
             string quality;
-            Dictionary<string, string> cost = EnchantCost(e, out quality);
+            Dictionary<string, string> cost = EnchantCost(p, req.eqSid, out e, out quality);
             c2g.S_EnchantEquip.data reply = new c2g.S_EnchantEquip.data { sid = req.eqSid };
             int multiplier = 1 << req.list.Count(x => x != 0);
             List<KeyValuePair<int, int>> price = req.costType == 0
@@ -748,15 +748,14 @@ namespace GameServer
         private void OnAdvancedEnchant(Connection conn, NetworkPacket packet)
         {
             c2g.C_AdvancedEnchant.data req = packet.GetPacketData<c2g.C_AdvancedEnchant.data>();
-            Player p = conn.player;
-            Equip e = FindEquip(p, req.eqSid);
+            Equip e;
             string quality;
-            Dictionary<string, string> cost = EnchantCost(e, out quality);
+            Dictionary<string, string> cost = EnchantCost(conn.player, req.eqSid, out e, out quality);
             string kind = req.costType == 0 ? "High" : "Super";
             int picked = req.list.Count(x => x != 0);
             List<KeyValuePair<int, int>> price = new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(Tables.Int(cost, kind + "CostItem", 0), Tables.Int(cost, kind + "CostCount", 0) * picked) };
             c2g.S_AdvancedEnchant.data reply = new c2g.S_AdvancedEnchant.data { sid = req.eqSid };
-            if (cost == null || picked == 0 || e.enchantedAttrs.Count == 0 || !CanPay(p, price))
+            if (cost == null || picked == 0 || e.enchantedAttrs.Count == 0 || !CanPay(conn.player, price))
             {
                 conn.Reply(packet, reply);
                 return;
@@ -768,9 +767,10 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
-        /// <summary> The RefEnchantCost row of the equipment's quality (its name in `quality`); null without either. </summary>
-        private static Dictionary<string, string> EnchantCost(Equip e, out string quality)
+        /// <summary> The player's equipment of this sid and the RefEnchantCost row of its quality (its name in `quality`); null without either. </summary>
+        private static Dictionary<string, string> EnchantCost(Player p, long sid, out Equip e, out string quality)
         {
+            e = FindEquip(p, sid);
             Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
             quality = row == null ? string.Empty : ((CardQuality_Type)Tables.Int(row, "Quality", 0)).ToString();
             string name = quality;
