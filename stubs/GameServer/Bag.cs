@@ -78,7 +78,12 @@ namespace GameServer
             On("RefineEquip", OnRefineEquip);
             On("RedEquip", OnRedEquip);
             On("EnchantEquip", OnEnchantEquip);
+            On("AdvancedEnchant", OnAdvancedEnchant);
             On("EquipRebirth", OnEquipRebirth);
+            On("RecycleItem", OnRecycleItem);
+            On("CardBatchSolve", OnCardBatchSolve);
+            On("EquipBreak", OnEquipBreak);
+            On("CompositeItem", OnCompositeItem);
             On("RuneList", OnRuneList);
             On("PutonRune", OnPutonRune);
             On("SynthesisRune", OnSynthesisRune);
@@ -155,6 +160,10 @@ namespace GameServer
                 case PrizeType.SoulStone:
                     p.soulStone += count;
                     Push(conn, 0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeSoulStone, value = p.soulStone });
+                    break;
+                case PrizeType.DreamCoin:
+                    p.dreamCoins += count;
+                    Push(conn, 0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.DreamCoin, value = p.dreamCoins });
                     break;
                 case PrizeType.Item:
                     Add(p.items, id, count);
@@ -713,19 +722,16 @@ namespace GameServer
 
         /// <summary>
         /// Enchanting (11/14): the RefEnchantCost row of the equipment's quality, CostCount of its
-        /// CostItem (cost type 0) or Crystal (1), doubled for each locked slot. Each open slot (the
-        /// RefEnchantInfo row of its number reached by the team level) that is not locked gets a random
-        /// RefEnchantValue attribute of that level and quality, up to the row's highest value; the
-        /// attributes are the equipment's at once (8/4c).
+        /// CostItem (cost type 0) or Crystal (1), doubled for each locked slot; the slots not locked get
+        /// new attributes (Enchant).
         /// </summary>
         private void OnEnchantEquip(Connection conn, NetworkPacket packet)
         {
             c2g.C_EnchantEquip.data req = packet.GetPacketData<c2g.C_EnchantEquip.data>();
             Player p = conn.player;
-            Equip e = FindEquip(p, req.eqSid);
-            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
-            string quality = row == null ? string.Empty : ((CardQuality_Type)Tables.Int(row, "Quality", 0)).ToString();
-            Dictionary<string, string> cost = Tables.Rows("RefEnchantCost").FirstOrDefault(r => r["Quality"] == quality);
+            Equip e;
+            string quality;
+            Dictionary<string, string> cost = EnchantCost(p, req.eqSid, out e, out quality);
             c2g.S_EnchantEquip.data reply = new c2g.S_EnchantEquip.data { sid = req.eqSid };
             int multiplier = 1 << req.list.Count(x => x != 0);
             List<KeyValuePair<int, int>> price = req.costType == 0
@@ -737,15 +743,65 @@ namespace GameServer
                 return;
             }
             PayAll(conn, price);
+            Enchant(conn, e, quality, i => i < req.list.Count && req.list[i] != 0);
+            reply.result = core.ProtoEnum.EnchantEquip.Success;
+            reply.attrs.AddRange(WashAttrs(e.enchantedAttrs));
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Advanced enchanting (11/15): the lines picked (1 in the list) of equipment enchanted before get new attributes as
+        /// an enchant's, for the RefEnchantCost row's HighCostCount of its HighCostItem (cost type 0) or SuperCostCount of
+        /// its SuperCostItem (1) a line picked.
+        /// </summary>
+        private void OnAdvancedEnchant(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_AdvancedEnchant.data req = packet.GetPacketData<c2g.C_AdvancedEnchant.data>();
+            Equip e;
+            string quality;
+            Dictionary<string, string> cost = EnchantCost(conn.player, req.eqSid, out e, out quality);
+            string kind = req.costType == 0 ? "High" : "Super";
+            int picked = req.list.Count(x => x != 0);
+            List<KeyValuePair<int, int>> price = new List<KeyValuePair<int, int>> { new KeyValuePair<int, int>(Tables.Int(cost, kind + "CostItem", 0), Tables.Int(cost, kind + "CostCount", 0) * picked) };
+            c2g.S_AdvancedEnchant.data reply = new c2g.S_AdvancedEnchant.data { sid = req.eqSid };
+            if (cost == null || picked == 0 || e.enchantedAttrs.Count == 0 || !CanPay(conn.player, price))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            PayAll(conn, price);
+            Enchant(conn, e, quality, i => i >= req.list.Count || req.list[i] == 0);
+            reply.result = core.ProtoEnum.EnchantEquip.Success;
+            reply.attrs.AddRange(WashAttrs(e.enchantedAttrs));
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The player's equipment of this sid and the RefEnchantCost row of its quality (its name in `quality`); null without either. </summary>
+        private static Dictionary<string, string> EnchantCost(Player p, long sid, out Equip e, out string quality)
+        {
+            e = FindEquip(p, sid);
+            Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
+            quality = row == null ? string.Empty : ((CardQuality_Type)Tables.Int(row, "Quality", 0)).ToString();
+            string name = quality;
+            return Tables.Rows("RefEnchantCost").FirstOrDefault(r => r["Quality"] == name);
+        }
+
+        /// <summary>
+        /// Each open slot (the RefEnchantInfo row of its number reached by the team level) that is not kept gets a random
+        /// RefEnchantValue attribute of that level and quality, up to the row's highest value; the attributes are the
+        /// equipment's at once (8/4c).
+        /// </summary>
+        private static void Enchant(Connection conn, Equip e, string quality, Func<int, bool> kept)
+        {
             List<int[]> attrs = new List<int[]>();
             for (int i = 0; i < 4; i++)
             {
                 Dictionary<string, string> slot = Tables.Row("RefEnchantInfo", "ID", (i + 1).ToString());
-                if (slot == null || Tables.Int(slot, "unlockLevel", 0) > p.teamLevel)
+                if (slot == null || Tables.Int(slot, "unlockLevel", 0) > conn.player.teamLevel)
                 {
                     break;
                 }
-                if (i < req.list.Count && req.list[i] != 0 && i < e.enchantedAttrs.Count)
+                if (kept(i) && i < e.enchantedAttrs.Count)
                 {
                     attrs.Add(e.enchantedAttrs[i]);
                     continue;
@@ -763,9 +819,6 @@ namespace GameServer
             }
             e.enchantedAttrs = attrs;
             conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
-            reply.result = core.ProtoEnum.EnchantEquip.Success;
-            reply.attrs.AddRange(WashAttrs(attrs));
-            conn.Reply(packet, reply);
         }
 
         /// <summary>
@@ -821,6 +874,145 @@ namespace GameServer
             conn.Send(0x08, 0x4c, new c2g.S_UpdateEquipInfo.data { info = EquipData(e) });
             reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
             reply.recycleItem = returned;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> The player's cards and unworn equipment of these sids, when all are there and none is the starting card or a team member; else null. </summary>
+        private static List<object> RecycledGoods(Player p, List<long> cardSids, List<long> equipSids)
+        {
+            List<object> goods = cardSids.Select(sid => (object)FindCard(p, sid)).Concat(equipSids.Select(sid => (object)FindEquip(p, sid))).ToList();
+            bool ok = goods.Distinct().Count() == goods.Count && goods.All(g => g is Card ? ((Card)g).sid != p.initCardSid && !InAnyTeam(p, ((Card)g).sid) : g != null && ((Equip)g).cardSid == 0);
+            return ok ? goods : null;
+        }
+
+        /// <summary> Removes recycled cards (3/3) and equipment (8/4b) from the player. </summary>
+        private static void RemoveGoods(Connection conn, List<object> goods)
+        {
+            RemoveCards(conn, goods.OfType<Card>().ToList());
+            foreach (Equip e in goods.OfType<Equip>())
+            {
+                conn.player.equips.Remove(e);
+                conn.Send(0x08, 0x4b, new c2g.S_DelEquip.data { sId = e.sid });
+            }
+        }
+
+        /// <summary> A RefUniformItem row's column for a card or equipment of this RefCard / RefEquipInfo id (0 without the row). </summary>
+        private static int UniformInt(string type, int id, string column)
+        {
+            return Tables.Int(Tables.Rows("RefUniformItem").FirstOrDefault(r => r["ItemType"] == type && r["ItemID"] == id.ToString()), column, 0);
+        }
+
+        /// <summary>
+        /// Selling cards and equipment (03/1a): each card for its RefUniformItem Price, each piece of equipment for its
+        /// Price and enhancing gold times RefGeneral EquipRecycleGoldFactor; they leave the player, the gold comes (2/3).
+        /// </summary>
+        private void OnRecycleItem(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RecycleItem.data req = packet.GetPacketData<c2g.C_RecycleItem.data>();
+            c2g.S_RecycleItem.data reply = new c2g.S_RecycleItem.data { result = (core.ProtoEnum.ItemRecycleResult)1 };
+            List<object> goods = RecycledGoods(conn.player, req.cardSIdList, req.equipSIdList);
+            if (goods != null && goods.Count > 0)
+            {
+                reply.gold = goods.OfType<Card>().Sum(c => UniformInt("Card", c.cardId, "Price"))
+                    + goods.OfType<Equip>().Sum(e => (int)((UniformInt("Equip", e.refId, "Price") + e.enhanceCost) * General("EquipRecycleGoldFactor", 0)));
+                RemoveGoods(conn, goods);
+                Grant(conn.player, conn, 1, reply.gold);
+                reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
+            }
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Melting (03/23) cards, equipment, card chips and equipment chips into soul stone: each its RefCard, RefEquipInfo,
+        /// RefCardChip or RefEquipChip SoulStone (a chip's times its count). They leave the player (3/3, 8/4b, 8/33, 8/13)
+        /// and the soul stone comes (2/3), listed in the reply as its soulCrystalCount. Refused when one is not held.
+        /// </summary>
+        private void OnCardBatchSolve(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardBatchSolve.data req = packet.GetPacketData<c2g.C_CardBatchSolve.data>();
+            Player p = conn.player;
+            c2g.S_CardBatchSolve.data reply = new c2g.S_CardBatchSolve.data { result = (core.ProtoEnum.ItemRecycleResult)1, recycleItem = new core.RecycleItemInfo.data() };
+            List<object> goods = RecycledGoods(p, req.cardSIDs, req.equipSIDs);
+            Dictionary<int, int> cardChips = new Dictionary<int, int>(p.cardChips), equipChips = new Dictionary<int, int>(p.equipChips);
+            bool held = goods != null && req.guardianChipIds.Count == 0
+                && req.cardChipIds.Select((id, i) => Take(cardChips, id, req.cardChipCounts[i])).All(x => x)
+                && req.equipChipIds.Select((id, i) => Take(equipChips, id, req.equipChipCounts[i])).All(x => x);
+            if (!held || goods.Count + req.cardChipIds.Count + req.equipChipIds.Count == 0)
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            int soul = goods.OfType<Card>().Sum(c => Tables.Int(Tables.Row("RefCard", "ID", c.cardId.ToString()), "SoulStone", 0))
+                + goods.OfType<Equip>().Sum(e => Tables.Int(Tables.Row("RefEquipInfo", "ID", e.refId.ToString()), "SoulStone", 0))
+                + req.cardChipIds.Select((id, i) => Tables.Int(Tables.Row("RefCardChip", "ID", id.ToString()), "SoulStone", 0) * req.cardChipCounts[i]).Sum()
+                + req.equipChipIds.Select((id, i) => Tables.Int(Tables.Row("RefEquipChip", "ID", id.ToString()), "SoulStone", 0) * req.equipChipCounts[i]).Sum();
+            RemoveGoods(conn, goods);
+            for (int i = 0; i < req.cardChipIds.Count; i++)
+            {
+                conn.Send(0x08, 0x33, new c2g.S_DelCardchip.data { chipId = req.cardChipIds[i], count = req.cardChipCounts[i] });
+            }
+            for (int i = 0; i < req.equipChipIds.Count; i++)
+            {
+                conn.Send(0x08, 0x13, new c2g.S_DelEquipchip.data { chipId = req.equipChipIds[i], count = req.equipChipCounts[i] });
+            }
+            p.cardChips = cardChips;
+            p.equipChips = equipChips;
+            p.soulStone += soul;
+            conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeSoulStone, value = p.soulStone });
+            reply.recycleItem.soulCrystalCount = soul;
+            reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Merging (03/1b) five unworn pieces of equipment of one quality: the RefCompositeitem row of that quality (Type
+        /// P_Equipment1) costs its CostMoney gold; at its SuccRate (percent) the five become the first RefEquipInfo row of
+        /// the next quality, else one of them comes back (8/4b, 8/4a). Runes are not merged.
+        /// </summary>
+        private void OnCompositeItem(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            c2g.S_CompositeItem.data reply = new c2g.S_CompositeItem.data { result = (core.ProtoEnum.ItemCompositeResult)1 };
+            List<object> goods = RecycledGoods(p, new List<long>(), packet.GetPacketData<c2g.C_CompositeItem.data>().equipSIdList);
+            List<int> qualities = goods == null ? new List<int>() : goods.Select(e => Tables.Int(Tables.Row("RefEquipInfo", "ID", ((Equip)e).refId.ToString()), "Quality", 0)).Distinct().ToList();
+            Dictionary<string, string> row = goods == null || goods.Count != 5 || qualities.Count != 1 ? null
+                : Tables.Rows("RefCompositeitem").FirstOrDefault(r => r["Type"] == "P_Equipment1" && r["Quality"] == ((CardQuality_Type)qualities[0]).ToString());
+            Dictionary<string, string> made = row == null ? null : Tables.Rows("RefEquipInfo").FirstOrDefault(r => Tables.Int(r, "Quality", 0) == qualities[0] + 1);
+            if (made == null || !Pay(conn, true, Tables.Int(row, "CostMoney", 0)))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            RemoveGoods(conn, goods);
+            reply.success = bagRandom.Next(100) < Tables.Int(row, "SuccRate", 0);
+            int id = reply.success ? Tables.Int(made, "ID", 0) : ((Equip)goods[0]).refId;
+            Grant(p, conn, UniformInt("Equip", id, "UniformID"), 1);
+            reply.successobjid = reply.failedobjid = id;
+            reply.result = core.ProtoEnum.ItemCompositeResult.Success;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// Breaking unworn equipment (03/1f): each piece's RefDecomposition row (RefEquipInfo DecompositionID) costs its
+        /// DcCost in gold and gives its DreamCoin dream coins (read by this server only; RefUniformItem 14); the pieces
+        /// leave (8/4b). Refused for a piece not held, worn or without a row, or short of gold.
+        /// </summary>
+        private void OnEquipBreak(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_EquipBreak.data reply = new c2g.S_EquipBreak.data { result = (core.ProtoEnum.ItemRecycleResult)1, recycleItem = new core.RecycleItemInfo.data() };
+            List<object> goods = RecycledGoods(conn.player, new List<long>(), packet.GetPacketData<c2g.C_EquipBreak.data>().eqSIdList);
+            List<Dictionary<string, string>> rows = goods == null ? null : goods.Select(e => Tables.Row("RefDecomposition", "ID", Tables.Int(Tables.Row("RefEquipInfo", "ID", ((Equip)e).refId.ToString()), "DecompositionID", 0).ToString())).ToList();
+            if (rows == null || rows.Count == 0 || rows.Contains(null) || !Pay(conn, true, rows.Sum(r => Tables.Int(r, "DcCost", 0))))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            RemoveGoods(conn, goods);
+            int coins = rows.Sum(r => Tables.Int(r, "DreamCoin", 0));
+            Grant(conn.player, conn, 14, coins);
+            reply.recycleItem.uniformItemIdList.Add(14);
+            reply.recycleItem.uniformItemCountList.Add(coins);
+            reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
             conn.Reply(packet, reply);
         }
 

@@ -18,17 +18,20 @@ namespace Game.Tests
         const string Detail = Bag + "Container_ItemDetial/Grid/";
         const string Gold = "UI Root/PlayerResourceBarWindow/Container_Back/Group_Gold/Lbl_Value = ";
         const string Equip = "UI Root/EquipDetailWindow/EquipDetial/Equip/";
+        const string Sell = "UI Root/RecyleWindow/Content_Sell/";
 
-        static string[] Run(string role, string commands)
+        static string[] Run(string role, string commands, string home = null)
         {
             Servers.Start();
-            return Servers.RunHost(Servers.ToCity(role) + commands).Split(new[] { "> dump" }, StringSplitOptions.None);
+            return Servers.RunHost((role == null ? "wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" : Servers.ToCity(role)) + commands, home).Split(new[] { "> dump" }, StringSplitOptions.None);
         }
 
         [Fact]
         public void BagItemsSellUseOpenMergeAndShowWhereTheyAreGot()
         {
             // The chest holds the chips; the chip tab shows them on its first click, the items tab its items.
+            string home = Servers.NewHome();
             string[] dumps = Run("Items1",
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
                 "click " + Grid + "8000012\nclick " + Detail + "Btn_Sell\nwait 1\n" +
@@ -45,10 +48,19 @@ namespace Game.Tests
                 "click UI Root/GetRewardWindow/Btn_OK\n" +
                 "click " + Grid + "11001801\nclick " + Detail + "Btn_Merge\nwait 1\n" +
                 "click UI Root/BagMergeWindow/Btn_Merge\nwait 3\ndump\n" +
-                "click UI Root/GetRewardWindow/Btn_OK\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
+                "click " + Sell + "Btn_OneKeySelect\nwait 1\nclick " + Sell + "Btn_Sell\nwait 4\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/RecyleWindow/Tge_Resolve\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Resolve/UISv_CardList/Panel/UIGrid/Item1\nclick UI Root/RecyleWindow/Content_Resolve/Btn_Soul\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n" +
+                "click UI Root/GetRewardMoreWindow/Btn_Sure\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
+                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_ElementStone\nwait 1\nclick UI Root/BagWindow/Lbl_EquipNum/Btn_Add\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
                 "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_Use\nwait 1\n" +
                 "click " + Grid + "8001813\nclick " + Detail + "Btn_GetWay\nwait 1\n" +
-                "click UI Root/GoodsApproachWindow/UISv_List/Panel/UIGrid/Prefab_Way(Clone)\nwait 1\ndump\n");
+                "click UI Root/GoodsApproachWindow/UISv_List/Panel/UIGrid/Prefab_Way(Clone)\nwait 1\ndump\n", home);
             GameServer.Player p = Store.FindPlayerByName("Items1");
 
             // Selling 3 of the 5 money bags (RefUniformItem 12: 100 gold each).
@@ -70,10 +82,35 @@ namespace Game.Tests
             Assert.Contains(Gold + "\"9200\"", dumps[5]);
             Assert.Equal(2, p.cards.Count);
             Assert.Empty(p.cardChips);
-            Assert.Single(p.equips, e => e.refId == 1802);
+            // The recycle window opens on its sell tab; the helmet, picked by the one-key select, is sold for its price
+            // (RefUniformItem 100) times RefGeneral EquipRecycleGoldFactor (0.5).
+            Assert.Contains(Sell + "Lbl_SelectedNum = \"0/10\"", dumps[6]);
+            Assert.Contains(Gold + "\"9250\"", dumps[6]);
+            Assert.DoesNotContain(p.equips, e => e.refId == 1802);
+            // The sword is broken on the break tab for its RefDecomposition row's DcCost (100 gold) and DreamCoin (20).
+            Assert.Contains("UI Root/GetRewardMoreWindow/UISv_Item/Panel/UIGrid/15000014/Lbl_Num = \"20\"", dumps[7]);
+            Assert.Equal(20, p.dreamCoins);
+            Assert.Contains(Gold + "\"9150\"", dumps[7]);
+            Assert.Empty(p.equips);
+            // The gem tab's room bought for its first RefCrystalPrice BuyOwnLimitGem (20 crystal): RefFactor OwnLimitGemAdd more.
+            Assert.Contains("UI Root/BagWindow/Lbl_EquipNum = \"[00FF00]4[-]/110\"", dumps[8]);
+            Assert.Equal(80, p.crystal);
             // The refine stone's source (RefProduce 101) leads to the level that drops it.
-            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[6]);
-            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[6]);
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[9]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[9]);
+
+            // Five helmets, merged on the merge tab (one-key select) for RefCompositeitem SSR's 1000 gold (SuccRate 100),
+            // make the next quality's helmet.
+            lock (Listener.Gate)
+            {
+                p.equips.AddRange(Enumerable.Range(1, 5).Select(i => new GameServer.Equip { sid = 1900000000 + i, refId = 1802 }));
+            }
+            dumps = Run(null, "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
+                "click UI Root/RecyleWindow/Tge_Merge\nwait 1\nclick UI Root/RecyleWindow/Content_Merge/Btn_OneKeySelect\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Merge/Btn_Merge\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n", home);
+            Assert.Equal(1803, p.equips.Single().refId);
+            Assert.Equal(8150, p.money);
+            Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"白银盔\"", dumps[1]);
         }
 
         [Fact]
@@ -90,7 +127,9 @@ namespace Game.Tests
                 "click " + Equip + "Btn_Refining\nwait 2\nclick UI Root/EquipRefiningWindow/Btn_Refining\nwait 2\ndump\n" +
                 "click UI Root/EquipRefiningWindow/Btn_Close\nwait 1\n" +
                 "click " + Equip + "Btn_Enchanting\nwait 2\nclick UI Root/EquipEnchantingWindow/Btn_Stone\nwait 2\ndump\n" +
-                "click UI Root/EquipEnchantingWindow/Btn_Out\nwait 1\n" +
+                "click UI Root/EquipEnchantingWindow/Btn_Highest\nwait 1\nclick UI Root/EquipEnchantingHighestWindow/Info/Container_1/Tge_Select\n" +
+                "click UI Root/EquipEnchantingHighestWindow/Btn_High1\nwait 2\ndump\n" +
+                "click UI Root/EquipEnchantingHighestWindow/Btn_Out\nclick UI Root/EquipEnchantingWindow/Btn_Out\nwait 1\n" +
                 "click " + Equip + "Btn_Refining\nwait 2\n" + string.Concat(Enumerable.Repeat("click UI Root/EquipRefiningWindow/Btn_Refining\nwait 1.5\n", 4)) +
                 "dump\nclick UI Root/EquipRedEquipWindow/RedEquip/Btn_Exchange\nwait 2\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
@@ -117,18 +156,21 @@ namespace Game.Tests
             Assert.False(Store.FindPlayerByName("Items2").items.ContainsKey(1813));
             // Enchanted with a stone: the two open slots (RefEnchantInfo 1, 2) show their attributes.
             Assert.Equal(2, sword.enchantedAttrs.Count);
-            Assert.Contains("UI Root/EquipEnchantingWindow/Info/Container_1/Lbl_Value = \"" + sword.enchantedAttrs[0][1] + "\"", dumps[5]);
-            Assert.Equal(4, Store.FindPlayerByName("Items2").items[1814]);
+            Assert.Contains("UI Root/EquipEnchantingWindow/Info/Container_2/Lbl_Value = \"" + sword.enchantedAttrs[1][1] + "\"", dumps[5]);
+            // Advanced-enchanted (high) on its first line for RefEnchantCost HighCostCount (2) stones: the line shows its new attribute.
+            Assert.Equal(2, Store.FindPlayerByName("Items2").items[1814]);
+            Assert.Contains("UI Root/EquipEnchantingHighestWindow/Info/Container_1/Lbl_Value = \"" + sword.enchantedAttrs[0][1] + "\"", dumps[6]);
+            Assert.Contains("UI Root/EquipEnchantingHighestWindow/Lbl_Cost1 = \"2\"", dumps[6]);
             // The fifth refine (1000 gold each) opens the red equipment window: the red sword (RefEquipInfo
             // ConnectionID 1811) for its RaiseToRedID row's 2000 gold; the exchange makes the sword red.
             const string Red = "UI Root/EquipRedEquipWindow/RedEquip/";
-            Assert.Contains(Red + "RedEquip/Lbl_Name = \"真红青铜剑\"", dumps[6]);
-            Assert.Contains(Red + "UISv_Cost/Panel/UIGrid/00000000/Lbl_Num = \"2000\"", dumps[6]);
+            Assert.Contains(Red + "RedEquip/Lbl_Name = \"真红青铜剑\"", dumps[7]);
+            Assert.Contains(Red + "UISv_Cost/Panel/UIGrid/00000000/Lbl_Num = \"2000\"", dumps[7]);
             Assert.Equal(1811, sword.refId);
             Assert.Equal(2400, Store.FindPlayerByName("Items2").money);
             // The card's attack gains the worn red sword's, 150 + 15 (the base 110 stays apart).
             int enchanted = sword.enchantedAttrs.Where(a => a[0] == (int)BuffType.Attack).Sum(a => a[1]);
-            Assert.Contains("Lbl_ATKValueAdd = \"+" + (165 + washed + enchanted) + "\"", dumps[7]);
+            Assert.Contains("Lbl_ATKValueAdd = \"+" + (165 + washed + enchanted) + "\"", dumps[8]);
         }
 
         [Fact]
@@ -163,7 +205,11 @@ namespace Game.Tests
                 "click UI Root/RecyleWindow/Content_Relive/UISv_CardList/Panel/UIGrid/Item1\nwait 1\n" +
                 "click UI Root/RecyleWindow/Content_Relive/Btn_Relive\nwait 1\n" +
                 "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 5\ndump\n" +
-                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\ndump\n");
+                "click UI Root/RecyleSuccessWindow/Btn_Sure\nclick UI Root/RecyleWindow/Tge_Soul\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Soul/UISv_CardList/Tge_Equip\nwait 1\n" +
+                "click UI Root/RecyleWindow/Content_Soul/UISv_CardList/Panel/UIGrid/Item1\nclick UI Root/RecyleWindow/Content_Soul/Btn_Soul\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\ndump\n");
             GameServer.Player p = Store.FindPlayerByName("Items3");
             Card card = p.cards.Single();
 
@@ -194,10 +240,13 @@ namespace Game.Tests
             Assert.Contains("UI Root/RecyleSuccessWindow/Resources/Lbl_Gold = \"100\"", dumps[5]);
             // The resource bar's back button is the recycle window's own, and leaves it for the city.
             Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"回收\"", dumps[5]);
-            Assert.DoesNotContain("\nUI Root/RecyleWindow\n", dumps[6]);
-            Assert.Contains("UI Root/MainWindow", dumps[6]);
-            Assert.Equal(0, p.equips.Single(e => e.refId == 1801).enhanceLevel);
+            Assert.DoesNotContain("\nUI Root/RecyleWindow\n", dumps[7]);
+            Assert.Contains("UI Root/MainWindow", dumps[7]);
             Assert.Equal(90, p.crystal);
+            // The reborn sword, melted on the melt tab's equipment list, leaves for its RefEquipInfo SoulStone (10).
+            Assert.Contains("UI Root/RecyleWindow/Content_Soul/Lbl_CoinValue = \"10\"", dumps[6]);
+            Assert.DoesNotContain(p.equips, e => e.refId == 1801);
+            Assert.Equal(10, p.soulStone);
         }
 
         /// <summary> A gem row of the signet window's list, with the children it looks up. </summary>
