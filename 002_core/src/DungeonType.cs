@@ -68,8 +68,6 @@ public enum DungeonType
     Guild,
     GuildActivity,
     GuildBattle,
-    GuildBattlePVP1,
-    GuildBattlePVP2,
     GuildBattlePveDungeon,
     GuildBattlePvpDungeon,
     GuildDraw,
@@ -139,8 +137,6 @@ public enum DungeonType
     WorldBossCombat,
     WorldShop,
     WorldTD,
-    guildFight,
-    guildFightFinal,
     guildPlunder,
     ChampionShip,
     TimeDimension,
@@ -182,4 +178,10 @@ public enum DungeonType
     GUILD_BATTLE_FINAL = GUILD_FINAL_PVP,
     // The raid on another player's mine (AttackTDDungeon) as the combat window names it.
     MazeTower = DUNGEON_TYPE_ATTACK_TD,
+    // The war final's boss levels (GuildFinalPveOne, GuildFinalPveMore) as the combat window names them.
+    GuildBattlePVP1 = GUILD_FINAL_PVE_ONE,
+    GuildBattlePVP2 = GuildFinalPveMore,
+    // The same boss levels as their result window's return names them.
+    guildFight = GUILD_FINAL_PVE_ONE,
+    guildFightFinal = GuildFinalPveMore,
 }

@@ -1,8 +1,10 @@
 // Stand-in for the game server: the guild war as the guild hall's war building shows it. The
 // stronghold war is closed (the client waits for the finals); the finals are the four guilds of
 // this server ranked first (level, then donations): the semifinals 1 against 4 and 2 against 3
-// run until local midnight, each guild's members on its battlefield with the points they won in
-// the day's fights against the other guild's members (each fight kept, listed on both points). During the
+// run on the first day of their fights, each guild's members on its battlefield with the points they won in
+// fights against the other guild's members (each fight kept with its replay, listed on both points) and on
+// the final's boss levels; from the next day the semifinals' winners fight the final and their losers the
+// third place. During the
 // sign-up hours (settings) the guilds of enough members sign up instead, paired in the eighth finals, whose
 // battlefields and fights are then on.
 using System;
@@ -17,6 +19,8 @@ namespace GameServer
         /// <summary> The war final's fight begun and not yet committed (0: none) and its defender. </summary>
         public long finalFightId;
         public long finalDefender;
+        /// <summary> The war final boss level begun and not yet committed (GuildFinalLevelType; 0: none). </summary>
+        public int finalPveType;
     }
 
     /// <summary> A war final fight: the day and match it was fought in, both sides and their guilds, when, and the points the attacker won. </summary>
@@ -32,11 +36,25 @@ namespace GameServer
         public bool won;
         public long time;
         public int points;
+        /// <summary> The fight as the attacker's client reported it, for its replay. </summary>
+        public core.FightReviewInfo.data review;
+    }
+
+    /// <summary> A war final boss fight (GuildFinalLevelType): the match it was fought in, the player and his guild, the monsters killed and the score. </summary>
+    public class GuildFinalPve
+    {
+        public int matchType;
+        public int type;
+        public long player;
+        public long guild;
+        public int kills;
+        public int score;
     }
 
     public partial class GameServerStub
     {
-        private static readonly List<GuildFinalFight> finalFights = new List<GuildFinalFight>();
+        public static readonly List<GuildFinalFight> finalFights = new List<GuildFinalFight>();
+        private static readonly List<GuildFinalPve> finalPves = new List<GuildFinalPve>();
 
         private void RegisterGuildWar()
         {
@@ -47,12 +65,16 @@ namespace GameServer
             On("GuildFinals_BeginPVPFight", OnGuildFinalsBeginPVPFight);
             On("GuildFinals_CommitPVPFight", OnGuildFinalsCommitPVPFight);
             On("GuildFinals_PointFightRecords", OnGuildFinalsPointFightRecords);
+            On("GuildFinals_PointFightDetail", OnGuildFinalsPointFightDetail);
+            On("GuildFinals_BeginPVEFight", OnGuildFinalsBeginPVEFight);
+            On("GuildFinals_CommitPVEFight", OnGuildFinalsCommitPVEFight);
         }
 
-        /// <summary> The match a guild fights in (GuildMatchType: an eighth final during the sign-up, else a semifinal), and the other guild of it; 0 and null for none. </summary>
+        /// <summary> The match a guild fights in (GuildMatchType: an eighth final during the sign-up, else a semifinal, after their day the final or third place), and the other guild of it; 0 and null for none. </summary>
         private int FinalMatch(long guildSid, out Guild other)
         {
-            foreach (int type in FinalSignUpLeft() > 0 ? Enumerable.Range((int)GuildMatchType.EighthFinal1, 8) : new[] { (int)GuildMatchType.Semifinals14, (int)GuildMatchType.Semifinals23 })
+            foreach (int type in FinalSignUpLeft() > 0 ? Enumerable.Range((int)GuildMatchType.EighthFinal1, 8)
+                : FinalsOn() ? new[] { (int)GuildMatchType.FinalsMatch, (int)GuildMatchType.ThirdMatch } : new[] { (int)GuildMatchType.Semifinals14, (int)GuildMatchType.Semifinals23 })
             {
                 List<Guild> pair = MatchGuilds(type);
                 if (pair.Any(g => g.sid == guildSid))
@@ -65,10 +87,41 @@ namespace GameServer
             return 0;
         }
 
+        /// <summary> A match's fights: a semifinal's, the final's and the third place's of every day they are fought on, an eighth final's of today. </summary>
+        private static IEnumerable<GuildFinalFight> MatchFights(int matchType)
+        {
+            return finalFights.Where(f => f.matchType == matchType && (f.day == DateTime.Today || matchType <= (int)GuildMatchType.ThirdMatch));
+        }
+
         /// <summary> Today's fights of a match. </summary>
         private static IEnumerable<GuildFinalFight> FinalFights(int matchType)
         {
-            return finalFights.Where(f => f.day == DateTime.Today && f.matchType == matchType);
+            return MatchFights(matchType).Where(f => f.day == DateTime.Today);
+        }
+
+        /// <summary> The points a player won in a match: his fights' and his boss fights' scores. </summary>
+        private static int MatchPoints(int matchType, long playerId)
+        {
+            return MatchFights(matchType).Where(f => f.attacker == playerId).Sum(f => f.points)
+                + finalPves.Where(f => f.matchType == matchType && f.player == playerId).Sum(f => f.score);
+        }
+
+        /// <summary> The finals are on from the day after the semifinals' first fight. </summary>
+        private static bool FinalsOn()
+        {
+            return finalFights.Any(f => f.matchType <= (int)GuildMatchType.Semifinals23 && f.day < DateTime.Today);
+        }
+
+        /// <summary> A match's winner: the guild whose members won more points in it (the first of the pair on a tie); and the other. </summary>
+        private Guild MatchWinner(int matchType, bool winner)
+        {
+            List<Guild> pair = MatchGuilds(matchType);
+            if (pair.Count < 2)
+            {
+                return null;
+            }
+            int[] points = pair.Select(g => g.members.Keys.Sum(id => MatchPoints(matchType, id))).ToArray();
+            return pair[(points[1] > points[0]) == winner ? 1 : 0];
         }
 
         /// <summary>
@@ -110,6 +163,11 @@ namespace GameServer
                 return pair.Count == 2 ? pair : new List<Guild>();
             }
             List<Guild> guilds = FinalGuilds();
+            if ((type == (int)GuildMatchType.FinalsMatch || type == (int)GuildMatchType.ThirdMatch) && guilds.Count == 4 && FinalsOn())
+            {
+                bool winners = type == (int)GuildMatchType.FinalsMatch;
+                return new List<Guild> { MatchWinner((int)GuildMatchType.Semifinals14, winners), MatchWinner((int)GuildMatchType.Semifinals23, winners) };
+            }
             int[] sides = type == (int)GuildMatchType.Semifinals14 ? new[] { 0, 3 } : type == (int)GuildMatchType.Semifinals23 ? new[] { 1, 2 } : new int[0];
             return guilds.Count < 4 ? new List<Guild>() : sides.Select(i => guilds[i]).ToList();
         }
@@ -117,8 +175,8 @@ namespace GameServer
         /// <summary>
         /// The finals (0a/50): during the sign-up hours the guilds of enough members are signed up (Sign), paired in the eighth
         /// finals, until the sign-up ends (a player's guild not among them has too few members: NotEnoughGuild);
-        /// else with four guilds the semifinals are on until midnight (1 against 4, 2 against 3; the final and third place
-        /// wait for their winners); with fewer, too few guilds.
+        /// else with four guilds the semifinals are on (1 against 4, 2 against 3; the final and third place wait for their
+        /// winners), and after their day the final and third place; with fewer, too few guilds.
         /// </summary>
         private c2g.S_GuildFinals_QueryMatchInfo.data FinalMatchInfo(Player p)
         {
@@ -127,7 +185,7 @@ namespace GameServer
             core.GWFinalMatchInfo.data info = new core.GWFinalMatchInfo.data
             {
                 state = (int)(signUp > 0 ? (guilds.Any(g => p != null && g.sid == p.guildSid) ? GuildFinalState.Sign : GuildFinalState.NotEnoughGuild)
-                    : guilds.Count < 4 ? GuildFinalState.NotEnough : GuildFinalState.Semifinals),
+                    : guilds.Count < 4 ? GuildFinalState.NotEnough : FinalsOn() ? GuildFinalState.Finals : GuildFinalState.Semifinals),
                 remainTime = signUp > 0 ? signUp : (int)SecondsToMidnight(),
                 semifinal14 = new core.GWFinalMatchInfo.matchTeam(),
                 semifinal23 = new core.GWFinalMatchInfo.matchTeam(),
@@ -154,6 +212,13 @@ namespace GameServer
             {
                 info.semifinal14 = new core.GWFinalMatchInfo.matchTeam { attackGuild = guilds[0].sid, defendGuild = guilds[3].sid };
                 info.semifinal23 = new core.GWFinalMatchInfo.matchTeam { attackGuild = guilds[1].sid, defendGuild = guilds[2].sid };
+                if (FinalsOn())
+                {
+                    info.semifinal14.winner = MatchWinner((int)GuildMatchType.Semifinals14, true).sid;
+                    info.semifinal23.winner = MatchWinner((int)GuildMatchType.Semifinals23, true).sid;
+                    info.finalMatch = new core.GWFinalMatchInfo.matchTeam { attackGuild = info.semifinal14.winner, defendGuild = info.semifinal23.winner };
+                    info.thirdMatch = new core.GWFinalMatchInfo.matchTeam { attackGuild = MatchWinner((int)GuildMatchType.Semifinals14, false).sid, defendGuild = MatchWinner((int)GuildMatchType.Semifinals23, false).sid };
+                }
             }
             info.guildList.AddRange(guilds.Select((g, i) => new core.GWFinalMatchInfo.guildInfo
             {
@@ -171,7 +236,7 @@ namespace GameServer
 
         /// <summary>
         /// A match's battlefield (0a/51): each of its two guilds with its members, ranked by the
-        /// points they won in the match's fights today, and the fights its members won.
+        /// points they won in the match, the fights its members won today and the monsters they killed on the boss levels.
         /// </summary>
         private void OnGuildFinalsBattlefieldInfo(Connection conn, NetworkPacket packet)
         {
@@ -190,9 +255,11 @@ namespace GameServer
                 {
                     guildID = g.sid,
                     pvpCount = FinalFights(type).Count(f => f.attackerGuild == g.sid && f.won),
+                    multiTrialCount = finalPves.Where(f => f.matchType == type && f.guild == g.sid && f.type == (int)GuildFinalLevelType.Multi).Sum(f => f.kills),
+                    singleTrialCount = finalPves.Where(f => f.matchType == type && f.guild == g.sid && f.type == (int)GuildFinalLevelType.Single).Sum(f => f.kills),
                 };
                 field.memberList.AddRange(Players(g.members.Keys)
-                    .Select(p => new { p, points = FinalFights(type).Where(f => f.attacker == p.id).Sum(f => f.points) })
+                    .Select(p => new { p, points = MatchPoints(type, p.id) })
                     .OrderByDescending(x => x.points).ThenBy(x => x.p.id)
                     .Select((x, i) => { core.ArenaPlayerInfo.data row = ArenaPlayer(x.p, i + 1); row.score = x.points; return row; }));
                 reply.guildBattleList.Add(field);
@@ -259,7 +326,7 @@ namespace GameServer
                 conn.Reply(packet, new c2g.S_GuildFinals_CommitPVPFight.data { ret = core.ProtoEnum.GeneralErrorResult.kNotActive });
                 return;
             }
-            int before = FinalFights(match).Where(f => f.attacker == p.id).Sum(f => f.points);
+            int before = MatchPoints(match, p.id);
             bool won = req.result == core.ProtoEnum.FightResult.WIN;
             finalFights.Add(new GuildFinalFight
             {
@@ -273,6 +340,7 @@ namespace GameServer
                 won = won,
                 time = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
                 points = won ? settings.guildFinalWinPoints : 0,
+                review = req.fightReview,
             });
             p.finalFightId = 0;
             conn.Reply(packet, new c2g.S_GuildFinals_CommitPVPFight.data
@@ -285,12 +353,12 @@ namespace GameServer
             });
         }
 
-        /// <summary> A point's fight records (0a/5a): today's fights of the match its guild's members fought, the attacker first (result 0: he won). </summary>
+        /// <summary> A point's fight records (0a/5a): the fights of the match its guild's members fought, the attacker first (result 0: he won). </summary>
         private void OnGuildFinalsPointFightRecords(Connection conn, NetworkPacket packet)
         {
             c2g.C_GuildFinals_PointFightRecords.data req = packet.GetPacketData<c2g.C_GuildFinals_PointFightRecords.data>();
             c2g.S_GuildFinals_PointFightRecords.data reply = new c2g.S_GuildFinals_PointFightRecords.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS };
-            foreach (GuildFinalFight f in FinalFights(req.type).Where(x => x.attackerGuild == req.guildId || x.defenderGuild == req.guildId))
+            foreach (GuildFinalFight f in MatchFights(req.type).Where(x => x.attackerGuild == req.guildId || x.defenderGuild == req.guildId))
             {
                 reply.fightDetail.Add(new core.SimpleFightReview.data
                 {
@@ -302,6 +370,57 @@ namespace GameServer
                 });
             }
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> A war final fight's replay (0a/5b): the review its attacker's client reported with its result. </summary>
+        private void OnGuildFinalsPointFightDetail(Connection conn, NetworkPacket packet)
+        {
+            long id = packet.GetPacketData<c2g.C_GuildFinals_PointFightDetail.data>().fightID;
+            GuildFinalFight fight = finalFights.FirstOrDefault(f => f.id == id && f.review != null);
+            conn.Reply(packet, new c2g.S_GuildFinals_PointFightDetail.data
+            {
+                result = fight == null ? core.ProtoEnum.GeneralErrorResult.kNotActive : core.ProtoEnum.GeneralErrorResult.SUCCESS,
+                fightReview = fight == null ? null : fight.review,
+            });
+        }
+
+        /// <summary>
+        /// A boss level of the final (0a/57, GuildFinalLevelType: the level RefGeneral GuildFinalMultiLevelID or
+        /// GuildFinalSingleLevelID names), for a member of a guild in a match.
+        /// </summary>
+        private void OnGuildFinalsBeginPVEFight(Connection conn, NetworkPacket packet)
+        {
+            int type = packet.GetPacketData<c2g.C_GuildFinals_BeginPVEFight.data>().type;
+            Player p = conn.player;
+            Guild other;
+            FinalMatch(p.guildSid, out other);
+            bool open = (type == (int)GuildFinalLevelType.Multi || type == (int)GuildFinalLevelType.Single) && other != null;
+            p.finalPveType = open ? type : 0;
+            conn.Reply(packet, new c2g.S_GuildFinals_BeginPVEFight.data { res = open ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive, type = type });
+        }
+
+        /// <summary> The boss level's result (0a/58): its kills and score are kept in the player's match; the reply names his points before and after. </summary>
+        private void OnGuildFinalsCommitPVEFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_GuildFinals_CommitPVEFight.data req = packet.GetPacketData<c2g.C_GuildFinals_CommitPVEFight.data>();
+            Player p = conn.player;
+            Guild other;
+            int match = FinalMatch(p.guildSid, out other);
+            if (p.finalPveType == 0 || p.finalPveType != req.guildFinalType || other == null)
+            {
+                conn.Reply(packet, new c2g.S_GuildFinals_CommitPVEFight.data { ret = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            int before = MatchPoints(match, p.id);
+            finalPves.Add(new GuildFinalPve { matchType = match, type = req.guildFinalType, player = p.id, guild = p.guildSid, kills = req.killCount, score = req.score });
+            p.finalPveType = 0;
+            conn.Reply(packet, new c2g.S_GuildFinals_CommitPVEFight.data
+            {
+                ret = core.ProtoEnum.GeneralErrorResult.SUCCESS,
+                killCount = req.killCount,
+                preScore = before,
+                nowScore = before + req.score,
+            });
         }
     }
 }

@@ -185,6 +185,41 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GuildWarFinalPointWindow/Container_PlayerInfo/Lbl_Score = \"10\"", final[3]);
                 Assert.Matches("UI Root/GuildWarFinalLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Container_Defender/Lbl_Name = \"" + opponent + "\"", final[4]);
 
+                // The master replays his fight from the log (0a/5b: the review his client sent with its result), then fights the final's
+                // boss level (RefGeneral GuildFinalMultiLevelID) to its result: its monster's kill and score (RefCard CardExp 100) are his
+                // in the match, after his fight's 10 points.
+                string[] boss = Dumps(a.Step("click UI Root/GuildWarFinalLogWindow/UISv_RecordList/Panel/UIGrid/*/Btn_Playback\nwait 1\ndump\n" +
+                    "click UI Root/GuildWarFinalLogWindow/Btn_Out\nwait 1\nclick UI Root/GuildWarFinalPointWindow/Btn_Close\nwait 1\n" +
+                    "click UI Root/GuildWarFinalWindow/Container_HoldMulti\nwait 2\ndump\nclick UI Root/GuildWarFinalPVEWindow/Btn_Fight\nwait 3\nclick UI Root/CombatWindow/Btn_Autofight\nwait 12\ndump\n" +
+                    "click UI Root/GuildLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 4\n"));
+                Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Player/Lbl_Name = \"GMaster\"", boss[1]);
+                Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Enemy/Lbl_Name = \"" + opponent + "\"", boss[1]);
+                Assert.Contains("UI Root/GuildWarFinalPVEWindow/Lbl_Title = \"决赛首领·众\"", boss[2]);
+                Assert.Contains("UI Root/GuildLevelResultWindow/Container_WarTrial/Lbl_KillNum = \"1\"", boss[3]);
+                Assert.Contains("UI Root/GuildLevelResultWindow/Container_WarTrial/Lbl_Score = \"110\"", boss[3]);
+
+                // The day after the semifinals the final is on: the master's guild, which won its semifinal on points, meets
+                // the other semifinal's winner (its first guild, neither side having scored); the master goes back to the city.
+                string[] finals;
+                lock (Listener.Gate)
+                {
+                    GameServerStub.finalFights.ForEach(f => f.day = f.day.AddDays(-1));
+                }
+                try
+                {
+                    finals = Dumps(a.Step("click UI Root/GuildWarFinalPVEWindow/Btn_Close\nwait 1\n" + Back + ToGuild + "click GuildStage/BD_02\nwait 2\ndump\n" +
+                        Back));
+                }
+                finally
+                {
+                    lock (Listener.Gate)
+                    {
+                        GameServerStub.finalFights.ForEach(f => f.day = f.day.AddDays(1));
+                    }
+                }
+                Assert.Contains("UI Root/GuildWarFinalPlanWindow/GuildListFinal/" + (rank == 0 || rank == 3 ? "Guild1" : "Guild2") + "/Lbl_Name = \"Tigers\"", finals[1]);
+                Assert.Contains("UI Root/GuildWarFinalPlanWindow/GuildListFinal/Btn_ViewBattlefield/Lbl_Open = \"比赛进行中\"", finals[1]);
+
                 // The war final's sign-up hours (settings): the guilds of guildFinalMembers (2) members or more sign up (the
                 // master's and the first rival's), paired in the eighth finals in ranking order; the master's war building opens
                 // their bracket, and on his match's battlefield he chooses the troop he fights with there (his arena team, which
@@ -200,8 +235,7 @@ namespace Game.Tests
                 string[] signUp;
                 try
                 {
-                    signUp = Dumps(a.Step("click UI Root/GuildWarFinalLogWindow/Btn_Out\nwait 1\nclick UI Root/GuildWarFinalPointWindow/Btn_Close\nwait 1\n" + Back +
-                        "click UI Root/MainWindow/Btn_Activity\nwait 2.5\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
+                    signUp = Dumps(a.Step("click UI Root/MainWindow/Btn_Activity\nwait 2.5\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
                         "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n" + ToGuild + "click GuildStage/BD_02\nwait 2\ndump\n" +
                         "click " + eighth + "Btn_ViewBattlefield\nwait 2\nclick UI Root/GuildWarFinalWindow/" + (seat % 2 == 0 ? "Container_HoldDefend" : "Container_HoldAttack") + "\nwait 2\n" +
                         "click UI Root/GuildWarFinalEnemyPointWindow/Container_Team/Btn_Exange\nwait 2\n" +
