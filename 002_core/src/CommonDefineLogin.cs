@@ -27,10 +27,11 @@ public enum LoginStyle
     /// 客户端服务端登录均成功（非客户端超时）最好调起SDK 重登。
     /// </summary>
     ReloginSDK,
-    Fast,
-    Logined,
+    // The login after a logout: from the player window's logout a normal login; after the SDK's logout an SDK re-login.
+    Logined = NONE,
     Normal = NONE,
     ReLogin = ReloginSDK,
+    Fast = ReloginSDK,
 }
 
 /// <summary>

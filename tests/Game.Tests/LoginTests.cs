@@ -87,7 +87,6 @@ namespace Game.Tests
                 "click UI Root/PlayerResourceBarWindow/Container_Main/Group_Player\nwait 2\n" +
                 "click UI Root/PlayerDetialWindow/Btn_Logout\nwait 1\n" +
                 "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 8\ndump\n" +
-                "click UI Root/GameLoginWindow/Btn_ReLogin\nwait 3\n" +
                 "click UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\ndump\n");
 
