@@ -1695,7 +1695,6 @@ public enum PrizeType
 	PT_Diamond,
 	PT_HuYuan,
 	PT_LiLiang,
-	PT_Money,
 	PT_PLAYER_ICON_BORDER,
 	P_Equipment1,
 	P_Material,
@@ -1704,14 +1703,12 @@ public enum PrizeType
 	PrizeTypePoint,
 	PrizeType_Diamond,
 	PrizeType_RuneMess,
-	PrizeType_SP,
 	RandomItem5,
 	T_Yuanbao,
 	TreasureCertificate,
 	TypeCrystal,
 	arenaMedal,
 	ePrizeType_RuneChip,
-	ePrize_Money,
 	prizeIsExpDust,
 	prizeIsMoney,
 	PRIZE_TYPE_EQUIPMENT_CHIP,
@@ -1752,6 +1749,10 @@ public enum PrizeType
 	// The crystal as the level window's buys of tries and sweeps name it; the experience dust a crystal mine yields.
 	Ruby = Crystal,
 	PRIZE_DUST = ExpDust,
+	// Gold as the rune craft and the guardian training price it; the skill points a skill upgrade costs.
+	ePrize_Money = Gold,
+	PT_Money = Gold,
+	PrizeType_SP = SkillPoint,
 }
 
 public enum RandomCard_Type
@@ -1868,15 +1869,16 @@ public enum RuneEquipState
 	CanMerge,
 	NoRune,
 	Equip,
-	ALREADY_EQUIP,
-	CAN_EQUIP,
 	Equip_Intensify,
-	NOLEVEL,
-	RUNE_STATE_CAN_MERGE,
-	RUNE_STATE_EMPTY,
-	RUNE_STATE_LOWLV,
 	RUNE_STATE_MULTI,
-	RUNE_STATE_OWN,
+	// The rune slot's and the rune window's names of the states above.
+	ALREADY_EQUIP = Equip,
+	CAN_EQUIP = CanSet,
+	NOLEVEL = NoSet,
+	RUNE_STATE_CAN_MERGE = CanMerge,
+	RUNE_STATE_EMPTY = NoRune,
+	RUNE_STATE_LOWLV = NoSet,
+	RUNE_STATE_OWN = CanSet,
 }
 
 public enum RuneMaterialType

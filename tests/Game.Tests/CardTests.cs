@@ -297,6 +297,8 @@ namespace Game.Tests
             // Back in the card window, 1001's first rune slot (back at quality 1) opens the rune window, though
             // the slots were cleared for cards whose quality needs no runes (1033, the receiver) in between.
             Assert.Contains("UI Root/RuneItemWindow/Container_RuneDetial/Lbl_Effect = \"[fff3da]攻击[-][00ff36]+20[-]\"", dumps[11]);
+            // Its rune, spent on the quality up, is not held: the window offers its craft (RefRune CostMaterialList).
+            Assert.Contains("UI Root/RuneItemWindow/Container_RuneDetial/Btn_MergeFormula\n", dumps[11]);
             // The starting card, out of the normal team but the first ladder team's (the ladder teams a role never set
             // hold the normal team's leader), is not reborn: the recycle window sends it to the ladder.
             Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]该卡牌在天梯队伍中，请先前往天梯调整队伍[-]\"", dumps[12]);
