@@ -579,7 +579,7 @@ public class ArenaSelectWindow : BaseWindowWrapper<ArenaSelectWindow>
     }
     /// <summary>
     /// Back-off for re-requesting arena info once the countdown has run out. RefreshTime runs every
-    /// 100 ms, so the first request goes out on the first overdue tick and later ones after 5, 10,
+    /// second, so the first request goes out on the first overdue tick and later ones after 5, 10,
     /// 15... more ticks, stopping the server from being polled on every tick while the status stays
     /// stale.
     /// </summary>

@@ -714,7 +714,6 @@ public enum TeamType
 	Custom2,
 	Defence,
 	Garrison,
-	Glory_Team,
 	GuildBattle_Attack,
 	GuildBattle_Defense,
 	GuildCombat,
@@ -730,7 +729,6 @@ public enum TeamType
 	TD_Mid,
 	TD_Right,
 	TEAM_TYPE_ATTACK,
-	TEAM_TYPE_CHAMPIONSLEAGUE,
 	Team_Arena = Arena,
 	// The honor arena's two teams under the names its windows, fights and the fight objects use: the attack team
 	// (GloryAttack, CardTeamMgr.honorAttackTeam) and the defence team (GloryDefense, honorDefenseTeam), which the
@@ -742,6 +740,9 @@ public enum TeamType
 	HonorDefTeam = GloryDefense,
 	HonorDef = GloryDefense,
 	HonorArena = GloryDefense,
+	// The honor arena's ranked and voted players' team, as their windows ask for it.
+	TEAM_TYPE_CHAMPIONSLEAGUE = GloryDefense,
+	Glory_Team = GloryDefense,
 }
 
 public enum RuleType
@@ -1553,8 +1554,9 @@ public enum OnTimeMsgType
 	Hour,
 	Day,
 	FIVE_SECOND,
-	OneHundredMS,
 	UPDATE_LOADING_TIP,
+	// The arena select window's clock tick (its honor arena card's time).
+	OneHundredMS = Second,
 }
 
 public enum PageVisitType

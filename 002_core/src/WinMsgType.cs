@@ -371,7 +371,6 @@ public enum WinMsgType
     START_GUIDE_REWARD,
     SelectUnlockFunction,
     ShowFloat,
-    ShowReceivedReward,
     ShowRewardItems,
     TaskGoBtnClicked,
     TextRiseUp,
@@ -410,6 +409,8 @@ public enum WinMsgType
     // The reward window's message (a list of rewards shown in GetRewardWindow) as the guild welfare
     // box and the ranking prizes send it.
     ShowRewards = GetReward,
+    // The honor arena's like and rank prize.
+    ShowReceivedReward = GetReward,
     // The daily counters' change as DailyRefreshValueMgr sends it; the element window listens under the first name.
     DailyChalengeCountUpdate = DailyRefreshValueChanged,
     // The window-open request as the refining window sends it for the red equipment window.
