@@ -595,7 +595,6 @@ public enum TaskType
 	ActivityTask,
 	Competitive,
 	TJCompetitive,
-	ACHIEVE,
 	Arena,
 	E_SKYARENA,
 	MAIN,
@@ -605,8 +604,10 @@ public enum TaskType
 	TYPE_AC_TASK,
 	TYPE_BOX_TASK,
 	ZhouChang,
-	ch,
 	daily,
+	// The achievements as their table and the mission window (ACHIEVE) and the city's task button (ch) name them.
+	ACHIEVE = Achievement,
+	ch = Achievement,
 }
 
 

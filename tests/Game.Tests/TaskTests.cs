@@ -21,6 +21,8 @@ namespace Game.Tests
                 "click UI Root/BuyGoldWindow/Btn_Out\nwait 1\ndump\n" +
                 "click " + Daily + "0_0000000004/Btn_Get\nwait 2\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\ndump\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Task\nwait 3\n" +
                 "click UI Root/MissionAndAchieveWindow/Tge_Achieve\nwait 1\n" +
                 "click " + Achieve + "0_0000000001/Btn_Get\nwait 2\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 3\ndump\n" +
@@ -40,17 +42,19 @@ namespace Game.Tests
             Assert.Contains("GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[3]);
             Assert.Contains("Container_Back/Group_Gold/Lbl_Value = \"11300\"", dumps[3]);
             Assert.DoesNotContain(Daily + "0_0000000004", dumps[3]);
+            // In the city the task button's mark counts the achievement waiting.
+            Assert.Contains("UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Task/Lbl_Tag\n", dumps[4]);
             // The achievement's first prize (RefReward 106: 30 crystal); then its next stage, 1 of 5.
-            Assert.Contains("GetRewardWindow/AttachmentExample/CurrencyGrid/5000002/Lbl_Num = \"30\"", dumps[4]);
-            Assert.Contains("Container_Back/Group_Crystal/Lbl_Value = \"120\"", dumps[4]);
-            Assert.Contains(Achieve + "1_0000000001/Lbl_Now = \"1/5\"", dumps[5]);
-            Assert.DoesNotContain(Achieve + "1_0000000001/Btn_Get", dumps[5]);
+            Assert.Contains("GetRewardWindow/AttachmentExample/CurrencyGrid/5000002/Lbl_Num = \"30\"", dumps[5]);
+            Assert.Contains("Container_Back/Group_Crystal/Lbl_Value = \"120\"", dumps[5]);
+            Assert.Contains(Achieve + "1_0000000001/Lbl_Now = \"1/5\"", dumps[6]);
+            Assert.DoesNotContain(Achieve + "1_0000000001/Btn_Get", dumps[6]);
             // The online reward window closes on a tap beside it; twenty seconds online, the first online
             // reward (RefReward 107: 200 gold, an item).
-            Assert.Contains("UI Root/OnlineTimeWindow/Container_Bg/Lbl_Title = \"在线奖励\"", dumps[6]);
-            Assert.DoesNotContain("\nUI Root/OnlineTimeWindow\n", dumps[7]);
-            Assert.Contains("GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"200\"", dumps[8]);
-            Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"11500\"", dumps[8]);
+            Assert.Contains("UI Root/OnlineTimeWindow/Container_Bg/Lbl_Title = \"在线奖励\"", dumps[7]);
+            Assert.DoesNotContain("\nUI Root/OnlineTimeWindow\n", dumps[8]);
+            Assert.Contains("GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"200\"", dumps[9]);
+            Assert.Contains("Container_Main/Group_Gold/Lbl_Value = \"11500\"", dumps[9]);
         }
 
         [Fact]
