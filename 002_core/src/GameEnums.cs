@@ -125,7 +125,6 @@ public enum UnlockType
     Guild_Shop,
     HappySeven,
     HirePanel,
-    Invalid,
     Labyrinth,
     LotteryDirect,
     Market,
@@ -179,6 +178,8 @@ public enum UnlockType
     eFate,
     eThreeMatchGem,
     eTreasureKing,
+    // Nothing to unlock, as the city tests the unlock manager's answer.
+    Invalid = None,
 }
 
 public enum UpgradeType
