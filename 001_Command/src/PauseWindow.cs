@@ -137,6 +137,7 @@ public class PauseWindow : BaseWindowWrapper<PauseWindow>
             switch (Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType)
             {
                 case DungeonType.Endless_Tower:
+                case DungeonType.Tower:
                     (Singleton<DungeonMgr>.Instance.CurDungeon as EndlessDungeon).hasSend = true;
                     if ((Singleton<DungeonMgr>.Instance.CurDungeon as EndlessDungeon).entrance == TowerEntranceType.CHECK_POINT)
                     {

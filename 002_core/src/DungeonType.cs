@@ -46,11 +46,8 @@ public enum DungeonType
     DungeonType_ReflectBossJewel,
     DungeonType_Story,
     ElementLevel,
-    Elemental_Level,
     EliteBoss,
     Endless,
-    Endless_Tower,
-    Endless_Trial,
     ExpDungeon,
     Expedition,
     FRIEND_ARENA,
@@ -182,4 +179,8 @@ public enum DungeonType
     GUILD_BATTLE_FINAL = GUILD_FINAL_PVP,
     // The raid on another player's mine (AttackTDDungeon) as the combat window names it.
     MazeTower = DUNGEON_TYPE_ATTACK_TD,
+    // The tower, trial and element fights as the pause window names them.
+    Endless_Tower = Endless,
+    Endless_Trial = TRIAL_DUNGEON,
+    Elemental_Level = ElementLevel,
 }

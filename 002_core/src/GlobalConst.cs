@@ -2311,7 +2311,6 @@ public enum TowerEntranceType
 	Activity,
 	BlackMarket,
 	Boss,
-	CHECK_POINT,
 	Endless,
 	Jump,
 	TowerEntranceType_SEVEN,
@@ -2319,6 +2318,7 @@ public enum TowerEntranceType
 	Normal = Endless,
 	ET_Endless = Endless,
 	AllHero = Endless,
+	CHECK_POINT = Endless,
 	// The activity tower's other names (its prepare window's, its fight's, its dungeon's).
 	ET_EndlessActivity = Activity,
 	LevelTower = Activity,
