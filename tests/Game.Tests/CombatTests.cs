@@ -257,6 +257,14 @@ namespace Game.Tests
                 Req.SendMsg(ReqType.AnimEndEvent, player.sid);
                 Assert.False(player.InAttack);
                 Assert.Equal(0, player.skillInfoMng.castSkillId);
+
+                // The combat window's leader picker (ReqType ChangeLeader) makes the picked fighter the leader.
+                PlayerFightObj partner = new PlayerFightObj();
+                partner.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 1, false, 1, 0, 1);
+                fighters.AddObj(partner, FightGroupType.Attack, false);
+                dungeon.playerFightObj = player;
+                Req.SendMsg(ReqType.ChangeLeader, partner.sid);
+                Assert.Same(partner, dungeon.playerFightObj);
             }
             finally
             {
