@@ -1852,12 +1852,12 @@ public enum RoleType
 	Other,
 	Summon,
 	Mirror,
-	Boss,
 	Drone,
 	PartyCard,
 	RoleType_Leader,
 	// Other names of the fighter a card or a monster makes (Normal: every fighter but a summon).
 	GENERAL = Normal,
+	Boss = Normal,
 	PLAYER = Normal,
 	Person = Normal,
 	Player = Normal,
