@@ -46,11 +46,8 @@ public enum DungeonType
     DungeonType_ReflectBossJewel,
     DungeonType_Story,
     ElementLevel,
-    Elemental_Level,
     EliteBoss,
     Endless,
-    Endless_Tower,
-    Endless_Trial,
     ExpDungeon,
     Expedition,
     FRIEND_ARENA,
@@ -184,4 +181,8 @@ public enum DungeonType
     // The same boss levels as their result window's return names them.
     guildFight = GUILD_FINAL_PVE_ONE,
     guildFightFinal = GuildFinalPveMore,
+    // The tower, trial and element fights as the pause window names them.
+    Endless_Tower = Endless,
+    Endless_Trial = TRIAL_DUNGEON,
+    Elemental_Level = ElementLevel,
 }

@@ -169,31 +169,7 @@ public enum ReqType
     NorifyMultiCast,
     NotifyCastSkillEnd,
     NotifyChangeFocus,
-    ButtonCastSkill,
-    CAMERA_MOVE,
-    ChangeLeader,
-    DoubleClick,
     FIGHT_FOCUS_PLAYER_END,
-    FightReqPickUpDropEnergy,
-    FightReqPickUpDropItem,
-    GetBloodHeal,
-    GetEnergyRecovery,
-    GuideStop,
-    HERO_MOVE,
-    HERO_RUN,
-    HIT_GROUND,
-    MouseCastSkill,
-    Move,
-    SELECT_OBJ,
-    SkillSuccess,
-    SwitchLeader,
-    TDCameraMove,
-    TDFocusOnTower,
-    TDFocusTeam,
-    TDQuickWave,
-    TDQuickWaveMsg,
-    TDShowAll,
-    TDTeamMove,
     // The views' names of the notices the logic listens for (one value each).
     MoveBackStartPos = NotifyStop,
     TEACH_COM_STOP = NotifyStop,
@@ -202,6 +178,32 @@ public enum ReqType
     MULTI_CAST = NorifyMultiCast,
     AnimEndEvent = NotifyCastSkillEnd,
     Skill = ButtonCastSkill,
+    // The fight controls as the combat and TD windows, the touch listener and the drops send them and the
+    // fight logic and TD dungeon listen for them.
+    ButtonCastSkill = ReqButtonCastSkill,
+    CAMERA_MOVE = ReqTowerCameraMove,
+    ChangeLeader = ReqSwitchLeader,
+    DoubleClick = ReqDoubleClick,
+    FightReqPickUpDropEnergy = ReqGetEnergyRecovery,
+    FightReqPickUpDropItem = ReqGetBloodHeal,
+    GetBloodHeal = ReqGetBloodHeal,
+    GetEnergyRecovery = ReqGetEnergyRecovery,
+    GuideStop = ReqGuideStop,
+    HERO_MOVE = ReqMove,
+    HERO_RUN = ReqDoubleClick,
+    HIT_GROUND = ReqTowerTeamMove,
+    MouseCastSkill = ReqMouseCastSkill,
+    Move = ReqMove,
+    SELECT_OBJ = ReqMouseCastSkill,
+    SkillSuccess = NotifyCastSkillSuccess,
+    SwitchLeader = ReqSwitchLeader,
+    TDCameraMove = ReqTowerCameraMove,
+    TDFocusOnTower = ReqFocusTower,
+    TDFocusTeam = ReqFocusTower,
+    TDQuickWave = ReqQuickWave,
+    TDQuickWaveMsg = ReqQuickWave,
+    TDShowAll = ReqShowAll,
+    TDTeamMove = ReqTowerTeamMove,
 }
 
 
@@ -595,7 +597,6 @@ public enum TaskType
 	ActivityTask,
 	Competitive,
 	TJCompetitive,
-	ACHIEVE,
 	Arena,
 	E_SKYARENA,
 	MAIN,
@@ -605,8 +606,10 @@ public enum TaskType
 	TYPE_AC_TASK,
 	TYPE_BOX_TASK,
 	ZhouChang,
-	ch,
 	daily,
+	// The achievements as their table and the mission window (ACHIEVE) and the city's task button (ch) name them.
+	ACHIEVE = Achievement,
+	ch = Achievement,
 }
 
 
@@ -714,7 +717,6 @@ public enum TeamType
 	Custom2,
 	Defence,
 	Garrison,
-	Glory_Team,
 	GuildBattle_Attack,
 	GuildBattle_Defense,
 	GuildCombat,
@@ -730,7 +732,6 @@ public enum TeamType
 	TD_Mid,
 	TD_Right,
 	TEAM_TYPE_ATTACK,
-	TEAM_TYPE_CHAMPIONSLEAGUE,
 	Team_Arena = Arena,
 	// The honor arena's two teams under the names its windows, fights and the fight objects use: the attack team
 	// (GloryAttack, CardTeamMgr.honorAttackTeam) and the defence team (GloryDefense, honorDefenseTeam), which the
@@ -742,6 +743,9 @@ public enum TeamType
 	HonorDefTeam = GloryDefense,
 	HonorDef = GloryDefense,
 	HonorArena = GloryDefense,
+	// The honor arena's ranked and voted players' team, as their windows ask for it.
+	TEAM_TYPE_CHAMPIONSLEAGUE = GloryDefense,
+	Glory_Team = GloryDefense,
 }
 
 public enum RuleType
@@ -1553,8 +1557,9 @@ public enum OnTimeMsgType
 	Hour,
 	Day,
 	FIVE_SECOND,
-	OneHundredMS,
 	UPDATE_LOADING_TIP,
+	// The arena select window's clock tick (its honor arena card's time).
+	OneHundredMS = Second,
 }
 
 public enum PageVisitType
@@ -1693,7 +1698,6 @@ public enum PrizeType
 	PT_Diamond,
 	PT_HuYuan,
 	PT_LiLiang,
-	PT_Money,
 	PT_PLAYER_ICON_BORDER,
 	P_Equipment1,
 	P_Material,
@@ -1702,14 +1706,12 @@ public enum PrizeType
 	PrizeTypePoint,
 	PrizeType_Diamond,
 	PrizeType_RuneMess,
-	PrizeType_SP,
 	RandomItem5,
 	T_Yuanbao,
 	TreasureCertificate,
 	TypeCrystal,
 	arenaMedal,
 	ePrizeType_RuneChip,
-	ePrize_Money,
 	prizeIsExpDust,
 	prizeIsMoney,
 	PRIZE_TYPE_EQUIPMENT_CHIP,
@@ -1753,6 +1755,10 @@ public enum PrizeType
 	// The card chips as the melt tab names them; the equipment the recycle result window lists.
 	PRIZE_TYPE_CHIP = Cardchip,
 	EquipItem = Equip,
+	// Gold as the rune craft and the guardian training price it; the skill points a skill upgrade costs.
+	ePrize_Money = Gold,
+	PT_Money = Gold,
+	PrizeType_SP = SkillPoint,
 }
 
 public enum RandomCard_Type
@@ -1847,12 +1853,12 @@ public enum RoleType
 	Other,
 	Summon,
 	Mirror,
-	Boss,
 	Drone,
 	PartyCard,
 	RoleType_Leader,
 	// Other names of the fighter a card or a monster makes (Normal: every fighter but a summon).
 	GENERAL = Normal,
+	Boss = Normal,
 	PLAYER = Normal,
 	Person = Normal,
 	Player = Normal,
@@ -1869,15 +1875,16 @@ public enum RuneEquipState
 	CanMerge,
 	NoRune,
 	Equip,
-	ALREADY_EQUIP,
-	CAN_EQUIP,
 	Equip_Intensify,
-	NOLEVEL,
-	RUNE_STATE_CAN_MERGE,
-	RUNE_STATE_EMPTY,
-	RUNE_STATE_LOWLV,
 	RUNE_STATE_MULTI,
-	RUNE_STATE_OWN,
+	// The rune slot's and the rune window's names of the states above.
+	ALREADY_EQUIP = Equip,
+	CAN_EQUIP = CanSet,
+	NOLEVEL = NoSet,
+	RUNE_STATE_CAN_MERGE = CanMerge,
+	RUNE_STATE_EMPTY = NoRune,
+	RUNE_STATE_LOWLV = NoSet,
+	RUNE_STATE_OWN = CanSet,
 }
 
 public enum RuneMaterialType
@@ -2043,17 +2050,18 @@ public enum StateName
 	castSkillOne,
 	castSkillTwo,
 	none,
-	Crit,
 	Skill,
 	Skill2,
 	SkillOne,
 	SkillTwo,
-	StateName_BeHit,
-	StateName_Die,
-	StateName_Skill,
 	StateName_Skill_Three,
 	StateName_Skill_Two,
 	Walk,
+	// The fight's animations as the actors play them and their views handle them.
+	Crit = critical,
+	StateName_Skill = castSkill,
+	StateName_BeHit = injury,
+	StateName_Die = death,
 }
 
 public enum StrongHoldQuality
@@ -2307,7 +2315,6 @@ public enum TowerEntranceType
 	Activity,
 	BlackMarket,
 	Boss,
-	CHECK_POINT,
 	Endless,
 	Jump,
 	TowerEntranceType_SEVEN,
@@ -2315,6 +2322,7 @@ public enum TowerEntranceType
 	Normal = Endless,
 	ET_Endless = Endless,
 	AllHero = Endless,
+	CHECK_POINT = Endless,
 	// The activity tower's other names (its prepare window's, its fight's, its dungeon's).
 	ET_EndlessActivity = Activity,
 	LevelTower = Activity,
