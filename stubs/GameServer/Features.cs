@@ -36,6 +36,7 @@ namespace GameServer
             On("PickUpMail", OnPickUpMail);
             On("PickUpAllMail", OnPickUpAllMail);
             On("QueryRemainWorldChatFreeTimes", OnQueryRemainWorldChatFreeTimes);
+            On("ResetWorldChatFreeTimes", OnResetWorldChatFreeTimes);
             On("Chat", OnChat);
             On("LoadRecentChatRecords", OnLoadRecentChatRecords);
             On("LoadTaskList", OnLoadTaskList);
@@ -193,7 +194,9 @@ namespace GameServer
                 p.daily.Clear();
                 p.levelAttempts.Clear();
                 p.mazeEnergy = -1;
-                p.worldChatFreeTimes = 10;
+                p.worldChatFreeTimes = Tables.Int(VipRow(p), "DailyFreeWorldChatCount", 0);
+                p.giftsSent.Clear();
+                p.giftsWaiting.Clear();
                 p.taskCount.Clear();
                 p.taskPickedUp.Clear();
                 p.dailyDay = DateTime.Today;
@@ -452,6 +455,18 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_QueryRemainWorldChatFreeTimes.data { times = conn.player == null ? 0 : conn.player.worldChatFreeTimes });
         }
 
+        /// <summary> The day's free world chat lines (RefVIP DailyFreeWorldChatCount) given again for settings.worldChatResetPrice crystal. </summary>
+        private void OnResetWorldChatFreeTimes(Connection conn, NetworkPacket packet)
+        {
+            ResetDaily(conn.player);
+            bool success = Pay(conn, false, settings.worldChatResetPrice);
+            if (success)
+            {
+                conn.player.worldChatFreeTimes = Tables.Int(VipRow(conn.player), "DailyFreeWorldChatCount", 0);
+            }
+            conn.Reply(packet, new c2g.S_ResetWorldChatFreeTimes.data { success = success });
+        }
+
         /// <summary>
         /// A chat line: kept, answered, and passed (S_ChatNotify 2/16) to every player online for the
         /// world channel, to the guild's members online for the guild channel, to sender and
@@ -494,6 +509,7 @@ namespace GameServer
             if (type == 2 && p.worldChatFreeTimes > 0)
             {
                 p.worldChatFreeTimes--;
+                conn.Send(0x02, 0x14, new c2g.S_QueryRemainWorldChatFreeTimes.data { times = p.worldChatFreeTimes });
             }
             conn.Reply(packet, new c2g.S_Chat.data { success = true });
             c2g.S_ChatNotify.data notify = new c2g.S_ChatNotify.data { chatInfo = ChatInfo(chat) };

@@ -52,6 +52,8 @@ namespace GameServer
         public int magicDrawDays = 7;
         /// <summary> Gold a guild mercenary's hire costs for each level of its card (its owner earns it). </summary>
         public int guildMercenaryPrice = 100;
+        /// <summary> Crystal for the day's free world chat lines again. </summary>
+        public int worldChatResetPrice = 10;
         /// <summary> Arena score a won arena fight adds and a lost one takes; RefReward rows given for a win and a loss. </summary>
         public int arenaWinScore = 30;
         public int arenaLoseScore = 10;
@@ -168,6 +170,7 @@ namespace GameServer
                     case "friendFights": s.friendFights = Int(kv.Value); break;
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
                     case "guildMercenaryPrice": s.guildMercenaryPrice = Int(kv.Value); break;
+                    case "worldChatResetPrice": s.worldChatResetPrice = Int(kv.Value); break;
                     case "arenaWinScore": s.arenaWinScore = Int(kv.Value); break;
                     case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
                     case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;

@@ -20,6 +20,11 @@ namespace GameServer
             On("ResponseAddFriend", OnResponseAddFriend);
             On("DelFriend", OnDelFriend);
             On("DelFriendRequest", OnDelFriendRequest);
+            On("AddToBlacklist", OnAddToBlacklist);
+            On("DelFromBlacklist", OnDelFromBlacklist);
+            On("GiveFriendshipTo", OnGiveFriendshipTo);
+            On("ReceiveActivity", OnReceiveActivity);
+            On("ReceiveAllActivity", OnReceiveAllActivity);
             On("GetGuildInfo", OnGetGuildInfo);
             On("GetGuildListShortInfo", OnGetGuildListShortInfo);
             On("CreateGuild", OnCreateGuild);
@@ -30,6 +35,7 @@ namespace GameServer
             On("QueryStatueNoteList", OnQueryStatueNoteList);
             On("WriteStatueNote", OnWriteStatueNote);
             On("VoteStatue", OnVoteStatue);
+            On("AgreeStatueNote", OnAgreeStatueNote);
             On("EntertainCode", OnEntertainCode);
             On("UseEntertainCode", OnUseEntertainCode);
             On("AcceptEntertainPrize", OnAcceptEntertainPrize);
@@ -40,6 +46,16 @@ namespace GameServer
         private static core.FriendInfo.data FriendInfo(Player p)
         {
             return new core.FriendInfo.data { cid = p.id, name = p.name, teamLevel = p.teamLevel, addTime = (int)p.createTime };
+        }
+
+        /// <summary> A friend as the viewer sees it: whether a gift can go to it today, whether its gift waits. </summary>
+        private static core.FriendInfo.data FriendInfo(Player viewer, Player p)
+        {
+            ResetDaily(viewer);
+            core.FriendInfo.data info = FriendInfo(p);
+            info.sendEnable = !viewer.giftsSent.Contains(p.id);
+            info.recvEnable = viewer.giftsWaiting.Contains(p.id);
+            return info;
         }
 
         private static IEnumerable<Player> Players(IEnumerable<long> ids)
@@ -64,8 +80,10 @@ namespace GameServer
             c2g.S_FriendList.data reply = new c2g.S_FriendList.data();
             if (conn.player != null)
             {
-                reply.friendList.AddRange(Players(conn.player.friends).Select(FriendInfo));
+                reply.friendList.AddRange(Players(conn.player.friends).Select(f => FriendInfo(conn.player, f)));
                 reply.blackList.AddRange(Players(conn.player.blacklist).Select(FriendInfo));
+                reply.todayActivity = FriendActivityToday(conn.player);
+                reply.todayTotalSend = conn.player.giftsSent.Count;
             }
             conn.Reply(packet, reply);
         }
@@ -141,11 +159,11 @@ namespace GameServer
                 {
                     from.friends.Add(me.id);
                 }
-                conn.Send(0x44, 0x08, new c2g.S_AddFriendInfo.data { info = FriendInfo(from) });
+                conn.Send(0x44, 0x08, new c2g.S_AddFriendInfo.data { info = FriendInfo(me, from) });
                 Connection other = ConnectionOf(from.id);
                 if (other != null)
                 {
-                    other.Send(0x44, 0x08, new c2g.S_AddFriendInfo.data { info = FriendInfo(me) });
+                    other.Send(0x44, 0x08, new c2g.S_AddFriendInfo.data { info = FriendInfo(from, me) });
                 }
             }
         }
@@ -177,6 +195,125 @@ namespace GameServer
             {
                 conn.Send(0x44, 0x0c, new c2g.S_DelFriendRequestInfo.data { cid = req.cid });
             }
+        }
+
+        /// <summary> A player put on the black list by name (44/07): no longer a friend, its lines and requests kept out. </summary>
+        private void OnAddToBlacklist(Connection conn, NetworkPacket packet)
+        {
+            Player me = conn.player;
+            Player to = Store.FindPlayerByName((packet.GetPacketData<c2g.C_AddToBlacklist.data>().name ?? string.Empty).Trim());
+            if (to == null || to == me)
+            {
+                conn.Send(0x01, 0x04, new c2g.S_SystemMessage.data { key = "NoSuchUser" });
+                return;
+            }
+            me.friends.Remove(to.id);
+            if (!me.blacklist.Contains(to.id))
+            {
+                me.blacklist.Add(to.id);
+            }
+            conn.Reply(packet, new c2g.S_AddBlackFriendInfo.data { info = FriendInfo(to) });
+        }
+
+        private void OnDelFromBlacklist(Connection conn, NetworkPacket packet)
+        {
+            long cid = packet.GetPacketData<c2g.C_DelFromBlacklist.data>().cid;
+            if (conn.player.blacklist.Remove(cid))
+            {
+                conn.Reply(packet, new c2g.S_DelBlackFriendInfo.data { cid = cid });
+            }
+        }
+
+        // ---------------------------------------------------------------- friendship energy
+
+        private const int DailyFriendActivity = 6301;
+
+        /// <summary> Energy received from friends' gifts today. </summary>
+        private static int FriendActivityToday(Player p)
+        {
+            int received;
+            p.daily.TryGetValue(DailyFriendActivity, out received);
+            return received;
+        }
+
+        /// <summary> The day's gifts sent and energy received (44/0e). </summary>
+        private static void SendGiftInfo(Connection conn)
+        {
+            conn.Send(0x44, 0x0e, new c2g.S_UpdateFriendSendGiftInfo.data { todayTotalSend = conn.player.giftsSent.Count, todayActivity = FriendActivityToday(conn.player) });
+        }
+
+        /// <summary>
+        /// A gift of energy to each friend named (44/0e), once a friend a day, within the VIP level's DailyGiveGiftTimesLimit:
+        /// it waits for the friend, told at once if online (44/0d).
+        /// </summary>
+        private void OnGiveFriendshipTo(Connection conn, NetworkPacket packet)
+        {
+            Player me = conn.player;
+            ResetDaily(me);
+            foreach (Player to in Players(packet.GetPacketData<c2g.C_GiveFriendshipTo.data>().cids).ToList())
+            {
+                if (!me.friends.Contains(to.id) || me.giftsSent.Contains(to.id) || me.giftsSent.Count >= Tables.Int(VipRow(me), "DailyGiveGiftTimesLimit", 0))
+                {
+                    continue;
+                }
+                me.giftsSent.Add(to.id);
+                ResetDaily(to);
+                to.giftsWaiting.Add(me.id);
+                conn.Send(0x44, 0x0d, new c2g.S_UpdateFriendInfo.data { info = FriendInfo(me, to) });
+                Connection other = ConnectionOf(to.id);
+                if (other != null)
+                {
+                    other.Send(0x44, 0x0d, new c2g.S_UpdateFriendInfo.data { info = FriendInfo(to, me) });
+                }
+            }
+            SendGiftInfo(conn);
+        }
+
+        /// <summary>
+        /// Takes the waiting gifts of these friends: RefFactor DailyFriendSendActivityAmount energy each, up to the VIP level's
+        /// DailyReceiveActivityLimit a day; returns the energy given.
+        /// </summary>
+        private static int ReceiveGifts(Connection conn, IEnumerable<long> from)
+        {
+            Player p = conn.player;
+            ResetDaily(p);
+            int amount = Tables.Int(Tables.Row("RefFactor", "ID", "DailyFriendSendActivityAmount"), "Value", 0);
+            int given = 0;
+            foreach (long cid in from.Where(p.giftsWaiting.Contains).ToList())
+            {
+                int gift = Math.Min(amount, Tables.Int(VipRow(p), "DailyReceiveActivityLimit", 0) - FriendActivityToday(p));
+                if (gift <= 0)
+                {
+                    break;
+                }
+                p.giftsWaiting.Remove(cid);
+                p.daily[DailyFriendActivity] = FriendActivityToday(p) + gift;
+                given += gift;
+                Player friend;
+                if (Store.players.TryGetValue(cid, out friend))
+                {
+                    conn.Send(0x44, 0x0d, new c2g.S_UpdateFriendInfo.data { info = FriendInfo(p, friend) });
+                }
+            }
+            if (given > 0)
+            {
+                Grant(p, conn, 5, given);
+            }
+            return given;
+        }
+
+        private void OnReceiveActivity(Connection conn, NetworkPacket packet)
+        {
+            bool success = ReceiveGifts(conn, new[] { packet.GetPacketData<c2g.C_ReceiveActivity.data>().cid }) > 0;
+            conn.Reply(packet, new c2g.S_ReceiveFriendGift.data { success = success });
+            SendGiftInfo(conn);
+        }
+
+        private void OnReceiveAllActivity(Connection conn, NetworkPacket packet)
+        {
+            int given = ReceiveGifts(conn, conn.player.giftsWaiting);
+            conn.Reply(packet, new c2g.S_ReceiveAllFriendGift.data { success = given > 0, receiveActivity = given });
+            SendGiftInfo(conn);
         }
 
         // ---------------------------------------------------------------- guilds
@@ -392,6 +529,18 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_WriteStatueNote.data { eResult = core.ProtoEnum.WrtieStatueNoteResult.WSNR_OK });
         }
 
+        /// <summary> A like of a statue's comment (17/20), counted on the comment. </summary>
+        private void OnAgreeStatueNote(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_AgreeStatueNote.data req = packet.GetPacketData<c2g.C_AgreeStatueNote.data>();
+            core.DTStatueNote.data note = StatueNotes(req.eStatueType, req.iSlot).FirstOrDefault(n => n.noteId == req.iNoteID);
+            if (note != null)
+            {
+                note.agreeNum++;
+                conn.Reply(packet, new c2g.S_AgreeStatueNote.data { eResult = core.ProtoEnum.AgreeStatueNoteResult.greeStatueNoteResult_OK, eStatueType = req.eStatueType, iSlot = req.iSlot, iNoteID = req.iNoteID });
+            }
+        }
+
         // ---------------------------------------------------------------- call friend
 
         /// <summary> The role whose call-friend code an account used before creating its role (account uid -> role id). </summary>
@@ -476,5 +625,8 @@ namespace GameServer
         /// <summary> Roles created with this player's call-friend code, and the RefEntertainCodePrize rows taken. </summary>
         public List<long> calledFriends = new List<long>();
         public HashSet<int> entertainPrizesTaken = new HashSet<int>();
+        /// <summary> Today's friendship gifts: the friends sent one, and the friends whose gift waits to be taken. </summary>
+        public HashSet<long> giftsSent = new HashSet<long>();
+        public HashSet<long> giftsWaiting = new HashSet<long>();
     }
 }

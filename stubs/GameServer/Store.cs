@@ -143,7 +143,7 @@ namespace GameServer
         /// <summary> Item id -> count. </summary>
         public Dictionary<int, int> items = new Dictionary<int, int>();
         public List<Mail> mails = new List<Mail>();
-        public int worldChatFreeTimes = 10;
+        public int worldChatFreeTimes;
         public int guideGroup;
         public string guideTriggers = string.Empty;
         public string guideFinished = string.Empty;
@@ -214,6 +214,7 @@ namespace GameServer
                 // Energy starts full: MaxEnergy of the team level's RefTeamexp row.
                 activity = Tables.Int(Tables.Row("RefTeamexp", "Level", s.NewPlayer("teamLevel", 1).ToString()), "MaxEnergy", s.NewPlayer("activity", 0)),
                 vipLevel = s.NewPlayer("vipLevel", 0),
+                worldChatFreeTimes = Tables.Int(Tables.Row("RefVIP", "VIPLevel", s.NewPlayer("vipLevel", 0).ToString()), "DailyFreeWorldChatCount", 0),
                 soulStone = s.NewPlayer("soulStone", 0),
                 fame = s.NewPlayer("fame", 0),
                 dreamCoins = s.NewPlayer("dreamCoins", 0),

@@ -138,7 +138,9 @@ namespace Game.Tests
                 string accepted = b.Step(openFriends + "click " + Friends + "Tge_FriendsRequest\nwait 1\ndump\n" +
                     "click " + request + "Btn_Accept\nwait 1\nclick " + Friends + "Tge_FriendsList\nwait 1\ndump\n");
                 Assert.Contains(request + "Lbl_Info = \"Lv.1 SocAnn\"", accepted);
-                string annRow = Friends + "Content_FriendsList/UIElsSv_FriendsList/Panel/UIGrid/" + (20000000000L - ann.createTime) + "/";
+                // A friend's row sorts by what can be done with it: a gift to send puts it after one with a gift to take.
+                Func<GameServer.Player, long, string> row = (p, key) => Friends + "Content_FriendsList/UIElsSv_FriendsList/Panel/UIGrid/" + (key * 10000000000L - p.createTime) + "/";
+                string annRow = row(ann, 3);
                 Assert.Contains(annRow + "Lbl_info = \"Lv.1 SocAnn\"", Screen(accepted));
                 string team = b.Step("click " + annRow + "Btn_Check\nwait 2\ndump\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
                     openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n");
@@ -149,10 +151,13 @@ namespace Game.Tests
                     "type UI Root/ChatWindow/Group_Private/Ipt_NewName Hello Ann\nclick UI Root/ChatWindow/Group_Private/Btn_Send\nwait 1\ndump\n");
                 Assert.Contains("/Lbl_Content = \"[38210c]Hello Ann[-]\"", Screen(friendChat));
 
-                // Ann, online, finds Bob in her friend list and answers him privately from the chat window.
-                string bobRow = Friends + "Content_FriendsList/UIElsSv_FriendsList/Panel/UIGrid/" + (20000000000L - bob.createTime) + "/";
-                string annFriends = a.Step("click " + Friends + "Tge_FriendsList\nwait 1\ndump\n");
-                Assert.Contains(bobRow + "Lbl_info = \"Lv.1 SocBob\"", annFriends);
+                // Ann, online, finds Bob in her friend list, sends him a gift of energy from his row (taken below), and answers
+                // him privately from the chat window.
+                const string List = Friends + "Content_FriendsList/";
+                int annEnergy = ann.activity, bobEnergy = bob.activity;
+                string bobRow = row(bob, 2);
+                string annFriends = a.Step("click " + Friends + "Tge_FriendsList\nwait 1\ndump\nclick " + List + "UIElsSv_FriendsList/Panel/UIGrid/*/Btn_Give\nwait 1\n");
+                Assert.Contains(row(bob, 3) + "Lbl_info = \"Lv.1 SocBob\"", annFriends);
                 string privateChat = a.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
                     "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat\nwait 2\nclick UI Root/ChatWindow/Type/Btn_Private\nwait 1\n" +
                     "click UI Root/ChatWindow/Group_Private/Btn_SellectChatRole\nclick UI Root/ChatWindow/Group_Private/Spt_ChatList/Btn_ChatRole1\n" +
@@ -161,13 +166,56 @@ namespace Game.Tests
                 Assert.Contains("/Lbl_Content = \"[38210c]Hi Bob[-]\"", Screen(privateChat));
                 Assert.Contains("/Lbl_Content = \"[38210c]Hi Bob[-]\"", Screen(b.Step("dump\n")));
 
+                // Ann's ten free world lines a day (VIP 0's DailyFreeWorldChatCount) used, the eleventh asks to reset them, which
+                // costs settings worldChatResetPrice crystal; the line then goes out.
+                const string World = "UI Root/ChatWindow/Group_World/";
+                string lines = "click UI Root/ChatWindow/Type/Btn_World\nwait 1\n";
+                for (int i = 1; i <= 11; i++)
+                {
+                    lines += (i == 11 ? "wait 1\n" : string.Empty) + "type " + World + "Ipt_NewName Line " + i + "\nclick " + World + "Btn_Send\n";
+                }
+                int crystal = ann.crystal;
+                string[] world = a.Step(lines + "wait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 1\nclick " + World + "Btn_Send\nwait 1\ndump\n")
+                    .Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]今日免费发言次数已用完，是否重置为10次？[-]\"", world[1]);
+                Assert.DoesNotContain("/Lbl_Content = \"[38210c]Line 11[-]\"", world[1]);
+                Assert.Contains("/Lbl_Content = \"[38210c]Line 11[-]\"", world[2]);
+                Assert.Contains(World + "Btn_Send/Lbl_FreeTime = \"(9)\"", world[2]);
+                Assert.Equal(crystal - 10, ann.crystal);
+
+                // Bob takes Ann's gift and gives to all his friends at once; Ann takes all hers: RefFactor
+                // DailyFriendSendActivityAmount (2) energy each, counted against VIP 0's DailyReceiveActivityLimit (10).
+                string bobGot = b.Step("click UI Root/ChatWindow/Btn_Close\nwait 1\nclick " + Friends + "Tge_FriendsList\nwait 1\ndump\n" +
+                    "click " + List + "UIElsSv_FriendsList/Panel/UIGrid/*/Btn_Get\nwait 1\nclick " + List + "Btn_OneKeySend\nwait 1\ndump\n");
+                Assert.Contains(row(ann, 2) + "Btn_Get", bobGot.Split(new[] { "> dump" }, StringSplitOptions.None)[1]);
+                Assert.Contains(List + "Spt_Enargy/Lbl_Num = \"2/10\"", Screen(bobGot));
+                Assert.DoesNotContain("Btn_Get", Screen(bobGot));
+                string annGot = a.Step("click UI Root/ChatWindow/Btn_Close\nwait 1\n" + openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n" +
+                    "click " + List + "Btn_ReceiveAll\nwait 1\ndump\n");
+                Assert.Contains(List + "Spt_Enargy/Lbl_Num = \"2/10\"", Screen(annGot));
+                Assert.Equal(annEnergy + 2, ann.activity);
+                Assert.Equal(bobEnergy + 2, bob.activity);
+
                 // Ann deletes Bob: both lists lose the friend.
-                string deleted = a.Step("click UI Root/ChatWindow/Btn_Close\nwait 1\n" + openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n" +
-                    "click " + Friends + "Content_FriendsList/Btn_Edit\nclick " + bobRow + "Btn_Delete\nwait 1\n" +
+                string deleted = a.Step("click " + Friends + "Content_FriendsList/Btn_Edit\nclick " + bobRow + "Btn_Delete\nwait 1\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\ndump\n");
                 Assert.DoesNotContain(bobRow, Screen(deleted));
                 Assert.Empty(ann.friends);
                 Assert.Empty(bob.friends);
+
+                // Bob puts Ann on his black list from her world line, takes her off it in the friends window and puts her back by name.
+                const string Black = Friends + "Content_BlackList/";
+                string blackRow = Black + "UIElsSv_AddBlack/Panel/UIGrid/" + (10000000000L - ann.createTime) + "/";
+                string[] black = b.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat\nwait 2\nclick UI Root/ChatWindow/Type/Btn_World\nwait 1\nclick " + World + "UISv_Chat/Panel/*/Prefab_PlayerGroup\nwait 1\n" +
+                    "click UI Root/ChatInfoWindow/Group_Funcs/Btn_BlackList\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
+                    "click UI Root/ChatWindow/Btn_Close\nwait 1\n" + openFriends + "click " + Friends + "Tge_BlackList\nwait 1\ndump\n" +
+                    "click " + blackRow + "Btn_Delete\nwait 1\ndump\n" +
+                    "type " + Black + "Input/Ipt_FriendName SocAnn\nclick " + Black + "Input/Btn_AddBlack\nwait 1\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.Contains(blackRow + "Lbl_Info = \"Lv.1 SocAnn\"", black[1]);
+                Assert.DoesNotContain(blackRow, black[2]);
+                Assert.Contains(blackRow + "Lbl_Info = \"Lv.1 SocAnn\"", black[3]);
+                Assert.Equal(new[] { ann.id }, bob.blacklist);
             }
         }
     
@@ -200,11 +248,14 @@ namespace Game.Tests
                     "click UI Root/AllRankWindow/UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Last_Three\nwait 2\ndump\n" +
                     "click " + Top + "Btn_Comment\nwait 2\nclick UI Root/CommentWindow/Btn_AddComment\nwait 1\n" +
                     "type UI Root/ChangeCommentWindow/Spt_EdgeMiddle Well fought\nclick UI Root/ChangeCommentWindow/Btn_Confirm\nwait 2\ndump\n" +
+                    "click UI Root/CommentWindow/Panel/Table/*/Btn_Praise\nwait 1\nclick UI Root/CommentWindow/Btn_Close\nwait 1\nclick " + Top + "Btn_Comment\nwait 2\ndump\n" +
                     "click UI Root/CommentWindow/Btn_Close\nwait 1\nclick UI Root/AllRankWindow/Btn_Close\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 string arenaTop = Store.players.Values.Where(p => p.serverId == me.serverId).OrderByDescending(p => p.arenaScore).ThenBy(p => p.id).First().name;
                 Assert.Contains(Top + "Lbl_Name = \"" + arenaTop + "\"", comment[1]);
                 Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Comment = \"Well fought\"", comment[2]);
                 Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Name = \"SocCid\"", comment[2]);
+                // Its like (17/20) counts: the comment opened again shows it.
+                Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Btn_Praise/Lbl_Num = \"1\"", comment[3]);
 
                 // The call-friend code in the activity window, on its tab, with the role that used it; its reward window
                 // opens the prize for one called friend (RefEntertainCodePrize UseNum), which is taken once.
