@@ -373,7 +373,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow >
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)CrystalNetDefine.ProtocolType.CARDS, 2, OnGetCardInfoResult, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)CrystalNetDefine.ProtocolType.CARDS, 3, OnDeleteCardResult, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)CrystalNetDefine.ProtocolType.CARDS, 4, OnAddCard, false);
-        PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)CrystalNetDefine.ProtocolType.CARDS, 49, OnQueryMercenaryCards, false);
+        PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x44, 0x20, OnQueryMercenaryCards, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)CrystalNetDefine.ProtocolType.CARD_TEAM, 0, RefreshCheerUnlock, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler((int)CrystalNetDefine.ProtocolType.CARD_TEAM, 1, RefreshCheerUnlock, false);
         EventDelegate.Add(Launch.OnClickReturn, CloseHandle);
@@ -440,7 +440,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow >
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)CrystalNetDefine.ProtocolType.CARDS, 2, OnGetCardInfoResult);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)CrystalNetDefine.ProtocolType.CARDS, 4, OnAddCard);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)CrystalNetDefine.ProtocolType.CARDS, 3, OnDeleteCardResult);
-        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)CrystalNetDefine.ProtocolType.CARDS, 49, OnQueryMercenaryCards);
+        PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x44, 0x20, OnQueryMercenaryCards);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)CrystalNetDefine.ProtocolType.CARD_TEAM, 0, RefreshCheerUnlock);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler((int)CrystalNetDefine.ProtocolType.CARD_TEAM, 1, RefreshCheerUnlock);
         EventDelegate.Remove(Launch.OnClickReturn, CloseHandle);

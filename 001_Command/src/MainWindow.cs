@@ -330,7 +330,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 12, OnRefreshToBattleTeam, false);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, 64, OnS0540_QueryEndlessInfo, false);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 37, OnTeamLevelChange, false);
-		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(3, 53, OnQueryCommissionInfo, false);
+		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(0x44, 0x22, OnQueryCommissionInfo, false);
 		PluginSingleton<ProtolHandler>.Instance.RegisterHandler(4, 2, RefreshDailyValue, false);
 		if (PluginSingleton<VersionMgr>.Instance.openAppstoreScore)
 		{
@@ -437,7 +437,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 12, OnRefreshToBattleTeam);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(5, 64, OnS0540_QueryEndlessInfo);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 37, OnTeamLevelChange);
-		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(3, 53, OnQueryCommissionInfo);
+		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(0x44, 0x22, OnQueryCommissionInfo);
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(4, 2, RefreshDailyValue);
 		Launch.TimerInSecond -= new EventDelegate.Callback(UpdateInSecond);
 		ActivityMgr.onVUActivityIconEvent -= OnVUActivityIconEvent;

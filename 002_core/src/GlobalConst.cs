@@ -710,7 +710,6 @@ public enum TeamType
 	ArenaLadder3,
 	ArenaTeam,
 	Common,
-	CrystalMain,
 	Custom2,
 	Defence,
 	Garrison,
@@ -732,6 +731,8 @@ public enum TeamType
 	TEAM_TYPE_ATTACK,
 	TEAM_TYPE_CHAMPIONSLEAGUE,
 	Team_Arena = Arena,
+	// The team a level's hired friend leader fights in (CardTeamWindow.OpenHire), which the hire reads as the normal team.
+	CrystalMain = Normal,
 	// The honor arena's two teams under the names its windows, fights and the fight objects use: the attack team
 	// (GloryAttack, CardTeamMgr.honorAttackTeam) and the defence team (GloryDefense, honorDefenseTeam), which the
 	// defender fights with (HonorArena).

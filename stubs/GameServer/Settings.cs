@@ -54,6 +54,9 @@ namespace GameServer
         public int guildMercenaryPrice = 100;
         /// <summary> Crystal for the day's free world chat lines again. </summary>
         public int worldChatResetPrice = 10;
+        /// <summary> Gold a player's leader hired for a level costs, and the percent of it its owner earns. </summary>
+        public int friendMercenaryPrice = 200;
+        public int friendMercenaryShare = 50;
         /// <summary> Arena score a won arena fight adds and a lost one takes; RefReward rows given for a win and a loss. </summary>
         public int arenaWinScore = 30;
         public int arenaLoseScore = 10;
@@ -171,6 +174,8 @@ namespace GameServer
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
                     case "guildMercenaryPrice": s.guildMercenaryPrice = Int(kv.Value); break;
                     case "worldChatResetPrice": s.worldChatResetPrice = Int(kv.Value); break;
+                    case "friendMercenaryPrice": s.friendMercenaryPrice = Int(kv.Value); break;
+                    case "friendMercenaryShare": s.friendMercenaryShare = Int(kv.Value); break;
                     case "arenaWinScore": s.arenaWinScore = Int(kv.Value); break;
                     case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
                     case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;

@@ -99,16 +99,21 @@ namespace GameServer
         }
 
         /// <summary> Up to ten other players of this server, nearest in team level first, who are not yet friends. </summary>
+        private static IEnumerable<Player> Recommended(Player me)
+        {
+            return Store.players.Values
+                .Where(x => x.id != me.id && x.serverId == me.serverId && !me.friends.Contains(x.id) && !me.blacklist.Contains(x.id))
+                .OrderBy(x => Math.Abs(x.teamLevel - me.teamLevel)).ThenByDescending(x => x.online)
+                .Take(10);
+        }
+
         private void OnRequireRecommendedList(Connection conn, NetworkPacket packet)
         {
             Player me = conn.player;
             c2g.S_RefreshRecommendedFriends.data reply = new c2g.S_RefreshRecommendedFriends.data();
             if (me != null)
             {
-                reply.recommendedList.AddRange(Store.players.Values
-                    .Where(x => x.id != me.id && x.serverId == me.serverId && !me.friends.Contains(x.id) && !me.blacklist.Contains(x.id))
-                    .OrderBy(x => Math.Abs(x.teamLevel - me.teamLevel)).ThenByDescending(x => x.online)
-                    .Take(10).Select(FriendInfo));
+                reply.recommendedList.AddRange(Recommended(me).Select(FriendInfo));
             }
             conn.Reply(packet, reply);
         }

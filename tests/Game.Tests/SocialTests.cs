@@ -115,7 +115,8 @@ namespace Game.Tests
             using (HostRun b = new HostRun())
             {
                 a.Send(Servers.ToCity("SocAnn"));
-                b.Send(Servers.ToCity("SocBob"));
+                // Bob starts with another card than Ann's (the second role of the creation window), so that he can hire hers.
+                b.Send(Servers.ToCity("SocBob").Replace("click UI Root/CreateRoleWindow/Btn_Begin", "wait 1\nclick UI Root/CreateRoleWindow/Container_RoleToggle/Tge_Role02\nclick UI Root/CreateRoleWindow/Btn_Begin"));
                 a.Done();
                 b.Done();
                 GameServer.Player ann = Store.FindPlayerByName("SocAnn");
@@ -166,7 +167,7 @@ namespace Game.Tests
                 Assert.Contains("/Lbl_Content = \"[38210c]Hi Bob[-]\"", Screen(privateChat));
                 Assert.Contains("/Lbl_Content = \"[38210c]Hi Bob[-]\"", Screen(b.Step("dump\n")));
 
-                // Ann's ten free world lines a day (VIP 0's DailyFreeWorldChatCount) used, the eleventh asks to reset them, which
+                // Bob's ten free world lines a day (VIP 0's DailyFreeWorldChatCount) used, the eleventh asks to reset them, which
                 // costs settings worldChatResetPrice crystal; the line then goes out.
                 const string World = "UI Root/ChatWindow/Group_World/";
                 string lines = "click UI Root/ChatWindow/Type/Btn_World\nwait 1\n";
@@ -174,14 +175,14 @@ namespace Game.Tests
                 {
                     lines += (i == 11 ? "wait 1\n" : string.Empty) + "type " + World + "Ipt_NewName Line " + i + "\nclick " + World + "Btn_Send\n";
                 }
-                int crystal = ann.crystal;
-                string[] world = a.Step(lines + "wait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 1\nclick " + World + "Btn_Send\nwait 1\ndump\n")
+                int crystal = bob.crystal;
+                string[] world = b.Step(lines + "wait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 1\nclick " + World + "Btn_Send\nwait 1\ndump\n")
                     .Split(new[] { "> dump" }, StringSplitOptions.None);
                 Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]今日免费发言次数已用完，是否重置为10次？[-]\"", world[1]);
                 Assert.DoesNotContain("/Lbl_Content = \"[38210c]Line 11[-]\"", world[1]);
                 Assert.Contains("/Lbl_Content = \"[38210c]Line 11[-]\"", world[2]);
                 Assert.Contains(World + "Btn_Send/Lbl_FreeTime = \"(9)\"", world[2]);
-                Assert.Equal(crystal - 10, ann.crystal);
+                Assert.Equal(crystal - 10, bob.crystal);
 
                 // Bob takes Ann's gift and gives to all his friends at once; Ann takes all hers: RefFactor
                 // DailyFriendSendActivityAmount (2) energy each, counted against VIP 0's DailyReceiveActivityLimit (10).
@@ -196,6 +197,26 @@ namespace Game.Tests
                 Assert.Equal(annEnergy + 2, ann.activity);
                 Assert.Equal(bobEnergy + 2, bob.activity);
 
+                // Bob hires Ann's leader for the first level (settings friendMercenaryPrice gold): it fights beside his own card,
+                // both in the fight's damage list; Ann collects her share (friendMercenaryShare percent) in the city.
+                const string Team = "UI Root/CardTeamWindow/";
+                int bobGold = bob.money, annGold = ann.money;
+                string[] hire = b.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
+                    "click UI Root/RiskLevelsWindow/UISv_Map/Panel_Normal/Scene_1/Level_101\nwait 2\nclick UI Root/LevelInfoWindow/Btn/Btn_CallFriend\nwait 2\ndump\n" +
+                    "click " + Team + "Container_CallFriend/Container_Friend/Friend1\nclick " + Team + "Btn_Fight\nwait 1\ndump\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 14\nclick UI Root/WinWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n")
+                    .Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.Contains(Team + "Team/Lbl_Title1 = \"冒险队伍\"", hire[1]);
+                Assert.Contains(Team + "Container_CallFriend/Container_Friend/Friend1/Lbl_Name = \"SocAnn\"", hire[1]);
+                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]使用SocAnn的骑士需花费200金币（50%赠予好友），冷却0[-]\"", hire[2]);
+                Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(hire[3], "ElementDamageWindow/UISv_Dps/Panel/UIGrid/Prefab_Damage\\(Clone\\)/UIPrg_AtkValue/Lbl_Content").Count);
+                Assert.Equal(bobGold - 200 + 100, bob.money);
+                string[] commission = a.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Btn_ClimbTowerReward\nwait 1\ndump\n" +
+                    "click UI Root/MainRewardWindow/Btn_AllReceive\nwait 1\n" + openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.Contains("UI Root/MainRewardWindow/Panel/Table/Container_Sweep(Clone)/Lbl_Gold = \"100\"", commission[1]);
+                Assert.Equal(annGold + 100, ann.money);
+                Assert.Empty(ann.commissions);
+
                 // Ann deletes Bob: both lists lose the friend.
                 string deleted = a.Step("click " + Friends + "Content_FriendsList/Btn_Edit\nclick " + bobRow + "Btn_Delete\nwait 1\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\ndump\n");
@@ -203,19 +224,19 @@ namespace Game.Tests
                 Assert.Empty(ann.friends);
                 Assert.Empty(bob.friends);
 
-                // Bob puts Ann on his black list from her world line, takes her off it in the friends window and puts her back by name.
+                // Ann puts Bob on her black list from his world line, takes him off it in the friends window and puts him back by name.
                 const string Black = Friends + "Content_BlackList/";
-                string blackRow = Black + "UIElsSv_AddBlack/Panel/UIGrid/" + (10000000000L - ann.createTime) + "/";
-                string[] black = b.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
+                string blackRow = Black + "UIElsSv_AddBlack/Panel/UIGrid/" + (10000000000L - bob.createTime) + "/";
+                string[] black = a.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
                     "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat\nwait 2\nclick UI Root/ChatWindow/Type/Btn_World\nwait 1\nclick " + World + "UISv_Chat/Panel/*/Prefab_PlayerGroup\nwait 1\n" +
                     "click UI Root/ChatInfoWindow/Group_Funcs/Btn_BlackList\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
                     "click UI Root/ChatWindow/Btn_Close\nwait 1\n" + openFriends + "click " + Friends + "Tge_BlackList\nwait 1\ndump\n" +
                     "click " + blackRow + "Btn_Delete\nwait 1\ndump\n" +
-                    "type " + Black + "Input/Ipt_FriendName SocAnn\nclick " + Black + "Input/Btn_AddBlack\nwait 1\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
-                Assert.Contains(blackRow + "Lbl_Info = \"Lv.1 SocAnn\"", black[1]);
+                    "type " + Black + "Input/Ipt_FriendName SocBob\nclick " + Black + "Input/Btn_AddBlack\nwait 1\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.Contains(blackRow + "Lbl_Info = \"Lv.1 SocBob\"", black[1]);
                 Assert.DoesNotContain(blackRow, black[2]);
-                Assert.Contains(blackRow + "Lbl_Info = \"Lv.1 SocAnn\"", black[3]);
-                Assert.Equal(new[] { ann.id }, bob.blacklist);
+                Assert.Contains(blackRow + "Lbl_Info = \"Lv.1 SocBob\"", black[3]);
+                Assert.Equal(new[] { bob.id }, ann.blacklist);
             }
         }
     
