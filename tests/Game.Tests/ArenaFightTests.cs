@@ -137,6 +137,7 @@ namespace Game.Tests
                 "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                 Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n" +
                 "click UI Root/TeamArenaWindow/Btn_Rank\nwait 2\ndump\n" +
+                "click UI Root/TeamArenaRankWindow/UISv_RankList/Panel/UIGrid/Item2\nwait 1\nclick UI Root/TeamArenaDetailsWindow/Btn_Blacklist\nwait 1\n" +
                 "click UI Root/TeamArenaWindow/Btn_Shop\nwait 2\ndump\n");
             string[] dumps = Dumps(screen);
             GameServer.Player player = Store.FindPlayerByName("LdFgt1");
@@ -170,6 +171,9 @@ namespace Game.Tests
             Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[5]);
             Assert.Matches(Rank + "Lbl_Record/Lbl_Number = \"" + player.ladderScore + "\"", dumps[5]);
             Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"(?!LdFgt1\")[^\"]+\"", dumps[5]);
+            // A player of the ranking, the second row (the winner heads it), put on the black list from its details.
+            string second = System.Text.RegularExpressions.Regex.Match(dumps[5], "UIGrid/Item2/Prefab_PlayerGroup/Lbl_Name = \"([^\"]+)\"").Groups[1].Value;
+            Assert.Equal(new[] { Store.FindPlayerByName(second).id }, player.blacklist);
             // The window's shop is the ladder shop (RefGoodsInfo StoreType_GloryArena), as the arena select window's.
             Assert.Contains(Shop + "UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[6]);
         }
