@@ -14,6 +14,8 @@ namespace Game.Tests
         {
             Servers servers = Servers.Start();
             const string Window = "UI Root/ActivityTreasure/";
+            const string Climb = "UI Root/ClimbTowerPrepareWindow/";
+            const string Back = "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n";
             string picks = string.Empty;
             for (int i = 1; i <= 5; i++)
             {
@@ -26,6 +28,12 @@ namespace Game.Tests
             try
             {
                 screen = Servers.RunHost(Servers.ToCity("King1") +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                    "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_ClimbTower\nwait 2\n" +
+                    "click UI Root/ClimbTowerInforWindow/LevelPoint/Level1\nwait 1\ndump\n" +
+                    "click " + Climb + "UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\ndump\n" +
+                    "click " + Climb + "UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\ndump\n" +
+                    "click " + Climb + "Btn_Close\nwait 0.5\n" + Back + Back +
                     "click UI Root/MainWindow/Btn_Activity\nwait 2\n" +
                     "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_TreasureKing\nwait 1\ndump\n" +
                     picks + "dump\n" +
@@ -47,32 +55,40 @@ namespace Game.Tests
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player p = GameServer.Store.FindPlayerByName("King1");
 
+            // The climb tower's team list shows the card that may climb (level 15 and more), in the team (the leader's slot);
+            // a tap takes it out, a second puts it back, and the team is kept as the window closes.
+            Assert.Contains(Climb + "UISv_CardList/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[1]);
+            Assert.Contains(Climb + "UISv_CardList/Panel/UIGrid/Card1/Spt_Check", dumps[1]);
+            Assert.DoesNotContain(Climb + "RoleList/UISpr_Role_0/OwnCard", dumps[2]);
+            Assert.Contains(Climb + "RoleList/UISpr_Role_0/OwnCard/Lbl_Level = \"Lv.15\"", dumps[3]);
+            Assert.Equal(p.initCardSid, p.teams[(int)TeamType.EndLess].battle[0]);
+
             // The tab titled from its RefActivity row; the panel's score prizes (Stages) and the day's picks (RefGeneral).
-            Assert.Matches("UI Root/ActivityWindow/UISv_ActivityList/Panel/[^/\\n]*eAT_TreasureKing/Background/Lbl_NewName = \"寻宝之王\"", dumps[1]);
-            Assert.Contains(Window + "UIPrg_RewardOther/Lbl_2 = \"100\"", dumps[1]);
-            Assert.Contains(Window + "Lbl_Time = \"今日剩余次数 5/5\"", dumps[1]);
+            Assert.Matches("UI Root/ActivityWindow/UISv_ActivityList/Panel/[^/\\n]*eAT_TreasureKing/Background/Lbl_NewName = \"寻宝之王\"", dumps[4]);
+            Assert.Contains(Window + "UIPrg_RewardOther/Lbl_2 = \"100\"", dumps[4]);
+            Assert.Contains(Window + "Lbl_Time = \"今日剩余次数 5/5\"", dumps[4]);
 
             // Five different cards of six to pick from hold at least three of the four on show: each scores 10.
-            Assert.Matches(Window + "Btn_Reward/Lbl_Time = \"当前积分：[3-6]0\"", dumps[2]);
-            Assert.Contains(Window + "Lbl_Time = \"今日剩余次数 [FF0000]0[-]/5\"", dumps[2]);
+            Assert.Matches(Window + "Btn_Reward/Lbl_Time = \"当前积分：[3-6]0\"", dumps[5]);
+            Assert.Contains(Window + "Lbl_Time = \"今日剩余次数 [FF0000]0[-]/5\"", dumps[5]);
             Assert.Equal(5, p.daily[(int)DailyRefresh_ValueType.TreasureKingSelectTimes]);
             // The prize window opened at the first score prize (10: RefReward 101, 1000 gold); its taking reached the bar.
-            Assert.Contains("UI Root/ActivityTreasureReward/Reward/Reward1/Lbl_Num = \"1000\"", dumps[2]);
-            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Main/Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 1000) + "\"", dumps[3]);
-            Assert.Contains("UI Root/ActivityTreasureReward/Reward/Reward1/Spt_Sure", dumps[3]);
+            Assert.Contains("UI Root/ActivityTreasureReward/Reward/Reward1/Lbl_Num = \"1000\"", dumps[5]);
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Main/Group_Gold/Lbl_Value = \"" + (servers.settings.newPlayer["money"] + 1000) + "\"", dumps[6]);
+            Assert.Contains("UI Root/ActivityTreasureReward/Reward/Reward1/Spt_Sure", dumps[6]);
             Assert.Equal(new[] { 10 }, p.activityClaimed[2002]);
 
             // The tower's first floor (RefLevelTower 1, on RefLevel 3001) is fought with the card picked, as the server lets it
             // (05/83), and won: the floor's prize (RefReward 101: 1000 gold) in the result window, the floor cleared.
-            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第1层 ", dumps[4]);
-            Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"1000\"", dumps[5]);
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第1层 ", dumps[7]);
+            Assert.Contains("UI Root/WinWindow/Container_Gold/Lbl_Gold = \"1000\"", dumps[8]);
             // The won floor offers its buffs (RefLevelTower BuffListN, RefEndlessStarSkill); the one picked is kept by the
             // server and shows on the next floor, the boss floor 2, fought and won for its prize (RefReward 102: 20 crystal).
-            Assert.Contains("UI Root/ClimbTowerBuffWindow/Btn_Buff2/Lbl_Content = \"防御提升\"", dumps[5]);
+            Assert.Contains("UI Root/ClimbTowerBuffWindow/Btn_Buff2/Lbl_Content = \"防御提升\"", dumps[8]);
             Assert.Equal(new[] { 2 }, p.levelTowerBuffs);
-            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第2层 ", dumps[6]);
-            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Buff/Spt_Buff_0", dumps[6]);
-            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"20\"", dumps[7]);
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第2层 ", dumps[9]);
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Buff/Spt_Buff_0", dumps[9]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"20\"", dumps[10]);
             Assert.Equal(2, p.levelTower);
         }
     }
