@@ -565,22 +565,33 @@ namespace GameServer
             Guild g = GuildOf(p);
             bool gold = req.donateType == (int)PrizeType.Gold;
             bool crystal = req.donateType == (int)PrizeType.Crystal;
+            bool items = req.donateType == (int)PrizeType.Equip;
             int counter = (gold ? DailyDonateGold : DailyDonateCrystal) + req.buildingType;
             if (g != null)
             {
                 ResetDaily(p);
             }
             int done = 0;
-            bool ok = g != null && (gold || crystal) && BuildingRows(req.buildingType).Count > 0
+            int points = 0;
+            bool ok = g != null && BuildingRows(req.buildingType).Count > 0 && (items ? (points = TakeDonated(conn, req.items)) > 0 : (gold || crystal)
                 && (!p.daily.TryGetValue(counter, out done) || done < (int)General(gold ? "DailyGoldDonateTimes" : "DailyCrystalDonateTimes", 0))
-                && Pay(conn, gold, (int)General(gold ? "DonateGoldNum" : "DonateCrystalNum", 0));
+                && Pay(conn, gold, (int)General(gold ? "DonateGoldNum" : "DonateCrystalNum", 0)));
             if (!ok)
             {
                 conn.Reply(packet, new c2g.S_GuildBuilding_Donate.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
                 return;
             }
-            p.daily[counter] = done + 1;
-            int points = (int)Math.Round(General(gold ? "DonateGoldNum" : "DonateCrystalNum", 0) / General(gold ? "Gold2DonateRate" : "Crystal2DonateRate", 1));
+            if (items)
+            {
+                int given;
+                p.daily.TryGetValue((int)DailyRefresh_ValueType.ITEM_DONATE, out given);
+                SetDaily(conn, (int)DailyRefresh_ValueType.ITEM_DONATE, given + points);
+            }
+            else
+            {
+                p.daily[counter] = done + 1;
+                points = (int)Math.Round(General(gold ? "DonateGoldNum" : "DonateCrystalNum", 0) / General(gold ? "Gold2DonateRate" : "Crystal2DonateRate", 1));
+            }
             long donate;
             g.buildingDonate.TryGetValue(req.buildingType, out donate);
             donate += points;
@@ -611,6 +622,45 @@ namespace GameServer
             RefreshMember(g, p);
             SendGuildInfo(g);
             AddLog(g, "GuildLog_Donate", p.name, points);
+        }
+
+        /// <summary>
+        /// Items given to a building (uniform ids: runes, and equipment no card wears), taken when the player holds them
+        /// all (08/66, 08/4b); their worth in points, RefUniformItem ConvertGuildDonate each, else 0.
+        /// </summary>
+        private static int TakeDonated(Connection conn, List<core.UniformItem.data> items)
+        {
+            Player p = conn.player;
+            List<Dictionary<string, string>> rows = items.Select(i => Tables.Row("RefUniformItem", "UniformID", i.itemID.ToString())).ToList();
+            for (int i = 0; i < items.Count; i++)
+            {
+                int id = Tables.Int(rows[i], "ItemID", 0), have = 0;
+                if (rows[i] == null || items[i].count <= 0 || (rows[i]["ItemType"] == "Rune" ? !p.runes.TryGetValue(id, out have) || have < items[i].count
+                    : rows[i]["ItemType"] != "Equip" || p.equips.Count(e => e.refId == id && e.cardSid == 0) < items[i].count))
+                {
+                    return 0;
+                }
+            }
+            int points = 0;
+            for (int i = 0; i < items.Count; i++)
+            {
+                int id = Tables.Int(rows[i], "ItemID", 0);
+                if (rows[i]["ItemType"] == "Rune")
+                {
+                    Take(p.runes, id, items[i].count);
+                    conn.Send(0x08, 0x66, new c2g.S_DelRune.data { runeId = id, count = items[i].count });
+                }
+                else
+                {
+                    foreach (Equip e in p.equips.Where(x => x.refId == id && x.cardSid == 0).Take(items[i].count).ToList())
+                    {
+                        p.equips.Remove(e);
+                        conn.Send(0x08, 0x4b, new c2g.S_DelEquip.data { sId = e.sid });
+                    }
+                }
+                points += Tables.Int(rows[i], "ConvertGuildDonate", 0) * items[i].count;
+            }
+            return points;
         }
 
         /// <summary>

@@ -107,7 +107,10 @@ namespace Game.Tests
                     "click GuildStage/BD_05\nwait 2\nclick UI Root/ShopStaticWindow/UISv_Item/Panel/0000000011\nwait 1\n" +
                     "click UI Root/SureBuyWindow/Btn_Sure\nwait 1\ndump\n");
                 const string Donate = "click UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate\nwait 1\n";
+                const string Items = "UI Root/GuildDonateWindow/Container_Item/";
                 a.Send(Back + ToGuild + "click GuildStage/BD_01\nwait 2\n" + Donate + "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Donate + "dump\n" +
+                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick UI Root/GuildDonateWindow/Container_Donate/Container_Item/Btn_Donate\nwait 0.5\n" +
+                    "click " + Items + "UISv_ItemList/Panel/UIGrid/Item1\nwait 0.5\ndump\nclick " + Items + "Btn_Donate\nwait 1\ndump\n" +
                     "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Back + ToGuild + "click GuildStage/BD_04\nwait 2\n" +
                     "click " + Info + "GuildNotice/Panel/UIGrid/Btn_Manage\nwait 1\nclick " + Manage + "Btn_GuildUpdate\nwait 1\n" +
                     "click UI Root/GuildUpgradeWindow/Btn_Upgrade\nwait 1\nclick " + Manage + "Btn_Close\nwait 1\ndump\n");
@@ -120,10 +123,18 @@ namespace Game.Tests
                 Assert.Contains("UI Root/SureBuyWindow/Btn_Sure", joined[3]);
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Lbl_BufLevel = \"Lv 2\"", donated[1]);
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate/Lbl_T = \"[FFFFFF]1[-]/3\"", donated[1]);
-                Assert.Contains("Group_Gold/Lbl_Value = \"7500\"", donated[2]);
-                Assert.Contains(Info + "Group_Donate/Lbl_Value = \"1000\"", donated[2]);
-                Assert.Contains(Info + "GuildInfor/Lbl_GuildName = \"Tigers（2级）\"", donated[2]);
-                Assert.Contains(Info + "GuildInfor/Lbl_GuildMemNum = \"2/25\"", donated[2]);
+                // The item list holds the role's runes and equipment (the starting kit's); a rune picked (RefUniformItem
+                // ConvertGuildDonate 20 of RefGeneral LimitGainDonate's 200 a day) is donated: taken from the bag, its points the master's.
+                Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Name = \"攻击符文\"", donated[2]);
+                Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Num = \"[FF0000]1[-]/1\"", donated[2]);
+                Assert.Contains(Items + "Lbl_DonateNum = \"[FFFFFF]20[-]/200\"", donated[2]);
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/24000000/Lbl_Num = \"20\"", donated[3]);
+                Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Name = \"生命符文\"", donated[3]);
+                Assert.DoesNotContain(1851, Store.FindPlayerByName("GMaster").runes.Keys);
+                Assert.Contains("Group_Gold/Lbl_Value = \"7500\"", donated[4]);
+                Assert.Contains(Info + "Group_Donate/Lbl_Value = \"1020\"", donated[4]);
+                Assert.Contains(Info + "GuildInfor/Lbl_GuildName = \"Tigers（2级）\"", donated[4]);
+                Assert.Contains(Info + "GuildInfor/Lbl_GuildMemNum = \"2/25\"", donated[4]);
 
                 // The master takes the worship's gold, reads the member's greeting and looks at the member's details.
                 string[] social = Dumps(a.Step("click " + Info + "GuildNotice/Panel/UIGrid/Btn_Worship\nwait 1\ndump\n" +
@@ -239,7 +250,7 @@ namespace Game.Tests
 
                 // The won level's result goes on to the next level (the level's prepare window) and closes; the guild
                 // shop (BD_05) lists its goods (RefGoodsInfo GuildStore) with their next refresh and sells one for guild
-                // contribution (the two donations' 1000). Then the member garrisons a second card, an archer (RefCard 1002),
+                // contribution (the two donations' 1000 and the rune's 20). Then the member garrisons a second card, an archer (RefCard 1002),
                 // whose tips show its own name and attack.
                 lock (Listener.Gate)
                 {
@@ -254,13 +265,13 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GuildLevelWindow/LevelPoint/Level1/Spt_Done", shop[1]);
                 Assert.DoesNotContain("UI Root/GuildLevelResultWindow", shop[1]);
                 const string Shop = "UI Root/ShopStaticWindow/";
-                Assert.Contains(Shop + "Lbl_CoinValue = \"1000\"", shop[2]);
+                Assert.Contains(Shop + "Lbl_CoinValue = \"1020\"", shop[2]);
                 Assert.Contains(Shop + "UISv_Item/Panel/0000000010/Lbl_Name = \"体力药水\"", shop[2]);
                 Assert.Contains(Shop + "UISv_Item/Panel/0000000011/Spt_Cost/Lbl_Cost = \"300\"", shop[2]);
                 Assert.Contains(Shop + "Lbl_RefreshTimeTip = \"下次刷新时间：00:00\"", shop[2]);
                 Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000011/Lbl_Num = \"1\"", shop[3]);
-                Assert.Contains(Shop + "Lbl_CoinValue = \"700\"", shop[3]);
-                Assert.Equal(700, Store.FindPlayerByName("GMaster").guildContribution);
+                Assert.Contains(Shop + "Lbl_CoinValue = \"720\"", shop[3]);
+                Assert.Equal(720, Store.FindPlayerByName("GMaster").guildContribution);
                 Assert.Contains("UI Root/CardTipsWindow/Lbl_RoleName = \"弓手\"", shop[4]);
                 Assert.Contains("UI Root/CardTipsWindow/RoleDetail/Lbl_ATK = \"72\"", shop[4]);
                 Assert.DoesNotContain("冲锋斩", shop[4]);
