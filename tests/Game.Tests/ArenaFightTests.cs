@@ -125,6 +125,7 @@ namespace Game.Tests
             }
             const string Ladder = "click " + Select + "Container_LadderArena\nwait 2\nclick " + Select + "Container_LadderArena\nwait 3\n";
             const string Row = "click UI Root/TeamArenaTeamWindow/UISv_CardList/Panel/UIGrid/Card";
+            const string Rule = "UI Root/TeamArenaRewardRuleWindow/";
             string screen = Servers.RunHost(Servers.ToCity("LdFgt1") +
                 Pvp + Ladder + "dump\n" +
                 "click UI Root/TeamArenaWindow/Btn_Change\nwait 2\n" +
@@ -137,6 +138,7 @@ namespace Game.Tests
                 "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                 Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n" +
                 "click UI Root/TeamArenaWindow/Btn_Rank\nwait 2\ndump\n" +
+                "click UI Root/TeamArenaWindow/Btn_Reward\nwait 1\ndump\nclick " + Rule + "Btn_Daily\nwait 0.5\ndump\nclick " + Rule + "Btn_Out\nwait 0.5\n" +
                 "click UI Root/TeamArenaWindow/Btn_Shop\nwait 2\ndump\n");
             string[] dumps = Dumps(screen);
             GameServer.Player player = Store.FindPlayerByName("LdFgt1");
@@ -170,8 +172,17 @@ namespace Game.Tests
             Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[5]);
             Assert.Matches(Rank + "Lbl_Record/Lbl_Number = \"" + player.ladderScore + "\"", dumps[5]);
             Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"(?!LdFgt1\")[^\"]+\"", dumps[5]);
+            // The prize window opens on the season's prizes (RefLadderSeasonPrize), its daily tab lists each grade's (RefLadderGrade
+            // DailyReward: grade N's mail gives N x 1000 gold), each tab alone.
+            Assert.Contains(Rule + "UISv_RankList/Panel/UIRankGrid/00000002/Lbl_Rank = \"赛季前十名\"", dumps[6]);
+            Assert.DoesNotContain(Rule + "UISv_RankList/Panel/UIGrid", dumps[6]);
+            for (int grade = 1; grade <= 4; grade++)
+            {
+                Assert.Contains(Rule + "UISv_RankList/Panel/UIGrid/" + (int.MaxValue - grade) + "/UIGrid/Container_Item0/Lbl_Num = \"" + grade * 1000 + "\"", dumps[7]);
+            }
+            Assert.DoesNotContain(Rule + "UISv_RankList/Panel/UIRankGrid", dumps[7]);
             // The window's shop is the ladder shop (RefGoodsInfo StoreType_GloryArena), as the arena select window's.
-            Assert.Contains(Shop + "UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[6]);
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[8]);
         }
 
         [Fact]

@@ -146,7 +146,7 @@ namespace UnityEngine
 
         // A prefab file lists its objects one a line: the path from the prefab's root, then the components it holds, split by tabs.
         // A component may name the objects its fields point at: "SoundManager audioBg=Sound/Bg" (the field gets that object's
-        // component of the field's type), or give a field its value: "UIToggle group=1" (a vector as X,Y,Z; "Transform m_LocalPosition=0,10,0"
+        // component of the field's type; a list of objects gets one more each time it is named), or give a field its value: "UIToggle group=1" (a vector as X,Y,Z; "Transform m_LocalPosition=0,10,0"
         // places the object, whose Transform it has). The prefab stays a placeholder, so what
         // its list leaves out is made when the code asks. "DontDestroyOnLoad" in place of a component keeps the prefab's copies
         // across scene loads.
@@ -171,7 +171,8 @@ namespace UnityEngine
                     {
                         string[] pair = words[w].Split('=');
                         System.Reflection.FieldInfo f = c.GetType().GetField(pair[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-                        if (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType))
+                        bool list = f.FieldType == typeof(List<GameObject>);
+                        if (!list && f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType))
                         {
                             string[] xyz = pair[1].Split(',');
                             f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, pair[1])
@@ -180,7 +181,8 @@ namespace UnityEngine
                             continue;
                         }
                         GameObject target = PrefabObject(root, pair[1]);
-                        f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)target : target.GetComponent(f.FieldType));
+                        if (list) ((List<GameObject>)f.GetValue(c)).Add(target);
+                        else f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)target : target.GetComponent(f.FieldType));
                     }
                 }
             }
