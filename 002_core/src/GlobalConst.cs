@@ -106,14 +106,15 @@ public enum OwnCardType
     OwnSelf,
     SelfCard,
     SelfCardCase,
-    Self_Level_Artifice_Tower,
-    TOWER,
     // The guild's mercenaries (the guild mercenary window's list of all, the guild level's and the mine raid's hire lists).
     Mercenary = MercenaryCardCase,
     OwnOther = MercenaryCardCase,
     OtherCard = MercenaryCardCase,
     // The activity climb tower's own cards (its prepare window's list).
     JuQingCard = EnClimbTowerActivity,
+    // The activity tower's cards with their life there (read from its progress, 05/80; the revive and blood item lists).
+    Self_Level_Artifice_Tower = EnClimbTowerActivity,
+    TOWER = EnClimbTowerActivity,
     // The ladder arena's cards, the player's and the week's free cards (the ladder team window's list).
     AngelRefreshCards = LadderCards,
     Self_Mercenary = LadderCards,

@@ -14,6 +14,9 @@ namespace GameServer
         public int levelTower;
         public List<int> levelTowerStars = new List<int>();
         public List<int> levelTowerBuffs = new List<int>();
+        /// <summary> The level tower's life of each card that fought there (card sid: life; 0 fallen, -1 whole), and the revives used. </summary>
+        public Dictionary<long, int> levelTowerLife = new Dictionary<long, int>();
+        public int levelTowerRevives;
     }
 
     public partial class GameServerStub
@@ -35,6 +38,7 @@ namespace GameServer
             On("EnterLevelTower", OnEnterLevelTower);
             On("CommitLevelTowerFight", OnCommitLevelTowerFight);
             On("SelectLevelTowerReward", OnSelectLevelTowerReward);
+            On("ReviveCard", OnReviveCard);
             On("QueryLevelTowerRankingList", (c, p) => c.Reply(p, new c2g.S_QueryLevelTowerRankingList.data()));
             activityPanels["eAT_FlameGold"] = (c, row) => c.Send(0x0c, 0xbc, FlameGoldPanel(row));
             On("QueryFlameGoldRank", OnQueryFlameGoldRank);
@@ -216,15 +220,16 @@ namespace GameServer
 
         // ---- panels only, and the level tower's floors ----
 
-        /// <summary> The level tower's entry: the card that counts double (Stages[0]), the floors the player cleared and the buffs picked. </summary>
+        /// <summary> The level tower's entry: the card that counts double (Stages[0]), the floors the player cleared, the buffs picked, the cards' life and the revives used. </summary>
         private static c2g.S_QueryLevelTowerInfo.data LevelTowerInfo(Player p, Dictionary<string, string> row)
         {
             c2g.S_QueryLevelTowerInfo.data info = new c2g.S_QueryLevelTowerInfo.data
             {
                 towerInfo = new core.LevelTowerActivity.data { beginTime = (int)ActivityBegin(row), endTime = (int)ActivityEnd(row), multipleCard = Ints(row, "Stages")[0], title = row["Title"] },
-                progress = new core.LevelTowerInfo.data { currentLevel = p.levelTower, maxLevel = p.levelTower },
+                progress = new core.LevelTowerInfo.data { currentLevel = p.levelTower, maxLevel = p.levelTower, usedRevive = p.levelTowerRevives },
             };
             info.progress.buffIds.AddRange(p.levelTowerBuffs);
+            info.progress.card.AddRange(p.levelTowerLife.Select(kv => new core.EndlessCardInfo.data { sId = kv.Key, cardHP = kv.Value }));
             return info;
         }
 
@@ -236,18 +241,25 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_EnterLevelTower.data { res = open ? core.ProtoEnum.EndlessResult.SUCCESS : default(core.ProtoEnum.EndlessResult), level = floor });
         }
 
-        /// <summary> A floor's result (05/84, res 0 won): a win clears the floor (its stars noted) and gives its RefLevelTower Reward; the progress is pushed (05/80). </summary>
+        /// <summary> A floor's result (05/84, res 0 won): the cards' life is kept, a win clears the floor (its stars noted) and gives its RefLevelTower Reward; the progress is pushed (05/80). </summary>
         private void OnCommitLevelTowerFight(Connection conn, NetworkPacket packet)
         {
             c2g.C_CommitLevelTowerFight.data req = packet.GetPacketData<c2g.C_CommitLevelTowerFight.data>();
             Dictionary<string, string> row = PlayerActivity(conn, "eAT_LevelTower");
             Dictionary<string, string> floor = Tables.Row("RefLevelTower", "ID", req.levelID.ToString());
             c2g.S_CommitLevelTowerFight.data reply = new c2g.S_CommitLevelTowerFight.data { success = row != null && floor != null && req.levelID == conn.player.levelTower + 1 };
+            for (int i = 0; reply.success && i < req.sidList.Count && i < req.hpList.Count; i++)
+            {
+                conn.player.levelTowerLife[req.sidList[i]] = req.hpList[i];
+            }
             if (reply.success && req.res == 0)
             {
                 conn.player.levelTower = req.levelID;
                 conn.player.levelTowerStars.Add(req.star);
                 GiveReward(conn, Tables.Int(floor, "Reward", 0), reply.prizeList);
+            }
+            if (reply.success)
+            {
                 conn.Send(0x05, 0x80, LevelTowerInfo(conn.player, row));
             }
             conn.Reply(packet, reply);
@@ -266,6 +278,19 @@ namespace GameServer
             }
             conn.Send(0x05, 0x80, LevelTowerInfo(p, row));
             conn.Reply(packet, new c2g.S_SelectLevelTowerReward.data { buffId = req.skillId });
+        }
+
+        /// <summary> A card of the level tower revived (05/89): its life whole again, a revive used; the progress is pushed (05/80), the client reads no reply. </summary>
+        private void OnReviveCard(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_ReviveCard.data req = packet.GetPacketData<c2g.C_ReviveCard.data>();
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_LevelTower");
+            if (row != null)
+            {
+                conn.player.levelTowerLife[req.sid] = -1;
+                conn.player.levelTowerRevives++;
+                conn.Send(0x05, 0x80, LevelTowerInfo(conn.player, row));
+            }
         }
 
         /// <summary> The flame gold ranking: the cards shown (Stages) and the rank prizes (Rewards). </summary>

@@ -342,7 +342,7 @@ namespace Game.Tests
         }
 
         /// <summary>The role of a Host run once the server holds it in the state asked (within the run's two minutes).</summary>
-        static GameServer.Player WaitForPlayer(string name, Func<GameServer.Player, bool> state)
+        internal static GameServer.Player WaitForPlayer(string name, Func<GameServer.Player, bool> state)
         {
             for (int i = 0; i < 2400; i++)
             {

@@ -5,7 +5,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The treasure king tab of the activity window: picks score the cards on show, and the score prize is
-    /// taken through the server; the activity tower's tab: its first floor fought, a buff picked and the next floor fought.
+    /// taken through the server; the activity tower's tab: its first floor fought, a buff picked, a fallen card revived and the next floor fought;
+    /// the climb tower's team list.
     /// </summary>
     public class TreasureKingTests
     {
@@ -27,7 +28,7 @@ namespace Game.Tests
             string screen;
             try
             {
-                screen = Servers.RunHost(Servers.ToCity("King1") +
+                System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(Servers.ToCity("King1") +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_ClimbTower\nwait 2\n" +
                     "click UI Root/ClimbTowerInforWindow/LevelPoint/Level1\nwait 1\ndump\n" +
@@ -45,8 +46,20 @@ namespace Game.Tests
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n" +
                     "click UI Root/ClimbTowerBuffWindow/Btn_Buff2\nwait 1\n" +
                     "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\ndump\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Reback\nwait 1\ndump\n" +
+                    "click UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1\nwait 0.5\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Close\nwait 5\n" +
+                    "click UI Root/ClimbTowerInforJpWindow/LevelPoint/Level2\nwait 2\ndump\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
-                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n");
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n"));
+                // The first floor won, its card falls there, as one of a team of more would (the run's role has one card).
+                GameServer.Player fought = ChallengeTests.WaitForPlayer("King1", x => x.levelTower == 1);
+                lock (GameServer.Listener.Gate)
+                {
+                    fought.levelTowerLife[fought.initCardSid] = 0;
+                }
+                screen = run.Result;
             }
             finally
             {
@@ -88,7 +101,14 @@ namespace Game.Tests
             Assert.Equal(new[] { 2 }, p.levelTowerBuffs);
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第2层 ", dumps[9]);
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Buff/Spt_Buff_0", dumps[9]);
-            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"20\"", dumps[10]);
+            // The fallen card is listed to revive (05/80 sends its tower life, 0, its bar shown); revived (the first revive, free),
+            // the prepare window opened again lists it whole (-1: no bar), and it fights the floor, whose fight leaves it its life.
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[9]);
+            Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[10]);
+            Assert.DoesNotContain("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[11]);
+            Assert.Equal(1, p.levelTowerRevives);
+            Assert.True(p.levelTowerLife[p.initCardSid] > 0);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"20\"", dumps[12]);
             Assert.Equal(2, p.levelTower);
         }
     }
