@@ -124,10 +124,10 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Lbl_BufLevel = \"Lv 2\"", donated[1]);
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate/Lbl_T = \"[FFFFFF]1[-]/3\"", donated[1]);
                 // The item list holds the role's runes and equipment (the starting kit's); a rune picked (RefUniformItem
-                // ConvertGuildDonate 20 of RefGeneral LimitGainDonate's 200 a day) is donated: taken from the bag, its points the master's.
+                // ConvertGuildDonate 20 of RefGeneral LimitGainDonate's 500 a day) is donated: taken from the bag, its points the master's.
                 Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Name = \"攻击符文\"", donated[2]);
                 Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Num = \"[FF0000]1[-]/1\"", donated[2]);
-                Assert.Contains(Items + "Lbl_DonateNum = \"[FFFFFF]20[-]/200\"", donated[2]);
+                Assert.Contains(Items + "Lbl_DonateNum = \"[FFFFFF]20[-]/500\"", donated[2]);
                 Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/24000000/Lbl_Num = \"20\"", donated[3]);
                 Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Name = \"生命符文\"", donated[3]);
                 Assert.DoesNotContain(1851, Store.FindPlayerByName("GMaster").runes.Keys);
