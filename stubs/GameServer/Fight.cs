@@ -121,7 +121,7 @@ namespace GameServer
             p.levelStars.TryGetValue(req.levelId, out stars);
             p.levelAttempts.TryGetValue(req.levelId, out attempts);
             p.daily.TryGetValue(DailySweeps, out sweeps);
-            int repeat = Tables.Int(row, "DayRepeat", 0);
+            int repeat = DayRepeat(p, row);
             int free = FreeSweeps(p);
             int price = 0;
             for (int i = Math.Max(sweeps, free); i < sweeps + req.count; i++)
@@ -172,7 +172,7 @@ namespace GameServer
                 int attempts, resets;
                 p.levelAttempts.TryGetValue(id, out attempts);
                 p.daily.TryGetValue(DailyLevelResets + id, out resets);
-                if (attempts >= Tables.Int(row, "DayRepeat", 0) && resets < Tables.Int(VipRow(p), "DailyEliteLevelResetRepeatLimit", 0)
+                if (attempts >= DayRepeat(p, row) && resets < Tables.Int(VipRow(p), "DailyEliteLevelResetRepeatLimit", 0)
                     && Pay(conn, false, CrystalPrice(resets, "BuyEliteLevelChallengeCost")))
                 {
                     p.levelAttempts[id] = 0;
@@ -216,6 +216,13 @@ namespace GameServer
             int bought;
             p.daily.TryGetValue(DailySweepsBought, out bought);
             return Tables.Int(VipRow(p), "DailyFreeLevelSweep", 0) + bought;
+        }
+
+        /// <summary> A level's tries a day: an elite level's (a RefScene DifficultLevelList's) RefVIP DailyEliteLevelRepeatLimit, another's RefLevel DayRepeat. </summary>
+        private static int DayRepeat(Player p, Dictionary<string, string> level)
+        {
+            bool elite = Tables.Rows("RefScene").Any(s => s["DifficultLevelList"].Split(',').Contains(level["ID"]));
+            return elite ? Tables.Int(VipRow(p), "DailyEliteLevelRepeatLimit", 0) : Tables.Int(level, "DayRepeat", 0);
         }
 
         /// <summary> A RefCrystalPrice column at a buy's index; past the last row, the last row's, as the client reads it. </summary>

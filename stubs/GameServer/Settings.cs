@@ -166,6 +166,10 @@ namespace GameServer
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
                     case "puzzleLinkTimes": s.puzzleLinkTimes = Int(kv.Value); break;
                     case "friendFights": s.friendFights = Int(kv.Value); break;
+                    case "worldBossBegin": s.worldBossBegin = Int(kv.Value); break;
+                    case "worldBossMinutes": s.worldBossMinutes = Int(kv.Value); break;
+                    case "richRiskDice": s.richRiskDice = Int(kv.Value); break;
+                    case "magicDrawDays": s.magicDrawDays = Int(kv.Value); break;
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
                     case "guildMercenaryPrice": s.guildMercenaryPrice = Int(kv.Value); break;
                     case "arenaWinScore": s.arenaWinScore = Int(kv.Value); break;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +13,7 @@ namespace Game.Tests
         const string Map = "UI Root/RiskLevelsWindow/UISv_Map/Panel_Normal/Scene_1/";
         const string Win = "UI Root/WinWindow/";
         const string Info = "UI Root/LevelInfoWindow/Comtainer_Normal/";
+        const string Elite = "UI Root/RiskLevelsWindow/UISv_Map/Panel_Difficult/Scene_1/Level_201";
         const string Prompt = "UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]";
 
         [Fact]
@@ -118,7 +120,7 @@ namespace Game.Tests
                     "click " + Map + "Level_102\nwait 2\n" +
                     "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 2\ndump\n" +
                     "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
-                    "click UI Root/RiskLevelsWindow/Tge_Difficult\nwait 1\nclick UI Root/RiskLevelsWindow/UISv_Map/Panel_Difficult/Scene_1/Level_201\nwait 2\n" +
+                    "click UI Root/RiskLevelsWindow/Tge_Difficult\nwait 1\nclick " + Elite + "\nwait 2\n" +
                     "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\ndump\nclick UI Root/LoseWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n" +
                     "click UI Root/LoseWindow/Container_Btn2/Btn_Divination\nwait 5\ndump\n", home);
             }
@@ -167,8 +169,18 @@ namespace Game.Tests
             // level-up window shows over the result and closes on a tap beside it, and the result goes on.
             player.vipLevel = 1;
             player.exp = 150;
+            player.levelStars[201] = 1;
+            player.levelAttempts[201] = 2;
+            player.activity += 12;
+            player.crystal += 20;
+            player.cards.ForEach(c => c.level = 30);
             screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
+                "click UI Root/MainWindow/Btn_GuanQia\nwait 3\nclick UI Root/RiskLevelsWindow/Tge_Difficult\nwait 1\nclick " + Elite + "\nwait 2\ndump\n" +
+                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\ndump\n" +
+                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\nclick " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
+                "click " + Elite + "\nwait 2\nclick " + Info + "Btn_BuyTimes\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
                 "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\n" +
@@ -188,6 +200,15 @@ namespace Game.Tests
                 "click " + Info + "Container_SweepTime/Btn_BuySweepTimes\nwait 1\ndump\n", home);
             dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
 
+            // Elite level 201's tries are RefVIP DailyEliteLevelRepeatLimit's (3 at VIP 1), 2 of them used: a level 30
+            // card kills its boss (RefLevel BossID 1130) and wins it, its chest shown; its tries used up are bought again.
+            Assert.Contains(Info + "Lbl_HowMany = \"[FFFFFF]1[-]/3\"", dumps[1]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[2]);
+            Assert.Contains(Win + "UISv_Reward/RoleList/UISpr_Role_0/Lbl_Lv = \"[b]30\"", dumps[2]);
+            Assert.Contains(Info + "Lbl_HowMany = \"[FF0000]0[-]/3\"", dumps[3]);
+            Assert.Contains(Prompt + "花费20钻石重置挑战次数？今日已重置0次[-]\"", dumps[3]);
+            Assert.Contains(Info + "Lbl_HowMany = \"[FFFFFF]3[-]/3\"", dumps[4]);
+            dumps = dumps.Skip(4).ToArray();
             Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
             Assert.DoesNotContain("UI Root/DialogueGuideWindow", dumps[1]);
             Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"3\"", dumps[1]);
@@ -203,7 +224,7 @@ namespace Game.Tests
             Assert.Equal(2, player.levelAttempts[101]);
             Assert.Contains(Prompt + "是否花费40钻石购买1次扫荡次数？[-]\"", dumps[6]);
             Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"钻石不足\"", dumps[7]);
-            Assert.Equal(100 - 20 - 30 - 40, player.crystal);
+            Assert.Equal(120 - 20 - 20 - 30 - 40, player.crystal);
         }
 
         [Fact]

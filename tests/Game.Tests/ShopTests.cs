@@ -113,6 +113,11 @@ namespace Game.Tests
             Assert.Contains("UI Root/VipWindow/UISv_VipInfo/Lbl_Title = \"VIP1特权\"", dumps[5]);
             // Its daily gold buys are the ones the buy window and the server count (RefVIP MaxSacrificeCount).
             Assert.Contains("UI Root/VipWindow/UISv_VipInfo/Panel/UIGrid/3 = \"每日可购买金币10次\"", dumps[5]);
+            // The perks its RefVIP row raises over VIP 0's show their values.
+            foreach (string perk in new[] { "试炼每日2次", "体力丹2个", "白银宝箱2个", "黄金宝箱1个", "每日使用体力丹10个", "每日购买骰子2次" })
+            {
+                Assert.Matches("UI Root/VipWindow/UISv_VipInfo/Panel/UIGrid/[0-9]+ = \"" + perk + "\"", dumps[5]);
+            }
             Assert.Contains("UI Root/VipWindow/Container_Reward/Lbl_Explain = \"VIP1特权礼包\"", dumps[5]);
             // The arena shop lists its goods (09/10) with the player's fame; the ladder shop its own.
             Assert.Contains("UI Root/ShopStaticWindow/UISv_Item/Panel/0000000007/Lbl_Name = \"体力药水\"", dumps[6]);
@@ -144,7 +149,7 @@ namespace Game.Tests
                 Assert.Equal(70, link.player.crystal);
                 Assert.False(refresh(StoreType.GoldStore).success);
                 Assert.Equal(2, link.Request<c2g.S_QueryStoreRefreshInfo.data>(c2g.make_C0912_QueryStoreRefreshInfo.Make((int)StoreType.GoldStore), 0x09, 0x12).currentRefreshTimes);
-                // The arena shop refreshes with fame; this server's refreshes are paid in crystal only: refused, nothing taken.
+                // The arena shop refreshes with fame; this server's refreshes are paid in crystal or guild contribution only: refused, nothing taken.
                 Assert.False(refresh(StoreType.ArenaStore).success);
                 Assert.Equal(70, link.player.crystal);
             }
