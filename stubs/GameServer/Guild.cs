@@ -554,7 +554,8 @@ namespace GameServer
         /// <summary>
         /// A donation to a building (12/01): DonateGoldNum gold or DonateCrystalNum crystal, within
         /// the day's DailyGoldDonateTimes / DailyCrystalDonateTimes, worth the amount over
-        /// Gold2DonateRate / Crystal2DonateRate in points. The points go to the building (which
+        /// Gold2DonateRate / Crystal2DonateRate in points; or items (Equip), worth their RefUniformItem
+        /// ConvertGuildDonate, within the day's LimitGainDonate points (4/02 ITEM_DONATE). The points go to the building (which
         /// rises a level at its UpgradeDonate), to the guild's donations and to the player's
         /// contribution (the member's row, 10/15); the members online get the guild anew.
         /// </summary>
@@ -565,22 +566,30 @@ namespace GameServer
             Guild g = GuildOf(p);
             bool gold = req.donateType == (int)PrizeType.Gold;
             bool crystal = req.donateType == (int)PrizeType.Crystal;
-            int counter = (gold ? DailyDonateGold : DailyDonateCrystal) + req.buildingType;
+            bool items = req.donateType == (int)PrizeType.Equip;
+            int counter = items ? (int)DailyRefresh_ValueType.ITEM_DONATE : (gold ? DailyDonateGold : DailyDonateCrystal) + req.buildingType;
+            int worth = req.items.Sum(i => Tables.Int(Tables.Row("RefUniformItem", "UniformID", i.itemID.ToString()), "ConvertGuildDonate", 0) * i.count);
+            int done = 0;
             if (g != null)
             {
                 ResetDaily(p);
+                p.daily.TryGetValue(counter, out done);
             }
-            int done = 0;
-            bool ok = g != null && (gold || crystal) && BuildingRows(req.buildingType).Count > 0
-                && (!p.daily.TryGetValue(counter, out done) || done < (int)General(gold ? "DailyGoldDonateTimes" : "DailyCrystalDonateTimes", 0))
-                && Pay(conn, gold, (int)General(gold ? "DonateGoldNum" : "DonateCrystalNum", 0));
+            bool ok = g != null && BuildingRows(req.buildingType).Count > 0 && (items
+                ? worth > 0 && done + worth <= General("LimitGainDonate", 0) && TakeDonated(conn, req.items)
+                : (gold || crystal) && done < (int)General(gold ? "DailyGoldDonateTimes" : "DailyCrystalDonateTimes", 0)
+                    && Pay(conn, gold, (int)General(gold ? "DonateGoldNum" : "DonateCrystalNum", 0)));
             if (!ok)
             {
                 conn.Reply(packet, new c2g.S_GuildBuilding_Donate.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
                 return;
             }
-            p.daily[counter] = done + 1;
-            int points = (int)Math.Round(General(gold ? "DonateGoldNum" : "DonateCrystalNum", 0) / General(gold ? "Gold2DonateRate" : "Crystal2DonateRate", 1));
+            p.daily[counter] = done + (items ? worth : 1);
+            if (items)
+            {
+                conn.Send(0x04, 0x02, new c2g.S_UpdateDailyRefreshValue.data { value = new core.DailyRefreshValue.data { type = counter, value = done + worth } });
+            }
+            int points = items ? worth : (int)Math.Round(General(gold ? "DonateGoldNum" : "DonateCrystalNum", 0) / General(gold ? "Gold2DonateRate" : "Crystal2DonateRate", 1));
             long donate;
             g.buildingDonate.TryGetValue(req.buildingType, out donate);
             donate += points;
@@ -611,6 +620,36 @@ namespace GameServer
             RefreshMember(g, p);
             SendGuildInfo(g);
             AddLog(g, "GuildLog_Donate", p.name, points);
+        }
+
+        /// <summary> Takes donated runes (8/66) and equipment no card wears (8/4b), by their RefUniformItem; false, taking none, when one is short. </summary>
+        private static bool TakeDonated(Connection conn, List<core.UniformItem.data> items)
+        {
+            Player p = conn.player;
+            Func<core.UniformItem.data, Dictionary<string, string>> row = i => Tables.Row("RefUniformItem", "UniformID", i.itemID.ToString()) ?? new Dictionary<string, string> { { "ItemType", string.Empty } };
+            Func<core.UniformItem.data, List<Equip>> spare = i => p.equips.Where(e => e.cardSid == 0 && e.refId == Tables.Int(row(i), "ItemID", 0)).Take(i.count).ToList();
+            int have;
+            if (!items.All(i => i.count > 0 && (row(i)["ItemType"] == "Rune" ? p.runes.TryGetValue(Tables.Int(row(i), "ItemID", 0), out have) && have >= i.count
+                : row(i)["ItemType"] == "Equip" && spare(i).Count == i.count)))
+            {
+                return false;
+            }
+            foreach (core.UniformItem.data i in items)
+            {
+                int id = Tables.Int(row(i), "ItemID", 0);
+                if (row(i)["ItemType"] == "Rune")
+                {
+                    Take(p.runes, id, i.count);
+                    conn.Send(0x08, 0x66, new c2g.S_DelRune.data { runeId = id, count = i.count });
+                    continue;
+                }
+                foreach (Equip e in spare(i))
+                {
+                    p.equips.Remove(e);
+                    conn.Send(0x08, 0x4b, new c2g.S_DelEquip.data { sId = e.sid });
+                }
+            }
+            return true;
         }
 
         /// <summary>

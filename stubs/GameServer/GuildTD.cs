@@ -223,7 +223,7 @@ namespace GameServer
 
         /// <summary>
         /// 12/16: another player of this server's mine still mining (the first taken) becomes the player's raid
-        /// target for TDRaidSeconds; the day's searches are counted.
+        /// target for TDRaidSeconds, for the day's search's RefGeneral TD_SearchCost crystal; the day's searches are counted.
         /// </summary>
         private void OnSearchAtkMine(Connection conn, NetworkPacket packet)
         {
@@ -242,12 +242,18 @@ namespace GameServer
                     }
                 }
             }
-            if (mine == null)
+            int searches = 0;
+            string[] prices = Tables.Row("RefGeneral", "Key", "TD_SearchCost")["Value"].Split(';');
+            if (mine != null)
+            {
+                ResetDaily(p);
+                p.daily.TryGetValue(DailyTDSearches, out searches);
+            }
+            if (mine == null || !Pay(conn, false, int.Parse(prices[System.Math.Min(searches, prices.Length - 1)])))
             {
                 conn.Reply(packet, new c2g.S_GuildTD_SearchAtkMine.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
                 return;
             }
-            ResetDaily(p);
             UseDaily(p, DailyTDSearches);
             p.tdRaidOwner = owner.id;
             p.tdRaidMine = mine.mineId;

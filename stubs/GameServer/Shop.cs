@@ -218,7 +218,7 @@ namespace GameServer
 
         /// <summary>
         /// A store refresh (9/13) puts the goods sold out today back on sale. Crystal-priced refreshes
-        /// only: the day's RefCrystalPrice row (Index = refreshes so far) in the store's column, within
+        /// and the guild store's (guild contribution) only: the day's RefCrystalPrice row (Index = refreshes so far) in the store's column, within
         /// the VIP level's refreshes a day for the gold and secret stores (RefVIP); the goods list
         /// follows (9/10).
         /// </summary>
@@ -240,9 +240,10 @@ namespace GameServer
                 : storeType == (int)StoreType.SecretStore ? Tables.Int(vip, "DailySecretStoreMaxRefresh", 0) : int.MaxValue;
             string column = storeType == (int)StoreType.GoldStore ? "RefreshGoldStorePrice"
                 : storeType == (int)StoreType.MagicBox ? "RefreshMagicBoxStorePrice"
-                : storeType == (int)StoreType.SecretStore || storeType == (int)StoreType.EquipStore ? "RefreshSecretStore" : null;
+                : storeType == (int)StoreType.SecretStore || storeType == (int)StoreType.EquipStore ? "RefreshSecretStore"
+                : storeType == (int)StoreType.GuildStore ? "RefreshGuildStorePrice" : null;
             Dictionary<string, string> price = Tables.Row("RefCrystalPrice", "Index", done.ToString()) ?? Tables.Rows("RefCrystalPrice").LastOrDefault();
-            if (column == null || done >= max || price == null || !Pay(conn, false, Tables.Int(price, column, 0)))
+            if (column == null || done >= max || price == null || !PayIn(conn, storeType == (int)StoreType.GuildStore ? PrizeType.GuildDonate : PrizeType.Crystal, Tables.Int(price, column, 0)))
             {
                 conn.Reply(packet, reply);
                 return;

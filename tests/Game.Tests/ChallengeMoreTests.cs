@@ -207,6 +207,8 @@ namespace Game.Tests
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win/23000004/Lbl_Num = \"50\"", raid[2]);
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win/23000004/Lbl_Name = \"经验之尘\"", raid[2]);
                 Assert.Equal(50, Store.FindPlayerByName("Chm2").expDust);
+                // Its search, the day's first, cost the first crystal price of RefGeneral TD_SearchCost.
+                Assert.Equal(100 - 10, Store.FindPlayerByName("Chm2").crystal);
                 Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chm1\"", raid[2]);
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win", raid[2]);
                 // Chm1's defence records list the raid, by Chm2.

@@ -200,9 +200,10 @@ namespace Game.Tests
                 "click " + Info + "Container_SweepTime/Btn_BuySweepTimes\nwait 1\ndump\n", home);
             dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
 
-            // Elite level 201's tries are RefVIP DailyEliteLevelRepeatLimit's (3 at VIP 1), 2 of them used: a level 30
+            // Elite level 201 (its RefLevel Intro shown) has RefVIP DailyEliteLevelRepeatLimit's tries (3 at VIP 1), 2 of them used: a level 30
             // card kills its boss (RefLevel BossID 1130) and wins it, its chest shown; its tries used up are bought again.
             Assert.Contains(Info + "Lbl_HowMany = \"[FFFFFF]1[-]/3\"", dumps[1]);
+            Assert.Contains(Info + "Lbl_Explain = \"击败精英守卫\"", dumps[1]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[2]);
             Assert.Contains(Win + "UISv_Reward/RoleList/UISpr_Role_0/Lbl_Lv = \"[b]30\"", dumps[2]);
             Assert.Contains(Info + "Lbl_HowMany = \"[FF0000]0[-]/3\"", dumps[3]);

@@ -95,7 +95,7 @@ namespace Game.Tests
                 Assert.Contains("GMember加入了公会", master[2] + master[3] + master[4] + string.Join("", lions.logs.Select(l => l.log)));
 
                 // The member garrisons a card as a guild mercenary, worships the master and greets the guild;
-                // meanwhile the master donates gold to the dungeon school twice and raises the guild a level.
+                // meanwhile the master donates gold to the dungeon school twice and a rune, and raises the guild a level.
                 b.Send(Back + ToGuild + "click GuildStage/BD_04\nwait 2\nclick " + Info + "GuildNotice/Panel/UIGrid/Btn_Friend\nwait 1\n" +
                     "click UI Root/GuildMercenaryWindow/Container_My/Btn_Send\nwait 1\n" +
                     "click UI Root/GuildSelectMercenaryWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 1\n" + Accept + "dump\n" +
@@ -107,8 +107,10 @@ namespace Game.Tests
                     "click GuildStage/BD_05\nwait 2\nclick UI Root/ShopStaticWindow/UISv_Item/Panel/0000000011\nwait 1\n" +
                     "click UI Root/SureBuyWindow/Btn_Sure\nwait 1\ndump\n");
                 const string Donate = "click UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate\nwait 1\n";
+                const string Items = "UI Root/GuildDonateWindow/Container_Item/";
                 a.Send(Back + ToGuild + "click GuildStage/BD_01\nwait 2\n" + Donate + "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Donate + "dump\n" +
-                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Back + ToGuild + "click GuildStage/BD_04\nwait 2\n" +
+                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick UI Root/GuildDonateWindow/Container_Donate/Container_Item/Btn_Donate\nwait 1\n" +
+                    "click " + Items + "UISv_ItemList/Panel/UIGrid/Item1\nwait 0.5\ndump\nclick " + Items + "Btn_Donate\nwait 1\ndump\n" + Back + ToGuild + "click GuildStage/BD_04\nwait 2\n" +
                     "click " + Info + "GuildNotice/Panel/UIGrid/Btn_Manage\nwait 1\nclick " + Manage + "Btn_GuildUpdate\nwait 1\n" +
                     "click UI Root/GuildUpgradeWindow/Btn_Upgrade\nwait 1\nclick " + Manage + "Btn_Close\nwait 1\ndump\n");
                 string[] joined = Dumps(b.Done());
@@ -120,10 +122,16 @@ namespace Game.Tests
                 Assert.Contains("UI Root/SureBuyWindow/Btn_Sure", joined[3]);
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Lbl_BufLevel = \"Lv 2\"", donated[1]);
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate/Lbl_T = \"[FFFFFF]1[-]/3\"", donated[1]);
-                Assert.Contains("Group_Gold/Lbl_Value = \"7500\"", donated[2]);
-                Assert.Contains(Info + "Group_Donate/Lbl_Value = \"1000\"", donated[2]);
-                Assert.Contains(Info + "GuildInfor/Lbl_GuildName = \"Tigers（2级）\"", donated[2]);
-                Assert.Contains(Info + "GuildInfor/Lbl_GuildMemNum = \"2/25\"", donated[2]);
+                // A rune picked from the item list is worth its RefUniformItem ConvertGuildDonate (10) of the day's 500; donated,
+                // it leaves the list and its points go to the guild and the master's contribution.
+                Assert.Contains(Items + "Lbl_DonateNum = \"[FFFFFF]10[-]/500\"", donated[2]);
+                Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Name = \"攻击符文\"", donated[2]);
+                Assert.DoesNotContain("攻击符文", donated[3]);
+                Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/24000000/Lbl_Num = \"10\"", donated[3]);
+                Assert.Contains("Group_Gold/Lbl_Value = \"7500\"", donated[4]);
+                Assert.Contains(Info + "Group_Donate/Lbl_Value = \"1010\"", donated[4]);
+                Assert.Contains(Info + "GuildInfor/Lbl_GuildName = \"Tigers（2级）\"", donated[4]);
+                Assert.Contains(Info + "GuildInfor/Lbl_GuildMemNum = \"2/25\"", donated[4]);
 
                 // The master takes the worship's gold, reads the member's greeting and looks at the member's details.
                 string[] social = Dumps(a.Step("click " + Info + "GuildNotice/Panel/UIGrid/Btn_Worship\nwait 1\ndump\n" +
@@ -183,6 +191,11 @@ namespace Game.Tests
                 Assert.Contains("UI Root/ArenaResultWindow/Container_WarPvp/Lbl_Score = \"10\"", final[2]);
                 Assert.Matches("UI Root/GuildWarFinalPointWindow/UISv_Player/Panel/UIGrid/Player[0-9]/Lbl_Score = \"积分:10\"", final[3]);
                 Assert.Contains("UI Root/GuildWarFinalPointWindow/Container_PlayerInfo/Lbl_Score = \"10\"", final[3]);
+                // The won fight counts to the guild's kill buffs (RefGeneral GuildFinalPVPCount 1;3;5): the first is unlocked,
+                // its skill (GuildFinalPVPSkillID) at level 1; the trials' buffs wait for their first kill.
+                Assert.Contains("UI Root/GuildWarFinalPointWindow/Container_PlayerInfo/Lbl_HeroKill = \"1/3\"", final[3]);
+                Assert.Contains("UI Root/GuildWarFinalPointWindow/Buff/Lbl_PVPUnlock = \"全队攻击 +5%\"", final[3]);
+                Assert.Contains("UI Root/GuildWarFinalPointWindow/Container_PlayerInfo/Lbl_MultiKill = \"0/1\"", final[3]);
                 Assert.Matches("UI Root/GuildWarFinalLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Container_Defender/Lbl_Name = \"" + opponent + "\"", final[4]);
 
                 // The war final's sign-up hours (settings): the guilds of guildFinalMembers (2) members or more sign up (the
@@ -239,7 +252,7 @@ namespace Game.Tests
 
                 // The won level's result goes on to the next level (the level's prepare window) and closes; the guild
                 // shop (BD_05) lists its goods (RefGoodsInfo GuildStore) with their next refresh and sells one for guild
-                // contribution (the two donations' 1000). Then the member garrisons a second card, an archer (RefCard 1002),
+                // contribution (the three donations' 1010). Then the member garrisons a second card, an archer (RefCard 1002),
                 // whose tips show its own name and attack.
                 lock (Listener.Gate)
                 {
@@ -248,22 +261,30 @@ namespace Game.Tests
                 string[] shop = Dumps(a.Step("click UI Root/GuildLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 5\ndump\n" +
                     Back + ToGuild + "wait 2\nclick GuildStage/BD_05\nwait 2\ndump\n" +
                     "click UI Root/ShopStaticWindow/UISv_Item/Panel/0000000011\nwait 1\nclick UI Root/SureBuyWindow/Btn_Sure\nwait 2\ndump\n" +
-                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick UI Root/ShopStaticWindow/Btn_Close\nwait 1\nclick GuildStage/BD_04\nwait 2\n" +
+                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick UI Root/ShopStaticWindow/Btn_Refrash\nwait 1\ndump\n" + Accept + "dump\n" +
+                    "click UI Root/ShopStaticWindow/Btn_Close\nwait 1\nclick GuildStage/BD_04\nwait 2\n" +
                     "click " + Info + "GuildNotice/Panel/UIGrid/Btn_Friend\nwait 1\nclick UI Root/GuildMercenaryWindow/Tge_All\nwait 1\n" +
                     "click UI Root/GuildMercenaryWindow/Container_All/UISv_Friend/Panel/UIGrid/Card2\nwait 1\ndump\n"));
                 Assert.Contains("UI Root/GuildLevelWindow/LevelPoint/Level1/Spt_Done", shop[1]);
+                // Its hours closed to fights, RefGeneral GuildDungeonCloseTime to GuildDungeonOpenTime.
+                Assert.Contains("UI Root/GuildLevelWindow/Lbl_OpenTime = \"00:00-00:01\"", shop[1]);
                 Assert.DoesNotContain("UI Root/GuildLevelResultWindow", shop[1]);
                 const string Shop = "UI Root/ShopStaticWindow/";
-                Assert.Contains(Shop + "Lbl_CoinValue = \"1000\"", shop[2]);
+                Assert.Contains(Shop + "Lbl_CoinValue = \"1010\"", shop[2]);
                 Assert.Contains(Shop + "UISv_Item/Panel/0000000010/Lbl_Name = \"体力药水\"", shop[2]);
                 Assert.Contains(Shop + "UISv_Item/Panel/0000000011/Spt_Cost/Lbl_Cost = \"300\"", shop[2]);
                 Assert.Contains(Shop + "Lbl_RefreshTimeTip = \"下次刷新时间：00:00\"", shop[2]);
                 Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000011/Lbl_Num = \"1\"", shop[3]);
-                Assert.Contains(Shop + "Lbl_CoinValue = \"700\"", shop[3]);
+                Assert.Contains(Shop + "Lbl_CoinValue = \"710\"", shop[3]);
+                Assert.Contains(Shop + "UISv_Item/Panel/0000000011/Spt_LockMask", shop[3]);
+                // The shop's refresh costs RefCrystalPrice RefreshGuildStorePrice (10) of guild contribution and puts the goods back on sale.
+                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]是否花费10公会贡献刷新商品？[-]\"", shop[4]);
+                Assert.DoesNotContain(Shop + "UISv_Item/Panel/0000000011/Spt_LockMask", shop[5]);
+                Assert.Contains(Shop + "Lbl_CoinValue = \"700\"", shop[5]);
                 Assert.Equal(700, Store.FindPlayerByName("GMaster").guildContribution);
-                Assert.Contains("UI Root/CardTipsWindow/Lbl_RoleName = \"弓手\"", shop[4]);
-                Assert.Contains("UI Root/CardTipsWindow/RoleDetail/Lbl_ATK = \"72\"", shop[4]);
-                Assert.DoesNotContain("冲锋斩", shop[4]);
+                Assert.Contains("UI Root/CardTipsWindow/Lbl_RoleName = \"弓手\"", shop[6]);
+                Assert.Contains("UI Root/CardTipsWindow/RoleDetail/Lbl_ATK = \"72\"", shop[6]);
+                Assert.DoesNotContain("冲锋斩", shop[6]);
             }
         }
 
