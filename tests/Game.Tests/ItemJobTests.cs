@@ -80,7 +80,7 @@ namespace Game.Tests
         public void EquipmentIsWornEnhancedWashedRefinedAndEnchanted()
         {
             string[] dumps = Run("Items2",
-                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Equip\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Equip\nwait 2\ndump\n" +
                 "click UI Root/EquipWindow/EquipSlots/Tge_Arm\nwait 2\n" +
                 "click " + Equip + "Btn_Equip\nwait 2\ndump\n" +
                 "click " + Equip + "Btn_Upgrade\nwait 2\ndump\n" +
@@ -96,6 +96,9 @@ namespace Game.Tests
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\n" +
                 "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n");
+            // The equipment window tells the card level that wears equipment (RefGeneral CardEquipLvLimit).
+            Assert.Contains("UI Root/EquipWindow/Container_HeroList/UISv_HeroList1/Lbl_WearEquipLvlLimit = \"卡牌1级可穿戴装备\"", dumps[1]);
+            dumps = dumps.Skip(1).ToArray();
             Equip sword = Store.FindPlayerByName("Items2").equips.Single(e => e.cardSid != 0);
             const string Attack = Equip + "EquipEffect/Attr_1/Lbl_EnhanceValue = \"攻击+";
 
