@@ -74,7 +74,7 @@ namespace Game.Tests
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n" +
                     "click UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\nwait 1\ndump\n" +
-                    "click UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\nwait 1\n" +
+                    "click UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\nwait 1\ndump\n" +
                     "click UI Root/TDDefenceWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
                     "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 GameServer.Player player = Store.FindPlayerByName("Chm1");
@@ -189,9 +189,11 @@ namespace Game.Tests
                 // Its three points wait for a garrison; the card saved at the first (12/15) stands there.
                 Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Send\n", dumps[6]);
                 Assert.Equal(new[] { player.initCardSid }, held[0].teams[0]);
-                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[7]);
-                Assert.DoesNotContain("Point1/Btn_Send", dumps[7]);
-                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[7]);
+                // The garrison window tells the card level a garrison takes (RefGeneral TD_MineGarrison_CardLv).
+                Assert.Contains("UI Root/TDDefenceWindow/Lbl_Explain = \"1级以上的卡牌可出战\"", dumps[7]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point1/Btn_Mine/Spt_Portrait\n", dumps[8]);
+                Assert.DoesNotContain("Point1/Btn_Send", dumps[8]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\n", dumps[8]);
 
                 // Won before, the mine sweeps (RefVIP OpenMine_LimitNum: two mines at VIP 0): Chm1 holds two.
                 Assert.Contains(Select + "Lbl_Now = \"已占领矿洞：1/2\"", swept[1]);
