@@ -1,5 +1,6 @@
 // Stand-in for the game server: the arena fight against a listed opponent (06/30 begin, 06/10 its
-// result), the day's fights bought again (06/32) and the fight cooldown reset (06/31).
+// result), the fights' records and replays (06/11, 06/12), the day's fights bought again (06/32) and the fight
+// cooldown reset (06/31).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +17,10 @@ namespace GameServer
         public int arenaTotalWin;
         /// <summary> The guess chest's score: each arena fight adds to it, a full chest starts again. </summary>
         public int arenaChestScore;
+        /// <summary> When the arena fight cooldown ends (unix seconds). </summary>
+        public long arenaFightFree;
+        /// <summary> The arena fights this player attacked in or defended, newest last (06/11). </summary>
+        public List<core.SimpleFightReview.data> arenaRecords = new List<core.SimpleFightReview.data>();
     }
 
     public partial class GameServerStub
@@ -23,6 +28,7 @@ namespace GameServer
         // Daily counters (Player.daily) of the arena: fights used since the last buy, buys of fights.
         private const int DailyArenaFights = 2000;
         private const int DailyArenaFightBuys = 2002;
+        private const int DailyArenaCDResets = 2003;
 
         private static long nextFightId = 1;
 
@@ -31,6 +37,13 @@ namespace GameServer
             On("BeginArenaFight", OnBeginArenaFight);
             On("SaveArenaFightReview", OnSaveArenaFightReview);
             On("ResetArenaDailyFightCount", OnResetArenaDailyFightCount);
+            On("ResetArenaFightCooldown", OnResetArenaFightCooldown);
+            On("ReadArenaFightReview", (c, p) =>
+            {
+                core.FightReviewInfo.data review;
+                fightReviews.TryGetValue(p.GetPacketData<c2g.C_ReadArenaFightReview.data>().fightId, out review);
+                c.Reply(p, new c2g.S_ReadArenaFightReview.data { result = review != null ? core.ProtoEnum.GeneralErrorResult.GENERAL_SUCCEED : core.ProtoEnum.GeneralErrorResult.kNotActive, fightReview = review });
+            });
         }
 
         /// <summary> Arena fights left today: the VIP level's DailyArenaFightCount (RefVIP) less those used since the last buy. </summary>
@@ -63,8 +76,9 @@ namespace GameServer
         /// <summary> A player's arena standing as 06/01 answers it. </summary>
         private static c2g.S_QueryPlayerArenaInfo.data PlayerArenaInfo(Player p)
         {
-            int buys;
+            int buys, resets;
             p.daily.TryGetValue(DailyArenaFightBuys, out buys);
+            p.daily.TryGetValue(DailyArenaCDResets, out resets);
             return new c2g.S_QueryPlayerArenaInfo.data
             {
                 cId = p.id,
@@ -74,6 +88,8 @@ namespace GameServer
                 totalWin = p.arenaTotalWin,
                 todayFightCount = ArenaFightsLeft(p),
                 todayResetFightCountTimes = buys,
+                todayResetCDCounts = resets,
+                completeTime = p.arenaFightFree,
             };
         }
 
@@ -99,7 +115,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The arena fight's result (review.result 0: the attacker won). A win adds settings.arenaWinScore to the
+        /// The arena fight's result (review.result 0: the attacker won), recorded for both sides; the cooldown
+        /// (settings.arenaFightCD) starts. A win adds settings.arenaWinScore to the
         /// arena score, a loss takes settings.arenaLoseScore (not below 0); the prize is the RefReward row
         /// settings.arenaWinReward or arenaLoseReward. The guess chest gains RefGeneral GuessChestWinScore or
         /// GuessChestLoseScore and starts again past GuessChestReqScore. The new standing (06/01) goes before the
@@ -118,6 +135,14 @@ namespace GameServer
             p.arenaFightId = 0;
             long before = p.arenaScore;
             p.arenaScore = Math.Max(0, p.arenaScore + (win ? settings.arenaWinScore : -settings.arenaLoseScore));
+            // Both sides' records of the fight, each with its own result as the record window reads it (0 won, 1 lost);
+            // the review is kept for their replays.
+            Player defender = Store.players[p.arenaDefender];
+            long now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            fightReviews[req.fightID] = req.review;
+            p.arenaFightFree = now / 1000 + settings.arenaFightCD;
+            p.arenaRecords.Add(new core.SimpleFightReview.data { saveTime = now, fightId = req.fightID, result = (core.ProtoEnum.FightResult)(win ? 0 : 1), fightType = core.ProtoEnum.FightType.FT_ACTIVE, scoreDelta = (int)Math.Abs(p.arenaScore - before), sideInfo = ArenaPlayer(defender, 0), ourInfo = ArenaPlayer(p, 0) });
+            defender.arenaRecords.Add(new core.SimpleFightReview.data { saveTime = now, fightId = req.fightID, result = (core.ProtoEnum.FightResult)(win ? 1 : 0), fightType = core.ProtoEnum.FightType.FT_PASSIVE, sideInfo = ArenaPlayer(p, 0), ourInfo = ArenaPlayer(defender, 0) });
             p.arenaRowWin = win ? p.arenaRowWin + 1 : 0;
             p.arenaTotalWin += win ? 1 : 0;
             int required = Math.Max(1, (int)General("GuessChestReqScore", 3));
@@ -137,6 +162,13 @@ namespace GameServer
                 addExp = prizes.Where(x => x.prizeType == PrizeTeamExp).Sum(x => x.amount),
                 gcScore = p.arenaChestScore,
             });
+        }
+
+        private void OnQueryArenaFightReviewList(Connection conn, NetworkPacket packet)
+        {
+            c2g.S_QueryArenaFightReviewList.data reply = new c2g.S_QueryArenaFightReviewList.data();
+            reply.reviews.AddRange(conn.player.arenaRecords);
+            conn.Reply(packet, reply);
         }
 
         /// <summary>
@@ -161,6 +193,23 @@ namespace GameServer
                 p.daily[DailyArenaFights] = 0;
             }
             conn.Send(0x06, 0x01, PlayerArenaInfo(p));
+        }
+
+        /// <summary> Ends the fight cooldown (06/31) for RefCrystalPrice RefreshArenaFightCDPrice of the resets made today; the standing (06/01) is pushed. </summary>
+        private void OnResetArenaFightCooldown(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            ResetDaily(p);
+            int resets;
+            p.daily.TryGetValue(DailyArenaCDResets, out resets);
+            bool ok = p.arenaFightFree > DateTimeOffset.UtcNow.ToUnixTimeSeconds() && Pay(conn, false, CrystalPrice(resets, "RefreshArenaFightCDPrice"));
+            if (ok)
+            {
+                UseDaily(p, DailyArenaCDResets);
+                p.arenaFightFree = 0;
+                conn.Send(0x06, 0x01, PlayerArenaInfo(p));
+            }
+            conn.Reply(packet, new c2g.S_ResetArenaFightCooldown.data { res = ok ? core.ProtoEnum.GeneralErrorResult.Success : core.ProtoEnum.GeneralErrorResult.kNotActive });
         }
     }
 }

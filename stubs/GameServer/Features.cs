@@ -42,8 +42,7 @@ namespace GameServer
             On("PickUpTaskPrize", OnPickUpTaskPrize);
             On("QueryPlayerArenaInfo", OnQueryPlayerArenaInfo);
             On("RefreshArenaDefenders", OnRefreshArenaDefenders);
-            // The server keeps no arena fights, so no player has a fight to review.
-            On("QueryArenaFightReviewList", (c, p) => c.Reply(p, new c2g.S_QueryArenaFightReviewList.data()));
+            On("QueryArenaFightReviewList", OnQueryArenaFightReviewList);
             On("LadderArena_QueryInfo", OnLadderArenaQueryInfo);
             On("QueryDBConstGame", OnQueryDBConstGame);
             On("CrystalGoodsList", OnCrystalGoodsList);
@@ -643,7 +642,9 @@ namespace GameServer
             if (p != null)
             {
                 reply.ladderInfo = LadderPlayer(p);
-                reply.selectFreeCard.AddRange(LadderFreeCards().Select(c => CardInfo(p, c)));
+                c2g.S_LadderArena_FreeCard.data free = LadderFreeCardInfo(p);
+                reply.selectFreeCard.AddRange(free.selectFreeCard);
+                reply.nextFreeCard.AddRange(free.nextFreeCard);
             }
             conn.Reply(packet, reply);
             if (p != null)

@@ -44,16 +44,17 @@ namespace GameServer
     public partial class GameServerStub
     {
         private static int nextMineId = 1;
-        private static long nextTDFightId = 1;
         // The day's raid searches and raids among the player's daily counters.
         private const int DailyTDSearches = 6400;
-        private const int DailyTDRaids = 6401;
+        public const int DailyTDRaids = 6401;
+        // TD fights bought today, under 1000 + the TD refresh type (4) as 04/12 reads the day's buys.
+        private const int DailyTDBuys = 1004;
         /// <summary> Seconds a mine found to raid stays the player's target (the raid's time limit). </summary>
         private const int TDRaidSeconds = 120;
         /// <summary> The RefUniformItem row of the experience dust (a crystal mine's output, a trial's prize, a reborn card's experience). </summary>
         private const int UniformExpDust = 4;
-        /// <summary> The raids' fight reviews (12/22) by fight id, for the records' damage statistics (12/24). </summary>
-        private static readonly Dictionary<long, core.FightReviewInfo.data> tdReviews = new Dictionary<long, core.FightReviewInfo.data>();
+        /// <summary> The fight reviews the clients reported with their results (raids 12/22, arena 06/10, honor arena 17/0c) by fight id, for the records' replays. </summary>
+        private static readonly Dictionary<long, core.FightReviewInfo.data> fightReviews = new Dictionary<long, core.FightReviewInfo.data>();
 
         private void RegisterGuildTD()
         {
@@ -68,6 +69,7 @@ namespace GameServer
                 c.Reply(p, reply);
             });
             On("GuildTD_MineGarrsion", OnMineGarrison);
+            On("GuildTD_BuyFightTimes", OnBuyTDFights);
             On("QueryDefenceRecordList", (c, p) =>
             {
                 c2g.S_GuildTD_QueryDefenceRecordList.data reply = new c2g.S_GuildTD_QueryDefenceRecordList.data();
@@ -97,18 +99,44 @@ namespace GameServer
             {
                 long id = p.GetPacketData<c2g.C_QueryDefenceRecordDetail.data>().fightId;
                 core.FightReviewInfo.data review;
-                tdReviews.TryGetValue(id, out review);
+                fightReviews.TryGetValue(id, out review);
                 c.Reply(p, new c2g.S_GuildTD_QueryDefenceRecordDetail.data { fightDetail = c.player != null && c.player.tdRecords.Any(r => r.fightId == id) ? review : null });
             });
         }
 
-        /// <summary> The TD fights (raids) left today: RefGeneral DailyTDActivity less the day's raids. </summary>
+        /// <summary> The TD fights (raids) left today: RefGeneral DailyTDActivity and those bought less the day's raids. </summary>
         private static int TDActivity(Player p)
         {
             ResetDaily(p);
-            int raids;
+            int raids, bought;
             p.daily.TryGetValue(DailyTDRaids, out raids);
-            return (int)General("DailyTDActivity", 0) - raids;
+            p.daily.TryGetValue(DailyTDBuys, out bought);
+            return (int)General("DailyTDActivity", 0) + bought - raids;
+        }
+
+        /// <summary>
+        /// 12/12: TD fights bought, within the VIP level's RefVIP TDActivityBuyTimes a day, for RefCrystalPrice BuyTdActivityPrice
+        /// of each buy's row; the fights left (12/11) and the day's buys (04/12) are pushed.
+        /// </summary>
+        private void OnBuyTDFights(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            int times = packet.GetPacketData<c2g.C_GuildTD_BuyFightTimes.data>().times;
+            ResetDaily(p);
+            int bought;
+            p.daily.TryGetValue(DailyTDBuys, out bought);
+            if (times < 1 || bought + times > Tables.Int(VipRow(p), "TDActivityBuyTimes", 0)
+                || !Pay(conn, false, Enumerable.Range(bought, times).Sum(i => CrystalPrice(i, "BuyTdActivityPrice"))))
+            {
+                conn.Reply(packet, new c2g.S_GuildTD_BuyFightTimes.data { result = (int)core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            p.daily[DailyTDBuys] = bought + times;
+            conn.Send(0x12, 0x11, new c2g.S_GuildTD_UpdateFightTimes.data { tdActivity = TDActivity(p) });
+            c2g.S_QuerySpecialMoneyRefreshInfo.data info = new c2g.S_QuerySpecialMoneyRefreshInfo.data();
+            info.infos.Add(new core.MoneyRefreshData.data { type = DailyTDBuys - 1000, buyTimes = bought + times, nextRefreshTime = SecondsToMidnight() });
+            conn.Send(0x04, 0x12, info);
+            conn.Reply(packet, new c2g.S_GuildTD_BuyFightTimes.data { result = (int)core.ProtoEnum.GeneralErrorResult.Succeed_1 });
         }
 
         private static c2g.S_GuildTDInfo.data GuildTDInfo(Player p)
@@ -272,7 +300,7 @@ namespace GameServer
                 return;
             }
             UseDaily(p, DailyTDRaids);
-            p.tdRaidFight = nextTDFightId++;
+            p.tdRaidFight = nextFightId++;
             conn.Send(0x12, 0x11, new c2g.S_GuildTD_UpdateFightTimes.data { tdActivity = TDActivity(p) });
             conn.Reply(packet, new c2g.S_GuildTD_BeginFight.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS, fightID = p.tdRaidFight, cardHpList = new core.TDMineInfo.tdCardList() });
         }
@@ -290,7 +318,7 @@ namespace GameServer
             }
             p.tdRaidFight = 0;
             bool won = req.fightResult == core.ProtoEnum.FightResult.WIN;
-            tdReviews[req.fightID] = req.fightReview;
+            fightReviews[req.fightID] = req.fightReview;
             c2g.S_GuildTD_CommitFightResult.data reply = new c2g.S_GuildTD_CommitFightResult.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS };
             TDMine mine = owner.tdMines.FirstOrDefault(m => m.mineId == p.tdRaidMine);
             if (won && mine != null)

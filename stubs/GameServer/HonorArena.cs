@@ -64,6 +64,12 @@ namespace GameServer
             On("BeginGloryArenaFight", OnBeginGloryArenaFight);
             On("SaveGloryArenaFightReview", OnSaveGloryArenaFightReview);
             On("ResetGloryArenaFightCDs", OnResetGloryArenaFightCDs);
+            On("ReadGloryArenaFightReview", (c, p) =>
+            {
+                core.FightReviewInfo.data review;
+                fightReviews.TryGetValue(p.GetPacketData<c2g.C_ReadGloryArenaFightReview.data>().fightId, out review);
+                c.Reply(p, new c2g.S_ReadGloryArenaFightReview.data { result = review != null ? core.ProtoEnum.WorldServerResult.WSS_OK : core.ProtoEnum.WorldServerResult.GAWN_OTHER_CHANGED, fightReview = review });
+            });
         }
 
         /// <summary> The stage now (sign-up, group, final), the season's number (from 1) and the seconds to the stage's and to the final's start. </summary>
@@ -387,6 +393,7 @@ namespace GameServer
                 result = req.review.result == 0 ? core.ProtoEnum.FightResult.FR_WIN : req.review.result == 2 ? core.ProtoEnum.FightResult.FR_DRAW : core.ProtoEnum.FightResult.FR_LOSE,
             };
             honorFights.Add(fight);
+            fightReviews[fight.id] = req.review;
             p.honorFightId = 0;
             p.honorFightFree = fight.time + settings.honorArenaFightCD;
             string points = fight.result == core.ProtoEnum.FightResult.FR_WIN ? "GloryArena_FinalWinScore" : fight.result == core.ProtoEnum.FightResult.FR_DRAW ? "GloryArena_FinalDrawScore" : "GloryArena_FinalLoseScore";

@@ -1,7 +1,8 @@
 // Stand-in for the game server: the team (ladder) arena's teams, fights, log and ranking (0b/a1-c2). A
 // fight is three rounds, one ladder team against the rival's team of the same number; two rounds won or
-// lost decide it. Each week offers the RefGeneral LadderArenaFreeCount free cards (RefCard rows in turn),
-// usable in ladder teams; a ladder team never saved holds one of the player's cards or free cards.
+// lost decide it. Each week offers three free cards (RefCard rows in turn, the picker's three slots), of which
+// the player picks RefGeneral LadderArenaFreeCount (0b/a6), usable in ladder teams; a ladder team never saved
+// holds one of the player's cards or picked free cards.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +17,8 @@ namespace GameServer
         public long defender;
         public int type;
         public List<int> rounds = new List<int>();
+        /// <summary> Each round's fight review as the attacker's client committed it, for the log's replays. </summary>
+        public List<core.FightReviewInfo.data> reviews = new List<core.FightReviewInfo.data>();
         public int saveTime;
     }
 
@@ -27,6 +30,9 @@ namespace GameServer
         public int ladderWins;
         public int ladderFights;
         public LadderFight ladderFight;
+        /// <summary> The ladder's free cards picked (card ids) and the week (from the server's start) they were picked in. </summary>
+        public List<int> ladderFreePicks = new List<int>();
+        public int ladderFreeWeek;
     }
 
     public partial class GameServerStub
@@ -47,16 +53,64 @@ namespace GameServer
             On("LadderArena_CommitRoundResult", OnLadderCommitRoundResult);
             On("LadderArena_GiveUp", OnLadderGiveUp);
             On("LadderArena_FightRecordList", OnLadderFightRecordList);
+            On("LadderArena_QueryFightRecordDetail", OnLadderFightRecordDetail);
             On("LadderArena_RankList", OnLadderRankList);
             On("LadderArena_OtherTeamList", OnLadderOtherTeamList);
+            On("LadderArena_SelectFreeCard", OnLadderSelectFreeCard);
         }
 
-        /// <summary> This week's free cards: LadderArenaFreeCount rows of RefCard, the week's turn; sids are the negated card ids. </summary>
-        private static List<Card> LadderFreeCards()
+        /// <summary> The week since the server's start. </summary>
+        private static int LadderWeek()
+        {
+            return (int)((DateTimeOffset.UtcNow.ToUnixTimeSeconds() - Program.OpenTime) / (7 * 86400L));
+        }
+
+        /// <summary> The free cards the player picked this week (picks of an earlier week are dropped). </summary>
+        private static List<Card> LadderFreeCards(Player p)
+        {
+            if (p.ladderFreeWeek != LadderWeek())
+            {
+                p.ladderFreeWeek = LadderWeek();
+                p.ladderFreePicks.Clear();
+            }
+            return LadderOffer().Where(c => p.ladderFreePicks.Contains(c.cardId)).ToList();
+        }
+
+        /// <summary> The picked free cards and, while fewer than LadderArenaFreeCount are picked, the others offered. </summary>
+        private static c2g.S_LadderArena_FreeCard.data LadderFreeCardInfo(Player p)
+        {
+            c2g.S_LadderArena_FreeCard.data reply = new c2g.S_LadderArena_FreeCard.data { ret = core.ProtoEnum.GeneralErrorResult.SUCCESS };
+            List<Card> picked = LadderFreeCards(p);
+            reply.selectFreeCard.AddRange(picked.Select(c => CardInfo(p, c)));
+            if (picked.Count < General("LadderArenaFreeCount", 0))
+            {
+                reply.nextFreeCard.AddRange(LadderOffer().Where(c => !p.ladderFreePicks.Contains(c.cardId)).Select(c => CardInfo(p, c)));
+            }
+            return reply;
+        }
+
+        /// <summary> A free card picked (its sid) from the week's offer, while fewer than LadderArenaFreeCount are; the teams are pushed again (0b/b0). </summary>
+        private void OnLadderSelectFreeCard(Connection conn, NetworkPacket packet)
+        {
+            int sid = packet.GetPacketData<c2g.C_LadderArena_SelectFreeCard.data>().sid;
+            Player p = conn.player;
+            c2g.S_LadderArena_FreeCard.data reply = LadderFreeCardInfo(p);
+            if (!reply.nextFreeCard.Any(c => c.sId == sid))
+            {
+                conn.Reply(packet, new c2g.S_LadderArena_FreeCard.data { ret = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            p.ladderFreePicks.Add(-sid);
+            conn.Reply(packet, LadderFreeCardInfo(p));
+            conn.Send(0x0b, 0xb0, LadderTeamList(p));
+        }
+
+        /// <summary> This week's offer: three rows of RefCard, the week's turn; sids are the negated card ids. </summary>
+        private static List<Card> LadderOffer()
         {
             List<Dictionary<string, string>> rows = Tables.Rows("RefCard");
-            int count = Math.Min(rows.Count, (int)General("LadderArenaFreeCount", 0));
-            int week = (int)((DateTimeOffset.UtcNow.ToUnixTimeSeconds() - Program.OpenTime) / (7 * 86400L));
+            int count = Math.Min(rows.Count, 3);
+            int week = LadderWeek();
             List<Card> cards = new List<Card>();
             for (int i = 0; i < count; i++)
             {
@@ -75,7 +129,7 @@ namespace GameServer
                 return p.ladderTeams;
             }
             Team normal = StoredTeam(p, 0);
-            List<long> sids = normal.battle.Where(s => s != 0).Take(1).Concat(LadderFreeCards().Select(c => c.sid)).Distinct().ToList();
+            List<long> sids = normal.battle.Where(s => s != 0).Take(1).Concat(LadderFreeCards(p).Select(c => c.sid)).Distinct().ToList();
             List<Team> teams = new List<Team>();
             for (int i = 0; i < 3; i++)
             {
@@ -133,7 +187,7 @@ namespace GameServer
         {
             c2g.C_LadderArena_SaveTeamList.data req = packet.GetPacketData<c2g.C_LadderArena_SaveTeamList.data>();
             Player p = conn.player;
-            List<long> owned = p.cards.Select(c => c.sid).Concat(LadderFreeCards().Select(c => c.sid)).ToList();
+            List<long> owned = p.cards.Select(c => c.sid).Concat(LadderFreeCards(p).Select(c => c.sid)).ToList();
             List<long> used = req.teamList.SelectMany(t => t.battle.Concat(t.reserve)).Where(s => s != 0).ToList();
             if (req.teamList.Count == 3 && used.All(owned.Contains) && used.Distinct().Count() == used.Count)
             {
@@ -146,7 +200,7 @@ namespace GameServer
         private static c2g.S_LadderArena_BeginSearch.teamDetail LadderTeamDetail(Player o)
         {
             c2g.S_LadderArena_BeginSearch.teamDetail detail = new c2g.S_LadderArena_BeginSearch.teamDetail { guardianInfo = BattleGuardian(o), guildPVPLv = GuildPvpLevel(o) };
-            List<Card> cards = o.cards.Concat(LadderFreeCards()).ToList();
+            List<Card> cards = o.cards.Concat(LadderFreeCards(o)).ToList();
             foreach (Team team in LadderTeams(o))
             {
                 detail.teamList.Add(team.battle.Count > 0 ? team.battle[0] : 0);
@@ -199,6 +253,7 @@ namespace GameServer
                 return;
             }
             fight.rounds.Add(req.result == core.ProtoEnum.FightResult.WIN ? 1 : 2);
+            fight.reviews.Add(req.fightReview);
             int won = fight.rounds.Count(r => r == 1);
             int lost = fight.rounds.Count - won;
             conn.Reply(packet, EndLadderFight(conn, won >= 2 ? 1 : lost >= 2 ? 2 : 0));
@@ -276,6 +331,19 @@ namespace GameServer
                 reply.recordList.Add(record);
             }
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> A logged fight's round (from 1) replayed: the review its commit carried. </summary>
+        private void OnLadderFightRecordDetail(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_LadderArena_QueryFightRecordDetail.data req = packet.GetPacketData<c2g.C_LadderArena_QueryFightRecordDetail.data>();
+            LadderFight fight = ladderLog.FirstOrDefault(f => f.id == req.fightId);
+            bool ok = fight != null && req.round >= 1 && req.round <= fight.reviews.Count && fight.reviews[req.round - 1] != null;
+            conn.Reply(packet, new c2g.S_LadderArena_FightRecordDetail.data
+            {
+                result = ok ? core.ProtoEnum.GeneralErrorResult.GENERAL_ERROR_SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive,
+                fightReview = ok ? fight.reviews[req.round - 1] : null,
+            });
         }
 
         /// <summary> This server's players by ladder score (the season's ranking; no earlier season is kept). </summary>

@@ -9,7 +9,8 @@
 // as the link's drops. 17/66 opens a RefPuzzleBoxScore chest whose colour reached its needScore, once:
 // its rewardID is given. 17/64 ranks this server's players by their score, from RefGeneral
 // ThreeMatchRankMinScore; 17/65 the log: the last link's gems and score (17/61 or 17/62), no link prize
-// now, and the prizes of the chests opened.
+// now, and the prizes of the chests opened. 17/63 buys links of the day, within RefVIP BuyPuzzleLinkTimes, for
+// RefCrystalPrice BuyPuzzleLinkTimes of each buy's row (the client reads no reply: 17/68 is pushed).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +37,7 @@ namespace GameServer
     {
         private const int PuzzleSize = 5;
         private const int DailyPuzzleLinks = 7000;
+        private const int DailyPuzzleLinksBought = 7001;
         private static readonly PuzzleColor[] PuzzleColors = { PuzzleColor.BLUE, PuzzleColor.RED, PuzzleColor.PURPLE };
         private static readonly Random puzzleRandom = new Random();
 
@@ -47,6 +49,7 @@ namespace GameServer
             On("Puzzle_OpenTreasureBox", OnPuzzleOpenTreasureBox);
             On("Puzzle_GetRankList", OnPuzzleGetRankList);
             On("Puzzle_GetPrizeLogList", OnPuzzleGetPrizeLogList);
+            On("Puzzle_BuyLinkTimes", OnPuzzleBuyLinkTimes);
         }
 
         private void OnPuzzleReqInfo(Connection conn, NetworkPacket packet)
@@ -184,7 +187,26 @@ namespace GameServer
         private int PuzzleLinksLeft(Player p)
         {
             ResetDaily(p);
-            return settings.puzzleLinkTimes - (p.daily.TryGetValue(DailyPuzzleLinks, out int used) ? used : 0);
+            return settings.puzzleLinkTimes + PuzzleLinksBought(p) - (p.daily.TryGetValue(DailyPuzzleLinks, out int used) ? used : 0);
+        }
+
+        private static int PuzzleLinksBought(Player p)
+        {
+            return p.daily.TryGetValue(DailyPuzzleLinksBought, out int bought) ? bought : 0;
+        }
+
+        private void OnPuzzleBuyLinkTimes(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            int count = packet.GetPacketData<c2g.C_Puzzle_BuyLinkTimes.data>().buyNum;
+            ResetDaily(p);
+            int bought = PuzzleLinksBought(p);
+            if (count > 0 && bought + count <= Tables.Int(VipRow(p), "BuyPuzzleLinkTimes", 0)
+                && Pay(conn, false, Enumerable.Range(bought, count).Sum(i => CrystalPrice(i, "BuyPuzzleLinkTimes"))))
+            {
+                p.daily[DailyPuzzleLinksBought] = bought + count;
+            }
+            PushPuzzleState(conn, p);
         }
 
         private static void NewPuzzles(Player p)
@@ -213,7 +235,7 @@ namespace GameServer
         /// <summary> The links left (17/68), the scores (17/69) and the RefPuzzleBoxScore chests, those opened marked (17/6a). </summary>
         private void PushPuzzleState(Connection conn, Player p)
         {
-            conn.Send(0x17, 0x68, new c2g.S_Puzzle_LinkTimesUpdate.data { times = PuzzleLinksLeft(p) });
+            conn.Send(0x17, 0x68, new c2g.S_Puzzle_LinkTimesUpdate.data { times = PuzzleLinksLeft(p), boughtTimes = PuzzleLinksBought(p) });
             Func<PuzzleColor, int> score = color => p.puzzleScores.TryGetValue(color, out int s) ? s : 0;
             conn.Send(0x17, 0x69, new c2g.S_Puzzle_ScoreUpdate.data { blue = score(PuzzleColor.BLUE), red = score(PuzzleColor.RED), purple = score(PuzzleColor.PURPLE) });
             c2g.S_Puzzle_TreasureBoxUpdate.data boxes = new c2g.S_Puzzle_TreasureBoxUpdate.data();

@@ -57,6 +57,8 @@ namespace GameServer
         public int arenaLoseScore = 10;
         public int arenaWinReward;
         public int arenaLoseReward;
+        /// <summary> Seconds after an arena fight before the next. </summary>
+        public int arenaFightCD = 600;
         /// <summary> The championship runs each day from championshipBegin minutes after midnight (a fraction allowed) for championshipMinutes; a room's fight begins championshipReadySeconds after the sign-up. </summary>
         public double championshipBegin = 0;
         public int championshipMinutes = 1440;
@@ -169,6 +171,7 @@ namespace GameServer
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
                     case "guildMercenaryPrice": s.guildMercenaryPrice = Int(kv.Value); break;
                     case "arenaWinScore": s.arenaWinScore = Int(kv.Value); break;
+                    case "arenaFightCD": s.arenaFightCD = Int(kv.Value); break;
                     case "arenaLoseScore": s.arenaLoseScore = Int(kv.Value); break;
                     case "arenaWinReward": s.arenaWinReward = Int(kv.Value); break;
                     case "arenaLoseReward": s.arenaLoseReward = Int(kv.Value); break;

@@ -53,6 +53,9 @@ namespace Game.Tests
                     "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                     Pvp + "click " + Select + "Container_Arena\nwait 3\n" +
                     "click UI Root/ArenaPrepareWindow/Btn_Viewreward\nwait 1\ndump\n" +
+                    "click UI Root/ArenaPrepareWindow/Btn_Reset\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
+                    "click UI Root/ArenaPrepareWindow/Btn_Record\nwait 1\nclick UI Root/ArenaRecordWindow/UISv_RecordList/Panel/UIGrid/*/Btn_Playback\nwait 1\ndump\n" +
+                    "click UI Root/ArenaRecordWindow/Btn_Out\nwait 1\n" +
                     "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                     Pvp + SkyArena +
                     "click " + Sky + "Btn/Btn_Fight\nwait 2\ndump\n" +
@@ -91,28 +94,42 @@ namespace Game.Tests
             Assert.Contains("UISv_RankList/Panel/UIRankGrid/00000001/Lbl_Gold = \"5000\"", dumps[2]);
             Assert.Contains("UISv_RankList/Panel/UIRankGrid/00000002/Lbl_Rank = \"2ArenaRank~10\"", dumps[2]);
 
+            // After the fight its cooldown (settings arenaFightCD) runs, with its reset's price (RefCrystalPrice
+            // RefreshArenaFightCDPrice); reset, it is gone for the 10 crystal and the opponents can be refreshed again.
+            Assert.Contains("UI Root/ArenaPrepareWindow/Lbl_Time = \"00:0", dumps[2]);
+            Assert.Contains("UI Root/ArenaPrepareWindow/Btn_Reset/Lbl_ResetCost = \"10\"", dumps[2]);
+            Assert.DoesNotContain("UI Root/ArenaPrepareWindow/Lbl_Time", dumps[3]);
+            Assert.Contains("UI Root/ArenaPrepareWindow/Btn_Refresh\n", dumps[3]);
+            Assert.Contains("Group_Crystal/Lbl_Value = \"90\"", dumps[3]);
+            // The fight shows in the arena's records, against its defender; its replay opens the fight's damage statistics.
+            Assert.Matches("UI Root/ArenaRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"" + player.arenaRecords[0].sideInfo.name + "\"", dumps[3]);
+            Assert.Matches("UI Root/ArenaRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Spt_State/Lbl_Grades = \"" + (player.arenaScore > 0 ? "\\+" + player.arenaScore : "-0") + "\"", dumps[3]);
+            Assert.DoesNotContain("UI Root/ArenaDamageStatisticsWindow", dumps[2]);
+            Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Player/Lbl_Name = \"ArFgt1\"", dumps[3]);
+            Assert.Matches("Container_Player/UISv_Dps/Panel/UIGrid/Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9]", dumps[3]);
+
             // The sky arena's rivals show their name and team level; the fight ran to its result window and
             // counted in the run. Giving up ends the run with its win count's prize (RefTJArenaGrade: 200 gold
             // and a potion a win more); the day's other run is then swept at that win count.
             const string Rival = "UI Root/SkyArenaSelectWindow/Spt_Opponent1/Prefab_PlayerGroup/";
-            string rival = System.Text.RegularExpressions.Regex.Match(dumps[3], Rival + "Lbl_Name = \"([^\"]+)\"").Groups[1].Value;
-            Assert.Contains(Rival + "Lbl_Lv = \"" + Store.FindPlayerByName(rival).teamLevel + "\"", dumps[3]);
-            Assert.Contains("UI Root/ArenaResultWindow/Lbl_SkyGold", dumps[4]);
+            string rival = System.Text.RegularExpressions.Regex.Match(dumps[4], Rival + "Lbl_Name = \"([^\"]+)\"").Groups[1].Value;
+            Assert.Contains(Rival + "Lbl_Lv = \"" + Store.FindPlayerByName(rival).teamLevel + "\"", dumps[4]);
+            Assert.Contains("UI Root/ArenaResultWindow/Lbl_SkyGold", dumps[5]);
             Assert.Equal(player.tjWinTotal, player.tjBestWin);
             string gold = (200 * (player.tjBestWin + 1)).ToString();
-            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"" + gold + "\"", dumps[5]);
-            Assert.Matches("UI Root/SkyArenaSweepWindow/Panel/Table/[0-9]+/Lbl_Gold = \"" + gold + "\"", dumps[5]);
-            Assert.Contains(Sky + "Lbl_FightTime = \"[ff0000]0[-]\"", dumps[5]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"" + gold + "\"", dumps[6]);
+            Assert.Matches("UI Root/SkyArenaSweepWindow/Panel/Table/[0-9]+/Lbl_Gold = \"" + gold + "\"", dumps[6]);
+            Assert.Contains(Sky + "Lbl_FightTime = \"[ff0000]0[-]\"", dumps[6]);
 
             // The sky arena's shop is the arena shop (RefGoodsInfo ArenaStore) with the player's fame: its first goods
             // is bought for 100 of the 150, the 300 of the second is refused and the buy window stays.
-            Assert.Contains(Shop + "UISv_Item/Panel/0000000008/Lbl_Name = \"小宝箱\"", dumps[6]);
-            Assert.Contains(Shop + "UISv_Item/Panel/0000000007/Spt_LockMask", dumps[6]);
-            Assert.Contains(Shop + "Lbl_CoinValue = \"50\"", dumps[6]);
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000008/Lbl_Name = \"小宝箱\"", dumps[7]);
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000007/Spt_LockMask", dumps[7]);
+            Assert.Contains(Shop + "Lbl_CoinValue = \"50\"", dumps[7]);
             // The prices the 50 left can't pay turn red without a shortage tip; the refused buy shows one.
-            Assert.DoesNotContain("声望不足", dumps[6]);
-            Assert.Single(System.Text.RegularExpressions.Regex.Matches(dumps[7], "= \"声望不足\""));
-            Assert.Contains("UI Root/SureBuyWindow/Btn_Sure", dumps[7]);
+            Assert.DoesNotContain("声望不足", dumps[7]);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(dumps[8], "= \"声望不足\""));
+            Assert.Contains("UI Root/SureBuyWindow/Btn_Sure", dumps[8]);
             Assert.Equal(50, player.fame);
         }
 
@@ -131,8 +148,9 @@ namespace Game.Tests
             }
             const string Ladder = "click " + Select + "Container_LadderArena\nwait 2\nclick " + Select + "Container_LadderArena\nwait 3\n";
             const string Row = "click UI Root/TeamArenaTeamWindow/UISv_CardList/Panel/UIGrid/Card";
+            const string Pick = "click UI Root/TeamArenaChooseWindow/Card1\nwait 1\nclick UI Root/SelectedItemTipWindow/Grid_Btn/2Button_Accept\nwait 1\n";
             string screen = Servers.RunHost(Servers.ToCity("LdFgt1") +
-                Pvp + Ladder + "dump\n" +
+                Pvp + Ladder + "dump\n" + Pick + Pick + "dump\n" +
                 "click UI Root/TeamArenaWindow/Btn_Change\nwait 2\n" +
                 Row + "1\nwait 1\n" + Row + "3\nwait 1\n" + Row + "1\nwait 1\n" +
                 "click UI Root/TeamArenaTeamWindow/Btn_Right\nwait 1\n" + Row + "3\nwait 1\n" +
@@ -142,42 +160,54 @@ namespace Game.Tests
                 "click UI Root/TeamArenaRivalWindow/Btn_EnterFight\nwait 26\ndump\n" +
                 "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                 Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n" +
+                "click UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/*/Single_Record2/Container_Fight/Btn_Playback\nwait 1\ndump\n" +
                 "click UI Root/TeamArenaWindow/Btn_Rank\nwait 2\ndump\n" +
                 "click UI Root/TeamArenaWindow/Btn_Shop\nwait 2\ndump\n");
             string[] dumps = Dumps(screen);
             GameServer.Player player = Store.FindPlayerByName("LdFgt1");
 
+            // The picker opens with the week's three offered cards, none picked of the two (RefGeneral LadderArenaFreeCount);
+            // one picked, it offers the other two; two picked, it closes and the server keeps them.
+            Assert.Contains("UI Root/TeamArenaChooseWindow/Spt_Bg/Lbl_Tips = \"0/2\"", dumps[1]);
+            Assert.Matches("UI Root/TeamArenaChooseWindow/Card3/Lbl_Name = \"[^\"]+\"", dumps[1]);
+            Assert.Contains("UI Root/TeamArenaChooseWindow/Spt_Bg/Lbl_Tips = \"1/2\"", dumps[2]);
+            Assert.DoesNotContain("UI Root/TeamArenaChooseWindow", dumps[3]);
+            Assert.Equal(2, player.ladderFreePicks.Count);
             // The window opens on the qualifying mode; a team holds one card each (the role's and the
             // week's free cards), so the teams are not full, which the player accepts.
-            Assert.Contains("UI Root/TeamArenaWindow/Btn_Open", dumps[1]);
+            Assert.Contains("UI Root/TeamArenaWindow/Btn_Open", dumps[2]);
             // The team window lists the week's free cards (first) and the role's card: the first free card,
             // team 2's, taken out of it, the role's card out of team 1, the free card picked into team 1 and
             // the role's card into team 2 are saved; the server keeps them and the arena reopened shows them.
             Assert.True(player.ladderTeams[0].battle[0] < 0);
             Assert.Equal(player.cards[0].sid, player.ladderTeams[1].battle[0]);
             const string Power = "UI Root/TeamArenaWindow/Prafab_Temp{0}/Lbl_Power = \"{1}\"";
-            Func<int, string> power = team => System.Text.RegularExpressions.Regex.Match(dumps[1], string.Format(Power, team, "([0-9]+)")).Groups[1].Value;
-            Assert.Contains(string.Format(Power, 1, power(2)), dumps[4]);
-            Assert.Contains(string.Format(Power, 2, power(1)), dumps[4]);
+            Func<int, string> power = team => System.Text.RegularExpressions.Regex.Match(dumps[2], string.Format(Power, team, "([0-9]+)")).Groups[1].Value;
+            Assert.Contains(string.Format(Power, 1, power(2)), dumps[5]);
+            Assert.Contains(string.Format(Power, 2, power(1)), dumps[5]);
             // The rival window shows the rival with its team level.
-            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name = \"ArFoe3\"", dumps[2]);
-            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Lv = \"" + foe.teamLevel + "\"", dumps[2]);
+            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name = \"ArFoe3\"", dumps[3]);
+            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Lv = \"" + foe.teamLevel + "\"", dumps[3]);
             // Two rounds won decide the fight: the server scores it and the result window shows the
             // score and grade progress it sent.
             Assert.Equal(1, player.ladderFights);
             Assert.Equal(1, player.ladderWins);
-            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_Integral = \"" + player.ladderScore + "\"", dumps[3]);
-            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Container_Grade/Lbl_Progress = \"" + (player.ladderProgress / 100) + ".00 %\"", dumps[3]);
-            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_WinRate = \"" + player.ladderWins * 100 + " %\"", dumps[3]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_Integral = \"" + player.ladderScore + "\"", dumps[4]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Container_Grade/Lbl_Progress = \"" + (player.ladderProgress / 100) + ".00 %\"", dumps[4]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_WinRate = \"" + player.ladderWins * 100 + " %\"", dumps[4]);
             // The log lists the fight against the rival.
-            Assert.Matches("UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Round_Record/Lbl_Rival = \"ArFoe3\"", dumps[4]);
+            Assert.Matches("UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Round_Record/Lbl_Rival = \"ArFoe3\"", dumps[5]);
+            // The fight's second round replays to its damage statistics (the review its commit carried).
+            Assert.DoesNotContain("UI Root/ArenaDamageStatisticsWindow", dumps[5]);
+            Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Player/Lbl_Name = \"LdFgt1\"", dumps[6]);
+            Assert.Matches("Container_Player/UISv_Dps/Panel/UIGrid/Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9]", dumps[6]);
             // The ranking (0b/c0) lists the server's roles in rows of the list, the winner with its score.
             const string Rank = "UI Root/TeamArenaRankWindow/UISv_RankList/Panel/UIGrid/Item[0-9]/";
-            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[5]);
-            Assert.Matches(Rank + "Lbl_Record/Lbl_Number = \"" + player.ladderScore + "\"", dumps[5]);
-            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"(?!LdFgt1\")[^\"]+\"", dumps[5]);
+            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[7]);
+            Assert.Matches(Rank + "Lbl_Record/Lbl_Number = \"" + player.ladderScore + "\"", dumps[7]);
+            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"(?!LdFgt1\")[^\"]+\"", dumps[7]);
             // The window's shop is the ladder shop (RefGoodsInfo StoreType_GloryArena), as the arena select window's.
-            Assert.Contains(Shop + "UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[6]);
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[8]);
         }
 
         [Fact]

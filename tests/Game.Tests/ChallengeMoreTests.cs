@@ -49,11 +49,14 @@ namespace Game.Tests
                 {
                     linked = SocialTests.Screen(a.Step("wait 1\ndump\n"));
                 }
-                string[] cards = (linked + a.Step("click " + Puzzle + "Container_Reward/UIPrg_Progress" + open + "/Btn_Reward1\nwait 1\nclick UI Root/ThreeMatchRewardWindow/Btn_Get\nwait 2\ndump\n" +
+                string chests = linked + a.Step("click " + Puzzle + "Container_Reward/UIPrg_Progress" + open + "/Btn_Reward1\nwait 1\nclick UI Root/ThreeMatchRewardWindow/Btn_Get\nwait 2\ndump\n" +
                     "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 0.5\nclick " + Puzzle + "Btn_Rank\nwait 1\ndump\n" +
                     "click UI Root/ThreeMatchRankWindow/Btn_Out\nwait 0.5\nclick " + Puzzle + "Btn_RewardLog\nwait 1\ndump\n" +
-                    "click UI Root/ThreeMatchLogWindow/Btn_Close\nwait 0.5\n" +
-                    "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
+                    "click UI Root/ThreeMatchLogWindow/Btn_Close\nwait 0.5\n");
+                // The day's links bought (17/63), then one more asked for.
+                string[] links = a.Step("click " + Puzzle + "Lbl_Time/Btn_Add\nwait 1\ndump\nclick UI Root/ThreeMatchTimeBuyWindow/Btn_Buy\nwait 1\n" +
+                    "click " + Puzzle + "Lbl_Time/Btn_Add\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 0.5\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                string[] cards = (chests + a.Step("click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
                     "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/Btn_DrawTen\nwait 10\n" +
                     "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\n" +
@@ -84,9 +87,19 @@ namespace Game.Tests
                 // raids it with its card (12/21, automatic fight) to the result (12/22); Chm1's records list the raid (12/23).
                 a.Send("click UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0001\nwait 1\nclick UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
                     "click UI Root/TDSelectWindow/01/Container/Btn_Common\nwait 2\ndump\nclick " + Select + "00/BtnGrid/Btn_Sweep\nwait 3\ndump\n");
+                // Chm2's raid takes the last of the day's TD fights (RefGeneral DailyTDActivity).
+                lock (Listener.Gate)
+                {
+                    Store.FindPlayerByName("Chm2").daily[GameServerStub.DailyTDRaids] = 4;
+                }
                 string[] raid = b.Step("click UI Root/TDInfoWindow/MineInfo/Btn_Steal\nwait 5\ndump\nclick UI Root/TDMapViewWindow/Btn_Fight\nwait 2\n" +
                     "click UI Root/TDStealWindow/UISv_CardList/PanelSelf/UIGrid/Card1\nwait 0.5\nclick UI Root/TDStealWindow/Btn_Fight\nwait 1\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 5\nclick UI Root/CombatWindow/Btn_Autofight\nwait 6\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                // The map's fight, none left, offers one for its crystal; bought, the fight goes on to the team.
+                string[] tdBought = b.Step("click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\nclick UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n" +
+                    "click UI Root/TDInfoWindow/MineInfo/Btn_Steal\nwait 5\n" +
+                    "click UI Root/TDMapViewWindow/Btn_Fight\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Fight\nwait 1\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 string[] swept = a.Done().Split(new[] { "> dump" }, StringSplitOptions.None);
                 string records = SocialTests.Screen(a.Step("click " + Select + "Btn_Close\nwait 1\nclick UI Root/TDInfoWindow/MineInfo/Btn_Record\nwait 1\ndump\n"));
                 // The raid's review (12/24) opens the damage statistics; Chm1's first mine, its mining time ended, gives its output (12/18).
@@ -149,6 +162,14 @@ namespace Game.Tests
                 Assert.DoesNotContain("UISv_RankList/Panel/UIGrid/1/", cards[3]);
                 Assert.Contains("UI Root/ThreeMatchLogWindow/UISv_RewradAll/Panel/UIGrid/00000000/Lbl_Num = \"1000\"", cards[4]);
                 Assert.Contains("UI Root/ThreeMatchLogWindow/RewardNow/Lbl_Score = \"本次连击3个，获得3积分\"", cards[4]);
+                // VIP 0 buys two links a day (RefVIP BuyPuzzleLinkTimes) for 10 and 20 crystal (RefCrystalPrice BuyPuzzleLinkTimes);
+                // bought, the two are added to the links left and a third is refused with the VIP prompt.
+                Assert.Contains("UI Root/ThreeMatchTimeBuyWindow/Btn_Buy/Lbl_Cost = \"30\"", links[1]);
+                Assert.Contains(Puzzle + "Lbl_Time = \"剩余连击次数：10\"", links[2]);
+                Assert.Contains("Group_Crystal/Lbl_Value = \"60\"", links[2]);
+                Assert.Contains("今日购买次数已用完，提升VIP等级可增加次数，是否前往充值？", links[2]);
+                Assert.DoesNotContain("今日购买次数已用完，提升VIP等级可增加次数，是否前往充值？", links[1]);
+                Assert.DoesNotContain("UI Root/ThreeMatchTimeBuyWindow", links[2]);
 
                 // After a ten draw the hero list holds 11 cards in its five rows, the first (the team's card)
                 // selected. A drag of six rows shows the last cards; the first has left the rows, and a click
@@ -214,6 +235,12 @@ namespace Game.Tests
                 Assert.Equal(50, Store.FindPlayerByName("Chm2").expDust);
                 Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chm1\"", raid[2]);
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win", raid[2]);
+                // The raid took Chm2's last TD fight: the map's fight offers one for RefCrystalPrice BuyTdActivityPrice (VIP 0
+                // buys one a day, RefVIP TDActivityBuyTimes); bought (12/12), the raid goes on to its team.
+                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]花费20钻石购买矿洞次数？\\n今日已购买0次[-]\"", tdBought[1]);
+                Assert.DoesNotContain("UI Root/TDStealWindow\n", tdBought[1]);
+                Assert.Contains("UI Root/TDStealWindow\n", tdBought[2]);
+                Assert.Equal(80, Store.FindPlayerByName("Chm2").crystal);
                 // Chm1's defence records list the raid, by Chm2.
                 Assert.Matches("UI Root/TDRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"Chm2\"", records);
                 // Its review shows the fight's damage statistics as Chm2's client reported them.

@@ -101,7 +101,8 @@ namespace Game.Tests
                     "click " + Group + "Btn_Reset\nwait 1\n" + Accept + "dump\n"));
                 foeRow = Regex.Match(fight[2], "UIGrid/(1000[0-9]+)" + Regex.Escape(Foe)).Groups[1].Value;
                 string[] bought = Dumps(run.Step("click " + Opponents + foeRow + "/Btn_Challenge\nwait 1\n" + Accept + "dump\n" +
-                    "click " + Group + "Btn_Record\nwait 1\ndump\nclick UI Root/HonorArenaRecordWindow/Btn_Out\nwait 1\n" + Back));
+                    "click " + Group + "Btn_Record\nwait 1\ndump\n" +
+                    "click UI Root/HonorArenaRecordWindow/UISv_RecordList/Panel/UIGrid/*/Btn_Playback\nwait 1\ndump\nclick UI Root/HonorArenaRecordWindow/Btn_Out\nwait 1\n" + Back));
 
                 // The group fights: the role's rank and fights, the role made before it among its opponents; the rank's prize
                 // (the crystal of its RefHonourArenaRankingPrize mail) is taken once today.
@@ -128,6 +129,10 @@ namespace Game.Tests
                 // The role's fight reviews list the fight: the other side and the ranks it won.
                 Assert.Matches("UI Root/HonorArenaRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+" + Regex.Escape(Foe), bought[2]);
                 Assert.Matches("UI Root/HonorArenaRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Spt_State/Lbl_Grades = \"\\+1\"", bought[2]);
+                // Its replay opens the fight's damage statistics, as the role's client reported them.
+                Assert.DoesNotContain("UI Root/ArenaDamageStatisticsWindow", bought[2]);
+                Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Player/Lbl_Name = \"Honor1\"", bought[3]);
+                Assert.Matches("Container_Player/UISv_Dps/Panel/UIGrid/Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9]", bought[3]);
 
                 lock (Listener.Gate)
                 {
