@@ -29,6 +29,12 @@ namespace GameServer
         public int starLangLevel = 1;
         public int starLangValue;
         public int lightenLevel;
+        /// <summary> Break-through records (bId from 1), the re-rolls not yet kept by bId, the properties rolled so far; the awakened leader and active skills' levels. </summary>
+        public List<core.CardBreakInfo.data> breaks = new List<core.CardBreakInfo.data>();
+        public Dictionary<int, core.CardBreakInfo.data> rerolls = new Dictionary<int, core.CardBreakInfo.data>();
+        public int breakRolls;
+        public int leaderSkillLv = 1;
+        public int activeSkillLv = 1;
     }
 
     public partial class GameServerStub
@@ -44,6 +50,11 @@ namespace GameServer
             On("CardInherit", OnCardInherit);
             On("CardQualityUpWithRune", OnCardQualityUpWithRune);
             On("CardRebirth", OnCardRebirth);
+            On("CardBreak", OnCardBreak);
+            On("CardReBreakEx", OnCardReBreakEx);
+            On("CardReBreakComplete", OnCardReBreakComplete);
+            On("UpgradeCardLeaderSkillLvl", OnUpgradeCardLeaderSkillLvl);
+            On("UpgradeCardActiveSkillLvl", OnUpgradeCardActiveSkillLvl);
         }
 
         private static Card FindCard(Player p, long sid)
@@ -273,7 +284,7 @@ namespace GameServer
         {
             Card card = FindCard(p, sid);
             Dictionary<string, string> refCard = card == null ? null : Tables.Row("RefCard", "ID", card.cardId.ToString());
-            baseId = Tables.Int(refCard, "IsAwaken", 0) != 0 ? Tables.Int(refCard, "ConnectionID", 0) : Tables.Int(refCard, "ID", 0);
+            baseId = BaseCardId(refCard);
             return refCard != null && Tables.Int(refCard, "Star8Break", 0) != 0 && card.starLevel >= HighestStar(refCard) ? card : null;
         }
 
@@ -553,6 +564,145 @@ namespace GameServer
             PushCard(conn, card.sid);
             reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> The unawakened id of a RefCard row (an awakened row's ConnectionID), which the star language and break rows name. </summary>
+        private static int BaseCardId(Dictionary<string, string> refCard)
+        {
+            return Tables.Int(refCard, "IsAwaken", 0) != 0 ? Tables.Int(refCard, "ConnectionID", 0) : Tables.Int(refCard, "ID", 0);
+        }
+
+        /// <summary> The RefCardBreakCondition row of a card's break bid (CardBreakID = unawakened id x 100 + bid), if any. </summary>
+        private static Dictionary<string, string> BreakCondition(Card card, int bid)
+        {
+            return Tables.Row("RefCardBreakCondition", "CardBreakID", (BaseCardId(Tables.Row("RefCard", "ID", card.cardId.ToString())) * 100 + bid).ToString());
+        }
+
+        /// <summary> The card's next break (its CardInfo order): one past its records while a condition row has it, else -1. </summary>
+        public static int BreakOrder(Card card)
+        {
+            return BreakCondition(card, card.breaks.Count + 1) != null ? card.breaks.Count + 1 : -1;
+        }
+
+        /// <summary>
+        /// A property rolled for break bid: the RefCardBreakPreview row of the condition's first BreakTypeID gives the
+        /// attribute EffectType[n] (a BuffType) of value TypeValue[n], n the card's rolls so far in turn; its quality
+        /// is the band of the RefCardBreak row's QualityValue the value falls in.
+        /// </summary>
+        private static core.CardBreakInfo.data BreakRoll(Card card, Dictionary<string, string> condition, int bid)
+        {
+            int type = Ints(condition, "BreakTypeID")[0];
+            Dictionary<string, string> preview = Tables.Row("RefCardBreakPreview", "ID", type.ToString());
+            List<int> effects = Ints(preview, "EffectType"), values = Ints(preview, "TypeValue");
+            int n = card.breakRolls++ % effects.Count;
+            global::RefCardBreak bands = new global::RefCardBreak { QualityValue = Ints(Tables.Row("RefCardBreak", "BreakTypeID", type.ToString()), "QualityValue") };
+            return new core.CardBreakInfo.data { cardSid = card.sid, bId = bid, proId = type, proQuality = (int)bands.GetQuality(values[n]), breakType = (int)BreakType.AddBuff, breakPro = effects[n], proValue = values[n] };
+        }
+
+        /// <summary>
+        /// A card's break-through (C0337): its next break's RefCardBreakCondition row asks for a card quality
+        /// (NeedCardQuality) and a cost (CostItemList, CostCountList: gold, crystal or items). The cost taken
+        /// (2/3, 8/3) and the record rolled (BreakRoll) and kept, then S_CardBreak (3/37) with it and the next order.
+        /// </summary>
+        private void OnCardBreak(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardBreak.data req = packet.GetPacketData<c2g.C_CardBreak.data>();
+            Player p = conn.player;
+            Card card = FindCard(p, req.cardSid);
+            int bid = card == null ? 0 : card.breaks.Count + 1;
+            Dictionary<string, string> condition = card == null ? null : BreakCondition(card, bid);
+            List<KeyValuePair<int, int>> cost = Pairs(condition, "CostItemList", "CostCountList");
+            if (condition == null || Math.Max(1, card.quality) < (int)global::RefBase.ParseValue(condition["NeedCardQuality"], typeof(CardQuality_NewType)) || !CanPay(p, cost))
+            {
+                conn.Reply(packet, new c2g.S_CardBreak.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            PayAll(conn, cost);
+            core.CardBreakInfo.data record = BreakRoll(card, condition, bid);
+            card.breaks.Add(record);
+            conn.Reply(packet, new c2g.S_CardBreak.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, cardBreakInfo = record, order = BreakOrder(card) });
+        }
+
+        /// <summary> The cost columns of RefCardBreakCondition for each CardRebreakType (Normal, Advance, Extreme, Scroll, ExtremeScroll). </summary>
+        private static readonly string[,] ReBreakCosts =
+        {
+            { "ReBreakCostItemList", "ReBreakCostCountList" }, { "HighReBreakCostItemList", "HighCostCountList" }, { "ExtremeReBreakCostItemList", "ExtremeCostCountList" },
+            { "ScrollReBreakCostItemList", "ScrollReBreakCostCountList" }, { "ExtremeScrollCostItemList", "ExtremeScrollCostCountList" },
+        };
+
+        /// <summary>
+        /// A break re-rolled (C033a): the cost of the re-roll type's columns in the break's condition row taken
+        /// (2/3, 8/3), a property rolled (BreakRoll) and held until kept, then S_CardReBreakEx (3/3a) with it.
+        /// </summary>
+        private void OnCardReBreakEx(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardReBreakEx.data req = packet.GetPacketData<c2g.C_CardReBreakEx.data>();
+            Card card = FindCard(conn.player, req.cardSid);
+            Dictionary<string, string> condition = card == null || req.bid < 1 || req.bid > card.breaks.Count ? null : BreakCondition(card, req.bid);
+            List<KeyValuePair<int, int>> cost = condition == null || req.cardRebreakType < 0 || req.cardRebreakType >= ReBreakCosts.GetLength(0)
+                ? null : Pairs(condition, ReBreakCosts[req.cardRebreakType, 0], ReBreakCosts[req.cardRebreakType, 1]);
+            if (cost == null || !CanPay(conn.player, cost))
+            {
+                conn.Reply(packet, new c2g.S_CardReBreakEx.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            PayAll(conn, cost);
+            card.rerolls[req.bid] = BreakRoll(card, condition, req.bid);
+            conn.Reply(packet, new c2g.S_CardReBreakEx.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, cardBreakInfo = card.rerolls[req.bid] });
+        }
+
+        /// <summary> A re-rolled break kept (C0339): the held property replaces the break's record, then S_CardReBreakComplete (3/39) with it. </summary>
+        private void OnCardReBreakComplete(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_CardReBreakComplete.data req = packet.GetPacketData<c2g.C_CardReBreakComplete.data>();
+            Card card = FindCard(conn.player, req.cardSid);
+            core.CardBreakInfo.data record;
+            if (card == null || !card.rerolls.TryGetValue(req.bid, out record))
+            {
+                conn.Reply(packet, new c2g.S_CardReBreakComplete.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive });
+                return;
+            }
+            card.rerolls.Remove(req.bid);
+            card.breaks[req.bid - 1] = record;
+            conn.Reply(packet, new c2g.S_CardReBreakComplete.data { res = core.ProtoEnum.GeneralErrorResult.SUCCESS, cardBreakInfo = record });
+        }
+
+        /// <summary>
+        /// Raises an awakened card's leader or active skill (its RefCard skill column) a level: the RefBreakSkill row
+        /// of the skill at the level gives the cost (CostItemList, CostCountList, taken: 2/3, 8/3); refused when no
+        /// row has the next level.
+        /// </summary>
+        private static bool UpgradeBreakSkill(Connection conn, Card card, string skillColumn, ref int level)
+        {
+            string skill = Tables.Row("RefCard", "ID", card.cardId.ToString())[skillColumn];
+            int at = level;
+            List<Dictionary<string, string>> rows = Tables.Rows("RefBreakSkill").Where(r => r["SkillID"] == skill).ToList();
+            List<KeyValuePair<int, int>> cost = Pairs(rows.FirstOrDefault(r => Tables.Int(r, "BreakLevel", 0) == at), "CostItemList", "CostCountList");
+            if (!rows.Any(r => Tables.Int(r, "BreakLevel", 0) == at + 1) || !CanPay(conn.player, cost))
+            {
+                return false;
+            }
+            PayAll(conn, cost);
+            level++;
+            return true;
+        }
+
+        /// <summary> The leader skill raised (C0313, UpgradeBreakSkill), then S_UpgradeCardLeaderSkillLvl (3/13) with its level. </summary>
+        private void OnUpgradeCardLeaderSkillLvl(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_UpgradeCardLeaderSkillLvl.data req = packet.GetPacketData<c2g.C_UpgradeCardLeaderSkillLvl.data>();
+            Card card = FindCard(conn.player, req.sid);
+            bool ok = card != null && UpgradeBreakSkill(conn, card, "LeaderSkillID", ref card.leaderSkillLv);
+            conn.Reply(packet, new c2g.S_UpgradeCardLeaderSkillLvl.data { res = ok ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive, sId = req.sid, leaderSkillLvl = ok ? card.leaderSkillLv : 0 });
+        }
+
+        /// <summary> The active skill raised (C0310, UpgradeBreakSkill), then S_UpgradeCardActiveSkillLvl (3/10) with its level. </summary>
+        private void OnUpgradeCardActiveSkillLvl(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_UpgradeCardActiveSkillLvl.data req = packet.GetPacketData<c2g.C_UpgradeCardActiveSkillLvl.data>();
+            Card card = FindCard(conn.player, req.sid);
+            bool ok = card != null && UpgradeBreakSkill(conn, card, "ActiveSkillID", ref card.activeSkillLv);
+            conn.Reply(packet, new c2g.S_UpgradeCardActiveSkillLvl.data { res = ok ? core.ProtoEnum.GeneralErrorResult.SUCCESS : core.ProtoEnum.GeneralErrorResult.kNotActive, sId = req.sid, activeSkillLvl = ok ? card.activeSkillLv : 0 });
         }
     }
 }

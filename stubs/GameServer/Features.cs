@@ -59,9 +59,11 @@ namespace GameServer
             core.CardInfo.data info = new core.CardInfo.data
             {
                 sId = card.sid, cid = p.id, refId = card.cardId, level = card.level, exp = card.exp, starLevel = card.starLevel, quality = card.quality,
+                leaderSkillLv = card.leaderSkillLv, activeSkillLv = card.activeSkillLv, order = BreakOrder(card),
                 passiveSkillLv_1 = card.passiveSkillLv[0], passiveSkillLv_2 = card.passiveSkillLv[1], passiveSkillLv_3 = card.passiveSkillLv[2], passiveSkillLv_4 = card.passiveSkillLv[3],
                 cardStarLang = new core.CardStarLangInfo.data { starLangLevel = card.starLangLevel, starLangValue = card.starLangValue, lightenLevel = card.lightenLevel },
             };
+            info.cardBreakInfo.AddRange(card.breaks);
             BagCardInfo(p, info);
             return info;
         }

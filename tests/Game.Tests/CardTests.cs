@@ -52,6 +52,9 @@ namespace Game.Tests
             }
         }
 
+        const string Awoken = "UI Root/CardDetailWindow/Container_Break/Spt_WakeUpFinish/";
+        const string Rows = Awoken + "Container_Breakthrough/UISv_BG/Panel/UIGrid/";
+
         [Fact]
         public void ACardStarsUpAwakensLevelsUpByEatingCardsAndRaisesASkill()
         {
@@ -73,7 +76,14 @@ namespace Game.Tests
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Skill\nwait 1\n" +
                 "click UI Root/CardDetailWindow/Container_Skill/Container_Skill/Btn_Upgrade\nwait 1\ndump\n" +
-                HeroClose + Draw + "Btn_DrawTen\nwait 1\ndump\n"));
+                HeroClose + Draw + "Btn_DrawTen\nwait 1\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" + Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 1\ndump\n" +
+                "click " + Rows + "0_0000000000/Container_Open/Btn_open\nwait 1.5\ndump\n" +
+                "click " + Rows + "1_2147483646/Container_Detial/Btn_Exchange\nwait 1\n" +
+                "click UI Root/UnderstandWindow/Btn_Reset\nwait 1\ndump\nclick UI Root/UnderstandWindow/Btn_Save\nwait 1.5\n" +
+                "click UI Root/UnderstandWindow/Btn_Close\nwait 1\ndump\n" +
+                "click " + Awoken + "Tge_CaptainSkill\nwait 0.5\ndump\nclick " + Awoken + "Container_CaptainSkill/Btn_UpGrade\nwait 1\ndump\n" +
+                "click " + Awoken + "Tge_ActiveSkill\nwait 0.5\nclick " + Awoken + "Container_ActiveSkill/Btn_UpGrade\nwait 1\ndump\n"));
             GameServer.Player player = GameServer.Store.FindPlayerByName("Grow1");
             GameServer.Card card = player.cards.Single(c => c.sid == player.initCardSid);
             // At one star the awakening (two stars) is refused with its notice.
@@ -111,6 +121,22 @@ namespace Game.Tests
             Assert.Equal(100, player.money);
             // A second ten draw without the gold is refused with its text.
             Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"金币不足\"", dumps[4]);
+            // The awakened card breaks through (RefCardBreakCondition 103001: white quality, 20 crystal): its
+            // first roll (RefCardBreakPreview 1) is attack +30; the next break's condition follows.
+            Assert.Contains(Rows + "0_0000000000/Container_Open/Lbl_Title = \"第1次突破条件\"", dumps[5]);
+            Assert.Contains(Rows + "0_0000000000/Container_Open/Lbl_Condition = \"白色\"", dumps[5]);
+            Assert.Contains(Rows + "1_2147483646/Container_Detial/Lbl_Ability = \"+30\"", dumps[6]);
+            Assert.Contains(Rows + "0_0000000000/Container_Open/Lbl_Title = \"第2次突破条件\"", dumps[6]);
+            // Re-rolled for 10 crystal: life +200, kept.
+            Assert.Contains("UI Root/UnderstandWindow/Lbl_TempPro = \"生命\"", dumps[7]);
+            Assert.Contains(Rows + "1_2147483646/Container_Detial/Lbl_Title = \"生命\"", dumps[8]);
+            // The leader (101) and active (102) skills rise from 1/2 to their maximum 2/2 (RefBreakSkill, 10 crystal each).
+            Assert.Contains(Awoken + "Container_CaptainSkill/Lbl_CaptainSkillLevel = \"1/2\"", dumps[9]);
+            Assert.Contains(Awoken + "Container_CaptainSkill/Lbl_CaptainSkillLevel = \"2/2\"", dumps[10]);
+            Assert.DoesNotContain(Awoken + "Container_CaptainSkill/Btn_UpGrade", dumps[10]);
+            Assert.Contains(Awoken + "Container_ActiveSkill/Lbl_CaptainSkillLevel = \"2/2\"", dumps[11]);
+            Assert.Equal(new[] { 173, 200, 2, 2 }, new[] { card.breaks.Single().breakPro, card.breaks.Single().proValue, card.leaderSkillLv, card.activeSkillLv });
+            Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 50, player.crystal);
         }
 
         [Fact]
