@@ -28,6 +28,7 @@ namespace Game.Tests
             string screen;
             try
             {
+                string home = Servers.NewHome();
                 System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(Servers.ToCity("King1") +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_ClimbTower\nwait 2\n" +
@@ -52,17 +53,16 @@ namespace Game.Tests
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Close\nwait 5\n" +
                     "click UI Root/ClimbTowerInforJpWindow/LevelPoint/Level2\nwait 2\ndump\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
-                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n" +
-                    "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 1\nclick UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\n" +
-                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Btn_Activity\nwait 2\n" +
-                    "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\ndump\n"));
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n", home));
                 // The first floor won, its card falls there, as one of a team of more would (the run's role has one card).
                 GameServer.Player fought = ChallengeTests.WaitForPlayer("King1", x => x.levelTower == 1);
                 lock (GameServer.Listener.Gate)
                 {
                     fought.levelTowerLife[fought.initCardSid] = 0;
                 }
-                screen = run.Result;
+                // Logged in again, the role finds the tower's tab with its two floors won.
+                screen = run.Result + Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + "wait 2\n" +
+                    "click UI Root/MainWindow/Btn_Activity\nwait 2\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\ndump\n", home);
             }
             finally
             {
