@@ -47,6 +47,7 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow>
             cheerPosition[i] = uiPrefab.GetChildControl<Transform>(string.Format("Cheer/Cheer{0}", i + 1));
             unlockCheer[i] = new UnlockCheerGroup();
             unlockCheer[i].InitGroup(uiPrefab.GetChildControl<Transform>(string.Format("Cheer/Cheer{0}/Lock", i + 1)).gameObject);
+            unlockCheer[i].SetGroupValue(RefCheerCondition.GetCheerCondition(i));
         }
         cheerStarNum = uiPrefab.GetChildControl<UILabelEx>("Cheer/Lbl_StarNum");
         cheerStarProgress = uiPrefab.GetChildControl<UIProgressBar>("Cheer/Pgb_Star");

@@ -23,6 +23,7 @@ namespace GameServer
             On("CardInfo", OnCardInfo);
             On("GetCardTeam", OnGetCardTeam);
             On("UpdateCardTeam", OnUpdateCardTeam);
+            On("BuyCheerNo", OnBuyCheerNo);
             On("AllRefreshDailyValue", OnAllRefreshDailyValue);
             On("QuerySpecialMoneyRefreshInfo", OnQuerySpecialMoneyRefreshInfo);
             On("LevelProgressList", OnLevelProgressList);
@@ -175,6 +176,18 @@ namespace GameServer
                 }
             }
             return slots;
+        }
+
+        /// <summary> A cheer slot bought (C4501) for its RefCheerCondition CostCrystal, kept open; S_BuyCheerNo 45/01. </summary>
+        private void OnBuyCheerNo(Connection conn, NetworkPacket packet)
+        {
+            int no = packet.GetPacketData<c2g.C_BuyCheerNo.data>().cheerNo;
+            bool ok = !OpenCheerSlots(conn.player).Contains(no) && Pay(conn, false, Tables.Int(Tables.Row("RefCheerCondition", "CheerNo", no.ToString()), "CostCrystal", 0));
+            if (ok)
+            {
+                conn.player.boughtCheer.Add(no);
+            }
+            conn.Reply(packet, new c2g.S_BuyCheerNo.data { success = ok, cheerNo = no });
         }
 
         private static c2g.S_CheerUnlockList.data CheerUnlockList(Player p)

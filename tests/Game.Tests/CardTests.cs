@@ -147,6 +147,7 @@ namespace Game.Tests
                 "click UI Root/TeamGuardianWindow/Btn_Close\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\n" +
                 "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card3\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\n" +
                 Function + "PanelHorizontal/Function/Btn_Team\nwait 3\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\ndump\n" +
+                "click UI Root/CardTeamWindow/Cheer/Cheer3/Lock\n" + Accept + "dump\n" +
                 "click UI Root/CardTeamWindow/Btn_Back\nwait 1\n" + Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n" +
                 HeroClose + Function + "PanelHorizontal/Function/Btn_Atlas\nwait 3\n" +
                 "click UI Root/CardManualWindow/Tge_Manual\nwait 1\ndump\n"));
@@ -165,7 +166,7 @@ namespace Game.Tests
             // Two Wei heroes held reach the camp's first bonus (RefCampSkill 1703: its skill's hit +50), which the cards' hit adds.
             Assert.Contains(Manual + "Container_Buff/Lbl_Name = \"魏国之志\"\n" + Manual + "Container_Buff/Lbl_Level = \"LV1\"", dumps[3]);
             Assert.Contains(Manual + "Container_Buff/UIPrg_Level/Lbl_Content = \"2/2\"\n" + Manual + "Container_Buff/Lbl_Explain = \"魏国英雄命中 +50\"", dumps[3]);
-            Assert.Contains("UI Root/CardDetailWindow/Container_Detail/Container_Attribute/Lbl_HitValueAdd = \"+50\"", dumps[10]);
+            Assert.Contains("UI Root/CardDetailWindow/Container_Detail/Container_Attribute/Lbl_HitValueAdd = \"+50\"", dumps[11]);
             // Guardians: the first comes with the unlock, is named and goes into battle.
             Assert.Contains("UI Root/GuardianWindow/Lbl_Name = \"Keeper\"", dumps[4]);
 
@@ -206,8 +207,14 @@ namespace Game.Tests
             // The seven-day login's hero (1033) set in the first open cheer slot stays there after the team is saved.
             Assert.Contains("UI Root/CardTeamWindow/Cheer/Cheer1/OwnCard/Lbl_Level", dumps[9]);
             Assert.Equal(player.cards.Single(c => c.cardId == 1033).sid, player.teams[0].cheer[0]);
+            // The third slot's lock shows RefCheerCondition's level, VIP and price, and is bought for its 60 crystal.
+            const string Lock = "UI Root/CardTeamWindow/Cheer/Cheer3/Lock/";
+            Assert.Contains(Lock + "Lbl_OpenLevel = \"战队等级64开启\"\n" + Lock + "Lbl_OpenVip = \"VIP6开启\"\n" + Lock + "Lbl_OpenCrystal = \"60\"", dumps[9]);
+            Assert.DoesNotContain(Lock, dumps[10]);
+            Assert.Equal(new[] { 2 }, player.boughtCheer);
+            Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 60, player.crystal);
             // The equipment atlas counts the starting kit's sword among its kinds (02/39 unlockEquips).
-            Assert.Contains("UI Root/CardManualWindow/Container_Equip/Lbl_CollectNumber = \"1/", dumps[11]);
+            Assert.Contains("UI Root/CardManualWindow/Container_Equip/Lbl_CollectNumber = \"1/", dumps[12]);
         }
 
         [Fact]
