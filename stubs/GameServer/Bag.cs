@@ -850,20 +850,7 @@ namespace GameServer
                 back.AddRange(Pairs(refine, "CostItemList", "CostCountList"));
                 id = id == e.refineId || refine == null ? 0 : Tables.Int(refine, "NextId", 0);
             }
-            core.RecycleItemInfo.data returned = new core.RecycleItemInfo.data();
-            foreach (KeyValuePair<int, int> item in back)
-            {
-                core.FightPrize.data prize = Grant(p, conn, item.Key, item.Value);
-                if (prize != null && prize.prizeType == (int)PrizeType.Gold)
-                {
-                    returned.gold += item.Value;
-                }
-                else if (prize != null)
-                {
-                    returned.uniformItemIdList.Add(item.Key);
-                    returned.uniformItemCountList.Add(item.Value);
-                }
-            }
+            core.RecycleItemInfo.data returned = GiveBack(conn, back);
             e.enhanceLevel = 0;
             e.enhanceCost = 0;
             e.refineId = 0;
@@ -875,6 +862,26 @@ namespace GameServer
             reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
             reply.recycleItem = returned;
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> Gives a reborn thing's costs back (Grant), listed as the rebirth's reply shows them: gold, then the items. </summary>
+        private static core.RecycleItemInfo.data GiveBack(Connection conn, List<KeyValuePair<int, int>> back)
+        {
+            core.RecycleItemInfo.data returned = new core.RecycleItemInfo.data();
+            foreach (KeyValuePair<int, int> item in back)
+            {
+                core.FightPrize.data prize = Grant(conn.player, conn, item.Key, item.Value);
+                if (prize != null && prize.prizeType == (int)PrizeType.Gold)
+                {
+                    returned.gold += item.Value;
+                }
+                else if (prize != null)
+                {
+                    returned.uniformItemIdList.Add(item.Key);
+                    returned.uniformItemCountList.Add(item.Value);
+                }
+            }
+            return returned;
         }
 
         /// <summary> The player's cards and unworn equipment of these sids, when all are there and none is the starting card or a team member; else null. </summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game server: guardians (main 0x11, a0..aa and b0): the guardians a player owns
+// Stand-in for the game server: guardians (main 0x11, a0..aa, b0 and b3): the guardians a player owns
 // and their chips. The first guardian (the first RefGuardian row) comes with the GuardianUnlock level
 // of RefUnlockFunction; others are compounded from RefGuardian Fragment chips. A guardian goes into
 // battle (the team's guardian) or protects a card; it is trained, tamed and grown as its tables say;
@@ -52,6 +52,7 @@ namespace GameServer
             On("UpgradeGuardian", OnUpgradeGuardian);
             On("GuardianTame", (c, p) => RaiseGuardian(c, p.GetPacketData<c2g.C_GuardianTame.data>().sid, "RefGuardiantame", "TameLevel", g => g.tameLevel, g => g.tameLevel++));
             On("GuardianGrowUp", (c, p) => RaiseGuardian(c, p.GetPacketData<c2g.C_GuardianGrowUp.data>().sid, "RefGuardiangrowup", "GrowLevel", g => g.growLevel, g => g.growLevel++));
+            On("GuardianRebirth", OnGuardianRebirth);
         }
 
         private static core.GuardianInfo.data GuardianData(Guardian g)
@@ -213,6 +214,43 @@ namespace GameServer
             reply.nowExp = g.exp;
             reply.critPower = 1;
             conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A guardian's rebirth (11/b3): a raised guardian in no battle and on no card, for the RefCardrebirthfactor
+        /// PetMinCrystalCost in crystal (the shipped pet factors add nothing to it), goes back to level 1 and its taming
+        /// and growth costs come back (the RefGuardiantame and RefGuardiangrowup rows below its levels: items and its own
+        /// chips). The guardian is pushed (11/a2); the reply comes on 03/b3, where the recycle window reads it.
+        /// </summary>
+        private void OnGuardianRebirth(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            long sid = packet.GetPacketData<c2g.C_GuardianRebirth.data>().sid;
+            Guardian g = p == null ? null : p.guardians.FirstOrDefault(x => x.sid == sid);
+            c2g.S_GuardianRebirth.data reply = new c2g.S_GuardianRebirth.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive };
+            if (g == null || g.status != 0 || (g.level == 1 && g.tameLevel == 0 && g.growLevel == 0)
+                || !Pay(conn, false, Tables.Int(Tables.Row("RefCardrebirthfactor", "Name", "PetMinCrystalCost"), "ValueList", 0)))
+            {
+                conn.Send(0x03, 0xb3, reply);
+                return;
+            }
+            string rating = Tables.Row("RefGuardian", "ID", g.guardianId.ToString())["Rating"];
+            List<Dictionary<string, string>> rows = Tables.Rows("RefGuardiantame").Where(r => r["Rating"] == rating && Tables.Int(r, "TameLevel", 0) < g.tameLevel)
+                .Concat(Tables.Rows("RefGuardiangrowup").Where(r => r["Rating"] == rating && Tables.Int(r, "GrowLevel", 0) < g.growLevel)).ToList();
+            int chips = rows.Sum(r => Tables.Int(r, "cardChipCount", 0));
+            if (chips > 0)
+            {
+                p.guardianChips[g.guardianId] = (p.guardianChips.ContainsKey(g.guardianId) ? p.guardianChips[g.guardianId] : 0) + chips;
+                conn.Send(0x11, 0xb0, PetChipList(p));
+            }
+            reply.recycleItem = GiveBack(conn, rows.SelectMany(r => Pairs(r, "costItemList", "costItemCount")).ToList());
+            g.level = 1;
+            g.exp = 0;
+            g.tameLevel = 0;
+            g.growLevel = 0;
+            PushGuardians(conn, g);
+            reply.result = core.ProtoEnum.GeneralErrorResult.SUCCESS;
+            conn.Send(0x03, 0xb3, reply);
         }
 
         /// <summary>

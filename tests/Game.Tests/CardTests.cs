@@ -150,7 +150,11 @@ namespace Game.Tests
                 "click UI Root/CardTeamWindow/Cheer/Cheer3/Lock\n" + Accept + "dump\n" +
                 "click UI Root/CardTeamWindow/Btn_Back\nwait 1\n" + Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n" +
                 HeroClose + Function + "PanelHorizontal/Function/Btn_Atlas\nwait 3\n" +
-                "click UI Root/CardManualWindow/Tge_Manual\nwait 1\ndump\n"));
+                "click UI Root/CardManualWindow/Tge_Manual\nwait 1\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                Function + "PanelHorizontal/Function/Btn_Guardian\nwait 3\nclick UI Root/GuardianWindow/Module_Guardian/Basis/Btn_Under\nwait 1\n" +
+                "click UI Root/GuardianWindow/Btn_Close\nwait 2\n" + Recast.Replace("Tge_Relive\nwait 1\n", "Tge_Relive\nwait 1\nclick UI Root/RecyleWindow/Content_Relive/UISv_CardList/Tge_Guardian\nwait 1\n") +
+                "dump\n" + Accept + "wait 3.5\ndump\n"));
 
             // Fate: 1030's bond with 1001 (RefCardFate) is shown closed, then opens with 1001 in the team.
             const string FateNum = "UI Root/CardDetailWindow/Container_Hero/Container_Fate/Lbl_Num = ";
@@ -197,8 +201,6 @@ namespace Game.Tests
             Assert.Contains("UI Root/GuardianWindow/Effect/Lbl_Damage = \"1.00 %\"", dumps[7]);
             Assert.Contains(Guardian + "Growth/Value/1/Lbl_Start = \"24\"", dumps[7]);
             Assert.Contains(Effect + "Lbl_Atk = \"24\"\n" + Effect + "Lbl_Def = \"12\"", dumps[7]);
-            Assert.Equal(new[] { 2, 0, 1, 1 }, new[] { keeper.level, keeper.exp, keeper.tameLevel, keeper.growLevel });
-            Assert.Equal(1, player.items[10]);
             Assert.Equal(10000 + 200 - 3000 + 1000, player.money);
             // The team shows its guardian, whose team buff the taming raised (RefGuardian TeamBaseValue + TeamGrowthValue).
             Assert.Contains("UI Root/CardTeamWindow/BattleView/Spt_Guardian", dumps[8]);
@@ -212,7 +214,12 @@ namespace Game.Tests
             Assert.Contains(Lock + "Lbl_OpenLevel = \"战队等级64开启\"\n" + Lock + "Lbl_OpenVip = \"VIP6开启\"\n" + Lock + "Lbl_OpenCrystal = \"60\"", dumps[9]);
             Assert.DoesNotContain(Lock, dumps[10]);
             Assert.Equal(new[] { 2 }, player.boughtCheer);
-            Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 60, player.crystal);
+            // Out of battle, the raised guardian is reborn for RefCardrebirthfactor PetMinCrystalCost (20): back to level 1, its
+            // growth's stamina potion given back.
+            Assert.Contains("UI Root/RecyleWindow/Content_Relive/Btn_Relive/Lbl_Spend = \"20\"", dumps[13]);
+            Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"体力药水\"", dumps[14]);
+            Assert.Equal(new[] { 1, 0, 0, 0, 2 }, new[] { keeper.level, keeper.exp, keeper.tameLevel, keeper.growLevel, player.items[10] });
+            Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 60 - 20, player.crystal);
             // The equipment atlas counts the starting kit's sword among its kinds (02/39 unlockEquips).
             Assert.Contains("UI Root/CardManualWindow/Container_Equip/Lbl_CollectNumber = \"1/", dumps[12]);
         }
