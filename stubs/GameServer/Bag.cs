@@ -63,6 +63,7 @@ namespace GameServer
         {
             On("SellItem", OnSellItem);
             On("UseItem", OnUseItem);
+            On("SelectItem", OnSelectItem);
             // The lists the player holds, in place of RegisterFeatures' empty ones.
             On("CardchipList", OnCardchipList);
             On("EquipchipList", OnEquipchipList);
@@ -340,6 +341,30 @@ namespace GameServer
                 }
             }
             reply.res = core.ProtoEnum.GeneralErrorResult.GENERAL_SUCCESS;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A chest with a choice (08/06): selectNum chests taken for the item picked of the first RefReward row of their
+        /// RefItem RewardList, its count times selectNum (Grant).
+        /// </summary>
+        private void OnSelectItem(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SelectItem.data req = packet.GetPacketData<c2g.C_SelectItem.data>();
+            Player p = conn.player;
+            List<KeyValuePair<int, int>> picked = RewardItems(Tables.Int(Tables.Row("RefItem", "ID", req.itemId.ToString()), "RewardList", 0)).Where(i => req.selectList.Contains(i.Key)).ToList();
+            c2g.S_SelectItem.data reply = new c2g.S_SelectItem.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive };
+            if (p == null || picked.Count != 1 || !TakeItem(conn, req.itemId, req.selectNum))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            core.FightPrize.data prize = Grant(p, conn, picked[0].Key, picked[0].Value * req.selectNum);
+            if (prize != null)
+            {
+                reply.prizeList.Add(prize);
+            }
+            reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
             conn.Reply(packet, reply);
         }
 

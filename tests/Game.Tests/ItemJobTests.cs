@@ -104,13 +104,25 @@ namespace Game.Tests
             lock (Listener.Gate)
             {
                 p.equips.AddRange(Enumerable.Range(1, 5).Select(i => new GameServer.Equip { sid = 1900000000 + i, refId = 1802 }));
+                p.items[53] = 1;
             }
             dumps = Run(null, "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
                 "click UI Root/RecyleWindow/Tge_Merge\nwait 1\nclick UI Root/RecyleWindow/Content_Merge/Btn_OneKeySelect\nwait 1\n" +
-                "click UI Root/RecyleWindow/Content_Merge/Btn_Merge\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n", home);
+                "click UI Root/RecyleWindow/Content_Merge/Btn_Merge\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n" +
+                "click UI Root/RecyleSuccessWindow/Btn_Sure\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
+                "click " + Grid + "8000053\nclick " + Detail + "Btn_Use\nwait 1\ndump\n" +
+                "click UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000012\nclick UI Root/SelectItemWindow/Btn_OK\nwait 1\ndump\n", home);
             Assert.Equal(1803, p.equips.Single().refId);
             Assert.Equal(8150, p.money);
             Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"白银盔\"", dumps[1]);
+            // A chest with a choice (RefItem ITEM_USE_CUSTOM, RefReward 5301) offers 3 stamina potions or 2 money bags; the bags picked
+            // come, the chest goes.
+            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[2]);
+            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000012/Lbl_Name = \"钱袋\"", dumps[2]);
+            Assert.Contains(Grid + "8000012/Lbl_Num = \"2\"", dumps[3]);
+            Assert.DoesNotContain(Grid + "8000053/", dumps[3]);
+            Assert.Equal(new[] { 2, 2, 0 }, new[] { p.items[10], p.items[12], p.items.ContainsKey(53) ? 1 : 0 });
         }
 
         [Fact]
