@@ -63,6 +63,7 @@ namespace GameServer
         {
             On("SellItem", OnSellItem);
             On("UseItem", OnUseItem);
+            On("SelectItem", OnSelectItem);
             // The lists the player holds, in place of RegisterFeatures' empty ones.
             On("CardchipList", OnCardchipList);
             On("EquipchipList", OnEquipchipList);
@@ -340,6 +341,30 @@ namespace GameServer
                 }
             }
             reply.res = core.ProtoEnum.GeneralErrorResult.GENERAL_SUCCESS;
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary>
+        /// A chest with a choice (08/06): selectNum chests taken for the item picked of the first RefReward row of their
+        /// RefItem RewardList, its count times selectNum (Grant).
+        /// </summary>
+        private void OnSelectItem(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_SelectItem.data req = packet.GetPacketData<c2g.C_SelectItem.data>();
+            Player p = conn.player;
+            List<KeyValuePair<int, int>> picked = RewardItems(Tables.Int(Tables.Row("RefItem", "ID", req.itemId.ToString()), "RewardList", 0)).Where(i => req.selectList.Contains(i.Key)).ToList();
+            c2g.S_SelectItem.data reply = new c2g.S_SelectItem.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive };
+            if (p == null || picked.Count != 1 || !TakeItem(conn, req.itemId, req.selectNum))
+            {
+                conn.Reply(packet, reply);
+                return;
+            }
+            core.FightPrize.data prize = Grant(p, conn, picked[0].Key, picked[0].Value * req.selectNum);
+            if (prize != null)
+            {
+                reply.prizeList.Add(prize);
+            }
+            reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
             conn.Reply(packet, reply);
         }
 
@@ -850,20 +875,7 @@ namespace GameServer
                 back.AddRange(Pairs(refine, "CostItemList", "CostCountList"));
                 id = id == e.refineId || refine == null ? 0 : Tables.Int(refine, "NextId", 0);
             }
-            core.RecycleItemInfo.data returned = new core.RecycleItemInfo.data();
-            foreach (KeyValuePair<int, int> item in back)
-            {
-                core.FightPrize.data prize = Grant(p, conn, item.Key, item.Value);
-                if (prize != null && prize.prizeType == (int)PrizeType.Gold)
-                {
-                    returned.gold += item.Value;
-                }
-                else if (prize != null)
-                {
-                    returned.uniformItemIdList.Add(item.Key);
-                    returned.uniformItemCountList.Add(item.Value);
-                }
-            }
+            core.RecycleItemInfo.data returned = GiveBack(conn, back);
             e.enhanceLevel = 0;
             e.enhanceCost = 0;
             e.refineId = 0;
@@ -875,6 +887,26 @@ namespace GameServer
             reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
             reply.recycleItem = returned;
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> Gives a reborn thing's costs back (Grant), listed as the rebirth's reply shows them: gold, then the items. </summary>
+        private static core.RecycleItemInfo.data GiveBack(Connection conn, List<KeyValuePair<int, int>> back)
+        {
+            core.RecycleItemInfo.data returned = new core.RecycleItemInfo.data();
+            foreach (KeyValuePair<int, int> item in back)
+            {
+                core.FightPrize.data prize = Grant(conn.player, conn, item.Key, item.Value);
+                if (prize != null && prize.prizeType == (int)PrizeType.Gold)
+                {
+                    returned.gold += item.Value;
+                }
+                else if (prize != null)
+                {
+                    returned.uniformItemIdList.Add(item.Key);
+                    returned.uniformItemCountList.Add(item.Value);
+                }
+            }
+            return returned;
         }
 
         /// <summary> The player's cards and unworn equipment of these sids, when all are there and none is the starting card or a team member; else null. </summary>

@@ -173,9 +173,14 @@ namespace Game.Tests
                 "click UI Root/TeamGuardianWindow/Btn_Close\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\n" +
                 "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card3\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\n" +
                 Function + "PanelHorizontal/Function/Btn_Team\nwait 3\nclick UI Root/CardTeamWindow/Tge_Table/Tge_Cheer\nwait 1\ndump\n" +
+                "click UI Root/CardTeamWindow/Cheer/Cheer3/Lock\n" + Accept + "dump\n" +
                 "click UI Root/CardTeamWindow/Btn_Back\nwait 1\n" + Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n" +
                 HeroClose + Function + "PanelHorizontal/Function/Btn_Atlas\nwait 3\n" +
-                "click UI Root/CardManualWindow/Tge_Manual\nwait 1\ndump\n"));
+                "click UI Root/CardManualWindow/Tge_Manual\nwait 1\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                Function + "PanelHorizontal/Function/Btn_Guardian\nwait 3\nclick UI Root/GuardianWindow/Module_Guardian/Basis/Btn_Under\nwait 1\n" +
+                "click UI Root/GuardianWindow/Btn_Close\nwait 2\n" + Recast.Replace("Tge_Relive\nwait 1\n", "Tge_Relive\nwait 1\nclick UI Root/RecyleWindow/Content_Relive/UISv_CardList/Tge_Guardian\nwait 1\n") +
+                "dump\n" + Accept + "wait 3.5\ndump\n"));
 
             // Fate: 1030's bond with 1001 (RefCardFate) is shown closed, then opens with 1001 in the team.
             const string FateNum = "UI Root/CardDetailWindow/Container_Hero/Container_Fate/Lbl_Num = ";
@@ -191,7 +196,7 @@ namespace Game.Tests
             // Two Wei heroes held reach the camp's first bonus (RefCampSkill 1703: its skill's hit +50), which the cards' hit adds.
             Assert.Contains(Manual + "Container_Buff/Lbl_Name = \"魏国之志\"\n" + Manual + "Container_Buff/Lbl_Level = \"LV1\"", dumps[3]);
             Assert.Contains(Manual + "Container_Buff/UIPrg_Level/Lbl_Content = \"2/2\"\n" + Manual + "Container_Buff/Lbl_Explain = \"魏国英雄命中 +50\"", dumps[3]);
-            Assert.Contains("UI Root/CardDetailWindow/Container_Detail/Container_Attribute/Lbl_HitValueAdd = \"+50\"", dumps[10]);
+            Assert.Contains("UI Root/CardDetailWindow/Container_Detail/Container_Attribute/Lbl_HitValueAdd = \"+50\"", dumps[11]);
             // Guardians: the first comes with the unlock, is named and goes into battle.
             Assert.Contains("UI Root/GuardianWindow/Lbl_Name = \"Keeper\"", dumps[4]);
 
@@ -222,8 +227,6 @@ namespace Game.Tests
             Assert.Contains("UI Root/GuardianWindow/Effect/Lbl_Damage = \"1.00 %\"", dumps[7]);
             Assert.Contains(Guardian + "Growth/Value/1/Lbl_Start = \"24\"", dumps[7]);
             Assert.Contains(Effect + "Lbl_Atk = \"24\"\n" + Effect + "Lbl_Def = \"12\"", dumps[7]);
-            Assert.Equal(new[] { 2, 0, 1, 1 }, new[] { keeper.level, keeper.exp, keeper.tameLevel, keeper.growLevel });
-            Assert.Equal(1, player.items[10]);
             Assert.Equal(10000 + 200 - 3000 + 1000, player.money);
             // The team shows its guardian, whose team buff the taming raised (RefGuardian TeamBaseValue + TeamGrowthValue).
             Assert.Contains("UI Root/CardTeamWindow/BattleView/Spt_Guardian", dumps[8]);
@@ -232,8 +235,19 @@ namespace Game.Tests
             // The seven-day login's hero (1033) set in the first open cheer slot stays there after the team is saved.
             Assert.Contains("UI Root/CardTeamWindow/Cheer/Cheer1/OwnCard/Lbl_Level", dumps[9]);
             Assert.Equal(player.cards.Single(c => c.cardId == 1033).sid, player.teams[0].cheer[0]);
+            // The third slot's lock shows RefCheerCondition's level, VIP and price, and is bought for its 60 crystal.
+            const string Lock = "UI Root/CardTeamWindow/Cheer/Cheer3/Lock/";
+            Assert.Contains(Lock + "Lbl_OpenLevel = \"战队等级64开启\"\n" + Lock + "Lbl_OpenVip = \"VIP6开启\"\n" + Lock + "Lbl_OpenCrystal = \"60\"", dumps[9]);
+            Assert.DoesNotContain(Lock, dumps[10]);
+            Assert.Equal(new[] { 2 }, player.boughtCheer);
+            // Out of battle, the raised guardian is reborn for RefCardrebirthfactor PetMinCrystalCost (20): back to level 1, its
+            // growth's stamina potion given back.
+            Assert.Contains("UI Root/RecyleWindow/Content_Relive/Btn_Relive/Lbl_Spend = \"20\"", dumps[13]);
+            Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"体力药水\"", dumps[14]);
+            Assert.Equal(new[] { 1, 0, 0, 0, 2 }, new[] { keeper.level, keeper.exp, keeper.tameLevel, keeper.growLevel, player.items[10] });
+            Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 60 - 20, player.crystal);
             // The equipment atlas counts the starting kit's sword among its kinds (02/39 unlockEquips).
-            Assert.Contains("UI Root/CardManualWindow/Container_Equip/Lbl_CollectNumber = \"1/", dumps[11]);
+            Assert.Contains("UI Root/CardManualWindow/Container_Equip/Lbl_CollectNumber = \"1/", dumps[12]);
         }
 
         [Fact]
