@@ -1,7 +1,7 @@
 // Stand-in for the game server: level fights (5/05 enter a level, 5/10 commit its result, 5/12 sweep a level, 5/03 buy
 // its tries of the day again, 5/16 buy sweeps) and
 // boss levels (a boss found in a won level fight, 5/21 the bosses, 5/24 enter, 5/25 commit with its flame gold,
-// 5/27 and 5/26 the prizes of beaten bosses, 5/2a the damage rank).
+// 5/27 and 5/26 the prizes of beaten bosses, 5/2a the damage rank) and the notes written on a level (17/21-24).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -56,6 +56,10 @@ namespace GameServer
             On("CommitBossFight", OnCommitBossFight);
             On("ReceiveBossLevelRewards", OnReceiveBossLevelRewards);
             On("BossLevelDamageList", OnBossLevelDamageList);
+            On("QueryLevelNoteList", OnQueryLevelNoteList);
+            On("WriteLevelNote", OnWriteLevelNote);
+            On("AgreeLevelNote", (c, p) => OnAgreeLevelNote(c, p, 1));
+            On("DisAgreeLevelNote", (c, p) => OnAgreeLevelNote(c, p, -1));
         }
 
         /// <summary>
@@ -218,11 +222,15 @@ namespace GameServer
             return Tables.Int(VipRow(p), "DailyFreeLevelSweep", 0) + bought;
         }
 
-        /// <summary> A level's tries a day: an elite level's (a RefScene DifficultLevelList's) RefVIP DailyEliteLevelRepeatLimit, another's RefLevel DayRepeat. </summary>
+        /// <summary>
+        /// A level's tries a day: an elite level's (a RefScene DifficultLevelList's) RefVIP DailyEliteLevelRepeatLimit, a hell
+        /// level's (HellLevelList) DailyHellLevelRepeatLimit, another's RefLevel DayRepeat.
+        /// </summary>
         private static int DayRepeat(Player p, Dictionary<string, string> level)
         {
-            bool elite = Tables.Rows("RefScene").Any(s => s["DifficultLevelList"].Split(',').Contains(level["ID"]));
-            return elite ? Tables.Int(VipRow(p), "DailyEliteLevelRepeatLimit", 0) : Tables.Int(level, "DayRepeat", 0);
+            Func<string, bool> listed = list => Tables.Rows("RefScene").Any(s => s[list].Split(',').Contains(level["ID"]));
+            return listed("DifficultLevelList") ? Tables.Int(VipRow(p), "DailyEliteLevelRepeatLimit", 0)
+                : listed("HellLevelList") ? Tables.Int(VipRow(p), "DailyHellLevelRepeatLimit", 0) : Tables.Int(level, "DayRepeat", 0);
         }
 
         /// <summary> A RefCrystalPrice column at a buy's index; past the last row, the last row's, as the client reads it. </summary>
@@ -436,6 +444,55 @@ namespace GameServer
                 reply.infos.AddRange(boss.damage.OrderByDescending(x => x.Value).Select(x => new core.BossLevelDamageInfo.data { playername = x.Key, damage = x.Value }));
             }
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> The notes written on each level (level id -> its notes). </summary>
+        private static readonly Dictionary<int, List<core.LevelNote.data>> levelNotes = new Dictionary<int, List<core.LevelNote.data>>();
+
+        private static List<core.LevelNote.data> LevelNotes(int levelId)
+        {
+            List<core.LevelNote.data> notes;
+            if (!levelNotes.TryGetValue(levelId, out notes))
+            {
+                levelNotes[levelId] = notes = new List<core.LevelNote.data>();
+            }
+            return notes;
+        }
+
+        private void OnQueryLevelNoteList(Connection conn, NetworkPacket packet)
+        {
+            int levelId = packet.GetPacketData<c2g.C_QueryLevelNoteList.data>().levelId;
+            c2g.S_QueryLevelNoteList.data reply = new c2g.S_QueryLevelNoteList.data { levelId = levelId };
+            reply.noteList.AddRange(LevelNotes(levelId));
+            conn.Reply(packet, reply);
+        }
+
+        /// <summary> A note on a level (17/22), kept under the writer's name. </summary>
+        private void OnWriteLevelNote(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_WriteLevelNote.data req = packet.GetPacketData<c2g.C_WriteLevelNote.data>();
+            LevelNotes(req.levelId).Add(new core.LevelNote.data { noteId = levelNotes.Values.Sum(n => n.Count) + 1, content = req.content, playerName = conn.player.name, time = DateTimeOffset.UtcNow.ToUnixTimeSeconds() });
+            conn.Reply(packet, new c2g.S_WriteLevelNote.data { result = core.ProtoEnum.WriteLevelNoteResult.Succeed, levelId = req.levelId });
+        }
+
+        /// <summary> A like (17/23, +1) or its taking back (17/24, -1) of a level's note, counted on the note. </summary>
+        private void OnAgreeLevelNote(Connection conn, NetworkPacket packet, int change)
+        {
+            c2g.C_AgreeLevelNote.data req = packet.GetPacketData<c2g.C_AgreeLevelNote.data>();
+            core.LevelNote.data note = LevelNotes(req.levelId).FirstOrDefault(n => n.noteId == req.noteId);
+            if (note == null)
+            {
+                return;
+            }
+            note.agreeNum += change;
+            if (change > 0)
+            {
+                conn.Reply(packet, new c2g.S_AgreeLevelNote.data { levelId = req.levelId, noteId = req.noteId, agreeNum = note.agreeNum });
+            }
+            else
+            {
+                conn.Reply(packet, new c2g.S_DisAgreeLevelNote.data { levelId = req.levelId, noteId = req.noteId, agreeNum = note.agreeNum });
+            }
         }
 
         /// <summary> Team experience: the team level rises by RefTeamexp (2/37), the experience is pushed (2/3). </summary>

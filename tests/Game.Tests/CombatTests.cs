@@ -14,6 +14,9 @@ namespace Game.Tests
         const string Win = "UI Root/WinWindow/";
         const string Info = "UI Root/LevelInfoWindow/Comtainer_Normal/";
         const string Elite = "UI Root/RiskLevelsWindow/UISv_Map/Panel_Difficult/Scene_1/Level_201";
+        const string Hell = "UI Root/RiskLevelsWindow/UISv_Map/Panel_Ghost/Scene_1/Level_501";
+        const string Note = "UI Root/CommentLevelWindow/Panel/Table/0000000000/";
+        const string Box = "UI Root/RiskLevelsWindow/Tge_RewardBox/Container_Reward/Reward/Container_RewardBox0";
         const string Prompt = "UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]";
 
         [Fact]
@@ -36,6 +39,7 @@ namespace Game.Tests
                 "click UI Root/MainWindow/Btn_Activity\nwait 3\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_FlameGold\nwait 1\ndump\n" +
                 "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\ndump\n" +
+                "click " + Box + "\nwait 1\nclick UI Root/StarRewardViewWindow/Btn_Receive\nwait 1\ndump\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
                 "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_Sweeping\nwait 4\ndump\n" +
                 "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 1\ndump\n");
@@ -82,6 +86,12 @@ namespace Game.Tests
             Assert.Contains(Map + "Level_102/Spt_Select\n", dumps[7]);
             Assert.Contains("Group_Strength/Lbl_Value = \"[FFFFFF]50[-]/61\"", dumps[7]);
             Assert.Contains("Group_Gold/Lbl_Value = \"10100\"", dumps[7]);
+            // The chapter's 3 stars open its star chest (RefScene LevelPrizeStar 3, LevelPrize: RefReward 2), taken once.
+            Assert.Contains(Box + "/Lbl_State = \"可领取\"", dumps[7]);
+            Assert.Contains(Box + "/Lbl_State = \"已领取\"", dumps[8]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Name = \"体力药水\"", dumps[8]);
+            Assert.Single(player.starRewards);
+            dumps = dumps.Skip(1).ToArray();
 
             // Won with 3 stars, the level sweeps: one sweep (a free one of the day) gives the level's
             // prize again, its experience raising the team to level 2 (RefTeamexp: 100), and takes a try.
@@ -173,7 +183,7 @@ namespace Game.Tests
             player.exp = 150;
             player.levelStars[201] = 1;
             player.levelAttempts[201] = 2;
-            player.activity += 12;
+            player.activity += 12 + 6;
             player.crystal += 20;
             player.cards.ForEach(c => c.level = 30);
             screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
@@ -182,6 +192,13 @@ namespace Game.Tests
                 "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\ndump\n" +
                 "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\nclick " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
                 "click " + Elite + "\nwait 2\nclick " + Info + "Btn_BuyTimes\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
+                "click UI Root/RiskLevelsWindow/Tge_Ghost\nwait 1\nclick " + Hell + "\nwait 2\ndump\n" +
+                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\ndump\n" +
+                "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\nclick " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
+                "click " + Hell + "\nwait 2\nclick UI Root/LevelInfoWindow/Comtainer_Goust/Btn_Comment\nwait 1\nclick UI Root/CommentLevelWindow/Btn_AddComment\nwait 1\n" +
+                "type UI Root/ChangeCommentLevelWindow/Spt_EdgeMiddle 先打掉首领\nclick UI Root/ChangeCommentLevelWindow/Btn_Confirm\nwait 1\ndump\n" +
+                "click " + Note + "Btn_Praise\nwait 1\ndump\nclick " + Note + "Btn_Praise\nwait 1\ndump\nclick UI Root/CommentLevelWindow/Btn_Close\nwait 1\nclick UI Root/RiskLevelsWindow/Tge_Normal\nwait 1\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
@@ -211,7 +228,18 @@ namespace Game.Tests
             Assert.Contains(Info + "Lbl_HowMany = \"[FF0000]0[-]/3\"", dumps[3]);
             Assert.Contains(Prompt + "花费20钻石重置挑战次数？今日已重置0次[-]\"", dumps[3]);
             Assert.Contains(Info + "Lbl_HowMany = \"[FFFFFF]3[-]/3\"", dumps[4]);
-            dumps = dumps.Skip(4).ToArray();
+            // Elite level 201 won opens the scene's hell (RefScene HellCondition): its level 501 (RefVIP DailyHellLevelRepeatLimit
+            // tries) is won, and a note written on it is liked and the like taken back.
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"炼狱第一关\"", dumps[5]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Goust/Lbl_HowMany = \"[FFFFFF]3[-]/3\"", dumps[5]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[6]);
+            Assert.True(player.levelStars.ContainsKey(501));
+            Assert.Contains(Note + "Lbl_Name = \"Combat2\"", dumps[7]);
+            Assert.Contains(Note + "Lbl_Comment = \"先打掉首领\"", dumps[7]);
+            Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"0\"", dumps[7]);
+            Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"1\"", dumps[8]);
+            Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"0\"", dumps[9]);
+            dumps = dumps.Skip(9).ToArray();
             Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
             Assert.DoesNotContain("UI Root/DialogueGuideWindow", dumps[1]);
             Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"3\"", dumps[1]);
