@@ -24,6 +24,7 @@ namespace GameServer
             On("GetCardTeam", OnGetCardTeam);
             On("UpdateCardTeam", OnUpdateCardTeam);
             On("AllRefreshDailyValue", OnAllRefreshDailyValue);
+            On("RefreshVariable", OnRefreshVariable);
             On("QuerySpecialMoneyRefreshInfo", OnQuerySpecialMoneyRefreshInfo);
             On("LevelProgressList", OnLevelProgressList);
             On("LoadManualData", OnLoadManualData);
@@ -221,6 +222,15 @@ namespace GameServer
                 }
             }
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> One daily value of the player (46/01), as the boss window asks for the day's evolve stones. </summary>
+        private void OnRefreshVariable(Connection conn, NetworkPacket packet)
+        {
+            int type = packet.GetPacketData<c2g.C_RefreshVariable.data>().type, value;
+            ResetDaily(conn.player);
+            conn.player.daily.TryGetValue(type, out value);
+            conn.Reply(packet, new c2g.S_RefreshVariable.data { value = new core.DailyRefreshValue.data { type = type, value = value } });
         }
 
         private void OnQuerySpecialMoneyRefreshInfo(Connection conn, NetworkPacket packet)

@@ -18,6 +18,9 @@ namespace GameServer
         public int grade;
         public int hp;
         public int attempts;
+        /// <summary> The player who found it; shared: its friends invited to it hold it too. </summary>
+        public long ownerId;
+        public bool shared;
         public DateTime expires;
         public Dictionary<string, int> damage = new Dictionary<string, int>();
     }
@@ -55,6 +58,7 @@ namespace GameServer
             On("EnterBossLevel", OnEnterBossLevel);
             On("CommitBossFight", OnCommitBossFight);
             On("ReceiveBossLevelRewards", OnReceiveBossLevelRewards);
+            On("InviteFriendsFightBoss", OnInviteFriendsFightBoss);
             On("BossLevelDamageList", OnBossLevelDamageList);
             On("QueryLevelNoteList", OnQueryLevelNoteList);
             On("WriteLevelNote", OnWriteLevelNote);
@@ -307,24 +311,24 @@ namespace GameServer
                 return;
             }
             Dictionary<string, string> card = Tables.Row("RefCard", "ID", Tables.Int(row, "BOSSID", 0).ToString());
-            Boss boss = new Boss { sid = nextBossSid++, refId = Tables.Int(row, "ID", 0), grade = p.teamLevel, expires = DateTime.Now.AddDays(1) };
+            Boss boss = new Boss { sid = nextBossSid++, refId = Tables.Int(row, "ID", 0), grade = p.teamLevel, expires = DateTime.Now.AddDays(1), ownerId = p.id };
             boss.hp = (int)(Tables.Int(card, "MaxHp", 1) + double.Parse(card["GrowMaxHp"], CultureInfo.InvariantCulture) * boss.grade);
             p.bosses.Add(boss);
-            conn.Send(0x05, 0x22, new c2g.S_BossLevelInfo.data { info = BossInfo(p, boss) });
+            conn.Send(0x05, 0x22, new c2g.S_BossLevelInfo.data { info = BossInfo(boss) });
         }
 
-        /// <summary> The player's bosses that have not expired (the expired ones are dropped). </summary>
+        /// <summary> The player's bosses that have not expired nor been beaten by another (those are dropped). </summary>
         private static List<Boss> LiveBosses(Player p)
         {
-            p.bosses.RemoveAll(b => b.expires <= DateTime.Now);
+            p.bosses.RemoveAll(b => b.expires <= DateTime.Now || b.hp <= 0);
             return p.bosses;
         }
 
-        private static core.BossLevelInfo.data BossInfo(Player p, Boss b)
+        private static core.BossLevelInfo.data BossInfo(Boss b)
         {
             return new core.BossLevelInfo.data
             {
-                sId = b.sid, refId = b.refId, bossGrade = b.grade, hp = b.hp, attempts = b.attempts, ownerId = p.id,
+                sId = b.sid, refId = b.refId, bossGrade = b.grade, hp = b.hp, attempts = b.attempts, ownerId = b.ownerId, isShared = b.shared,
                 expiredTime = (long)(b.expires - DateTime.Now).TotalMilliseconds,
             };
         }
@@ -343,7 +347,7 @@ namespace GameServer
             c2g.S_BossLevelList.data reply = new c2g.S_BossLevelList.data();
             if (conn.player != null)
             {
-                reply.infos.AddRange(LiveBosses(conn.player).Select(b => BossInfo(conn.player, b)));
+                reply.infos.AddRange(LiveBosses(conn.player).Select(BossInfo));
             }
             conn.Reply(packet, reply);
         }
@@ -409,10 +413,32 @@ namespace GameServer
                 }
                 else
                 {
-                    conn.Send(0x05, 0x22, new c2g.S_BossLevelInfo.data { info = BossInfo(p, boss) });
+                    conn.Send(0x05, 0x22, new c2g.S_BossLevelInfo.data { info = BossInfo(boss) });
                 }
             }
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> Friends invited to a boss the player found and hit (05/35): each of its friends holds it too (05/22 to the player and the friends online). </summary>
+        private void OnInviteFriendsFightBoss(Connection conn, NetworkPacket packet)
+        {
+            Player p = conn.player;
+            Boss boss = LiveBosses(p).FirstOrDefault(b => b.sid == packet.GetPacketData<c2g.C_InviteFriendsFightBoss.data>().sid && b.ownerId == p.id && !b.shared);
+            if (boss != null)
+            {
+                boss.shared = true;
+                foreach (Player friend in Players(p.friends))
+                {
+                    friend.bosses.Add(boss);
+                    Connection other = ConnectionOf(friend.id);
+                    if (other != null)
+                    {
+                        other.Send(0x05, 0x22, new c2g.S_BossLevelInfo.data { info = BossInfo(boss) });
+                    }
+                }
+                conn.Send(0x05, 0x22, new c2g.S_BossLevelInfo.data { info = BossInfo(boss) });
+            }
+            conn.Reply(packet, new c2g.S_InviteFriendsFightBoss.data { success = boss != null });
         }
 
         /// <summary> A beaten boss's prize (its RefBossLevel SingleReward in RefReward), once (the prize leaves the list, 5/29). </summary>

@@ -223,6 +223,19 @@ namespace Game.Tests
                 Assert.Equal(annGold + 100, ann.money);
                 Assert.Empty(ann.commissions);
 
+                // Bob's win found him a boss: hit once and still standing, he invites his friends to it, and Ann holds it too; his
+                // boss window shows the day's evolve stones the server counts (46/01).
+                GameServer.Boss boss = bob.bosses.Single();
+                boss.attempts = 1;
+                bob.daily[(int)DailyRefresh_ValueType.BossEvolveStone] = 30;
+                const string Boss = "UI Root/BossLevelWindow/";
+                string invited = Screen(b.Step("click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\nclick UI Root/BossAppearWindow/Btn_Go\nwait 10\n" +
+                    "click " + Boss + "Btn_InviteFriends\nwait 1\ndump\n"));
+                Assert.Contains(Boss + "Group_EvolveStone/Lbl_Value = \"30/100\"", invited);
+                Assert.Contains(Boss + "Spt_InviteFriendDone", invited);
+                Assert.DoesNotContain(Boss + "Btn_InviteFriends", invited);
+                Assert.Same(boss, ann.bosses.Single());
+
                 // Ann deletes Bob: both lists lose the friend.
                 string deleted = a.Step("click " + Friends + "Content_FriendsList/Btn_Edit\nclick " + bobRow + "Btn_Delete\nwait 1\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\ndump\n");
