@@ -453,11 +453,7 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_QueryRemainWorldChatFreeTimes.data { times = conn.player == null ? 0 : conn.player.worldChatFreeTimes });
         }
 
-        /// <summary>
-        /// A chat line: kept, answered, and passed (S_ChatNotify 2/16) to every player online for the
-        /// world channel, to the guild's members online for the guild channel, to sender and
-        /// addressee for a private line.
-        /// </summary>
+        /// <summary> A chat line: answered, then kept and passed on (PostChat). </summary>
         private void OnChat(Connection conn, NetworkPacket packet)
         {
             c2g.C_Chat.data req = packet.GetPacketData<c2g.C_Chat.data>();
@@ -473,6 +469,20 @@ namespace GameServer
                 return;
             }
             ResetDaily(p);
+            if (type == 2 && p.worldChatFreeTimes > 0)
+            {
+                p.worldChatFreeTimes--;
+            }
+            conn.Reply(packet, new c2g.S_Chat.data { success = true });
+            PostChat(p, type, to, req.content);
+        }
+
+        /// <summary>
+        /// A chat line of the player's, kept and passed (S_ChatNotify 2/16) to every player online for the world channel,
+        /// to the guild's members online for the guild channel, to sender and addressee for a private line.
+        /// </summary>
+        private void PostChat(Player p, int type, Player to, string content)
+        {
             Guild guild;
             Store.guilds.TryGetValue(p.guildSid, out guild);
             Chat chat = new Chat
@@ -488,19 +498,14 @@ namespace GameServer
                 senderServerId = p.serverId,
                 toCId = to == null ? 0 : to.id,
                 guildSid = p.guildSid,
-                message = req.content,
-                sendTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+                message = content,
+                sendTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds(),
             };
             Store.chats.Add(chat);
-            if (type == 2 && p.worldChatFreeTimes > 0)
-            {
-                p.worldChatFreeTimes--;
-            }
-            conn.Reply(packet, new c2g.S_Chat.data { success = true });
             c2g.S_ChatNotify.data notify = new c2g.S_ChatNotify.data { chatInfo = ChatInfo(chat) };
             foreach (Connection other in OnlineConnections())
             {
-                bool send = type == 2 || other == conn
+                bool send = type == 2 || other.player == p
                     || (type == 3 && other.player.guildSid == chat.guildSid)
                     || (type == 4 && other.player.id == chat.toCId);
                 if (send && !other.player.blacklist.Contains(p.id))

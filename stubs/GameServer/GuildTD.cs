@@ -23,6 +23,8 @@ namespace GameServer
         public int robbed;
         /// <summary> The card sids garrisoned at each point (0-based). </summary>
         public Dictionary<int, List<long>> teams = new Dictionary<int, List<long>>();
+        /// <summary> The guild members whose cards stand at a point (0-based), called by the owner's help (12/20). </summary>
+        public Dictionary<int, long> helpers = new Dictionary<int, long>();
     }
 
     public partial class Player
@@ -68,6 +70,8 @@ namespace GameServer
                 c.Reply(p, reply);
             });
             On("GuildTD_MineGarrsion", OnMineGarrison);
+            On("GuildTD_Send_HelpInfo", OnSendHelpInfo);
+            On("GuildTD_Help_AskMineInfo", OnHelpAskMineInfo);
             On("QueryDefenceRecordList", (c, p) =>
             {
                 c2g.S_GuildTD_QueryDefenceRecordList.data reply = new c2g.S_GuildTD_QueryDefenceRecordList.data();
@@ -143,30 +147,73 @@ namespace GameServer
             };
             foreach (KeyValuePair<int, List<long>> team in m.teams)
             {
-                c2g.S_GuildTD_AddOrUpdateMine.mineTeam data = new c2g.S_GuildTD_AddOrUpdateMine.mineTeam { position = team.Key, ownerCid = p.id, ownerName = p.name, ownerTeamLvl = p.teamLevel, guardian = BattleGuardian(p) };
-                data.cards.AddRange(p.cards.Where(c => team.Value.Contains(c.sid)).Select(c => CardInfo(p, c)));
+                long helper;
+                Player o = m.helpers.TryGetValue(team.Key, out helper) ? Store.players[helper] : p;
+                c2g.S_GuildTD_AddOrUpdateMine.mineTeam data = new c2g.S_GuildTD_AddOrUpdateMine.mineTeam { position = team.Key, ownerCid = o.id, ownerName = o.name, ownerTeamLvl = o.teamLevel, guardian = BattleGuardian(o) };
+                data.cards.AddRange(o.cards.Where(c => team.Value.Contains(c.sid)).Select(c => CardInfo(o, c)));
                 info.teams.Add(data);
                 info.useCards.AddRange(team.Value);
             }
             return info;
         }
 
-        /// <summary> 12/15: the player's own cards at a point (1-based) of the player's own mine. </summary>
+        /// <summary>
+        /// 12/15: the player's own cards at a point (1-based) of the player's own mine, or of a guild member's mine at a
+        /// point no card holds (the owner's call for help).
+        /// </summary>
         private void OnMineGarrison(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
             c2g.C_GuildTD_MineGarrsion.data req = packet.GetPacketData<c2g.C_GuildTD_MineGarrsion.data>();
-            TDMine mine = p == null || req.cid != p.id ? null : p.tdMines.FirstOrDefault(m => m.mineId == req.mineId);
+            Player owner;
+            Store.players.TryGetValue(req.cid, out owner);
+            bool helping = owner != null && p != null && owner != p && owner.guildSid != 0 && owner.guildSid == p.guildSid;
+            TDMine mine = owner == null || (owner != p && !helping) ? null : owner.tdMines.FirstOrDefault(m => m.mineId == req.mineId);
             // The battle slots in order, 0 for an empty one.
             List<long> cards = req.cards.Where(sid => sid != 0).ToList();
-            if (mine == null || req.tower < 1 || req.tower > 3 || cards.Count == 0 || !cards.All(sid => p.cards.Any(c => c.sid == sid)))
+            if (mine == null || req.tower < 1 || req.tower > 3 || cards.Count == 0 || !cards.All(sid => p.cards.Any(c => c.sid == sid))
+                || (helping && mine.teams.ContainsKey(req.tower - 1)))
             {
                 conn.Reply(packet, new c2g.S_GuildTD_MineGarrsion.data { result = core.ProtoEnum.GeneralErrorResult.kNotActive });
                 return;
             }
             mine.teams[req.tower - 1] = cards;
-            conn.Send(0x12, 0x1a, new c2g.S_GuildTD_AddOrUpdateMine.data { info = MineData(p, mine) });
+            if (helping)
+            {
+                mine.helpers[req.tower - 1] = p.id;
+            }
+            conn.Send(0x12, 0x1a, new c2g.S_GuildTD_AddOrUpdateMine.data { info = MineData(owner, mine) });
             conn.Reply(packet, new c2g.S_GuildTD_MineGarrsion.data { result = core.ProtoEnum.GeneralErrorResult.SUCCESS });
+        }
+
+        /// <summary>
+        /// 12/20: the owner of a mine asks his guild for help at a point: a guild chat line of his carries the mine's link
+        /// (dmyx://td/server/mine id/RefTDMine id/mine id: the client reads its ids as int, and a mine id is unique on the
+        /// server), which a member taps to ask for the mine (12/19).
+        /// </summary>
+        private void OnSendHelpInfo(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_GuildTD_Send_HelpInfo.data req = packet.GetPacketData<c2g.C_GuildTD_Send_HelpInfo.data>();
+            Player p = conn.player;
+            TDMine mine = p == null ? null : p.tdMines.FirstOrDefault(m => m.mineId == req.mineId);
+            if (mine != null && p.guildSid != 0)
+            {
+                PostChat(p, 3, null, "dmyx://td/" + settings.serverId + "/" + mine.mineId + "/" + mine.refMineId + "/" + mine.mineId);
+            }
+        }
+
+        /// <summary> 12/19: a guild member's mine, as its owner's call for help names it (by its mine id). </summary>
+        private void OnHelpAskMineInfo(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_GuildTD_Help_AskMineInfo.data req = packet.GetPacketData<c2g.C_GuildTD_Help_AskMineInfo.data>();
+            Player p = conn.player;
+            Player owner = p == null || p.guildSid == 0 ? null : Store.players.Values.FirstOrDefault(o => o.guildSid == p.guildSid && o.tdMines.Any(m => m.mineId == req.mineId));
+            TDMine mine = owner == null ? null : owner.tdMines.First(m => m.mineId == req.mineId);
+            conn.Reply(packet, new c2g.S_GuildTD_Help_AskMineInfo.data
+            {
+                result = mine == null ? core.ProtoEnum.GeneralErrorResult.kNotActive : core.ProtoEnum.GeneralErrorResult.SUCCESS,
+                info = mine == null ? null : MineData(owner, mine),
+            });
         }
 
         /// <summary> 12/27: a RefTDMine row, and room for one more mine at the player's VIP level. </summary>

@@ -302,6 +302,34 @@ namespace Game.Tests
                 Assert.Contains("UI Root/CardTipsWindow/Lbl_RoleName = \"弓手\"", shop[4]);
                 Assert.Contains("UI Root/CardTipsWindow/RoleDetail/Lbl_ATK = \"72\"", shop[4]);
                 Assert.DoesNotContain("冲锋斩", shop[4]);
+
+                // The master holds a mine (as a won defence gives it), its first point garrisoned, and calls his guild for help at
+                // the second (12/20): his call stands in the guild chat with the mine's link, and the member who taps it sees the
+                // mine (12/19) and garrisons his card at that point (12/15).
+                GameServer.Player mineOwner = Store.FindPlayerByName("GMaster");
+                TDMine held = new TDMine { mineId = 9001, refMineId = 1, end = DateTime.Now.AddHours(1) };
+                lock (Listener.Gate)
+                {
+                    held.teams[0] = new System.Collections.Generic.List<long> { mineOwner.initCardSid };
+                    mineOwner.tdMines.Add(held);
+                }
+                a.Step("click UI Root/CardTipsWindow/Btn_Close\nwait 1\nclick UI Root/GuildMercenaryWindow/Btn_Close\nwait 1\n" + Back +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\nclick UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n" +
+                    "click UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\nwait 1\nclick UI Root/TDInfoWindow/Container_State/Point2/Btn_CallFriend\nwait 1\n" +
+                    "click UI Root/SystemTipWindow/Grid_Btn/2Button_Accept\nwait 1\n");
+                string line;
+                lock (Listener.Gate)
+                {
+                    line = "UI Root/ChatWindow/Group_Guild/UISv_Chat/Panel/" + Store.chats.Last(c => c.message.StartsWith("dmyx://td/")).sendTime.ToString("D11") + "/Lbl_Content";
+                }
+                string[] help = Dumps(b.Step("click UI Root/ShopStaticWindow/Btn_Close\nwait 1\nclick UI Root/GuildStageWindow/Btn_Chat\nwait 2\ndump\n" +
+                    "click " + line + "\nwait 5\ndump\n" +
+                    "click UI Root/TDInfoWindow/Container_State/Point2/Btn_Send\nwait 1\nclick UI Root/TDDefenceWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
+                    "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n"));
+                Assert.Contains(line + " = \"[38210c]邀请你协助防守矿区: [064f67][url=", help[1]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_Send\n", help[2]);
+                Assert.Contains("UI Root/TDInfoWindow/Container_State/Point2/Btn_Mine/Spt_Portrait", help[3]);
+                Assert.Equal(member.id, held.helpers[1]);
             }
         }
 
