@@ -9,6 +9,14 @@ using CrystalNetClient;
 
 namespace GameServer
 {
+    public partial class Player
+    {
+        /// <summary> Cards drawn by each draw type (0 gold, 1 crystal, 3 special), what the draw state's counters count. </summary>
+        public Dictionary<int, int> drawn = new Dictionary<int, int>();
+        /// <summary> Whether a crystal ten draw was made (the first ten draw's hint is gone). </summary>
+        public bool crystalTenDrawn;
+    }
+
     public partial class GameServerStub
     {
         /// <summary> Daily counter key of the free draws used today, plus the draw type (0 gold, 1 crystal). </summary>
@@ -61,7 +69,9 @@ namespace GameServer
         {
             // Free draws come back at local midnight; while some are left there is nothing to wait for.
             Dictionary<string, string> gold = DrawRow(0), crystal = DrawRow(1);
-            int goldUsed = FreeDrawsUsed(p, 0), crystalUsed = FreeDrawsUsed(p, 1);
+            int goldUsed = FreeDrawsUsed(p, 0), crystalUsed = FreeDrawsUsed(p, 1), crystalDrawn, magicDrawn;
+            p.drawn.TryGetValue(1, out crystalDrawn);
+            p.drawn.TryGetValue(MagicDrawType, out magicDrawn);
             core.RandomCardInfo.data info = new core.RandomCardInfo.data
             {
                 goldFreeDraw = goldUsed,
@@ -69,6 +79,10 @@ namespace GameServer
                 crystalFreeDraw = crystalUsed,
                 crystalFreeDrawRemainTime = crystalUsed < Tables.Int(crystal, "FreeTimes", 0) ? 0 : (int)SecondsToMidnight(),
                 magicDiscount = 100,
+                nextDrawRareCardTimes = settings.rareDrawTimes - crystalDrawn % settings.rareDrawTimes,
+                hasFirstTenCrystalDraw = p.crystalTenDrawn,
+                crystalDrawCardRate = settings.crystalDrawRate,
+                magicDrawCardRate = Math.Min(100, magicDrawn * settings.magicDrawLuck),
             };
             MagicDrawInfo(info);
             return new c2g.S_DrawRandomCardInfo.data { randomCardInfo = info };
@@ -126,6 +140,10 @@ namespace GameServer
                 reply.cards.Add(new core.FightPrize.data { prizeType = 8, amount = 1, prizeID = card.cardId });
                 Console.WriteLine("  drew card " + card.cardId + " (sid " + card.sid + ")");
             }
+            int drawn;
+            p.drawn.TryGetValue(req.type, out drawn);
+            p.drawn[req.type] = drawn + reply.cards.Count;
+            p.crystalTenDrawn |= req.type == 1 && !req.once;
             if (row["Type"] == "Activity")
             {
                 DivinationPoints(p, reply.cards.Count);

@@ -50,6 +50,11 @@ namespace GameServer
         public int richRiskDice = 5;
         /// <summary> Days the special divination (the magic card draw) runs from the server's start. </summary>
         public int magicDrawDays = 7;
+        /// <summary> Crystal draws (cards) between sure rare cards, counted down on the draw window; the legend draw's rate it shows. </summary>
+        public int rareDrawTimes = 50;
+        public int crystalDrawRate = 1;
+        /// <summary> Luck (percent, to 100) each card of the special divination adds. </summary>
+        public int magicDrawLuck = 10;
         /// <summary> Gold a guild mercenary's hire costs for each level of its card (its owner earns it). </summary>
         public int guildMercenaryPrice = 100;
         /// <summary> Crystal for the day's free world chat lines again. </summary>
@@ -175,6 +180,9 @@ namespace GameServer
                     case "worldBossMinutes": s.worldBossMinutes = Int(kv.Value); break;
                     case "richRiskDice": s.richRiskDice = Int(kv.Value); break;
                     case "magicDrawDays": s.magicDrawDays = Int(kv.Value); break;
+                    case "rareDrawTimes": s.rareDrawTimes = Int(kv.Value); break;
+                    case "crystalDrawRate": s.crystalDrawRate = Int(kv.Value); break;
+                    case "magicDrawLuck": s.magicDrawLuck = Int(kv.Value); break;
                     case "firstRechargePrize": s.firstRechargePrize = Int(kv.Value); break;
                     case "guildMercenaryPrice": s.guildMercenaryPrice = Int(kv.Value); break;
                     case "worldChatResetPrice": s.worldChatResetPrice = Int(kv.Value); break;

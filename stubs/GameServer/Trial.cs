@@ -1,6 +1,6 @@
 // Stand-in for the game server: the trials (05/52 each RefTrial row's state, 05/50 enter a difficulty's level, 05/51
 // its result: the score's prize with the team's star addition, 05/53 the score prizes claimed, 05/55 a sweep paid as the
-// best fight). No trial hero is chosen.
+// best fight). The trial's heroes are RefWorldBoss's first row's (its week's and day's hero).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +32,7 @@ namespace GameServer
             On("SweepTrialLevel", OnSweepTrialLevel);
         }
 
-        /// <summary> The asked trial type's state, or every RefTrial row's for type 0; no trial hero. </summary>
+        /// <summary> The asked trial type's state, or every RefTrial row's for type 0, and the trial's heroes. </summary>
         private void OnQueryTrialInfo(Connection conn, NetworkPacket packet)
         {
             int type = packet.GetPacketData<c2g.C_QueryTrialInfo.data>().trialTypeId;
@@ -45,6 +45,14 @@ namespace GameServer
                 {
                     reply.trialList.Add(TrialInfo(p, row));
                 }
+                Dictionary<string, string> heroes = Tables.Rows("RefWorldBoss").FirstOrDefault();
+                reply.heroInfo = new core.TrialHeroInfo.data
+                {
+                    weeklyHeroRefId = Tables.Int(heroes, "WeeklyHeroID", 0),
+                    weeklyHeroDmgMultiple = 1,
+                    dailyHeroRefId_1 = Tables.Int(heroes, "DailyHeroID", 0),
+                    dailyHeroDmgMultiple_1 = 1
+                };
             }
             conn.Reply(packet, reply);
         }

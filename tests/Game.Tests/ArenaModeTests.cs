@@ -69,6 +69,9 @@ namespace Game.Tests
             // The experience trial (RefTrial 4, level 401): two fights a day, the team's one star gives 5%.
             Assert.Contains(Ready + "Lbl_AtkTime = \"今日剩余次数：2\"", dumps[6]);
             Assert.Contains(Ready + "RoleList/Lbl_StarReward = \"5%\"", dumps[6]);
+            // The trial's heroes of the week (1030) and of the day (1029), RefWorldBoss's.
+            Assert.Contains(Ready + "Container_RecomendList/UISpr_Week/Lbl_Buff = \"伤害×1\"", dumps[6]);
+            Assert.Contains(Ready + "Container_RecomendList/UISpr_R1/Lbl_Buff = \"伤害×1\"", dumps[6]);
 
             // Its one monster (RefCard 1002, CardExp 100) scores 100, paid as experience dust with 5 on top; the
             // level's prize gives its team experience.

@@ -73,7 +73,9 @@ namespace Game.Tests
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Skill\nwait 1\n" +
                 "click UI Root/CardDetailWindow/Container_Skill/Container_Skill/Btn_Upgrade\nwait 1\ndump\n" +
-                HeroClose + Draw + "Btn_DrawTen\nwait 1\ndump\n"));
+                HeroClose + Draw + "Btn_DrawTen\nwait 1\ndump\n" +
+                "click UI Root/DivinationWindow/Grid/Container_Rare/Btn_Reverse/Panel/Btn_DrawOnce\nwait 8\n" +
+                "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\ndump\n"));
             GameServer.Player player = GameServer.Store.FindPlayerByName("Grow1");
             GameServer.Card card = player.cards.Single(c => c.sid == player.initCardSid);
             // At one star the awakening (two stars) is refused with its notice.
@@ -111,6 +113,12 @@ namespace Game.Tests
             Assert.Equal(100, player.money);
             // A second ten draw without the gold is refused with its text.
             Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"金币不足\"", dumps[4]);
+            // The crystal draws (settings rareDrawTimes 50) to a sure rare card count down with the free crystal draw,
+            // while the first ten draw's hint stays.
+            const string Rare = "UI Root/DivinationWindow/Grid/Container_Rare/";
+            Assert.Contains(Rare + "Btn_Reverse/Panel/Lbl_BottomTips = \"50\"", dumps[4]);
+            Assert.Contains(Rare + "Btn_Reverse/Panel/Lbl_BottomTips = \"49\"", dumps[5]);
+            Assert.Contains(Rare + "Btn_Front/Panel/Lbl_FristTenTip", dumps[5]);
         }
 
         [Fact]
