@@ -149,7 +149,8 @@ namespace Game.Tests
                 "click UI Root/WorldBossWindow/Tge_AutoEnter\nwait 1\ndump\n" + Back +
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\ndump\n" +
                 "click UI Root/DivinationWindow/Grid/Container_Special/Btn_Front\nwait 2\n" +
-                "click UI Root/SpecialDivinationWindow/Btn_DrawOnce\nwait 10\ndump\n"));
+                "click UI Root/SpecialDivinationWindow/Btn_DrawOnce\nwait 10\ndump\n" +
+                "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\ndump\n"));
             // The role's world boss is another server's than the first run's role attacks (each run counts
             // its own attacks on a boss of its own).
             GameServer.Player p = WaitForPlayer("Chal2", x => true);
@@ -228,6 +229,9 @@ namespace Game.Tests
             Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[10]);
             Assert.Contains(p.cards, c => c.cardId == 1029);
             Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[11]);
+            // Its luck (settings magicDrawLuck 10 a card) rises from 0 with the draw.
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_LuckValue = \"0%\"", dumps[10]);
+            Assert.Contains("UI Root/SpecialDivinationWindow/Lbl_LuckValue = \"Divine1Divine0\"", dumps[12]);
         }
         [Fact]
         public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
