@@ -714,7 +714,6 @@ public enum TeamType
 	ArenaLadder3,
 	ArenaTeam,
 	Common,
-	Custom2,
 	Defence,
 	Garrison,
 	GuildBattle_Attack,
@@ -727,12 +726,15 @@ public enum TeamType
 	MutiPlayer,
 	NpcGuildTD,
 	PlayerTeam,
-	RichRisk,
 	TD_Left,
 	TD_Mid,
 	TD_Right,
 	TEAM_TYPE_ATTACK,
 	Team_Arena = Arena,
+	// The rich risk's bandit team (the barrier arena's, which its fight reads), as the rich risk window opens it and the
+	// team window fights with it.
+	Custom2 = BarrierArena,
+	RichRisk = BarrierArena,
 	// The team a level's hired friend leader fights in (CardTeamWindow.OpenHire), which the hire reads as the normal team.
 	CrystalMain = Normal,
 	// The honor arena's two teams under the names its windows, fights and the fight objects use: the attack team
