@@ -1,6 +1,6 @@
 // Stand-in for the game server: the board adventure (rich risk). A chapter of RefRichRiskChapter lists
 // its squares in walking order in its Squares column (read by this server only: Start, Reward:event,
-// Lucky, End), laid along the board's rows (RefGeneral RichRiskMaxWidth), each leading to the next.
+// Lucky, Shop:event, End), laid along the board's rows (RefGeneral RichRiskMaxWidth), each leading to the next.
 // 17/40 the player's chapter and square; 17/43 the dice left (settings richRiskDice a day), the lucky
 // dice and the move waiting; 17/41 a roll (a free die, else one bought for RefCrystalPrice
 // BuyRichRiskDicePrice crystal within RefVIP DailyRichRiskBuyDiceLimit a day; a lucky die moves the
@@ -8,7 +8,9 @@
 // RefRichRiskEvent column read by this server only), a lucky square a lucky die, the end square the
 // chapter's prize (RefRichRiskReward of its RewardId and the team level, each item between its least
 // and most) and opens the next chapter. A move scores the squares it walks; 17/4a ranks the players by
-// score while the RichRiskRank activity (its RefActivity row) runs.
+// score while the RichRiskRank activity (its RefActivity row) runs; its Stages are the score prizes (17/43,
+// taken with 17/48), its Rewards their prizes and then the rank prizes. A shop square sells its event's
+// RewardId for its Cost (17/47) once a chapter.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +25,8 @@ namespace GameServer
         public int richMove;
         public int richLuckyDice;
         public int richScore;
+        /// <summary> The shop squares of the chapter whose goods were bought. </summary>
+        public List<int> richBought = new List<int>();
     }
 
     public partial class GameServerStub
@@ -41,6 +45,8 @@ namespace GameServer
             On("RichRiskDice", OnRichRiskDice);
             On("RichRiskSelectDest", OnRichRiskSelectDest);
             On("RichRiskRankList", OnRichRiskRankList);
+            On("RichRiskExchange", OnRichRiskExchange);
+            On("ReceiveDailyReward", OnRichRiskScorePrize);
         }
 
         /// <summary> A chapter's squares in walking order: (kind, event id). </summary>
@@ -87,15 +93,32 @@ namespace GameServer
             };
             for (int i = 0; i < squares.Count; i++)
             {
-                core.RichRisk.Node tile = RichRiskTile(i);
-                core.RichRisk.NodeInfo node = new core.RichRisk.NodeInfo { x = tile.x, y = tile.y, type = squares[i].Key, eventId = squares[i].Value };
-                if (i + 1 < squares.Count)
-                {
-                    node.nextList.Add(RichRiskTile(i + 1));
-                }
-                reply.nodes.Add(node);
+                reply.nodes.Add(RichRiskNodeInfo(p, squares, i));
             }
             conn.Reply(packet, reply);
+        }
+
+        /// <summary> Square i of the board: its tile, kind, event, the next square, and a shop's goods (its event's RewardId for its Cost, a RefReward too; once a chapter). </summary>
+        private static core.RichRisk.NodeInfo RichRiskNodeInfo(Player p, List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>> squares, int i)
+        {
+            core.RichRisk.Node tile = RichRiskTile(i);
+            core.RichRisk.NodeInfo node = new core.RichRisk.NodeInfo { x = tile.x, y = tile.y, type = squares[i].Key, eventId = squares[i].Value };
+            if (i + 1 < squares.Count)
+            {
+                node.nextList.Add(RichRiskTile(i + 1));
+            }
+            if (squares[i].Key == core.ProtoEnum.RichRiskNodeType.Shop)
+            {
+                Dictionary<string, string> row = Tables.Row("RefRichRiskEvent", "ID", squares[i].Value.ToString());
+                node.goods.Add(new core.RichRisk.Exchange
+                {
+                    exchangeID = squares[i].Value,
+                    condition = PrizeItems(Tables.Int(row, "Cost", 0)).FirstOrDefault(),
+                    rewardItem = PrizeItems(Tables.Int(row, "RewardId", 0)).FirstOrDefault(),
+                    surplus = p.richBought.Contains(i) ? 0 : 1,
+                });
+            }
+            return node;
         }
 
         private c2g.S_RichRiskPlayerInfo.data RichRiskPlayerInfo(Player p)
@@ -111,8 +134,58 @@ namespace GameServer
                 info.moveNumber = p.richMove;
                 info.position = RichRiskTile(p.richSquare);
                 info.score = p.richScore;
+                Dictionary<string, string> row = ActivityRow("RichRiskRank");
+                List<int> stages = Ints(row, "Stages"), rewards = Ints(row, "Rewards");
+                for (int i = 0; i < stages.Count; i++)
+                {
+                    core.StageAwardInfo.data stage = new core.StageAwardInfo.data { stage = stages[i], lv = stages[i], rewardID = rewards[i], status = StageStatus(p, ActivityId(row), stages[i], p.richScore >= stages[i]) };
+                    stage.itemList.AddRange(PrizeItems(rewards[i]));
+                    info.dailyRewards.Add(stage);
+                }
             }
             return info;
+        }
+
+        /// <summary> The score prizes asked for (17/48, their RefReward ids) that the score reached and that were not taken. </summary>
+        private void OnRichRiskScorePrize(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_ReceiveDailyReward.data req = packet.GetPacketData<c2g.C_ReceiveDailyReward.data>();
+            Dictionary<string, string> row = ActivityRow("RichRiskRank");
+            List<int> stages = Ints(row, "Stages"), rewards = Ints(row, "Rewards");
+            c2g.S_ReceiveDailyReward.data reply = new c2g.S_ReceiveDailyReward.data { rslt = core.ProtoEnum.RichRiskResult.Ok };
+            for (int i = 0; conn.player != null && i < stages.Count; i++)
+            {
+                if (req.idList.Contains(rewards[i]) && ClaimStage(conn, ActivityId(row), stages[i], rewards[i], conn.player.richScore >= stages[i]))
+                {
+                    reply.idList.Add(rewards[i]);
+                }
+            }
+            conn.Reply(packet, reply);
+            conn.Send(0x17, 0x43, RichRiskPlayerInfo(conn.player));
+        }
+
+        /// <summary> Buys the goods of the shop square the player stands on (17/47), pushing the square's new state (17/46). </summary>
+        private void OnRichRiskExchange(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RichRiskExchange.data req = packet.GetPacketData<c2g.C_RichRiskExchange.data>();
+            Player p = conn.player;
+            List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>> squares = p == null ? null : RichRiskSquares(p.richChapter);
+            if (p == null || p.richSquare >= squares.Count || squares[p.richSquare].Key != core.ProtoEnum.RichRiskNodeType.Shop
+                || squares[p.richSquare].Value != req.exchangeID || p.richBought.Contains(p.richSquare))
+            {
+                return;
+            }
+            Dictionary<string, string> row = Tables.Row("RefRichRiskEvent", "ID", req.exchangeID.ToString());
+            List<KeyValuePair<int, int>> cost = RewardItems(Tables.Int(row, "Cost", 0));
+            if (!CanPay(p, cost))
+            {
+                return;
+            }
+            PayAll(conn, cost);
+            GiveReward(conn, Tables.Int(row, "RewardId", 0));
+            p.richBought.Add(p.richSquare);
+            conn.Send(0x17, 0x46, new c2g.S_RichRiskNotifyNodeChanged.data { node = RichRiskTile(p.richSquare), info = RichRiskNodeInfo(p, squares, p.richSquare) });
+            conn.Reply(packet, new c2g.S_RichRiskExchange.data { rslt = core.ProtoEnum.RichRiskResult.Success, exchangeID = req.exchangeID });
         }
 
         /// <summary> A roll while no move waits and the chapter is not walked to its end. </summary>
@@ -197,6 +270,7 @@ namespace GameServer
                     {
                         p.richChapter++;
                         p.richSquare = 0;
+                        p.richBought.Clear();
                     }
                     break;
             }
@@ -211,10 +285,11 @@ namespace GameServer
             c2g.S_RichRiskRankList.data reply = new c2g.S_RichRiskRankList.data();
             if (row != null)
             {
-                reply.info = new core.RichRisk.ActivityInfo { beginTime = ActivityBegin(row), endTime = ActivityEnd(row), rankLimit = Ints(row, "Rewards").Count };
+                int stages = Ints(row, "Stages").Count;
+                reply.info = new core.RichRisk.ActivityInfo { beginTime = ActivityBegin(row), endTime = ActivityEnd(row), rankLimit = Ints(row, "Rewards").Count - stages };
                 reply.rank = ActivityRank(conn.player, x => x.richScore, reply.rankList);
                 reply.score = conn.player.richScore;
-                reply.rewards.AddRange(RankAwards(row));
+                reply.rewards.AddRange(RankAwards(row, stages));
             }
             conn.Reply(packet, reply);
         }

@@ -132,7 +132,11 @@ namespace Game.Tests
                 Modes + "RichRisk\nwait 2\ndump\n" +
                 "click UI Root/RichRiskWindow/Btn_Go\nwait 7\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick UI Root/RichRiskWindow/Btn_Rank\nwait 1\ndump\n" +
-                "click UI Root/RichRiskRankWindow/Btn_Out\n" + Back + Challenge +
+                "click UI Root/RichRiskRankWindow/Btn_Out\nclick UI Root/RichRiskWindow/Btn_Reward\nwait 1\ndump\n" +
+                "click UI Root/RichRiskRewardWindow/Btn_Get\nwait 1\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/RichRiskRewardWindow/Btn_Out\n" + Back + Challenge +
+                Modes + "RichRisk\nwait 2\nclick UI Root/RichRiskWindow/Btn/Btn_Mall\nwait 1\ndump\n" +
+                "click UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange\nwait 1\ndump\n" + Back + Challenge +
                 Modes + "Search\nwait 2\nclick UI Root/SearchLevelWindow/Btn_Reward\nwait 1\ndump\n" +
                 "click UI Root/SearchLevelWindow/Btn_Search\nwait 4\n" +
                 "click UI Root/SearchLevelWindow/TeamRoleInfo/Btn_Enter\nwait 1\n" +
@@ -157,6 +161,12 @@ namespace Game.Tests
             {
                 p.serverId = Servers.Start().settings.serverId + 32;
             }
+            // The role's roll is over: it is then set on the board's shop square (RefRichRiskChapter 1's ninth).
+            int rolled = WaitForPlayer("Chal2", x => x.richScore > 0).richScore;
+            lock (GameServer.Listener.Gate)
+            {
+                p.richSquare = 8;
+            }
             // The role fights the maze's first stage in the run; the other four are then cleared, as a
             // role's that fought them all (the run fights no more), so the maze's chests open.
             WaitForPlayer("Chal2", x => x.mazeStages != null && x.mazeStages[0].cleared);
@@ -179,55 +189,68 @@ namespace Game.Tests
             Assert.Contains("UI Root/RichRiskWindow/Container_Map/Map/Line0/Row1/Prefab_Reward(Clone)", dumps[1]);
             // The roll (1 to 6) lands on a reward square, which gives its event's prize: the gold
             // chest (300 gold) on odd squares, the crystal chest (30 crystal) on even ones.
-            Assert.InRange(p.richSquare, 1, 6);
+            Assert.InRange(rolled, 1, 6);
             Assert.Contains("UI Root/RichRiskWindow/Btn_Go/Lbl_Free = \"免费(4)\"", dumps[2]);
-            Assert.Contains(p.richSquare % 2 == 1 ? "3000001/Lbl_Num = \"300\"" : "5000002/Lbl_Num = \"30\"", dumps[2]);
+            Assert.Contains(rolled % 2 == 1 ? "3000001/Lbl_Num = \"300\"" : "5000002/Lbl_Num = \"30\"", dumps[2]);
             // The move scores the squares it walked (the rank button said unranked before it): the ranking window (the
             // RichRiskRank row's prizes) shows the role's score and rank, and its row at that rank.
             Assert.Contains("UI Root/RichRiskWindow/Btn_Rank/Lbl_Rank = \"未上榜\"", dumps[1]);
-            Assert.Contains("UI Root/RichRiskWindow/Btn_Reward/Lbl_Info = \"积分：" + p.richSquare + "\"", dumps[2]);
-            Assert.Contains("UI Root/RichRiskRankWindow/Info/Lbl_Score = \"" + p.richSquare + "\"", dumps[3]);
+            Assert.Contains("UI Root/RichRiskWindow/Btn_Reward/Lbl_Info = \"积分：" + rolled + "\"", dumps[2]);
+            Assert.Contains("UI Root/RichRiskRankWindow/Info/Lbl_Score = \"" + rolled + "\"", dumps[3]);
             string rank = System.Text.RegularExpressions.Regex.Match(dumps[3], "RichRiskRankWindow/Info/Lbl_Rank = \"第(\\d)名\"").Groups[1].Value;
             Assert.Contains("UI Root/RichRiskRankWindow/UISv_RankList/Panel/UIGrid/Item" + rank + "/Prefab_PlayerGroup/Lbl_Name = \"Chal2\"", dumps[3]);
-            Assert.Contains("UI Root/RichRiskRankWindow/UISv_RankList/Panel/UIGrid/Item" + rank + "/Prefab_PlayerGroup/Lbl_Score = \"积分" + p.richSquare + "\"", dumps[3]);
+            Assert.Contains("UI Root/RichRiskRankWindow/UISv_RankList/Panel/UIGrid/Item" + rank + "/Prefab_PlayerGroup/Lbl_Score = \"积分" + rolled + "\"", dumps[3]);
+
+            // The score's prizes (the RichRiskRank row's Stages 1 and 50, its first Rewards 103 and 104): the first is
+            // reached and taken (RefReward 103: 2 of item 10), the other waits.
+            Assert.Contains("UI Root/RichRiskRewardWindow/Lbl_Score = \"" + rolled + "\"", dumps[4]);
+            Assert.Contains("UI Root/RichRiskRewardWindow/UISv_RewardList/Panel/UIGrid/a00000001/Btn_Get", dumps[4]);
+            Assert.Contains("UI Root/RichRiskRewardWindow/UISv_RewardList/Panel/UIGrid/a00000050", dumps[4]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"2\"", dumps[5]);
+            Assert.Contains("UI Root/RichRiskRewardWindow/UISv_RewardList/Panel/UIGrid/b/Btn_GetDone", dumps[5]);
+            Assert.Equal(new List<int> { 1 }, p.activityClaimed[1034]);
+            // On the shop square the shop sells its goods once (RefRichRiskEvent 3: 30 crystal for 300 gold).
+            Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange", dumps[6]);
+            Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_GetDone", dumps[7]);
+            Assert.Equal(new List<int> { 8 }, p.richBought);
 
             // The maze (RefSearchLevel) with the day's energy, its first stage searched and its guard
             // fought: the life lost comes off the energy, the stage's prize (300 gold) is given and the
             // next stage is the one to search.
-            Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[4]);
-            Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[4]);
+            Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[8]);
+            Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[8]);
             // Its chest before the stage is cleared is refused with its text.
-            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"请先通关本层\"", dumps[4]);
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"请先通关本层\"", dumps[8]);
             Assert.True(p.mazeStages[0].cleared);
             Assert.Equal(1, stage);
             Assert.InRange(p.mazeEnergy, 1, 2999);
-            Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[5]);
-            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[5]);
+            Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[9]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[9]);
             // The maze ranking lists the players by the maze reached and its stages cleared.
-            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Name = \"Chal2\"", dumps[6]);
-            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Pro = \"寻宝一层\"", dumps[6]);
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Name = \"Chal2\"", dumps[10]);
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Pro = \"寻宝一层\"", dumps[10]);
             // The maze all cleared, its chests (RefSearchLevelReward 1) open: the first small one for 100 gold
             // gives its prize (RefReward 105: 300 gold) and the next is priced 200 (RefCrystalPrice); the
             // boss's, free the first time, gives RefReward 104 (500 gold, 3 potions) and costs 20 crystal next.
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[7]);
-            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Reward2/Btn_Reward/Lbl_Cost = \"200\"", dumps[7]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"500\"", dumps[8]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[8]);
-            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward/Lbl_Cost = \"20\"", dumps[8]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[11]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Reward2/Btn_Reward/Lbl_Cost = \"200\"", dumps[11]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"500\"", dumps[12]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[12]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward/Lbl_Cost = \"20\"", dumps[12]);
             Assert.Equal(1, p.mazeChestPos);
 
             // Auto fight turned on with no wait: the server attacks for the player at once, without the
             // combat scene.
             Assert.Equal(1552, p.worldBossDamage);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AutoFightTip = ", dumps[9]);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[9]);
-            Assert.DoesNotContain("UI Root/WorldBossWindow/Btn_Fight", dumps[9]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AutoFightTip = ", dumps[13]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[13]);
+            Assert.DoesNotContain("UI Root/WorldBossWindow/Btn_Fight", dumps[13]);
 
             // The server opens the special divination on its draw state: the divination window shows
             // it, its draw takes 100 crystal and gives the first of its cards the player lacks.
-            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[10]);
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[14]);
             Assert.Contains(p.cards, c => c.cardId == 1029);
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[11]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[15]);
         }
         [Fact]
         public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
