@@ -1,6 +1,6 @@
 // Stand-in for the game server: the board adventure (rich risk). A chapter of RefRichRiskChapter lists
 // its squares in walking order in its Squares column (read by this server only: Start, Reward:event,
-// Lucky, Shop:event, End), laid along the board's rows (RefGeneral RichRiskMaxWidth), each leading to the next.
+// Lucky, Shop:event, Bandit:event, End), laid along the board's rows (RefGeneral RichRiskMaxWidth), each leading to the next.
 // 17/40 the player's chapter and square; 17/43 the dice left (settings richRiskDice a day), the lucky
 // dice and the move waiting; 17/41 a roll (a free die, else one bought for RefCrystalPrice
 // BuyRichRiskDicePrice crystal within RefVIP DailyRichRiskBuyDiceLimit a day; a lucky die moves the
@@ -10,7 +10,8 @@
 // and most) and opens the next chapter. A move scores the squares it walks; 17/4a ranks the players by
 // score while the RichRiskRank activity (its RefActivity row) runs; its Stages are the score prizes (17/43,
 // taken with 17/48), its Rewards their prizes and then the rank prizes. A shop square sells its event's
-// RewardId for its Cost (17/47) once a chapter.
+// RewardId for its Cost (17/47) once a chapter; a bandit square's rival (the first other player of the
+// arena's ranking) is fought (17/44), and a win (17/45) beats it once a chapter for its event's RewardId.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,8 +26,8 @@ namespace GameServer
         public int richMove;
         public int richLuckyDice;
         public int richScore;
-        /// <summary> The shop squares of the chapter whose goods were bought. </summary>
-        public List<int> richBought = new List<int>();
+        /// <summary> The squares of the chapter done: a shop's goods bought, a bandit beaten. </summary>
+        public List<int> richDone = new List<int>();
     }
 
     public partial class GameServerStub
@@ -47,6 +48,8 @@ namespace GameServer
             On("RichRiskRankList", OnRichRiskRankList);
             On("RichRiskExchange", OnRichRiskExchange);
             On("ReceiveDailyReward", OnRichRiskScorePrize);
+            On("RichRiskBeginFight", (c, p) => { if (RichRiskBandit(c.player)) c.Reply(p, new c2g.S_RichRiskBeginFight.data { rslt = core.ProtoEnum.RichRiskResult.Success }); });
+            On("RichRiskCommitFight", OnRichRiskCommitFight);
         }
 
         /// <summary> A chapter's squares in walking order: (kind, event id). </summary>
@@ -115,10 +118,42 @@ namespace GameServer
                     exchangeID = squares[i].Value,
                     condition = PrizeItems(Tables.Int(row, "Cost", 0)).FirstOrDefault(),
                     rewardItem = PrizeItems(Tables.Int(row, "RewardId", 0)).FirstOrDefault(),
-                    surplus = p.richBought.Contains(i) ? 0 : 1,
+                    surplus = p.richDone.Contains(i) ? 0 : 1,
                 });
             }
+            if (squares[i].Key == core.ProtoEnum.RichRiskNodeType.Bandit)
+            {
+                Player rival = ArenaRanked(p).FirstOrDefault(o => o != p);
+                node.avatar = new core.RichRisk.Avatar { cid = rival == null ? 0 : rival.id, isAlive = rival != null && !p.richDone.Contains(i) };
+            }
             return node;
+        }
+
+        /// <summary> The player stands on a bandit square whose rival (the first other player of the arena's ranking) is not beaten. </summary>
+        private static bool RichRiskBandit(Player p)
+        {
+            List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>> squares = p == null ? null : RichRiskSquares(p.richChapter);
+            return p != null && p.richSquare < squares.Count && squares[p.richSquare].Key == core.ProtoEnum.RichRiskNodeType.Bandit
+                && RichRiskNodeInfo(p, squares, p.richSquare).avatar.isAlive;
+        }
+
+        /// <summary> A bandit's fight ended (17/45, result 0 a win): a win beats it and gives its event's RewardId; the square's new state (17/46). </summary>
+        private void OnRichRiskCommitFight(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_RichRiskCommitFight.data req = packet.GetPacketData<c2g.C_RichRiskCommitFight.data>();
+            Player p = conn.player;
+            if (!RichRiskBandit(p))
+            {
+                return;
+            }
+            List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>> squares = RichRiskSquares(p.richChapter);
+            if (req.result == 0)
+            {
+                p.richDone.Add(p.richSquare);
+                GiveReward(conn, Tables.Int(Tables.Row("RefRichRiskEvent", "ID", squares[p.richSquare].Value.ToString()), "RewardId", 0));
+                conn.Send(0x17, 0x46, new c2g.S_RichRiskNotifyNodeChanged.data { node = RichRiskTile(p.richSquare), info = RichRiskNodeInfo(p, squares, p.richSquare) });
+            }
+            conn.Reply(packet, new c2g.S_RichRiskCommitFight.data { rslt = core.ProtoEnum.RichRiskResult.Success, score = p.richScore });
         }
 
         private c2g.S_RichRiskPlayerInfo.data RichRiskPlayerInfo(Player p)
@@ -171,7 +206,7 @@ namespace GameServer
             Player p = conn.player;
             List<KeyValuePair<core.ProtoEnum.RichRiskNodeType, int>> squares = p == null ? null : RichRiskSquares(p.richChapter);
             if (p == null || p.richSquare >= squares.Count || squares[p.richSquare].Key != core.ProtoEnum.RichRiskNodeType.Shop
-                || squares[p.richSquare].Value != req.exchangeID || p.richBought.Contains(p.richSquare))
+                || squares[p.richSquare].Value != req.exchangeID || p.richDone.Contains(p.richSquare))
             {
                 return;
             }
@@ -183,7 +218,7 @@ namespace GameServer
             }
             PayAll(conn, cost);
             GiveReward(conn, Tables.Int(row, "RewardId", 0));
-            p.richBought.Add(p.richSquare);
+            p.richDone.Add(p.richSquare);
             conn.Send(0x17, 0x46, new c2g.S_RichRiskNotifyNodeChanged.data { node = RichRiskTile(p.richSquare), info = RichRiskNodeInfo(p, squares, p.richSquare) });
             conn.Reply(packet, new c2g.S_RichRiskExchange.data { rslt = core.ProtoEnum.RichRiskResult.Success, exchangeID = req.exchangeID });
         }
@@ -270,7 +305,7 @@ namespace GameServer
                     {
                         p.richChapter++;
                         p.richSquare = 0;
-                        p.richBought.Clear();
+                        p.richDone.Clear();
                     }
                     break;
             }

@@ -127,7 +127,12 @@ namespace Game.Tests
         [Fact]
         public void ADiceMoveGivesTheSquaresPrizeAMazeStepFightsItsGuardItsChestsAndRankingADivinationGivesACardAndAnAutoFightAttacks()
         {
-            Servers.Start();
+            // The bandit's rival: the other player of the role's server.
+            GameServer.Player foe;
+            using (GameLink link = new GameLink(Servers.Start(), "Chal2Foe"))
+            {
+                foe = link.player;
+            }
             System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(Servers.ToCity("Chal2") + Challenge +
                 Modes + "RichRisk\nwait 2\ndump\n" +
                 "click UI Root/RichRiskWindow/Btn_Go\nwait 7\ndump\n" +
@@ -137,6 +142,8 @@ namespace Game.Tests
                 "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/RichRiskRewardWindow/Btn_Out\n" + Back + Challenge +
                 Modes + "RichRisk\nwait 2\nclick UI Root/RichRiskWindow/Btn/Btn_Mall\nwait 1\ndump\n" +
                 "click UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange\nwait 1\ndump\n" + Back + Challenge +
+                Modes + "RichRisk\nwait 2\nclick UI Root/RichRiskWindow/Btn/Btn_Boss\nwait 2\nclick UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\nclick UI Root/CardTeamWindow/Enemy/Btn_Fight\nwait 15\ndump\n" +
+                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" + Challenge +
                 Modes + "Search\nwait 2\nclick UI Root/SearchLevelWindow/Btn_Reward\nwait 1\ndump\n" +
                 "click UI Root/SearchLevelWindow/Btn_Search\nwait 4\n" +
                 "click UI Root/SearchLevelWindow/TeamRoleInfo/Btn_Enter\nwait 1\n" +
@@ -159,13 +166,19 @@ namespace Game.Tests
             GameServer.Player p = WaitForPlayer("Chal2", x => true);
             lock (GameServer.Listener.Gate)
             {
-                p.serverId = Servers.Start().settings.serverId + 32;
+                p.serverId = foe.serverId = Servers.Start().settings.serverId + 32;
             }
             // The role's roll is over: it is then set on the board's shop square (RefRichRiskChapter 1's ninth).
             int rolled = WaitForPlayer("Chal2", x => x.richScore > 0).richScore;
             lock (GameServer.Listener.Gate)
             {
                 p.richSquare = 8;
+            }
+            // The shop's goods bought, the role is set on the bandit's square (the eighth).
+            WaitForPlayer("Chal2", x => x.richDone.Contains(8));
+            lock (GameServer.Listener.Gate)
+            {
+                p.richSquare = 7;
             }
             // The role fights the maze's first stage in the run; the other four are then cleared, as a
             // role's that fought them all (the run fights no more), so the maze's chests open.
@@ -212,45 +225,50 @@ namespace Game.Tests
             // On the shop square the shop sells its goods once (RefRichRiskEvent 3: 30 crystal for 300 gold).
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange", dumps[6]);
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_GetDone", dumps[7]);
-            Assert.Equal(new List<int> { 8 }, p.richBought);
+            Assert.Contains(8, p.richDone);
+
+            // The bandit's square: its rival's team (the other player's), the role's own with a card put in, fought to
+            // its result, which the server's answer shows (a win beats the bandit).
+            Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chal2Foe\"", dumps[8]);
+            Assert.Contains(p.richDone.Contains(7) ? "UI Root/ArenaResultWindow/RichRisk_Win" : "UI Root/ArenaResultWindow/RichRisk_Lose", dumps[8]);
 
             // The maze (RefSearchLevel) with the day's energy, its first stage searched and its guard
             // fought: the life lost comes off the energy, the stage's prize (300 gold) is given and the
             // next stage is the one to search.
-            Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[8]);
-            Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[8]);
+            Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[9]);
+            Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[9]);
             // Its chest before the stage is cleared is refused with its text.
-            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"请先通关本层\"", dumps[8]);
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"请先通关本层\"", dumps[9]);
             Assert.True(p.mazeStages[0].cleared);
             Assert.Equal(1, stage);
             Assert.InRange(p.mazeEnergy, 1, 2999);
-            Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[9]);
-            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[9]);
+            Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[10]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[10]);
             // The maze ranking lists the players by the maze reached and its stages cleared.
-            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Name = \"Chal2\"", dumps[10]);
-            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Pro = \"寻宝一层\"", dumps[10]);
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Name = \"Chal2\"", dumps[11]);
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Pro = \"寻宝一层\"", dumps[11]);
             // The maze all cleared, its chests (RefSearchLevelReward 1) open: the first small one for 100 gold
             // gives its prize (RefReward 105: 300 gold) and the next is priced 200 (RefCrystalPrice); the
             // boss's, free the first time, gives RefReward 104 (500 gold, 3 potions) and costs 20 crystal next.
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[11]);
-            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Reward2/Btn_Reward/Lbl_Cost = \"200\"", dumps[11]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"500\"", dumps[12]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[12]);
-            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward/Lbl_Cost = \"20\"", dumps[12]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[12]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Reward2/Btn_Reward/Lbl_Cost = \"200\"", dumps[12]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"500\"", dumps[13]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[13]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward/Lbl_Cost = \"20\"", dumps[13]);
             Assert.Equal(1, p.mazeChestPos);
 
             // Auto fight turned on with no wait: the server attacks for the player at once, without the
             // combat scene.
             Assert.Equal(1552, p.worldBossDamage);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AutoFightTip = ", dumps[13]);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[13]);
-            Assert.DoesNotContain("UI Root/WorldBossWindow/Btn_Fight", dumps[13]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AutoFightTip = ", dumps[14]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[14]);
+            Assert.DoesNotContain("UI Root/WorldBossWindow/Btn_Fight", dumps[14]);
 
             // The server opens the special divination on its draw state: the divination window shows
             // it, its draw takes 100 crystal and gives the first of its cards the player lacks.
-            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[14]);
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[15]);
             Assert.Contains(p.cards, c => c.cardId == 1029);
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[15]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[16]);
         }
         [Fact]
         public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
