@@ -40,6 +40,7 @@ namespace GameServer
             On("CommitLevelTowerFight", OnCommitLevelTowerFight);
             On("SelectLevelTowerReward", OnSelectLevelTowerReward);
             On("ReviveCard", OnReviveCard);
+            On("UseBloodItem", OnUseBloodItem);
             On("QueryLevelTowerRankingList", OnQueryLevelTowerRankingList);
             activityPanels["eAT_FlameGold"] = (c, row) => c.Send(0x0c, 0xbc, FlameGoldPanel(row));
             On("QueryFlameGoldRank", OnQueryFlameGoldRank);
@@ -317,6 +318,18 @@ namespace GameServer
             {
                 conn.player.levelTowerLife[req.sid] = -1;
                 conn.player.levelTowerRevives++;
+                conn.Send(0x05, 0x80, LevelTowerInfo(conn.player, row));
+            }
+        }
+
+        /// <summary> A card of the level tower healed with a blood item (05/88, item 800019 taken, 8/3): its life whole again; the progress is pushed (05/80), the client reads no reply. </summary>
+        private void OnUseBloodItem(Connection conn, NetworkPacket packet)
+        {
+            c2g.C_UseBloodItem.data req = packet.GetPacketData<c2g.C_UseBloodItem.data>();
+            Dictionary<string, string> row = PlayerActivity(conn, "eAT_LevelTower");
+            if (row != null && TakeItems(conn, new List<core.UniformItem.data> { new core.UniformItem.data { itemID = 800019, count = 1 } }))
+            {
+                conn.player.levelTowerLife[req.sid] = -1;
                 conn.Send(0x05, 0x80, LevelTowerInfo(conn.player, row));
             }
         }

@@ -6,7 +6,7 @@ namespace Game.Tests
     /// <summary>
     /// The treasure king tab of the activity window: picks score the cards on show, and the score prize is
     /// taken through the server; the activity tower's tab: its first floor fought, a buff picked, a fallen card revived and the next floor fought,
-    /// which rank the role; the climb tower's team list.
+    /// which rank the role, and a wounded card healed with a blood item; the climb tower's team list.
     /// </summary>
     public class TreasureKingTests
     {
@@ -62,7 +62,11 @@ namespace Game.Tests
                 }
                 // Logged in again, the role finds the tower's tab with its two floors won.
                 screen = run.Result + Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + "wait 2\n" +
-                    "click UI Root/MainWindow/Btn_Activity\nwait 2\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\ndump\n", home);
+                    "click UI Root/MainWindow/Btn_Activity\nwait 2\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\ndump\n" +
+                    "click UI Root/ActivityTower/Information/Btn_Go\nwait 5\nclick UI Root/ClimbTowerInforJpWindow/LevelPoint/Level3\nwait 2\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Use\nwait 1\ndump\n" +
+                    "click UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1\nwait 0.5\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n", home);
             }
             finally
             {
@@ -108,12 +112,12 @@ namespace Game.Tests
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第2层 ", dumps[10]);
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Buff/Spt_Buff_0", dumps[10]);
             // The fallen card is listed to revive (05/80 sends its tower life, 0, its bar shown); revived (the first revive, free),
-            // the prepare window opened again lists it whole (-1: no bar), and it fights the floor, whose fight leaves it its life.
+            // the prepare window opened again lists it whole (-1: no bar), and it fights the floor, whose fight leaves it its life (its bar on the third floor's window).
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[10]);
             Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[11]);
             Assert.DoesNotContain("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[12]);
             Assert.Equal(1, p.levelTowerRevives);
-            Assert.True(p.levelTowerLife[p.initCardSid] > 0);
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[15]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"20\"", dumps[13]);
             Assert.Equal(2, p.levelTower);
             // The two floors won rank the role (the one that climbs the tower) first in the tab and in its rank rows.
@@ -121,6 +125,12 @@ namespace Game.Tests
             Assert.Contains("UI Root/ActivityTower/Information/Lbl_Rank = \"第1名\"", dumps[14]);
             Assert.Contains("UI Root/ActivityTower/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Name = \"King1\"", dumps[14]);
             Assert.Contains("UI Root/ActivityTower/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Score = \"层数2\"", dumps[14]);
+            // The new role's blood item (RefReward 1800) heals the card the second floor left wounded (listed with the item's
+            // count on the third floor), as the server takes the item and keeps the card whole (-1).
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_ItemNum = \"1\"", dumps[15]);
+            Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[15]);
+            Assert.Equal(-1, p.levelTowerLife[p.initCardSid]);
+            Assert.Equal(0, p.items[800019]);
         }
     }
 }
