@@ -95,6 +95,7 @@ namespace Game.Tests
                 string[] raid = b.Step("click UI Root/TDInfoWindow/MineInfo/Btn_Steal\nwait 5\ndump\nclick UI Root/TDMapViewWindow/Btn_Fight\nwait 2\n" +
                     "click UI Root/TDStealWindow/UISv_CardList/PanelSelf/UIGrid/Card1\nwait 0.5\nclick UI Root/TDStealWindow/Btn_Fight\nwait 1\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 5\nclick UI Root/CombatWindow/Btn_Autofight\nwait 6\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                int raided = Store.FindPlayerByName("Chm2").crystal;
                 // The map's fight, none left, offers one for its crystal; bought, the fight goes on to the team.
                 string[] tdBought = b.Step("click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\nclick UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n" +
@@ -236,7 +237,7 @@ namespace Game.Tests
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win/23000004/Lbl_Name = \"经验之尘\"", raid[2]);
                 Assert.Equal(50, Store.FindPlayerByName("Chm2").expDust);
                 // Its search, the day's first, cost the first crystal price of RefGeneral TD_SearchCost.
-                Assert.Equal(100 - 10, Store.FindPlayerByName("Chm2").crystal);
+                Assert.Equal(100 - 10, raided);
                 Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chm1\"", raid[2]);
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win", raid[2]);
                 // The raid took Chm2's last TD fight: the map's fight offers one for RefCrystalPrice BuyTdActivityPrice (VIP 0
@@ -244,7 +245,8 @@ namespace Game.Tests
                 Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]花费20钻石购买矿洞次数？\\n今日已购买0次[-]\"", tdBought[1]);
                 Assert.DoesNotContain("UI Root/TDStealWindow\n", tdBought[1]);
                 Assert.Contains("UI Root/TDStealWindow\n", tdBought[2]);
-                Assert.Equal(80, Store.FindPlayerByName("Chm2").crystal);
+                // The day's second search costs TD_SearchCost's second price (20), the fight bought 20.
+                Assert.Equal(raided - 20 - 20, Store.FindPlayerByName("Chm2").crystal);
                 // Chm1's defence records list the raid, by Chm2.
                 Assert.Matches("UI Root/TDRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"Chm2\"", records);
                 // Its review shows the fight's damage statistics as Chm2's client reported them.
