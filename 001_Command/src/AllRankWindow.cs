@@ -106,7 +106,9 @@ public class AllRankWindow : BaseWindowWrapper<AllRankWindow>
 				}
 				// Turning the first child on raises its onChange, so opening a group also sends
 				// the query for its first ranking. This needs at least one child tab in
-				// rankTabList.
+				// rankTabList. A toggle set within another's onChange reports no change, so the
+				// group's report is ended first.
+				UIToggle.current = null;
 				rankTabList[0].toggle.value = true; 
 				rankTable.Reposition();
 			}
