@@ -133,6 +133,7 @@ namespace GameServer
             }
             bool win = req.review.result == 0;
             p.arenaFightId = 0;
+            ArenaLastSeason(p);
             long before = p.arenaScore;
             p.arenaScore = Math.Max(0, p.arenaScore + (win ? settings.arenaWinScore : -settings.arenaLoseScore));
             // Both sides' records of the fight, each with its own result as the record window reads it (0 won, 1 lost);

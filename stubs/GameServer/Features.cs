@@ -671,16 +671,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The ladder arena: seasons of settings.ladderSeasonDays follow each other from the server's
-        /// opening (state 1: open); the player's score, grade progress and rank among this server's players; the week's free cards; then the ladder teams (0b/b0).
+        /// The ladder arena: seasons of settings.ladderSeasonDays follow each other from settings.ladderSeasonBegin (0: the
+        /// server's opening; state 1: open); the player's score, grade progress and rank among this server's players; the week's free cards; then the ladder teams (0b/b0).
         /// </summary>
         private void OnLadderArenaQueryInfo(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
             long length = Math.Max(1, settings.ladderSeasonDays) * 86400L;
-            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-            int season = (int)((now - Program.OpenTime) / length) + 1;
-            long begin = Program.OpenTime + (season - 1) * length;
+            long begin;
+            int season = (int)Season(settings.ladderSeasonBegin, length, out begin);
             c2g.S_LadderArena_Info.data reply = new c2g.S_LadderArena_Info.data
             {
                 season = new core.LadderSeasonInfo.data { season = season, state = 1, beginTime = begin, endTime = begin + length },

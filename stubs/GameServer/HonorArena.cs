@@ -88,14 +88,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The season's entrants: this server's players in arena order, each group fight the attacker won against a
-        /// better ranked entrant swapping the two, within the arena rank limit.
+        /// The season's entrants (or those of the season that many seasons back): this server's players in arena order,
+        /// each group fight the attacker won against a better ranked entrant swapping the two, within the arena rank limit.
         /// </summary>
-        private List<Player> HonorEntrants(Player p)
+        private List<Player> HonorEntrants(Player p, int seasonsBack = 0)
         {
             long season;
             int toSwitch, toFinal;
             HonorStage(out season, out toSwitch, out toFinal);
+            season -= seasonsBack;
             List<Player> order = ArenaRanked(p);
             foreach (HonorFight f in honorFights.Where(x => x.season == season && !x.final && x.result == core.ProtoEnum.FightResult.FR_WIN))
             {
@@ -154,7 +155,7 @@ namespace GameServer
             return new c2g.S_GloryArenaRankList.rankPlayer { cid = o.id, serverId = o.serverId, rank = rank, name = o.name, icon = o.iconId, teamLevel = o.teamLevel, fightPower = Power(o) };
         }
 
-        /// <summary> The entrants ranked (17/02), the entrant the player backed this season and the prize it promises, the likes left today. </summary>
+        /// <summary> The entrants ranked (17/02) and those of the last season, the entrant the player backed this season and the prize it promises, the likes left today. </summary>
         private void OnGetGloryArenaRankList(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
@@ -170,6 +171,10 @@ namespace GameServer
             for (int i = 0; i < entrants.Count; i++)
             {
                 reply.curRankList.Add(HonorRankPlayer(entrants[i], i + 1));
+            }
+            if (season > 1)
+            {
+                reply.preRankList.AddRange(HonorEntrants(p, 1).Select((o, i) => HonorRankPlayer(o, i + 1)));
             }
             Player backed;
             if (p.honorVoteSeason == season && Store.players.TryGetValue(p.honorVoteCid, out backed))

@@ -143,6 +143,13 @@ namespace GameServer
             return teams;
         }
 
+        /// <summary> The ladder's standings kept as its last season (settings.ladderSeasonDays from settings.ladderSeasonBegin) ended. </summary>
+        private List<core.LadderPlayerInfo.data> LadderLastSeason(Player p)
+        {
+            long begin;
+            return LastSeason("ladder" + p.serverId, Season(settings.ladderSeasonBegin, Math.Max(1, settings.ladderSeasonDays) * 86400L, out begin), () => LadderRanked(p).Select(LadderPlayer).ToList());
+        }
+
         private static List<Player> LadderRanked(Player p)
         {
             return ServerPlayers(p).OrderByDescending(x => x.ladderScore).ThenBy(x => x.id).ToList();
@@ -297,6 +304,7 @@ namespace GameServer
                 ladderLog.Add(fight);
                 if (fight.type == 2)
                 {
+                    LadderLastSeason(p);
                     p.ladderFights++;
                     p.ladderWins += result == 1 ? 1 : 0;
                     p.ladderScore = Math.Max(0, p.ladderScore + (result == 1 ? LadderWinScore : -LadderLoseScore));
@@ -346,13 +354,14 @@ namespace GameServer
             });
         }
 
-        /// <summary> This server's players by ladder score (the season's ranking; no earlier season is kept). </summary>
+        /// <summary> This server's players by ladder score (the season's ranking), and the standings of its last season. </summary>
         private void OnLadderRankList(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
             c2g.S_LadderArena_RankList.data reply = new c2g.S_LadderArena_RankList.data();
             List<Player> ranked = LadderRanked(p);
             reply.rankList.AddRange(ranked.Select(LadderPlayer));
+            reply.preRankList.AddRange(LadderLastSeason(p));
             reply.curRank = ranked.IndexOf(p) + 1;
             conn.Reply(packet, reply);
         }

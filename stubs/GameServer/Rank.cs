@@ -1,5 +1,6 @@
 // Stand-in for the game server: the ranking lists (team level, arena, the ranking window's guild power and
-// donations, card atlas, world boss damage and maze) of this server's players.
+// donations, card atlas, world boss damage and maze) of this server's players, and the standings a ranking kept as
+// its last season ended.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -95,19 +96,59 @@ namespace GameServer
             return Store.guilds.TryGetValue(o.guildSid, out guild) ? guild.name : string.Empty;
         }
 
-        /// <summary> The arena ranking (06/05): this server's players in arena order. </summary>
+        /// <summary> The season (from 1) that seasons of this length (seconds) from begin (unix seconds; 0: the server's opening) have reached, and when it began. </summary>
+        private static long Season(long begin, long length, out long start)
+        {
+            begin = begin > 0 ? begin : Program.OpenTime;
+            long season = Math.Max(0, DateTimeOffset.UtcNow.ToUnixTimeSeconds() - begin) / length + 1;
+            start = begin + (season - 1) * length;
+            return season;
+        }
+
+        /// <summary> Each ranking's (by name and server) season last seen, and the standings kept as the season before it ended. </summary>
+        private static readonly Dictionary<string, KeyValuePair<long, object>> lastSeasons = new Dictionary<string, KeyValuePair<long, object>>();
+
+        /// <summary>
+        /// The standings a ranking kept as its last season ended: the first look at it in a later season (its list, or a
+        /// fight about to move it) keeps the standings as they stand; the first season has none.
+        /// </summary>
+        private static List<T> LastSeason<T>(string ranking, long season, Func<List<T>> standings)
+        {
+            KeyValuePair<long, object> kept;
+            if (!lastSeasons.TryGetValue(ranking, out kept))
+            {
+                kept = new KeyValuePair<long, object>(1, new List<T>());
+            }
+            if (kept.Key != season)
+            {
+                kept = new KeyValuePair<long, object>(season, standings());
+            }
+            lastSeasons[ranking] = kept;
+            return (List<T>)kept.Value;
+        }
+
+        /// <summary> This server's players in arena order, as the arena ranking lists them. </summary>
+        private static List<core.ArenaPlayerInfo.data> ArenaStandings(Player p)
+        {
+            return ArenaRanked(p).Select((o, i) => ArenaPlayer(o, i + 1)).ToList();
+        }
+
+        /// <summary> The arena's standings kept as its last season (a week of its weekly ranking, from settings.arenaSeasonBegin) ended. </summary>
+        private List<core.ArenaPlayerInfo.data> ArenaLastSeason(Player p)
+        {
+            long start;
+            return LastSeason("arena" + p.serverId, Season(settings.arenaSeasonBegin, 7 * 86400L, out start), () => ArenaStandings(p));
+        }
+
+        /// <summary> The arena ranking (06/05): this server's players in arena order, and the standings of its last season. </summary>
         private void OnQueryArenaRankingList(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
             c2g.S_QueryArenaRankingList.data reply = new c2g.S_QueryArenaRankingList.data();
             if (p != null)
             {
-                List<Player> ranked = ArenaRanked(p);
-                for (int i = 0; i < ranked.Count; i++)
-                {
-                    Player o = ranked[i];
-                    reply.current.Add(ArenaPlayer(o, i + 1));
-                }
+                reply.current.AddRange(ArenaStandings(p));
+                reply.bak.AddRange(ArenaLastSeason(p));
             }
             conn.Reply(packet, reply);
         }

@@ -33,8 +33,11 @@ namespace GameServer
         public string serverName = "Local";
         /// <summary> Players online at which the server list shows the server busy (half: fine). </summary>
         public int serverCapacity = 1000;
-        /// <summary> Length of a ladder arena season in days; seasons follow each other from the server's opening. </summary>
+        /// <summary> Length of a ladder arena season in days; seasons follow each other from ladderSeasonBegin (unix seconds; 0: the server's opening). </summary>
         public int ladderSeasonDays = 14;
+        public long ladderSeasonBegin;
+        /// <summary> The arena's seasons (the weeks of its weekly ranking) follow each other from this (unix seconds; 0: the server's opening). </summary>
+        public long arenaSeasonBegin;
         /// <summary> Seconds the climb tower's sweep takes for each floor it sweeps. </summary>
         public int endlessSweepSeconds = 5;
         /// <summary> Energy of the maze (search level) a player starts each day with: the team's life for the day's maze fights. </summary>
@@ -174,6 +177,8 @@ namespace GameServer
                     case "assetVersion": s.assetVersion = kv.Value.GetString(); break;
                     case "serverCapacity": s.serverCapacity = Int(kv.Value); break;
                     case "ladderSeasonDays": s.ladderSeasonDays = Int(kv.Value); break;
+                    case "ladderSeasonBegin": s.ladderSeasonBegin = kv.Value.GetInt64(); break;
+                    case "arenaSeasonBegin": s.arenaSeasonBegin = kv.Value.GetInt64(); break;
                     case "endlessSweepSeconds": s.endlessSweepSeconds = Int(kv.Value); break;
                     case "mazeEnergy": s.mazeEnergy = Int(kv.Value); break;
                     case "puzzleLinkTimes": s.puzzleLinkTimes = Int(kv.Value); break;

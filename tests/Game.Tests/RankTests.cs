@@ -23,6 +23,13 @@ namespace Game.Tests
                 founder.Request(c2g.make_C1011_CreateGuild.Make("RkLions", 0), 0x10, 0x11);
             }
 
+            // The arena's week and the ladder's and honor arena's seasons have ended (the honor arena's eleventh has begun:
+            // its last, the tenth, is one no test fought in); each last-season tab lists the standings kept as it ended.
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            long arenaBegin = servers.settings.arenaSeasonBegin, ladderBegin = servers.settings.ladderSeasonBegin, honorBegin = servers.settings.honorArenaBegin;
+            servers.settings.arenaSeasonBegin = now - 7 * 86400 - 60;
+            servers.settings.ladderSeasonBegin = now - servers.settings.ladderSeasonDays * 86400L - 60;
+            servers.settings.honorArenaBegin = now - 10L * (servers.settings.honorArenaSignUpSeconds + servers.settings.honorArenaGroupSeconds + servers.settings.honorArenaFinalSeconds) - 60;
             string screen = Servers.RunHost(Servers.ToCity("Rank1") +
                 "click UI Root/MainWindow/Btn_Rank\nwait 3\ndump\n" +
                 "click " + Tabs + "RankSystemType_Arena_Last_Three\nwait 3\n" +
@@ -30,10 +37,16 @@ namespace Game.Tests
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Three + "Panel/Top1/Btn_Praise\nwait 2\n" +
                 "click " + Tabs + "ArenaPk\nwait 3\ndump\n" +
                 "click " + Tabs + "RankSystemType_TeamLevel\nwait 2\ndump\nclick " + Tabs + "RankSystemType_Guild_Donate\nwait 2\ndump\n" +
-                "click " + Tabs + "RankSystemType_Guild_Last_Three\nwait 2\ndump\nclick " + Tabs + "ArenaPk\nwait 2\n" +
+                "click " + Tabs + "RankSystemType_Guild_Last_Three\nwait 2\ndump\n" +
+                "click " + Tabs + "PlayerDefeatedCount\nwait 2\ndump\nclick " + Tabs + "RankSystemType_Honor_Before\nwait 2\ndump\n" +
+                "click " + Tabs + "LadderArenaMaxWinCount\nwait 2\ndump\nclick " + Rank + "Btn_Close\nwait 1\nclick UI Root/MainWindow/Btn_Rank\nwait 2\ndump\n" +
+                "click " + Tabs + "ArenaPk\nwait 2\n" +
                 "click " + Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1\nwait 1\nclick UI Root/ChatInfoWindow/Group_Funcs/Btn_Info\nwait 2\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                 "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Search\nwait 2\nclick UI Root/SearchLevelWindow/Btn_Rank\nwait 2\ndump\n");
+            servers.settings.arenaSeasonBegin = arenaBegin;
+            servers.settings.ladderSeasonBegin = ladderBegin;
+            servers.settings.honorArenaBegin = honorBegin;
             string[] dumps = screen.Split(new[] { "> dump" }, System.StringSplitOptions.None);
 
             GameServer.Player me = Store.FindPlayerByName("Rank1");
@@ -58,7 +71,7 @@ namespace Game.Tests
             Assert.Equal(servers.settings.newPlayer["money"] + 300, me.money);
             // The arena's first shows, in the ranking and on its statue, the power the client counts from its team
             // (its team window); each statue shows the power its player's row of the ranking shows.
-            string power = Regex.Match(dumps[7], "UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"([1-9][0-9]*)\"").Groups[1].Value;
+            string power = Regex.Match(dumps[11], "UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"([1-9][0-9]*)\"").Groups[1].Value;
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1/Lbl_BattleForce/Lbl_Number = \"" + power + "\"", dumps[3]);
             for (int i = 1; i <= System.Math.Min(3, players.Count); i++)
             {
@@ -80,9 +93,18 @@ namespace Game.Tests
             // The guilds' top three (17/16, type 2) show the first guild's master first, as the guild ranking orders them.
             GameServer.Guild first = Store.guilds.Values.OrderByDescending(g => g.level).ThenByDescending(g => g.donate).ThenBy(g => g.sid).First();
             Assert.Contains(Rank + "UISv_Rank/RankSystem_GuildTopThree/Panel/Top1/Lbl_Name = \"" + Store.players[first.masterId].name + "\"", dumps[6]);
+            // The last season's arena, honor arena and ladder rankings, each headed by its best as the season ended (no
+            // fight since: the arena's first; the honor arena's in arena order, its season unfought; the best ladder score).
+            string ladderTop = players.OrderByDescending(p => p.ladderScore).ThenBy(p => p.id).First().name;
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaBefore/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + arenaTop + "\"", dumps[7]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_HonorBefore/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + arenaTop + "\"", dumps[8]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_LadderBefore/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + ladderTop + "\"", dumps[9]);
+            // Closed and opened again, the window shows its first tab's title and list.
+            Assert.Contains(Rank + "Lbl_RankTitle = \"等级排行\"", dumps[10]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_TeamLevel/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + levelTop + "\"", dumps[10]);
             // The maze's rank button opens the maze ranking with its rows, and nothing is thrown.
-            Assert.Contains(Rank + "Lbl_RankTitle = \"通缉排行\"", dumps[8]);
-            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_SearchLevel/Item1/Prefab_PlayerGroup/Lbl_Name", dumps[8]);
+            Assert.Contains(Rank + "Lbl_RankTitle = \"通缉排行\"", dumps[12]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_SearchLevel/Item1/Prefab_PlayerGroup/Lbl_Name", dumps[12]);
             Assert.DoesNotContain("Exception", screen);
         }
     }
