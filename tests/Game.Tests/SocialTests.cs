@@ -205,8 +205,12 @@ namespace Game.Tests
 
                 // Bob hires Ann's leader for the first level (settings friendMercenaryPrice gold): it fights beside his own card,
                 // both in the fight's damage list; Ann collects her share (friendMercenaryShare percent) in the city.
+                // Meanwhile Ann wins the first level and finds a boss of her own, which opens the city's boss button to her.
                 const string Team = "UI Root/CardTeamWindow/";
-                int bobGold = bob.money, annGold = ann.money;
+                int bobGold = bob.money;
+                a.Send("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
+                    "click UI Root/RiskLevelsWindow/UISv_Map/Panel_Normal/Scene_1/Level_101\nwait 2\nclick UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\n" +
+                    "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 3\nclick UI Root/BossAppearWindow/Btn_Go\nwait 4\n");
                 string[] hire = b.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                     "click UI Root/RiskLevelsWindow/UISv_Map/Panel_Normal/Scene_1/Level_101\nwait 2\nclick UI Root/LevelInfoWindow/Btn/Btn_CallFriend\nwait 2\ndump\n" +
                     "click " + Team + "Container_CallFriend/Container_Friend/Friend1\nclick " + Team + "Btn_Fight\nwait 1\ndump\n" +
@@ -217,6 +221,8 @@ namespace Game.Tests
                 Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]使用SocAnn的骑士需花费200金币（50%赠予好友），冷却0[-]\"", hire[2]);
                 Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(hire[3], "ElementDamageWindow/UISv_Dps/Panel/UIGrid/Prefab_Damage\\(Clone\\)/UIPrg_AtkValue/Lbl_Content").Count);
                 Assert.Equal(bobGold - 200 + 100, bob.money);
+                a.Done();
+                int annGold = ann.money;
                 string[] commission = a.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Btn_ClimbTowerReward\nwait 1\ndump\n" +
                     "click UI Root/MainRewardWindow/Btn_AllReceive\nwait 1\n" + openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 Assert.Contains("UI Root/MainRewardWindow/Panel/Table/Container_Sweep(Clone)/Lbl_Gold = \"100\"", commission[1]);
@@ -234,7 +240,21 @@ namespace Game.Tests
                 Assert.Contains(Boss + "Group_EvolveStone/Lbl_Value = \"30/100\"", invited);
                 Assert.Contains(Boss + "Spt_InviteFriendDone", invited);
                 Assert.DoesNotContain(Boss + "Btn_InviteFriends", invited);
-                Assert.Same(boss, ann.bosses.Single());
+                Assert.Contains(boss, ann.bosses);
+
+                // Ann, told of her friend's boss, finds it in her boss window beside her own and beats it: the stand-in
+                // answers her fight's commit, and the boss they share is gone, its prize hers.
+                const string Row = Boss + "UISv_MySelf/Panel/UIGrid/b4100000/";
+                string[] friendBoss = a.Step("dump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Btn_Boss\nwait 3\ndump\n" +
+                    "click " + Row + "Tge_Select\nclick " + Boss + "Btn_Fight\nwait 3\nclick UI Root/BossLevelInfoWindow/Btn_Fight\nwait 8\ndump\n" +
+                    "click UI Root/BossLevelResultWindow/Container_Btn/Btn_Home\nwait 4\n" + openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n")
+                    .Split(new[] { "> dump" }, StringSplitOptions.None);
+                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]好友发现了新的首领[-]\"", friendBoss[1]);
+                Assert.Contains(Row + "Spt_Friend", friendBoss[2]);
+                Assert.Contains(Row + "Lbl_Name = \"水晶守卫\"", friendBoss[2]);
+                Assert.Contains("UI Root/BossLevelResultWindow/Lbl_Damage = \"290\"", friendBoss[3]);
+                Assert.Equal(0, boss.hp);
+                Assert.Same(boss, ann.bossPrizes.Single());
 
                 // Ann deletes Bob: both lists lose the friend.
                 string deleted = a.Step("click " + Friends + "Content_FriendsList/Btn_Edit\nclick " + bobRow + "Btn_Delete\nwait 1\n" +
