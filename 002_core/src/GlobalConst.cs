@@ -1698,7 +1698,6 @@ public enum PrizeType
 	PRIZE_USER,
 	PRIZE_VIP_FUND,
 	PRIZE_WAKE_STONE,
-	PRIZE_civilization,
 	PT_Diamond,
 	PT_HuYuan,
 	PT_LiLiang,
@@ -1763,6 +1762,8 @@ public enum PrizeType
 	ePrize_Money = Gold,
 	PT_Money = Gold,
 	PrizeType_SP = SkillPoint,
+	// The crystal as the challenge window's booked world boss auto-fight prices it.
+	PRIZE_civilization = Crystal,
 }
 
 public enum RandomCard_Type

@@ -123,6 +123,12 @@ namespace GameServer
             return WorldBossBegin().AddMinutes(settings.worldBossMinutes);
         }
 
+        /// <summary> Whether now is within the day's fighting time. </summary>
+        private bool WorldBossFighting()
+        {
+            return DateTime.Now >= WorldBossBegin() && DateTime.Now < WorldBossClose();
+        }
+
         private void OnQueryWorldBossInfo(Connection conn, NetworkPacket packet)
         {
             WorldBossAutoFight(conn);
@@ -190,7 +196,7 @@ namespace GameServer
             Player p = conn.player;
             WorldBossFight boss = TodaysWorldBoss(p);
             c2g.S_FightWorldBoss.data reply = new c2g.S_FightWorldBoss.data { res = core.ProtoEnum.GeneralErrorResult.kNotActive };
-            if (boss == null || DateTime.Now < WorldBossBegin() || DateTime.Now >= WorldBossClose())
+            if (boss == null || !WorldBossFighting())
             {
                 return reply;
             }
@@ -263,12 +269,23 @@ namespace GameServer
             WorldBossAttacked(conn, attack);
         }
 
-        /// <summary> Auto fight on or off; on, the server attacks for the player at once if it can. </summary>
+        /// <summary>
+        /// Auto fight on or off; on, the server attacks for the player at once if it can. It is turned on from VIP
+        /// RefGeneral AutoFightWorldBossVipLimit; booked while the day's boss is not fighting (dead or its time over,
+        /// as the challenge window books it) for AutoFightWorldBossCost crystal.
+        /// </summary>
         private void OnWorldBossAutoFight(Connection conn, NetworkPacket packet)
         {
             c2g.C_WorldBossAutoFight.data req = packet.GetPacketData<c2g.C_WorldBossAutoFight.data>();
             if (conn.player == null)
             {
+                return;
+            }
+            WorldBossFight boss = TodaysWorldBoss(conn.player);
+            if (req.enable && (conn.player.vipLevel < General("AutoFightWorldBossVipLimit", 0)
+                || (boss == null || boss.hp <= 0 || !WorldBossFighting()) && !Pay(conn, false, (int)General("AutoFightWorldBossCost", 0))))
+            {
+                conn.Reply(packet, new c2g.S_WorldBossAutoFight.data { result = core.ProtoEnum.GeneralErrorResult.kLowLevel });
                 return;
             }
             conn.player.worldBossAutoFight = req.enable;

@@ -33,7 +33,10 @@ namespace Game.Tests
                 {
                     servers.settings.newPlayer.Remove("cardLevel");
                 }
+                // On its way it asks for the world boss's auto fight at VIP 0.
                 b.Send("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
+                    "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_WorldBoss\nwait 2\nclick UI Root/WorldBossWindow/Tge_AutoEnter\nwait 0.5\ndump\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n");
                 string shown = a.Step(Servers.ToCity("Chm1") +
                     "click UI Root/MainWindow/Btn_Activity\nwait 3\n" +
@@ -82,7 +85,7 @@ namespace Game.Tests
                     "click UI Root/TDDefenceWindow/Btn_SaveTeam\nwait 1.5\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 GameServer.Player player = Store.FindPlayerByName("Chm1");
                 int[] minesWon = player.tdMines.Select(m => m.refMineId).ToArray();
-                b.Done();
+                string bossWindow = b.Done();
                 // Chm1 sweeps the mine it has won (12/28: taken at once, its second); Chm2 finds Chm1's first mine (12/16),
                 // raids it with its card (12/21, automatic fight) to the result (12/22); Chm1's records list the raid (12/23).
                 a.Send("click UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0001\nwait 1\nclick UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
@@ -122,6 +125,10 @@ namespace Game.Tests
                 int scored = player.trialScores[5], fought = player.money;
                 string sweep = SocialTests.Screen(a.Step("click UI Root/TrailEndWindow/Container_Btn/Btn_OneMoreTime\nwait 6\n" +
                     "click UI Root/TrialReadyWindow/Btn/Btn_Sweep\nwait 4\ndump\n"));
+
+                // The world boss's auto fight at VIP 0 is refused with the client's message (RefGeneral AutoFightWorldBossVipLimit 1).
+                Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"VIP等级不足\"", bossWindow);
+                Assert.False(Store.FindPlayerByName("Chm2").worldBossAutoFight);
 
                 // The puzzle opens on the server's board of 5 x 5 gems, with the day's 10 links and no score.
                 Assert.Equal(25, CountGems(puzzle[1]));

@@ -127,12 +127,13 @@ namespace Game.Tests
         [Fact]
         public void ADiceMoveGivesTheSquaresPrizeAMazeStepFightsItsGuardItsChestsAndRankingADivinationGivesACardAndAnAutoFightAttacks()
         {
-            // The bandit's rival: the other player of the role's server.
-            GameServer.Player foe;
-            using (GameLink link = new GameLink(Servers.Start(), "Chal2Foe"))
-            {
-                foe = link.player;
-            }
+            // The bandit's rival: the other player of the role's server (it kills the day's boss later).
+            GameLink rival = new GameLink(Servers.Start(), "Chal2Foe");
+            GameServer.Player foe = rival.player;
+            // The role's auto fight opens at VIP 1 (RefGeneral AutoFightWorldBossVipLimit).
+            Dictionary<string, int> newPlayer = Servers.Start().settings.newPlayer;
+            int vip = newPlayer["vipLevel"];
+            newPlayer["vipLevel"] = 1;
             System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(Servers.ToCity("Chal2") + Challenge +
                 Modes + "RichRisk\nwait 2\ndump\n" +
                 "click UI Root/RichRiskWindow/Btn_Go\nwait 7\ndump\n" +
@@ -157,14 +158,23 @@ namespace Game.Tests
                 "click UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward\nwait 1\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nwait 0.5\n" + Back + Challenge +
                 Modes + "WorldBoss\nwait 2\n" +
-                "click UI Root/WorldBossWindow/Tge_AutoEnter\nwait 1\ndump\n" + Back +
+                "click UI Root/WorldBossWindow/Tge_AutoEnter\nwait 1\ndump\nclick UI Root/WorldBossWindow/Tge_AutoEnter\nwait 0.5\n" + Back +
                 "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\ndump\n" +
                 "click UI Root/DivinationWindow/Grid/Container_Special/Btn_Front\nwait 2\n" +
                 "click UI Root/SpecialDivinationWindow/Btn_DrawOnce\nwait 10\ndump\n" +
-                "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\ndump\n"));
+                "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\ndump\n" + Back + Challenge + "dump\n" +
+                Modes + "WorldBoss/Btn_PreFight\nwait 0.5\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\ndump\n"));
             // The role's world boss is another server's than the first run's role attacks (each run counts
             // its own attacks on a boss of its own).
-            GameServer.Player p = WaitForPlayer("Chal2", x => true);
+            GameServer.Player p;
+            try
+            {
+                p = WaitForPlayer("Chal2", x => true);
+            }
+            finally
+            {
+                newPlayer["vipLevel"] = vip;
+            }
             lock (GameServer.Listener.Gate)
             {
                 p.serverId = foe.serverId = Servers.Start().settings.serverId + 32;
@@ -194,6 +204,16 @@ namespace Game.Tests
                     cleared.hp = cleared.hp.ToDictionary(kv => kv.Key, kv => 0);
                 }
                 p.mazePos = p.mazeStages.Count - 1;
+            }
+            // Its auto fight turned off after its attack, the rival kills the boss (an attack each wait): the day's
+            // fight is over.
+            WaitForPlayer("Chal2", x => x.worldBossDamage > 0 && !x.worldBossAutoFight);
+            using (rival)
+            {
+                for (int i = 0; i < 3 && !rival.Request<S_FightWorldBoss.data>(make_C0702_FightWorldBoss.Make(), 0x07, 0x02).gotKiller; i++)
+                {
+                    foe.worldBossNextFight = DateTime.MinValue;
+                }
             }
             string[] dumps = run.Result.Split(new[] { "> dump" }, StringSplitOptions.None);
 
@@ -273,6 +293,16 @@ namespace Game.Tests
             // Its luck (settings magicDrawLuck 10 a card) rises from 0 with the draw.
             Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_LuckValue = \"0%\"", dumps[15]);
             Assert.Contains("UI Root/SpecialDivinationWindow/Lbl_LuckValue = \"Divine1Divine0\"", dumps[17]);
+
+            // The boss dead, the challenge window books the next day's auto fight for its price (RefGeneral
+            // AutoFightWorldBossCost, crystal).
+            string booking = "UI Root/ChallengeWindow/UISv_Select/Panel/Container_WorldBoss/";
+            Assert.Contains(booking + "Btn_PreFight/Lbl_Cost = \"20\"", dumps[18]);
+            int crystal = int.Parse(System.Text.RegularExpressions.Regex.Match(dumps[18], "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
+            Assert.True(p.worldBossAutoFight);
+            Assert.Equal(crystal - 20, p.crystal);
+            Assert.Contains("Group_Crystal/Lbl_Value = \"" + (crystal - 20) + "\"", dumps[19]);
+            Assert.Contains(booking + "Lbl_PreFightTip", dumps[19]);
         }
         [Fact]
         public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
