@@ -446,6 +446,22 @@ public class ObjectControlMgr : Singleton<ObjectControlMgr>
 	// 鼠标技能攻击
 	private void OnReqMouseCastSkill(object[] _objs)
 	{
+		BaseFightObj target = GetObject((int) _objs[0]);
+		if (target == null || target.IsDeath() || target.fightGroupType == FightGroupType.Attack)
+		{
+			return;
+		}
+
+		foreach (var attacker in attackObjList.Values)
+		{
+			if (attacker.IsDeath() || !attacker.revCommand)
+			{
+				continue;
+			}
+
+			attacker.ai.selectTarget = target;
+			CastChooseTarget(attacker, attacker.normalAttackId);
+		}
 	}
 
 	// 伙伴技能攻击

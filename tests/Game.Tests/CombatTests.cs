@@ -285,14 +285,16 @@ namespace Game.Tests
                 MobFightObj mob = new MobFightObj();
                 mob.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1002);
                 MobFightObj other = new MobFightObj();
-                other.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1002);
+                other.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1130);
                 fighters.AddObj(player, FightGroupType.Attack, false);
                 fighters.AddObj(mob, FightGroupType.Defend);
                 fighters.AddObj(other, FightGroupType.Defend);
 
-                // The card's normal attack (RefSkillInfo 1) starts: nothing lands before its clip casts.
-                player.InAttack = true;
-                player.DoAttack(mob, player.normalAttackId);
+                // A touch on the mob (the touch listener's SELECT_OBJ) picks it and starts the card's normal attack
+                // (RefSkillInfo 1) at it: nothing lands before its clip casts.
+                Req.SendMsg(ReqType.SELECT_OBJ, mob.sid, mob.RefreshId);
+                player.commandMng.Tick();
+                Assert.Same(mob, player.ai.selectTarget);
                 Assert.Equal(player.normalAttackId, player.skillInfoMng.castSkillId);
                 Assert.Equal(mob.MaxHP, mob.CurHP);
 
@@ -304,6 +306,9 @@ namespace Game.Tests
                 Assert.InRange(mob.MaxHP - mob.CurHP, (int)(damage * 0.95f), damage * 1.05f);
                 Assert.Equal(other.MaxHP, other.CurHP);
                 Assert.False(player.skillInfoMng.CanCast(player.normalAttackId));
+                // The attack gives its energy (RefGeneral EnergyRecoveryAttack 5), short of the active skill's (RefSkillInfo 102 RageCost 100).
+                Assert.Equal(5, player.CurEnergy);
+                Assert.False(player.skillInfoMng.CanCast(player.activeSkillId));
 
                 // The clip's end event ends the attack: the fighter's command may take the next one.
                 Req.SendMsg(ReqType.AnimEndEvent, player.sid);
@@ -317,6 +322,23 @@ namespace Game.Tests
                 dungeon.playerFightObj = player;
                 Req.SendMsg(ReqType.ChangeLeader, partner.sid);
                 Assert.Same(partner, dungeon.playerFightObj);
+
+                // A touch on the other mob picks it; past the active skill's cooldown (RefSkillInfo 102 Skillcd 10 s) an
+                // energy drop (95) fills the card's energy and its skill button (ReqType Skill) casts its active skill at
+                // the one picked, at its clip's cast for twice the attack (OnceFactor 20000), taking the energy.
+                Req.SendMsg(ReqType.SELECT_OBJ, other.sid, other.RefreshId);
+                for (float start = Time.time; Time.time < start + 10.5f; )
+                {
+                    HostLoop.RunFrame(0.25f);
+                }
+                Req.SendMsg(ReqType.FightReqPickUpDropEnergy, 9500);
+                Req.SendMsg(ReqType.Skill, player.sid, player.activeSkillId);
+                player.commandMng.Tick();
+                Assert.Equal(player.activeSkillId, player.skillInfoMng.castSkillId);
+                Req.SendMsg(ReqType.SkillCast, player.sid);
+                damage = 2 * (player.CurAtk - other.baseDef) * (1 - other.DefensePer / (1 + other.DefensePer));
+                Assert.InRange(other.MaxHP - other.CurHP, (int)(damage * 0.95f), damage * 1.05f);
+                Assert.Equal(0, player.CurEnergy);
             }
             finally
             {
