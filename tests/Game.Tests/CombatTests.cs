@@ -276,6 +276,7 @@ namespace Game.Tests
             dungeon.ReStart();
             Singleton<DungeonMgr>.Instance.CurDungeon = dungeon;
             ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
+            Player view = null;
             try
             {
                 CardInfo card = new CardInfo();
@@ -339,10 +340,24 @@ namespace Game.Tests
                 damage = 2 * (player.CurAtk - other.baseDef) * (1 - other.DefensePer / (1 + other.DefensePer));
                 Assert.InRange(other.MaxHP - other.CurHP, (int)(damage * 0.95f), damage * 1.05f);
                 Assert.Equal(0, player.CurEnergy);
+
+                // A touch on the ground (the touch listener's HERO_MOVE) moves the leader in focus to it (the card casting
+                // its active skill goes on with it).
+                view = new GameObject("Leader").AddComponent<Player>();
+                view.gameObject.AddComponent<OrbitFollowCameraCtrl>();
+                view.sid = partner.sid;
+                Singleton<FocusActor>.Instance.Target = view;
+                Req.SendMsg(ReqType.HERO_MOVE, new Vector3(0, 0, 5));
+                Assert.IsType<Command.FixedTimeMove>(partner.commandMng.current);
             }
             finally
             {
                 fighters.Clear();
+                Singleton<FocusActor>.Instance.Target = null;
+                if (view != null)
+                {
+                    UnityEngine.Object.DestroyImmediate(view.gameObject);
+                }
                 Singleton<DungeonMgr>.Instance.CurDungeon = null;
             }
         }
