@@ -35,7 +35,7 @@ public class GeneralDefine : PluginSingleton<GeneralDefine>
     public int ArenaExtraSkillId { get { return RefGeneral.GetIntValue("ArenaExtraSkillId"); } }
     public int ArenaLimitTime { get { return RefGeneral.GetIntValue("ArenaLimitTime"); } }
     public string ArenaShopTitleIcon { get { return RefGeneral.GetStringValue("ArenaShopTitleIcon", string.Empty); } }
-    public float ArenaSkillCameraChange { get { return RefGeneral.GetFloatValue("ArenaSkillCameraChange"); } }
+    public bool ArenaSkillCameraChange { get { return GetBool("ArenaSkillCameraChange"); } }
     public float ArenaStartCameraDistance { get { return RefGeneral.GetFloatValue("ArenaStartCameraDistance"); } }
     public float ArenaStartCameraSide { get { return RefGeneral.GetFloatValue("ArenaStartCameraSide"); } }
     public float ArenaStartCameraUp { get { return RefGeneral.GetFloatValue("ArenaStartCameraUp"); } }
@@ -267,7 +267,7 @@ public class GeneralDefine : PluginSingleton<GeneralDefine>
     public string NormalLevelPassIcon { get { return RefGeneral.GetStringValue("NormalLevelPassIcon", string.Empty); } }
     public int NormalMonsterFactor { get { return RefGeneral.GetIntValue("NormalMonsterFactor"); } }
     public float NormalNoticeTime { get { return RefGeneral.GetFloatValue("NormalNoticeTime"); } }
-    public float NormalSkillCameraChange { get { return RefGeneral.GetFloatValue("NormalSkillCameraChange"); } }
+    public bool NormalSkillCameraChange { get { return GetBool("NormalSkillCameraChange"); } }
     public float NormalSkillDefPerFactor { get { return RefGeneral.GetFloatValue("NormalSkillDefPerFactor"); } }
     public float NormalSkillDmgPerFactor { get { return RefGeneral.GetFloatValue("NormalSkillDmgPerFactor"); } }
     public float NoticeSpeedUp { get { return RefGeneral.GetFloatValue("NoticeSpeedUp"); } }
