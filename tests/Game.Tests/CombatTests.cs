@@ -76,9 +76,11 @@ namespace Game.Tests
             Assert.DoesNotContain("UI Root/BossLevelWindow", dumps[6]);
             // The fight's flame gold (RefBossLevel FlameGold) ranks the role, the one that fought a boss, in the flame gold activity.
             Assert.Contains("UI Root/ActivityFlameGold/Information/Lbl_Score = \"20\"", dumps[6]);
-            Assert.Contains("UI Root/ActivityFlameGold/Information/Lbl_Rank = \"第1名\"", dumps[6]);
-            Assert.Contains("UI Root/ActivityFlameGold/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Name = \"Combat1\"", dumps[6]);
-            Assert.Contains("UI Root/ActivityFlameGold/UISv_Rank/Panel/UIGrid/Item1/Prefab_PlayerGroup/Lbl_Score = \"积分20\"", dumps[6]);
+            // Its rank counts the server's roles with more flame gold, or as much and made before it (another run's boss fights).
+            int rank = 1 + GameServer.Store.players.Values.Count(x => x.serverId == player.serverId && x.flameGold > 0 && (x.flameGold > 20 || (x.flameGold == 20 && x.id < player.id)));
+            Assert.Contains("UI Root/ActivityFlameGold/Information/Lbl_Rank = \"第" + rank + "名\"", dumps[6]);
+            Assert.Contains("UI Root/ActivityFlameGold/UISv_Rank/Panel/UIGrid/Item" + rank + "/Prefab_PlayerGroup/Lbl_Name = \"Combat1\"", dumps[6]);
+            Assert.Contains("UI Root/ActivityFlameGold/UISv_Rank/Panel/UIGrid/Item" + rank + "/Prefab_PlayerGroup/Lbl_Score = \"积分20\"", dumps[6]);
 
             // The map shows the chapter's stars won and the second level as the one to play; the
             // level's (6) and the boss's (5) energy are taken and the prize's gold given.
