@@ -40,8 +40,8 @@ namespace Game.Tests
                 "click " + Tabs + "RankSystemType_Guild_Last_Three\nwait 2\ndump\n" +
                 "click " + Tabs + "PlayerDefeatedCount\nwait 2\ndump\nclick " + Tabs + "RankSystemType_Honor_Before\nwait 2\ndump\n" +
                 "click " + Tabs + "LadderArenaMaxWinCount\nwait 2\ndump\nclick " + Rank + "Btn_Close\nwait 1\nclick UI Root/MainWindow/Btn_Rank\nwait 2\ndump\n" +
-                "click " + Tabs + "ArenaPk\nwait 2\n" +
-                "click " + Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1\nwait 1\nclick UI Root/ChatInfoWindow/Group_Funcs/Btn_Info\nwait 2\ndump\n" +
+                "click " + Tabs + "ArenaPk\nwait 3\n" +
+                "click " + Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1\nwait 1\nclick UI Root/ChatInfoWindow/Group_Funcs/Btn_Info\nwait 3\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                 "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_Search\nwait 2\nclick UI Root/SearchLevelWindow/Btn_Rank\nwait 2\ndump\n");
             servers.settings.arenaSeasonBegin = arenaBegin;
