@@ -677,9 +677,8 @@ namespace GameServer
         private void OnLadderArenaQueryInfo(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
-            long length = Math.Max(1, settings.ladderSeasonDays) * 86400L;
-            long begin;
-            int season = (int)Season(settings.ladderSeasonBegin, length, out begin);
+            long begin, length;
+            int season = LadderSeason(out begin, out length);
             c2g.S_LadderArena_Info.data reply = new c2g.S_LadderArena_Info.data
             {
                 season = new core.LadderSeasonInfo.data { season = season, state = 1, beginTime = begin, endTime = begin + length },

@@ -143,11 +143,18 @@ namespace GameServer
             return teams;
         }
 
-        /// <summary> The ladder's standings kept as its last season (settings.ladderSeasonDays from settings.ladderSeasonBegin) ended. </summary>
+        /// <summary> The ladder's season (from 1): seasons of settings.ladderSeasonDays (its length, in seconds) follow each other from settings.ladderSeasonBegin. </summary>
+        private int LadderSeason(out long begin, out long length)
+        {
+            length = Math.Max(1, settings.ladderSeasonDays) * 86400L;
+            return (int)Season(settings.ladderSeasonBegin, length, out begin);
+        }
+
+        /// <summary> The ladder's standings kept as its last season ended. </summary>
         private List<core.LadderPlayerInfo.data> LadderLastSeason(Player p)
         {
-            long begin;
-            return LastSeason("ladder" + p.serverId, Season(settings.ladderSeasonBegin, Math.Max(1, settings.ladderSeasonDays) * 86400L, out begin), () => LadderRanked(p).Select(LadderPlayer).ToList());
+            long begin, length;
+            return LastSeason("ladder" + p.serverId, LadderSeason(out begin, out length), () => LadderRanked(p).Select(LadderPlayer).ToList());
         }
 
         private static List<Player> LadderRanked(Player p)
