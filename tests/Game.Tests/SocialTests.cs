@@ -266,8 +266,10 @@ namespace Game.Tests
                 // Ann puts Bob on her black list from his world line, takes him off it in the friends window and puts him back by name.
                 const string Black = Friends + "Content_BlackList/";
                 string blackRow = Black + "UIElsSv_AddBlack/Panel/UIGrid/" + (10000000000L - bob.createTime) + "/";
+                // A world line of Bob's, named by its send time: other runs' roles may have world lines too.
+                string bobLine = Store.chats.Last(c => c.chatType == 2 && c.senderId == bob.id).sendTime.ToString("D11");
                 string[] black = a.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\n" +
-                    "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat\nwait 2\nclick UI Root/ChatWindow/Type/Btn_World\nwait 1\nclick " + World + "UISv_Chat/Panel/*/Prefab_PlayerGroup\nwait 1\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Main/Btn_Chat\nwait 2\nclick UI Root/ChatWindow/Type/Btn_World\nwait 1\nclick " + World + "UISv_Chat/Panel/" + bobLine + "/Prefab_PlayerGroup\nwait 1\n" +
                     "click UI Root/ChatInfoWindow/Group_Funcs/Btn_BlackList\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
                     "click UI Root/ChatWindow/Btn_Close\nwait 1\n" + openFriends + "click " + Friends + "Tge_BlackList\nwait 1\ndump\n" +
                     "click " + blackRow + "Btn_Delete\nwait 1\ndump\n" +
