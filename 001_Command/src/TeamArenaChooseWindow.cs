@@ -56,8 +56,12 @@ public class TeamArenaChooseWindow : BaseWindowWrapper<TeamArenaChooseWindow>
         UINormalEffect.BeginEffect(this, "UI_Weeklyfree", uiPrefab, 0, 0, true); //特效需求
 
         // Min keeps the index inside both the three card slots and the server list. If the server
-        // sends 1 card, only slot 0 is written.
+        // sends 1 card, only slot 0 is written and shown.
         int duringIndex = Mathf.Min(chooseCard.Length, PluginSingleton<LadderArenaMgr>.Instance.nextFreeCard.Count);
+        for (int i = 0; i < chooseCard.Length; i++)
+        {
+            chooseCard[i].parent.SetActive(i < duringIndex);
+        }
         for (int i = 0; i < duringIndex; i++)
         {
             chooseCard[i].SetCardGroupValue(PluginSingleton<LadderArenaMgr>.Instance.nextFreeCard[i]);

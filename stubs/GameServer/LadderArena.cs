@@ -1,6 +1,7 @@
 // Stand-in for the game server: the team (ladder) arena's teams, fights, log and ranking (0b/a1-c2). A
 // fight is three rounds, one ladder team against the rival's team of the same number; two rounds won or
-// lost decide it. Each week offers three free cards (RefCard rows in turn, the picker's three slots), of which
+// lost decide it, or a round that a side has no team for (a bye), on the rounds won. Each week offers three
+// free cards (RefCard rows in turn, the picker's three slots), of which
 // the player picks RefGeneral LadderArenaFreeCount (0b/a6), usable in ladder teams; a ladder team never saved
 // holds one of the player's cards or picked free cards.
 using System;
@@ -254,8 +255,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A round's result: undecided (0) until two rounds are won (1) or lost (2). A ranked fight (type 2) then
-        /// moves the ladder score and grade progress; the fight goes into the log, the new standing is pushed (0b/a1).
+        /// A round's result: undecided (0) until two rounds are won (1) or lost (2), or a bye ends it. A ranked fight
+        /// (type 2) then moves the ladder score and grade progress; the fight goes into the log, the new standing is pushed (0b/a1).
         /// </summary>
         private void OnLadderCommitRoundResult(Connection conn, NetworkPacket packet)
         {
@@ -270,7 +271,14 @@ namespace GameServer
             fight.reviews.Add(req.fightReview);
             int won = fight.rounds.Count(r => r == 1);
             int lost = fight.rounds.Count - won;
-            conn.Reply(packet, EndLadderFight(conn, won >= 2 ? 1 : lost >= 2 ? 2 : 0));
+            // The client fights the next round while the fight is undecided; a round that a side has no team for is
+            // not fought but a bye (0, as the log shows it), which ends the fight: won on more rounds won, else lost.
+            bool bye = won < 2 && lost < 2 && new[] { fight.attacker, fight.defender }.Any(id => LadderTeams(Store.players[id])[fight.rounds.Count].battle.FirstOrDefault() == 0);
+            if (bye)
+            {
+                fight.rounds.Add(0);
+            }
+            conn.Reply(packet, EndLadderFight(conn, won >= 2 || bye && won > lost ? 1 : lost >= 2 || bye ? 2 : 0));
         }
 
         /// <summary> Giving up loses the fight. </summary>

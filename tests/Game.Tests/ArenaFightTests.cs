@@ -15,8 +15,8 @@ namespace Game.Tests
         // A tap centres the sky arena's card, the next opens it (one does both when it is centred).
         const string SkyArena = "click " + Select + "Container_SkyArena\nwait 2\nclick " + Select + "Container_SkyArena\nwait 2\n";
 
-        /// <summary>Another role of this server with the starting card in its team, as a new role has.</summary>
-        static GameServer.Player Foe(string name)
+        /// <summary>Another role of this server with a starting card (1030 unless named) in its team, as a new role has.</summary>
+        static GameServer.Player Foe(string name, int card = 1030)
         {
             Servers servers = Servers.Start();
             GameServer.Player foe = Store.FindPlayerByName(name);
@@ -24,7 +24,7 @@ namespace Game.Tests
             {
                 foe = Store.AddPlayer(0, servers.settings.serverId, name, servers.settings);
                 GameServer.Team team = new GameServer.Team();
-                team.battle.Add(Store.AddCard(foe, 1030).sid);
+                team.battle.Add(Store.AddCard(foe, card).sid);
                 foe.teams[0] = team;
             }
             return foe;
@@ -136,9 +136,12 @@ namespace Game.Tests
         [Fact]
         public void ATeamArenaQualifyingFightOfThreeTeamsIsScoredAndLogged()
         {
-            // The rival (the latest role of the server) fields the weakest card in each ladder team, so the
-            // fight is won in two rounds.
+            // The second rival, of a won fight's score, fields the weakest card in each ladder team, so the fight is won
+            // in two rounds. The first, nearest in score, the latest role of the server, is new with the weakest card: it
+            // never opened the ladder, so its ladder teams are its card and two empty teams.
             GameServer.Player foe = Foe("ArFoe3");
+            foe.ladderScore = 20;
+            Foe("ArFoe5", 1002);
             foe.ladderTeams = new System.Collections.Generic.List<GameServer.Team>();
             for (int i = 0; i < 3; i++)
             {
@@ -150,17 +153,16 @@ namespace Game.Tests
             const string Row = "click UI Root/TeamArenaTeamWindow/UISv_CardList/Panel/UIGrid/Card";
             const string Rule = "UI Root/TeamArenaRewardRuleWindow/";
             const string Pick = "click UI Root/TeamArenaChooseWindow/Card1\nwait 1\nclick UI Root/SelectedItemTipWindow/Grid_Btn/2Button_Accept\nwait 1\n";
+            const string Search = "click UI Root/TeamArenaWindow/Btn_Open\nwait 1\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 6\ndump\nclick UI Root/TeamArenaRivalWindow/Btn_EnterFight\n";
+            const string Back = "dump\nclick UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" + Pvp + Ladder;
             string screen = Servers.RunHost(Servers.ToCity("LdFgt1") +
                 Pvp + Ladder + "dump\n" + Pick + Pick + "dump\n" +
                 "click UI Root/TeamArenaWindow/Btn_Change\nwait 2\n" +
                 Row + "1\nwait 1\n" + Row + "3\nwait 1\n" + Row + "1\nwait 1\n" +
                 "click UI Root/TeamArenaTeamWindow/Btn_Right\nwait 1\n" + Row + "3\nwait 1\n" +
                 "click UI Root/TeamArenaTeamWindow/Btn_EnterFight\nwait 2\n" +
-                "click UI Root/TeamArenaWindow/Btn_Open\nwait 1\n" +
-                "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 6\ndump\n" +
-                "click UI Root/TeamArenaRivalWindow/Btn_EnterFight\nwait 26\ndump\n" +
-                "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
-                Pvp + Ladder + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n" +
+                Search + "wait 20\n" + Back + Search + "wait 26\n" + Back + "click UI Root/TeamArenaWindow/Btn_Log\nwait 2\ndump\n" +
                 "click UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/*/Single_Record2/Container_Fight/Btn_Playback\nwait 1\ndump\n" +
                 "click UI Root/TeamArenaWindow/Btn_Rank\nwait 2\ndump\n" +
                 "click UI Root/TeamArenaRankWindow/UISv_RankList/Panel/UIGrid/Item2\nwait 1\nclick UI Root/TeamArenaDetailsWindow/Btn_Blacklist\nwait 1\n" +
@@ -170,10 +172,11 @@ namespace Game.Tests
             GameServer.Player player = Store.FindPlayerByName("LdFgt1");
 
             // The picker opens with the week's three offered cards, none picked of the two (RefGeneral LadderArenaFreeCount);
-            // one picked, it offers the other two; two picked, it closes and the server keeps them.
+            // one picked, it offers the other two alone; two picked, it closes and the server keeps them.
             Assert.Contains("UI Root/TeamArenaChooseWindow/Spt_Bg/Lbl_Tips = \"0/2\"", dumps[1]);
             Assert.Matches("UI Root/TeamArenaChooseWindow/Card3/Lbl_Name = \"[^\"]+\"", dumps[1]);
             Assert.Contains("UI Root/TeamArenaChooseWindow/Spt_Bg/Lbl_Tips = \"1/2\"", dumps[2]);
+            Assert.DoesNotContain("UI Root/TeamArenaChooseWindow/Card3", dumps[2]);
             Assert.DoesNotContain("UI Root/TeamArenaChooseWindow", dumps[3]);
             Assert.Equal(2, player.ladderFreePicks.Count);
             // The window opens on the qualifying mode; a team holds one card each (the role's and the
@@ -188,41 +191,46 @@ namespace Game.Tests
             Func<int, string> power = team => System.Text.RegularExpressions.Regex.Match(dumps[2], string.Format(Power, team, "([0-9]+)")).Groups[1].Value;
             Assert.Contains(string.Format(Power, 1, power(2)), dumps[5]);
             Assert.Contains(string.Format(Power, 2, power(1)), dumps[5]);
-            // The rival window shows the rival with its team level.
-            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name = \"ArFoe3\"", dumps[3]);
-            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Lv = \"" + foe.teamLevel + "\"", dumps[3]);
-            // Two rounds won decide the fight: the server scores it and the result window shows the
-            // score and grade progress it sent.
-            Assert.Equal(1, player.ladderFights);
-            Assert.Equal(1, player.ladderWins);
-            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_Integral = \"" + player.ladderScore + "\"", dumps[4]);
-            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Container_Grade/Lbl_Progress = \"" + (player.ladderProgress / 100) + ".00 %\"", dumps[4]);
-            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_WinRate = \"" + player.ladderWins * 100 + " %\"", dumps[4]);
-            // The log lists the fight against the rival.
-            Assert.Matches("UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Round_Record/Lbl_Rival = \"ArFoe3\"", dumps[5]);
-            // The fight's second round replays to its damage statistics (the review its commit carried).
-            Assert.DoesNotContain("UI Root/ArenaDamageStatisticsWindow", dumps[5]);
-            Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Player/Lbl_Name = \"LdFgt1\"", dumps[6]);
-            Assert.Matches("Container_Player/UISv_Dps/Panel/UIGrid/Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9]", dumps[6]);
+            // The rival window shows the first rival, then the second with its team level.
+            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name = \"ArFoe5\"", dumps[3]);
+            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Name = \"ArFoe3\"", dumps[5]);
+            Assert.Contains("UI Root/TeamArenaRivalWindow/Prefab_PlayerGroup/Lbl_Lv = \"" + foe.teamLevel + "\"", dumps[5]);
+            // The first rival has no team for the second round, a bye that ends the fight on the first, won; two rounds
+            // won decide the second. The server scores each and the result window shows the score and grade progress it
+            // sent (a won fight: 20, and 5000 of a grade's 10000).
+            Assert.Equal(2, player.ladderFights);
+            Assert.Equal(2, player.ladderWins);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_Integral = \"20\"", dumps[4]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Container_Grade/Lbl_Progress = \"50.00 %\"", dumps[4]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_WinRate = \"100 %\"", dumps[4]);
+            Assert.Contains("UI Root/ArenaResultWindow/TeamArena/Lbl_Integral = \"" + player.ladderScore + "\"", dumps[6]);
+            // The log lists the fights against the rivals, the first's second round a bye.
+            Assert.Matches("UI Root/TeamArenaLogWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Round_Record/Lbl_Rival = \"ArFoe3\"", dumps[7]);
+            string first = System.Text.RegularExpressions.Regex.Match(dumps[7], "UIGrid/([0-9]+)/Round_Record/Lbl_Rival = \"ArFoe5\"").Groups[1].Value;
+            Assert.Contains("UIGrid/" + first + "/Single_Record2/Lbl_Off", dumps[7]);
+            // The second fight's second round replays to its damage statistics (the review its commit carried).
+            Assert.DoesNotContain("UI Root/ArenaDamageStatisticsWindow", dumps[7]);
+            Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Player/Lbl_Name = \"LdFgt1\"", dumps[8]);
+            Assert.Matches("Container_Player/UISv_Dps/Panel/UIGrid/Prefab_DamagePlayer\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9]", dumps[8]);
             // The ranking (0b/c0) lists the server's roles in rows of the list, the winner with its score.
             const string Rank = "UI Root/TeamArenaRankWindow/UISv_RankList/Panel/UIGrid/Item[0-9]/";
-            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[7]);
-            Assert.Matches(Rank + "Lbl_Record/Lbl_Number = \"" + player.ladderScore + "\"", dumps[7]);
-            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"(?!LdFgt1\")[^\"]+\"", dumps[7]);
+            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"LdFgt1\"", dumps[9]);
+            Assert.Matches(Rank + "Lbl_Record/Lbl_Number = \"" + player.ladderScore + "\"", dumps[9]);
+            Assert.Matches(Rank + "Prefab_PlayerGroup/Lbl_Name = \"(?!LdFgt1\")[^\"]+\"", dumps[9]);
             // A player of the ranking, the second row (the winner heads it), put on the black list from its details.
-            string second = System.Text.RegularExpressions.Regex.Match(dumps[7], "UIGrid/Item2/Prefab_PlayerGroup/Lbl_Name = \"([^\"]+)\"").Groups[1].Value;
+            string second = System.Text.RegularExpressions.Regex.Match(dumps[9], "UIGrid/Item2/Prefab_PlayerGroup/Lbl_Name = \"([^\"]+)\"").Groups[1].Value;
             Assert.Equal(new[] { Store.FindPlayerByName(second).id }, player.blacklist);
             // The prize window opens on the season's prizes (RefLadderSeasonPrize), its daily tab lists each grade's (RefLadderGrade
             // DailyReward: grade N's mail gives N x 1000 gold), each tab alone.
-            Assert.Contains(Rule + "UISv_RankList/Panel/UIRankGrid/00000002/Lbl_Rank = \"赛季前十名\"", dumps[8]);
-            Assert.DoesNotContain(Rule + "UISv_RankList/Panel/UIGrid", dumps[8]);
+            Assert.Contains(Rule + "UISv_RankList/Panel/UIRankGrid/00000002/Lbl_Rank = \"赛季前十名\"", dumps[10]);
+            Assert.DoesNotContain(Rule + "UISv_RankList/Panel/UIGrid", dumps[10]);
             for (int grade = 1; grade <= 4; grade++)
             {
-                Assert.Contains(Rule + "UISv_RankList/Panel/UIGrid/" + (int.MaxValue - grade) + "/UIGrid/Container_Item0/Lbl_Num = \"" + grade * 1000 + "\"", dumps[9]);
+                Assert.Contains(Rule + "UISv_RankList/Panel/UIGrid/" + (int.MaxValue - grade) + "/UIGrid/Container_Item0/Lbl_Num = \"" + grade * 1000 + "\"", dumps[11]);
             }
-            Assert.DoesNotContain(Rule + "UISv_RankList/Panel/UIRankGrid", dumps[9]);
+            Assert.DoesNotContain(Rule + "UISv_RankList/Panel/UIRankGrid", dumps[11]);
             // The window's shop is the ladder shop (RefGoodsInfo StoreType_GloryArena), as the arena select window's.
-            Assert.Contains(Shop + "UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[10]);
+            Assert.Contains(Shop + "UISv_Item/Panel/0000000009/Lbl_Name = \"小宝箱\"", dumps[12]);
         }
 
         [Fact]
