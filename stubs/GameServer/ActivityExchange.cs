@@ -72,7 +72,7 @@ namespace GameServer
         private static int ActivityRank(Player p, Func<Player, int> score, List<core.ActivityRankPlayer.data> rows)
         {
             List<Player> ranked = ServerPlayers(p).Where(x => score(x) > 0).OrderByDescending(score).ThenBy(x => x.id).ToList();
-            rows.AddRange(ranked.Select((o, i) => new core.ActivityRankPlayer.data { cid = o.id, name = o.name, icon = o.iconId, rank = i + 1, score = score(o), teamLv = o.teamLevel, guildName = GuildName(o) }));
+            rows.AddRange(ranked.Select((o, i) => new core.ActivityRankPlayer.data { cid = o.id, name = o.name, icon = o.iconId, rank = i + 1, score = score(o), teamLv = o.teamLevel, fightPower = Power(o), guildName = GuildName(o) }));
             return ranked.IndexOf(p) + 1;
         }
 

@@ -55,6 +55,7 @@ namespace GameServer
                         rank = i + 1,
                         score = o.teamLevel,
                         teamLv = o.teamLevel,
+                        fightPower = Power(o),
                         guildName = guild == null ? string.Empty : guild.name,
                     });
                 }

@@ -39,7 +39,7 @@ namespace Game.Tests
                 "click " + Tabs + "RankSystemType_TeamLevel\nwait 2\ndump\nclick " + Tabs + "RankSystemType_Guild_Donate\nwait 2\ndump\n" +
                 "click " + Tabs + "RankSystemType_Guild_Last_Three\nwait 2\ndump\n" +
                 "click " + Tabs + "PlayerDefeatedCount\nwait 2\ndump\nclick " + Tabs + "RankSystemType_Honor_Before\nwait 2\ndump\n" +
-                "click " + Tabs + "LadderArenaMaxWinCount\nwait 2\ndump\nclick " + Rank + "Btn_Close\nwait 1\nclick UI Root/MainWindow/Btn_Rank\nwait 2\ndump\n" +
+                "click " + Tabs + "LadderArenaMaxWinCount\nwait 2\ndump\nclick " + Tabs + "TeamPowerTotalRank\nwait 2\ndump\nclick " + Rank + "Btn_Close\nwait 1\nclick UI Root/MainWindow/Btn_Rank\nwait 2\ndump\n" +
                 "click " + Tabs + "ArenaPk\nwait 3\n" +
                 "click " + Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1\nwait 1\nclick UI Root/ChatInfoWindow/Group_Funcs/Btn_Info\nwait 3\ndump\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
@@ -71,7 +71,7 @@ namespace Game.Tests
             Assert.Equal(servers.settings.newPlayer["money"] + 300, me.money);
             // The arena's first shows, in the ranking and on its statue, the power the client counts from its team
             // (its team window); each statue shows the power its player's row of the ranking shows.
-            string power = Regex.Match(dumps[11], "UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"([1-9][0-9]*)\"").Groups[1].Value;
+            string power = Regex.Match(dumps[12], "UI Root/CheckOtherTeamWindow/Upper_BGone/Lbl_Power = \"([1-9][0-9]*)\"").Groups[1].Value;
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaNow/Item1/Lbl_BattleForce/Lbl_Number = \"" + power + "\"", dumps[3]);
             for (int i = 1; i <= System.Math.Min(3, players.Count); i++)
             {
@@ -99,13 +99,36 @@ namespace Game.Tests
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_ArenaBefore/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + arenaTop + "\"", dumps[7]);
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_HonorBefore/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + arenaTop + "\"", dumps[8]);
             Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_LadderBefore/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + ladderTop + "\"", dumps[9]);
+            // The team level and power tabs show each player's power as the server counts it (the power tab's score, 10/73).
+            Assert.Contains(Rank + "Lbl_RankTitle = \"战力排行\"", dumps[10]);
+            Dictionary<string, string> powers = Rows(dumps[10], "RankSystem_FightPower", "Lbl_Score");
+            foreach (string[] tab in new[] { new[] { dumps[1], "RankSystem_TeamLevel" }, new[] { dumps[10], "RankSystem_FightPower" } })
+            {
+                Dictionary<string, string> shown = Rows(tab[0], tab[1], "Lbl_FightPower");
+                Assert.NotEmpty(shown.Keys.Intersect(powers.Keys));
+                foreach (string name in shown.Keys.Intersect(powers.Keys))
+                {
+                    Assert.Equal(powers[name], shown[name]);
+                }
+            }
             // Closed and opened again, the window shows its first tab's title and list.
-            Assert.Contains(Rank + "Lbl_RankTitle = \"等级排行\"", dumps[10]);
-            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_TeamLevel/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + levelTop + "\"", dumps[10]);
+            Assert.Contains(Rank + "Lbl_RankTitle = \"等级排行\"", dumps[11]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_TeamLevel/Item1/Prefab_PlayerGroup/Lbl_Name = \"" + levelTop + "\"", dumps[11]);
             // The maze's rank button opens the maze ranking with its rows, and nothing is thrown.
-            Assert.Contains(Rank + "Lbl_RankTitle = \"通缉排行\"", dumps[12]);
-            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_SearchLevel/Item1/Prefab_PlayerGroup/Lbl_Name", dumps[12]);
+            Assert.Contains(Rank + "Lbl_RankTitle = \"通缉排行\"", dumps[13]);
+            Assert.Contains(Rank + "UISv_Rank/Panel/RankSystem_SearchLevel/Item1/Prefab_PlayerGroup/Lbl_Name", dumps[13]);
             Assert.DoesNotContain("Exception", screen);
+        }
+
+        /// <summary> The number in this label of each row of this list, by the row's player's name. </summary>
+        static Dictionary<string, string> Rows(string dump, string list, string label)
+        {
+            Dictionary<string, string> rows = new Dictionary<string, string>();
+            foreach (Match row in Regex.Matches(dump, list + "/(Item[0-9]+)/Prefab_PlayerGroup/Lbl_Name = \"([^\"]*)\""))
+            {
+                rows[row.Groups[2].Value] = Regex.Match(dump, list + "/" + row.Groups[1].Value + "/" + label + " = \"[^0-9\"]*([0-9]+)\"").Groups[1].Value;
+            }
+            return rows;
         }
     }
 }
