@@ -211,10 +211,15 @@ namespace Game.Tests
                 string[] boss = Dumps(a.Step("click UI Root/GuildWarFinalLogWindow/UISv_RecordList/Panel/UIGrid/*/Btn_Playback\nwait 1\ndump\n" +
                     "click UI Root/GuildWarFinalLogWindow/Btn_Out\nwait 1\nclick UI Root/GuildWarFinalPointWindow/Btn_Close\nwait 1\n" +
                     "click UI Root/GuildWarFinalWindow/Container_HoldMulti\nwait 2\ndump\nclick UI Root/GuildWarFinalPVEWindow/Btn_Fight\nwait 3\nclick UI Root/CombatWindow/Btn_Autofight\nwait 12\ndump\n" +
-                    "click UI Root/GuildLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 4\n"));
+                    "click UI Root/GuildLevelResultWindow/Container_Btn/Btn_NextLevel\nwait 4\n" +
+                    "click UI Root/GuildWarFinalPVEWindow/Btn_Close\nwait 1\nclick UI Root/GuildWarFinalWindow/Container_HoldSingle\nwait 2\ndump\n"));
                 Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Player/Lbl_Name = \"GMaster\"", boss[1]);
                 Assert.Contains("UI Root/ArenaDamageStatisticsWindow/Container_Enemy/Lbl_Name = \"" + opponent + "\"", boss[1]);
                 Assert.Contains("UI Root/GuildWarFinalPVEWindow/Lbl_Title = \"决赛首领·众\"", boss[2]);
+                // Each of the final's bosses shows its rule (RefLevel Intro): the multi's above, the single's (GuildFinalSingleLevelID).
+                Assert.Contains("UI Root/GuildWarFinalPVEWindow/Container_Info/Lbl_Rule = \"与公会成员一同击败决赛首领，每次击杀为本方积分\"", boss[2]);
+                Assert.Contains("UI Root/GuildWarFinalPVEWindow/Lbl_Title = \"决赛首领·独\"", boss[4]);
+                Assert.Contains("UI Root/GuildWarFinalPVEWindow/Container_Info/Lbl_Rule = \"独自击败决赛首领，每次击杀为本方积分\"", boss[4]);
                 Assert.Contains("UI Root/GuildLevelResultWindow/Container_WarTrial/Lbl_KillNum = \"1\"", boss[3]);
                 Assert.Contains("UI Root/GuildLevelResultWindow/Container_WarTrial/Lbl_Score = \"110\"", boss[3]);
 
