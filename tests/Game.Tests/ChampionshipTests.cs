@@ -63,8 +63,10 @@ namespace Game.Tests
                     team.battle.Add(Store.AddCard(rival, 1002).sid);
                     rival.teams[0] = team;
                 }
-                // Today's event begins 38 seconds from now: it shows, fights can be handed over until it begins.
+                // Today's event begins 38 seconds from now: it shows, fights can be handed over until it begins. It lasts no
+                // time, so that from then on the client holds a day's event that has ended, as after the server's midnight.
                 servers.settings.championshipBegin = (DateTime.Now - DateTime.Today).TotalMinutes + 38 / 60.0;
+                servers.settings.championshipMinutes = 0;
             }
             string screen;
             try
@@ -79,6 +81,7 @@ namespace Game.Tests
             finally
             {
                 servers.settings.championshipBegin = 0;
+                servers.settings.championshipMinutes = 1440;
             }
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             GameServer.Player player = Store.FindPlayerByName("JbsAuto");
@@ -104,6 +107,9 @@ namespace Game.Tests
             Assert.Contains("UI Root/ChampionshipRewardWindow/Container_Sweep/Reward/Prefab_Reward3/Lbl_Num = \"500\"", dumps[3]);
             Assert.Contains("Group_Gold/Lbl_Value = \"11400\"", dumps[4]);
             Assert.False(player.jbsReward);
+            // Past the day's event, the city and the championship's reward window opened then throw nothing (the opening days' show
+            // hours, RefGeneral JinBiaoSaiBegin and JinBiaoSaiEnd, are hours of a day).
+            Assert.DoesNotContain("Exception", screen);
         }
     }
 }
