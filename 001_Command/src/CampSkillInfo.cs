@@ -2,8 +2,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The camp bonus a camp has reached: the highest RefCampSkill row of the camp whose unlock count
-/// the player's unlocked heroes of that camp meet. Its skill (the row id) gives the camp's cards
-/// their attributes at the row's buff level.
+/// the player's unlocked heroes of that camp meet, or its level-0 row (not active: its count is the
+/// one that activates the camp). Its skill (the row id) gives the camp's cards their attributes at
+/// the row's buff level; a level-0 row has none.
 /// </summary>
 public class CampSkillInfo
 {
@@ -17,7 +18,7 @@ public class CampSkillInfo
         campType = _campType;
         foreach (RefCampSkill row in RefCampSkill.campSkill.Values)
         {
-            if (row.Camp != (int)_campType || row.ObtainedCount > _unlockCount)
+            if (row.Camp != (int)_campType || (row.BuffLevel > 0 && row.ObtainedCount > _unlockCount))
             {
                 continue;
             }
@@ -26,7 +27,7 @@ public class CampSkillInfo
                 campSkill = row;
             }
         }
-        if (campSkill == null)
+        if (campSkill == null || campSkill.BuffLevel == 0)
         {
             return;
         }

@@ -360,8 +360,6 @@ public enum SendType
 	ChangeActiveSkill,
 	ChangeRemainHp,
 	ANIM_START,
-	BattleAddAtkProgressBar,
-	BattleCancelAtkProgressBar,
 	BeginCastSkill,
 	BossNextStep,
 	CS_FIGHTSETENERGYSWITCH,
@@ -414,6 +412,9 @@ public enum SendType
 	// The combat windows' names of the start of an arena fight (after the opening window closes).
 	REQ_SHOW_MSG = BeginFight,
 	ManualArenaStart = BeginFight,
+	// The fighter made the leader or no longer the leader (PlayerFightObj's names).
+	BattleAddAtkProgressBar = ChangeToLeader,
+	BattleCancelAtkProgressBar = CancelLeader,
 }
 
 public enum SettleType

@@ -205,8 +205,7 @@ namespace GameServer
                 case PrizeType.Card:
                     for (int i = 0; i < count; i++)
                     {
-                        Card card = Store.AddCard(p, id);
-                        Push(conn, 0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, card) });
+                        GiveCard(conn, p, id);
                     }
                     break;
                 default:
@@ -436,8 +435,7 @@ namespace GameServer
             {
                 for (int i = 0; i < req.count; i++)
                 {
-                    Card card = Store.AddCard(p, Tables.Int(row, "CardID", 0));
-                    conn.Send(0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, card) });
+                    GiveCard(conn, p, Tables.Int(row, "CardID", 0));
                 }
                 reply.res = core.ProtoEnum.GeneralErrorResult.SUCCEED;
             }

@@ -372,7 +372,7 @@ namespace GameServer
             {
                 for (int i = 0; i < count; i++)
                 {
-                    conn.Send(0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, Store.AddCard(p, Tables.Int(uniform, "ItemID", id))) });
+                    GiveCard(conn, p, Tables.Int(uniform, "ItemID", id));
                 }
             }
             else if (id == 1)

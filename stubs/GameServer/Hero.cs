@@ -44,15 +44,15 @@ namespace GameServer
             return pool.OrderBy(id => p.cards.Count(c => c.cardId == id)).First();
         }
 
-        /// <summary> Adds a card to the player's (pushed as 3/4); a kind new to the card manual is pushed as 2/3a. </summary>
-        private static Card GiveCard(Connection conn, int cardId)
+        /// <summary> Adds a card to the player's (pushed as 3/4 when connected); a kind new to the card manual is pushed as 2/3a. </summary>
+        private static Card GiveCard(Connection conn, Player p, int cardId)
         {
-            bool known = conn.player.manualCards.Contains(cardId);
-            Card card = Store.AddCard(conn.player, cardId);
-            conn.Send(0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(conn.player, card) });
+            bool known = p.manualCards.Contains(cardId);
+            Card card = Store.AddCard(p, cardId);
+            Push(conn, 0x03, 0x04, new c2g.S_AddCard.data { card = CardInfo(p, card) });
             if (!known)
             {
-                conn.Send(0x02, 0x3a, new c2g.S_UnlockCard.data { success = true, cardId = cardId });
+                Push(conn, 0x02, 0x3a, new c2g.S_UnlockCard.data { success = true, cardId = cardId });
             }
             return card;
         }
@@ -135,7 +135,7 @@ namespace GameServer
             }
             for (int i = 0; i < (req.once ? 1 : 10); i++)
             {
-                Card card = GiveCard(conn, DrawnCard(p, pool));
+                Card card = GiveCard(conn, p, DrawnCard(p, pool));
                 // Prize type 8: a card (the client's FightPrize reading).
                 reply.cards.Add(new core.FightPrize.data { prizeType = 8, amount = 1, prizeID = card.cardId });
                 Console.WriteLine("  drew card " + card.cardId + " (sid " + card.sid + ")");

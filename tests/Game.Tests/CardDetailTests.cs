@@ -8,11 +8,18 @@ namespace Game.Tests
         [Fact]
         public void HeroButtonShowsTheServersCardWithItsTableValues()
         {
+            const string Atlas = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Atlas\nwait 3\ndump\n";
             Servers.Start();
 
             string screen = Servers.RunHost(Servers.ToCity("Detail1") +
                 "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 3\ndump\n" +
-                "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n");
+                "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n" +
+                "click UI Root/CardDetailWindow/Btn_Close\nwait 1\n" + Atlas +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Btn_Activity\nwait 2.5\n" +
+                "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
+                "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\n" +
+                "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" + Atlas);
+            string[] dumps = screen.Split(new[] { "> dump" }, System.StringSplitOptions.None);
 
             // The hero tab: the server's one card (RefCard 1030) at level 1 with no exp; RefCardExp gives 50 to level 2.
             const string Hero = "UI Root/CardDetailWindow/Container_Hero/";
@@ -31,6 +38,13 @@ namespace Game.Tests
             Assert.Contains(Attribute + "Lbl_DefValue = \"55\"", screen);
             // One Wei hero held reaches no camp bonus (RefCampSkill: two), so the hit has no addition.
             Assert.Contains(Attribute + "Lbl_HitValueAdd\n", screen);
+            // The start reads the camps' level-0 rows (RefCampSkill), which have no skill, without an error; the card
+            // manual shows the Wei camp not yet active, one hero of the two (ObtainedCount) that activate it.
+            Assert.DoesNotContain("error skillinfo key", screen);
+            const string Buff = "UI Root/CardManualWindow/Container_Card/Container_Buff/";
+            Assert.Contains(Buff + "Lbl_Level = \"LV0\"\n" + Buff + "UIPrg_Level\n" + Buff + "UIPrg_Level/Lbl_Content = \"1/2\"", dumps[3]);
+            // The seven-day login's hero (1033), a Wei hero new to the manual, activates the camp's bonus at once.
+            Assert.Contains(Buff + "Lbl_Level = \"LV1\"\n" + Buff + "UIPrg_Level\n" + Buff + "UIPrg_Level/Lbl_Content = \"2/2\"", dumps[4]);
         }
     }
 }

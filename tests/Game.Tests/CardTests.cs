@@ -61,7 +61,7 @@ namespace Game.Tests
             // A role at team level 20 (the starting room's setting), so its starting card 1030 can
             // rise past level 1. The ten draw gives the pool cards the player holds fewest of: every
             // other pool card, then one more of each, a copy of 1030 among them.
-            string[] dumps = Dumps(RunAtTeamLevel(20, Servers.ToCity("Grow1") +
+            string output = RunAtTeamLevel(20, Servers.ToCity("Grow1") +
                 Draw + "Btn_DrawTen\nwait 10\n" + DrawEnd +
                 Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 1\n" +
                 "click UI Root/CardDetailWindow/Container_Break/Container_Awake/Btn_WakeUp\nwait 0.3\ndump\n" + HeroClose +
@@ -86,7 +86,8 @@ namespace Game.Tests
                 "click " + Awoken + "Tge_ActiveSkill\nwait 0.5\nclick " + Awoken + "Container_ActiveSkill/Btn_UpGrade\nwait 1\ndump\n" +
                 HeroClose + Function + "PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
                 "click UI Root/DivinationWindow/Grid/Container_Rare/Btn_Reverse/Panel/Btn_DrawOnce\nwait 8\n" +
-                "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\ndump\n"));
+                "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\ndump\n");
+            string[] dumps = Dumps(output);
             GameServer.Player player = GameServer.Store.FindPlayerByName("Grow1");
             GameServer.Card card = player.cards.Single(c => c.sid == player.initCardSid);
             // At one star the awakening (two stars) is refused with its notice.
@@ -103,6 +104,8 @@ namespace Game.Tests
             const string Num = "UI Root/WakeUpSuccessWindow/Container_Num/";
             Assert.Contains(Num + "Lbl_Atk = \"313\"", dumps[1]);
             Assert.Contains(Num + "Lbl_AtkNext = \"413\"", dumps[1]);
+            // The card list shows the drawn cards, whose rune lists (RefCard QualityUpRuneList) name no rune set (0), with no error.
+            Assert.DoesNotContain("符文表不存在这个ID", output);
             Assert.Contains("UI Root/CardDetailWindow/Container_Break/Spt_WakeUpFinish", dumps[1]);
             // Upgrade: the nine other cards give their CardExp (100 each): 900 reaches level 6 with
             // 150 of its 300 (RefCardExp); they are gone.
@@ -135,6 +138,9 @@ namespace Game.Tests
             Assert.Contains(Rows + "1_2147483646/Container_Detial/Lbl_Title = \"生命\"", dumps[8]);
             // The leader (101) and active (102) skills rise from 1/2 to their maximum 2/2 (RefBreakSkill, 10 crystal each).
             Assert.Contains(Awoken + "Container_CaptainSkill/Lbl_CaptainSkillLevel = \"1/2\"", dumps[9]);
+            // The awakened card's tabs show one panel each: the leader skill's tab hides the break-through list, the active skill's the leader skill.
+            Assert.DoesNotContain(Awoken + "Container_Breakthrough\n", dumps[9]);
+            Assert.DoesNotContain(Awoken + "Container_CaptainSkill\n", dumps[11]);
             Assert.Contains(Awoken + "Container_CaptainSkill/Lbl_CaptainSkillLevel = \"2/2\"", dumps[10]);
             Assert.DoesNotContain(Awoken + "Container_CaptainSkill/Btn_UpGrade", dumps[10]);
             Assert.Contains(Awoken + "Container_ActiveSkill/Lbl_CaptainSkillLevel = \"2/2\"", dumps[11]);
@@ -252,6 +258,7 @@ namespace Game.Tests
             // Out of battle, the raised guardian is reborn for RefCardrebirthfactor PetMinCrystalCost (20): back to level 1, its
             // growth's stamina potion given back.
             Assert.Contains("UI Root/RecyleWindow/Content_Relive/Btn_Relive/Lbl_Spend = \"20\"", dumps[13]);
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]重生白虎需要20钻石，确定吗？[-]\"", dumps[13]);
             Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"体力药水\"", dumps[14]);
             Assert.Equal(new[] { 1, 0, 0, 0, 2 }, new[] { keeper.level, keeper.exp, keeper.tameLevel, keeper.growLevel, player.items[10] });
             Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 60 - 20, player.crystal);

@@ -67,6 +67,8 @@ namespace Game.Tests
             Assert.Contains("UI Root/BossLevelInfoWindow/UIPrg_BossHp/Lbl_Content = \"290/290\"", dumps[3]);
             Assert.Contains("UI Root/BossLevelResultWindow/Lbl_Damage = \"290\"", dumps[4]);
             Assert.Contains("UI Root/BossLevelResultWindow/Win_Title", dumps[4]);
+            // The boss fight gives the week's trial hero (RefWorldBoss WeeklyHeroID 1030, the role's card) its skill's buff with nothing logged.
+            Assert.DoesNotContain("未知的buff类型", screen);
             // The beaten boss leaves its prize under the city's boss button.
             Assert.Matches("UI Root/BossLevelWindow/UISv_MySelf/Panel/UIGrid/a[0-9]+/Lbl_Name = \"水晶守卫\"", dumps[5]);
             Assert.Empty(player.bosses);
@@ -136,7 +138,14 @@ namespace Game.Tests
                     "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                     "click UI Root/RiskLevelsWindow/Tge_Difficult\nwait 1\nclick " + Elite + "\nwait 2\n" +
                     "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\ndump\nclick UI Root/LoseWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n" +
-                    "click UI Root/LoseWindow/Container_Btn2/Btn_Divination\nwait 5\ndump\n", home);
+                    "click UI Root/LoseWindow/Container_Btn2/Btn_Divination\nwait 5\ndump\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Btn_Activity\nwait 2.5\n" +
+                    "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
+                    "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\nclick UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team\nwait 3\n" +
+                    "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\n" +
+                    "click UI Root/MainWindow/Btn_GuanQia\nwait 3\nclick UI Root/RiskLevelsWindow/Tge_Normal\nwait 1\nclick " + Map + "Level_102\nwait 2\n" +
+                    "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 3\ndump\nclick UI Root/CombatWindow/Container_Select/Select/People1\nwait 1\ndump\n", home);
             }
             finally
             {
@@ -171,6 +180,13 @@ namespace Game.Tests
             Assert.Matches("UI Root/ElementDamageWindow/UISv_Dps/Panel/UIGrid/Prefab_Damage\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9]", dumps[11]);
             Assert.Contains("UI Root/DivinationWindow/Grid/Container_Normal", dumps[12]);
             Assert.DoesNotContain("UI Root/LoseWindow", dumps[12]);
+            // With the seven-day login's hero (1033, no active skill: no skill button) second in the team, the leader picked in
+            // level 102's fight (People1) takes the leader's icon from the first card's skill button.
+            const string Leader = "UI Root/CombatWindow/Grid_Skill/Btn_Skill_4/Spt_LeaderIcon";
+            Assert.Contains(Leader, dumps[13]);
+            Assert.Contains("UI Root/CombatWindow/Container_Select/Select/People1", dumps[13]);
+            Assert.DoesNotContain(Leader, dumps[14]);
+            Assert.Contains("UI Root/CombatWindow/Grid_Skill/Btn_Skill_4/UIPrg_Hp", dumps[14]);
 
             // At VIP 1 (as a purchase would raise it), the next login: level 101's story, played, is
             // not played again; the 3 tries left of level 102 sweep at once (energy 6 each, free:
@@ -325,6 +341,13 @@ namespace Game.Tests
                 dungeon.playerFightObj = player;
                 Req.SendMsg(ReqType.ChangeLeader, partner.sid);
                 Assert.Same(partner, dungeon.playerFightObj);
+
+                // The week's trial hero (RefWorldBoss WeeklyHeroID 1030) is given its skill (WeeklySkillID 1704) as the trial's and the
+                // boss's fights give it: its buff adds 5% to the fighter's attack.
+                float attack = player.CurAtk;
+                player.skillInfoMng.AddOneSkill(RefWorldBoss.GetWeeklySkillId(1030), 1);
+                player.skillInfoMng.CreatBrithBuff(RefWorldBoss.GetWeeklySkillId(1030), 1, false);
+                Assert.Equal(attack * 1.05f, player.CurAtk, 2);
 
                 // A touch on the other mob picks it; past the active skill's cooldown (RefSkillInfo 102 Skillcd 10 s) an
                 // energy drop (95) fills the card's energy and its skill button (ReqType Skill) casts its active skill at

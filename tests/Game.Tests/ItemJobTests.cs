@@ -104,7 +104,6 @@ namespace Game.Tests
             lock (Listener.Gate)
             {
                 p.equips.AddRange(Enumerable.Range(1, 5).Select(i => new GameServer.Equip { sid = 1900000000 + i, refId = 1802 }));
-                p.items[53] = 1;
             }
             dumps = Run(null, "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
                 "click UI Root/RecyleWindow/Tge_Merge\nwait 1\nclick UI Root/RecyleWindow/Content_Merge/Btn_OneKeySelect\nwait 1\n" +
@@ -116,7 +115,7 @@ namespace Game.Tests
             Assert.Equal(1803, p.equips.Single().refId);
             Assert.Equal(8150, p.money);
             Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"白银盔\"", dumps[1]);
-            // A chest with a choice (RefItem ITEM_USE_CUSTOM, RefReward 5301) offers 3 stamina potions or 2 money bags; the bags picked
+            // The starting kit's chest with a choice (RefItem ITEM_USE_CUSTOM, RefReward 5301) offers 3 stamina potions or 2 money bags; the bags picked
             // come, the chest goes.
             Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[2]);
             Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000012/Lbl_Name = \"钱袋\"", dumps[2]);

@@ -5,8 +5,8 @@ namespace Game.Tests
 {
     /// <summary>
     /// The treasure king tab of the activity window: picks score the cards on show, and the score prize is
-    /// taken through the server; the activity tower's tab: its first floor fought, a buff picked, a fallen card revived and the next floor fought,
-    /// which rank the role, and a wounded card healed with a blood item; the climb tower's team list.
+    /// taken through the server; the activity tower's tab: its first floor fought, a buff picked and the next floor fought,
+    /// which rank the role, a wounded card healed with a blood item, and a card fallen on the third floor revived; the climb tower's team list.
     /// </summary>
     public class TreasureKingTests
     {
@@ -29,7 +29,7 @@ namespace Game.Tests
             try
             {
                 string home = Servers.NewHome();
-                System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(Servers.ToCity("King1") +
+                string first = Servers.RunHost(Servers.ToCity("King1") +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_ClimbTower\nwait 2\n" +
                     "click UI Root/ClimbTowerInforWindow/LevelPoint/Level1\nwait 1\ndump\n" +
@@ -48,23 +48,23 @@ namespace Game.Tests
                     "click UI Root/ClimbTowerBuffWindow/Btn_Buff2\nwait 1\n" +
                     "click UI Root/WinWindow/Container_Btn/Btn_NextLevel\nwait 6\ndump\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Reback\nwait 1\ndump\n" +
-                    "click UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1\nwait 0.5\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Close\nwait 5\n" +
                     "click UI Root/ClimbTowerInforJpWindow/LevelPoint/Level2\nwait 2\ndump\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
-                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n", home));
-                // The first floor won, its card falls there, as one of a team of more would (the run's role has one card).
-                GameServer.Player fought = ChallengeTests.WaitForPlayer("King1", x => x.levelTower == 1);
-                lock (GameServer.Listener.Gate)
-                {
-                    fought.levelTowerLife[fought.initCardSid] = 0;
-                }
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n", home);
                 // Logged in again, the role finds the tower's tab with its two floors won.
-                screen = run.Result + Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + "wait 2\n" +
+                screen = first + Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + "wait 2\n" +
                     "click UI Root/MainWindow/Btn_Activity\nwait 2\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\ndump\n" +
                     "click UI Root/ActivityTower/Information/Btn_Go\nwait 5\nclick UI Root/ClimbTowerInforJpWindow/LevelPoint/Level3\nwait 2\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Use\nwait 1\ndump\n" +
+                    "click UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1\nwait 0.5\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 10\nclick UI Root/LoseWindow/Container_Btn/Btn_Return\nwait 6\n" +
+                    "click UI Root/MainWindow/Btn_Activity\nwait 2\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\n" +
+                    "click UI Root/ActivityTower/Information/Btn_Go\nwait 5\nclick UI Root/ClimbTowerInforJpWindow/LevelPoint/Level3\nwait 2\n" +
+                    "click UI Root/ClimbTowerPrepareEnWindow/Btn_Reback\nwait 1\ndump\n" +
                     "click UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1\nwait 0.5\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n", home);
             }
@@ -111,12 +111,10 @@ namespace Game.Tests
             Assert.Equal(new[] { 2 }, p.levelTowerBuffs);
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第2层 ", dumps[10]);
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Buff/Spt_Buff_0", dumps[10]);
-            // The fallen card is listed to revive (05/80 sends its tower life, 0, its bar shown); revived (the first revive, free),
-            // the prepare window opened again lists it whole (-1: no bar), and it fights the floor, whose fight leaves it its life (its bar on the third floor's window).
+            // The first floor's fight leaves the card its life (05/80 sends its tower life, its bar shown); no card has fallen, so
+            // the revive is refused; the second floor's fight leaves it its life too (its bar on the third floor's window).
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[10]);
-            Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[11]);
-            Assert.DoesNotContain("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[12]);
-            Assert.Equal(1, p.levelTowerRevives);
+            Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]请先选择卡牌[-]\"", dumps[11]);
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[15]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"20\"", dumps[13]);
             Assert.Equal(2, p.levelTower);
@@ -129,8 +127,12 @@ namespace Game.Tests
             // count on the third floor), as the server takes the item and keeps the card whole (-1).
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_ItemNum = \"1\"", dumps[15]);
             Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[15]);
-            Assert.Equal(-1, p.levelTowerLife[p.initCardSid]);
             Assert.Equal(0, p.items[800019]);
+            // The third floor's monsters (RefLevelTower MonsterLevel 60) beat the card: fallen (05/84's life 0), it is listed to revive,
+            // and revived (the first revive, free) it is whole again (-1); the floor is not cleared.
+            Assert.Contains("UI Root/TowerRebackListWindow/Spt_Bg/Lbl_Title = \"复活\"", dumps[16]);
+            Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[16]);
+            Assert.Equal(new[] { 1, -1, 2 }, new[] { p.levelTowerRevives, p.levelTowerLife[p.initCardSid], p.levelTower });
         }
     }
 }
