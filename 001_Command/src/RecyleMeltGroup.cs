@@ -384,7 +384,7 @@ public class RecyleMeltGroup : RecyleBaseGroup
             RewardStruct rewardStruct = _itemData.item;
             // Picking a chip with more than one in the bag, while the no-more-tip toggle is off,
             // opens the number picker instead of selecting. The selection then finishes in
-            // OnSelectChipToMelt, through WM_RECYLE_ADDCHIP.
+            // OnSelectChipToMelt, through SelectChipToMelt (SELECT_NUM, as the picker sends it).
             if (!tgeNoMoreTip.value && rewardStruct.IsChip() && ItemMgr.GetItemCount(rewardStruct.ItemType, rewardStruct.ItemID) > 1)
             {
                 BaseWindowWrapper<SelectNumWindow>.instance.OpenWindow(_cardGroup);

@@ -1704,7 +1704,6 @@ public enum PrizeType
 	PT_PLAYER_ICON_BORDER,
 	P_Equipment1,
 	P_Material,
-	P_Money,
 	PrizeItem,
 	PrizeTypePoint,
 	PrizeType_Diamond,
@@ -1717,7 +1716,6 @@ public enum PrizeType
 	ePrizeType_RuneChip,
 	prizeIsExpDust,
 	prizeIsMoney,
-	PRIZE_TYPE_EQUIPMENT_CHIP,
 	PRIZE_EQUIPMENT = Equip,
 	PRIZE_EQUIPMENT_FRAGMENT = Equipchip,
 	PRIZE_CARD_FRAGMENT = Cardchip,
@@ -1761,6 +1759,9 @@ public enum PrizeType
 	// Gold as the rune craft and the guardian training price it; the skill points a skill upgrade costs.
 	ePrize_Money = Gold,
 	PT_Money = Gold,
+	// Gold as the recycle window's merge prices it; the guardian chips as its melt tab sends them.
+	P_Money = Gold,
+	PRIZE_TYPE_EQUIPMENT_CHIP = GuardianChip,
 	PrizeType_SP = SkillPoint,
 	// The crystal as the challenge window's booked world boss auto-fight prices it.
 	PRIZE_civilization = Crystal,

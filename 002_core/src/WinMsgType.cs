@@ -365,7 +365,6 @@ public enum WinMsgType
     RemoveCache,
     SATLEQUIPMENTREWARDGET,
     SELECT_ABILITY,
-    SELECT_NUM,
     SETUNLOCKSTATE,
     SHOW_NPC,
     START_GUIDE_REWARD,
@@ -421,4 +420,6 @@ public enum WinMsgType
     UpdateChampionshipReward = WM_ChampionshipReward,
     // The mails' rewards taken together, as the mail manager sends them.
     MailPickAll = GetCombineReward,
+    // The chip count picked in the count picker, as it sends it; the melt tab listens under the first name.
+    SELECT_NUM = SelectChipToMelt,
 }

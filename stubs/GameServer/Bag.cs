@@ -956,8 +956,9 @@ namespace GameServer
 
         /// <summary>
         /// Melting (03/23) cards, equipment, card chips and equipment chips into soul stone: each its RefCard, RefEquipInfo,
-        /// RefCardChip or RefEquipChip SoulStone (a chip's times its count). They leave the player (3/3, 8/4b, 8/33, 8/13)
-        /// and the soul stone comes (2/3), listed in the reply as its soulCrystalCount. Refused when one is not held.
+        /// RefCardChip or RefEquipChip SoulStone (a chip's times its count); guardian chips into pet soul, each its
+        /// RefGuardianchip BeastSoul. They leave the player (3/3, 8/4b, 8/33, 8/13, 11/b0) and the soul stone and pet soul
+        /// come (2/3), listed in the reply as its soulCrystalCount and beastSoulCount. Refused when one is not held.
         /// </summary>
         private void OnCardBatchSolve(Connection conn, NetworkPacket packet)
         {
@@ -966,10 +967,12 @@ namespace GameServer
             c2g.S_CardBatchSolve.data reply = new c2g.S_CardBatchSolve.data { result = (core.ProtoEnum.ItemRecycleResult)1, recycleItem = new core.RecycleItemInfo.data() };
             List<object> goods = RecycledGoods(p, req.cardSIDs, req.equipSIDs);
             Dictionary<int, int> cardChips = new Dictionary<int, int>(p.cardChips), equipChips = new Dictionary<int, int>(p.equipChips);
-            bool held = goods != null && req.guardianChipIds.Count == 0
+            Dictionary<int, int> guardianChips = new Dictionary<int, int>(p.guardianChips);
+            bool held = goods != null
                 && req.cardChipIds.Select((id, i) => Take(cardChips, id, req.cardChipCounts[i])).All(x => x)
-                && req.equipChipIds.Select((id, i) => Take(equipChips, id, req.equipChipCounts[i])).All(x => x);
-            if (!held || goods.Count + req.cardChipIds.Count + req.equipChipIds.Count == 0)
+                && req.equipChipIds.Select((id, i) => Take(equipChips, id, req.equipChipCounts[i])).All(x => x)
+                && req.guardianChipIds.Select((id, i) => Take(guardianChips, id, req.guardianChipCounts[i])).All(x => x);
+            if (!held || goods.Count + req.cardChipIds.Count + req.equipChipIds.Count + req.guardianChipIds.Count == 0)
             {
                 conn.Reply(packet, reply);
                 return;
@@ -992,6 +995,14 @@ namespace GameServer
             p.soulStone += soul;
             conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = PrizeSoulStone, value = p.soulStone });
             reply.recycleItem.soulCrystalCount = soul;
+            if (req.guardianChipIds.Count > 0)
+            {
+                p.guardianChips = guardianChips;
+                conn.Send(0x11, 0xb0, PetChipList(p));
+                reply.recycleItem.beastSoulCount = req.guardianChipIds.Select((id, i) => Tables.Int(Tables.Row("RefGuardianchip", "ID", id.ToString()), "BeastSoul", 0) * req.guardianChipCounts[i]).Sum();
+                p.petSoul += reply.recycleItem.beastSoulCount;
+                conn.Send(0x02, 0x03, new c2g.S_PlayerMoneyChange.data { type = (int)PrizeType.PetSoul, value = p.petSoul });
+            }
             reply.result = core.ProtoEnum.ItemRecycleResult.SUCCESS;
             conn.Reply(packet, reply);
         }

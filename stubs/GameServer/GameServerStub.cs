@@ -172,6 +172,7 @@ namespace GameServer
                 crystal = p.crystal,
                 activity = p.activity,
                 soulStone = p.soulStone,
+                petSoul = p.petSoul,
                 fame = p.fame,
                 dreamCoins = p.dreamCoins,
                 skillPoint = p.skillPoint,

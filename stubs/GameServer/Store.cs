@@ -105,6 +105,8 @@ namespace GameServer
         public int activity;
         public int vipLevel;
         public int soulStone;
+        /// <summary> The pet soul melted guardian chips give. </summary>
+        public int petSoul;
         /// <summary> The arena shops' fame and the challenge store's dream coins. </summary>
         public int fame;
         public int dreamCoins;
