@@ -153,8 +153,8 @@ public class ClimbTowerPrepareEnWindow : BaseWindowWrapper<ClimbTowerPrepareEnWi
 	{
 		base.OnPreOpen();
 
-        // The tower info reply only refreshes buffs; it is registered while the window is open and
-        // removed on close.
+        // The tower info reply refreshes the buffs, the blood items and the card list; it is
+        // registered while the window is open and removed on close.
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(5, (byte)128, OnS0580_QueryTowerInfo, false);
 
         EventDelegate.Add(Launch.OnClickReturn, OnReturn);
@@ -186,9 +186,7 @@ public class ClimbTowerPrepareEnWindow : BaseWindowWrapper<ClimbTowerPrepareEnWi
         refLevelTower = RefLevelTower.GetRef(progress.data.currentLevel + 1); //level 从1开始
         currentLevel = RefLevel.GetRefLevel(refLevelTower.LevelID);
     
-        int bloodCount = PluginSingleton<ItemMgr>.Instance.GetItemCount(800019);
-        lblBloodAddCount.text = bloodCount.ToString();
-        btnUseBloodAdd.isEnabled = (bloodCount != 0);
+        RefreshBloodAdd();
 
         int usedCount = progress.data.usedRevive;
 
@@ -229,6 +227,13 @@ public class ClimbTowerPrepareEnWindow : BaseWindowWrapper<ClimbTowerPrepareEnWi
 
 
         RefreshLevelInfoWindow();
+    }
+
+    private void RefreshBloodAdd()
+    {
+        int bloodCount = PluginSingleton<ItemMgr>.Instance.GetItemCount(800019);
+        lblBloodAddCount.text = bloodCount.ToString();
+        btnUseBloodAdd.isEnabled = (bloodCount != 0);
     }
 
     private void OnOpenTowerRebackListWindow()
@@ -489,10 +494,12 @@ public class ClimbTowerPrepareEnWindow : BaseWindowWrapper<ClimbTowerPrepareEnWi
         return _card.level < 15;
     }
 
-    /// <summary> 爬塔信息 */
+    /// <summary> 爬塔信息: the buffs, the blood items left and the cards' lives (a blood item used) */
     private void OnS0580_QueryTowerInfo(CrystalNetClient.NetworkPacket _msg)
     {
         RefreshEndlessLevelBuf(TowerEntranceType.ET_EndlessActivity);
+        RefreshBloodAdd();
+        cardListView.RefreshListView();
     }
 
     public class EndlessMobGroup : UIMobGroup

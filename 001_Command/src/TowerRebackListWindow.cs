@@ -78,10 +78,11 @@ public class TowerRebackListWindow : BaseWindowWrapper<TowerRebackListWindow>
     {
         if (type == SelectType.BloodAdd)
         {
-            // The heal request is sent only after the player confirms. Cancelling does nothing.
+            // The heal request is sent only after the player confirms, and the list closes. Cancelling does nothing.
             BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("en_UseBloodAddConfirm"), delegate()
             {
                 Launch.session.Send(make_C0588_UseBloodItem.Make(_card.sId));
+                DoClose();
             },
             UnityEngineExtends.DoNothing);
         }

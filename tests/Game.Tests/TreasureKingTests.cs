@@ -66,7 +66,7 @@ namespace Game.Tests
                     "click UI Root/ActivityTower/Information/Btn_Go\nwait 5\nclick UI Root/ClimbTowerInforJpWindow/LevelPoint/Level3\nwait 2\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Use\nwait 1\ndump\n" +
                     "click UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1\nwait 0.5\n" +
-                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n", home);
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2.5\ndump\n", home);
             }
             finally
             {
@@ -131,6 +131,10 @@ namespace Game.Tests
             Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[15]);
             Assert.Equal(-1, p.levelTowerLife[p.initCardSid]);
             Assert.Equal(0, p.items[800019]);
+            // The prepare window shows it at once (05/80 pushed): no blood item left, the card whole (no bar); the list closed.
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_ItemNum = \"0\"", dumps[16]);
+            Assert.DoesNotContain("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[16]);
+            Assert.DoesNotContain("UI Root/TowerRebackListWindow/", dumps[16]);
         }
     }
 }
