@@ -149,7 +149,8 @@ namespace UnityEngine
         // component of the field's type; a list of objects gets one more each time it is named), or give a field its value: "UIToggle group=1" (a vector as X,Y,Z; "Transform m_LocalPosition=0,10,0"
         // places the object, whose Transform it has). The prefab stays a placeholder, so what
         // its list leaves out is made when the code asks. "DontDestroyOnLoad" in place of a component keeps the prefab's copies
-        // across scene loads.
+        // across scene loads; "Inactive" saves the object switched off, as a prefab may hold it; "Strict" makes the object hold
+        // only what its lines name (asked for anything else, it has nothing, as an object the code builds; its lines come first).
         static GameObject LoadPrefab(string name, string file)
         {
             GameObject root = (GameObject)Placeholder(name, typeof(GameObject));
@@ -164,6 +165,16 @@ namespace UnityEngine
                     if (words[0] == "DontDestroyOnLoad")
                     {
                         go.m_DontDestroy = true;
+                        continue;
+                    }
+                    if (words[0] == "Inactive")
+                    {
+                        go.SetActive(false);
+                        continue;
+                    }
+                    if (words[0] == "Strict")
+                    {
+                        go.m_IsPlaceholder = false;
                         continue;
                     }
                     Component c = words[0] == "Transform" ? go.transform : go.AddComponent(FindType(words[0]));
