@@ -111,6 +111,8 @@ namespace Game.Tests
             Assert.Contains(Daily + "Spt_1/Panel/UIGrid/3000001/Lbl_Num = \"1000\"", dumps[6]);
             Assert.Contains(Daily + "Spt_2/Lbl_Vip = \"VIP1\"", dumps[6]);
             Assert.Contains(Daily + "Spt_2/Panel/UIGrid/5000002/Lbl_Num = \"10\"", dumps[6]);
+            // Its week tab's list is hidden meanwhile: one list a tab.
+            Assert.DoesNotContain("UI Root/VipGiftRewardRuleWindow/UISv_WelfareGift/", dumps[6]);
         }
 
         [Fact]

@@ -110,6 +110,7 @@ namespace Game.Tests
                 const string Items = "UI Root/GuildDonateWindow/Container_Item/";
                 a.Send(Back + ToGuild + "click GuildStage/BD_01\nwait 2\n" + Donate + "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Donate + "dump\n" +
                     "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick UI Root/GuildDonateWindow/Container_Donate/Container_Item/Btn_Donate\nwait 0.5\n" +
+                    "drag " + Items + "UISv_ItemList/Panel/UIGrid/Item1 -400 0\nwait 0.5\ndump\ndrag " + Items + "UISv_ItemList/Panel/UIGrid/Item1 400 0\nwait 0.5\n" +
                     "click " + Items + "UISv_ItemList/Panel/UIGrid/Item1\nwait 0.5\ndump\nclick " + Items + "Btn_Donate\nwait 1\ndump\n" +
                     "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" + Back + ToGuild + "click GuildStage/BD_04\nwait 2\n" +
                     "click " + Info + "GuildNotice/Panel/UIGrid/Btn_Manage\nwait 1\nclick " + Manage + "Btn_GuildUpdate\nwait 1\n" +
@@ -123,7 +124,10 @@ namespace Game.Tests
                 Assert.Contains("UI Root/SureBuyWindow/Btn_Sure", joined[3]);
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Lbl_BufLevel = \"Lv 2\"", donated[1]);
                 Assert.Contains("UI Root/GuildDonateWindow/Container_Donate/Container_Gold/Btn_Donate/Lbl_T = \"[FFFFFF]1[-]/3\"", donated[1]);
-                // The item list holds the role's runes and equipment (the starting kit's); a rune picked (RefUniformItem
+                // The item list holds the role's runes and equipment (the starting kit's): its five rows, dragged, reach the sixth.
+                Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Name = \"青铜剑\"", donated[2]);
+                donated = donated.Skip(1).ToArray();
+                // A rune picked (RefUniformItem
                 // ConvertGuildDonate 20 of RefGeneral LimitGainDonate's 500 a day) is donated: taken from the bag, its points the master's.
                 Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Name = \"攻击符文\"", donated[2]);
                 Assert.Contains(Items + "UISv_ItemList/Panel/UIGrid/Item1/Lbl_Num = \"[FF0000]1[-]/1\"", donated[2]);
@@ -163,7 +167,8 @@ namespace Game.Tests
                     "click UI Root/GuildGiftWindow/Btn_Close\nwait 1\n" +
                     "click GuildStage/BD_02\nwait 2\ndump\nclick " + match + "Btn_ViewBattlefield\nwait 2\n" +
                     "click UI Root/GuildWarFinalWindow/Info/Btn_Rank\nwait 1\ndump\nclick UI Root/GuildWarFinalRankWindow/Btn_Out\nwait 1\n" +
-                    "click UI Root/GuildWarFinalWindow/Info/Btn_Reward\nwait 1\ndump\nclick UI Root/GuildWarFinalRewardWindow/Btn_Out\nwait 1\n" +
+                    "click UI Root/GuildWarFinalWindow/Info/Btn_Reward\nwait 1\ndump\nclick UI Root/GuildWarFinalRewardWindow/Btn_Single\nwait 0.5\ndump\n" +
+                    "click UI Root/GuildWarFinalRewardWindow/Btn_Out\nwait 1\n" +
                     "click UI Root/GuildWarFinalWindow/" + (rank < 2 ? "Container_HoldAttack" : "Container_HoldDefend") + "\nwait 2\ndump\n" +
                     "click UI Root/GuildWarFinalPointWindow/Btn_Record\nwait 1\ndump\n"));
                 Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"1000\"", war[1]);
@@ -178,9 +183,12 @@ namespace Game.Tests
                 Assert.Contains("UI Root/GuildWarFinalPlanWindow/GuildListFinal/Btn_ViewBattlefield/Lbl_Open = \"比赛未开始\"", war[4]);
                 Assert.Matches("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", war[5]);
                 Assert.Matches("UI Root/GuildWarFinalRankWindow/UISv_RankList/Panel/UIGrid/Player[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"" + opponent + "\"", war[5]);
-                // The final's prizes (RefGuildFinalGuildPrize and RefGuildFinalSinglePrize, each band's mail's prize).
+                // The final's prizes (RefGuildFinalGuildPrize and RefGuildFinalSinglePrize, each band's mail's prize), one tab each.
                 Assert.Matches("GuildWarFinalRewardWindow/UISv_RankList/Panel/UIGuildGrid/[^/\n]+/Lbl_Other = \"3ArenaRank~4\"", war[6]);
-                Assert.Matches("GuildWarFinalRewardWindow/UISv_RankList/Panel/UISingleGrid/[^/\n]+/Lbl_Other = \"2ArenaRank~10\"", war[6]);
+                Assert.DoesNotContain("GuildWarFinalRewardWindow/UISv_RankList/Panel/UISingleGrid/", war[6]);
+                Assert.Matches("GuildWarFinalRewardWindow/UISv_RankList/Panel/UISingleGrid/[^/\n]+/Lbl_Other = \"2ArenaRank~10\"", war[7]);
+                Assert.DoesNotContain("GuildWarFinalRewardWindow/UISv_RankList/Panel/UIGuildGrid/", war[7]);
+                war = war.Skip(1).ToArray();
                 Assert.Contains("UI Root/GuildWarFinalPointWindow/Lbl_Title = \"Tigers\"", war[7]);
                 Assert.Matches("UI Root/GuildWarFinalPointWindow/UISv_Player/Panel/UIGrid/Player[0-9]/Prefab_PlayerGroup/Lbl_Name = \"GMember\"", war[7]);
                 Assert.Contains("UI Root/GuildWarFinalLogWindow/UISv_RecordList", war[8]);
