@@ -108,12 +108,13 @@ namespace GameServer
             int price = (rebate > 0 ? (Tables.Int(row, "Price", 0) * rebate + 50) / 100 : discount == 0 ? Tables.Int(row, "Price", 0) : discount) * info.count;
             PrizeType money;
             Enum.TryParse(row["MoneyType"], out money);
-            if (info.count == 0 || req.buyCount != info.count || row["GoodsType"] != "Item" || !PayIn(conn, money, price))
+            int goods = UniformInt(row["GoodsType"], Tables.Int(row, "GoodsID", 0), "UniformID");
+            if (info.count == 0 || req.buyCount != info.count || goods == 0 || !PayIn(conn, money, price))
             {
                 conn.Reply(packet, reply);
                 return;
             }
-            AddItem(conn, Tables.Int(row, "GoodsID", 0), info.count);
+            Grant(p, conn, goods, info.count);
             p.daily[DailyGoodsBought + info.uniqueId] = 1;
             info = GoodsInfo(p, row);
             reply.res = core.ProtoEnum.StoreBuyResult.SSB_SUCCESS;
