@@ -198,9 +198,9 @@ namespace Game.Tests
             Assert.Contains(FateNum + "\"1/1\"", dumps[2]);
             // The manual: the Wei heroes, the two owned (1001 new, 1030) without the grey mask.
             const string Manual = "UI Root/CardManualWindow/Container_Card/";
-            Assert.Contains(Manual + "Lbl_CollectNumber = \"2/7\"", dumps[3]);
+            Assert.Contains(Manual + "Lbl_CollectNumber = \"2/8\"", dumps[3]);
             string[] grey = Regex.Matches(dumps[3], "UIGrid/(\\d+)/Spt_Gray").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-            Assert.Equal(new[] { "00000000", "00000002", "00000003", "00000005", "00000006" }, grey);
+            Assert.Equal(new[] { "00000000", "00000002", "00000003", "00000005", "00000006", "00000007" }, grey);
             Assert.Contains(Manual + "UISv_RoleContain/Panel/UIGrid/00000001/Spt_Sign_New", dumps[3]);
             // Two Wei heroes held reach the camp's first bonus (RefCampSkill 1703: its skill's hit +50), which the cards' hit adds.
             Assert.Contains(Manual + "Container_Buff/Lbl_Name = \"魏国之志\"\n" + Manual + "Container_Buff/Lbl_Level = \"LV1\"", dumps[3]);

@@ -99,30 +99,72 @@ namespace Game.Tests
             Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第一关\"", dumps[9]);
             Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Normal/Reward/UISv_RewardList/Panel/8001813/Lbl_Name = \"精炼石\"", dumps[9]);
 
-            // Five helmets, merged on the merge tab (one-key select) for RefCompositeitem SSR's 1000 gold (SuccRate 100),
-            // make the next quality's helmet.
+            // Five helmets on the merge tab (one-key select) for RefCompositeitem SSR's 1000 gold (SuccRate 100): at 950 gold the
+            // client refuses with the shortage text and sends nothing. 12 archer chips, 6 picked with the count picker, and the
+            // kit's 10 guardian chips (Tge_ChipAll: the whole stack) are melted: 5 soul stone an archer chip (RefCardChip), 1 pet
+            // soul a guardian chip (RefGuardianchip BeastSoul). Two money bags used, the merge makes the next quality's helmet.
             lock (Listener.Gate)
             {
                 p.equips.AddRange(Enumerable.Range(1, 5).Select(i => new GameServer.Equip { sid = 1900000000 + i, refId = 1802 }));
                 p.items[53] = 1;
+                p.items[12] = 2;
+                p.money = 950;
+                p.cardChips[1801] = 12;
+                p.runes.Remove(1851);
             }
-            dumps = Run(null, "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
+            const string Soul = "UI Root/RecyleWindow/Content_Soul/";
+            const string Accept = "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\n";
+            const string Merge = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
                 "click UI Root/RecyleWindow/Tge_Merge\nwait 1\nclick UI Root/RecyleWindow/Content_Merge/Btn_OneKeySelect\nwait 1\n" +
-                "click UI Root/RecyleWindow/Content_Merge/Btn_Merge\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\ndump\n" +
+                "click UI Root/RecyleWindow/Content_Merge/Btn_Merge\nwait 1\n";
+            // The bag opens on its chip tab while chips are held.
+            const string Bag = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
+                "click UI Root/BagWindow/Container_BG/UISv_Bag/Type/Btn_All\nwait 1\n";
+            const string Way = "UI Root/RuneItemWindow/Container_Merge/Container_Way/Container_GetWay/UISv_Way/Panel/UIGrid/1000";
+            dumps = Run(null, Merge + "dump\nclick UI Root/RecyleWindow/Tge_Soul\nwait 1\n" +
+                "click " + Soul + "UISv_CardList/Panel/UIGrid/Item1\nwait 1\nslide UI Root/SelectNumWindow/Slider_Num 0.5\n" +
+                "click UI Root/SelectNumWindow/Btn_Use\nwait 1\ndump\nclick " + Soul + "Btn_Soul\nwait 1\n" + Accept +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick " + Soul + "UISv_CardList/Tge_Guardian\nwait 1\nclick " + Soul + "Tge_ChipAll\n" +
+                "click " + Soul + "UISv_CardList/Panel/UIGrid/Item1\nclick " + Soul + "Btn_Soul\nwait 1\n" + Accept + "dump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                Bag + "click " + Grid + "8000012\nclick " + Detail + "Btn_UseTogether\nwait 1\nclick UI Root/BagUseWindow/Btn_Use\nwait 1\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                Merge + Accept + "dump\n" +
                 "click UI Root/RecyleSuccessWindow/Btn_Sure\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
-                "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Bag\nwait 2\n" +
-                "click " + Grid + "8000053\nclick " + Detail + "Btn_Use\nwait 1\ndump\n" +
-                "click UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000012\nclick UI Root/SelectItemWindow/Btn_OK\nwait 1\ndump\n", home);
+                Bag + "click " + Grid + "8000053\nclick " + Detail + "Btn_Use\nwait 1\ndump\n" +
+                "click UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000012\nclick UI Root/SelectItemWindow/Btn_OK\nwait 1\ndump\n" +
+                "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\n" +
+                "click UI Root/CardDetailWindow/Container_Hero/Container_Rune/Rune1\nwait 1\n" +
+                "click UI Root/RuneItemWindow/Container_RuneDetial/Btn_MergeFormula\nwait 1\n" +
+                "click UI Root/RuneItemWindow/Container_Merge/Container_MergeDetail/Grid/22001856\nwait 1\ndump\n" +
+                "click " + Way + "\nwait 2\nclick UI Root/ShopMarketWindow/Content_Shop/UISv_Item/Panel/0000000014\nwait 1\n" +
+                "click UI Root/SureBuyWindow/Btn_Sure\nwait 2\ndump\n", home);
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"金币不足\"", dumps[1]);
+            Assert.DoesNotContain("UI Root/SystemPromptWindow", dumps[1]);
+            Assert.Contains(Soul + "UISv_CardList/Panel/UIGrid/Item1/Lbl_Num = \"[FFFF00]6[-]/[FFFFFF]12[-]\"", dumps[2]);
+            Assert.Contains(Soul + "Lbl_SelectedNum = \"1/10\"", dumps[2]);
+            Assert.Equal(6, p.cardChips[1801]);
+            Assert.Equal(30, p.soulStone);
+            Assert.Empty(p.guardianChips);
+            Assert.Equal(10, p.petSoul);
+            Assert.Contains(Soul + "Lbl_CoinValue = \"10\"", dumps[3]);
+            Assert.DoesNotContain("ShowMessage can not find id", string.Concat(dumps));
             Assert.Equal(1803, p.equips.Single().refId);
-            Assert.Equal(8150, p.money);
-            Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"白银盔\"", dumps[1]);
+            Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"白银盔\"", dumps[4]);
             // A chest with a choice (RefItem ITEM_USE_CUSTOM, RefReward 5301) offers 3 stamina potions or 2 money bags; the bags picked
             // come, the chest goes.
-            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[2]);
-            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000012/Lbl_Name = \"钱袋\"", dumps[2]);
-            Assert.Contains(Grid + "8000012/Lbl_Num = \"2\"", dumps[3]);
-            Assert.DoesNotContain(Grid + "8000053/", dumps[3]);
+            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[5]);
+            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000012/Lbl_Name = \"钱袋\"", dumps[5]);
+            Assert.Contains(Grid + "8000012/Lbl_Num = \"2\"", dumps[6]);
+            Assert.DoesNotContain(Grid + "8000053/", dumps[6]);
             Assert.Equal(new[] { 2, 2, 0 }, new[] { p.items[10], p.items[12], p.items.ContainsKey(53) ? 1 : 0 });
+            // The unowned attack rune's craft needs 3 rune chips; the chip lists where it comes from (RefUniformItem ProduceIdList:
+            // RefProduce 1, the market), whose gold store sells it (RefGoodsInfo 14, 100 gold at the rebate's 80).
+            Assert.Contains(Way + "/Lbl_Content = \"商店购买\"", dumps[7]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/22001856/Lbl_Num = \"1\"", dumps[8]);
+            Assert.Equal(1, p.runes[1856]);
+            Assert.Equal(70, p.money);
         }
 
         [Fact]
@@ -149,6 +191,8 @@ namespace Game.Tests
                 "click UI Root/CardDetailWindow/Tge_Table/Tge_Detail\nwait 1\ndump\n");
             // The equipment window tells the card level that wears equipment (RefGeneral CardEquipLvLimit).
             Assert.Contains("UI Root/EquipWindow/Container_HeroList/UISv_HeroList1/Lbl_WearEquipLvlLimit = \"卡牌1级可穿戴装备\"", dumps[1]);
+            // The weapon slot opens its detail with nothing thrown (the signet detail, switched off, sets up when shown).
+            Assert.DoesNotContain("[Exception]", dumps[1]);
             dumps = dumps.Skip(1).ToArray();
             Equip sword = Store.FindPlayerByName("Items2").equips.Single(e => e.cardSid != 0);
             const string Attack = Equip + "EquipEffect/Attr_1/Lbl_EnhanceValue = \"攻击+";

@@ -35,7 +35,10 @@ namespace Game.Tests
             Assert.DoesNotContain("UI Root/ShopMarketWindow", dumps[3]);
             Assert.Contains(Bar + "Container_Back/Group_Gold/Lbl_Value = \"9920\"", dumps[2]);
             Assert.Contains("UISv_Item/Panel/0000000001/Spt_LockMask", dumps[2]);
-            // Gold for crystal (RefSacrificeInfo 1: 10 crystal, 1000 gold), one of the day's five used.
+            // Gold for crystal (RefSacrificeInfo 1: 10 crystal, 1000 gold), one of the day's five used; the window's figure (RefCard
+            // 410001) shows it with nothing logged.
+            Assert.DoesNotContain("[Error]", dumps[2]);
+            Assert.DoesNotContain("[Exception]", dumps[2]);
             Assert.Contains(Bar + "Container_Main/Group_Gold/Lbl_Value = \"10920\"", dumps[3]);
             Assert.Contains(Bar + "Container_Main/Group_Crystal/Lbl_Value = \"90\"", dumps[3]);
             Assert.Contains("UI Root/BuyGoldWindow/Lbl_Time = \"[fff000]4[-]/5\"", dumps[3]);
