@@ -59,7 +59,7 @@ namespace Game.Tests
                     "click UI Root/ActivityTower/Information/Btn_Go\nwait 5\nclick UI Root/ClimbTowerInforJpWindow/LevelPoint/Level3\nwait 2\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Use\nwait 1\ndump\n" +
                     "click UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1\nwait 0.5\n" +
-                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2.5\ndump\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 10\nclick UI Root/LoseWindow/Container_Btn/Btn_Return\nwait 6\n" +
                     "click UI Root/MainWindow/Btn_Activity\nwait 2\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_ActivityTower\nwait 1\n" +
@@ -128,10 +128,14 @@ namespace Game.Tests
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_ItemNum = \"1\"", dumps[15]);
             Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[15]);
             Assert.Equal(0, p.items[800019]);
+            // The prepare window shows it at once (05/80 pushed): no blood item left, the card whole (no bar); the list closed.
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_ItemNum = \"0\"", dumps[16]);
+            Assert.DoesNotContain("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[16]);
+            Assert.DoesNotContain("UI Root/TowerRebackListWindow/", dumps[16]);
             // The third floor's monsters (RefLevelTower MonsterLevel 60) beat the card: fallen (05/84's life 0), it is listed to revive,
             // and revived (the first revive, free) it is whole again (-1); the floor is not cleared.
-            Assert.Contains("UI Root/TowerRebackListWindow/Spt_Bg/Lbl_Title = \"复活\"", dumps[16]);
-            Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[16]);
+            Assert.Contains("UI Root/TowerRebackListWindow/Spt_Bg/Lbl_Title = \"复活\"", dumps[17]);
+            Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[17]);
             Assert.Equal(new[] { 1, -1, 2 }, new[] { p.levelTowerRevives, p.levelTowerLife[p.initCardSid], p.levelTower });
         }
     }
