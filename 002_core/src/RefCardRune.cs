@@ -26,14 +26,14 @@ public class RefCardRune : RefBase
 
     public static Dictionary<int, RefCardRune> cardrune = new Dictionary<int, RefCardRune>();
     /// <summary>
-    /// 获取卡牌符文 (0, a quality with no rune set in RefCard QualityUpRuneList: null, not logged)
+    /// 获取卡牌符文
     /// </summary>
     /// <param name="_id"></param>
     /// <returns></returns>
     public static RefCardRune GetRef(int _id)
     {
         RefCardRune rune = null;
-        if (!cardrune.TryGetValue(_id, out rune) && _id != 0)
+        if (!cardrune.TryGetValue(_id, out rune))
         {
             Debug.LogError("符文表不存在这个ID ： " + _id);
         }

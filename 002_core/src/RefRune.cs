@@ -57,12 +57,12 @@ public class RefRune : RefBase
     }
 
     /// <summary>
-    /// Logs and returns null for an unknown id (0, no rune: not logged), so callers must check for null.
+    /// Logs and returns null for an unknown id, so callers must check for null.
     /// </summary>
     public static RefRune GetRef(int _id)
     { 
         RefRune _ref = null;
-        if (!rune.TryGetValue(_id, out _ref) && _id != 0)
+        if (!rune.TryGetValue(_id, out _ref))
         {
             UnityEngine.Debug.LogError("符文表不存在这个ID ： " + _id);
         }

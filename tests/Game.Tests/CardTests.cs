@@ -104,7 +104,7 @@ namespace Game.Tests
             const string Num = "UI Root/WakeUpSuccessWindow/Container_Num/";
             Assert.Contains(Num + "Lbl_Atk = \"313\"", dumps[1]);
             Assert.Contains(Num + "Lbl_AtkNext = \"413\"", dumps[1]);
-            // The card list shows the drawn cards, whose rune lists (RefCard QualityUpRuneList) name no rune set (0), with no error.
+            // The card list shows the drawn cards, whose rune lists (RefCard QualityUpRuneList) name a rune set (RefCardRune 1801) for each quality, with no error.
             Assert.DoesNotContain("符文表不存在这个ID", output);
             Assert.Contains("UI Root/CardDetailWindow/Container_Break/Spt_WakeUpFinish", dumps[1]);
             // Upgrade: the nine other cards give their CardExp (100 each): 900 reaches level 6 with
@@ -359,8 +359,7 @@ namespace Game.Tests
             Assert.Contains(Effect + "00000001/Lbl_Effect = \"+1\"", dumps[10]);
             Assert.Contains(Effect + "00000002/Lbl_Name = \"生命\"", dumps[10]);
             Assert.Equal(new[] { 2, 1, 1 }, new[] { hero.starLangLevel, hero.starLangValue, hero.lightenLevel });
-            // Back in the card window, 1001's first rune slot (back at quality 1) opens the rune window, though
-            // the slots were cleared for cards whose quality needs no runes (1033, the receiver) in between.
+            // Back in the card window, 1001's first rune slot (back at quality 1) opens the rune window.
             Assert.Contains("UI Root/RuneItemWindow/Container_RuneDetial/Lbl_Effect = \"[fff3da]攻击[-][00ff36]+20[-]\"", dumps[11]);
             // Its rune, spent on the quality up, is not held: the window offers its craft (RefRune CostMaterialList).
             Assert.Contains("UI Root/RuneItemWindow/Container_RuneDetial/Btn_MergeFormula\n", dumps[11]);
