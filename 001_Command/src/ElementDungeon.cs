@@ -11,6 +11,8 @@ public class ElementDungeon : NormalDungeon
 {
     private const string NoEntryCreatPos = "pos_444";
     public float elementHpPer = 0f;
+    // Set once the result is sent (the pause window's exit sends the loss), so an end of the fight after it sends nothing.
+    public bool hasSend = false;
     float totalHeroMaxHp;
     float totalHeroCurHp;
 
@@ -53,11 +55,15 @@ public class ElementDungeon : NormalDungeon
 
     protected override void SendWinMsg()
     {
+        if (hasSend)
+            return;
         Singleton<ElementLevelMgr>.Instance.Send_C0562_CommitElemLevel(true, checks);
     }
 
     protected override void SendLostMsg()
     {
+        if (hasSend)
+            return;
         Singleton<ElementLevelMgr>.Instance.Send_C0562_CommitElemLevel(false, checks);
     }
 

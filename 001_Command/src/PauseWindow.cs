@@ -190,6 +190,7 @@ public class PauseWindow : BaseWindowWrapper<PauseWindow>
                                                                             Singleton<DungeonMgr>.Instance.CurDungeon.checks);
                     break;
                 case DungeonType.Elemental_Level:
+                    (Singleton<DungeonMgr>.Instance.CurDungeon as ElementDungeon).hasSend = true;
                     Singleton<ElementLevelMgr>.Instance.Send_C0562_CommitElemLevel(false, Singleton<DungeonMgr>.Instance.CurDungeon.checks);
                     break;
                 // Doom dungeons report nothing and fall through to the combat window.

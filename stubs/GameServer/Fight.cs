@@ -166,7 +166,8 @@ namespace GameServer
 
         /// <summary>
         /// Gives a level whose tries of the day are used up its tries again (pushed, 5/2), at most RefVIP
-        /// DailyEliteLevelResetRepeatLimit times a day, for RefCrystalPrice BuyEliteLevelChallengeCost of the buys made.
+        /// DailyEliteLevelResetRepeatLimit times a day, for RefCrystalPrice BuyEliteLevelChallengeCost of the buys made
+        /// (a hell level: DailyHellLevelResetRepeatLimit, BuyHellLevelChallengeCost).
         /// </summary>
         private void OnResetLevelChallengeCount(Connection conn, NetworkPacket packet)
         {
@@ -180,8 +181,9 @@ namespace GameServer
                 int attempts, resets;
                 p.levelAttempts.TryGetValue(id, out attempts);
                 p.daily.TryGetValue(DailyLevelResets + id, out resets);
-                if (attempts >= DayRepeat(p, row) && resets < Tables.Int(VipRow(p), "DailyEliteLevelResetRepeatLimit", 0)
-                    && Pay(conn, false, CrystalPrice(resets, "BuyEliteLevelChallengeCost")))
+                string kind = Listed("HellLevelList", row) ? "Hell" : "Elite";
+                if (attempts >= DayRepeat(p, row) && resets < Tables.Int(VipRow(p), "Daily" + kind + "LevelResetRepeatLimit", 0)
+                    && Pay(conn, false, CrystalPrice(resets, "Buy" + kind + "LevelChallengeCost")))
                 {
                     p.levelAttempts[id] = 0;
                     p.daily[DailyLevelResets + id] = resets + 1;
@@ -232,9 +234,14 @@ namespace GameServer
         /// </summary>
         private static int DayRepeat(Player p, Dictionary<string, string> level)
         {
-            Func<string, bool> listed = list => Tables.Rows("RefScene").Any(s => s[list].Split(',').Contains(level["ID"]));
-            return listed("DifficultLevelList") ? Tables.Int(VipRow(p), "DailyEliteLevelRepeatLimit", 0)
-                : listed("HellLevelList") ? Tables.Int(VipRow(p), "DailyHellLevelRepeatLimit", 0) : Tables.Int(level, "DayRepeat", 0);
+            return Listed("DifficultLevelList", level) ? Tables.Int(VipRow(p), "DailyEliteLevelRepeatLimit", 0)
+                : Listed("HellLevelList", level) ? Tables.Int(VipRow(p), "DailyHellLevelRepeatLimit", 0) : Tables.Int(level, "DayRepeat", 0);
+        }
+
+        /// <summary> The level is one of a RefScene list column's (DifficultLevelList, HellLevelList). </summary>
+        private static bool Listed(string list, Dictionary<string, string> level)
+        {
+            return Tables.Rows("RefScene").Any(s => s[list].Split(',').Contains(level["ID"]));
         }
 
         /// <summary> A RefCrystalPrice column at a buy's index; past the last row, the last row's, as the client reads it. </summary>
@@ -441,7 +448,10 @@ namespace GameServer
             conn.Reply(packet, new c2g.S_InviteFriendsFightBoss.data { success = boss != null });
         }
 
-        /// <summary> A beaten boss's prize (its RefBossLevel SingleReward in RefReward), once (the prize leaves the list, 5/29). </summary>
+        /// <summary>
+        /// A beaten boss's prize (its RefBossLevel SingleReward in RefReward), once (the prize leaves the list, 5/29); its evolve
+        /// stones (item 100) only up to the day's RefGeneral LimitBossEvolveStone, counted in the daily BossEvolveStone (04/02).
+        /// </summary>
         private void OnReceiveBossLevelRewards(Connection conn, NetworkPacket packet)
         {
             c2g.C_ReceiveBossLevelRewards.data req = packet.GetPacketData<c2g.C_ReceiveBossLevelRewards.data>();
@@ -452,7 +462,21 @@ namespace GameServer
             {
                 p.bossPrizes.Remove(boss);
                 reply.prizeList = Tables.Int(Tables.Row("RefBossLevel", "ID", boss.refId.ToString()), "SingleReward", 0);
-                GiveReward(conn, reply.prizeList);
+                ResetDaily(p);
+                foreach (KeyValuePair<int, int> item in RewardItems(reply.prizeList))
+                {
+                    int count = item.Value, stones;
+                    if (Tables.Int(Tables.Row("RefUniformItem", "UniformID", item.Key.ToString()), "ItemID", 0) == 100)
+                    {
+                        p.daily.TryGetValue((int)DailyRefresh_ValueType.BossEvolveStone, out stones);
+                        count = Math.Max(0, Math.Min(count, (int)General("LimitBossEvolveStone", 0) - stones));
+                        SetDaily(conn, (int)DailyRefresh_ValueType.BossEvolveStone, stones + count);
+                    }
+                    if (count > 0)
+                    {
+                        GiveItem(conn, item.Key, count);
+                    }
+                }
                 conn.Send(0x05, 0x29, new c2g.S_DelBossLevelInfoForPrize.data { sId = boss.sid });
             }
             conn.Reply(packet, reply);

@@ -1,5 +1,5 @@
 // Stand-in for the game server: the guild mines (tower defence, main 0x12). 12/10 the player's mines
-// (none at first); 12/29 which of the asked RefTDMine rows may be swept (those the player has won
+// (none at first) and the day's searches; 12/29 which of the asked RefTDMine rows may be swept (those the player has won
 // before); 12/27 begins the defence fight of a RefTDMine row while the player holds fewer mines than
 // RefVIP OpenMine_LimitNum; 12/26 (that fight won) gives the mine, mining for RefTDMine Time seconds,
 // pushed on 12/1a; 12/28 sweeps a RefTDMine row won before (the mine taken at once). 12/15 garrisons
@@ -149,6 +149,10 @@ namespace GameServer
             if (p != null)
             {
                 reply.mineList.AddRange(p.tdMines.Select(m => MineData(p, m)));
+                ResetDaily(p);
+                int searches;
+                p.daily.TryGetValue(DailyTDSearches, out searches);
+                reply.searchTimes = searches;
             }
             return reply;
         }

@@ -7,11 +7,13 @@
 // number asked); 17/42 the square the roll reaches: a reward square gives its event's RewardId (a
 // RefRichRiskEvent column read by this server only), a lucky square a lucky die, the end square the
 // chapter's prize (RefRichRiskReward of its RewardId and the team level, each item between its least
-// and most) and opens the next chapter. A move scores the squares it walks; 17/4a ranks the players by
+// and most); the board asked for from there (17/40) is the next chapter's, after the last the first's. A move
+// scores the squares it walks; 17/4a ranks the players by
 // score while the RichRiskRank activity (its RefActivity row) runs; its Stages are the score prizes (17/43,
 // taken with 17/48), its Rewards their prizes and then the rank prizes. A shop square sells its event's
-// RewardId for its Cost (17/47) once a chapter; a bandit square's rival (the first other player of the
-// arena's ranking) is fought (17/44), and a win (17/45) beats it once a chapter for its event's RewardId.
+// RewardId and its ScoreReward (a RefReward whose counts are score) for its Cost (17/47) once a chapter; a bandit
+// square's rival (the first other player of the arena's ranking, shown as its head icon's card) is fought (17/44),
+// and a win (17/45) beats it once a chapter for its event's RewardId.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,10 +34,9 @@ namespace GameServer
 
     public partial class GameServerStub
     {
-        // DailyRefresh_ValueType.RichRiskBuyDiceTime_128: dice bought today, as the client reads it (04/01); the free
-        // dice rolled today are kept beside it.
-        private const int DailyRichRiskBought = 128;
-        private const int DailyRichRiskRolled = 6200;
+        // Dice bought today, under the client's daily type (04/01); the free dice rolled today are kept beside it.
+        private const int DailyRichRiskBought = (int)DailyRefresh_ValueType.RichRiskBuyDiceTime_128;
+        public const int DailyRichRiskRolled = 6200;
 
         private readonly Random richRiskDice = new Random();
 
@@ -87,6 +88,14 @@ namespace GameServer
             {
                 return;
             }
+            if (p.richSquare == squares.Count - 1)
+            {
+                // The board asked for from a chapter's end square: the next chapter's (after the last, the first's), from its start.
+                p.richChapter = Tables.Row("RefRichRiskChapter", "ID", (p.richChapter + 1).ToString()) != null ? p.richChapter + 1 : 1;
+                p.richSquare = 0;
+                p.richDone.Clear();
+                squares = RichRiskSquares(p.richChapter);
+            }
             c2g.S_RichRiskMap.data reply = new c2g.S_RichRiskMap.data
             {
                 rslt = core.ProtoEnum.RichRiskResult.Success,
@@ -118,13 +127,14 @@ namespace GameServer
                     exchangeID = squares[i].Value,
                     condition = PrizeItems(Tables.Int(row, "Cost", 0)).FirstOrDefault(),
                     rewardItem = PrizeItems(Tables.Int(row, "RewardId", 0)).FirstOrDefault(),
+                    rewardScore = PrizeItems(Tables.Int(row, "ScoreReward", 0)).FirstOrDefault(),
                     surplus = p.richDone.Contains(i) ? 0 : 1,
                 });
             }
             if (squares[i].Key == core.ProtoEnum.RichRiskNodeType.Bandit)
             {
                 Player rival = ArenaRanked(p).FirstOrDefault(o => o != p);
-                node.avatar = new core.RichRisk.Avatar { cid = rival == null ? 0 : rival.id, isAlive = rival != null && !p.richDone.Contains(i) };
+                node.avatar = new core.RichRisk.Avatar { cid = rival == null ? 0 : rival.id, refid = rival == null ? 0 : rival.iconId, isAlive = rival != null && !p.richDone.Contains(i) };
             }
             return node;
         }
@@ -218,9 +228,11 @@ namespace GameServer
             }
             PayAll(conn, cost);
             GiveReward(conn, Tables.Int(row, "RewardId", 0));
+            p.richScore += RewardItems(Tables.Int(row, "ScoreReward", 0)).Sum(item => item.Value);
             p.richDone.Add(p.richSquare);
             conn.Send(0x17, 0x46, new c2g.S_RichRiskNotifyNodeChanged.data { node = RichRiskTile(p.richSquare), info = RichRiskNodeInfo(p, squares, p.richSquare) });
             conn.Reply(packet, new c2g.S_RichRiskExchange.data { rslt = core.ProtoEnum.RichRiskResult.Success, exchangeID = req.exchangeID });
+            conn.Send(0x17, 0x43, RichRiskPlayerInfo(p));
         }
 
         /// <summary> A roll while no move waits and the chapter is not walked to its end. </summary>
@@ -301,12 +313,6 @@ namespace GameServer
                     break;
                 case core.ProtoEnum.RichRiskNodeType.End:
                     RichRiskChapterPrize(conn);
-                    if (Tables.Row("RefRichRiskChapter", "ID", (p.richChapter + 1).ToString()) != null)
-                    {
-                        p.richChapter++;
-                        p.richSquare = 0;
-                        p.richDone.Clear();
-                    }
                     break;
             }
             conn.Reply(packet, reply);
