@@ -450,7 +450,7 @@ namespace GameServer
 
         /// <summary>
         /// A beaten boss's prize (its RefBossLevel SingleReward in RefReward), once (the prize leaves the list, 5/29); its evolve
-        /// stones (item 100) only up to the day's RefGeneral LimitBossEvolveStone, counted in the daily BossEvolveStone (04/02).
+        /// stones (item 100) only up to the day's RefGeneral LimitBossEvolveStone, counted in the daily BossEvolveStone (46/03).
         /// </summary>
         private void OnReceiveBossLevelRewards(Connection conn, NetworkPacket packet)
         {
@@ -470,7 +470,8 @@ namespace GameServer
                     {
                         p.daily.TryGetValue((int)DailyRefresh_ValueType.BossEvolveStone, out stones);
                         count = Math.Max(0, Math.Min(count, (int)General("LimitBossEvolveStone", 0) - stones));
-                        SetDaily(conn, (int)DailyRefresh_ValueType.BossEvolveStone, stones + count);
+                        p.daily[(int)DailyRefresh_ValueType.BossEvolveStone] = stones + count;
+                        conn.Send(0x46, 0x03, new c2g.S_RefreshVariable.data { value = new core.DailyRefreshValue.data { type = (int)DailyRefresh_ValueType.BossEvolveStone, value = stones + count } });
                     }
                     if (count > 0)
                     {

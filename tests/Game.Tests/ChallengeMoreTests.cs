@@ -68,7 +68,10 @@ namespace Game.Tests
                     "drag " + Cards + "Card1 -600 0\nwait 0.5\ndump\n" +
                     "click " + Cards + "Card1\nwait 1\ndump\n" +
                     "drag " + Cards + "Card1 -2000 0\nwait 2\ndump\ndrag " + Cards + "Card1 2000 0\nwait 2\nclick " + Cards + "Card1\nwait 1\ndump\n" +
-                    "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n")).Split(new[] { "> dump" }, StringSplitOptions.None);
+                    "click UI Root/CardDetailWindow/Btn_Close\nwait 2\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
+                    "click UI Root/DivinationWindow/Grid/Container_Rare/Btn_Reverse/Panel/Btn_DrawTen\nwait 1\ndump\n" +
+                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n")).Split(new[] { "> dump" }, StringSplitOptions.None);
                 string[] dumps = a.Step("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
                     "click UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
                     "click UI Root/TDInfoWindow/Find/Btn_Find\nwait 1\n" +
@@ -101,7 +104,7 @@ namespace Game.Tests
                 int raided = Store.FindPlayerByName("Chm2").crystal;
                 // The map's fight, none left, offers one for its crystal; bought, the fight goes on to the team.
                 string[] tdBought = b.Step("click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" +
-                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\nclick UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\nclick UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
                     "click UI Root/TDInfoWindow/MineInfo/Btn_Steal\nwait 5\n" +
                     "click UI Root/TDMapViewWindow/Btn_Fight\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Fight\nwait 1\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 string[] swept = a.Done().Split(new[] { "> dump" }, StringSplitOptions.None);
@@ -192,6 +195,9 @@ namespace Game.Tests
                 // first row); dragged back as far, to its first rows, whose first row is the team's card again.
                 Assert.Contains(Cards + "Card1/Spt_Select\n", cards[8]);
                 Assert.Contains("UI Root/CardDetailWindow/CardViewPanel/CardPreview/Lbl_CardName = \"[b]骑士\"", cards[9]);
+                // The crystal ten draw (RefRandomCard Rare TenCost 900, no rebate running) is refused for the 60 crystal held, with its text.
+                Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"钻石不足\"", cards[10]);
+                Assert.DoesNotContain("UI Root/DivinationResultWindow", cards[10]);
 
                 // The mines' window: a new role holds no mine, so its list's one entry is the search for one.
                 Assert.Contains("UI Root/TDInfoWindow/MineInfo/UISv_MyTower/Panel/UIGrid/0000\n", dumps[1]);
@@ -249,9 +255,11 @@ namespace Game.Tests
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win", raid[2]);
                 // The raid took Chm2's last TD fight: the map's fight offers one for RefCrystalPrice BuyTdActivityPrice (VIP 0
                 // buys one a day, RefVIP TDActivityBuyTimes); bought (12/12), the raid goes on to its team.
-                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]花费20钻石购买矿洞次数？\\n今日已购买0次[-]\"", tdBought[1]);
-                Assert.DoesNotContain("UI Root/TDStealWindow\n", tdBought[1]);
-                Assert.Contains("UI Root/TDStealWindow\n", tdBought[2]);
+                Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]花费20钻石购买矿洞次数？\\n今日已购买0次[-]\"", tdBought[2]);
+                Assert.DoesNotContain("UI Root/TDStealWindow\n", tdBought[2]);
+                Assert.Contains("UI Root/TDStealWindow\n", tdBought[3]);
+                // The mines' window opened again prices the next search by the day's searches (12/10): TD_SearchCost's second.
+                Assert.Contains("UI Root/TDInfoWindow/MineInfo/Btn_Steal/Lbl_Cost = \"20\"", tdBought[1]);
                 // The day's second search costs TD_SearchCost's second price (20), the fight bought 20.
                 Assert.Equal(raided - 20 - 20, Store.FindPlayerByName("Chm2").crystal);
                 // Chm1's defence records list the raid, by Chm2.

@@ -134,6 +134,7 @@ namespace Game.Tests
             Dictionary<string, int> newPlayer = Servers.Start().settings.newPlayer;
             int vip = newPlayer["vipLevel"];
             newPlayer["vipLevel"] = 1;
+            string home = Servers.NewHome();
             System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(Servers.ToCity("Chal2") + Challenge +
                 Modes + "RichRisk\nwait 2\ndump\n" +
                 "click UI Root/RichRiskWindow/Btn_Go\nwait 7\ndump\n" +
@@ -163,7 +164,7 @@ namespace Game.Tests
                 "click UI Root/DivinationWindow/Grid/Container_Special/Btn_Front\nwait 2\n" +
                 "click UI Root/SpecialDivinationWindow/Btn_DrawOnce\nwait 10\ndump\n" +
                 "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\ndump\n" + Back + Challenge + "dump\n" +
-                Modes + "WorldBoss/Btn_PreFight\nwait 0.5\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\ndump\n"));
+                Modes + "WorldBoss/Btn_PreFight\nwait 0.5\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\ndump\n", home));
             // The role's world boss is another server's than the first run's role attacks (each run counts
             // its own attacks on a boss of its own).
             GameServer.Player p;
@@ -216,6 +217,34 @@ namespace Game.Tests
                 }
             }
             string[] dumps = run.Result.Split(new[] { "> dump" }, StringSplitOptions.None);
+            // Logged in again (to the server of its login), the role stands on chapter 1's shop square (its goods bought) with
+            // the day's last free die and a die bought (VIP 1 buys two a day, RefVIP DailyRichRiskBuyDiceLimit): the free roll ends
+            // the chapter, the bought one walks the next chapter's board and a third buy is refused. Then it leaves an element
+            // level's fight by the pause window.
+            int activity, booked;
+            List<int> done;
+            lock (GameServer.Listener.Gate)
+            {
+                done = p.richDone.ToList();
+                booked = p.crystal;
+                p.serverId = Servers.Start().settings.serverId;
+                p.richSquare = 8;
+                p.daily[GameServer.GameServerStub.DailyRichRiskRolled] = Servers.Start().settings.richRiskDice - 1;
+                p.daily[(int)DailyRefresh_ValueType.RichRiskBuyDiceTime_128] = 1;
+                p.crystal += 100;
+                activity = p.activity;
+            }
+            const string Rich = "UI Root/RichRiskWindow/";
+            string again = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + Challenge +
+                Modes + "RichRisk\nwait 2\ndump\nclick " + Rich + "Btn_Go\nwait 9\ndump\nclick " + Rich + "Btn_Go\nwait 7\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Rich + "Btn_Go\nwait 1\ndump\n" +
+                "click UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 0.5\n" + Back + Challenge +
+                Modes + "Element\nwait 2\nclick UI Root/ElementSelectWindow/Elements/00/Btn_Earth\nwait 2\n" +
+                "click UI Root/ElementSelectDiffcultWindow/UISv_Diffcult/Panel/00000000\nwait 2\n" +
+                "click UI Root/ElementWindow/Btn/Btn_Fight\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 0.5\n" +
+                string.Concat(Enumerable.Repeat("click UI Root/CombatWindow/Btn_Pause\nwait 0.05\n", 60)) +
+                "dump\nclick UI Root/PauseWindow/UIButtonEx_Exit\nwait 5\ndump\n", home);
+            string[] later = again.Split(new[] { "> dump" }, StringSplitOptions.None);
 
             // The board of the first chapter (RefRichRiskChapter) with the day's five free dice.
             Assert.Contains("UI Root/RichRiskWindow/Lbl_ScoreBuff = \"掷骰前进，沿途拾取宝箱\"", dumps[1]);
@@ -246,12 +275,40 @@ namespace Game.Tests
             // On the shop square the shop sells its goods once (RefRichRiskEvent 3: 30 crystal for 300 gold).
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange", dumps[6]);
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_GetDone", dumps[7]);
-            Assert.Contains(8, p.richDone);
+            Assert.Contains(8, done);
+            // The goods also pay their score (RefRichRiskEvent ScoreReward, RefReward 109: 5).
+            Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/ConditionList/Reward2/Lbl_Num = \"5\"", dumps[6]);
+            Assert.Contains("UI Root/RichRiskWindow/Btn_Reward/Lbl_Info = \"积分：" + (rolled + 5) + "\"", dumps[7]);
 
             // The bandit's square: its rival's team (the other player's), the role's own with a card put in, fought to
             // its result, which the server's answer shows (a win beats the bandit).
             Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chal2Foe\"", dumps[8]);
-            Assert.Contains(p.richDone.Contains(7) ? "UI Root/ArenaResultWindow/RichRisk_Win" : "UI Root/ArenaResultWindow/RichRisk_Lose", dumps[8]);
+            Assert.Contains(done.Contains(7) ? "UI Root/ArenaResultWindow/RichRisk_Win" : "UI Root/ArenaResultWindow/RichRisk_Lose", dumps[8]);
+            // Its square shows the rival's figure, the card of its head icon (no card looked up under no id).
+            Assert.DoesNotContain("refcard doesn't exist key : 0", run.Result);
+
+            // Chapter 1's end asks for the next chapter's board (RefRichRiskChapter 2), whose squares the bought die walks: the
+            // crystal chest (30) on its odd squares, the gold chest (300) on its even ones. Each bought die shows and takes its
+            // RefCrystalPrice BuyRichRiskDicePrice (the second, 20); past the VIP limit the client refuses with its text.
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Lbl_Title = \"富翁小镇\"", later[1]);
+            Assert.Contains(Rich + "Btn_Go/Lbl_Free = \"免费(1)\"", later[1]);
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Lbl_Title = \"黄金大道\"", later[2]);
+            Assert.Contains(Rich + "Btn_Go/Lbl_Cost = \"20\"", later[2]);
+            Assert.Equal(2, p.richChapter);
+            Assert.InRange(p.richSquare, 1, 6);
+            Assert.Contains(p.richSquare % 2 == 1 ? "5000002/Lbl_Num = \"30\"" : "3000001/Lbl_Num = \"300\"", later[3]);
+            Func<string, int> crystalShown = dump => int.Parse(System.Text.RegularExpressions.Regex.Match(dump, "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
+            Assert.Equal(crystalShown(later[2]) - 20 + (p.richSquare % 2 == 1 ? 30 : 0), crystalShown(later[3]));
+            Assert.Equal(2, p.daily[(int)DailyRefresh_ValueType.RichRiskBuyDiceTime_128]);
+            Assert.Contains("今日购买骰子次数已用完，VIP2每日可购买3次，是否前往充值？", later[4]);
+            // The element level's fight left by the pause window ends there: its loss alone is reported (no fight counted,
+            // no energy taken, no result window over the element window), and nothing is thrown.
+            Assert.Contains("UI Root/PauseWindow", later[5]);
+            Assert.Contains("UI Root/ElementWindow", later[6]);
+            Assert.DoesNotContain("UI Root/WinWindow", later[6]);
+            Assert.False(p.daily.ContainsKey((int)DailyRefresh_ValueType.ELEMENTLEVEL_WOOD));
+            Assert.Equal(activity, p.activity);
+            Assert.DoesNotContain("Exception", again.Substring(again.IndexOf("> click UI Root/PauseWindow/UIButtonEx_Exit")));
 
             // The maze (RefSearchLevel) with the day's energy, its first stage searched and its guard
             // fought: the life lost comes off the energy, the stage's prize (300 gold) is given and the
@@ -300,7 +357,7 @@ namespace Game.Tests
             Assert.Contains(booking + "Btn_PreFight/Lbl_Cost = \"20\"", dumps[18]);
             int crystal = int.Parse(System.Text.RegularExpressions.Regex.Match(dumps[18], "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
             Assert.True(p.worldBossAutoFight);
-            Assert.Equal(crystal - 20, p.crystal);
+            Assert.Equal(crystal - 20, booked);
             Assert.Contains("Group_Crystal/Lbl_Value = \"" + (crystal - 20) + "\"", dumps[19]);
             Assert.Contains(booking + "Lbl_PreFightTip", dumps[19]);
         }
@@ -385,7 +442,7 @@ namespace Game.Tests
                 Assert.Equal(core.ProtoEnum.EndlessResult.SUCCESS, link.Request<S_EnterEndless.data>(make_C0543_EnterEndless.Make(), 0x05, 0x43).res);
 
                 // A roll past the board's last square stops on it: the chapter's prize (RefRichRiskReward 1:
-                // 500 to 1000 gold, 10 to 20 crystal) and the next chapter from its start.
+                // 500 to 1000 gold, 10 to 20 crystal); the board asked for from there is the next chapter's.
                 S_RichRiskMap.data board = link.Request<S_RichRiskMap.data>(make_C1740_RichRiskMap.Make(), 0x17, 0x40);
                 core.RichRisk.NodeInfo end = board.nodes.Single(n => n.type == core.ProtoEnum.RichRiskNodeType.End);
                 p.richSquare = board.nodes.Count - 2;
@@ -397,8 +454,10 @@ namespace Game.Tests
                 Assert.Equal(end.y, dest.dest.y);
                 Assert.InRange(p.money - gold, 500, 1000);
                 Assert.InRange(p.crystal - crystal, 10, 20);
-                Assert.Equal(2, p.richChapter);
                 Assert.Equal(2, link.Request<S_RichRiskMap.data>(make_C1740_RichRiskMap.Make(), 0x17, 0x40).mapIndex);
+                // After the last chapter's end the board starts again from the first chapter, so the score goes on.
+                p.richSquare = link.Request<S_RichRiskMap.data>(make_C1740_RichRiskMap.Make(), 0x17, 0x40).nodes.Count - 1;
+                Assert.Equal(1, link.Request<S_RichRiskMap.data>(make_C1740_RichRiskMap.Make(), 0x17, 0x40).mapIndex);
 
                 // A maze stage is fought only once searched; a fight that leaves a guard standing keeps
                 // the stage open with the guard's life left, the life the team lost comes off the energy.

@@ -23,7 +23,7 @@ namespace Game.Tests
         public void TheFirstLevelsFightIsWonByItselfItsBossFoughtTheMapShowsItsStarsAndTheNextLevelAndItSweeps()
         {
             Servers.Start();
-            string screen = Servers.RunHost(Servers.ToCity("Combat1") +
+            System.Threading.Tasks.Task<string> run = System.Threading.Tasks.Task.Run(() => Servers.RunHost(Servers.ToCity("Combat1") +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
                 "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\ndump\n" +
@@ -38,13 +38,20 @@ namespace Game.Tests
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
                 "click UI Root/MainWindow/Btn_Activity\nwait 3\nclick UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_FlameGold\nwait 1\ndump\n" +
                 "click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
+                "click UI Root/MainWindow/Btn_Boss\nwait 3\nclick UI Root/BossLevelWindow/UISv_MySelf/Panel/UIGrid/a*/Btn_Receive\nwait 1\ndump\n" +
+                "click UI Root/GetRewardWindow/Btn_OK\nwait 1\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\ndump\n" +
                 "click " + Box + "\nwait 1\nclick UI Root/StarRewardViewWindow/Btn_Receive\nwait 1\ndump\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
                 "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_Sweeping\nwait 4\ndump\n" +
-                "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 1\ndump\n");
-            string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
-            GameServer.Player player = GameServer.Store.FindPlayerByName("Combat1");
+                "click UI Root/LevelInfoWindow/Comtainer_Normal/Btn_ManySweeping\nwait 1\ndump\n"));
+            // The boss beaten, the role has had 80 of the day's evolve stones (RefGeneral LimitBossEvolveStone 100) from other prizes.
+            GameServer.Player player = ChallengeTests.WaitForPlayer("Combat1", x => x.bossPrizes.Count > 0);
+            lock (GameServer.Listener.Gate)
+            {
+                player.daily[(int)DailyRefresh_ValueType.BossEvolveStone] = 80;
+            }
+            string[] dumps = run.Result.Split(new[] { "> dump" }, StringSplitOptions.None);
 
             // The new role's card beats the level's monster with no loss: the server keeps 3 stars and
             // gives the level's prize (RefReward 3: 100 gold, 50 team experience, 5 potions, a refine stone), the
@@ -70,10 +77,16 @@ namespace Game.Tests
             // The beaten boss leaves its prize under the city's boss button.
             Assert.Matches("UI Root/BossLevelWindow/UISv_MySelf/Panel/UIGrid/a[0-9]+/Lbl_Name = \"水晶守卫\"", dumps[5]);
             Assert.Empty(player.bosses);
-            Assert.Single(player.bossPrizes);
+            Assert.Contains("UI Root/BossLevelWindow/Group_EvolveStone/Lbl_Value = \"80/100\"", dumps[5]);
+            // Its prize (RefReward 4: 30 evolve stones, item 100) gives only the 20 left to the day's limit, counted in the day's
+            // value, and the reward window tells of the limit.
+            Assert.Contains("UI Root/BossLevelWindow/Group_EvolveStone/Lbl_Value = \"100/100\"", dumps[7]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/Lbl_Tips = \"进化石已达上限\"", dumps[7]);
+            Assert.Equal(20, player.items[100]);
+            Assert.Empty(player.bossPrizes);
             // Opened after the arena, the boss window's back button reads its own name and closes it.
             Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"首领关卡\"", dumps[5]);
-            Assert.DoesNotContain("UI Root/BossLevelWindow", dumps[6]);
+            Assert.DoesNotContain("UI Root/BossLevelWindow\n", dumps[6]);
             // The fight's flame gold (RefBossLevel FlameGold) ranks the role, the one that fought a boss, in the flame gold activity.
             Assert.Contains("UI Root/ActivityFlameGold/Information/Lbl_Score = \"20\"", dumps[6]);
             // Its rank counts the server's roles with more flame gold, or as much and made before it (another run's boss fights).
@@ -83,17 +96,17 @@ namespace Game.Tests
             Assert.Contains("UI Root/ActivityFlameGold/UISv_Rank/Panel/UIGrid/Item" + rank + "/Prefab_PlayerGroup/Lbl_Score = \"积分20\"", dumps[6]);
 
             // The map shows the chapter's stars won and the second level as the one to play; the
-            // level's (6) and the boss's (5) energy are taken and the prize's gold given.
-            Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox/Lbl_StarTag = \"3/3\"", dumps[7]);
-            Assert.Contains(Map + "Level_102/Spt_Select\n", dumps[7]);
-            Assert.Contains("Group_Strength/Lbl_Value = \"[FFFFFF]50[-]/61\"", dumps[7]);
-            Assert.Contains("Group_Gold/Lbl_Value = \"10100\"", dumps[7]);
+            // level's (6) and the boss's (5) energy are taken and the prizes' gold given (the boss's 200).
+            Assert.Contains("UI Root/RiskLevelsWindow/Tge_RewardBox/Lbl_StarTag = \"3/3\"", dumps[8]);
+            Assert.Contains(Map + "Level_102/Spt_Select\n", dumps[8]);
+            Assert.Contains("Group_Strength/Lbl_Value = \"[FFFFFF]50[-]/61\"", dumps[8]);
+            Assert.Contains("Group_Gold/Lbl_Value = \"10300\"", dumps[8]);
             // The chapter's 3 stars open its star chest (RefScene LevelPrizeStar 3, LevelPrize: RefReward 2), taken once.
-            Assert.Contains(Box + "/Lbl_State = \"可领取\"", dumps[7]);
-            Assert.Contains(Box + "/Lbl_State = \"已领取\"", dumps[8]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Name = \"体力药水\"", dumps[8]);
+            Assert.Contains(Box + "/Lbl_State = \"可领取\"", dumps[8]);
+            Assert.Contains(Box + "/Lbl_State = \"已领取\"", dumps[9]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Name = \"体力药水\"", dumps[9]);
             Assert.Single(player.starRewards);
-            dumps = dumps.Skip(1).ToArray();
+            dumps = dumps.Skip(2).ToArray();
 
             // Won with 3 stars, the level sweeps: one sweep (a free one of the day) gives the level's
             // prize again, its experience raising the team to level 2 (RefTeamexp: 100), and takes a try.
@@ -185,8 +198,9 @@ namespace Game.Tests
             player.exp = 150;
             player.levelStars[201] = 1;
             player.levelAttempts[201] = 2;
+            player.levelAttempts[501] = 2;
             player.activity += 12 + 6;
-            player.crystal += 20;
+            player.crystal += 50;
             player.cards.ForEach(c => c.level = 30);
             screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 3\n" +
@@ -199,8 +213,11 @@ namespace Game.Tests
                 "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\ndump\n" +
                 "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\nclick " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
                 "click " + Hell + "\nwait 2\nclick UI Root/LevelInfoWindow/Comtainer_Goust/Btn_Comment\nwait 1\nclick UI Root/CommentLevelWindow/Btn_AddComment\nwait 1\n" +
+                "click UI Root/ChangeCommentLevelWindow/Btn_Confirm\nwait 1\n" +
                 "type UI Root/ChangeCommentLevelWindow/Spt_EdgeMiddle 先打掉首领\nclick UI Root/ChangeCommentLevelWindow/Btn_Confirm\nwait 1\ndump\n" +
-                "click " + Note + "Btn_Praise\nwait 1\ndump\nclick " + Note + "Btn_Praise\nwait 1\ndump\nclick UI Root/CommentLevelWindow/Btn_Close\nwait 1\nclick UI Root/RiskLevelsWindow/Tge_Normal\nwait 1\n" +
+                "click " + Note + "Btn_Praise\nwait 1\ndump\nclick " + Note + "Btn_Praise\nwait 1\ndump\nclick UI Root/CommentLevelWindow/Btn_Close\nwait 1\n" +
+                "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
+                "click UI Root/RiskLevelsWindow/Tge_Normal\nwait 1\n" +
                 "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                 "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                 "click " + Map + "Level_101\nwait 2\n" +
@@ -241,7 +258,13 @@ namespace Game.Tests
             Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"0\"", dumps[7]);
             Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"1\"", dumps[8]);
             Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"0\"", dumps[9]);
-            dumps = dumps.Skip(9).ToArray();
+            // The note window's confirm, tapped before a note is typed, sent no empty note.
+            Assert.DoesNotMatch("(?m)^UI Root/CommentLevelWindow/Panel/Table/[0-9]+/Lbl_Comment$", dumps[7]);
+            // Its tries used up (the server counted two fought before the win), the hell level's fight offers a reset at
+            // RefCrystalPrice BuyHellLevelChallengeCost (RefVIP DailyHellLevelResetRepeatLimit: 1 at VIP 1), which gives its tries again.
+            Assert.Contains(Prompt + "花费30钻石重置挑战次数？今日已重置0次[-]\"", dumps[10]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Goust/Lbl_HowMany = \"[FFFFFF]3[-]/3\"", dumps[11]);
+            dumps = dumps.Skip(11).ToArray();
             Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
             Assert.DoesNotContain("UI Root/DialogueGuideWindow", dumps[1]);
             Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"3\"", dumps[1]);
@@ -257,7 +280,7 @@ namespace Game.Tests
             Assert.Equal(2, player.levelAttempts[101]);
             Assert.Contains(Prompt + "是否花费40钻石购买1次扫荡次数？[-]\"", dumps[6]);
             Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"钻石不足\"", dumps[7]);
-            Assert.Equal(120 - 20 - 20 - 30 - 40, player.crystal);
+            Assert.Equal(150 - 20 - 30 - 20 - 30 - 40, player.crystal);
         }
 
         [Fact]
