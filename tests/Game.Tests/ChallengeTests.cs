@@ -235,15 +235,28 @@ namespace Game.Tests
                 activity = p.activity;
             }
             const string Rich = "UI Root/RichRiskWindow/";
-            string again = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + Challenge +
-                Modes + "RichRisk\nwait 2\ndump\nclick " + Rich + "Btn_Go\nwait 9\ndump\nclick " + Rich + "Btn_Go\nwait 7\ndump\n" +
-                "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Rich + "Btn_Go\nwait 1\ndump\n" +
-                "click UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 0.5\n" + Back + Challenge +
-                Modes + "Element\nwait 2\nclick UI Root/ElementSelectWindow/Elements/00/Btn_Earth\nwait 2\n" +
-                "click UI Root/ElementSelectDiffcultWindow/UISv_Diffcult/Panel/00000000\nwait 2\n" +
-                "click UI Root/ElementWindow/Btn/Btn_Fight\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 0.5\n" +
-                string.Concat(Enumerable.Repeat("click UI Root/CombatWindow/Btn_Pause\nwait 0.05\n", 60)) +
-                "dump\nclick UI Root/PauseWindow/UIButtonEx_Exit\nwait 5\ndump\n", home);
+            string again;
+            using (SocialTests.HostRun host = new SocialTests.HostRun(home))
+            {
+                again = host.Step("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + Challenge +
+                    Modes + "RichRisk\nwait 2\ndump\nclick " + Rich + "Btn_Go\nwait 9\ndump\nclick " + Rich + "Btn_Go\nwait 7\ndump\n" +
+                    "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Rich + "Btn_Go\nwait 1\ndump\n" +
+                    "click UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 0.5\n" + Back + Challenge);
+                again += host.Step(Modes + "Element\nwait 2\nclick UI Root/ElementSelectWindow/Elements/00/Btn_Earth\nwait 2\n" +
+                    "click UI Root/ElementSelectDiffcultWindow/UISv_Diffcult/Panel/00000000\nwait 2\n" +
+                    "click UI Root/ElementWindow/Btn/Btn_Fight\nwait 1\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 0.5\n" +
+                    string.Concat(Enumerable.Repeat("click UI Root/CombatWindow/Btn_Pause\nwait 0.05\n", 60)) + "dump\n");
+                // Paused as it begins, the fight is let on a frame at a time (resumed and paused again at once) until its
+                // fighters leave the field: won, its result waits to be sent when the pause window's exit is taken.
+                string frame = again;
+                bool fighting = false;
+                for (int i = 0; i < 300 && !(fighting && !frame.Contains("UI Root/UI3DWidgetRoot/LifeBar(Clone)\n")); i++)
+                {
+                    fighting |= frame.Contains("UI Root/UI3DWidgetRoot/LifeBar(Clone)\n");
+                    frame = SocialTests.Screen(host.Step("click UI Root/PauseWindow/UIButtonEx_Resume\nclick UI Root/CombatWindow/Btn_Pause\ndump\n"));
+                }
+                again += frame + host.Step("click UI Root/PauseWindow/UIButtonEx_Exit\nwait 5\ndump\n");
+            }
             string[] later = again.Split(new[] { "> dump" }, StringSplitOptions.None);
 
             // The board of the first chapter (RefRichRiskChapter) with the day's five free dice.
@@ -301,11 +314,12 @@ namespace Game.Tests
             Assert.Equal(crystalShown(later[2]) - 20 + (p.richSquare % 2 == 1 ? 30 : 0), crystalShown(later[3]));
             Assert.Equal(2, p.daily[(int)DailyRefresh_ValueType.RichRiskBuyDiceTime_128]);
             Assert.Contains("今日购买骰子次数已用完，VIP2每日可购买3次，是否前往充值？", later[4]);
-            // The element level's fight left by the pause window ends there: its loss alone is reported (no fight counted,
-            // no energy taken, no result window over the element window), and nothing is thrown.
-            Assert.Contains("UI Root/PauseWindow", later[5]);
-            Assert.Contains("UI Root/ElementWindow", later[6]);
-            Assert.DoesNotContain("UI Root/WinWindow", later[6]);
+            // The element level's fight, won but left by the pause window before its result was sent, ends there: its loss alone
+            // is reported (no fight counted, no energy taken, no result window over the element window), and nothing is thrown.
+            Assert.Contains("UI Root/PauseWindow\n", later[6]);
+            Assert.DoesNotContain("UI Root/UI3DWidgetRoot/LifeBar(Clone)\n", later[6]);
+            Assert.Contains("UI Root/ElementWindow", later[7]);
+            Assert.DoesNotContain("UI Root/WinWindow", later[7]);
             Assert.False(p.daily.ContainsKey((int)DailyRefresh_ValueType.ELEMENTLEVEL_WOOD));
             Assert.Equal(activity, p.activity);
             Assert.DoesNotContain("Exception", again.Substring(again.IndexOf("> click UI Root/PauseWindow/UIButtonEx_Exit")));

@@ -15,8 +15,8 @@ namespace Game.Tests
         const string Friends = "UI Root/FriendsWindow/Content_Friends/";
 
         /// <summary>
-        /// A Host run given its commands a step at a time, so that two players can take turns on one
-        /// server; Done waits until the Host has carried out the step and returns what it printed.
+        /// A Host run given its commands a step at a time (in a fresh user folder unless one is given), so that two players can
+        /// take turns on one server; Done waits until the Host has carried out the step and returns what it printed.
         /// </summary>
         internal sealed class HostRun : IDisposable
         {
@@ -27,7 +27,7 @@ namespace Game.Tests
             int done;
             int stepStart;
 
-            public HostRun()
+            public HostRun(string home = null)
             {
                 string root = AppContext.BaseDirectory;
                 while (!File.Exists(Path.Combine(root, "Game.sln")))
@@ -39,7 +39,7 @@ namespace Game.Tests
                 start.RedirectStandardInput = true;
                 start.RedirectStandardOutput = true;
                 start.RedirectStandardError = true;
-                start.Environment["HOME"] = Servers.NewHome();
+                start.Environment["HOME"] = home ?? Servers.NewHome();
                 process = Process.Start(start);
                 DataReceivedEventHandler read = (s, e) =>
                 {
