@@ -75,7 +75,7 @@ namespace Game.Tests
             Assert.Contains("UI Root/BossLevelResultWindow/Lbl_Damage = \"290\"", dumps[4]);
             Assert.Contains("UI Root/BossLevelResultWindow/Win_Title", dumps[4]);
             // The boss fight gives the week's trial hero (RefWorldBoss WeeklyHeroID 1030, the role's card) its skill's buff with nothing logged.
-            Assert.DoesNotContain("未知的buff类型", screen);
+            Assert.DoesNotContain("未知的buff类型", run.Result);
             // The beaten boss leaves its prize under the city's boss button.
             Assert.Matches("UI Root/BossLevelWindow/UISv_MySelf/Panel/UIGrid/a[0-9]+/Lbl_Name = \"水晶守卫\"", dumps[5]);
             Assert.Empty(player.bosses);
