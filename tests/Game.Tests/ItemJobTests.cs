@@ -180,7 +180,7 @@ namespace Game.Tests
                 "click " + Equip + "Btn_Refining\nwait 2\nclick UI Root/EquipRefiningWindow/Btn_Refining\nwait 2\ndump\n" +
                 "click UI Root/EquipRefiningWindow/Btn_Close\nwait 1\n" +
                 "click " + Equip + "Btn_Enchanting\nwait 2\nclick UI Root/EquipEnchantingWindow/Btn_Stone\nwait 2\ndump\n" +
-                "click UI Root/EquipEnchantingWindow/Btn_Highest\nwait 1\nclick UI Root/EquipEnchantingHighestWindow/Info/Container_1/Tge_Select\n" +
+                "click UI Root/EquipEnchantingWindow/Btn_Highest\nwait 2\nclick UI Root/EquipEnchantingHighestWindow/Info/Container_1/Tge_Select\n" +
                 "click UI Root/EquipEnchantingHighestWindow/Btn_High1\nwait 2\ndump\n" +
                 "click UI Root/EquipEnchantingHighestWindow/Btn_Out\nclick UI Root/EquipEnchantingWindow/Btn_Out\nwait 1\n" +
                 "click " + Equip + "Btn_Refining\nwait 2\n" + string.Concat(Enumerable.Repeat("click UI Root/EquipRefiningWindow/Btn_Refining\nwait 1.5\n", 4)) +
