@@ -212,6 +212,14 @@ namespace Game.Tests
             Assert.Contains(Manual + "Container_Buff/Lbl_Name = \"魏国之志\"\n" + Manual + "Container_Buff/Lbl_Level = \"LV1\"", dumps[3]);
             Assert.Contains(Manual + "Container_Buff/UIPrg_Level/Lbl_Content = \"2/2\"\n" + Manual + "Container_Buff/Lbl_Explain = \"魏国英雄命中 +50\"", dumps[3]);
             Assert.Contains("UI Root/CardDetailWindow/Container_Detail/Container_Attribute/Lbl_HitValueAdd = \"+50\"", dumps[11]);
+            // The manual's other camps (West, Fight, Mystery: no card of theirs ships) reach their first bonus at the count their
+            // level 0 shows, as the manual reads its rows: their skill's hit +50.
+            TableTests.LoadShippedTables();
+            foreach (CampType camp in new[] { CampType.West, CampType.Fight, CampType.Mystery })
+            {
+                CampSkillInfo bonus = new CampSkillInfo(camp, 2);
+                Assert.Equal(new[] { 1, 50 }, new[] { bonus.campSkill.BuffLevel, bonus.GetCampSkillFixedValue(BuffType.Percision) });
+            }
             // Guardians: the first comes with the unlock, is named and goes into battle.
             Assert.Contains("UI Root/GuardianWindow/Lbl_Name = \"Keeper\"", dumps[4]);
 
