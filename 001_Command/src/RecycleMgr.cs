@@ -141,7 +141,7 @@ public class SellResultData
         //碎片
         if (itemInfo.soulCrystalCount > 0)
         {
-            itemList.Add(new RewardStruct(PrizeType.SoulCrystal, 0, itemInfo.soulCrystalCount));
+            itemList.Add(new RewardStruct(PrizeType.PRIZE_SOUL_CRYSTAL, 0, itemInfo.soulCrystalCount));
         }
 
         //进化石

@@ -1698,7 +1698,6 @@ public enum PrizeType
 	PRIZE_TITLE,
 	PRIZE_USER,
 	PRIZE_VIP_FUND,
-	PRIZE_WAKE_STONE,
 	PT_Diamond,
 	PT_HuYuan,
 	PT_LiLiang,
@@ -1763,6 +1762,9 @@ public enum PrizeType
 	// Gold as the recycle window's merge prices it; the guardian chips as its melt tab sends them.
 	P_Money = Gold,
 	PRIZE_TYPE_EQUIPMENT_CHIP = GuardianChip,
+	// The soul stone and pet soul a melt gives, as its reward popup lists them.
+	PRIZE_SOUL_CRYSTAL = SoulStone,
+	PRIZE_WAKE_STONE = PetSoul,
 	PrizeType_SP = SkillPoint,
 	// The crystal as the challenge window's booked world boss auto-fight prices it.
 	PRIZE_civilization = Crystal,

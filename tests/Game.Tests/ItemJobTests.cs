@@ -102,7 +102,8 @@ namespace Game.Tests
             // Five helmets on the merge tab (one-key select) for RefCompositeitem SSR's 1000 gold (SuccRate 100): at 950 gold the
             // client refuses with the shortage text and sends nothing. 12 archer chips, 6 picked with the count picker, and the
             // kit's 10 guardian chips (Tge_ChipAll: the whole stack) are melted: 5 soul stone an archer chip (RefCardChip), 1 pet
-            // soul a guardian chip (RefGuardianchip BeastSoul). Two money bags used, the merge makes the next quality's helmet.
+            // soul a guardian chip (RefGuardianchip BeastSoul), each melt's popup listing what it gave. Two money bags used, the
+            // merge makes the next quality's helmet.
             lock (Listener.Gate)
             {
                 p.equips.AddRange(Enumerable.Range(1, 5).Select(i => new GameServer.Equip { sid = 1900000000 + i, refId = 1802 }));
@@ -112,6 +113,7 @@ namespace Game.Tests
                 p.runes.Remove(1851);
             }
             const string Soul = "UI Root/RecyleWindow/Content_Soul/";
+            const string Reward = "UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/";
             const string Accept = "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 4\n";
             const string Merge = "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Recyle\nwait 2\n" +
                 "click UI Root/RecyleWindow/Tge_Merge\nwait 1\nclick UI Root/RecyleWindow/Content_Merge/Btn_OneKeySelect\nwait 1\n" +
@@ -122,7 +124,7 @@ namespace Game.Tests
             const string Way = "UI Root/RuneItemWindow/Container_Merge/Container_Way/Container_GetWay/UISv_Way/Panel/UIGrid/1000";
             dumps = Run(null, Merge + "dump\nclick UI Root/RecyleWindow/Tge_Soul\nwait 1\n" +
                 "click " + Soul + "UISv_CardList/Panel/UIGrid/Item1\nwait 1\nslide UI Root/SelectNumWindow/Slider_Num 0.5\n" +
-                "click UI Root/SelectNumWindow/Btn_Use\nwait 1\ndump\nclick " + Soul + "Btn_Soul\nwait 1\n" + Accept +
+                "click UI Root/SelectNumWindow/Btn_Use\nwait 1\ndump\nclick " + Soul + "Btn_Soul\nwait 1\n" + Accept + "dump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nclick " + Soul + "UISv_CardList/Tge_Guardian\nwait 1\nclick " + Soul + "Tge_ChipAll\n" +
                 "click " + Soul + "UISv_CardList/Panel/UIGrid/Item1\nclick " + Soul + "Btn_Soul\nwait 1\n" + Accept + "dump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
@@ -145,23 +147,25 @@ namespace Game.Tests
             Assert.Contains(Soul + "Lbl_SelectedNum = \"1/10\"", dumps[2]);
             Assert.Equal(6, p.cardChips[1801]);
             Assert.Equal(30, p.soulStone);
+            Assert.Contains(Reward + "17000000/Lbl_Num = \"30\"", dumps[3]);
             Assert.Empty(p.guardianChips);
             Assert.Equal(10, p.petSoul);
-            Assert.Contains(Soul + "Lbl_CoinValue = \"10\"", dumps[3]);
+            Assert.Contains(Soul + "Lbl_CoinValue = \"10\"", dumps[4]);
+            Assert.Contains(Reward + "34000000/Lbl_Num = \"10\"", dumps[4]);
             Assert.DoesNotContain("ShowMessage can not find id", string.Concat(dumps));
             Assert.Equal(1803, p.equips.Single().refId);
-            Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"白银盔\"", dumps[4]);
+            Assert.Contains("UI Root/RecyleSuccessWindow/UISv_Item/Panel/00000000/Lbl_Name = \"白银盔\"", dumps[5]);
             // The starting kit's chest with a choice (RefItem ITEM_USE_CUSTOM, RefReward 5301) offers 3 stamina potions or 2 money bags; the bags picked
             // come, the chest goes.
-            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[5]);
-            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000012/Lbl_Name = \"钱袋\"", dumps[5]);
-            Assert.Contains(Grid + "8000012/Lbl_Num = \"2\"", dumps[6]);
-            Assert.DoesNotContain(Grid + "8000053/", dumps[6]);
+            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[6]);
+            Assert.Contains("UI Root/SelectItemWindow/AttachmentExample/ItemGrid/8000012/Lbl_Name = \"钱袋\"", dumps[6]);
+            Assert.Contains(Grid + "8000012/Lbl_Num = \"2\"", dumps[7]);
+            Assert.DoesNotContain(Grid + "8000053/", dumps[7]);
             Assert.Equal(new[] { 2, 2, 0 }, new[] { p.items[10], p.items[12], p.items.ContainsKey(53) ? 1 : 0 });
             // The unowned attack rune's craft needs 3 rune chips; the chip lists where it comes from (RefUniformItem ProduceIdList:
             // RefProduce 1, the market), whose gold store sells it (RefGoodsInfo 14, 100 gold at the rebate's 80).
-            Assert.Contains(Way + "/Lbl_Content = \"商店购买\"", dumps[7]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/22001856/Lbl_Num = \"1\"", dumps[8]);
+            Assert.Contains(Way + "/Lbl_Content = \"商店购买\"", dumps[8]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/22001856/Lbl_Num = \"1\"", dumps[9]);
             Assert.Equal(1, p.runes[1856]);
             Assert.Equal(70, p.money);
         }
