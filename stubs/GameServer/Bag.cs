@@ -854,7 +854,7 @@ namespace GameServer
         {
             Player p = conn.player;
             Equip e = FindEquip(p, packet.GetPacketData<c2g.C_EquipRebirth.data>().sid);
-            c2g.S_EquipRebirth.data reply = new c2g.S_EquipRebirth.data { result = (core.ProtoEnum.ItemRecycleResult)1 };
+            c2g.S_EquipRebirth.data reply = new c2g.S_EquipRebirth.data { result = core.ProtoEnum.ItemRecycleResult.ItemRecycleResult_Fail };
             Dictionary<string, string> row = e == null ? null : Tables.Row("RefEquipInfo", "ID", e.refId.ToString());
             bool worked = e != null && (e.enhanceLevel > 0 || e.refineId > 0 || e.washAttrs.Any(a => a[1] > 0));
             if (row == null || e.cardSid != 0 || !worked || !Pay(conn, false, Tables.Int(Tables.Row("RefCardrebirthfactor", "Name", "MinCrystalCost"), "ValueList", 0)))
@@ -939,7 +939,7 @@ namespace GameServer
         private void OnRecycleItem(Connection conn, NetworkPacket packet)
         {
             c2g.C_RecycleItem.data req = packet.GetPacketData<c2g.C_RecycleItem.data>();
-            c2g.S_RecycleItem.data reply = new c2g.S_RecycleItem.data { result = (core.ProtoEnum.ItemRecycleResult)1 };
+            c2g.S_RecycleItem.data reply = new c2g.S_RecycleItem.data { result = core.ProtoEnum.ItemRecycleResult.ItemRecycleResult_Fail };
             List<object> goods = RecycledGoods(conn.player, req.cardSIdList, req.equipSIdList);
             if (goods != null && goods.Count > 0)
             {
@@ -962,7 +962,7 @@ namespace GameServer
         {
             c2g.C_CardBatchSolve.data req = packet.GetPacketData<c2g.C_CardBatchSolve.data>();
             Player p = conn.player;
-            c2g.S_CardBatchSolve.data reply = new c2g.S_CardBatchSolve.data { result = (core.ProtoEnum.ItemRecycleResult)1, recycleItem = new core.RecycleItemInfo.data() };
+            c2g.S_CardBatchSolve.data reply = new c2g.S_CardBatchSolve.data { result = core.ProtoEnum.ItemRecycleResult.ItemRecycleResult_Fail, recycleItem = new core.RecycleItemInfo.data() };
             List<object> goods = RecycledGoods(p, req.cardSIDs, req.equipSIDs);
             Dictionary<int, int> cardChips = new Dictionary<int, int>(p.cardChips), equipChips = new Dictionary<int, int>(p.equipChips);
             Dictionary<int, int> guardianChips = new Dictionary<int, int>(p.guardianChips);
@@ -1013,7 +1013,7 @@ namespace GameServer
         private void OnCompositeItem(Connection conn, NetworkPacket packet)
         {
             Player p = conn.player;
-            c2g.S_CompositeItem.data reply = new c2g.S_CompositeItem.data { result = (core.ProtoEnum.ItemCompositeResult)1 };
+            c2g.S_CompositeItem.data reply = new c2g.S_CompositeItem.data { result = core.ProtoEnum.ItemCompositeResult.ItemCompositeResultFail };
             List<object> goods = RecycledGoods(p, new List<long>(), packet.GetPacketData<c2g.C_CompositeItem.data>().equipSIdList);
             List<int> qualities = goods == null ? new List<int>() : goods.Select(e => Tables.Int(Tables.Row("RefEquipInfo", "ID", ((Equip)e).refId.ToString()), "Quality", 0)).Distinct().ToList();
             Dictionary<string, string> row = goods == null || goods.Count != 5 || qualities.Count != 1 ? null
@@ -1040,7 +1040,7 @@ namespace GameServer
         /// </summary>
         private void OnEquipBreak(Connection conn, NetworkPacket packet)
         {
-            c2g.S_EquipBreak.data reply = new c2g.S_EquipBreak.data { result = (core.ProtoEnum.ItemRecycleResult)1, recycleItem = new core.RecycleItemInfo.data() };
+            c2g.S_EquipBreak.data reply = new c2g.S_EquipBreak.data { result = core.ProtoEnum.ItemRecycleResult.ItemRecycleResult_Fail, recycleItem = new core.RecycleItemInfo.data() };
             List<object> goods = RecycledGoods(conn.player, new List<long>(), packet.GetPacketData<c2g.C_EquipBreak.data>().eqSIdList);
             List<Dictionary<string, string>> rows = goods == null ? null : goods.Select(e => Tables.Row("RefDecomposition", "ID", Tables.Int(Tables.Row("RefEquipInfo", "ID", ((Equip)e).refId.ToString()), "DecompositionID", 0).ToString())).ToList();
             if (rows == null || rows.Count == 0 || rows.Contains(null) || !Pay(conn, true, rows.Sum(r => Tables.Int(r, "DcCost", 0))))

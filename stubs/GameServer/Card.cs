@@ -517,7 +517,7 @@ namespace GameServer
             c2g.C_CardRebirth.data req = packet.GetPacketData<c2g.C_CardRebirth.data>();
             Player p = conn.player;
             Card card = FindCard(p, req.sid);
-            c2g.S_CardRebirth.data reply = new c2g.S_CardRebirth.data { result = (core.ProtoEnum.ItemRecycleResult)1, recycleItem = new core.RecycleItemInfo.data() };
+            c2g.S_CardRebirth.data reply = new c2g.S_CardRebirth.data { result = core.ProtoEnum.ItemRecycleResult.ItemRecycleResult_Fail, recycleItem = new core.RecycleItemInfo.data() };
             if (card == null || InAnyTeam(p, card.sid) || LadderTeams(p).Any(t => t.battle.Contains(card.sid) || t.reserve.Contains(card.sid)))
             {
                 conn.Reply(packet, reply);

@@ -7,6 +7,8 @@ namespace core.ProtoEnum
             [global::ProtoBuf.ProtoEnum(Name=@"Success", Value=0)]
       Success = 0,
             [global::ProtoBuf.ProtoEnum(Name=@"ItemCompositeResultSuccess", Value=0)]
-      ItemCompositeResultSuccess = 0
+      ItemCompositeResultSuccess = 0,
+            [global::ProtoBuf.ProtoEnum(Name=@"ItemCompositeResultFail", Value=1)]
+      ItemCompositeResultFail = 1
     }
 }

@@ -9,6 +9,8 @@ namespace core.ProtoEnum
             [global::ProtoBuf.ProtoEnum(Name=@"RECYCLE_SUCCESS", Value=0)]
       RECYCLE_SUCCESS = 0,
             [global::ProtoBuf.ProtoEnum(Name=@"SUCCESS", Value=0)]
-      SUCCESS = 0
+      SUCCESS = 0,
+            [global::ProtoBuf.ProtoEnum(Name=@"ItemRecycleResult_Fail", Value=1)]
+      ItemRecycleResult_Fail = 1
     }
 }
