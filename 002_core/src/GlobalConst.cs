@@ -1658,7 +1658,6 @@ public enum PrizeType
 	EquipmentStuff,
 	FUELNUM,
 	GemCertificate,
-	GuardianRope,
 	ITEM_TYPE_ACCESSORY_CHIP,
 	ITEM_TYPE_DIAMOND,
 	ItemReward,
@@ -1674,8 +1673,6 @@ public enum PrizeType
 	PRIZE_ACTIVITYITEM,
 	PRIZE_ACTIVITYMONEY,
 	PRIZE_ARENA_HONOR,
-	PRIZE_CHIP,
-	PRIZE_CLIENT_CARD,
 	PRIZE_COIN_PETSOUL,
 	PRIZE_COIN_SOULSTONE,
 	PRIZE_COLOSSEUMMONEY,
@@ -1685,9 +1682,7 @@ public enum PrizeType
 	PRIZE_FRAGMENT,
 	PRIZE_FRIENDPOINT,
 	PRIZE_GAMEMONEY,
-	PRIZE_GOD,
 	PRIZE_GODSERPENTCOIN,
-	PRIZE_GUARDIANROPE,
 	PRIZE_GUILD_ACTIVE,
 	PRIZE_INGOT,
 	PRIZE_RAIDSTAMINA,
@@ -1765,6 +1760,13 @@ public enum PrizeType
 	// The soul stone and pet soul a melt gives, as its reward popup lists them.
 	PRIZE_SOUL_CRYSTAL = SoulStone,
 	PRIZE_WAKE_STONE = PetSoul,
+	// The gold, experience dust and card a sell, break or rebirth gives, as its reward popup lists them; the guardian
+	// material a guardian's rebirth gives back.
+	PRIZE_GOD = Gold,
+	PRIZE_CHIP = ExpDust,
+	PRIZE_CLIENT_CARD = Card,
+	GuardianRope = GuardianMat,
+	PRIZE_GUARDIANROPE = GuardianMat,
 	PrizeType_SP = SkillPoint,
 	// The crystal as the challenge window's booked world boss auto-fight prices it.
 	PRIZE_civilization = Crystal,

@@ -83,9 +83,10 @@ namespace Game.Tests
             Assert.Equal(2, p.cards.Count);
             Assert.Empty(p.cardChips);
             // The recycle window opens on its sell tab; the helmet, picked by the one-key select, is sold for its price
-            // (RefUniformItem 100) times RefGeneral EquipRecycleGoldFactor (0.5).
+            // (RefUniformItem 100) times RefGeneral EquipRecycleGoldFactor (0.5), which its reward popup lists.
             Assert.Contains(Sell + "Lbl_SelectedNum = \"0/10\"", dumps[6]);
             Assert.Contains(Gold + "\"9250\"", dumps[6]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000000/Lbl_Num = \"50\"", dumps[6]);
             Assert.DoesNotContain(p.equips, e => e.refId == 1802);
             // The sword is broken on the break tab for its RefDecomposition row's DcCost (100 gold) and DreamCoin (20).
             Assert.Contains("UI Root/GetRewardMoreWindow/UISv_Item/Panel/UIGrid/15000014/Lbl_Num = \"20\"", dumps[7]);

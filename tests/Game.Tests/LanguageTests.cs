@@ -149,7 +149,7 @@ namespace Game.Tests
             var built = new (string Where, string Prefix, Enum[] Values)[]
             {
                 ("ShopMarketMgr.cs:220", "MoneyName_", new Enum[] { PrizeType.Crystal, PrizeType.Fame, PrizeType.DreamCoin, PrizeType.GuildDonate, PrizeType.EvolveStone, PrizeType.PetSoul }),
-                ("PlayerInforMgr.cs:295", "", new Enum[] { PrizeType.Gold, PrizeType.Activity, PrizeType.GuildDonate, PrizeType.Fame, PrizeType.DreamCoin }),
+                ("PlayerInforMgr.cs:295", "", new Enum[] { PrizeType.Gold, PrizeType.Activity, PrizeType.GuildDonate, PrizeType.Fame, PrizeType.DreamCoin, PrizeType.ExpDust, PrizeType.SoulStone, PrizeType.PetSoul, PrizeType.GuardianMat }),
                 ("ActivityRebateStore.cs:66", "ShopName_", new Enum[] { StoreType.GoldStore, StoreType.GuildStore }),
                 ("ActivityWindow.cs:982", "ActName_", new Enum[] { eActivityType.eAT_SingIn, eActivityType.eAT_LevelReward, eActivityType.eAT_FateDrawCard, eActivityType.eAT_DailyRecharge2, eActivityType.eAT_Turntable }),
                 ("CardTeamWindow.cs:1027", "TeamType_", new Enum[] { TeamType.Normal, TeamType.Arena, TeamType.GloryAttack, TeamType.GloryDefense }),

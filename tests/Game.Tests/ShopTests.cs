@@ -91,7 +91,7 @@ namespace Game.Tests
             }
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
             const string Reward = "UI Root/GetRewardWindow/AttachmentExample/ItemGrid/";
-            // The refresh prompt names its cost's currency, Crystal (which prints as PRIZE_TOKEN).
+            // The refresh prompt names its cost's currency, Crystal (which prints as any of its names).
             Assert.Contains("是否花费10钻石刷新商品", dumps[2]);
             dumps = dumps.Where((dump, i) => i != 2).ToArray();
 
