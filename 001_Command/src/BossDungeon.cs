@@ -106,6 +106,8 @@ public class BossDungeon : NormalDungeon {
 	
 	protected override void SendWinMsg()
 	{
+		if (hasSend)
+			return;
 		if (bossObj == null)
 		{
 			Debug.LogError("bossObj is null");
@@ -120,6 +122,8 @@ public class BossDungeon : NormalDungeon {
 	
 	protected override void SendLostMsg()
 	{
+		if (hasSend)
+			return;
 		if (bossObj == null)
 		{
 			Debug.LogError("bossObj is null");

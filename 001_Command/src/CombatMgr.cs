@@ -209,7 +209,10 @@ public class CombatMgr : Singleton<CombatMgr> {
 
 	protected void OnCommitBossFight(NetworkPacket _packet){
 		S_CommitBossFight.data data = _packet.GetPacketData<S_CommitBossFight.data>();
-        if (Singleton<DungeonMgr>.Instance.CurDungeon == null || !Singleton<DungeonMgr>.Instance.CurDungeon.IsEnd())
+        // Shown only for a fight that ended here: not while it goes on, nor for the loss the pause window's exit sent (hasSend),
+        // whose boss the way to the city has reset.
+        if (Singleton<DungeonMgr>.Instance.CurDungeon == null || !Singleton<DungeonMgr>.Instance.CurDungeon.IsEnd()
+            || (Singleton<DungeonMgr>.Instance.CurDungeon as BossDungeon).hasSend)
         {
             return;
         }

@@ -11,8 +11,6 @@ public class ElementDungeon : NormalDungeon
 {
     private const string NoEntryCreatPos = "pos_444";
     public float elementHpPer = 0f;
-    // Set once the result is sent (the pause window's exit sends the loss), so an end of the fight after it sends nothing.
-    public bool hasSend = false;
     float totalHeroMaxHp;
     float totalHeroCurHp;
 

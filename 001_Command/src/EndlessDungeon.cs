@@ -17,7 +17,6 @@ public class EndlessDungeon : NormalDungeon
     public List<BaseFightObj> recordAttackObjList = new List<BaseFightObj>();
     protected int maxKillNum = 0;
     protected int totalStar = 0;
-    public bool hasSend = false;
     private PortalObj portal;
 
     List<long> sidList = new List<long>();

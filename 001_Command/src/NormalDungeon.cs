@@ -36,6 +36,8 @@ public class NormalDungeon : BaseDungeon
     protected int totalAttackerNum; //战斗队伍总人
 
     public List<long> hireBattleTeam = new List<long>();
+    // Set once the result is sent (the pause window's exit sends the loss), so an end of the fight after it sends nothing.
+    public bool hasSend = false;
     #endregion
 
     public NormalDungeon()
@@ -703,6 +705,8 @@ public class NormalDungeon : BaseDungeon
     /// </summary>
     protected virtual void SendWinMsg()
     {
+        if (hasSend)
+            return;
         // The first argument is 0 for a win and 1 for a loss.
         Singleton<CombatMgr>.Instance.Send_CommitLevelFight(0, starValue, (int)battleTime, Singleton<DungeonMgr>.Instance.CurDungeon.checks, hireBattleTeam, checkBossId, checkBossHp, null);
     }
@@ -715,6 +719,8 @@ public class NormalDungeon : BaseDungeon
 
     protected virtual void SendLostMsg()
     {
+        if (hasSend)
+            return;
         Singleton<CombatMgr>.Instance.Send_CommitLevelFight(1, starValue, (int)battleTime, Singleton<DungeonMgr>.Instance.CurDungeon.checks, hireBattleTeam, checkBossId, checkBossHp, null);
     }
     private void OnMoveStateChange(params object[] _objs)

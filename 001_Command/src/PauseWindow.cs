@@ -174,12 +174,14 @@ public class PauseWindow : BaseWindowWrapper<PauseWindow>
                                                               Singleton<DungeonMgr>.Instance.CurDungeon.checks,(int)FightResult.FIGHT_LOSS);
                     break;
                 case DungeonType.Normal:
+                    (Singleton<DungeonMgr>.Instance.CurDungeon as NormalDungeon).hasSend = true;
                     Singleton<CombatMgr>.Instance.Send_CommitLevelFight((int)FightResult.FIGHT_WIN, 0, 0, Singleton<DungeonMgr>.Instance.CurDungeon.checks,
                                                              (Singleton<DungeonMgr>.Instance.CurDungeon as NormalDungeon).hireBattleTeam,
                                                              Singleton<DungeonMgr>.Instance.CurDungeon.checkBossId,
                                                              Singleton<DungeonMgr>.Instance.CurDungeon.checkBossHp,null);
                     break;
                 case DungeonType.Boss:
+                    (Singleton<DungeonMgr>.Instance.CurDungeon as BossDungeon).hasSend = true;
                     Singleton<CombatMgr>.Instance.SendCommitBossFight(0,
                                                             Singleton<DungeonMgr>.Instance.CurDungeon.checks,
                                                             Singleton<DungeonMgr>.Instance.CurDungeon.checkBossId,

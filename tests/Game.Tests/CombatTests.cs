@@ -132,17 +132,18 @@ namespace Game.Tests
             // A role of team level 2: the two wins' experience (100 of RefTeamexp's 200) opens no level-up window.
             int teamLevel = servers.settings.newPlayer["teamLevel"];
             servers.settings.newPlayer["teamLevel"] = 2;
-            string screen;
+            string screen, left;
+            SocialTests.HostRun host = new SocialTests.HostRun(home);
             try
             {
-                screen = Servers.RunHost(Servers.ToCity("Combat2") +
+                screen = host.Step(Servers.ToCity("Combat2") +
                     "click UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                     "click " + Map + "Level_101\nwait 2\n" +
                     "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 14\n" +
                     "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
                     "click " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
-                    "click " + Map + "Level_102\nwait 2\ndump\n" +
-                    "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 6\ndump\nwait 1\ndump\nwait 1\ndump\nwait 1\ndump\nwait 1\ndump\n" +
+                    "click " + Map + "Level_102\nwait 2\ndump\n");
+                screen += host.Step("click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 6\ndump\nwait 1\ndump\nwait 1\ndump\nwait 1\ndump\nwait 1\ndump\n" +
                     "wait 9\ndump\n" +
                     "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\n" +
                     "click " + Win + "Container_Btn/Btn_NextLevel\nwait 5\ndump\n" +
@@ -151,17 +152,22 @@ namespace Game.Tests
                     "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Btn_GuanQia\nwait 3\n" +
                     "click UI Root/RiskLevelsWindow/Tge_Difficult\nwait 1\nclick " + Elite + "\nwait 2\n" +
                     "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\ndump\nclick UI Root/LoseWindow/Container_Btn/Btn_Damage\nwait 1\ndump\n" +
-                    "click UI Root/LoseWindow/Container_Btn2/Btn_Divination\nwait 5\ndump\n" +
-                    "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Btn_Activity\nwait 2.5\n" +
+                    "click UI Root/LoseWindow/Container_Btn2/Btn_Divination\nwait 5\ndump\n");
+                screen += host.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\nclick UI Root/MainWindow/Btn_Activity\nwait 2.5\n" +
                     "click UI Root/ActivityWindow/UISv_ActivityList/Panel/*eAT_SevenLogin\nwait 0.7\n" +
                     "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\nclick UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
+                    "click UI Root/MainWindow/Btn_Boss\nwait 3\nclick UI Root/BossLevelWindow/Btn_Fight\nwait 3\nclick UI Root/BossLevelInfoWindow/Btn_Fight\n");
+                left = LeftOnceOver(host);
+                screen += host.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team\nwait 3\n" +
                     "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\n" +
                     "click UI Root/MainWindow/Btn_GuanQia\nwait 3\nclick UI Root/RiskLevelsWindow/Tge_Normal\nwait 1\nclick " + Map + "Level_102\nwait 2\n" +
-                    "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 3\ndump\nclick UI Root/CombatWindow/Container_Select/Select/People1\nwait 1\ndump\n", home);
+                    "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 3\ndump\nclick UI Root/CombatWindow/Container_Select/Select/People1\nwait 1\ndump\n");
+                left += LeftOnceOver(host);
             }
             finally
             {
+                host.Dispose();
                 servers.settings.newPlayer["teamLevel"] = teamLevel;
             }
             string[] dumps = screen.Split(new[] { "> dump" }, StringSplitOptions.None);
@@ -200,6 +206,22 @@ namespace Game.Tests
             Assert.Contains("UI Root/CombatWindow/Container_Select/Select/People1", dumps[13]);
             Assert.DoesNotContain(Leader, dumps[14]);
             Assert.Contains("UI Root/CombatWindow/Grid_Skill/Btn_Skill_4/UIPrg_Hp", dumps[14]);
+            // The fight with the boss the first win found (RefBossLevel 901 at grade 2: 250 + 40 x 2 HP), then that level's, each over
+            // but left by the pause window before its result was sent, end there: their loss alone is reported (no damage to the
+            // boss, no try nor energy of the level taken), their windows are back with no result window over them, and nothing is thrown.
+            const string LifeBar = "UI Root/UI3DWidgetRoot/LifeBar(Clone)\n";
+            string[] leftDumps = left.Split(new[] { "> dump" }, StringSplitOptions.None);
+            Assert.Contains("UI Root/PauseWindow\n", leftDumps[1]);
+            Assert.DoesNotContain(LifeBar, leftDumps[1]);
+            Assert.Contains("UI Root/BossLevelInfoWindow/UIPrg_BossHp/Lbl_Content = \"330/330\"", leftDumps[2]);
+            Assert.DoesNotContain("UI Root/BossLevelResultWindow", leftDumps[2]);
+            Assert.Equal(330, player.bosses.Single().hp);
+            Assert.Contains("UI Root/PauseWindow\n", leftDumps[3]);
+            Assert.DoesNotContain(LifeBar, leftDumps[3]);
+            Assert.Contains("UI Root/LevelInfoWindow/Lbl_Title = \"第二关\"", leftDumps[4]);
+            Assert.DoesNotContain(Win, leftDumps[4]);
+            Assert.DoesNotContain("UI Root/LoseWindow", leftDumps[4]);
+            Assert.DoesNotContain("Exception", left);
 
             // At VIP 1 (as a purchase would raise it), the next login: level 101's story, played, is
             // not played again; the 3 tries left of level 102 sweep at once (energy 6 each, free:
@@ -209,13 +231,14 @@ namespace Game.Tests
             // what energy is left (2) is refused the next fight by the client's check; a sweep bought
             // (RefGeneral OnceBuySweep 1) continues the sweeps' prices (40), the next lacks crystal.
             // 50 experience short of team level 3 (RefTeamexp: 200), the win levels the team: the
-            // level-up window shows over the result and closes on a tap beside it, and the result goes on.
+            // level-up window shows over the result and closes on a tap beside it, and the result goes on. (The boss fight left
+            // took its 5 energy.)
             player.vipLevel = 1;
             player.exp = 150;
             player.levelStars[201] = 1;
             player.levelAttempts[201] = 2;
             player.levelAttempts[501] = 2;
-            player.activity += 12 + 6;
+            player.activity += 12 + 6 + 5;
             player.crystal += 50;
             player.cards.ForEach(c => c.level = 30);
             screen = Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" +
@@ -297,6 +320,23 @@ namespace Game.Tests
             Assert.Contains(Prompt + "是否花费40钻石购买1次扫荡次数？[-]\"", dumps[6]);
             Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"钻石不足\"", dumps[7]);
             Assert.Equal(150 - 20 - 30 - 20 - 30 - 40, player.crystal);
+        }
+
+        /// <summary>
+        /// The fight under way, paused, is let on a quarter second at a time (resumed and paused again) until its fighters leave
+        /// the field (it is over, its result waits to be sent), then left by the pause window's exit: its last frame, then the exit.
+        /// </summary>
+        static string LeftOnceOver(SocialTests.HostRun host)
+        {
+            const string LifeBar = "UI Root/UI3DWidgetRoot/LifeBar(Clone)\n";
+            string frame = string.Empty;
+            bool fighting = false;
+            for (int i = 0; i < 120 && !(fighting && !frame.Contains(LifeBar)); i++)
+            {
+                fighting |= frame.Contains(LifeBar);
+                frame = SocialTests.Screen(host.Step("click UI Root/PauseWindow/UIButtonEx_Resume\nwait 0.25\nclick UI Root/CombatWindow/Btn_Pause\ndump\n"));
+            }
+            return frame + host.Step("click UI Root/PauseWindow/UIButtonEx_Exit\nwait 4\ndump\n");
         }
 
         [Fact]
