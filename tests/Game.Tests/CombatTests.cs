@@ -132,7 +132,7 @@ namespace Game.Tests
             // A role of team level 2: the two wins' experience (100 of RefTeamexp's 200) opens no level-up window.
             int teamLevel = servers.settings.newPlayer["teamLevel"];
             servers.settings.newPlayer["teamLevel"] = 2;
-            string screen, left;
+            string screen, left, saved;
             SocialTests.HostRun host = new SocialTests.HostRun(home);
             try
             {
@@ -158,9 +158,10 @@ namespace Game.Tests
                     "click UI Root/ActivitySevenLogin/UISv_Login/Panel/UIGrid/a0000000001/Btn_Get\nwait 1\nclick UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
                     "click UI Root/MainWindow/Btn_Boss\nwait 3\nclick UI Root/BossLevelWindow/Btn_Fight\nwait 3\nclick UI Root/BossLevelInfoWindow/Btn_Fight\n");
                 left = LeftOnceOver(host);
-                screen += host.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                saved = host.Step("click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Team\nwait 3\n" +
-                    "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\n" +
+                    "click UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card2\nwait 1\nclick UI Root/CardTeamWindow/Btn_Save\nwait 2\ndump\n");
+                screen += host.Step(
                     "click UI Root/MainWindow/Btn_GuanQia\nwait 3\nclick UI Root/RiskLevelsWindow/Tge_Normal\nwait 1\nclick " + Map + "Level_102\nwait 2\n" +
                     "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 3\ndump\nclick UI Root/CombatWindow/Container_Select/Select/People1\nwait 1\ndump\n");
                 left += LeftOnceOver(host);
@@ -199,6 +200,13 @@ namespace Game.Tests
             Assert.Matches("UI Root/ElementDamageWindow/UISv_Dps/Panel/UIGrid/Prefab_Damage\\(Clone\\)/UIPrg_AtkValue/Lbl_Content = \"[1-9]", dumps[11]);
             Assert.Contains("UI Root/DivinationWindow/Grid/Container_Normal", dumps[12]);
             Assert.DoesNotContain("UI Root/LoseWindow", dumps[12]);
+            // The team saved with the seven-day login's hero (1033, of RefGeneral MaxCardStarLevel's 7 stars) second, the city
+            // shows it there, all its stars lit, and its model, with nothing thrown.
+            const string Second = "UI Root/MainWindow/TeamRoleInfo_1/";
+            Assert.Contains(Second + "Lbl_Name = \"圣骑士\"", saved);
+            Assert.Contains(Second + "UIGrid_Star/Spt_Star7\n", saved);
+            Assert.Contains(Second + "Point_Avatar/NGUIModelPreview", saved);
+            Assert.DoesNotContain("Exception", saved);
             // With the seven-day login's hero (1033, no active skill: no skill button) second in the team, the leader picked in
             // level 102's fight (People1) takes the leader's icon from the first card's skill button.
             const string Leader = "UI Root/CombatWindow/Grid_Skill/Btn_Skill_4/Spt_LeaderIcon";
