@@ -52,9 +52,9 @@ namespace Game.Tests
         {
             // Three rivals with a weaker card than a new role's: the latest roles of the server with a team.
             Servers servers = Servers.Start();
-            // The run must end on the day its event is set for: within five minutes of midnight it starts on the next day.
+            // The run (under a minute) must end on the day its event is set for: within two minutes of midnight it starts on the next day.
             TimeSpan toMidnight = DateTime.Today.AddDays(1) - DateTime.Now;
-            if (toMidnight.TotalMinutes < 5)
+            if (toMidnight.TotalMinutes < 2)
             {
                 System.Threading.Thread.Sleep(toMidnight + TimeSpan.FromSeconds(1));
             }
