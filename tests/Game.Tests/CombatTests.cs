@@ -11,6 +11,8 @@ namespace Game.Tests
     public class CombatTests
     {
         const string Map = "UI Root/RiskLevelsWindow/UISv_Map/Panel_Normal/Scene_1/";
+        // A fighter's life bar, shown while it is on the field.
+        const string LifeBar = "UI Root/UI3DWidgetRoot/LifeBar(Clone)\n";
         const string Win = "UI Root/WinWindow/";
         const string Info = "UI Root/LevelInfoWindow/Comtainer_Normal/";
         const string Elite = "UI Root/RiskLevelsWindow/UISv_Map/Panel_Difficult/Scene_1/Level_201";
@@ -217,7 +219,6 @@ namespace Game.Tests
             // The fight with the boss the first win found (RefBossLevel 901 at grade 2: 250 + 40 x 2 HP), then that level's, each over
             // but left by the pause window before its result was sent, end there: their loss alone is reported (no damage to the
             // boss, no try nor energy of the level taken), their windows are back with no result window over them, and nothing is thrown.
-            const string LifeBar = "UI Root/UI3DWidgetRoot/LifeBar(Clone)\n";
             string[] leftDumps = left.Split(new[] { "> dump" }, StringSplitOptions.None);
             Assert.Contains("UI Root/PauseWindow\n", leftDumps[1]);
             Assert.DoesNotContain(LifeBar, leftDumps[1]);
@@ -336,7 +337,6 @@ namespace Game.Tests
         /// </summary>
         static string LeftOnceOver(SocialTests.HostRun host)
         {
-            const string LifeBar = "UI Root/UI3DWidgetRoot/LifeBar(Clone)\n";
             string frame = string.Empty;
             bool fighting = false;
             for (int i = 0; i < 120 && !(fighting && !frame.Contains(LifeBar)); i++)
