@@ -261,8 +261,8 @@ namespace Game.Tests
                 "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 12\ndump\n" +
                 "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 2\nclick " + Win + "Container_Btn/Btn_NextLevel\nwait 5\n" +
                 "click " + Hell + "\nwait 2\nclick UI Root/LevelInfoWindow/Comtainer_Goust/Btn_Comment\nwait 1\nclick UI Root/CommentLevelWindow/Btn_AddComment\nwait 1\n" +
-                "click UI Root/ChangeCommentLevelWindow/Btn_Confirm\nwait 1\n" +
-                "type UI Root/ChangeCommentLevelWindow/Spt_EdgeMiddle 先打掉首领\nclick UI Root/ChangeCommentLevelWindow/Btn_Confirm\nwait 1\ndump\n" +
+                "click UI Root/ChangeCommentLevelWindow/Btn_Confirm\nwait 1\ndump\n" +
+                "type UI Root/ChangeCommentLevelWindow/Spt_EdgeMiddle 先打掉首领\ndump\nclick UI Root/ChangeCommentLevelWindow/Btn_Confirm\nwait 1\ndump\n" +
                 "click " + Note + "Btn_Praise\nwait 1\ndump\nclick " + Note + "Btn_Praise\nwait 1\ndump\nclick UI Root/CommentLevelWindow/Btn_Close\nwait 1\n" +
                 "click UI Root/LevelInfoWindow/Btn/Btn_Fight\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n" +
                 "click UI Root/RiskLevelsWindow/Tge_Normal\nwait 1\n" +
@@ -301,18 +301,21 @@ namespace Game.Tests
             Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Goust/Lbl_HowMany = \"[FFFFFF]3[-]/3\"", dumps[5]);
             Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Name = \"体力药水\"", dumps[6]);
             Assert.True(player.levelStars.ContainsKey(501));
-            Assert.Contains(Note + "Lbl_Name = \"Combat2\"", dumps[7]);
-            Assert.Contains(Note + "Lbl_Comment = \"先打掉首领\"", dumps[7]);
-            Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"0\"", dumps[7]);
-            Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"1\"", dumps[8]);
+            Assert.Contains(Note + "Lbl_Name = \"Combat2\"", dumps[9]);
+            Assert.Contains(Note + "Lbl_Comment = \"先打掉首领\"", dumps[9]);
             Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"0\"", dumps[9]);
+            Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"1\"", dumps[10]);
+            Assert.Contains(Note + "Btn_Praise/Lbl_Num = \"0\"", dumps[11]);
             // The note window's confirm, tapped before a note is typed, sent no empty note.
-            Assert.DoesNotMatch("(?m)^UI Root/CommentLevelWindow/Panel/Table/[0-9]+/Lbl_Comment$", dumps[7]);
+            Assert.DoesNotMatch("(?m)^UI Root/CommentLevelWindow/Panel/Table/[0-9]+/Lbl_Comment$", dumps[9]);
+            // Its title counts down from the input's 50 characters (its prefab): all 50 on the empty note, 45 once 5 are typed.
+            Assert.Contains("UI Root/ChangeCommentLevelWindow/Lbl_Title = \"还可输入[FFFFFF]50[-]字\"", dumps[7]);
+            Assert.Contains("UI Root/ChangeCommentLevelWindow/Lbl_Title = \"还可输入[FFFFFF]45[-]字\"", dumps[8]);
             // Its tries used up (the server counted two fought before the win), the hell level's fight offers a reset at
             // RefCrystalPrice BuyHellLevelChallengeCost (RefVIP DailyHellLevelResetRepeatLimit: 1 at VIP 1), which gives its tries again.
-            Assert.Contains(Prompt + "花费30钻石重置挑战次数？今日已重置0次[-]\"", dumps[10]);
-            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Goust/Lbl_HowMany = \"[FFFFFF]3[-]/3\"", dumps[11]);
-            dumps = dumps.Skip(11).ToArray();
+            Assert.Contains(Prompt + "花费30钻石重置挑战次数？今日已重置0次[-]\"", dumps[12]);
+            Assert.Contains("UI Root/LevelInfoWindow/Comtainer_Goust/Lbl_HowMany = \"[FFFFFF]3[-]/3\"", dumps[13]);
+            dumps = dumps.Skip(13).ToArray();
             Assert.Contains(Win + "Container_Gold/Lbl_Gold = \"100\"", dumps[1]);
             Assert.DoesNotContain("UI Root/DialogueGuideWindow", dumps[1]);
             Assert.Contains("UI Root/LevelUpWindow/Lbl_LevelNext = \"3\"", dumps[1]);
