@@ -654,7 +654,7 @@ public class TDInfoWindow : BaseWindowWrapper<TDInfoWindow>
         if (priceValue == 0)
             return;
 
-        bool isCurrencyEnough = ItemMgr.CheckItemCount(PrizeType.Diamond, priceValue);
+        bool isCurrencyEnough = ItemMgr.CheckItemCount(PrizeType.Diamond, priceValue, 0, false);
         if (!isCurrencyEnough)
         {
             lblStealCost.color = Color.red;

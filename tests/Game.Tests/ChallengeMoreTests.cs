@@ -25,6 +25,9 @@ namespace Game.Tests
                 // A second role, Chm2, comes to the city first, its starting card at level 15, to raid Chm1's mine garrisoned with
                 // Chm1's starting card at level 1: the raid is won whatever the fight's rolls. Meanwhile it opens the mines' window.
                 servers.settings.newPlayer["cardLevel"] = 15;
+                // Its 60 crystal fall short of the day's third search (RefGeneral TD_SearchCost 40) once it has searched twice and bought a fight.
+                int crystal = servers.settings.newPlayer["crystal"];
+                servers.settings.newPlayer["crystal"] = 60;
                 try
                 {
                     b.Step(Servers.ToCity("Chm2"));
@@ -32,6 +35,7 @@ namespace Game.Tests
                 finally
                 {
                     servers.settings.newPlayer.Remove("cardLevel");
+                    servers.settings.newPlayer["crystal"] = crystal;
                 }
                 // On its way it asks for the world boss's auto fight at VIP 0.
                 b.Send("click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\n" +
@@ -107,6 +111,19 @@ namespace Game.Tests
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\nclick UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\ndump\n" +
                     "click UI Root/TDInfoWindow/MineInfo/Btn_Steal\nwait 5\n" +
                     "click UI Root/TDMapViewWindow/Btn_Fight\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Fight\nwait 1\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
+                // The map's search, short of crystal, tells so and sends no 12/16 (the stand-in logs each request it gets).
+                System.IO.TextWriter console = Console.Out;
+                System.IO.StringWriter log = new System.IO.StringWriter();
+                Console.SetOut(System.IO.TextWriter.Synchronized(log));
+                string refused;
+                try
+                {
+                    refused = b.Step("click UI Root/TDStealWindow/Btn_Close\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Search\nwait 1\ndump\n");
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
                 string[] swept = a.Done().Split(new[] { "> dump" }, StringSplitOptions.None);
                 string records = SocialTests.Screen(a.Step("click " + Select + "Btn_Close\nwait 1\nclick UI Root/TDInfoWindow/MineInfo/Btn_Record\nwait 1\ndump\n"));
                 // The raid's review (12/24) opens the damage statistics; Chm1's first mine, its mining time ended, gives its output (12/18).
@@ -250,7 +267,7 @@ namespace Game.Tests
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win/23000004/Lbl_Name = \"经验之尘\"", raid[2]);
                 Assert.Equal(50, Store.FindPlayerByName("Chm2").expDust);
                 // Its search, the day's first, cost the first crystal price of RefGeneral TD_SearchCost.
-                Assert.Equal(100 - 10, raided);
+                Assert.Equal(60 - 10, raided);
                 Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chm1\"", raid[2]);
                 Assert.Contains("UI Root/ArenaResultWindow/TD_Win", raid[2]);
                 // The raid took Chm2's last TD fight: the map's fight offers one for RefCrystalPrice BuyTdActivityPrice (VIP 0
@@ -262,6 +279,9 @@ namespace Game.Tests
                 Assert.Contains("UI Root/TDInfoWindow/MineInfo/Btn_Steal/Lbl_Cost = \"20\"", tdBought[1]);
                 // The day's second search costs TD_SearchCost's second price (20), the fight bought 20.
                 Assert.Equal(raided - 20 - 20, Store.FindPlayerByName("Chm2").crystal);
+                Assert.Contains("UI Root/TDMapViewWindow/Btn_Search/Lbl_Cost = \"40\"", refused);
+                Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"钻石不足\"", refused);
+                Assert.DoesNotContain(" -> 12/16 ", log.ToString());
                 // Chm1's defence records list the raid, by Chm2.
                 Assert.Matches("UI Root/TDRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"Chm2\"", records);
                 // Its review shows the fight's damage statistics as Chm2's client reported them.
