@@ -99,6 +99,7 @@ public class TowerRebackListWindow : BaseWindowWrapper<TowerRebackListWindow>
                 BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("en_UseRebackConfirm"), delegate()
                 {
                     Launch.session.Send(make_C0589_ReviveCard.Make(_card.sId));
+                    DoClose();
                 },
                 UnityEngineExtends.DoNothing);
             }

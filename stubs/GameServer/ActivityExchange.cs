@@ -309,12 +309,13 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
-        /// <summary> A card of the level tower revived (05/89): its life whole again, a revive used; the progress is pushed (05/80), the client reads no reply. </summary>
+        /// <summary> A fallen card of the level tower revived (05/89): its life whole again, a revive used; the progress is pushed (05/80), the client reads no reply (a card not fallen is refused: nothing counted, nothing sent). </summary>
         private void OnReviveCard(Connection conn, NetworkPacket packet)
         {
             c2g.C_ReviveCard.data req = packet.GetPacketData<c2g.C_ReviveCard.data>();
             Dictionary<string, string> row = PlayerActivity(conn, "eAT_LevelTower");
-            if (row != null)
+            int life;
+            if (row != null && conn.player.levelTowerLife.TryGetValue(req.sid, out life) && life == 0)
             {
                 conn.player.levelTowerLife[req.sid] = -1;
                 conn.player.levelTowerRevives++;

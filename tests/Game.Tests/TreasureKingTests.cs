@@ -6,7 +6,7 @@ namespace Game.Tests
     /// <summary>
     /// The treasure king tab of the activity window: picks score the cards on show, and the score prize is
     /// taken through the server; the activity tower's tab: its first floor fought, a buff picked and the next floor fought,
-    /// which rank the role, a wounded card healed with a blood item, and a card fallen on the third floor revived; the climb tower's team list.
+    /// which rank the role, a wounded card healed with a blood item, and a card fallen on the third floor revived, its list closed; the climb tower's team list.
     /// </summary>
     public class TreasureKingTests
     {
@@ -66,7 +66,7 @@ namespace Game.Tests
                     "click UI Root/ActivityTower/Information/Btn_Go\nwait 5\nclick UI Root/ClimbTowerInforJpWindow/LevelPoint/Level3\nwait 2\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Reback\nwait 1\ndump\n" +
                     "click UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1\nwait 0.5\n" +
-                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n", home);
+                    "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 2\ndump\n", home);
             }
             finally
             {
@@ -133,9 +133,10 @@ namespace Game.Tests
             Assert.DoesNotContain("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[16]);
             Assert.DoesNotContain("UI Root/TowerRebackListWindow/", dumps[16]);
             // The third floor's monsters (RefLevelTower MonsterLevel 60) beat the card: fallen (05/84's life 0), it is listed to revive,
-            // and revived (the first revive, free) it is whole again (-1); the floor is not cleared.
+            // and revived (the first revive, free) it is whole again (-1), the list closed as the blood item's does; the floor is not cleared.
             Assert.Contains("UI Root/TowerRebackListWindow/Spt_Bg/Lbl_Title = \"复活\"", dumps[17]);
             Assert.Contains("UI Root/TowerRebackListWindow/UISv_List/Panel/UIGrid/Card1/Lbl_Level = \"Lv.15\"", dumps[17]);
+            Assert.DoesNotContain("UI Root/TowerRebackListWindow/", dumps[18]);
             Assert.Equal(new[] { 1, -1, 2 }, new[] { p.levelTowerRevives, p.levelTowerLife[p.initCardSid], p.levelTower });
         }
     }
