@@ -150,7 +150,7 @@ public class CardManualMgr : PluginSingleton<CardManualMgr>
                 cardManualList = new List<CardManualData>();
                 foreach (RefCard refCard in RefCard.card.Values)
                 {
-                    if (!refCard.IsAwaken)
+                    if (!refCard.IsAwaken && refCard.IsShowCardManual)
                     {
                         cardManualList.Add(new CardManualData(refCard));
                     }

@@ -60,9 +60,10 @@ namespace Game.Tests
         {
             // A role at team level 20 (the starting room's setting), so its starting card 1030 can
             // rise past level 1. The ten draw gives the pool cards the player holds fewest of: every
-            // other pool card, then one more of each, a copy of 1030 among them.
+            // other pool card, then one more of each, a copy of 1030 among them; the seven-star 1033
+            // shows on the rare panel (six seconds).
             string output = RunAtTeamLevel(20, Servers.ToCity("Grow1") +
-                Draw + "Btn_DrawTen\nwait 10\n" + DrawEnd +
+                Draw + "Btn_DrawTen\nwait 16\n" + DrawEnd +
                 Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 1\n" +
                 "click UI Root/CardDetailWindow/Container_Break/Container_Awake/Btn_WakeUp\nwait 0.3\ndump\n" + HeroClose +
                 Hero + "click UI Root/CardDetailWindow/Container_Hero/Container_Evolve/Btn_Upgrade\nwait 5\ndump\n" +
@@ -107,12 +108,12 @@ namespace Game.Tests
             // The card list shows the drawn cards, whose rune lists (RefCard QualityUpRuneList) name a rune set (RefCardRune 1801) for each quality, with no error.
             Assert.DoesNotContain("符文表不存在这个ID", output);
             Assert.Contains("UI Root/CardDetailWindow/Container_Break/Spt_WakeUpFinish", dumps[1]);
-            // Upgrade: the nine other cards give their CardExp (100 each): 900 reaches level 6 with
-            // 150 of its 300 (RefCardExp); they are gone.
+            // Upgrade: the eight other cards the quick put-in takes (not the seven-star 1033) give their
+            // CardExp (100 each): 800 reaches level 6 with 50 of its 300 (RefCardExp); they are gone.
             const string Select = "UI Root/UpgradeCardWindow/Content_UpGrade/Container_Select/";
             Assert.Contains(Select + "BeforCardInfo/Lbl_RoleLevel = \"6\"", dumps[2]);
-            Assert.Contains(Select + "UIPrg_Exp = \"150/300\"", dumps[2]);
-            Assert.Contains("UI Root/UpgradeCardWindow/Lbl_CardAmount = \"[00FF00]1[-]/100\"", dumps[2]);
+            Assert.Contains(Select + "UIPrg_Exp = \"50/300\"", dumps[2]);
+            Assert.Contains("UI Root/UpgradeCardWindow/Lbl_CardAmount = \"[00FF00]2[-]/100\"", dumps[2]);
             // The resource bar's back button is the upgrade window's own (as the draw window's is), and leaves it.
             Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"卡牌培养\"", dumps[2]);
             Assert.DoesNotContain("UI Root/UpgradeWindow", dumps[3]);
@@ -122,9 +123,9 @@ namespace Game.Tests
             Assert.Contains(Skill + "Tge_Skill0/Lbl_Level = \"2\"", dumps[3]);
             Assert.Contains(Skill + "Container_Skill/Btn_Upgrade/Lbl_Gold = \"100\"", dumps[3]);
             Assert.Contains(Tip + "\"被动技能升级成功\"", dumps[3]);
-            Assert.Equal(new[] { 1130, 2, 6, 150, 2 }, new[] { card.cardId, card.starLevel, card.level, card.exp, card.passiveSkillLv[0] });
-            // Ten draw 9000, star up 300, awakening 100, 900 experience at GoldExpendFactor 0.5, skill 50.
-            Assert.Equal(100, player.money);
+            Assert.Equal(new[] { 1130, 2, 6, 50, 2 }, new[] { card.cardId, card.starLevel, card.level, card.exp, card.passiveSkillLv[0] });
+            // Ten draw 9000, star up 300, awakening 100, 800 experience at GoldExpendFactor 0.5, skill 50.
+            Assert.Equal(150, player.money);
             // A second ten draw without the gold is refused with its text.
             Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"金币不足\"", dumps[4]);
             // The awakened card breaks through (RefCardBreakCondition 103001: white quality, 20 crystal): its
@@ -202,11 +203,12 @@ namespace Game.Tests
             Assert.Contains(FateNum + "\"0/1\"", dumps[0]);
             Assert.Contains("UI Root/FateTipWindow/Container_FateTip/Lbl_FateName = \"并肩作战\"", dumps[1]);
             Assert.Contains(FateNum + "\"1/1\"", dumps[2]);
-            // The manual: the Wei heroes, the two owned (1001 new, 1030) without the grey mask.
+            // The manual: the Wei heroes it shows (RefCard IsShowCardManual: 1001, 1002, 1029-1033; not the gold market's
+            // figure 410001), the two owned (1001 new, 1030) without the grey mask.
             const string Manual = "UI Root/CardManualWindow/Container_Card/";
-            Assert.Contains(Manual + "Lbl_CollectNumber = \"2/8\"", dumps[3]);
+            Assert.Contains(Manual + "Lbl_CollectNumber = \"2/7\"", dumps[3]);
             string[] grey = Regex.Matches(dumps[3], "UIGrid/(\\d+)/Spt_Gray").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-            Assert.Equal(new[] { "00000000", "00000002", "00000003", "00000005", "00000006", "00000007" }, grey);
+            Assert.Equal(new[] { "00000000", "00000002", "00000003", "00000005", "00000006" }, grey);
             Assert.Contains(Manual + "UISv_RoleContain/Panel/UIGrid/00000001/Spt_Sign_New", dumps[3]);
             // Two Wei heroes held reach the camp's first bonus (RefCampSkill 1703: its skill's hit +50), which the cards' hit adds.
             Assert.Contains(Manual + "Container_Buff/Lbl_Name = \"魏国之志\"\n" + Manual + "Container_Buff/Lbl_Level = \"LV1\"", dumps[3]);

@@ -61,7 +61,7 @@ namespace Game.Tests
                     "click " + Puzzle + "Lbl_Time/Btn_Add\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 0.5\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 string[] cards = (chests + a.Step("click UI Root/ActivityWindow/Btn_Close\nwait 1\n" +
                     "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
-                    "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/Btn_DrawTen\nwait 10\n" +
+                    "click UI Root/DivinationWindow/Grid/Container_Normal/Btn_Reverse/Panel/Btn_DrawTen\nwait 16\n" +
                     "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\n" +
                     "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
                     "click UI Root/MainWindow/Tge_Function/PanelVertical/Function/Btn_Hero\nwait 2\ndump\n" +
@@ -182,8 +182,8 @@ namespace Game.Tests
                 Assert.DoesNotContain("今日购买次数已用完，提升VIP等级可增加次数，是否前往充值？", links[1]);
                 Assert.DoesNotContain("UI Root/ThreeMatchTimeBuyWindow", links[2]);
 
-                // After a ten draw the hero list holds 11 cards in its five rows, the first (the team's card)
-                // selected. A drag of six rows shows the last cards; the first has left the rows, and a click
+                // After a ten draw (its seven-star 1033 held six seconds on the rare panel) the hero list holds 11 cards
+                // in its five rows, the first (the team's card) selected. A drag of six rows shows the last cards; the first has left the rows, and a click
                 // on the first row picks the list's last card, 1001 (by quality, star, level and id down).
                 Assert.Contains("UI Root/CardDetailWindow/UISv_CardList/Lbl_CardAmount = \"[00FF00]11[-]/100\"", cards[5]);
                 Assert.Contains(Cards + "Card1/Spt_Select\n", cards[5]);

@@ -88,8 +88,8 @@ namespace Game.Tests
             Assert.Contains(Window + "UIPrg_RewardOther/Lbl_2 = \"100\"", dumps[4]);
             Assert.Contains(Window + "Lbl_Time = \"今日剩余次数 5/5\"", dumps[4]);
 
-            // Five different cards of six to pick from hold at least three of the four on show: each scores 10.
-            Assert.Matches(Window + "Btn_Reward/Lbl_Time = \"当前积分：[3-6]0\"", dumps[5]);
+            // Five different cards of seven to pick from hold at least two of the four on show: each scores 10.
+            Assert.Matches(Window + "Btn_Reward/Lbl_Time = \"当前积分：[2-6]0\"", dumps[5]);
             Assert.Contains(Window + "Lbl_Time = \"今日剩余次数 [FF0000]0[-]/5\"", dumps[5]);
             Assert.Equal(5, p.daily[(int)DailyRefresh_ValueType.TreasureKingSelectTimes]);
             // The prize window opened at the first score prize (10: RefReward 101, 1000 gold); its taking reached the bar.
