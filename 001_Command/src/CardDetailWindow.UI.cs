@@ -129,10 +129,14 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
 
         if (showFinish)
         {
-            // Setting the remembered sub-tab toggle and then running its onChange list by hand
-            // refreshes the content even when the toggle's value did not change.
+            // Setting the remembered sub-tab toggle and then running every sub-tab's onChange list by
+            // hand shows the remembered sub-tab's panel alone and refreshes it, even when no change is
+            // reported (as when this runs inside the outer tab's onChange).
             toggleBreak[viewBreakIndex].value = true;
-            EventDelegate.Execute(toggleBreak[viewBreakIndex].onChange);
+            foreach (UIToggle toggle in toggleBreak)
+            {
+                EventDelegate.Execute(toggle.onChange);
+            }
         }
         else if (!showFinish && !showCannot)
         {

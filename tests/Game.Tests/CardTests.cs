@@ -84,7 +84,9 @@ namespace Game.Tests
                 "click UI Root/UnderstandWindow/Btn_Reset\nwait 1\ndump\nclick UI Root/UnderstandWindow/Btn_Save\nwait 1.5\n" +
                 "click UI Root/UnderstandWindow/Btn_Close\nwait 1\ndump\n" +
                 "click " + Awoken + "Tge_CaptainSkill\nwait 0.5\ndump\nclick " + Awoken + "Container_CaptainSkill/Btn_UpGrade\nwait 1\ndump\n" +
+                "click UI Root/CardDetailWindow/Tge_Table/Tge_Hero\nwait 0.5\nclick UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 0.5\ndump\n" +
                 "click " + Awoken + "Tge_ActiveSkill\nwait 0.5\nclick " + Awoken + "Container_ActiveSkill/Btn_UpGrade\nwait 1\ndump\n" +
+                HeroClose + Hero + "click UI Root/CardDetailWindow/Tge_Table/Tge_Break\nwait 0.5\ndump\n" +
                 HeroClose + Function + "PanelHorizontal/Function/Btn_Divination\nwait 2\n" +
                 "click UI Root/DivinationWindow/Grid/Container_Rare/Btn_Reverse/Panel/Btn_DrawOnce\nwait 8\n" +
                 "click UI Root/DivinationResultWindow/Panel_Cards/Btn_Confirm\nwait 1\ndump\n");
@@ -141,18 +143,23 @@ namespace Game.Tests
             Assert.Contains(Awoken + "Container_CaptainSkill/Lbl_CaptainSkillLevel = \"1/2\"", dumps[9]);
             // The awakened card's tabs show one panel each: the leader skill's tab hides the break-through list, the active skill's the leader skill.
             Assert.DoesNotContain(Awoken + "Container_Breakthrough\n", dumps[9]);
+            Assert.DoesNotContain(Awoken + "Container_CaptainSkill\n", dumps[12]);
+            // Back from the hero tab, and in the window opened again, the break tab shows its first sub-tab's panel alone.
+            Assert.Contains(Awoken + "Container_Breakthrough\n", dumps[11]);
             Assert.DoesNotContain(Awoken + "Container_CaptainSkill\n", dumps[11]);
+            Assert.Contains(Awoken + "Container_Breakthrough\n", dumps[13]);
+            Assert.DoesNotContain(Awoken + "Container_ActiveSkill\n", dumps[13]);
             Assert.Contains(Awoken + "Container_CaptainSkill/Lbl_CaptainSkillLevel = \"2/2\"", dumps[10]);
             Assert.DoesNotContain(Awoken + "Container_CaptainSkill/Btn_UpGrade", dumps[10]);
-            Assert.Contains(Awoken + "Container_ActiveSkill/Lbl_CaptainSkillLevel = \"2/2\"", dumps[11]);
+            Assert.Contains(Awoken + "Container_ActiveSkill/Lbl_CaptainSkillLevel = \"2/2\"", dumps[12]);
             Assert.Equal(new[] { 173, 200, 2, 2 }, new[] { card.breaks.Single().breakPro, card.breaks.Single().proValue, card.leaderSkillLv, card.activeSkillLv });
             Assert.Equal(Servers.Start().settings.newPlayer["crystal"] - 50, player.crystal);
             // The crystal draws (settings rareDrawTimes 50) to a sure rare card count down with the free crystal draw,
             // while the first ten draw's hint stays.
             const string Rare = "UI Root/DivinationWindow/Grid/Container_Rare/";
             Assert.Contains(Rare + "Btn_Reverse/Panel/Lbl_BottomTips = \"50\"", dumps[4]);
-            Assert.Contains(Rare + "Btn_Reverse/Panel/Lbl_BottomTips = \"49\"", dumps[12]);
-            Assert.Contains(Rare + "Btn_Front/Panel/Lbl_FristTenTip", dumps[12]);
+            Assert.Contains(Rare + "Btn_Reverse/Panel/Lbl_BottomTips = \"49\"", dumps[14]);
+            Assert.Contains(Rare + "Btn_Front/Panel/Lbl_FristTenTip", dumps[14]);
         }
 
         [Fact]
