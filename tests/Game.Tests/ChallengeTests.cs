@@ -143,7 +143,8 @@ namespace Game.Tests
                 "click UI Root/RichRiskRewardWindow/Btn_Get\nwait 1\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/RichRiskRewardWindow/Btn_Out\n" + Back + Challenge +
                 Modes + "RichRisk\nwait 2\nclick UI Root/RichRiskWindow/Btn/Btn_Mall\nwait 1\ndump\n" +
-                "click UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange\nwait 1\ndump\n" + Back + Challenge +
+                "click UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange\nwait 1\ndump\n" +
+                "click UI Root/RichRiskShopWindow/CloseOnBlur(Clone)\nwait 1.5\ndump\n" + Back + Challenge +
                 Modes + "RichRisk\nwait 2\nclick UI Root/RichRiskWindow/Btn/Btn_Boss\nwait 2\nclick UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\nclick UI Root/CardTeamWindow/Enemy/Btn_Fight\nwait 15\ndump\n" +
                 "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" + Challenge +
                 Modes + "Search\nwait 2\nclick UI Root/SearchLevelWindow/Btn_Reward\nwait 1\ndump\n" +
@@ -289,14 +290,17 @@ namespace Game.Tests
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange", dumps[6]);
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_GetDone", dumps[7]);
             Assert.Contains(8, done);
+            // A tap beside the shop, on the tap catcher its window adds (closeOnBlur), closes it.
+            Assert.Contains("\nUI Root/RichRiskShopWindow/CloseOnBlur(Clone)\n", dumps[7]);
+            Assert.DoesNotContain("\nUI Root/RichRiskShopWindow\n", dumps[8]);
             // The goods also pay their score (RefRichRiskEvent ScoreReward, RefReward 109: 5).
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/ConditionList/Reward2/Lbl_Num = \"5\"", dumps[6]);
             Assert.Contains("UI Root/RichRiskWindow/Btn_Reward/Lbl_Info = \"积分：" + (rolled + 5) + "\"", dumps[7]);
 
             // The bandit's square: its rival's team (the other player's), the role's own with a card put in, fought to
             // its result, which the server's answer shows (a win beats the bandit).
-            Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chal2Foe\"", dumps[8]);
-            Assert.Contains(done.Contains(7) ? "UI Root/ArenaResultWindow/RichRisk_Win" : "UI Root/ArenaResultWindow/RichRisk_Lose", dumps[8]);
+            Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chal2Foe\"", dumps[9]);
+            Assert.Contains(done.Contains(7) ? "UI Root/ArenaResultWindow/RichRisk_Win" : "UI Root/ArenaResultWindow/RichRisk_Lose", dumps[9]);
             // Its square shows the rival's figure, the card of its head icon (no card looked up under no id).
             Assert.DoesNotContain("refcard doesn't exist key : 0", run.Result);
 
@@ -327,53 +331,53 @@ namespace Game.Tests
             // The maze (RefSearchLevel) with the day's energy, its first stage searched and its guard
             // fought: the life lost comes off the energy, the stage's prize (300 gold) is given and the
             // next stage is the one to search.
-            Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[9]);
-            Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[9]);
+            Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[10]);
+            Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[10]);
             // Its chest before the stage is cleared is refused with its text.
-            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"请先通关本层\"", dumps[9]);
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"请先通关本层\"", dumps[10]);
             Assert.True(p.mazeStages[0].cleared);
             Assert.Equal(1, stage);
             Assert.InRange(p.mazeEnergy, 1, 2999);
-            Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[10]);
-            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[10]);
+            Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[11]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[11]);
             // The maze ranking lists the players by the maze reached and its stages cleared.
-            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Name = \"Chal2\"", dumps[11]);
-            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Pro = \"寻宝一层\"", dumps[11]);
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Name = \"Chal2\"", dumps[12]);
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Pro = \"寻宝一层\"", dumps[12]);
             // The maze all cleared, its chests (RefSearchLevelReward 1) open: the first small one for 100 gold
             // gives its prize (RefReward 105: 300 gold) and the next is priced 200 (RefCrystalPrice); the
             // boss's, free the first time, gives RefReward 104 (500 gold, 3 potions) and costs 20 crystal next.
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[12]);
-            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Reward2/Btn_Reward/Lbl_Cost = \"200\"", dumps[12]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"500\"", dumps[13]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[13]);
-            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward/Lbl_Cost = \"20\"", dumps[13]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[13]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Reward2/Btn_Reward/Lbl_Cost = \"200\"", dumps[13]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"500\"", dumps[14]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[14]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward/Lbl_Cost = \"20\"", dumps[14]);
             Assert.Equal(1, p.mazeChestPos);
 
             // Auto fight turned on with no wait: the server attacks for the player at once, without the
             // combat scene.
             Assert.Equal(1552, p.worldBossDamage);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AutoFightTip = ", dumps[14]);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[14]);
-            Assert.DoesNotContain("UI Root/WorldBossWindow/Btn_Fight", dumps[14]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AutoFightTip = ", dumps[15]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[15]);
+            Assert.DoesNotContain("UI Root/WorldBossWindow/Btn_Fight", dumps[15]);
 
             // The server opens the special divination on its draw state: the divination window shows
             // it, its draw takes 100 crystal and gives the first of its cards the player lacks.
-            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[15]);
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[16]);
             Assert.Contains(p.cards, c => c.cardId == 1029);
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[16]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[17]);
             // Its luck (settings magicDrawLuck 10 a card) rises from 0 with the draw.
-            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_LuckValue = \"0%\"", dumps[15]);
-            Assert.Contains("UI Root/SpecialDivinationWindow/Lbl_LuckValue = \"Divine1Divine0\"", dumps[17]);
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_LuckValue = \"0%\"", dumps[16]);
+            Assert.Contains("UI Root/SpecialDivinationWindow/Lbl_LuckValue = \"Divine1Divine0\"", dumps[18]);
 
             // The boss dead, the challenge window books the next day's auto fight for its price (RefGeneral
             // AutoFightWorldBossCost, crystal).
             string booking = "UI Root/ChallengeWindow/UISv_Select/Panel/Container_WorldBoss/";
-            Assert.Contains(booking + "Btn_PreFight/Lbl_Cost = \"20\"", dumps[18]);
-            int crystal = int.Parse(System.Text.RegularExpressions.Regex.Match(dumps[18], "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
+            Assert.Contains(booking + "Btn_PreFight/Lbl_Cost = \"20\"", dumps[19]);
+            int crystal = int.Parse(System.Text.RegularExpressions.Regex.Match(dumps[19], "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
             Assert.True(p.worldBossAutoFight);
             Assert.Equal(crystal - 20, booked);
-            Assert.Contains("Group_Crystal/Lbl_Value = \"" + (crystal - 20) + "\"", dumps[19]);
-            Assert.Contains(booking + "Lbl_PreFightTip", dumps[19]);
+            Assert.Contains("Group_Crystal/Lbl_Value = \"" + (crystal - 20) + "\"", dumps[20]);
+            Assert.Contains(booking + "Lbl_PreFightTip", dumps[20]);
         }
         [Fact]
         public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
