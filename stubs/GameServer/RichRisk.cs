@@ -6,8 +6,8 @@
 // BuyRichRiskDicePrice crystal within RefVIP DailyRichRiskBuyDiceLimit a day; a lucky die moves the
 // number asked); 17/42 the square the roll reaches: a reward square gives its event's RewardId (a
 // RefRichRiskEvent column read by this server only), a lucky square a lucky die, the end square the
-// chapter's prize (RefRichRiskReward of its RewardId and the team level, each item between its least
-// and most); the board asked for from there (17/40) is the next chapter's, after the last the first's. A move
+// chapter's prize (the first RefReward of the items of its RefRichRiskReward, of its RewardId and the team
+// level, each between its least and most); the board asked for from there (17/40) is the next chapter's, after the last the first's. A move
 // scores the squares it walks; 17/4a ranks the players by
 // score while the RichRiskRank activity (its RefActivity row) runs; its Stages are the score prizes (17/43,
 // taken with 17/48), its Rewards their prizes and then the rank prizes. A shop square sells its event's
@@ -312,7 +312,7 @@ namespace GameServer
                     p.richLuckyDice++;
                     break;
                 case core.ProtoEnum.RichRiskNodeType.End:
-                    RichRiskChapterPrize(conn);
+                    reply.prize = RichRiskChapterPrize(conn);
                     break;
             }
             conn.Reply(packet, reply);
@@ -335,18 +335,18 @@ namespace GameServer
             conn.Reply(packet, reply);
         }
 
-        /// <summary> The chapter's prize for the team level: each item of its PrizeList between its least and most. </summary>
-        private void RichRiskChapterPrize(Connection conn)
+        /// <summary> The chapter's prize for the team level: the first RefReward of its PrizeList's items, each between its least and most; its id. </summary>
+        private int RichRiskChapterPrize(Connection conn)
         {
             Player p = conn.player;
             int group = Tables.Int(Tables.Row("RefRichRiskChapter", "ID", p.richChapter.ToString()), "RewardId", 0);
             Dictionary<string, string> row = Tables.Rows("RefRichRiskReward").FirstOrDefault(r => Tables.Int(r, "RewardId", -1) == group
                 && p.teamLevel >= Tables.Int(r, "MinLevel", 0) && (Tables.Int(r, "MaxLevel", 0) == 0 || p.teamLevel <= Tables.Int(r, "MaxLevel", 0)));
             List<int> items = Ints(row, "PrizeList"), least = Ints(row, "PrizeMinList"), most = Ints(row, "PrizeMaxList");
-            for (int i = 0; i < items.Count && i < least.Count && i < most.Count; i++)
-            {
-                GiveItem(conn, items[i], richRiskDice.Next(least[i], most[i] + 1));
-            }
+            int prize = Tables.Int(Tables.Rows("RefReward").FirstOrDefault(r => Ints(r, "ItemList").SequenceEqual(items)
+                && Ints(r, "ItemCountList").Where((count, i) => i < least.Count && i < most.Count && count >= least[i] && count <= most[i]).Count() == items.Count), "ID", 0);
+            GiveReward(conn, prize);
+            return prize;
         }
     }
 }

@@ -240,7 +240,8 @@ namespace Game.Tests
             using (SocialTests.HostRun host = new SocialTests.HostRun(home))
             {
                 again = host.Step("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + Challenge +
-                    Modes + "RichRisk\nwait 2\ndump\nclick " + Rich + "Btn_Go\nwait 9\ndump\nclick " + Rich + "Btn_Go\nwait 7\ndump\n" +
+                    Modes + "RichRisk\nwait 2\ndump\nclick " + Rich + "Btn_Go\nwait 6\ndump\n" +
+                    "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 3\ndump\nclick " + Rich + "Btn_Go\nwait 7\ndump\n" +
                     "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Rich + "Btn_Go\nwait 1\ndump\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 0.5\n" + Back + Challenge);
                 again += host.Step(Modes + "Element\nwait 2\nclick UI Root/ElementSelectWindow/Elements/00/Btn_Earth\nwait 2\n" +
@@ -309,21 +310,29 @@ namespace Game.Tests
             // RefCrystalPrice BuyRichRiskDicePrice (the second, 20); past the VIP limit the client refuses with its text.
             Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Lbl_Title = \"富翁小镇\"", later[1]);
             Assert.Contains(Rich + "Btn_Go/Lbl_Free = \"免费(1)\"", later[1]);
-            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Lbl_Title = \"黄金大道\"", later[2]);
-            Assert.Contains(Rich + "Btn_Go/Lbl_Cost = \"20\"", later[2]);
+            // The end square's chapter prize (RefRichRiskReward 1: 500 to 1000 gold, 10 to 20 crystal) shows in the chest
+            // window, whose confirm asks for the next board.
+            Func<string, string, int> shown = (dump, group) => int.Parse(System.Text.RegularExpressions.Regex.Match(dump, group + "/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
+            int gold = shown(later[2], "Group_Gold") - shown(later[1], "Group_Gold"), gems = shown(later[2], "Group_Crystal") - shown(later[1], "Group_Crystal");
+            Assert.InRange(gold, 500, 1000);
+            Assert.InRange(gems, 10, 20);
+            const string Chest = "UI Root/OpenChestsWindow/Reward(Clone)/";
+            Assert.Contains(Chest + "Lbl_Num = \"" + gold + "\"\n" + Chest + "Spt_Quality\n" + Chest + "Lbl_Name = \"金币\"", later[2]);
+            Assert.Contains(Chest + "Lbl_Num = \"" + gems + "\"\n" + Chest + "Spt_Quality\n" + Chest + "Lbl_Name = \"钻石\"", later[2]);
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Lbl_Title = \"黄金大道\"", later[3]);
+            Assert.Contains(Rich + "Btn_Go/Lbl_Cost = \"20\"", later[3]);
             Assert.Equal(2, p.richChapter);
             Assert.InRange(p.richSquare, 1, 6);
-            Assert.Contains(p.richSquare % 2 == 1 ? "5000002/Lbl_Num = \"30\"" : "3000001/Lbl_Num = \"300\"", later[3]);
-            Func<string, int> crystalShown = dump => int.Parse(System.Text.RegularExpressions.Regex.Match(dump, "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
-            Assert.Equal(crystalShown(later[2]) - 20 + (p.richSquare % 2 == 1 ? 30 : 0), crystalShown(later[3]));
+            Assert.Contains(p.richSquare % 2 == 1 ? "5000002/Lbl_Num = \"30\"" : "3000001/Lbl_Num = \"300\"", later[4]);
+            Assert.Equal(shown(later[3], "Group_Crystal") - 20 + (p.richSquare % 2 == 1 ? 30 : 0), shown(later[4], "Group_Crystal"));
             Assert.Equal(2, p.daily[(int)DailyRefresh_ValueType.RichRiskBuyDiceTime_128]);
-            Assert.Contains("今日购买骰子次数已用完，VIP2每日可购买3次，是否前往充值？", later[4]);
+            Assert.Contains("今日购买骰子次数已用完，VIP2每日可购买3次，是否前往充值？", later[5]);
             // The element level's fight, won but left by the pause window before its result was sent, ends there: its loss alone
             // is reported (no fight counted, no energy taken, no result window over the element window), and nothing is thrown.
-            Assert.Contains("UI Root/PauseWindow\n", later[6]);
-            Assert.DoesNotContain("UI Root/UI3DWidgetRoot/LifeBar(Clone)\n", later[6]);
-            Assert.Contains("UI Root/ElementWindow", later[7]);
-            Assert.DoesNotContain("UI Root/WinWindow", later[7]);
+            Assert.Contains("UI Root/PauseWindow\n", later[7]);
+            Assert.DoesNotContain("UI Root/UI3DWidgetRoot/LifeBar(Clone)\n", later[7]);
+            Assert.Contains("UI Root/ElementWindow", later[8]);
+            Assert.DoesNotContain("UI Root/WinWindow", later[8]);
             Assert.False(p.daily.ContainsKey((int)DailyRefresh_ValueType.ELEMENTLEVEL_WOOD));
             Assert.Equal(activity, p.activity);
             Assert.DoesNotContain("Exception", again.Substring(again.IndexOf("> click UI Root/PauseWindow/UIButtonEx_Exit")));
