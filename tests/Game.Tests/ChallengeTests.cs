@@ -143,7 +143,8 @@ namespace Game.Tests
                 "click UI Root/RichRiskRewardWindow/Btn_Get\nwait 1\ndump\n" +
                 "click UI Root/GetRewardWindow/Btn_OK\nclick UI Root/RichRiskRewardWindow/Btn_Out\n" + Back + Challenge +
                 Modes + "RichRisk\nwait 2\nclick UI Root/RichRiskWindow/Btn/Btn_Mall\nwait 1\ndump\n" +
-                "click UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange\nwait 1\ndump\n" + Back + Challenge +
+                "click UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange\nwait 1\ndump\n" +
+                "click UI Root/RichRiskShopWindow/CloseOnBlur(Clone)\nwait 1.5\ndump\n" + Back + Challenge +
                 Modes + "RichRisk\nwait 2\nclick UI Root/RichRiskWindow/Btn/Btn_Boss\nwait 2\nclick UI Root/CardTeamWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\nclick UI Root/CardTeamWindow/Enemy/Btn_Fight\nwait 15\ndump\n" +
                 "click UI Root/ArenaResultWindow/Container_Btn/Btn_Return\nwait 3\n" + Challenge +
                 Modes + "Search\nwait 2\nclick UI Root/SearchLevelWindow/Btn_Reward\nwait 1\ndump\n" +
@@ -239,7 +240,8 @@ namespace Game.Tests
             using (SocialTests.HostRun host = new SocialTests.HostRun(home))
             {
                 again = host.Step("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + Challenge +
-                    Modes + "RichRisk\nwait 2\ndump\nclick " + Rich + "Btn_Go\nwait 9\ndump\nclick " + Rich + "Btn_Go\nwait 7\ndump\n" +
+                    Modes + "RichRisk\nwait 2\ndump\nclick " + Rich + "Btn_Go\nwait 6\ndump\n" +
+                    "click UI Root/OpenChestsWindow/Btn_Confirm\nwait 3\ndump\nclick " + Rich + "Btn_Go\nwait 7\ndump\n" +
                     "click UI Root/GetRewardWindow/Btn_OK\nwait 1\nclick " + Rich + "Btn_Go\nwait 1\ndump\n" +
                     "click UI Root/SystemPromptWindow/Grid_Btn/1Button_Cancel\nwait 0.5\n" + Back + Challenge);
                 again += host.Step(Modes + "Element\nwait 2\nclick UI Root/ElementSelectWindow/Elements/00/Btn_Earth\nwait 2\n" +
@@ -289,14 +291,17 @@ namespace Game.Tests
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_Exchange", dumps[6]);
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/Btn_GetDone", dumps[7]);
             Assert.Contains(8, done);
+            // A tap beside the shop, on the tap catcher its window adds (closeOnBlur), closes it.
+            Assert.Contains("\nUI Root/RichRiskShopWindow/CloseOnBlur(Clone)\n", dumps[7]);
+            Assert.DoesNotContain("\nUI Root/RichRiskShopWindow\n", dumps[8]);
             // The goods also pay their score (RefRichRiskEvent ScoreReward, RefReward 109: 5).
             Assert.Contains("UI Root/RichRiskShopWindow/UISv_Reward/Panel/UIGrid/Prefab_Reward(Clone)/ConditionList/Reward2/Lbl_Num = \"5\"", dumps[6]);
             Assert.Contains("UI Root/RichRiskWindow/Btn_Reward/Lbl_Info = \"积分：" + (rolled + 5) + "\"", dumps[7]);
 
             // The bandit's square: its rival's team (the other player's), the role's own with a card put in, fought to
             // its result, which the server's answer shows (a win beats the bandit).
-            Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chal2Foe\"", dumps[8]);
-            Assert.Contains(done.Contains(7) ? "UI Root/ArenaResultWindow/RichRisk_Win" : "UI Root/ArenaResultWindow/RichRisk_Lose", dumps[8]);
+            Assert.Contains("UI Root/ArenaResultWindow/VSInfo/Lbl_NameRight = \"Chal2Foe\"", dumps[9]);
+            Assert.Contains(done.Contains(7) ? "UI Root/ArenaResultWindow/RichRisk_Win" : "UI Root/ArenaResultWindow/RichRisk_Lose", dumps[9]);
             // Its square shows the rival's figure, the card of its head icon (no card looked up under no id).
             Assert.DoesNotContain("refcard doesn't exist key : 0", run.Result);
 
@@ -305,21 +310,29 @@ namespace Game.Tests
             // RefCrystalPrice BuyRichRiskDicePrice (the second, 20); past the VIP limit the client refuses with its text.
             Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Lbl_Title = \"富翁小镇\"", later[1]);
             Assert.Contains(Rich + "Btn_Go/Lbl_Free = \"免费(1)\"", later[1]);
-            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Lbl_Title = \"黄金大道\"", later[2]);
-            Assert.Contains(Rich + "Btn_Go/Lbl_Cost = \"20\"", later[2]);
+            // The end square's chapter prize (RefRichRiskReward 1: 500 to 1000 gold, 10 to 20 crystal) shows in the chest
+            // window, whose confirm asks for the next board.
+            Func<string, string, int> shown = (dump, group) => int.Parse(System.Text.RegularExpressions.Regex.Match(dump, group + "/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
+            int gold = shown(later[2], "Group_Gold") - shown(later[1], "Group_Gold"), gems = shown(later[2], "Group_Crystal") - shown(later[1], "Group_Crystal");
+            Assert.InRange(gold, 500, 1000);
+            Assert.InRange(gems, 10, 20);
+            const string Chest = "UI Root/OpenChestsWindow/Reward(Clone)/";
+            Assert.Contains(Chest + "Lbl_Num = \"" + gold + "\"\n" + Chest + "Spt_Quality\n" + Chest + "Lbl_Name = \"金币\"", later[2]);
+            Assert.Contains(Chest + "Lbl_Num = \"" + gems + "\"\n" + Chest + "Spt_Quality\n" + Chest + "Lbl_Name = \"钻石\"", later[2]);
+            Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Lbl_Title = \"黄金大道\"", later[3]);
+            Assert.Contains(Rich + "Btn_Go/Lbl_Cost = \"20\"", later[3]);
             Assert.Equal(2, p.richChapter);
             Assert.InRange(p.richSquare, 1, 6);
-            Assert.Contains(p.richSquare % 2 == 1 ? "5000002/Lbl_Num = \"30\"" : "3000001/Lbl_Num = \"300\"", later[3]);
-            Func<string, int> crystalShown = dump => int.Parse(System.Text.RegularExpressions.Regex.Match(dump, "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
-            Assert.Equal(crystalShown(later[2]) - 20 + (p.richSquare % 2 == 1 ? 30 : 0), crystalShown(later[3]));
+            Assert.Contains(p.richSquare % 2 == 1 ? "5000002/Lbl_Num = \"30\"" : "3000001/Lbl_Num = \"300\"", later[4]);
+            Assert.Equal(shown(later[3], "Group_Crystal") - 20 + (p.richSquare % 2 == 1 ? 30 : 0), shown(later[4], "Group_Crystal"));
             Assert.Equal(2, p.daily[(int)DailyRefresh_ValueType.RichRiskBuyDiceTime_128]);
-            Assert.Contains("今日购买骰子次数已用完，VIP2每日可购买3次，是否前往充值？", later[4]);
+            Assert.Contains("今日购买骰子次数已用完，VIP2每日可购买3次，是否前往充值？", later[5]);
             // The element level's fight, won but left by the pause window before its result was sent, ends there: its loss alone
             // is reported (no fight counted, no energy taken, no result window over the element window), and nothing is thrown.
-            Assert.Contains("UI Root/PauseWindow\n", later[6]);
-            Assert.DoesNotContain("UI Root/UI3DWidgetRoot/LifeBar(Clone)\n", later[6]);
-            Assert.Contains("UI Root/ElementWindow", later[7]);
-            Assert.DoesNotContain("UI Root/WinWindow", later[7]);
+            Assert.Contains("UI Root/PauseWindow\n", later[7]);
+            Assert.DoesNotContain("UI Root/UI3DWidgetRoot/LifeBar(Clone)\n", later[7]);
+            Assert.Contains("UI Root/ElementWindow", later[8]);
+            Assert.DoesNotContain("UI Root/WinWindow", later[8]);
             Assert.False(p.daily.ContainsKey((int)DailyRefresh_ValueType.ELEMENTLEVEL_WOOD));
             Assert.Equal(activity, p.activity);
             Assert.DoesNotContain("Exception", again.Substring(again.IndexOf("> click UI Root/PauseWindow/UIButtonEx_Exit")));
@@ -327,53 +340,53 @@ namespace Game.Tests
             // The maze (RefSearchLevel) with the day's energy, its first stage searched and its guard
             // fought: the life lost comes off the energy, the stage's prize (300 gold) is given and the
             // next stage is the one to search.
-            Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[9]);
-            Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[9]);
+            Assert.Contains("UI Root/SearchLevelWindow/LevelInfo/Lbl_Level = \"寻宝一层\"", dumps[10]);
+            Assert.Contains("UI Root/SearchLevelWindow/UIPrg_Power/Lbl_Content = \"3000/3000\"", dumps[10]);
             // Its chest before the stage is cleared is refused with its text.
-            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"请先通关本层\"", dumps[9]);
+            Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"请先通关本层\"", dumps[10]);
             Assert.True(p.mazeStages[0].cleared);
             Assert.Equal(1, stage);
             Assert.InRange(p.mazeEnergy, 1, 2999);
-            Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[10]);
-            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[10]);
+            Assert.Contains("UI Root/SearchLevelResultWindow/Container_SearchLevel/UIPrg_Power/Lbl_Content = \"" + p.mazeEnergy + "/3000\"", dumps[11]);
+            Assert.Contains("UI Root/OpenChestsWindow/Reward(Clone)/Lbl_Num = \"300\"", dumps[11]);
             // The maze ranking lists the players by the maze reached and its stages cleared.
-            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Name = \"Chal2\"", dumps[11]);
-            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Pro = \"寻宝一层\"", dumps[11]);
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Name = \"Chal2\"", dumps[12]);
+            Assert.Contains("UI Root/SearchLevelWindow/RankInfo/Spt_Rank1/Lbl_Pro = \"寻宝一层\"", dumps[12]);
             // The maze all cleared, its chests (RefSearchLevelReward 1) open: the first small one for 100 gold
             // gives its prize (RefReward 105: 300 gold) and the next is priced 200 (RefCrystalPrice); the
             // boss's, free the first time, gives RefReward 104 (500 gold, 3 potions) and costs 20 crystal next.
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[12]);
-            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Reward2/Btn_Reward/Lbl_Cost = \"200\"", dumps[12]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"500\"", dumps[13]);
-            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[13]);
-            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward/Lbl_Cost = \"20\"", dumps[13]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"300\"", dumps[13]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Reward2/Btn_Reward/Lbl_Cost = \"200\"", dumps[13]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/CurrencyGrid/3000001/Lbl_Num = \"500\"", dumps[14]);
+            Assert.Contains("UI Root/GetRewardWindow/AttachmentExample/ItemGrid/8000010/Lbl_Num = \"3\"", dumps[14]);
+            Assert.Contains("UI Root/SearchLevelRewardWindow/LevelPoint/Boss/Btn_Reward/Lbl_Cost = \"20\"", dumps[14]);
             Assert.Equal(1, p.mazeChestPos);
 
             // Auto fight turned on with no wait: the server attacks for the player at once, without the
             // combat scene.
             Assert.Equal(1552, p.worldBossDamage);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AutoFightTip = ", dumps[14]);
-            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[14]);
-            Assert.DoesNotContain("UI Root/WorldBossWindow/Btn_Fight", dumps[14]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AutoFightTip = ", dumps[15]);
+            Assert.Contains("UI Root/WorldBossWindow/Lbl_AtkNum = \"1552\"", dumps[15]);
+            Assert.DoesNotContain("UI Root/WorldBossWindow/Btn_Fight", dumps[15]);
 
             // The server opens the special divination on its draw state: the divination window shows
             // it, its draw takes 100 crystal and gives the first of its cards the player lacks.
-            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[15]);
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_SpendNum = \"100\"", dumps[16]);
             Assert.Contains(p.cards, c => c.cardId == 1029);
-            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[16]);
+            Assert.Contains("UI Root/DivinationResultWindow/Panel_Cards/CardView(Clone)/Lbl_CardName = \"[b]枪兵\"", dumps[17]);
             // Its luck (settings magicDrawLuck 10 a card) rises from 0 with the draw.
-            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_LuckValue = \"0%\"", dumps[15]);
-            Assert.Contains("UI Root/SpecialDivinationWindow/Lbl_LuckValue = \"Divine1Divine0\"", dumps[17]);
+            Assert.Contains("UI Root/DivinationWindow/Grid/Container_Special/Btn_Front/Panel/Lbl_LuckValue = \"0%\"", dumps[16]);
+            Assert.Contains("UI Root/SpecialDivinationWindow/Lbl_LuckValue = \"Divine1Divine0\"", dumps[18]);
 
             // The boss dead, the challenge window books the next day's auto fight for its price (RefGeneral
             // AutoFightWorldBossCost, crystal).
             string booking = "UI Root/ChallengeWindow/UISv_Select/Panel/Container_WorldBoss/";
-            Assert.Contains(booking + "Btn_PreFight/Lbl_Cost = \"20\"", dumps[18]);
-            int crystal = int.Parse(System.Text.RegularExpressions.Regex.Match(dumps[18], "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
+            Assert.Contains(booking + "Btn_PreFight/Lbl_Cost = \"20\"", dumps[19]);
+            int crystal = int.Parse(System.Text.RegularExpressions.Regex.Match(dumps[19], "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
             Assert.True(p.worldBossAutoFight);
             Assert.Equal(crystal - 20, booked);
-            Assert.Contains("Group_Crystal/Lbl_Value = \"" + (crystal - 20) + "\"", dumps[19]);
-            Assert.Contains(booking + "Lbl_PreFightTip", dumps[19]);
+            Assert.Contains("Group_Crystal/Lbl_Value = \"" + (crystal - 20) + "\"", dumps[20]);
+            Assert.Contains(booking + "Lbl_PreFightTip", dumps[20]);
         }
         [Fact]
         public void WorldBossAttacksWaitTheirTimeTheLastLifeKillsAndDamagePrizesAreTakenOnce()
