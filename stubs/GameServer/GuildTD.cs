@@ -4,7 +4,7 @@
 // RefVIP OpenMine_LimitNum; 12/26 (that fight won) gives the mine, mining for RefTDMine Time seconds,
 // pushed on 12/1a; 12/28 sweeps a RefTDMine row won before (the mine taken at once). 12/15 garrisons
 // the player's cards at a point (1-based) of the player's own mine (the mine pushed again on 12/1a);
-// 12/1d lists the cards garrisoned. Raids: 12/16 finds another player's mine, 12/21 begins the fight
+// 12/1d lists the cards garrisoned. Raids: 12/16 finds another player's garrisoned mine, 12/21 begins the fight
 // on it (a TD fight of the day, 12/11), 12/22 its result, recorded for both players (12/23 lists them; 12/24
 // a record's fight review as the raider's client reported it); a won raid loots the mine (RefGeneral TD_RobGetRate).
 // 12/18 takes a finished mine's output, less the raids' loot.
@@ -307,8 +307,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// 12/16: another player of this server's mine still mining (the first taken) becomes the player's raid
-        /// target for TDRaidSeconds, for the day's search's RefGeneral TD_SearchCost crystal; the day's searches are counted.
+        /// 12/16: another player of this server's mine still mining with a garrison (the first taken; the client builds the
+        /// raid from the garrisoned teams and fights no mine without one) becomes the player's raid target for
+        /// TDRaidSeconds, for the day's search's RefGeneral TD_SearchCost crystal; the day's searches are counted.
         /// </summary>
         private void OnSearchAtkMine(Connection conn, NetworkPacket packet)
         {
@@ -319,7 +320,7 @@ namespace GameServer
             {
                 foreach (Player o in Store.players.Values.Where(x => x.serverId == p.serverId && x.id != p.id))
                 {
-                    TDMine m = o.tdMines.FirstOrDefault(x => x.end > System.DateTime.Now);
+                    TDMine m = o.tdMines.FirstOrDefault(x => x.end > System.DateTime.Now && x.teams.Count > 0);
                     if (m != null && (mine == null || m.mineId < mine.mineId))
                     {
                         owner = o;

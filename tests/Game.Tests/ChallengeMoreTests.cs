@@ -288,6 +288,13 @@ namespace Game.Tests
                 Assert.Contains("UI Root/TrialReadyWindow/Lbl_AtkTime = \"今日剩余次数：0\"", sweep);
                 Assert.Contains("UI Root/TrialReadyWindow/Reward/Lbl_Number = \"累计伤害：" + 2 * scored + "\"", sweep);
                 Assert.Equal(fought + paid + 100, player.money);
+
+                // Chm2, back on the map, searches again: Chm1's one mine still mining, swept, has no garrison, which a raid could not
+                // fight (the client builds it from the garrisoned teams): it is not offered, and the map keeps a garrisoned point.
+                string unguarded = SocialTests.Screen(b.Step("click UI Root/TDStealWindow/Btn_Close\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Search\nwait 5\ndump\n"));
+                Assert.Empty(held[1].teams);
+                Assert.NotEqual(held[1].mineId, Store.FindPlayerByName("Chm2").tdRaidMine);
+                Assert.Contains("UI Root/TDMapViewWindow/Container_Point/Point1/Spt_Portrait\n", unguarded);
             }
         }
 
