@@ -47,7 +47,7 @@ namespace GameServer
     {
         private static int nextMineId = 1;
         // The day's raid searches and raids among the player's daily counters.
-        private const int DailyTDSearches = 6400;
+        public const int DailyTDSearches = 6400;
         public const int DailyTDRaids = 6401;
         // TD fights bought today, under 1000 + the TD refresh type (4) as 04/12 reads the day's buys.
         private const int DailyTDBuys = 1004;

@@ -112,18 +112,8 @@ namespace Game.Tests
                     "click UI Root/TDInfoWindow/MineInfo/Btn_Steal\nwait 5\n" +
                     "click UI Root/TDMapViewWindow/Btn_Fight\nwait 1\ndump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Fight\nwait 1\ndump\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 // The map's search, short of crystal, tells so and sends no 12/16 (the stand-in logs each request it gets).
-                System.IO.TextWriter console = Console.Out;
-                System.IO.StringWriter log = new System.IO.StringWriter();
-                Console.SetOut(System.IO.TextWriter.Synchronized(log));
-                string refused;
-                try
-                {
-                    refused = b.Step("click UI Root/TDStealWindow/Btn_Close\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Search\nwait 1\ndump\n");
-                }
-                finally
-                {
-                    Console.SetOut(console);
-                }
+                string log;
+                string refused = Logged(b, "click UI Root/TDStealWindow/Btn_Close\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Search\nwait 1\ndump\n", out log);
                 string[] swept = a.Done().Split(new[] { "> dump" }, StringSplitOptions.None);
                 string records = SocialTests.Screen(a.Step("click " + Select + "Btn_Close\nwait 1\nclick UI Root/TDInfoWindow/MineInfo/Btn_Record\nwait 1\ndump\n"));
                 // The raid's review (12/24) opens the damage statistics; Chm1's first mine, its mining time ended, gives its output (12/18).
@@ -281,7 +271,7 @@ namespace Game.Tests
                 Assert.Equal(raided - 20 - 20, Store.FindPlayerByName("Chm2").crystal);
                 Assert.Contains("UI Root/TDMapViewWindow/Btn_Search/Lbl_Cost = \"40\"", refused);
                 Assert.Contains("UI Root/CenterTipsWindow/Lbl_FateTips(Clone) = \"钻石不足\"", refused);
-                Assert.DoesNotContain(" -> 12/16 ", log.ToString());
+                Assert.DoesNotContain(" -> 12/16 ", log);
                 // Chm1's defence records list the raid, by Chm2.
                 Assert.Matches("UI Root/TDRecordWindow/UISv_RecordList/Panel/UIGrid/[0-9]+/Prefab_PlayerGroup/Lbl_Name = \"Chm2\"", records);
                 // Its review shows the fight's damage statistics as Chm2's client reported them.
@@ -309,12 +299,40 @@ namespace Game.Tests
                 Assert.Contains("UI Root/TrialReadyWindow/Reward/Lbl_Number = \"累计伤害：" + 2 * scored + "\"", sweep);
                 Assert.Equal(fought + paid + 100, player.money);
 
-                // Chm2, back on the map, searches again: Chm1's one mine still mining, swept, has no garrison, which a raid could not
-                // fight (the client builds it from the garrisoned teams): it is not offered, and the map keeps a garrisoned point.
-                string unguarded = SocialTests.Screen(b.Step("click UI Root/TDStealWindow/Btn_Close\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Search\nwait 5\ndump\n"));
+                // Chm2's day's searches counted anew, the mines' window, opened again, prices the next at the 10 crystal it holds (12/10).
+                // Its steal searches (12/16); or, while the second search's target is still due (TDRaidSeconds), opens that target's
+                // map, whose search does (after a search that found a mine and took the 10, the map's next, 20, is refused unsent): one
+                // search either way. Chm1's one mine still mining, swept, has no garrison, which a raid could not fight (the client builds
+                // it from the garrisoned teams): it is not the mine found (another role's garrisoned mine may be; none, the search is refused).
+                lock (Listener.Gate)
+                {
+                    Store.FindPlayerByName("Chm2").daily[GameServerStub.DailyTDSearches] = 0;
+                }
+                string searched;
+                Logged(b, "click UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 2\n" +
+                    "click UI Root/MainWindow/Tge_Function/PanelHorizontal/Function/Btn_Challenge\nwait 2\nclick UI Root/ChallengeWindow/UISv_Select/Panel/Container_TD\nwait 2\n" +
+                    "click UI Root/TDInfoWindow/MineInfo/Btn_Steal\nwait 1\nclick UI Root/TDMapViewWindow/Btn_Search\nwait 1\n", out searched);
                 Assert.Empty(held[1].teams);
+                Assert.Contains(" -> 12/16 ", searched);
+                Assert.Contains(" <- 12/16 ", searched);
                 Assert.NotEqual(held[1].mineId, Store.FindPlayerByName("Chm2").tdRaidMine);
-                Assert.Contains("UI Root/TDMapViewWindow/Container_Point/Point1/Spt_Portrait\n", unguarded);
+            }
+        }
+
+        /// <summary>A step of the run, with what the stand-in logged meanwhile (each request it gets, each message it sends).</summary>
+        static string Logged(SocialTests.HostRun run, string commands, out string log)
+        {
+            System.IO.TextWriter console = Console.Out;
+            System.IO.StringWriter logged = new System.IO.StringWriter();
+            Console.SetOut(System.IO.TextWriter.Synchronized(logged));
+            try
+            {
+                return run.Step(commands);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                log = logged.ToString();
             }
         }
 
