@@ -382,7 +382,7 @@ namespace Game.Tests
             // AutoFightWorldBossCost, crystal).
             string booking = "UI Root/ChallengeWindow/UISv_Select/Panel/Container_WorldBoss/";
             Assert.Contains(booking + "Btn_PreFight/Lbl_Cost = \"20\"", dumps[19]);
-            int crystal = int.Parse(System.Text.RegularExpressions.Regex.Match(dumps[19], "Group_Crystal/Lbl_Value = \"(\\d+)\"").Groups[1].Value);
+            int crystal = shown(dumps[19], "Group_Crystal");
             Assert.True(p.worldBossAutoFight);
             Assert.Equal(crystal - 20, booked);
             Assert.Contains("Group_Crystal/Lbl_Value = \"" + (crystal - 20) + "\"", dumps[20]);
