@@ -46,6 +46,7 @@ public class ChangeCommentWindow : BaseWindowWrapper<ChangeCommentWindow>
         base.OnOpen();
         // Each open starts from an empty draft.
         input.value = string.Empty;
+        RefreshRestCharacterNum();
     }
 
     protected override void OnPreClose()

@@ -308,18 +308,21 @@ namespace Game.Tests
                 const string Top = "UI Root/AllRankWindow/UISv_Rank/RankSystem_ArenaTopThree/Panel/Top1/";
                 string[] comment = c.Step("click UI Root/MainWindow/Btn_Rank\nwait 2\n" +
                     "click UI Root/AllRankWindow/UISv_ActivityList/Panel/UIGrid/Tge_Template(Clone)/UIGrid/RankSystemType_Arena_Last_Three\nwait 2\ndump\n" +
-                    "click " + Top + "Btn_Comment\nwait 2\nclick UI Root/CommentWindow/Btn_AddComment\nwait 1\n" +
+                    "click " + Top + "Btn_Comment\nwait 2\nclick UI Root/CommentWindow/Btn_AddComment\nwait 1\ndump\nclick UI Root/ChangeCommentWindow/Btn_Confirm\nwait 1\n" +
                     "type UI Root/ChangeCommentWindow/Spt_EdgeMiddle Well fought\ndump\nclick UI Root/ChangeCommentWindow/Btn_Confirm\nwait 2\ndump\n" +
                     "click UI Root/CommentWindow/Panel/Table/*/Btn_Praise\nwait 1\nclick UI Root/CommentWindow/Btn_Close\nwait 1\nclick " + Top + "Btn_Comment\nwait 2\ndump\n" +
                     "click UI Root/CommentWindow/Btn_Close\nwait 1\nclick UI Root/AllRankWindow/Btn_Close\nwait 1\n").Split(new[] { "> dump" }, StringSplitOptions.None);
                 string arenaTop = Store.players.Values.Where(p => p.serverId == me.serverId).OrderByDescending(p => p.arenaScore).ThenBy(p => p.id).First().name;
                 Assert.Contains(Top + "Lbl_Name = \"" + arenaTop + "\"", comment[1]);
-                // The comment window's title counts down from the input's 50 characters (its prefab): 39 once 11 are typed.
-                Assert.Contains("UI Root/ChangeCommentWindow/Container_BG/Lbl_Title = \"还可输入[FFFFFF]39[-]字\"", comment[2]);
-                Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Comment = \"Well fought\"", comment[3]);
-                Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Name = \"SocCid\"", comment[3]);
+                // The comment window's title counts down from the input's 50 characters (its prefab): all 50 on its first open, 39 once 11 are typed.
+                Assert.Contains("UI Root/ChangeCommentWindow/Container_BG/Lbl_Title = \"还可输入[FFFFFF]50[-]字\"", comment[2]);
+                Assert.Contains("UI Root/ChangeCommentWindow/Container_BG/Lbl_Title = \"还可输入[FFFFFF]39[-]字\"", comment[3]);
+                Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Comment = \"Well fought\"", comment[4]);
+                Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Name = \"SocCid\"", comment[4]);
+                // Its confirm, tapped before a comment is typed, sent no empty comment.
+                Assert.DoesNotMatch("(?m)^UI Root/CommentWindow/Panel/Table/[0-9]+/Lbl_Comment$", comment[4]);
                 // Its like (17/20) counts: the comment opened again shows it.
-                Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Btn_Praise/Lbl_Num = \"1\"", comment[4]);
+                Assert.Matches("UI Root/CommentWindow/Panel/Table/[0-9]+/Btn_Praise/Lbl_Num = \"1\"", comment[5]);
 
                 // The call-friend code in the activity window, on its tab, with the role that used it; its reward window
                 // opens the prize for one called friend (RefEntertainCodePrize UseNum), which is taken once.
