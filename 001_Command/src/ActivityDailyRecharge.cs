@@ -289,6 +289,6 @@ public class  ActivityDailyRecharge : ActivitySubWindow
 	}
 	void S0c2b_UpdateOncemRechargeNum(NetworkPacket _msg)
 	{
-		lblRecharge.text = PluginSingleton<ActivityMgr>.Instance.accumRechargeInfo.recharge.ToString();
+		lblRecharge.text = PluginSingleton<ActivityMgr>.Instance.onceRechargeInfo.recharge.ToString();
 	}
 }
