@@ -340,6 +340,7 @@ public class ActivityInvestmentEn : ActivitySubWindow
 
         rewardTable.repositionNow = true;
         buyAfter.SetActive(_haveToGet);
+        buyBefore.SetActive(!_haveToGet);
     }
 
     void OnBuy()
