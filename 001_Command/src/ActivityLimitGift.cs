@@ -79,9 +79,8 @@ public class ActivityLimitGift : ActivitySubWindow
     {
         var rwdList = PluginSingleton<ActivityMgr>.Instance.limitGetInfo.itemList;
 
-        // Has no bound against the four slots: a list longer than four throws
-        // IndexOutOfRangeException.
-        for (int i = 0; i < rwdList.Count; i++)
+        // Bounded by the four slots: items beyond the fourth are not shown.
+        for (int i = 0; i < rwdList.Count && i < rwdGroupList.Length; i++)
         {
             rwdGroupList[i].parent.SetActive(true);
             rwdGroupList[i].SetGroupValue(rwdList[i]);
