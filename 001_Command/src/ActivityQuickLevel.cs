@@ -171,8 +171,13 @@ public class ActivityQuickLevel : ActivitySubWindow
             ranks.Add(data);
         }
 
-        // Same pooling as the reward rows, but the rank rows are never hidden first, so when the
-        // list shrinks the old rows past its end stay visible.
+        // Same pooling as the reward rows: all are hidden first, so when the list shrinks the old
+        // rows past its end stay hidden.
+        foreach (var item in rankDict.Values)
+        {
+            item.SetActive(false);
+        }
+
         index = 0;
         foreach (var item in ranks)
         {
