@@ -28,6 +28,7 @@ public class ActivityRechargeGetCard : ActivitySubWindow
 	private ViewCardGroup[] viewCardGroupList = new ViewCardGroup[Max_Item_Count];
 
 	private RewardStruct selected;
+	private HashSet<RewardStruct> qualityRaised = new HashSet<RewardStruct>();
 
 	private core.ARActivityInfo.data actInfo;
 	private StageRewardInfo rwdInfo;
@@ -253,9 +254,8 @@ public class ActivityRechargeGetCard : ActivitySubWindow
 		}
 		string ask = string.Format(GameMessage.GetLang("SelectCard_Tip"), refCard.GetName());//弹出确认框
 
-		// This raises the stored reward's quality on each confirmation attempt, so opening the
-		// dialog twice adds twice.
-		if (VersionMgr.Instance.openMaxStarAight)
+		// This raises the stored reward's quality once per reward, however often the dialog opens.
+		if (VersionMgr.Instance.openMaxStarAight && qualityRaised.Add(selected))
 		{
 			selected.quality += 1;
 		}
