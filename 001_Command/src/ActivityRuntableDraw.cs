@@ -144,6 +144,9 @@ public class ActivityRuntableDraw : ActivitySubWindow
         base.OnOpen();
         // The left toggle is selected on each open, so spins default to turning left.
         togRunLeft.value = true;
+        // A spin cut short by a close never reaches DrawResult, so the draw buttons are unlocked here.
+        btnDrawOne.isEnabled = true;
+        btnDrawTen.isEnabled = true;
 
         // lastAid is 1-based and 0 means nothing has been won yet, which is why it is checked
         // before indexing.
@@ -292,8 +295,9 @@ public class ActivityRuntableDraw : ActivitySubWindow
     {
         stopPosition = _stopPos;
         easeSpeed = PluginSingleton<GeneralDefine>.Instance.BeginRotateSpeed;
-        // Only the single-draw button is locked during the spin; DrawResult re-enables it.
+        // Both draw buttons are locked during the spin; DrawResult re-enables them.
         btnDrawOne.isEnabled = false;
+        btnDrawTen.isEnabled = false;
         uiWindow.StartCoroutine(DrawRun());
     }
 
@@ -414,6 +418,7 @@ public class ActivityRuntableDraw : ActivitySubWindow
     private void DrawResult(int num)
     {
         btnDrawOne.isEnabled = true;
+        btnDrawTen.isEnabled = true;
         BaseWindowWrapper<GetRewardWindow>.Open();
         // A non-empty list means the spin came from a ten-draw. Clearing it lets a later single
         // draw show just its own tile.
