@@ -488,7 +488,9 @@ public class ActivityTreasure : ActivitySubWindow
             BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("TreasureKingNoTime"), (EventDelegate.Callback)null, null);
             return;
         }
-        if (!PluginSingleton<PlayerInforMgr>.Instance.CheckConsumeCrystal(PluginSingleton<GeneralDefine>.Instance.TreasureRefreshCost, true))
+        RefUniformItem refItem = RefUniformItem.GetRef(PluginSingleton<GeneralDefine>.Instance.TreasureRefreshItem);
+        bool hasRefreshItem = refItem != null && PluginSingleton<ItemMgr>.Instance.GetItemCount(refItem.ItemID) > 0;
+        if (!hasRefreshItem && !PluginSingleton<PlayerInforMgr>.Instance.CheckConsumeCrystal(PluginSingleton<GeneralDefine>.Instance.TreasureRefreshCost, true))
         {
             return;
         }
@@ -563,7 +565,10 @@ public class TreasureShowProxy : UIGroup
         parent.gameObject.SetActive(true);
         info = _info;
 
-        RefIcon.SetSprite(sptItem, info.cardID);
+        if (info != null)
+        {
+            RefIcon.SetSprite(sptItem, info.cardID);
+        }
         RefreshState(baseWindow);
     }
 
