@@ -98,9 +98,8 @@ public class Actor : BaseObject
 
     public void SetWarningRange(float range)
     {
-        // The marker is not stored in warningRange, so HideWarningRange does nothing for a marker
-        // shown this way.
-        ActorProjectorMgr.SetWarningRange(gameObject, range);
+        // The marker is stored in warningRange so HideWarningRange can remove it later.
+        warningRange = ActorProjectorMgr.SetWarningRange(gameObject, range);
     }
 
     public void HideWarningRange()

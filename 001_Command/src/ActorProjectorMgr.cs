@@ -139,12 +139,13 @@ public class ActorProjectorMgr  {
             warningRange = GameObject.Instantiate(Resources.Load("Prefab/circle")) as GameObject;
         return warningRange;
     }
-    public static void SetWarningRange(GameObject actor, float range)
+    public static GameObject SetWarningRange(GameObject actor, float range)
     {
         GameObject obj = GetWarningRange();
         obj.transform.parent = actor.transform;
         obj.transform.localScale = new Vector3(range / 10f, range / 10f, range / 10f);
         obj.transform.localPosition = Vector3.zero;
+        return obj;
     }
     public static void HideWarningRange(GameObject warningRange)
     {
