@@ -385,7 +385,6 @@ public enum SendType
 	RECEIVE_TYPE,
 	RecordEndlessBossFightInfo,
 	RefreshEnergy,
-	RemoveEffect,
 	RoleGotoBattle,
 	SCORE_GUILD_WAR,
 	SELECT_MOB,
@@ -415,6 +414,8 @@ public enum SendType
 	// The fighter made the leader or no longer the leader (PlayerFightObj's names).
 	BattleAddAtkProgressBar = ChangeToLeader,
 	BattleCancelAtkProgressBar = CancelLeader,
+	// BuffObj's name of ActorMgr's stop of an effect (one value).
+	RemoveEffect = StopEffect,
 }
 
 public enum SettleType
