@@ -390,7 +390,7 @@ public class ActorProjectorMgr  {
             }
             else if (item.activeSelf == false)
             {
-                item.SetActive(false);
+                item.SetActive(true);
                 return item;
             }
         }
@@ -433,7 +433,7 @@ public class ActorProjectorMgr  {
             }
             else if (item.activeSelf == false)
             {
-                item.SetActive(false);
+                item.SetActive(true);
                 return item;
             }
         }
@@ -461,7 +461,7 @@ public class ActorProjectorMgr  {
             }
             else if (item.activeSelf == false)
             {
-                item.SetActive(false);
+                item.SetActive(true);
                 return item;
             }
         }
