@@ -40,6 +40,9 @@ public class ActorView {
 
 	// 移除无用的动作
 	protected virtual void RemoveUnuseAnim() {
+		if (this.animation == null) {
+			return;
+		}
 		var victoryClip = this.animation.GetClip("Victory_1");
 		if (victoryClip != null) {
 			this.animation.RemoveClip(victoryClip);
