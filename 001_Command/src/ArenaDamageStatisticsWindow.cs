@@ -212,8 +212,8 @@ public class ArenaDamageStatisticsWindow : BaseWindowWrapper<ArenaDamageStatisti
         }
         //1.截屏
         string shotName = "pictureshare.png";
-        // The capture is not finished within this call, so the file at picPath may not be written
-        // yet when the request below is sent.
+        // The capture is not finished within this call, so the request below is sent a frame
+        // later, once the file at picPath is written.
         Application.CaptureScreenshot(shotName);
 
         string title = RefLanguage.GetLang("ShareTitle");
@@ -226,8 +226,14 @@ public class ArenaDamageStatisticsWindow : BaseWindowWrapper<ArenaDamageStatisti
         // title, description, picture path, link.
         string strContent = string.Format("29_{0}@launchShare@{1}@launchShare@{2}@launchShare@{3}", title, description,
             picPath, urlStirng);
-        PluginSingleton<ThirdPlatformMgr>.Instance.getSDKConfig(strContent);
+        btnShare.StartCoroutine(SendShareAfterCapture(strContent));
 
+    }
+
+    private System.Collections.IEnumerator SendShareAfterCapture(string strContent)
+    {
+        yield return 0;
+        PluginSingleton<ThirdPlatformMgr>.Instance.getSDKConfig(strContent);
     }
     #region 战报展示
 
