@@ -115,7 +115,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
         S_AddItem.data _packet = _msg.GetPacketData<S_AddItem.data>();
         RefItem refCsv = RefItem.GetRefItem(_packet.itemId);
         if (refCsv == null) return;
-        if (bagItemProxy.tgeAll || (bagItemProxy.tgeItem.value && refCsv.CanUse) || (bagItemProxy.tgeRune.value && !refCsv.CanUse))
+        if (bagItemProxy.tgeAll.value || (bagItemProxy.tgeItem.value && refCsv.CanUse) || (bagItemProxy.tgeRune.value && !refCsv.CanUse))
         {
             ItemInfo item = PluginSingleton<ItemMgr>.Instance.itemList[_packet.itemId];
             bagItemProxy.TryAddItem(new RewardStruct(PrizeType.Item, item.refItem.ID, item.count));
@@ -127,7 +127,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
         S_DelItem.data _packet = _msg.GetPacketData<S_DelItem.data>();
         RefItem refCsv = RefItem.GetRefItem(_packet.itemId);
         if (refCsv == null) return;
-        if (bagItemProxy.tgeAll || (bagItemProxy.tgeItem.value && refCsv.CanUse) || (bagItemProxy.tgeRune.value && !refCsv.CanUse))
+        if (bagItemProxy.tgeAll.value || (bagItemProxy.tgeItem.value && refCsv.CanUse) || (bagItemProxy.tgeRune.value && !refCsv.CanUse))
         {
             if (PluginSingleton<ItemMgr>.Instance.itemList.ContainsKey(_packet.itemId)) // 还有
             {
@@ -147,7 +147,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
         RefEquipInfo _refData = RefEquipInfo.GetRefEquip(_packet.newEquip.refId);
         if (_refData == null) return;
 
-        if (bagItemProxy.tgeAll || bagItemProxy.tgeEquip)
+        if (bagItemProxy.tgeAll.value || bagItemProxy.tgeEquip.value)
         {
             EquipInfo _item= PluginSingleton<ItemMgr>.Instance.GetEquipInfo(_packet.newEquip.sId);
             bagItemProxy.TryAddItem(new RewardStruct(_item, 1));
@@ -309,7 +309,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
         if (_refData == null) return;
         if (_refData.IsChip())
         {
-            if (bagItemProxy.tgeAll || bagItemProxy.tgeChip)
+            if (bagItemProxy.tgeAll.value || bagItemProxy.tgeChip.value)
             {
                 if (PluginSingleton<ItemMgr>.Instance.runeList.ContainsKey(runeId))
                 {
@@ -324,7 +324,7 @@ public class BagWindow : BaseWindowWrapper<BagWindow>
         }
         else
         {
-            if (bagItemProxy.tgeAll || bagItemProxy.tgeRune)
+            if (bagItemProxy.tgeAll.value || bagItemProxy.tgeRune.value)
             {
                 if (PluginSingleton<ItemMgr>.Instance.runeList.ContainsKey(runeId))
                 {
