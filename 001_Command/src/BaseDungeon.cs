@@ -482,7 +482,8 @@ public class BaseDungeon
     protected virtual void EndHandle()
     {
         // Adds the same monsters three times, each in its own loop; player updates overwrite with
-        // the same values, but each monster pass appends again up to the cap of 9.
+        // the same values, and monster entries from the first two passes are dropped before the third.
+        int monsterStart = checks.Count > 0 ? checks[0].monsters.Count : 0;
         foreach (BaseFightObj fightObj in ObjectControlMgr.Instance.defendObjList.Values)
         {
             if (fightObj is MobFightObj)
@@ -507,6 +508,11 @@ public class BaseDungeon
             AddOnePlayerDeadCheck(fightObj);
         }
 
+
+        if (checks.Count > 0)
+        {
+            checks[0].monsters.RemoveRange(monsterStart, checks[0].monsters.Count - monsterStart);
+        }
 
         // Result collection must finish before ObjectControlMgr.Clear below empties these lists.
         List<BaseFightObj> defendList = new List<BaseFightObj>(ObjectControlMgr.Instance.defendObjList.Values);
