@@ -52,7 +52,7 @@ public class BaseObject : MonoBehaviour{
     public float normalBonePosY;     //no fly bone pos Y
 
     [System.NonSerialized]
-    private float lastAdjustNavmeshTime = Time.time;
+    private float lastAdjustNavmeshTime;
 
     private string _curAtackName = null;
     [System.NonSerialized]
@@ -100,7 +100,7 @@ public class BaseObject : MonoBehaviour{
     /// 喷血时间
     /// </summary>
     [System.NonSerialized]
-    public float bloodTime = Time.time;
+    public float bloodTime;
     [System.NonSerialized]
     public float atkSpeedRate = 1;
        
@@ -186,6 +186,8 @@ public class BaseObject : MonoBehaviour{
 
 	protected void Awake()
 	{
+		lastAdjustNavmeshTime = Time.time;
+		bloodTime = Time.time;
 		AddBirthEffect();
 	}
 
@@ -507,9 +509,9 @@ public class BaseObject : MonoBehaviour{
             return;
         }
         replaceMaterial = _mat;
-        originalMaterialsList[0] = replaceMaterial;
         if (matRenderer != null)
         {
+            originalMaterialsList[0] = replaceMaterial;
             matRenderer.materials = originalMaterialsList;
         }
 
