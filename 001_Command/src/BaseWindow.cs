@@ -64,6 +64,11 @@ public class BaseWindow
    
     public void DoOpen()
     {
+        LoadResource();
+        if (uiPrefab == null)
+        {
+            return;
+        }
         DoOpen(uiWindow.openAnimTypeMask);
     }
 
@@ -153,6 +158,10 @@ public class BaseWindow
 
     public void DoClose()
     {
+        if (uiPrefab == null)
+        {
+            return;
+        }
         DoClose(uiWindow.closeAnimTypeMask,destroy);
     }
 
