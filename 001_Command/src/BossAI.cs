@@ -106,6 +106,10 @@ public class BossAI : BaseAI
     /// </summary>
     private void StartCommand()
     {
+        if (bossAIList.Count == 0)
+        {
+            return;
+        }
         cumulativeTime += Time.deltaTime;
         if(cumulativeTime < needCumulativeTime)
         {
@@ -173,6 +177,10 @@ public class BossAI : BaseAI
                     // not move the actor; otherwise it is prePos from the last warning.
                     if((TargetSelect)System.Enum.Parse(typeof(TargetSelect), curCommand.paramTwo) != TargetSelect.DirectorySelect)
                     {
+                        if (curAttackTarget == null)
+                        {
+                            return;
+                        }
                         Singleton<ObjectControlMgr>.Instance.TryCastSkill(obj.sid, curAttackTarget.sid, skillId);
                     }
                     else
@@ -204,6 +212,10 @@ public class BossAI : BaseAI
                     SelectAttackTarget();
                     // prePos stores where the target stood when the warning began, and later
                     // DirectorySelect casts aim at it.
+                    if (curAttackTarget == null)
+                    {
+                        return;
+                    }
                     prePos = curAttackTarget.position;
                     int skillId = GetSkillId();
                     if (!obj.skillInfoMng.CanCast(skillId))
