@@ -33,6 +33,8 @@ public class BuffObj
     /// </summary>
     public int remainNum; //剩余量
 
+    bool firstAdd = true;
+
     /// <summary>
     /// The steps run in a fixed order. DurationTimeHandle uses only the level. layers is set before
     /// AddValue, because AddValue multiplies by it. inDuration is set before the coroutine starts,
@@ -817,7 +819,11 @@ public class BuffObj
                 targetObj.buffMgr.delayAddDamageList.Add(this);
                 // Starts at 0. Removal then deals damage based on whatever was stored in the
                 // meantime.
-                remainNum = 0;//第一次添加是没有记录的
+                if (firstAdd)
+                {
+                    firstAdd = false;
+                    remainNum = 0;//第一次添加是没有记录的
+                }
                 break;
             case BuffType.DelayAddHeal://剩余时间治疗
                 targetObj.buffMgr.delayAddHealList.Add(this);
