@@ -115,8 +115,8 @@ public class CommentWindow : BaseWindowWrapper<CommentWindow>
             }
             else _cell = proxyList[i];
 
-            // The top five liked comments get name prefixes 1000-1004; all others get 3000.
-            string _sort = (i < 5 && _data[i].agreeNum != 0) ? (1000 + i).ToString() : "3000";
+            // The top five liked comments get name prefixes 4000-3996; all others get 3000.
+            string _sort = (i < 5 && _data[i].agreeNum != 0) ? (4000 - i).ToString() : "3000";
 
             _cell.SetData(_data[i], _sort, type, iSlot);
         }
