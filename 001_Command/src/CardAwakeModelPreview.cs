@@ -60,7 +60,13 @@ public class CardAwakeModelPreview : MonoBehaviour
                     renderer.sortingOrder = _sorting;
                 }
             }
-            // Runs even when the load returned null, so a missing asset throws here.
+            if (model == null)
+            {
+                cardModelPreview.standPoint.Destroy();
+                cardModelPreview.standPoint = null;
+                return cardModelPreview;
+            }
+            // Only reached when the load returned a model.
             Animation anim = cardModelPreview.anim = model.transform.GetComponentInChildrenFast<Animation>();
             model.name = "AwakePreview" + "_" + _model.Name;
             model.transform.parent = cardModelPreview.standPoint.transform;
@@ -82,7 +88,7 @@ public class CardAwakeModelPreview : MonoBehaviour
             // Shifts the stand point down by the bone height so that bone sits at the anchor's
             // height.
             cardModelPreview.standPoint.transform.position = new Vector3(cardModelPreview.standPoint.transform.position.x,
-                cardModelPreview.standPoint.transform.position.y - bone.position.y,
+                cardModelPreview.standPoint.transform.position.y - (bone.position.y - cardModelPreview.standPoint.transform.position.y),
                 cardModelPreview.standPoint.transform.position.z);
             anim.cullingType = AnimationCullingType.AlwaysAnimate;
             animIndex = 0;
