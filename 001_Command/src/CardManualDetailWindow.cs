@@ -458,12 +458,22 @@ public class CardManualDetailWindow : BaseWindowWrapper<CardManualDetailWindow>
             RefSkillInfo skill = RefSkillInfo.GetRefSkillInfo(_refCard.ActiveSkillID);
             activeSkill.SetGroupValue(skill, skill.GetSkillName());
         }
+        else
+        {
+            activeSkill.SetSkillGroupValue(null);
+            activeSkill.skill = null;
+        }
 
         //队长技
         if (_refCard.LeaderSkillID != 0)
         {
             RefSkillInfo skill = RefSkillInfo.GetRefSkillInfo(_refCard.LeaderSkillID);
             leaderSkill.SetGroupValue(skill, skill.GetSkillDesc(1));
+        }
+        else
+        {
+            leaderSkill.SetSkillGroupValue(null);
+            leaderSkill.skill = null;
         }
 
         int skillID = 0;
@@ -502,6 +512,11 @@ public class CardManualDetailWindow : BaseWindowWrapper<CardManualDetailWindow>
             {
                 RefSkillInfo skill = RefSkillInfo.GetRefSkillInfo(_refCard.PassiveSkillID[i]);
                 passiveSkill[i].SetSkillGroupValue(skill);
+            }
+            else
+            {
+                passiveSkill[i].SetSkillGroupValue(null);
+                passiveSkill[i].skill = null;
             }
         }
 
