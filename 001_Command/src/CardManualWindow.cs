@@ -449,8 +449,8 @@ public class CardManualWindow : BaseWindowWrapper<CardManualWindow>
 				if (_group == null) {
 						return;
 				}
-				// A fragment change updates the card's display but never marks it unlocked.
-				_group.SetCardGroupValue(_cardData, false);
+				// A fragment change updates the card's display and keeps its current unlock state.
+				_group.SetCardGroupValue(_cardData, PluginSingleton<CardManualMgr>.Instance.unlockCardsList.Contains(_cardData.refCard.ID));
 		}
 
 		private void OnDelCardchip(NetworkPacket _msg)
@@ -466,7 +466,7 @@ public class CardManualWindow : BaseWindowWrapper<CardManualWindow>
 				if (_group == null) {
 						return;
 				}
-				_group.SetCardGroupValue(_cardData, false);
+				_group.SetCardGroupValue(_cardData, PluginSingleton<CardManualMgr>.Instance.unlockCardsList.Contains(_cardData.refCard.ID));
 		}
 
 		/// <summary>
