@@ -740,13 +740,13 @@ public partial class CardTeamWindow : BaseWindowWrapper<CardTeamWindow >
 
         int starAmount = teamData.CheerStarAmount;
         RefCheerStarBuff starBuff = RefCheerStarBuff.GetBuffByAmount(starAmount);
-        // Guarded for a null starBuff, but the next line reads starBuff.NextAmount unguarded.
+        // starBuff is null below the first tier.
         RefSkillInfo refSkill = starBuff!=null?RefSkillInfo.GetRefSkillInfo(starBuff.SkillID):null;
-        int buffAmount = starBuff.NextAmount;
+        int buffAmount = starBuff != null ? starBuff.NextAmount : 0;
         // A NextAmount of 0 or less means the top tier is reached: the bar shows full and the
         // label reads Max. E.g. 7 stars toward 10 gives 0.7 and "7/10".
-        cheerStarProgress.value = buffAmount > 0 ? (((float)starAmount) / ((float)buffAmount)) : 1;
-        cheerStarNum.text = buffAmount > 0 ? string.Format("{0}/{1}", starAmount, buffAmount) : "Max";
+        cheerStarProgress.value = buffAmount > 0 ? (((float)starAmount) / ((float)buffAmount)) : (starBuff != null ? 1 : 0);
+        cheerStarNum.text = buffAmount > 0 ? string.Format("{0}/{1}", starAmount, buffAmount) : (starBuff != null ? "Max" : starAmount.ToString());
         cheerBuffDesc.text = refSkill!=null? refSkill.GetSkillDesc(1) : "$Win_CardTeam_StarBuffNone";
         CheckTeamMembers();
     }
