@@ -274,9 +274,9 @@ public class ChallengeWindow : BaseWindowWrapper<ChallengeWindow>
             // mid-animation therefore does not replay it on the next open.
             PluginSingleton<UnlockFunctionMgr>.Instance.FinishUnlock(currentUnlock);
             // This parses the UnlockType name as a ChallengeType name, so the two enums must share
-            // member names. UnlockType.Treasure has no ChallengeType match, and Enum.Parse throws
-            // when that unlock is pulled here.
-            ChallengeType challengeType = (ChallengeType)(Enum.Parse(typeof(ChallengeType), currentUnlock.ToString()));
+            // member names. UnlockType.Treasure has no ChallengeType match, so it maps to Maze
+            // directly.
+            ChallengeType challengeType = currentUnlock == UnlockType.Treasure ? ChallengeType.Maze : (ChallengeType)(Enum.Parse(typeof(ChallengeType), currentUnlock.ToString()));
             // The panel scrolls to the newly unlocked card so the effect plays on screen.
             autoCenter.CenterOn(challengeButton[challengeType].transform);
             UnlockEffectBegin();
