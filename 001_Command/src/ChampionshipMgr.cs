@@ -458,6 +458,7 @@ public class ChampionshipMgr : Singleton<ChampionshipMgr>
     {
         // Room and player state are reset before the checks below, so any player field read after
         // this sees the reset values.
+        bool autoFight = playerInfo.autoFight;
         roomInfo.SetData(null);
         playerInfo.SetData(null);
         if (ChampionshipMgr.Instance.activtyInfo.IsEnd())
@@ -467,7 +468,7 @@ public class ChampionshipMgr : Singleton<ChampionshipMgr>
         }
         else
         {
-            if (!ChampionshipMgr.Instance.playerInfo.autoFight && !BaseWindowWrapper<ChampionshipWindow>.instance.hasOpen)
+            if (!autoFight && !BaseWindowWrapper<ChampionshipWindow>.instance.hasOpen)
             {
                 DefaultOpen.OpenChampionshipWindow();
             }
