@@ -200,7 +200,7 @@ public class ChampionshipRewardWindow : BaseWindowWrapper<ChampionshipRewardWind
 			uiRecords[i].parent.SetActive(false);
 		}
 
-		endTip.gameObject.SetActive(!isEnd);
+		endTip.gameObject.SetActive(isEnd);
 		// num is one past the last round, so the end tip always sorts below every round; with 3
 		// rounds they are "00000001" to "00000003" and the tip is "00000004".
 		endTip.name = num.ToString("D8");
