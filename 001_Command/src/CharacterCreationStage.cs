@@ -16,6 +16,7 @@ public class CharacterCreationStage : Stage
     public Light[] lightParent = new Light[4];
     int preIndex = -1;
     public bool isCameraMoving = false;
+    private float musicVolBeforeFade = -1f;
 
     void Awake()
     {
@@ -206,6 +207,7 @@ public class CharacterCreationStage : Stage
     {
         // Lowers the music to 0.2 over one second while this scene is open.
         float originVol = SoundManager.instance.audioMusic_Volumn;
+        musicVolBeforeFade = originVol;
         float targetVol = 0.2f;
         GuiCurve.StartCurve("CC_Music_FadeOut", "MusicFadeOut", originVol, targetVol, 1.0f, 
             (float f) =>
@@ -217,7 +219,7 @@ public class CharacterCreationStage : Stage
     private void FadeInMusic()
     {
         float originVol = SoundManager.instance.audioMusic_Volumn;
-        float targetVol = 0.2f;
+        float targetVol = musicVolBeforeFade >= 0f ? musicVolBeforeFade : originVol;
         GuiCurve.StartCurve("CC_Music_FadeOut","MusicFadeOut", originVol, targetVol, 1.0f, 
             (float f) =>
         {
