@@ -36,7 +36,8 @@ public class CityStage : Stage
 
     protected override IEnumerator OnPreRun()
     {
-        base.OnPreRun();
+        IEnumerator basePreRun = base.OnPreRun();
+        while (basePreRun.MoveNext()) yield return basePreRun.Current;
         WindowManager.Instance.GetWindow("RiskLevelsWindow");
         yield return null;
         // Loads the main windows one per frame only when no delayed downloads are waiting, since
