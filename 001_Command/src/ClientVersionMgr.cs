@@ -379,16 +379,22 @@ public class ClientVersionMgr : Singleton<ClientVersionMgr>
             Debug.LogError("长度不匹配:" + _localVersion + "/" + _remoteVersion);
             return true;
         }
-        // The first two parts are joined as text, so "1.12.0" gives 112 and "2.3" gives 23. If
+        // The first part is compared as a number, then the second part when the first is equal. If
         // parsing fails, TryParse sets the value to 0, not the initial 1.
-        string localstr = localVers[0] + localVers[1];
-        string remotestr = remoteVers[0] + remoteVers[1];
+        string localstr = localVers[0];
+        string remotestr = remoteVers[0];
         float localnum = 1;
         float remotenum = 1;
+        float localminor = 0;
+        float remoteminor = 0;
 
         float.TryParse(localstr, out localnum);
         float.TryParse(remotestr, out remotenum);
-        return localnum >= remotenum;        
+        float.TryParse(localVers[1], out localminor);
+        float.TryParse(remoteVers[1], out remoteminor);
+        if (localnum != remotenum)
+            return localnum > remotenum;
+        return localminor >= remoteminor;        
     }
 
     public void AddUpdateClientUrl(string _url)
