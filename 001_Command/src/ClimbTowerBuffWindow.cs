@@ -116,7 +116,7 @@ public class ClimbTowerBuffWindow : BaseWindowWrapper<ClimbTowerBuffWindow>
         // 播放动画
         for (int i = 0; i < waitProxyList.Length; i++)
         {
-            if (waitProxyList[i].refStarSkill.ID == buffId)
+            if (waitProxyList[i].refStarSkill != null && waitProxyList[i].refStarSkill.ID == buffId)
             {
                 // The matching card moves to the first empty slot; every other card is hidden.
                 waitProxyList[i].MoveTo(selectProxyList[curBuffNum].GetPosition());
@@ -140,7 +140,7 @@ public class ClimbTowerBuffWindow : BaseWindowWrapper<ClimbTowerBuffWindow>
         for (int i = 0; i < waitProxyList.Length; i++)
         {
                 
-            if (waitProxyList[i].refStarSkill.ID == buffId)
+            if (waitProxyList[i].refStarSkill != null && waitProxyList[i].refStarSkill.ID == buffId)
             {
                 waitProxyList[i].MoveTo(selectProxyList[curBuffNum].GetPosition());
             }
