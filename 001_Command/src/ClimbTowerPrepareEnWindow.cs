@@ -347,9 +347,8 @@ public class ClimbTowerPrepareEnWindow : BaseWindowWrapper<ClimbTowerPrepareEnWi
     /// <summary> 刷新已有阵型 */
     private void RefreshTeam()
     {
-        // recordBattle is read from a new CardTeamData, while SetBattleView writes to
-        // towerTeam.recordBattle.
-        CardTeamData sourceData = new CardTeamData();
+        // recordBattle is read from towerTeam, the same team SetBattleView writes to.
+        var sourceData = PluginSingleton<CardTeamMgr>.Instance.towerTeam;
 
         int num = PluginSingleton<PlayerInforMgr>.Instance.GetTotalBattleNumber();
         for (int i = 0; i != num; ++i)
