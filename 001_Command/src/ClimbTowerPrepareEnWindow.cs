@@ -184,7 +184,7 @@ public class ClimbTowerPrepareEnWindow : BaseWindowWrapper<ClimbTowerPrepareEnWi
         // The stored level counts cleared floors, so the next floor is currentLevel + 1; 0 cleared
         // opens floor 1.
         refLevelTower = RefLevelTower.GetRef(progress.data.currentLevel + 1); //level 从1开始
-        currentLevel = RefLevel.GetRefLevel(refLevelTower.LevelID);
+        currentLevel = refLevelTower != null ? RefLevel.GetRefLevel(refLevelTower.LevelID) : null;
     
         RefreshBloodAdd();
 

@@ -287,8 +287,12 @@ public class ClimbTowerPrepareWindow : BaseWindowWrapper<ClimbTowerPrepareWindow
         {
             TowerLevelInfo towerInfo = Singleton<ActivityTowerMgr>.Instance.progressInfo;
             refLevelTower = RefLevelTower.GetRef(towerInfo.data.currentLevel + 1);
-            // Unlike the endless branch, a missing tower level is not checked before LevelID is
-            // read.
+            // As in the endless branch, a missing tower level leaves the screen unfilled.
+            if (refLevelTower == null)
+            {
+                return;
+            }
+
             currentLevel = RefLevel.GetRefLevel(refLevelTower.LevelID);
         }
 
