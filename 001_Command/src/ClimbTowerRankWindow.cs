@@ -154,6 +154,7 @@ public class ClimbTowerRankWindow : BaseWindowWrapper<ClimbTowerRankWindow>
                 {
                     group = rankGroupList[i];
                     group.SetItemGroupValue(rankInfo);
+                    group.Show(true);
                 }
                 else
                 {
@@ -179,9 +180,11 @@ public class ClimbTowerRankWindow : BaseWindowWrapper<ClimbTowerRankWindow>
                 if (i < listRankCount)
                 {
                     rankInfo = rankInfoList[i];
-                    // Reused rows are filled but not shown again, so a row hidden by an earlier
-                    // shorter list stays hidden.
+                    // Reused rows are filled and shown again, so a row hidden by an earlier
+                    // shorter list reappears.
                     group.SetItemGroupValue(rankInfo);
+                    group.Show(true);
+                    rankTable.repositionNow = true;
                 }
                 else
                 {
