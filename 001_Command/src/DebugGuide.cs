@@ -143,7 +143,8 @@ public class DebugGuide : MonoBehaviour {
             Singleton<GameGuideMgr>.Instance.Send_SaveGuideData();
 
             GameObject obj = null;
-            obj.SetActive(true);
+            if (obj != null)
+                obj.SetActive(true);
         }
     }
 }
