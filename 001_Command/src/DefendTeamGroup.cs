@@ -53,7 +53,7 @@ public class DefendTeamGroup : UIGroup
         signup = _parent.GetChildControl<UILabelEx>("Info/Lbl_Tip");
         // AddMissingComponent reuses an existing trigger, so calling InitGroup again does not
         // stack a second trigger on the player group.
-        signupEvent = NGUITools.AddMissingComponent<UIEventTrigger>(_parent.GetChildControl<Transform>("Info/Prefab_PlayerGroup"));
+        signupEvent = NGUITools.AddMissingComponent<UIEventTrigger>(_parent.GetChildControl<Transform>("Info/Prefab_PlayerGroup").gameObject);
         changeTeam = _parent.GetChildControl<UIButton>("Btn_Exange");
 
         for (int i = 0; i != battleTeam.Count; ++i)
