@@ -156,8 +156,8 @@ public class ENShareFriendWindow : BaseWindowWrapper<ENShareFriendWindow>
 
     void SelectAll()
     {
-        // Select-all affects at most the first 10 rows. Request reads the same 10, so rows past
-        // the tenth are never sent.
+        // Select-all affects at most the first 10 rows. Request reads every row, so rows past
+        // the tenth are sent only when selected by hand.
         int count = friendPrefabList.Count > 10 ? 10 : friendPrefabList.Count;
         if (!selectAll)
         {
@@ -186,7 +186,7 @@ public class ENShareFriendWindow : BaseWindowWrapper<ENShareFriendWindow>
         string id = null;
         count = 0;
         PluginSingleton<PlayerInforMgr>.Instance.facebookBindInfo.selectTempList = new List<string>();
-        int maxCount = friendPrefabList.Count > 10 ? 10 : friendPrefabList.Count;
+        int maxCount = friendPrefabList.Count;
         for (int i = 0; i < maxCount; i++)
         {
             if (friendPrefabList[i].toggle.value)
