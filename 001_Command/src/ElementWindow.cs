@@ -323,6 +323,10 @@ public class ElementWindow : BaseWindowWrapper<ElementWindow>
 	{
 		if (currentLevel.Reward == 0)
 		{
+			for (int k = 0; k < extraUIList.Count; k++)
+			{
+				extraUIList[k].parent.SetActive(false);
+			}
 			return;
 		}
 		List<RewardStruct> rewardList = RefReward.GetRewardList(currentLevel.Reward);
