@@ -67,9 +67,9 @@ public class EnInvestmentRewardWindow : BaseWindowWrapper<EnInvestmentRewardWind
 		// The template stays hidden; rows are cloned from it under the table.
 		this.rewardPrefab.SetActive(false);
 		this.subUIPanels.Add(this.panel);
-		// The table orders rows alphabetically by name, and each row is named after its day, so
-		// e.g. day 10 sorts before day 2.
-		this.table.sorting = UITable.Sorting.Alphabetic;
+		// The table orders rows by the day number in each row's name, so day 2 sorts before day 10.
+		this.table.sorting = UITable.Sorting.Custom;
+		this.table.onCustomSort = (a, b) => int.Parse(a.name).CompareTo(int.Parse(b.name));
 	}
 
 	public void OnSetReward(List<RefInvestmentreward> InvestmentRewardList)

@@ -14,8 +14,8 @@ public class UITable : UIWidgetContainer
         Up,
     }
 
-    // Alphabetic and Descending order the children by name; Custom and CustomHorizontal keep the
-    // hierarchy order.
+    // Alphabetic and Descending order the children by name; Custom orders them by onCustomSort
+    // where it is set; otherwise Custom and CustomHorizontal keep the hierarchy order.
     public enum Sorting
     {
         None,
@@ -33,6 +33,8 @@ public class UITable : UIWidgetContainer
     public Direction direction = Direction.Down;
 
     public Sorting sorting = Sorting.None;
+
+    public System.Comparison<Transform> onCustomSort;
 
     public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 
@@ -77,6 +79,7 @@ public class UITable : UIWidgetContainer
             else if (sorting == Sorting.Descending) list = list.OrderByDescending(t => t.name, System.StringComparer.Ordinal).ToList();
             else if (sorting == Sorting.Horizontal) list = list.OrderBy(t => t.localPosition.x).ToList();
             else if (sorting == Sorting.Vertical) list = list.OrderByDescending(t => t.localPosition.y).ToList();
+            else if (sorting == Sorting.Custom && onCustomSort != null) list.Sort(onCustomSort);
             return list;
         }
     }
