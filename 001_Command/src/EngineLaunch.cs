@@ -69,7 +69,10 @@ public class EngineLaunch : Singleton<EngineLaunch>
 				{
 					Debug.LogWarning("firstUrlText：" + www.text);
 					if (string.IsNullOrEmpty(www.text))
+					{
+						useFirstUrl = true;
 						return;
+					}
 
 					// Fields are split on "||" in the fixed order: center IP, center port, domain,
 					// port, update URL. Empty entries are dropped, which shifts later fields
