@@ -210,6 +210,7 @@ public class EquipEnchantingWindow : BaseWindowWrapper<EquipEnchantingWindow>
         if (index != -1 && (float)costMultiplier >= Mathf.Pow(2f, (float)this.unlockNum) && this.togLock[index].value)
         {
             this.togLock[index].value = false;
+            this.togggleList[index] = 0;
             GameMessage.ShowMessage("enCanNotLockAll", new object[0]);
             return;
         }
@@ -359,8 +360,6 @@ public class EquipEnchantingWindow : BaseWindowWrapper<EquipEnchantingWindow>
 
     private void S1114_ChantEquip(CrystalNetClient.NetworkPacket _msg)
     {
-        // RefreshWnd will count the unlocked slots again, so the count starts from zero here.
-        this.unlockNum = 0;
         S_EnchantEquip.data packetData = _msg.GetPacketData<S_EnchantEquip.data>();
         EnchantEquip result = packetData.result;
         if (result == EnchantEquip.Success)
@@ -376,6 +375,8 @@ public class EquipEnchantingWindow : BaseWindowWrapper<EquipEnchantingWindow>
             // The rows update only after the reroll effect finishes.
             EventDelegate.Add(effect.OnFinished, delegate()
             {
+                // RefreshWnd will count the unlocked slots again, so the count starts from zero here.
+                this.unlockNum = 0;
                 this.RefreshWnd();
             });
         }
