@@ -346,12 +346,11 @@ public class EquipWashWindow : BaseWindowWrapper<EquipWashWindow>
 				lblWashLimit[i].text = $"{PluginSingleton<GeneralDefine>.Instance.EquipAttrColor_None}({text}/{equipWashUpLimit.Uplimit})[-]";
 				flag &= num4 == equipWashUpLimit.Uplimit;
 			}
-			if (washTmpAttr != null)
+			if (washTmpAttr != null && equipWashUpLimit != null)
 			{
 				// The ratio adds up only rerolled attributes. A positive sum sets hasUp, and
-				// DoWash then asks whether to save before rerolling. equipWashUpLimit is read here
-				// without the null check used above, so an attribute with a rerolled value needs
-				// an up-limit row.
+				// DoWash then asks whether to save before rerolling. A rerolled attribute with no
+				// up-limit row is left out of the ratio.
 				num2 += (float)washTmpAttr.AttrValue / (float)equipWashUpLimit.Uplimit;
 			}
 			// This drops rerolled attributes that match an existing one. Whatever remains in list3
