@@ -113,7 +113,7 @@ public class FateSelectHeroWindow : BaseWindowWrapper<FateSelectHeroWindow>
 	/// </summary>
 	private void CardOutListView(UICardGroup _group, CardInfo _card, int _index)
 	{
-		bool flag = _card == this.currentCard;
+		bool flag = _card == this.tempCard;
 		if (flag)
 		{
 			this.cardSelect.gameObject.SetActive(false);
@@ -122,7 +122,7 @@ public class FateSelectHeroWindow : BaseWindowWrapper<FateSelectHeroWindow>
 
 	private void CardEnterListView(UICardGroup _group, CardInfo _card, int _index)
 	{
-		bool flag = _card == this.currentCard;
+		bool flag = _card == this.tempCard;
 		if (flag)
 		{
 			// The marker is moved under the entering item so it follows that row as it scrolls.
