@@ -89,7 +89,7 @@ public class FriendInfoProxy : UIGroup
             }
             else
             {
-                leftTimes = refreshTimeOffset - nowSeconds;
+                leftTimes = refreshTimeOffset - (int)nowSpan.TotalSeconds;
             }
 
             leftTimeLabel.text = TimeUtil.SecondsToTime_HourMin(leftTimes);
