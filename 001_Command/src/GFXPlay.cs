@@ -210,7 +210,9 @@ public class GFXPlay : Singleton<GFXPlay>
             return 0;
 
         ParticleSystemList psl = gfx.GetComponent<ParticleSystemList>();
-        // Assumes the recorded effect carries a ParticleSystemList.
+        // An effect without a ParticleSystemList has no record.
+        if (psl == null)
+            return 0;
         return psl.record;
     }
 
@@ -224,19 +226,19 @@ public class GFXPlay : Singleton<GFXPlay>
             return;
 
         StopGfx(gfx);
-        // The removal key is the bare effect name, not the composite key used for the lookup
-        // above.
-        gfxList.Remove(_gfxName);
+        // The removal key is the same composite key used for the lookup above.
+        gfxList.Remove(_obj.GetInstanceID() + _gfxName);
     }
 
     public void Stop(GameObject _obj)
     {
-        // Matching is by substring of the instance ID, so keys of other objects whose IDs contain
-        // this one's digits also match.
+        // Matching is by keys that begin with this instance ID and are not followed by a further
+        // digit, so IDs of other objects are not mistaken for this one.
         string objID = _obj.GetInstanceID().ToString();
         foreach (KeyValuePair<string, GameObject> playItem in gfxList)
         {
-            if (playItem.Value == null || !playItem.Key.Contains(objID))
+            if (playItem.Value == null || !playItem.Key.StartsWith(objID, System.StringComparison.Ordinal)
+                || (playItem.Key.Length > objID.Length && char.IsDigit(playItem.Key[objID.Length])))
                 continue;
 
             StopGfx(playItem.Value);
