@@ -243,6 +243,13 @@ public class GemSlotToolTips : Singleton<GemSlotToolTips>
             for (int i = curAttrs.Count; i < arenaList.Count; i++)
             {
                 arenaList[i].parent.SetActive(false);
+                if (curAttrGroupList.ContainsKey(i))
+                {
+                    foreach (GemAttrBase v in curAttrGroupList[i])
+                    {
+                        v.parent.SetActive(false);
+                    }
+                }
             }
         }
         else
