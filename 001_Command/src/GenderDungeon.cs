@@ -182,6 +182,11 @@ public class GenderDungeon : EndlessDungeon
         obj.skillInfoMng.AddSkillList(buffIds, status,false);
 
         // Reapplies the gender bonus so reserves get the same skill as the starting team.
+        if (genderCcondition == null)
+        {
+            Debug.LogError("没有配置性别相关条件:" + dungeonId);
+            return;
+        }
         GenderType genderType = (GenderType)System.Enum.Parse(typeof(GenderType), genderCcondition.refCondition.ArgumentList[0],true);
         int skill = int.Parse(genderCcondition.refCondition.ArgumentList[1]);
         RefCard card = RefCard.GetCardData(obj.cardId);
