@@ -77,9 +77,10 @@ public class GoldCoinCtrl : MonoBehaviour
         // The sideways speed comes from a random tilt of up to fireAngleVertical degrees, e.g. 5
         // degrees at 20 up gives about 1.75.
         curXSpeed = Mathf.Tan(Mathf.Deg2Rad * xSpeed) * curYSpeed;
-        // Z speed is the tangent of a random angle times the X speed; angles near 90 or 270 give
-        // very large values.
-        curZSpeed = Mathf.Tan(Mathf.Deg2Rad * ySpeedRadian) * curXSpeed;
+        // That sideways speed is turned by a random angle around the vertical: its sine goes to Z
+        // and its cosine stays on X, so the speed keeps its size whatever the angle.
+        curZSpeed = Mathf.Sin(Mathf.Deg2Rad * ySpeedRadian) * curXSpeed;
+        curXSpeed *= Mathf.Cos(Mathf.Deg2Rad * ySpeedRadian);
     }
 
     void Update()
