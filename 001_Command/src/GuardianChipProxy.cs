@@ -126,6 +126,10 @@ public class GuardianChipProxy : SubWindow
         private void PressSkill()
         {
             RefSkillInfo skillInfo = RefSkillInfo.GetRefSkillInfo((int)sid);
+            if (skillInfo == null)
+            {
+                return;
+            }
             Singleton<FontToolTips>.Instance.ShowTips(parent, skillInfo.GetSkillIntroduce(1), UIWidget.Pivot.TopLeft);
         }
 

@@ -52,6 +52,10 @@ public class GuardianTrainProxy : SubWindow
         private void PressSkill()
         {
             RefSkillInfo refSkillInfo = RefSkillInfo.GetRefSkillInfo((int)sid);
+            if (refSkillInfo == null)
+            {
+                return;
+            }
             Singleton<FontToolTips>.Instance.ShowTips(parent, refSkillInfo.GetSkillIntroduce(1), UIWidget.Pivot.TopLeft);
         }
 
