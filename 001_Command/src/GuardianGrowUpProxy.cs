@@ -140,10 +140,10 @@ public class GuardianGrowUpProxy : SubWindow
         Dictionary<BuffType, int> nextRatioAttrDic = new Dictionary<BuffType, int>();
         if (!isMaxLv)
         {
-            // Previews use the next growth rate with guardianLevel.Level + 1 as the second
+            // Previews use the next growth rate with guardianLevel.Level as the second
             // argument.
-            nextFixedAttrDic = guadian.GetCurGrowUpAttrDic(refGrowUpNext.GrowthRate, giInfo.guardianLevel.Level + 1);
-            nextRatioAttrDic = guadian.GetCurGrowUpAttrProportionDic(refGrowUpNext.GrowthRate, giInfo.guardianLevel.Level + 1);
+            nextFixedAttrDic = guadian.GetCurGrowUpAttrDic(refGrowUpNext.GrowthRate, giInfo.guardianLevel.Level);
+            nextRatioAttrDic = guadian.GetCurGrowUpAttrProportionDic(refGrowUpNext.GrowthRate, giInfo.guardianLevel.Level);
             lblNextBaseAttr[0].text = nextFixedAttrDic[BuffType.FixedPhysicsAtk].ToString();
             lblNextBaseAttr[1].text = nextFixedAttrDic[BuffType.FixedMagicDefense].ToString();
             lblNextBaseAttr[2].text = nextFixedAttrDic[BuffType.FixedPhysicsDefense].ToString();
