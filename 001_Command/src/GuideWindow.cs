@@ -72,7 +72,8 @@ public class GuideWindow : BaseWindowWrapper<GuideWindow>
         // Only the current guide's copies are shown; copies kept for other guides are hidden.
         foreach (var item in guideMap)
         {
-            item.Value.SetActive(item.Key == _guide.ID);
+            if (item.Value != null)
+                item.Value.SetActive(item.Value == guideMap[_guide.ID]);
         }
         guide = _guide;
         clickCount = 0;
