@@ -84,7 +84,7 @@ public class GuildBattlePveDungeon : NormalDungeon
     }
     protected override void SendLostMsg()
     {
-        Singleton<ArenaCombatMgr>.Instance.Send_CommitGuildWarFight(FightResult.FightResult_Win, checks); 
+        Singleton<ArenaCombatMgr>.Instance.Send_CommitGuildWarFight(FightResult.FightResult_Lost, checks); 
     }
 
     /// <summary>
