@@ -134,7 +134,7 @@ public class GuildInfoWindow : BaseWindowWrapper<GuildInfoWindow>
 		base.OnInitUIControlLogic();
 
 		donate = uiPrefab.GetChildControl<UILabelEx>("Group_Donate/Lbl_Value");
-		donateEvent = NGUITools.AddMissingComponent<UIEventTrigger>(uiPrefab.GetChildControl<Transform>("Group_Donate"));
+		donateEvent = NGUITools.AddMissingComponent<UIEventTrigger>(uiPrefab.GetChildControl<Transform>("Group_Donate").gameObject);
 		// The tooltip shows while the donate group is held and is hidden on release by passing a
 		// null target.
 		EventDelegate.Add(donateEvent.onPress, () =>
