@@ -31,7 +31,7 @@ public class GuildLevelWindow : BaseWindowWrapper<GuildLevelWindow>
     public GuildLevelGroup bossLevel;
     /// <summary>
     /// Fixed at four slots; dungeons with more normal stage IDs show only the first four, and with
-    /// fewer the extra slots keep whatever they last showed.
+    /// fewer the extra slots are hidden and cleared.
     /// </summary>
     GuildLevelGroup[] normalLevelList = new GuildLevelGroup[4];
     UIPanel levelPanel;
@@ -230,6 +230,11 @@ public class GuildLevelWindow : BaseWindowWrapper<GuildLevelWindow>
             int normalLevelID = dungeonInfo.dungeonData.NormalLevelIDList[i];
             GuildLevelInfo normalGuildLevel = PluginSingleton<GuildDungeonMgr>.Instance.GetDungeonLevelInfo(normalLevelID);
             normalLevelList[i].SetGroupValue(normalGuildLevel, false);
+        }
+
+        for (int i = count; i < normalLevelList.Length; ++i)
+        {
+            normalLevelList[i].SetGroupValue(null, false);
         }
     }
 
