@@ -157,9 +157,9 @@ public class GuildManageWindow : BaseWindowWrapper<GuildManageWindow>
 		for(int j=0,jMax=PluginSingleton<GuildMgr>.Instance.logList.Count;j<jMax;j++)
 		{
 			GuildLogInfo logInfo = PluginSingleton<GuildMgr>.Instance.logList[j];
-			// The day offset is the difference in DayOfYear, and entries outside 0 to 6 are
+			// The day offset is the number of calendar days between the two dates, and entries outside 0 to 6 are
 			// dropped. For example, today 100 and a log on day 97 go into bucket 3.
-			int difference = System.DateTime.Now.DayOfYear - logInfo.dateTime.DayOfYear;
+			int difference = (System.DateTime.Now.Date - logInfo.dateTime.Date).Days;
 			if(difference >= 0 && difference < 7)
 			{
 				logDictionary[difference].Add(logInfo);

@@ -47,9 +47,8 @@ public class GuildWarLogWindow : BaseWindowWrapper<GuildWarLogWindow>
     }
 
     /// <summary>
-    /// Groups logs by how many days ago they were, from DayOfYear on the local clock. A log from
-    /// day 3 viewed on day 5 goes into bucket 2. Across a year change the difference can be
-    /// negative.
+    /// Groups logs by how many calendar days ago they were, on the local clock. A log from day 3
+    /// viewed on day 5 goes into bucket 2.
     /// </summary>
     private void RefreshLogListView()
     {
@@ -57,7 +56,7 @@ public class GuildWarLogWindow : BaseWindowWrapper<GuildWarLogWindow>
         for (int i = 0, imax = PluginSingleton<GuildWarMgr>.Instance.guildWarLogList.Count; i < imax; i++)
         {
             var item = PluginSingleton<GuildWarMgr>.Instance.guildWarLogList[i];
-            var less = DateTime.Now.DayOfYear - item.dateTime.DayOfYear;
+            var less = (DateTime.Now.Date - item.dateTime.Date).Days;
             List<GuildLogInfo> logList = null;
             if (!dayMap.TryGetValue(less, out logList))
             {
