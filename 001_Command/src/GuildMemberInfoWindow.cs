@@ -62,9 +62,9 @@ public class GuildMemberInfoWindow : BaseWindowWrapper<GuildMemberInfoWindow>
 	
 	private void WorshipPlayer()
 	{
-		// Worship is only sent when the viewed member's team level is strictly higher than the
+		// Worship is only sent when the viewed member's team level is at least the
 		// player's own.
-		if(viewMember.teamLevel > PluginSingleton<PlayerInforMgr>.Instance.playerInfo.teamLevel)
+		if(viewMember.teamLevel >= PluginSingleton<PlayerInforMgr>.Instance.playerInfo.teamLevel)
 			BaseWindowWrapper<GuildWorshipWindow>.instance.OpenWorshipPlayer(viewMember.cid);
 		else
 			GameMessage.ShowMessage("WorshipLowLevel");
