@@ -258,7 +258,8 @@ public class GuildStage : Stage
         // frame.
         if (Input.touchCount > 1)
         {
-            if (UICamera.lastHit.collider == null || UICamera.lastHit.transform.FindInParents<BaseWindowInfo>().name != "GuildWarWindow")
+            BaseWindowInfo hitWindow = UICamera.lastHit.collider == null ? null : UICamera.lastHit.transform.FindInParents<BaseWindowInfo>();
+            if (hitWindow == null || hitWindow.name != "GuildWarWindow")
                 return;
             if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
