@@ -70,18 +70,22 @@ public class GuildWarLogWindow : BaseWindowWrapper<GuildWarLogWindow>
         var valueList = new List<List<GuildLogInfo>>(dayMap.Values);
         for (int i = 0; i < valueList.Count; i++)
         {
-            // Groups are only added, never hidden, so extra pooled groups from an earlier refresh
-            // stay visible.
+            // Groups are pooled; extra pooled groups from an earlier refresh are hidden below.
             if (logListView.Count <=  i)
             {
                 var group = new GuildDailyLog();
                 group.InitGroup(NGUITools.AddChild(logTable.gameObject, logPrefab));
                 logListView.Add(group);
             }
+            logListView[i].parent.SetActive(true);
             logListView[i].SetGroupValue(valueList[i]);
             // Zero-padded to 8 digits so that name order matches index order: "00000002" sorts
             // before "00000010".
             logListView[i].parent.name = i.ToString("D8");
+        }
+        for (int i = valueList.Count; i < logListView.Count; i++)
+        {
+            logListView[i].parent.SetActive(false);
         }
         logTable.Reposition();
     }
