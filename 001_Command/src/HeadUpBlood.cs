@@ -131,13 +131,13 @@ public class HeadUpBlood : FollowGameObject
             FadeAlpha[i].PlayForward();
         }
 
-        for (int i = 0; i < FadeAlpha.Length; i++)
+        for (int i = 0; i < FadeScale.Length; i++)
         {
             FadeScale[i].ResetToBeginning();
             FadeScale[i].PlayForward();
         }
 
-        for (int i = 0; i < FadeAlpha.Length; i++)
+        for (int i = 0; i < FadePosition.Length; i++)
         {
             FadePosition[i].ResetToBeginning();
             FadePosition[i].PlayForward();
