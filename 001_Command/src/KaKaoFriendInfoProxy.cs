@@ -196,7 +196,7 @@ public class KaKaoFriendInfoProxy : UIGroup
             // An empty nickname falls back to the platform name.
             this.kakaoShowName = (PluginSingleton<FriendMgr>.Instance.kakaoInviteInfo.kakaoGamePlayerInfoList[_info.kakaoID].kakaoNickName == string.Empty ? PluginSingleton<FriendMgr>.Instance.kakaoInviteInfo.kakaoGamePlayerInfoList[_info.kakaoID].kakaoName : PluginSingleton<FriendMgr>.Instance.kakaoInviteInfo.kakaoGamePlayerInfoList[_info.kakaoID].kakaoNickName);
             this.kakaoNickName = PluginSingleton<FriendMgr>.Instance.kakaoInviteInfo.kakaoGamePlayerInfoList[_info.kakaoID].kakaoName;
-            this.isIgnore = PluginSingleton<FriendMgr>.Instance.kakaoInviteInfo.kakaoGamePlayerInfoList[_info.kakaoID].isAllowToRecvMsg;
+            this.isIgnore = !PluginSingleton<FriendMgr>.Instance.kakaoInviteInfo.kakaoGamePlayerInfoList[_info.kakaoID].isAllowToRecvMsg;
             UnityEngine.Debug.Log("-------------isIgnore" + this.isIgnore);
             UnityEngine.Debug.Log("-------------kakaofriend" + PluginSingleton<FriendMgr>.Instance.kakaoInviteInfo.kakaoGamePlayerInfoList[_info.kakaoID].kakaoName);
             this.kakaoUserID = PluginSingleton<FriendMgr>.Instance.kakaoInviteInfo.kakaoGamePlayerInfoList[_info.kakaoID].kakaoUserID;

@@ -65,7 +65,7 @@ public class KaKaoFriendInvitProxy : UIGroup
         {
             BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("kakaoInviteFull"), null, null, false);
         }
-        else if (this.info.isAllowToRecvMsg)
+        else if (!this.info.isAllowToRecvMsg)
         {
             BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("friendDeny"), null, null, false);
         }
