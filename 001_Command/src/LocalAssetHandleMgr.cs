@@ -91,6 +91,8 @@ public class LocalAssetHandleMgr : Singleton<LocalAssetHandleMgr>
 
         if (partList != null)
         {
+            partList.particleSystemScaleList.Clear();
+            partList.particleSystemSpeedList.Clear();
             foreach (ParticleSystem p in partList.particleSystemList)
             {
                 if (p != null)
@@ -101,7 +103,7 @@ public class LocalAssetHandleMgr : Singleton<LocalAssetHandleMgr>
                         p.enableEmission = true;
                     }
                     // Scale and speed lists line up by index with particleSystemList. Values are
-                    // appended on every call, not replaced.
+                    // rebuilt on every call.
                     partList.particleSystemScaleList.Add(p.startSize);
                     partList.particleSystemSpeedList.Add(p.startSpeed);
                 }
