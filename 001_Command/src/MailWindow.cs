@@ -252,6 +252,11 @@ public class MailWindow : BaseWindowWrapper<MailWindow>
             {
                 MailGroupView mailGroup = mailGroupList[i];
                 mailGroup.SetData(pair.Value);
+                mailGroup.downLoadTex = null;
+                if (PluginSingleton<VersionMgr>.Instance.enFaceBook && PluginSingleton<VersionMgr>.Instance.enFacebookFriend && pair.Value.facebookID != null)
+                {
+                    DownLoadImage(mailGroup);
+                }
                 mailViewList.Add(pair.Key, mailGroup);
             }
             else
