@@ -902,6 +902,10 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 		num++;
 		LocalSave.SetInt("GuildLevelButton", num);
 		GameMessage.ShowMessage("GuideLevelButton");
+		if (num >= 3)
+		{
+			TimerCallBack.StopTimer("GuildLevelButton");
+		}
 	}
 
 	public void OpenHeroWindowEvent(CardDetailType _type)
