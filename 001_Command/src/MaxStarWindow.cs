@@ -1211,7 +1211,8 @@ public class MaxStarWindow : BaseWindowWrapper<MaxStarWindow>
                                                     // seconds.
                                                     uiWindow.StartCoroutine(AddLightenTip_Coroutine(extraAttr.GetAttrDescList()));
                                                     
-                                                    preview.ClickAvatar(true);
+                                                    if (preview != null)
+                                                        preview.ClickAvatar(true);
                                                     ShowCurrent();
                                                     
                                                     UIEffectControl.Instance.ShadeNGUI(false);
