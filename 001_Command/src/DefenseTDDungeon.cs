@@ -556,8 +556,7 @@ public class DefenseTDDungeon : BaseDungeon {
 				FailHandle();
 			}
 			// The gate stays in attackObjList, so one entry left means only the gate remains.
-			// FailHandle can run twice in one call.
-			if(Singleton<ObjectControlMgr>.Instance.attackObjList.Count <= 1){
+			if(!ended && Singleton<ObjectControlMgr>.Instance.attackObjList.Count <= 1){
 				FailHandle();
 			}
 			for(int i = 0; i < towerTeamList.Count; i++ ){

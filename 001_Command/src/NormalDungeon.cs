@@ -572,8 +572,11 @@ public class NormalDungeon : BaseDungeon
         ((MobAI)mobFightObj.ai).SetBirthPos(pos1);
         MobExtraHandle(mobFightObj);
         //记录boss和boss的生命值
-        checkBossId = mobId;
-        checkBossHp = (int)mobFightObj.MaxHP;
+        if (isBoss)
+        {
+            checkBossId = mobId;
+            checkBossHp = (int)mobFightObj.MaxHP;
+        }
     }
 
     /// <summary>
@@ -878,7 +881,7 @@ public class ProtectDungeon : EndlessDungeon
         // The base check runs first, so losing the whole team ends the battle there. The protected
         // unit's death fails the stage even with other attackers alive.
         base.CheckAttackerDie(obj);
-        if (obj.sid == protectFightObj.sid)
+        if (obj.sid == protectFightObj.sid && !ended)
         {
             FailHandle();
         }
