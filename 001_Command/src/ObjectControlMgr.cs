@@ -342,7 +342,7 @@ public class ObjectControlMgr : Singleton<ObjectControlMgr>
 			fightObj.InMove = false;
 		}
 
-		if (Singleton<DungeonMgr>.Instance.CurDungeon.extraObjList.Count == 0)
+		if (Singleton<DungeonMgr>.Instance.CurDungeon == null || Singleton<DungeonMgr>.Instance.CurDungeon.extraObjList.Count == 0)
         {
             return;
         }
@@ -1075,7 +1075,7 @@ public class ObjectControlMgr : Singleton<ObjectControlMgr>
 
 		// Extra dungeon objects share the same sid space, so the same notification is applied to
 		// them as well.
-		if (Singleton<DungeonMgr>.Instance.CurDungeon.extraObjList.Count == 0)
+		if (Singleton<DungeonMgr>.Instance.CurDungeon == null || Singleton<DungeonMgr>.Instance.CurDungeon.extraObjList.Count == 0)
         {
             return;
         }
