@@ -63,7 +63,7 @@ public class OnlineRewardButtonUI
 			return;
 		}
 
-		if (Singleton<OnlineRewardMgr>.Instance.GetNextRwdId() < 0)
+		if (Singleton<OnlineRewardMgr>.Instance.GetNextRwdId() <= 0)
 		{
 			parentGO.SetActive(false);
 			return;
