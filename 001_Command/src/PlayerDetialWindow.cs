@@ -112,6 +112,7 @@ public class PlayerDetialWindow : BaseWindowWrapper<PlayerDetialWindow>
         {
             PluginSingleton<ThirdPlatformMgr>.Instance.WeRecSDKInterface(3);
         });
+        EventDelegate.Set(uiPrefab.GetChildControl<UIButton>("Btn_NaverCafe_R").onClick, OnOpenNaverCafe);
 
         // In this release the standard controls are hidden and the fields are repointed at their
         // twins under Spt_Kakao, so refresh and reopen logic write to the shown copies.
@@ -186,6 +187,7 @@ public class PlayerDetialWindow : BaseWindowWrapper<PlayerDetialWindow>
             lbkk_kakaoID = uiPrefab.GetChildControl<UILabel>("Spt_Kakao/Lbl_PlayerKakaoIDValue");
 
             btkk_NaverCafe = uiPrefab.GetChildControl<UIButton>("Spt_Kakao/Btn_NaverCafe");
+            EventDelegate.Set(btkk_NaverCafe.onClick, OnOpenNaverCafe);
         }
     }
 
