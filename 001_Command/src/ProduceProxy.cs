@@ -146,9 +146,9 @@ public class ProduceProxy
                     DefaultOpen.OpenActivityWindowByProduct(ActivityType.WXShare);
                 });
                 break;
-            // An unhandled type only logs, so the button keeps whatever handler the row had from
-            // its last use.
+            // An unhandled type logs and clears the handler the row had from its last use.
             default:
+                btnClick.onClick.Clear();
                 Debug.LogError("未知的枚举类型：" + produce.DungeonType);
                 break;
         }
