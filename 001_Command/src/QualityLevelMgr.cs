@@ -28,8 +28,8 @@ public class QualityLevelMgr : MonoBehaviour
     }
 
 	public void SetQuality() {
-        // This local hides the field, so SetQuality never changes the value OnEnable applies.
-        bool highTest = false;
+        // This sets the field, so OnEnable applies the value chosen here.
+        highTest = false;
 
         switch (PluginSingleton<QualitySetting>.Instance.GetQualityLevel())
         {
