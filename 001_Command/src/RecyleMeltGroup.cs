@@ -399,6 +399,7 @@ public class RecyleMeltGroup : RecyleBaseGroup
                 _cardGroup.SetSelectedFlag(true);
                 int bagCount = ItemMgr.GetItemCount(_itemData.item.ItemType, _itemData.item.ItemID);
                 _cardGroup.SetCount(bagCount, bagCount);
+                if (_itemData.item.IsChip()) _itemData.item.count = bagCount;
                 meltDataList.Add(_itemData);
                 ShowOnMeltList();
             }
