@@ -936,6 +936,11 @@ public class RecyleMergeGroup : RecyleBaseGroup
         {
             case Recyle_ItemType.Rune:
                 _group.SetSelectedStatus(count > 0, count);
+                EventDelegate.Set(_group.btnReduce.onClick, () =>
+                {
+                    DelMergeStuff(_itemData);
+                    _group.SetSelectedStatus(_group.curUseCount - 1 > 0, _group.curUseCount - 1);
+                });
                 break;
             case Recyle_ItemType.Equip:
                 _group.SetSelectedStatus(count > 0, 0);
