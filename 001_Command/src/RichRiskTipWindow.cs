@@ -94,10 +94,10 @@ public class RichRiskTipWindow : BaseWindowWrapper<RichRiskTipWindow>
         shopGo = uiPrefab.GetChildControl<Transform>("Shop").gameObject;
         ShopName = uiPrefab.GetChildControl<UILabelEx>("Shop/Lbl_Name");
         ShopDesc = uiPrefab.GetChildControl<UILabelEx>("Shop/Lbl_Desc");
-        // These lookups go to paths under "Reward", so the shop tip sets the sprites in the reward
-        // section and not under "Shop".
-        ShopIcon = uiPrefab.GetChildControl<UISprite>("Reward/Prefab_Reward/Spt_Icon");
-        ShopBuild = uiPrefab.GetChildControl<UISprite>("Reward/Prefab_Reward/Spt_Build");
+        // These lookups go to paths under "Shop", so the shop tip sets the sprites in its own
+        // section.
+        ShopIcon = uiPrefab.GetChildControl<UISprite>("Shop/Prefab_Reward/Spt_Icon");
+        ShopBuild = uiPrefab.GetChildControl<UISprite>("Shop/Prefab_Reward/Spt_Build");
         shopGo.SetActive(false);
     }
 
