@@ -1089,7 +1089,7 @@ public class RichRiskWindow : BaseWindowWrapper<RichRiskWindow> {
                     else
                     {
                         Singleton<OtherPlayerMgr>.Instance.Send_QueryOtherPlayerInfo(Singleton<LoginMgr>.Instance.selectServer, nodeData.avatar.cid, TeamType.Defence);
-                        EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, OnClickNode, true);
+                        EventDelegate.Add(Singleton<OtherPlayerMgr>.Instance.GetPlayerInfoCall, ViewNode, true);
                     }
 
                     break;
