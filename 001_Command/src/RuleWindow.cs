@@ -155,9 +155,15 @@ public class RuleWindow : BaseWindowWrapper<RuleWindow>
             //计算总页数 
             page_count = fullText.Length / wordnum + 1;
 
-            // cur_page is not reset here, so reopening resumes at the page left last time.
+            // cur_page is not reset here, so reopening resumes at the page left last time, capped
+            // at the last page.
+            if (cur_page > page_count - 1)
+            {
+                cur_page = page_count - 1;
+            }
             Substr(cur_page);
             btn_R.gameObject.SetActive(true);
+            btn_L.gameObject.SetActive(cur_page > 0);
         }
 #endregion  
 
@@ -175,6 +181,11 @@ public class RuleWindow : BaseWindowWrapper<RuleWindow>
 
         _content = _content.Replace("\\n", "\n");
         lblRule.text = _content;
+        if (VersionMgr.Instance.openContentTooLong)
+        {
+            btn_L.gameObject.SetActive(false);
+            btn_R.gameObject.SetActive(false);
+        }
 
         DoOpen();
     }
