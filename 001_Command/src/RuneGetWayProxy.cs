@@ -153,7 +153,14 @@ public class RuneGetWayProxy
         {
             itemInfo = _itemInfo;
             runProxy.SetData(itemInfo);
-            RefreshMergeDetail();
+            if (refRune != null && refRune.CostMaterialList.Count == 0)
+            {
+                RefreshGetWay();
+            }
+            else
+            {
+                RefreshMergeDetail();
+            }
         }
     }
     public void ClearData()
