@@ -254,6 +254,9 @@ public class RuneItemWindow : BaseWindowWrapper<RuneItemWindow>
     // 合成配方
     private void OnMergeFormula()
     {
+        runeDetailTweenPos.PlayForward();
+        mergeTweenPos.PlayForward();
+        mergeTweenAlpha.PlayForward();
         btnMergeFormula.gameObject.SetActive(false);
         if (onlyNoRune)
         {
