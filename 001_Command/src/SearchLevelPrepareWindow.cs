@@ -107,6 +107,7 @@ public class SearchLevelPrepareWindow : BaseWindowWrapper<SearchLevelPrepareWind
 		curLevel = PluginSingleton<MazeMgr>.Instance.levelInfos[PluginSingleton<MazeMgr>.Instance.mazeInfo.levelPos];
 		name.text = curLevel.levelData.GetName();
 		desc.text = curLevel.levelData.GetIntro();
+		waveIndex = 0;
 		RefreshMobList();
 	}
 
@@ -114,7 +115,7 @@ public class SearchLevelPrepareWindow : BaseWindowWrapper<SearchLevelPrepareWind
 	{
 		// The left arrow appears only when an earlier wave exists.
 		changeLeft.gameObject.SetActive(waveIndex > 0);
-		changeRight.gameObject.SetActive(waveIndex < curLevel.mobList.Count - 1 && waveIndex > mobListView.Length);
+		changeRight.gameObject.SetActive(waveIndex < curLevel.mobList.Count - 1);
 
 		int index = 0;
 		// Values are walked in the dictionary's enumeration order, counting until the page matches
