@@ -143,9 +143,10 @@ public class SearchLevelPrepareWindow : BaseWindowWrapper<SearchLevelPrepareWind
 		}
 
 		// The boss model and its light effect are created again on every refresh, including each
-		// page change.
+		// page change; the model created before is destroyed first.
 		MazeLevelInfo curInfo = PluginSingleton<MazeMgr>.Instance.GetMonsterInfo(PluginSingleton<MazeMgr>.Instance.mazeInfo.levelPos);
 		RefCard cardData = RefCard.GetCardData(curInfo.levelData.BossID);
+		ModelPreviewManager.Instance.DestroyModelPreview(modelPreview, null, avatar);
         modelPreview = ModelPreviewManager.Instance.CreateModelPreview(cardData, avatar, null);
 		UINormalEffect.BeginEffect(this, "UI_SearchLevel_AvatarLight", avatar.gameObject, 0, 10000);
 

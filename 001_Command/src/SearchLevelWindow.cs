@@ -269,6 +269,7 @@ public class SearchLevelWindow : BaseWindowWrapper<SearchLevelWindow>
             if (mazeInfo.levelPos - 1 < 0) return;
             MazeLevelInfo info = PluginSingleton<MazeMgr>.Instance.GetMonsterInfo(mazeInfo.levelPos - 1);
             RefCard cardData = RefCard.GetCardData(info.levelData.BossID);
+            ModelPreviewManager.Instance.DestroyModelPreview(modelPreview, avatarControl, avatar);
             modelPreview = ModelPreviewManager.Instance.CreateModelPreview(cardData, avatar);
             bossName.text = cardData.GetName();
             // This ratio uses bossInfo, the current stage's entry, not the previous stage's info
@@ -334,8 +335,8 @@ public class SearchLevelWindow : BaseWindowWrapper<SearchLevelWindow>
     private void RefreshCurBossInfo()
     {
         RefCard cardData = RefCard.GetCardData(bossInfo.levelData.BossID);
-        // A new preview is created on each call. Only OnClose destroys the preview that the field
-        // holds at that time.
+        // A new preview is created on each call, after the one that the field holds is destroyed.
+        ModelPreviewManager.Instance.DestroyModelPreview(modelPreview, avatarControl, avatar);
         modelPreview = ModelPreviewManager.Instance.CreateModelPreview(cardData, avatar);
         // Click and drag on the avatar are wired only when a preview was created. With no preview,
         // the earlier handlers stay.
