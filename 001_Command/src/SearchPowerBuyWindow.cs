@@ -77,6 +77,8 @@ public class SearchPowerBuyWindow : BaseWindowWrapper<SearchPowerBuyWindow>
         // 29999/99999 the bar opens at about 0.30.
         curEnergy = 29999;
         sumEnergy = 99999;
+        needBuyNum = 1;
+        buyNum.text = needBuyNum.ToString();
 
         frontProgress.value = curEnergy / sumEnergy;
         // The recovery tip shows ten times the purchase count, so a count of 3 reads 30.
@@ -126,7 +128,7 @@ public class SearchPowerBuyWindow : BaseWindowWrapper<SearchPowerBuyWindow>
         float interval = (increment - frontProgress.value) / 45;
         if (interval > 0)
         {
-            while (frontProgress.value < increment)
+            while (frontProgress.value < Mathf.Min(increment, 1f))
             {
                 frontProgress.value += interval;
                 yield return null;
