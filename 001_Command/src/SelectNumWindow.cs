@@ -113,11 +113,13 @@ public class SelectNumWindow : BaseWindowWrapper<SelectNumWindow>
         }
         private void SelectNum(int value = 1)
         {
-                // With nothing owned, every control is disabled. lblTotalNum and curNum keep their
-                // previous values, and Confirm still sends them.
+                // With nothing owned, every control is disabled. lblTotalNum and curNum are reset
+                // to zero.
                 if (curTotalNum == 0)
                 {
                         sldNum.value = 0;
+                        curNum = 0;
+                        lblTotalNum.text = "0";
                         lblMinNum.text = "0";
                         lblCurNum.text = "0";
                         lblMaxNum.text = "0";
