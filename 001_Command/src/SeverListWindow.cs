@@ -111,9 +111,20 @@ public class SeverListWindow : BaseWindowWrapper<SeverListWindow>
         RefreshLastLogin(Singleton<LoginMgr>.Instance.serverList[last[last.Count - 2]], Singleton<LoginMgr>.Instance.serverList[last[last.Count - 1]]);
         pageTable.Reposition();
         pageScroll.ResetPosition();
-        // Turning the toggle on fires TogglePage, which fills the server grid. This needs at least
-        // one page.
-        pageList[0].toggle.value = true;
+        // Turning the toggle on fires TogglePage, which fills the server grid. If it is already on,
+        // no change fires, so the grid is filled directly. Nothing is selected when there are no pages.
+        int pageCount = Singleton<LoginMgr>.Instance.serverPages.Count;
+        if (pageCount > 0)
+        {
+            if (pageList[0].toggle.value)
+            {
+                RefresListView(Singleton<LoginMgr>.Instance.serverPages[pageCount - 1]);
+            }
+            else
+            {
+                pageList[0].toggle.value = true;
+            }
+        }
     }
 
     public void RefresListView(List<ServerInfo> _pageList)
