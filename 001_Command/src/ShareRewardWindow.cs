@@ -119,6 +119,8 @@ public class ShareRewardWindow : BaseWindowWrapper<ShareRewardWindow>
                 }
             }
         }
+
+        noRwdLabel.gameObject.SetActive(!isFaceBookShare);
     }
 
     void OnFacebookShareReward(NetworkPacket _msg)
