@@ -551,7 +551,7 @@ public class SkillInfoMng
 			/*施放的同时结算技能*/
 			// 如果施放即结算伤害 就一次性全部计算
 			CheckHit(skillActualInfo, refSkillEffect);
-			if(refSkillEffect.HitTargetPhase != string.Empty && skillActualInfo.target != null)
+			if(refSkillEffect != null && refSkillEffect.HitTargetPhase != string.Empty && skillActualInfo.target != null)
 			{
 				BaseObject targetObject = ObjectViewMgr.Instance.GetObject(skillActualInfo.target.sid);
 				if(targetObject != null)
@@ -561,9 +561,9 @@ public class SkillInfoMng
 		else
 		{
 			SkillActualInfo copyInfo = skillActualInfo.CopyInfo();
-			string flyPhase = refSkillEffect.FlyPhase;
-			string flyAudio = refSkillEffect.FlyAudio;
-			if(skillActualInfo.attackResultInfo.result == AttackResult.Crit)
+			string flyPhase = refSkillEffect != null ? refSkillEffect.FlyPhase : string.Empty;
+			string flyAudio = refSkillEffect != null ? refSkillEffect.FlyAudio : string.Empty;
+			if(refSkillEffect != null && skillActualInfo.attackResultInfo.result == AttackResult.Crit)
 			{
 				if(refSkillEffect.CritFlyPhase != string.Empty)
 				{
@@ -2265,7 +2265,7 @@ public class SkillInfoMng
 		}
 		else
 		{
-			return 1f + damageAddPer + damageReducePer;
+			return 1f + damageAddPer - damageReducePer;
 		}
 	}
 	
@@ -2662,9 +2662,13 @@ public class SkillInfoMng
 				});
 				break;
 			case SelectConditions.Random:
-				rangeList.Sort(delegate (BaseFightObj objA, BaseFightObj objB) {
-					return UnityEngine.Random.Range(-1, 1);
-				});
+				for(int i = rangeList.Count - 1; i > 0; i--)
+				{
+					int j = UnityEngine.Random.Range(0, i + 1);
+					BaseFightObj tmp = rangeList[i];
+					rangeList[i] = rangeList[j];
+					rangeList[j] = tmp;
+				}
 				break;
 			case SelectConditions.AtkBigger:
 				// This sorts by dealt damage ascending despite the name. The AtkLesser case below
