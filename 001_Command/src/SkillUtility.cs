@@ -347,10 +347,9 @@ public class SkillUtility
             if (WithinTheRange(_position, obj.position, _distance))
             {
                 float curValue = Singleton<DungeonMgr>.Instance.GetDamageValue(obj.sid);
-                // As in GetAttributeMinObj, 0 is used as the "unset" marker. An object with 0
-                // recorded damage is replaced by the next object in range, so it cannot stay the
-                // minimum.
-                if (minValue == 0f)
+                // The first object in range sets the starting minimum; later objects replace it
+                // only when their recorded damage is lower.
+                if (returnObj == null)
                 {
                     returnObj = obj;
                     minValue = curValue;
