@@ -183,6 +183,7 @@ public class SkyArenaSweepWindow : BaseWindowWrapper<SkyArenaSweepWindow>
             }
             sweepList[i].parent.SetActive(true);
             sweepList[i].SetGroupValue(i);
+            rewardTable.Reposition();
             sweepList[i].parent.ResetTween();
             sweepList[i].parent.BeginTween();
             // The wait length comes from the row tween, so changing that tween changes how fast
@@ -217,6 +218,7 @@ public class SkyArenaSweepWindow : BaseWindowWrapper<SkyArenaSweepWindow>
         }
 
         extraGrid.Reposition();
+        rewardTable.Reposition();
         extraReward.ResetTween();
         extraReward.BeginTween();
 
