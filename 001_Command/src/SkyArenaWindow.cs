@@ -613,6 +613,10 @@ public class SkyArenaWindow : BaseWindowWrapper<SkyArenaWindow>
                         UIEffectControl.Instance.ShadeNGUI(false);
                     }
                 }
+                else
+                {
+                    UIEffectControl.Instance.ShadeNGUI(false);
+                }
                 
             }
             else
