@@ -117,13 +117,13 @@ public class SoundManager : MonoBehaviour
             break;
         }
 
-        // These run every frame after the fade step, so audioOther is held at full music volume
-        // even while a fade is running.
+        // These run every frame after the fade step; audioOther is held at full music volume
+        // only while no fade is running.
         if (null != audioBg)
         {
             audioBg.volume = audioMusic_Volumn;
         }
-        if (null != audioOther)
+        if (null != audioOther && soundFadState == SoundFadeState.NONE)
         {
             audioOther.volume = audioMusic_Volumn;
         }
@@ -301,18 +301,21 @@ public class SoundManager : MonoBehaviour
 		audioFadeIn = audioMain;
 		
 		//把上次播的音乐FadeOut，播新的音乐FadeIn
-         
+        AudioClip oldClip = audioMain.clip;
+        float oldTime = audioMain.time;
         audioMain.clip = clip;
         audioMain.loop = true;
         audioMain.Play();
 
         if (audioMain != null && !audioMain.mute)
         {
-            // Runs right after audioMain.clip is set to clip, so this branch is never taken.
-            if (audioMain.clip != clip)
+            // Moves the previous track to audioOther so it can fade out.
+            if (isFade && oldClip != clip)
             {
-                audioOther.clip = audioMain.clip;
+                audioOther.clip = oldClip;
                 audioOther.loop = true;
+                audioOther.Play();
+                audioOther.time = oldTime;
             }
         }
  		// Reset even when not fading, so a later fade starts from zero.
@@ -344,7 +347,8 @@ public class SoundManager : MonoBehaviour
         }
         else
         {
-            // A non-fading stop leaves the state unchanged.
+            // A non-fading stop ends any running fade.
+            soundFadState = SoundFadeState.NONE;
             audioMain.Stop();
         }
     }
