@@ -51,11 +51,8 @@ public class StageMgr : Singleton<StageMgr>
     /// </summary>
     private IEnumerator LoadStage_CO(GameStage _state, string _sceneName, bool forceLoad = false)
     {
-        // record the target state, avoid set it when hide old stage loading
-        toGameStage = _state;
-
-        // forceLoad skips the busy check, so two loads can overlap. toGameStage is already
-        // overwritten above even when this load is then refused.
+        // forceLoad skips the busy check, so two loads can overlap. toGameStage is set only
+        // after this check passes.
         if (!forceLoad)
         {
             if (isLoading)
@@ -65,6 +62,9 @@ public class StageMgr : Singleton<StageMgr>
             }
         }
 
+        // record the target state, avoid set it when hide old stage loading
+        toGameStage = _state;
+
         // A debug entry replaces the scene name once, then clears its own flag.
         if(DebugScene.isTestEnter)
         {
@@ -73,8 +73,8 @@ public class StageMgr : Singleton<StageMgr>
         }
 
         Debug.LogWarning(string.Format("LoadStage_CO {0} begin...", _sceneName));
-        // isLoading goes back to false only at the end. If inst is null the early exit below
-        // leaves it true, and later non-forced loads are refused.
+        // isLoading goes back to false at the end, or at the early exit below when inst is
+        // null.
         isLoading = true;
 
         //Reconnection Action Timer
@@ -159,6 +159,8 @@ public class StageMgr : Singleton<StageMgr>
         if (null == inst)
         {
             Debug.LogError(string.Format("LoadStage {0}, but no StageInst registed to Run !!!", _sceneName));
+            isLoading = false;
+            LoadingWindow.Close();
             yield break;
         }
 
