@@ -54,7 +54,7 @@ public class CharacterCreationStage : Stage
 
     protected override IEnumerator OnPreRun()
     {
-        base.OnPreRun();
+        yield return CoDelegator.Coroutine(base.OnPreRun());
         // Waits one frame before closing the loading window and building the previews.
         yield return null;
         EnterGameWindow.Close();

@@ -29,8 +29,7 @@ public class LoginStage : Stage
 
     protected override IEnumerator OnPreRun()
     {
-        // The base coroutine is not iterated, so only the code before its first yield runs.
-        base.OnPreRun();
+        yield return CoDelegator.Coroutine(base.OnPreRun());
 
         yield return null;
 

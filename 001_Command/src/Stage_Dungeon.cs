@@ -25,9 +25,8 @@ public class DungeonStage : Stage
 
     protected override IEnumerator OnPreRun()
     {
-        // The base coroutine is called but not iterated, so only the code before its first yield
-        // runs.
-        base.OnPreRun();
+        // The base coroutine is run to completion before this stage's own setup starts.
+        yield return CoDelegator.Coroutine(base.OnPreRun());
         // Each yield hands one frame back so the loading bar can redraw between the heavy init
         // steps.
         yield return null;
