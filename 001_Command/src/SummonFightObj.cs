@@ -93,9 +93,10 @@ public class SummonFightObj : PlayerFightObj {
         baseMaxHP += Mathf.Max(1, valueRate * owenerObj.baseMaxHP);
         maxHpPer += valueRate * owenerObj.maxHpPer;
 
-        // Adds the full recomputed max HP on top of the old one rather than only the increase.
-        maxHP += baseMaxHP * (1.0f + maxHpPer);
-        curHP += baseMaxHP * (1.0f + maxHpPer);
+        // Recomputes max HP and raises current HP by only the increase.
+        float newMaxHP = baseMaxHP * (1.0f + maxHpPer);
+        curHP += newMaxHP - maxHP;
+        maxHP = newMaxHP;
     }
 
     protected override void InitPassiveSkill()
