@@ -336,10 +336,10 @@ public class SweepResultWindow : BaseWindowWrapper<SweepResultWindow>
             }
 
             // 刷新
-            extraExp.text = sweepData.addExp.ToString();
-            // The extra label shows sweepData.addExp only. Gold and experience totalled in this
-            // loop are not displayed.
-            extraGold.text = "0";
+            extraExp.text = exp.ToString();
+            // The extra labels show the gold and experience totalled in this loop, with experience
+            // starting from sweepData.addExp.
+            extraGold.text = gold.ToString();
 
             extraReward.name = ((uint)int.MaxValue - sweepPrize.sweepingIndex).ToString("D10");
         }
