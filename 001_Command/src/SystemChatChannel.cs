@@ -402,9 +402,9 @@ public class ChatItem : UIGroup
                 int.TryParse(url[1], out pid);
                 int.TryParse(url[2], out mineId);
             }
-            // The player's id is compared with the first url field; a match means the invitation
+            // The player's id is compared with the second url field; a match means the invitation
             // is the player's own.
-            if (PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id != serverId)
+            if (PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id != pid)
             {
                 // Existing mine info means help was already requested, so no request is sent
                 // again.
