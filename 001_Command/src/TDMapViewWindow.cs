@@ -126,12 +126,14 @@ public class TDMapViewWindow : BaseWindowWrapper<TDMapViewWindow> {
         // battled mine closes the window when time runs out.
         UICutDown uiCutDown = UICutDown.Begin(lblTime, mineInfo.dueTime, "{0}");
         if (viewType == TDMapViewType.TDMVT_BATTLED) {
+            uiCutDown.enabled = true;
             EventDelegate.Add(uiCutDown.onFinished, OnReturn);
             lblTimeTitle.SetActive(true);
         } else {
             // A challenge mine shows its fixed duration, not a live countdown. The handlers are
             // cleared so an earlier battled view cannot close this window.
             uiCutDown.onFinished.Clear();
+            uiCutDown.enabled = false;
             lblTime.text = TimeUtil.SecondsToTime_One(mineInfo.refTDMine.Time);
             lblTimeTitle.SetActive(true);
         }
