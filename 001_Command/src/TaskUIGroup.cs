@@ -201,6 +201,7 @@ public class TaskUIGroup : UIGroup
 					lbl_Now.gameObject.SetActive(true);
                     lbl_Now.fontSize = 40;
                     lbl_Now.text = GameMessage.GetLang("forever");
+                    bGetRwdButtonClicked = false;
 
 					btn_Get.gameObject.SetActive(true);
 					btn_Get.isEnabled = false;
@@ -217,6 +218,7 @@ public class TaskUIGroup : UIGroup
 							, new object[] { });
 					}
                     lbl_Now.fontSize = 40;
+                    bGetRwdButtonClicked = false;
 					btn_Get.gameObject.SetActive(true);
 					btn_Get.isEnabled = false;
 					lbl_GetBtn_Text.text = GameMessage.GetLang("GetDone");
