@@ -104,11 +104,15 @@ public class TeamGuardianWindow : BaseWindowWrapper<TeamGuardianWindow> {
             // value/10000 and "P2".
             int value = data.TeamBaseValue[_index]+ data.TeamGrowthValue[_index]* tamelevel;
 
-            // Below the unlock grade the label keeps its lock text; the name and icon are still
+            // Below the unlock grade the label shows its lock text; the name and icon are still
             // updated.
             if (tamelevel >= data.TeamBuffUnlockGrade[_index])
             {
                 effect.text = GeneralDefine.GetPropName(data.TeamValueType[_index]) + ":" + (value / 10000f).ToString("P2");
+            }
+            else
+            {
+                effect.text = GameMessage.GetLang("guardianbuffIsLock");
             }
         }
         public void OnClearValue()
