@@ -80,6 +80,10 @@ public class LadderTeamGroup : UITeamViewGroup
                 
                 //发送协议给服务器
                 PluginSingleton<LadderArenaMgr>.Instance.Send_SaveLadderTeamList();
+
+                if (sortingSelect.select != null)
+                    sortingSelect.select.gameObject.SetActive(false);
+                sortingSelect = null;
             }
         }
         else
