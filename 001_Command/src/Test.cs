@@ -423,7 +423,7 @@ public class RankRewardGroup : UIGroup
             sptRanking.gameObject.SetActive(true);
 
             ranking.text = GeneralDefine.GetRankString(_ranking);
-            RefIcon.SetSprite(sptRanking, ArenaMgr.ArenaRankIcon[1]);
+            RefIcon.SetSprite(sptRanking, _ranking <= 3 ? ArenaMgr.ArenaRankIcon[_ranking] : "ArenaRankBg");
         }
         else if (_maxRanking == 9999999 || _maxRanking <= 0)
         {
