@@ -91,9 +91,9 @@ public class ThreeMatchRankWindow : BaseWindowWrapper<ThreeMatchRankWindow>
 
             GroupList[i].SetGroupValue(ranks[i], i + 1);
             GroupList[i].parent.SetActive(true);
-            // Names are not zero-padded, so with more than 10 rows the alphabetic sort places "10"
-            // before "2".
-            GroupList[i].parent.name = i.ToString();
+            // Names are zero-padded to the width of the row count, so the alphabetic sort keeps
+            // numeric order.
+            GroupList[i].parent.name = i.ToString().PadLeft(ranks.Count.ToString().Length, '0');
 
             // The player's rank is the position in rankList, which SetRank has sorted by
             // descending score.
