@@ -76,7 +76,7 @@ public class ThreeMatchTimeBuyWindow : BaseWindowWrapper<ThreeMatchTimeBuyWindow
         curNum = totalNum < 5 ? totalNum : 5;
         // Places the thumb at curNum out of totalNum, e.g. 5 of 8 gives 0.625. If totalNum is 0
         // the float division yields NaN rather than throwing.
-        sldNum.value =(float) curNum/ totalNum;
+        sldNum.value = totalNum > 0 ? (float)curNum / totalNum : 0f;
         SetCost();
     }
 
@@ -121,7 +121,7 @@ public class ThreeMatchTimeBuyWindow : BaseWindowWrapper<ThreeMatchTimeBuyWindow
     {
         // Only moves the slider; curNum, the label and the cost are updated when the slider's
         // onChange calls OnSldChange.
-        sldNum.value = (float)num / totalNum;
+        sldNum.value = totalNum > 0 ? (float)num / totalNum : 0f;
     }
 
     ///购买需要花费钻石数
@@ -143,9 +143,13 @@ public class ThreeMatchTimeBuyWindow : BaseWindowWrapper<ThreeMatchTimeBuyWindow
             }
             else
             {
-                // When an index has no price entry, the previous index's price is charged for it
-                // instead.
+                // When an index has no price entry, the nearest earlier priced index's price is
+                // charged for it instead.
                 index = i - 1;
+                while (index > 0 && RefCrystalPrice.GetRefCrystalPrice(index) == null)
+                {
+                    index--;
+                }
                 allCost += RefCrystalPrice.GetRefCrystalPrice(index).BuyPuzzleLinkTimes;
             }
            
