@@ -546,7 +546,8 @@ public class ThreeMatchWindow : ActivitySubWindow
     public IEnumerator OnBeginDisMissEffect(List<PuzzleItem> _dropPuzzles, bool isCrystalLink = false)
     {
         // Plays the guardian's reaction on every link.
-        preview.ClickAvatar(true);
+        if (preview != null)
+            preview.ClickAvatar(true);
         // Drops of 7 or more share one tip key; for example, 4 drops use "threeMatchNPCTip4".
         string notice = _dropPuzzles.Count >= 7 ? GameMessage.GetLang("threeMatchNPCTip7") : GameMessage.GetLang("threeMatchNPCTip" + _dropPuzzles.Count);
         List<Vector2> SelectedStatusArrary = new List<Vector2>();
@@ -570,7 +571,7 @@ public class ThreeMatchWindow : ActivitySubWindow
             notice = GameMessage.GetLang("threeMatchNPCTipOneKey");
         }
         // A one-key link overwrites the notice with its own tip key.
-        lblNpcTip.text = GameMessage.GetLang(notice);
+        lblNpcTip.text = notice;
         lblNpcTip.gameObject.ResetTween(true);
         lblNpcTip.gameObject.BeginTween(true, true);
         // Bursts are staggered 0.05 s apart: with 5 gems, about 0.25 s.
