@@ -105,16 +105,23 @@ public class UIEffectControl : MonoBehaviour
 
     private void MoveEffectCallBack(GameObject _effect, EventDelegate.Callback _call, Vector3 _dstPos, float _delay, bool _immediately)
     {
+        if (_effect == null)
+        {
+            ProcessCallBack(_effect, _call, _immediately);
+            return;
+        }
+
         TweenPosition tween = UITweener.Begin<TweenPosition>(_effect, _delay);
         tween.from = tween.value;
         tween.to = _dstPos;
 
-        // With no duration the tween jumps to the end at once; its finish event is then relied on
-        // to run the callback.
+        // With no duration the tween jumps to the end at once and the callback is run directly.
         if (_delay <= 0)
         {
             tween.Sample(1, true);
             tween.enabled = false;
+            ProcessCallBack(_effect, _call, _immediately);
+            return;
         }
 
         EventDelegate.Add(tween.onFinished, () =>
@@ -139,7 +146,7 @@ public class UIEffectControl : MonoBehaviour
     }
 
     /// <summary>
-    /// If the asset is missing, a null effect is passed on to the tween setup.
+    /// If the asset is missing, a null effect is passed on and the callback runs at once.
     /// </summary>
     public void PlayMovingEffect(string _effectName, float _duration, EventDelegate.Callback _call, Vector3 _dstPos, bool _shade = false, bool _immediately = false)
     {
