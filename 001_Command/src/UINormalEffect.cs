@@ -13,6 +13,7 @@ public class UINormalEffect : UIEffect
     bool isFinish = false;
     float delay = 1.0f;
     bool ignoreTimeScale = true;
+    float finishTime = 0f;
 
     /// <summary>
     /// During the delay children are hidden and audio is held back; audio with its own delay is
@@ -56,7 +57,7 @@ public class UINormalEffect : UIEffect
 
         // For example a delay of 0.5 and a duration of 2 raises OnFinished 2.5 seconds after
         // start.
-        Invoke("EffectFinish", delay + duration);
+        finishTime = delay + duration;
     }
 
     protected override void Update()
@@ -68,6 +69,12 @@ public class UINormalEffect : UIEffect
         // Real time is used by default so the delay still elapses while the game time scale is
         // zero.
         float deltaTime = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
+        if (!isFinish)
+        {
+            finishTime -= deltaTime;
+            if (finishTime <= 0)
+                EffectFinish();
+        }
         if (delay > 0)
         {
             delay -= deltaTime;
