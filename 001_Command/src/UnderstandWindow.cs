@@ -521,7 +521,8 @@ public class UnderstandWindow
             // Animus quality; OK saves it, Cancel rolls anyway.
             if (((int)tempBreakInfo.proQuality > (int)curBreakInfo.proQuality) || (int)tempBreakInfo.proQuality >= (int)RebreakPropQuality.RPQ_Animus)
             {
-                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("HasBetterBreakInfo", tempBreakInfo.GetBreakProName(), tempBreakInfo.GetBreakProDetail()), GameMessage.GetLang("Cancel"), GameMessage.GetLang("OK"), DoSendReBreak, OnSave);
+                CardRebreakType sendType = rebreakType;
+                BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(GameMessage.GetLang("HasBetterBreakInfo", tempBreakInfo.GetBreakProName(), tempBreakInfo.GetBreakProDetail()), GameMessage.GetLang("Cancel"), GameMessage.GetLang("OK"), () => { var ra = rebreakType; rebreakType = sendType; DoSendReBreak(); rebreakType = ra; }, OnSave);
 
                 return;
             }
