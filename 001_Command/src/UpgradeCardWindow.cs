@@ -184,6 +184,12 @@ public class UpgradeCardWindow : BaseWindowWrapper<UpgradeCardWindow>
 
     private void OnSelectEvent(UITeamCardGroup _cardGroup, CardInfo _card, int _index)
     {
+        if (_card != null && _card.CheckUpgradeMax())
+        {
+            GameMessage.ShowSystemNotice(GameMessage.GetLang("ExpReachMax2"), MessageWindowType.System);
+            return;
+        }
+
         selectCard = _card;
         SelectUpgradeCard();
     }
