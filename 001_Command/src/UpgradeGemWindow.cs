@@ -697,8 +697,8 @@ public class UpgradeGemWindow : BaseWindowWrapper<UpgradeGemWindow>
 			confirmUpgrade.gameObject.SetActive(false);
 			gemLvlGroup.SetGroup(0);
 			nextGemLvlGroup.parent.SetActive(false);
-			var gem = PluginSingleton<ItemMgr>.Instance.GetGemInfo(selectGem.gemSid);
-			moveLvlGroup.SetGroup(gem.refData.Level);
+			var gem = selectGem != null ? PluginSingleton<ItemMgr>.Instance.GetGemInfo(selectGem.gemSid) : null;
+			moveLvlGroup.SetGroup(gem != null ? gem.refData.Level : 0);
 
 			TweenPosition _tween = TweenPosition.Begin(moveLvlGroup.parent, 0.3f, moveTo);
 			EventDelegate.Add(_tween.onFinished, delegate
