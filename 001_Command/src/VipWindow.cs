@@ -81,7 +81,7 @@ public class VipWindow : BaseWindowWrapper<VipWindow>
     private List<ItemGroup> giftList = new List<ItemGroup>();
 
     private RefVIP viewVip;
-    private int showVipLevel = 0;
+    private int showVipLevel = -1;
 
     private UIButton buttonLeft, buttonRight;
     private Dictionary<int, UILabel> vipInfoLabelDict = new Dictionary<int, UILabel>();
@@ -151,9 +151,10 @@ public class VipWindow : BaseWindowWrapper<VipWindow>
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 38, OnUpdateVipInfo, false);
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(2, 39, OnBuyVipGift, false);
         EventDelegate.Add(Launch.OnClickReturn, DoClose);
-        // The window opens on the player's own tier, which replaces any level set by OpenWithVipLv
-        // before DoOpen reaches this step.
-        showVipLevel = PluginSingleton<PlayerInforMgr>.Instance.GetVipInfo().VIPLevel;
+        // The window opens on the player's own tier unless OpenWithVipLv set a level before
+        // DoOpen reached this step.
+        if (showVipLevel < 0)
+            showVipLevel = PluginSingleton<PlayerInforMgr>.Instance.GetVipInfo().VIPLevel;
     }
 
     protected override void OnOpen()
@@ -173,6 +174,7 @@ public class VipWindow : BaseWindowWrapper<VipWindow>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 38, OnUpdateVipInfo);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 39, OnBuyVipGift);
         EventDelegate.Remove(Launch.OnClickReturn, DoClose);
+        showVipLevel = -1;
     }
 
     protected override void OnClose()
