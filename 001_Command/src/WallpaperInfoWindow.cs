@@ -273,6 +273,7 @@ public class WallpaperInfoWindow : BaseWindowWrapper<WallpaperInfoWindow>
         if (commonAnounceIsShowing || chatInfoIsShowing)
         {
             // Ends the item on screen at once so cleared queues stop showing right away.
+            if (chatInfoIsShowing) { OnTimeMsg.UnregisterMsg(OnTimeMsgType.Second, UpdateBySecond); }
             OnFinish();
         }
     }
