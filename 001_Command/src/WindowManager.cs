@@ -45,10 +45,13 @@ public class WindowManager : MonoBehaviour
 
     private void Awake()
     {
-        // A later instance returns here without touching uiRoot or the handlers, so only the first
-        // instance's registrations are ever active.
+        // A later instance destroys itself and returns here without touching uiRoot or the handlers,
+        // so only the first instance's registrations are ever active.
         if (instance_ != null)
+        {
+            Destroy(gameObject);
             return;
+        }
 
         uiRoot = gameObject;
 
@@ -194,12 +197,12 @@ public class WindowManager : MonoBehaviour
 
     /// <summary>
     /// Goes back one level for this key: closes everything open and reopens the last recorded set.
-    /// A key with no record just closes the named window. Once a key's stack is empty, Pop throws
-    /// InvalidOperationException, and the key stays in the dictionary.
+    /// A key with no record just closes the named window. Once a key's stack is empty, it is treated
+    /// as having no record, and the key stays in the dictionary.
     /// </summary>
     public void OpenRecordAndCloseAll(string _windowName)
     {
-        if (recordOpenList.ContainsKey(_windowName))
+        if (recordOpenList.ContainsKey(_windowName) && recordOpenList[_windowName].Count > 0)
         {
             List<BaseWindow> need_close = new List<BaseWindow>(allOpenWindowList);
             List<BaseWindow> waitting_open = new List<BaseWindow>(recordOpenList[_windowName].Pop());
@@ -705,7 +708,7 @@ public class WindowManager : MonoBehaviour
     private void OpenAndRecordAllOpenMsg(params object[] _objs)
     {
         string _name = (string)_objs[0];
-        this.OpenAndRecordAllOpen(_name);
+        this.OpenAndRecordAllOpen(_name, GetWindow(_name));
     }
 
     private void ShowGetReward(params object[] _objs)
