@@ -64,9 +64,10 @@ public class BossDungeon : NormalDungeon {
 
         if (refCard.ID == dobleData.dailyHeroRefId_1 || refCard.ID == dobleData.dailyHeroRefId_2 || refCard.ID == dobleData.dailyHeroRefId_3
             || refCard.ConnectionID == dobleData.dailyHeroRefId_1 || refCard.ConnectionID == dobleData.dailyHeroRefId_2 || refCard.ConnectionID == dobleData.dailyHeroRefId_3) {
-            // The daily skill is always looked up from the first daily hero ID, even when the card
-            // matched the second or third.
-            int skillId = RefWorldBoss.GetDailySkillId(dobleData.dailyHeroRefId_1);
+            // The daily skill is looked up from the daily hero ID that the card matched.
+            int dailyHeroId = (refCard.ID == dobleData.dailyHeroRefId_1 || refCard.ConnectionID == dobleData.dailyHeroRefId_1) ? dobleData.dailyHeroRefId_1
+                : (refCard.ID == dobleData.dailyHeroRefId_2 || refCard.ConnectionID == dobleData.dailyHeroRefId_2) ? dobleData.dailyHeroRefId_2 : dobleData.dailyHeroRefId_3;
+            int skillId = RefWorldBoss.GetDailySkillId(dailyHeroId);
             obj.skillInfoMng.AddOneSkill(skillId, 1);
             obj.skillInfoMng.CreatBrithBuff(skillId, 1, false);
         }

@@ -50,7 +50,10 @@ public class TrailExpDungeon : NormalDungeon
             }
             if (obj.cardId == PluginSingleton<ChallengeMgr>.Instance.trialHeroInfo.dailyHeroRefId_1 || obj.cardId == PluginSingleton<ChallengeMgr>.Instance.trialHeroInfo.dailyHeroRefId_2 || obj.cardId == PluginSingleton<ChallengeMgr>.Instance.trialHeroInfo.dailyHeroRefId_3 || refcard.ConnectionID == PluginSingleton<ChallengeMgr>.Instance.trialHeroInfo.dailyHeroRefId_1 || refcard.ConnectionID == PluginSingleton<ChallengeMgr>.Instance.trialHeroInfo.dailyHeroRefId_2 || refcard.ConnectionID == PluginSingleton<ChallengeMgr>.Instance.trialHeroInfo.dailyHeroRefId_3)
             {
-                int skillId = RefWorldBoss.GetDailySkillId(PluginSingleton<ChallengeMgr>.Instance.trialHeroInfo.dailyHeroRefId_1);
+                var info = PluginSingleton<ChallengeMgr>.Instance.trialHeroInfo;
+                int dailyHeroId = (obj.cardId == info.dailyHeroRefId_1 || refcard.ConnectionID == info.dailyHeroRefId_1) ? info.dailyHeroRefId_1
+                    : (obj.cardId == info.dailyHeroRefId_2 || refcard.ConnectionID == info.dailyHeroRefId_2) ? info.dailyHeroRefId_2 : info.dailyHeroRefId_3;
+                int skillId = RefWorldBoss.GetDailySkillId(dailyHeroId);
                 obj.skillInfoMng.AddOneSkill(skillId, 1);
                 obj.skillInfoMng.CreatBrithBuff(skillId, 1, false);
             }

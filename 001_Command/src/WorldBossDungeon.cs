@@ -102,9 +102,14 @@ public class WorldBossDungeon : BossDungeon
         // buffs.
         if (obj.cardId == Singleton<WorldBossMgr>.Instance.worldBossInfo.dailyHeroRefId_1 || obj.cardId == Singleton<WorldBossMgr>.Instance.worldBossInfo.dailyHeroRefId_2 || obj.cardId == Singleton<WorldBossMgr>.Instance.worldBossInfo.dailyHeroRefId_3 || refCardInfo.ConnectionID == Singleton<WorldBossMgr>.Instance.worldBossInfo.dailyHeroRefId_1 || refCardInfo.ConnectionID == Singleton<WorldBossMgr>.Instance.worldBossInfo.dailyHeroRefId_2 || refCardInfo.ConnectionID == Singleton<WorldBossMgr>.Instance.worldBossInfo.dailyHeroRefId_3)
         {
-            // The daily skill is always looked up from the first daily hero id, even when the card
-            // matched the second or third.
-            var dailySkillId = RefWorldBoss.GetDailySkillId(Singleton<WorldBossMgr>.Instance.worldBossInfo.dailyHeroRefId_1);
+            // The daily skill is looked up from the daily hero id that the card matched.
+            var dailyInfo = Singleton<WorldBossMgr>.Instance.worldBossInfo;
+            var dailyHeroId = dailyInfo.dailyHeroRefId_1;
+            if (obj.cardId != dailyInfo.dailyHeroRefId_1 && refCardInfo.ConnectionID != dailyInfo.dailyHeroRefId_1)
+            {
+                dailyHeroId = (obj.cardId == dailyInfo.dailyHeroRefId_2 || refCardInfo.ConnectionID == dailyInfo.dailyHeroRefId_2) ? dailyInfo.dailyHeroRefId_2 : dailyInfo.dailyHeroRefId_3;
+            }
+            var dailySkillId = RefWorldBoss.GetDailySkillId(dailyHeroId);
             obj.skillInfoMng.AddOneSkill(dailySkillId, 1);
             obj.skillInfoMng.CreatBrithBuff(dailySkillId, 1, false);
         }
