@@ -487,8 +487,9 @@ public class WorldBossMgr : Singleton<WorldBossMgr>
                     }
                     Send.SendMsg(SendType.CreatWorldBoss, new object[2] { worldBossInfo.worldBossData.ID, worldBossInfo.bossHp });
                 }
-                // Unlike Receive_FightWorldBoss, the prize list is not cleared first, so prizes
-                // are added to those already in the list.
+                // As in Receive_FightWorldBoss, the prize list is cleared first so it holds only
+                // the prizes of this fight.
+                fightPrizeList.Clear();
                 for (int i = 0; i < data.prizeList.Count; ++i)
                 {
                     FightPrize tmpFightPrize = new FightPrize(data.prizeList[i]);
