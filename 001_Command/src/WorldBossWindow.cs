@@ -284,8 +284,8 @@ public partial class WorldBossWindow : BaseWindowWrapper<WorldBossWindow>
         Singleton<WorldBossMgr>.Instance.OnUpdatePlayerWorldBossStatus += RefreshPlayerAtkData;
         Singleton<WorldBossMgr>.Instance.OnInstantlyReviveAndFightBoss += RefreshCurrentAtkData;
         Singleton<WorldBossMgr>.Instance.OnWorldBossRefresh += RefreshBossValue;
-        Singleton<WorldBossMgr>.Instance.OnWorldBossWeeklyHeroRefresh += RefreshDailyRecommendHero;
-        Singleton<WorldBossMgr>.Instance.OnWorldBossDailyHeroRefresh += RefreshWeeklyRecommendHero;
+        Singleton<WorldBossMgr>.Instance.OnWorldBossWeeklyHeroRefresh += RefreshWeeklyRecommendHero;
+        Singleton<WorldBossMgr>.Instance.OnWorldBossDailyHeroRefresh += RefreshDailyRecommendHero;
         Singleton<WorldBossMgr>.Instance.OnWorldBossInspiring += RefreshInspiringData;
 
         PluginSingleton<ProtolHandler>.Instance.RegisterHandler(22, 33, S1621_WorldBossDamageRewardPanel, false);
@@ -356,8 +356,8 @@ public partial class WorldBossWindow : BaseWindowWrapper<WorldBossWindow>
         Singleton<WorldBossMgr>.Instance.OnUpdatePlayerWorldBossStatus -= RefreshPlayerAtkData;
         Singleton<WorldBossMgr>.Instance.OnInstantlyReviveAndFightBoss -= RefreshCurrentAtkData;
         Singleton<WorldBossMgr>.Instance.OnWorldBossRefresh -= RefreshBossValue;
-        Singleton<WorldBossMgr>.Instance.OnWorldBossWeeklyHeroRefresh -= RefreshDailyRecommendHero;
-        Singleton<WorldBossMgr>.Instance.OnWorldBossDailyHeroRefresh -= RefreshWeeklyRecommendHero;
+        Singleton<WorldBossMgr>.Instance.OnWorldBossWeeklyHeroRefresh -= RefreshWeeklyRecommendHero;
+        Singleton<WorldBossMgr>.Instance.OnWorldBossDailyHeroRefresh -= RefreshDailyRecommendHero;
         Singleton<WorldBossMgr>.Instance.OnWorldBossInspiring -= RefreshInspiringData;
 
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(22, 33, S1621_WorldBossDamageRewardPanel);
