@@ -162,11 +162,11 @@ public class WorldChatChannel : ChatChannel
         }
         var refVip = RefVIP.GetRefVIPInfo(PluginSingleton<PlayerInforMgr>.Instance.GetVipInfo().VIPLevel);
         int times = refVip != null ? refVip.DailyFreeWorldChatCount : 10;
-        // With free chat open, an unlimited VIP level skips the reset prompt; otherwise zero
-        // remaining times opens the reset prompt in place of sending.
+        // With free chat closed and a limited VIP level, zero remaining times opens the reset
+        // prompt in place of sending.
         if (!PluginSingleton<VersionMgr>.Instance.openFreeWorldChat
-            || ChatMgr.Instance.remainWorldChatTimes != 0
-            || times == -1
+            && ChatMgr.Instance.remainWorldChatTimes == 0
+            && times != -1
             )
         {
             if (ChatMgr.Instance.remainWorldChatTimes == 0)
