@@ -230,9 +230,8 @@ public class WrapCardListViewer<T> where T : UIBaseCardGroup, new()
 
 		}, false);
 
-        // This indexes by _oldIndex without checking its range. An out-of-range index throws here
-        // once a wrap-out handler is set.
-        if (ItemWrapOutEvent != null)
+        // Skipped when _oldIndex no longer lies inside the list.
+        if (ItemWrapOutEvent != null && _oldIndex < wrapData.Count)
 		{
 			 T outGroup = wrapCardList[_oldIndex];
 			 CardInfo outCard = wrapData[_oldIndex];

@@ -154,10 +154,10 @@ public class WrapGemListViewer<T> where T : GemBaseGroup
         EventDelegate.Add(enterGroup.groupButton.onPress, () => { this.PressItem(enterInfo); });
 
         //处理物品逸出记录
-        if (this.ItemWrapOutEvent != null)
+        if (this.ItemWrapOutEvent != null && _oldIndex >= 0 && _oldIndex < gemInfoList.Count && _oldIndex < gemGroupList.Count)
         {
-            // Assumes _oldIndex is still a valid index; it is read only when an out handler is
-            // set.
+            // Skipped when _oldIndex no longer lies inside the lists; it is read only when an out
+            // handler is set.
             T oldGroup = gemGroupList[_oldIndex];
             GemInfo outInfo = gemInfoList[_oldIndex];
             this.ItemWrapOutEvent(oldGroup, outInfo, _oldIndex);

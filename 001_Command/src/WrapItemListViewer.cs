@@ -72,8 +72,8 @@ public class WrapItemListViewer
             ClickItem(enterCard);
         }, false);
 
-        // _oldIndex is not range-checked before it is read.
-        if (ItemWrapOutEvent != null)
+        // Skipped when _oldIndex no longer lies inside the list.
+        if (ItemWrapOutEvent != null && _oldIndex < wrapData.Count)
         {
             BagItemGroup outGroup = wrapCardList[_oldIndex];
             RewardStruct outCard = wrapData[_oldIndex];

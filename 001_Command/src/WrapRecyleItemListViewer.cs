@@ -121,8 +121,8 @@ public class WrapRecyleItemListViewer<T> where T : RecyleItemBase
             ClickItem(enterItemData);
         }, false);
 
-        // _oldIndex is not range-checked before it is read.
-        if (ItemWrapOutEvent != null)
+        // Skipped when _oldIndex no longer lies inside the list.
+        if (ItemWrapOutEvent != null && _oldIndex < wrapData.Count)
         {
             T outGroup = wrapItemGroupList[_oldIndex];
 			RecyleItemData outItemData = wrapData[_oldIndex];
