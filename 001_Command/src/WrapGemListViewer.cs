@@ -123,7 +123,7 @@ public class WrapGemListViewer<T> where T : GemBaseGroup
             {
                 // Matches by gemSid, not by reference, so a group showing an equal gem is
                 // returned.
-                if (gemGroupList[i].gem.gemSid == gem.gemSid)
+                if (gemGroupList[i].gem != null && gemGroupList[i].gem.gemSid == gem.gemSid)
                 {
                     return gemGroupList[i];
                 }

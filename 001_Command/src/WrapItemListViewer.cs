@@ -120,7 +120,7 @@ public class WrapItemListViewer
             {
                 // Groups are matched by UniformID rather than by reference. Groups that were never
                 // filled still hold no itemData.
-                if (wrapCardList[i].itemData.UniformID == _item.UniformID)
+                if (wrapCardList[i].itemData != null && wrapCardList[i].itemData.UniformID == _item.UniformID)
                 {
                     return wrapCardList[i];
                 }
