@@ -370,9 +370,8 @@ public class CardTipsWindow : BaseWindowWrapper<CardTipsWindow>
         }
         
 
-        for (int i = 0; i < passiveSkill.Length; i++)
+        for (int i = 0; i < passiveSkill.Length && i < card.cardData.PassiveSkillID.Count; i++)
         {
-            // Assumes PassiveSkillID holds at least passiveCount entries.
             RefSkillInfo pSkill = RefSkillInfo.GetRefSkillInfo(card.cardData.PassiveSkillID[i]);
             int skillLvl = card.GetSkillRealLevel(i);
             // Copied into a local so each closure captures its own slot index instead of the

@@ -889,7 +889,7 @@ public class CardInfo
             GetSignetAddition(BuffType.BreakParry) +
             GetCardStarLangAddition(BuffType.BreakParry) +
             GetTeam(_type).GetCheerBuffRatioValue(BuffType.BreakParry) +
-            GetCampSkillFixedValue(BuffType.BreakParry);
+            GetCampSkillRatioValue(BuffType.BreakParry);
     }
     
     public float GetCardPenetrateLevel(TeamType _type)
@@ -938,7 +938,7 @@ public class CardInfo
         return GetCampSkillRatioValue(BuffType.DefensePer)+
             GetEquipSuitAddition(BuffType.DefensePer) +
             GetSignetAddition(BuffType.DefensePer) +
-            GetCardStarLangAddition(BuffType.DefendPer) +
+            GetCardStarLangAddition(BuffType.DefensePer) +
             GetGuardianSkillRatioValue(BuffType.DefensePer);
     }
     #endregion
@@ -1803,8 +1803,8 @@ public class CardInfo
     public int GetTotalUpgradeSkillCostGold()
     {
         int _ret = 0;
-        // Uses the static slot count of 4, not the quality-unlocked count.
-        for (int i = 0; i < passiveCount; ++i)
+        // Uses the static slot count of 4, capped by the configured skill list, not the quality-unlocked count.
+        for (int i = 0; i < passiveCount && i < cardData.PassiveSkillID.Count; ++i)
         {
             int _passiveSkillRefId = cardData.PassiveSkillID[i];
             RefSkillInfo _refSkillInfo = RefSkillInfo.GetRefSkillInfo(_passiveSkillRefId);
