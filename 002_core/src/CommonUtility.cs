@@ -40,9 +40,9 @@ public class CommonUtility
 
             System.Type objType = objInfo.GetType();
 
-            // For generic types, collections print their size and then each element. A generic
+            // For generic types and arrays, collections print their size and then each element. A generic
             // that is not an ICollection prints "NULL".
-            if (objType.IsGenericType)
+            if (objType.IsGenericType || objType.IsArray)
             {
                 ICollection enArray = objInfo as ICollection;
                 if (enArray != null)
