@@ -114,7 +114,7 @@ public class EquipInfo
         {
             BuffType type = refEquip.AttributeType[i];
             // With enhanceLevel 3, growth 2.5 and base 10, the value is 17.5 before any bonuses.
-            float value = enhanceLevel * tempUp[i] + tempBase[i];
+            float value = (i < tempUp.Count ? enhanceLevel * tempUp[i] : 0f) + (i < tempBase.Count ? tempBase[i] : 0f);
 
             EquipAttr attr = new EquipAttr();
             attr.SetValue(type, value);
@@ -213,7 +213,7 @@ public class EquipInfo
         for (int i = 0; i < refEquip.AttributeType.Count; i++)
         {
             BuffType type = refEquip.AttributeType[i];
-            float value = enhanceLevel * tempUp[i] + tempBase[i];;
+            float value = (i < tempUp.Count ? enhanceLevel * tempUp[i] : 0f) + (i < tempBase.Count ? tempBase[i] : 0f);
 
             EquipAttr attr = new EquipAttr();
             attr.SetValue(type, value);
