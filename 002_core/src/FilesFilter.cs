@@ -68,6 +68,7 @@ public class FilesFilter : PluginSingleton<FilesFilter>
             FileInfo[] Master_FileInfos = Master_DirectoryInfo.GetFiles();
             foreach (FileInfo Master_FileInfo in Master_FileInfos)
             {
+                if (Master_FileInfo.Name.Length < 10) continue;
                 string Master_extensionInfo = Master_FileInfo.Name.Substring(Master_FileInfo.Name.Length - 10, 2);
                 if (lanuage.Contains(Master_extensionInfo))
                 {
@@ -83,6 +84,7 @@ public class FilesFilter : PluginSingleton<FilesFilter>
             FileInfo[] Non_Master_FileInfos = Non_Master_DirectoryInfo.GetFiles();
             foreach (FileInfo Non_Master_FileInfo in Non_Master_FileInfos)
             {
+                if (Non_Master_FileInfo.Name.Length < 10) continue;
                 string Non_Master_extensionInfo = Non_Master_FileInfo.Name.Substring(Non_Master_FileInfo.Name.Length - 10, 2);
                 // Index selects the language to keep; files tagged with any other listed language
                 // are removed.
@@ -99,6 +101,7 @@ public class FilesFilter : PluginSingleton<FilesFilter>
             FileInfo[] Remain_FileInfos = Remain_DirectoryInfo.GetFiles();
             foreach (FileInfo remainFile in Remain_FileInfos)
             {
+                if (remainFile.Name.Length < 10) continue;
                 string extensionInfo = remainFile.Name.Substring(remainFile.Name.Length - 10, 2);
                 if (lanuage[index] == extensionInfo)
                 {
@@ -121,6 +124,7 @@ public class FilesFilter : PluginSingleton<FilesFilter>
             FileInfo[] Remain_end1_FileInfos = Remain_end1_DirectoryInfo.GetFiles();
             foreach (FileInfo targetRemove in Remain_end1_FileInfos)
             {
+                if (targetRemove.Name.Length < 10) continue;
                 string extensionInfo = targetRemove.Name.Substring(targetRemove.Name.Length - 10, 2);
                 if (extensionInfo == "_1")
                 {
@@ -132,10 +136,11 @@ public class FilesFilter : PluginSingleton<FilesFilter>
             // listed and may be visited again.
             foreach (FileInfo targetRemove in Remain_end1_FileInfos)
             {
+                if (targetRemove.Name.Length < 13) continue;
                 string extensionInfo1 = targetRemove.Name.Substring(targetRemove.Name.Length - 13, 5);
                 if (extensionInfo1 == "_1_" + lanuage[index])
                 {
-                    targetRemove.Delete();
+                    targetRemove.MoveTo(Path.Combine(targetRemove.DirectoryName, targetRemove.Name.Remove(targetRemove.Name.Length - 13, 2)));
                 }
             }
 
