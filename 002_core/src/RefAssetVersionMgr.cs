@@ -83,9 +83,14 @@ public class RefAssetVersionMgr : PluginSingleton<RefAssetVersionMgr>
 
                 if (!string.IsNullOrEmpty(maxRam))
                 {
-                    if (!int.TryParse(maxRam, out ramMB))
+                    int parsedRam;
+                    if (!int.TryParse(maxRam, out parsedRam))
                     {
                         Debug.LogError("获取当前最大内存失败");
+                    }
+                    else
+                    {
+                        ramMB = parsedRam;
                     }
                 }
             }
@@ -115,9 +120,14 @@ public class RefAssetVersionMgr : PluginSingleton<RefAssetVersionMgr>
 
             if (!string.IsNullOrEmpty(maxRam))
             {
-                if (!int.TryParse(maxRam, out ramMB))
+                int parsedRam;
+                if (!int.TryParse(maxRam, out parsedRam))
                 {
                     Debug.LogError("获取当前最大内存失败");
+                }
+                else
+                {
+                    ramMB = parsedRam;
                 }
             }
         }
