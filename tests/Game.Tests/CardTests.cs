@@ -244,6 +244,8 @@ namespace Game.Tests
             Assert.Contains(Effect + "Lbl_Hp = \"0\"\n" + Effect + "Lbl_Atk = \"10\"\n" + Effect + "Lbl_Def = \"5\"", dumps[4]);
             Assert.Contains(Guardian + "Basis/Lbl_Lv = \"成长期\"", dumps[5]);
             Assert.Contains(Guardian + "Growth/Value/1/Lbl_Start = \"20\"", dumps[5]);
+            // Its growth's preview: the next growth rate (1.2) at the level it has, as growing leaves the level.
+            Assert.Contains(Guardian + "Growth/Value/1/Lbl_End = \"24\"", dumps[5]);
             Assert.Contains(Guardian + "Train/Btn_Normal/Lbl_Limit/Lbl_Limit1 = \"[FF0000]0[-]/2\"", dumps[5]);
             Assert.Contains("UI Root/UpgradeGuardianUpWindow/Skill/Lbl_Name = \"战意\"", dumps[5]);
             const string Up = "UI Root/UpgradeGuardianUpWindow/";
