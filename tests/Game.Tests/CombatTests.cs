@@ -448,6 +448,14 @@ namespace Game.Tests
                 Singleton<FocusActor>.Instance.Target = view;
                 Req.SendMsg(ReqType.HERO_MOVE, new Vector3(0, 0, 5));
                 Assert.IsType<Command.FixedTimeMove>(partner.commandMng.current);
+
+                // A clip's end or a move's stop that comes after the stage has cleared itself (no current dungeon)
+                // still ends the fighter's attack or move.
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+                Req.SendMsg(ReqType.AnimEndEvent, player.sid);
+                Req.SendMsg(ReqType.NotifyStop, partner.sid);
+                Assert.False(player.InAttack);
+                Assert.False(partner.InMove);
             }
             finally
             {
