@@ -468,5 +468,44 @@ namespace Game.Tests
                 Singleton<DungeonMgr>.Instance.CurDungeon = null;
             }
         }
+
+        [Fact]
+        public void ANegativeSkillResistanceRaisesTheDamageAHitDoes()
+        {
+            TableTests.LoadShippedTables();
+            if (Launch.inst == null)
+            {
+                new GameObject("Launch").AddComponent<Launch>();
+            }
+            NormalDungeon dungeon = new NormalDungeon();
+            dungeon.Init(101, string.Empty, string.Empty);
+            dungeon.ReStart();
+            Singleton<DungeonMgr>.Instance.CurDungeon = dungeon;
+            ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
+            try
+            {
+                CardInfo card = new CardInfo();
+                card.SetRefData(1030, 1);
+                PlayerFightObj player = new PlayerFightObj();
+                player.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 0, true, 0, 0, 1);
+                MobFightObj mob = new MobFightObj();
+                mob.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1130);
+                fighters.AddObj(player, FightGroupType.Attack, false);
+                fighters.AddObj(mob, FightGroupType.Defend);
+
+                // A normal-skill resistance of -0.5 adds half again to the hit, as a negative defense share does.
+                mob.normalSkillDefPer = -0.5f;
+                Req.SendMsg(ReqType.SELECT_OBJ, mob.sid, mob.RefreshId);
+                player.commandMng.Tick();
+                Req.SendMsg(ReqType.SkillCast, player.sid);
+                float damage = 1.5f * (player.CurAtk - mob.baseDef) * (1 - mob.DefensePer / (1 + mob.DefensePer));
+                Assert.InRange(mob.MaxHP - mob.CurHP, (int)(damage * 0.95f), damage * 1.05f);
+            }
+            finally
+            {
+                fighters.Clear();
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+            }
+        }
     }
 }
