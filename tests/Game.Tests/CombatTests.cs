@@ -507,5 +507,55 @@ namespace Game.Tests
                 Singleton<DungeonMgr>.Instance.CurDungeon = null;
             }
         }
+
+        /// <summary>The world boss's fight, its patch of a fighter (AddDoubleDamage) called as its team is made.</summary>
+        class WorldBossFight : WorldBossDungeon
+        {
+            public WorldBossFight() : base(1f)
+            {
+            }
+
+            public void Patch(BaseFightObj obj)
+            {
+                AddDoubleDamage(obj);
+            }
+        }
+
+        [Fact]
+        public void AWorldBossFighterOfTheDaysSecondHeroGetsThatHerosDailySkill()
+        {
+            TableTests.LoadShippedTables();
+            WorldBossInfo info = Singleton<WorldBossMgr>.Instance.worldBossInfo;
+            int[] old = { info.weeklyHeroRefId, info.dailyHeroRefId_1, info.dailyHeroRefId_2 };
+            if (Launch.inst == null)
+            {
+                new GameObject("Launch").AddComponent<Launch>();
+            }
+            WorldBossFight fight = new WorldBossFight();
+            Singleton<DungeonMgr>.Instance.CurDungeon = fight;
+            try
+            {
+                // The day's heroes 1031 and 1029: only 1029 has a daily skill (RefWorldBoss DailySkillID 1704, 5% attack).
+                info.weeklyHeroRefId = 1030;
+                info.dailyHeroRefId_1 = 1031;
+                info.dailyHeroRefId_2 = 1029;
+                CardInfo card = new CardInfo();
+                card.SetRefData(1029, 1);
+                PlayerFightObj fighter = new PlayerFightObj();
+                fighter.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 0, true, 0, 0, 1);
+                Singleton<ObjectControlMgr>.Instance.AddObj(fighter, FightGroupType.Attack, false);
+                float attack = fighter.CurAtk;
+                fight.Patch(fighter);
+                Assert.Equal(attack * 1.05f, fighter.CurAtk, 2);
+            }
+            finally
+            {
+                info.weeklyHeroRefId = old[0];
+                info.dailyHeroRefId_1 = old[1];
+                info.dailyHeroRefId_2 = old[2];
+                Singleton<ObjectControlMgr>.Instance.Clear();
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+            }
+        }
     }
 }
