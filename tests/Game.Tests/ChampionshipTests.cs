@@ -111,6 +111,8 @@ namespace Game.Tests
             Assert.Contains(Room + "RecordList/00000002/Container_Attacker/Lbl_Name = \"JbsAuto\"", dumps[3]);
             Assert.Contains("UI Root/ChampionshipRewardWindow/Container_Sweep/Reward/Prefab_Reward1/Lbl_Num = \"1000\"", dumps[3]);
             Assert.Contains("UI Root/ChampionshipRewardWindow/Container_Sweep/Reward/Prefab_Reward3/Lbl_Num = \"500\"", dumps[3]);
+            // The event has ended, so the log closes with its end tip after the room's round.
+            Assert.Contains("UI Root/ChampionshipRewardWindow/UISv_Record/Panel/UIGrid/00000002\n", dumps[3]);
             Assert.Contains("Group_Gold/Lbl_Value = \"11400\"", dumps[4]);
             Assert.False(player.jbsReward);
             // Past the day's event, the city and the championship's reward window opened then throw nothing (the opening days' show
