@@ -51,7 +51,6 @@ namespace Game.Tests
                     "click UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nwait 1\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Close\nwait 5\n" +
                     "click UI Root/ClimbTowerInforJpWindow/LevelPoint/Level2\nwait 2\ndump\n" +
-                    "click UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1\nwait 0.5\n" +
                     "click UI Root/ClimbTowerPrepareEnWindow/Btn_Fight\nwait 13\ndump\n", home);
                 // Logged in again, the role finds the tower's tab with its two floors won.
                 screen = first + Servers.RunHost("wait 8\nclick UI Root/GameLoginWindow/Btn_Login\nwait 6\n" + Back + "wait 2\n" +
@@ -111,6 +110,8 @@ namespace Game.Tests
             Assert.Equal(new[] { 2 }, p.levelTowerBuffs);
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Lbl_TitleLevel = \"第2层 ", dumps[10]);
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/Buff/Spt_Buff_0", dumps[10]);
+            // Opened again from the floor list, the window shows the tower team kept (the card in the leader's slot), fought as it is.
+            Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/RoleList/UISpr_Role_0/OwnCard/Lbl_Level = \"Lv.15\"", dumps[12]);
             // The first floor's fight leaves the card its life (05/80 sends its tower life, its bar shown); no card has fallen, so
             // the revive is refused; the second floor's fight leaves it its life too (its bar on the third floor's window).
             Assert.Contains("UI Root/ClimbTowerPrepareEnWindow/UISv_CardList/Panel/UIGrid/Card1/UIPrg_Hp", dumps[10]);
