@@ -350,14 +350,10 @@ namespace Game.Tests
             return frame + host.Step("click UI Root/PauseWindow/UIButtonEx_Exit\nwait 4\ndump\n");
         }
 
-        [Fact]
-        public void AnAttackLandsOnItsTargetAtItsClipsCastEventAndTheClipsEndLetsTheFighterAttackAgain()
+        /// <summary>Level 101's fight made the current dungeon, the shipped tables loaded.</summary>
+        static NormalDungeon StartLevelFight()
         {
-            HostLoop.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
-            IEnumerator init = PluginSingleton<RefDataMgr>.Instance.Init();
-            while (init.MoveNext())
-            {
-            }
+            TableTests.LoadShippedTables();
             if (Launch.inst == null)
             {
                 // The hits settle in a coroutine run on the Launch object, as in the game.
@@ -367,6 +363,13 @@ namespace Game.Tests
             dungeon.Init(101, string.Empty, string.Empty);
             dungeon.ReStart();
             Singleton<DungeonMgr>.Instance.CurDungeon = dungeon;
+            return dungeon;
+        }
+
+        [Fact]
+        public void AnAttackLandsOnItsTargetAtItsClipsCastEventAndTheClipsEndLetsTheFighterAttackAgain()
+        {
+            NormalDungeon dungeon = StartLevelFight();
             ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
             Player view = null;
             try
@@ -472,15 +475,7 @@ namespace Game.Tests
         [Fact]
         public void ANegativeSkillResistanceRaisesTheDamageAHitDoes()
         {
-            TableTests.LoadShippedTables();
-            if (Launch.inst == null)
-            {
-                new GameObject("Launch").AddComponent<Launch>();
-            }
-            NormalDungeon dungeon = new NormalDungeon();
-            dungeon.Init(101, string.Empty, string.Empty);
-            dungeon.ReStart();
-            Singleton<DungeonMgr>.Instance.CurDungeon = dungeon;
+            StartLevelFight();
             ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
             try
             {
