@@ -47,9 +47,8 @@ public class GuildWarLogWindow : BaseWindowWrapper<GuildWarLogWindow>
     }
 
     /// <summary>
-    /// Groups logs by how many days ago they were, from DayOfYear on the local clock. A log from
-    /// day 3 viewed on day 5 goes into bucket 2. Across a year change the difference can be
-    /// negative.
+    /// Groups logs by how many calendar days ago they were, on the local clock. A log from day 3
+    /// viewed on day 5 goes into bucket 2.
     /// </summary>
     private void RefreshLogListView()
     {
@@ -57,7 +56,7 @@ public class GuildWarLogWindow : BaseWindowWrapper<GuildWarLogWindow>
         for (int i = 0, imax = PluginSingleton<GuildWarMgr>.Instance.guildWarLogList.Count; i < imax; i++)
         {
             var item = PluginSingleton<GuildWarMgr>.Instance.guildWarLogList[i];
-            var less = DateTime.Now.DayOfYear - item.dateTime.DayOfYear;
+            var less = (DateTime.Now.Date - item.dateTime.Date).Days;
             List<GuildLogInfo> logList = null;
             if (!dayMap.TryGetValue(less, out logList))
             {
@@ -71,18 +70,22 @@ public class GuildWarLogWindow : BaseWindowWrapper<GuildWarLogWindow>
         var valueList = new List<List<GuildLogInfo>>(dayMap.Values);
         for (int i = 0; i < valueList.Count; i++)
         {
-            // Groups are only added, never hidden, so extra pooled groups from an earlier refresh
-            // stay visible.
+            // Groups are pooled; extra pooled groups from an earlier refresh are hidden below.
             if (logListView.Count <=  i)
             {
                 var group = new GuildDailyLog();
                 group.InitGroup(NGUITools.AddChild(logTable.gameObject, logPrefab));
                 logListView.Add(group);
             }
+            logListView[i].parent.SetActive(true);
             logListView[i].SetGroupValue(valueList[i]);
             // Zero-padded to 8 digits so that name order matches index order: "00000002" sorts
             // before "00000010".
             logListView[i].parent.name = i.ToString("D8");
+        }
+        for (int i = valueList.Count; i < logListView.Count; i++)
+        {
+            logListView[i].parent.SetActive(false);
         }
         logTable.Reposition();
     }

@@ -72,8 +72,8 @@ public class WrapItemListViewer
             ClickItem(enterCard);
         }, false);
 
-        // _oldIndex is not range-checked before it is read.
-        if (ItemWrapOutEvent != null)
+        // Skipped when _oldIndex no longer lies inside the list.
+        if (ItemWrapOutEvent != null && _oldIndex < wrapData.Count)
         {
             BagItemGroup outGroup = wrapCardList[_oldIndex];
             RewardStruct outCard = wrapData[_oldIndex];
@@ -120,7 +120,7 @@ public class WrapItemListViewer
             {
                 // Groups are matched by UniformID rather than by reference. Groups that were never
                 // filled still hold no itemData.
-                if (wrapCardList[i].itemData.UniformID == _item.UniformID)
+                if (wrapCardList[i].itemData != null && wrapCardList[i].itemData.UniformID == _item.UniformID)
                 {
                     return wrapCardList[i];
                 }

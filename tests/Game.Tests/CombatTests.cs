@@ -350,14 +350,10 @@ namespace Game.Tests
             return frame + host.Step("click UI Root/PauseWindow/UIButtonEx_Exit\nwait 4\ndump\n");
         }
 
-        [Fact]
-        public void AnAttackLandsOnItsTargetAtItsClipsCastEventAndTheClipsEndLetsTheFighterAttackAgain()
+        /// <summary>Level 101's fight made the current dungeon, the shipped tables loaded.</summary>
+        static NormalDungeon StartLevelFight()
         {
-            HostLoop.ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
-            IEnumerator init = PluginSingleton<RefDataMgr>.Instance.Init();
-            while (init.MoveNext())
-            {
-            }
+            TableTests.LoadShippedTables();
             if (Launch.inst == null)
             {
                 // The hits settle in a coroutine run on the Launch object, as in the game.
@@ -367,6 +363,13 @@ namespace Game.Tests
             dungeon.Init(101, string.Empty, string.Empty);
             dungeon.ReStart();
             Singleton<DungeonMgr>.Instance.CurDungeon = dungeon;
+            return dungeon;
+        }
+
+        [Fact]
+        public void AnAttackLandsOnItsTargetAtItsClipsCastEventAndTheClipsEndLetsTheFighterAttackAgain()
+        {
+            NormalDungeon dungeon = StartLevelFight();
             ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
             Player view = null;
             try
@@ -448,6 +451,14 @@ namespace Game.Tests
                 Singleton<FocusActor>.Instance.Target = view;
                 Req.SendMsg(ReqType.HERO_MOVE, new Vector3(0, 0, 5));
                 Assert.IsType<Command.FixedTimeMove>(partner.commandMng.current);
+
+                // A clip's end or a move's stop that comes after the stage has cleared itself (no current dungeon)
+                // still ends the fighter's attack or move.
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+                Req.SendMsg(ReqType.AnimEndEvent, player.sid);
+                Req.SendMsg(ReqType.NotifyStop, partner.sid);
+                Assert.False(player.InAttack);
+                Assert.False(partner.InMove);
             }
             finally
             {
@@ -457,6 +468,87 @@ namespace Game.Tests
                 {
                     UnityEngine.Object.DestroyImmediate(view.gameObject);
                 }
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+            }
+        }
+
+        [Fact]
+        public void ANegativeSkillResistanceRaisesTheDamageAHitDoes()
+        {
+            StartLevelFight();
+            ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
+            try
+            {
+                CardInfo card = new CardInfo();
+                card.SetRefData(1030, 1);
+                PlayerFightObj player = new PlayerFightObj();
+                player.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 0, true, 0, 0, 1);
+                MobFightObj mob = new MobFightObj();
+                mob.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1130);
+                fighters.AddObj(player, FightGroupType.Attack, false);
+                fighters.AddObj(mob, FightGroupType.Defend);
+
+                // A normal-skill resistance of -0.5 adds half again to the hit, as a negative defense share does.
+                mob.normalSkillDefPer = -0.5f;
+                Req.SendMsg(ReqType.SELECT_OBJ, mob.sid, mob.RefreshId);
+                player.commandMng.Tick();
+                Req.SendMsg(ReqType.SkillCast, player.sid);
+                float damage = 1.5f * (player.CurAtk - mob.baseDef) * (1 - mob.DefensePer / (1 + mob.DefensePer));
+                Assert.InRange(mob.MaxHP - mob.CurHP, (int)(damage * 0.95f), damage * 1.05f);
+            }
+            finally
+            {
+                fighters.Clear();
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+            }
+        }
+
+        /// <summary>The world boss's fight, its patch of a fighter (AddDoubleDamage) called as its team is made.</summary>
+        class WorldBossFight : WorldBossDungeon
+        {
+            public WorldBossFight() : base(1f)
+            {
+            }
+
+            public void Patch(BaseFightObj obj)
+            {
+                AddDoubleDamage(obj);
+            }
+        }
+
+        [Fact]
+        public void AWorldBossFighterOfTheDaysSecondHeroGetsThatHerosDailySkill()
+        {
+            TableTests.LoadShippedTables();
+            WorldBossInfo info = Singleton<WorldBossMgr>.Instance.worldBossInfo;
+            int[] old = { info.weeklyHeroRefId, info.dailyHeroRefId_1, info.dailyHeroRefId_2 };
+            if (Launch.inst == null)
+            {
+                new GameObject("Launch").AddComponent<Launch>();
+            }
+            WorldBossFight fight = new WorldBossFight();
+            Singleton<DungeonMgr>.Instance.CurDungeon = fight;
+            try
+            {
+                // The day's heroes 1031 and 1029: only 1029 has a daily skill (RefWorldBoss DailySkillID 1704, 5% attack).
+                info.weeklyHeroRefId = 1030;
+                info.dailyHeroRefId_1 = 1031;
+                info.dailyHeroRefId_2 = 1029;
+                CardInfo card = new CardInfo();
+                card.SetRefData(1029, 1);
+                PlayerFightObj fighter = new PlayerFightObj();
+                fighter.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 0, true, 0, 0, 1);
+                Singleton<ObjectControlMgr>.Instance.AddObj(fighter, FightGroupType.Attack, false);
+                float attack = fighter.CurAtk;
+                fight.Patch(fighter);
+                Assert.Equal(attack * 1.05f, fighter.CurAtk, 2);
+            }
+            finally
+            {
+                info.weeklyHeroRefId = old[0];
+                info.dailyHeroRefId_1 = old[1];
+                info.dailyHeroRefId_2 = old[2];
+                Singleton<ObjectControlMgr>.Instance.Clear();
                 Singleton<DungeonMgr>.Instance.CurDungeon = null;
             }
         }
