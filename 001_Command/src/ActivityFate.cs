@@ -189,7 +189,7 @@ public class ActivityFate : ActivitySubWindow
         tipTwo.SetActive(drawItem && !hasDrawed);
         // The per-draw cost is shown only after the first draw and before the eighth, so drawNum
         // must be from 1 to 7.
-        cost.SetActive(drawItem && hasDrawed && PluginSingleton<ActivityMgr>.Instance.drawNum < 8);
+        cost.SetActive(drawItem && hasDrawed && PluginSingleton<ActivityMgr>.Instance.drawNum < MAX_FATE_COUNT);
 
         // Refresh and Go are offered only before any card is drawn. Once drawing starts, only
         // Reset is shown.
@@ -648,7 +648,7 @@ public class ActivityFate : ActivitySubWindow
             }
             tipFinish.SetActive(PluginSingleton<ActivityMgr>.Instance.drawNum == MAX_FATE_COUNT);
 			// The same 1 to 7 rule as in RefreshStatus decides whether the cost is shown.
-			cost.SetActive(PluginSingleton<ActivityMgr>.Instance.drawNum > 0 && PluginSingleton<ActivityMgr>.Instance.drawNum < 8);
+			cost.SetActive(PluginSingleton<ActivityMgr>.Instance.drawNum > 0 && PluginSingleton<ActivityMgr>.Instance.drawNum < MAX_FATE_COUNT);
         }
     }
 

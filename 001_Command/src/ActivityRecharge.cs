@@ -68,9 +68,9 @@ public class ActivityRecharge : ActivitySubWindow
 
 		private DailyRechargeReward info;
 
-		private ItemGroup[] itemGroupList = new ItemGroup[4];
+		private ItemGroup[] itemGroupList = new ItemGroup[Max_Item_Count];
 
-		private UISprite[] sptGotDoneMark = new UISprite[4];
+		private UISprite[] sptGotDoneMark = new UISprite[Max_Item_Count];
 
 		public override void InitGroup(GameObject _parent)
 		{

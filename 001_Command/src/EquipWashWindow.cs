@@ -161,7 +161,7 @@ public class EquipWashWindow : BaseWindowWrapper<EquipWashWindow>
 		EventDelegate.Set(btnWash_Once.onClick, OnHandlerWash_Once);
 		btnWash_Multi = uiPrefab.GetChildControl<UIButtonEx>("Container_Before/Btn_More");
 		EventDelegate.Set(btnWash_Multi.onClick, OnHandlerWashMulti);
-		uiPrefab.GetChildControl<UILabelEx>("Container_Before/Btn_More/Lbl_Content").text = GameMessage.GetLang("EquipWashTimes", (object)10);
+		uiPrefab.GetChildControl<UILabelEx>("Container_Before/Btn_More/Lbl_Content").text = GameMessage.GetLang("EquipWashTimes", Multi_Wash_Times);
 		btnGiveUp = uiPrefab.GetChildControl<UIButtonEx>("Container_After/Btn_No");
 		EventDelegate.Set(btnGiveUp.onClick, OnGiveUp);
 		btnContinue = uiPrefab.GetChildControl<UIButtonEx>("Container_After/Btn_Continue");
@@ -524,7 +524,7 @@ public class EquipWashWindow : BaseWindowWrapper<EquipWashWindow>
 
 	private void OnHandlerWashMulti()
 	{
-		DoWash(10);
+		DoWash(Multi_Wash_Times);
 	}
 
 	private void OnGiveUp()

@@ -395,7 +395,7 @@ public class LoginMgr : Singleton<LoginMgr>
 				list.Add(serverInfo);
 				// Pages hold PAGE_COUNT (10) servers; a leftover partial page is added after the
 				// loop, so 23 servers give pages of 10, 10 and 3.
-				if (list.Count >= 10)
+				if (list.Count >= PAGE_COUNT)
 				{
 					this.serverPages.Add(new List<ServerInfo>(list));
 					list.Clear();
@@ -442,7 +442,7 @@ public class LoginMgr : Singleton<LoginMgr>
 			// only if two entries share an id field.
 			this.serverList.Add(num, serverInfo);
 			list.Add(serverInfo);
-			if (list.Count >= 10)
+			if (list.Count >= PAGE_COUNT)
 			{
 				this.serverPages.Add(new List<ServerInfo>(list));
 				list.Clear();
