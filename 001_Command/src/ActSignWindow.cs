@@ -94,11 +94,11 @@ public class ActSignWindow : BaseWindowWrapper<ActSignWindow>
       UIWidgetEffect.StopEffect(this.signBtn.gameObject);
     this.signedLbl.gameObject.SetActive(PluginSingleton<ActivityMgr>.Instance.signedToday);
     this.alreadyGetLbl.gameObject.SetActive(PluginSingleton<ActivityMgr>.Instance.hasGetSignInCard);
-    this.countSignNUMLbl.text = GameMessage.GetLang("HaveChance", (object) PluginSingleton<ActivityMgr>.Instance.signInCount);
+    this.countSignNUMLbl.text = GameMessage.GetLang("HaveChance", PluginSingleton<ActivityMgr>.Instance.signInCount);
     // Russian builds choose one of three plural keys from the count and overwrite the generic text
     // set just above.
     if (PluginSingleton<VersionMgr>.Instance.ruPlural)
-      this.countSignNUMLbl.text = GameMessage.GetLang(GameMessage.GetRuLang(PluginSingleton<ActivityMgr>.Instance.signInCount, "HaveChance", "HaveChance_2", "HaveChance_3"), (object) PluginSingleton<ActivityMgr>.Instance.signInCount);
+      this.countSignNUMLbl.text = GameMessage.GetLang(GameMessage.GetRuLang(PluginSingleton<ActivityMgr>.Instance.signInCount, "HaveChance", "HaveChance_2", "HaveChance_3"), PluginSingleton<ActivityMgr>.Instance.signInCount);
     RefSignInInfo refSignInfo = RefSignInInfo.GetRef(this.curMonth);
     // With no config or reward data for this month, the title, card and list keep their previous
     // contents.
@@ -107,7 +107,7 @@ public class ActSignWindow : BaseWindowWrapper<ActSignWindow>
     SignRwdInfo signRwdInfo = PluginSingleton<ActivityMgr>.Instance.GetSignRwdInfo(this.curMonth);
     if (signRwdInfo == null)
       return;
-    this.titleNumLbl.text = GameMessage.GetLang(string.Format("Act_Sing_Month_{0}", (object) this.curMonth));
+    this.titleNumLbl.text = GameMessage.GetLang(string.Format("Act_Sing_Month_{0}", this.curMonth));
     if (PluginSingleton<VersionMgr>.Instance.ruUIChange)
       this.titleNumLbl.text = string.Empty;
     CardInfo data = new CardInfo();

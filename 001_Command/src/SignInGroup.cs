@@ -66,9 +66,9 @@ public class SignInGroup : UIGroup
     // The config lists are indexed by day and must have at least as many entries as itemList.
     int vipRewardCount = _refSignInfo.VIPRewardCountList[_index];
     if (vipRewardCount == 1)
-      _vipTipText = GameMessage.GetLang("SignInVipRewardDescription", (object) _refSignInfo.VIPList[_index], (object) string.Empty);
+      _vipTipText = GameMessage.GetLang("SignInVipRewardDescription", _refSignInfo.VIPList[_index], string.Empty);
     else if (vipRewardCount > 1)
-      _vipTipText = GameMessage.GetLang("SignInVipRewardDescription", (object) _refSignInfo.VIPList[_index], (object) (vipRewardCount + 1));
+      _vipTipText = GameMessage.GetLang("SignInVipRewardDescription", _refSignInfo.VIPList[_index], vipRewardCount + 1);
     bool _isVipSigned = false;
     // The most recent claimed day takes its VIP state from the server; earlier claimed days are
     // treated as fully claimed.

@@ -57,7 +57,7 @@ public class SignInItemGroup : UIGroup
     else
       this.vipTipSprite.gameObject.SetActive(false);
     if ((Object) this.lblDay != (Object) null)
-      this.lblDay.text = string.Format(GameMessage.GetLang("Act_DailySign_Day"), (object) (_dayIndex + 1));
+      this.lblDay.text = string.Format(GameMessage.GetLang("Act_DailySign_Day"), _dayIndex + 1);
     // getRwdCnt is 0 to 2: one for the normal claim and one for the VIP claim.
     this.getRwdCnt = 0;
     if (_signed)
@@ -118,7 +118,7 @@ public class SignInItemGroup : UIGroup
       if (PluginSingleton<PlayerInforMgr>.Instance.GetVipInfo().VIPLevel >= this.vipLvHaveRwd)
         PluginSingleton<ActivityMgr>.Instance.Send_SignIn();
       else
-        BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(string.Format(GameMessage.GetLang("Sign_Vip_DoubleTimes"), (object) this.vipLvHaveRwd), GameMessage.GetLang("TakeOffAllEquipTips_No"), GameMessage.GetLang("TakeOffAllEquipTips_Yes"), new EventDelegate.Callback(UnityEngineExtends.DoNothing), new EventDelegate.Callback(DefaultOpen.OpenRechargeWindow), false);
+        BaseWindowWrapper<SystemPromptWindow>.instance.OpenAndShowTooltip(string.Format(GameMessage.GetLang("Sign_Vip_DoubleTimes"), this.vipLvHaveRwd), GameMessage.GetLang("TakeOffAllEquipTips_No"), GameMessage.GetLang("TakeOffAllEquipTips_Yes"), new EventDelegate.Callback(UnityEngineExtends.DoNothing), new EventDelegate.Callback(DefaultOpen.OpenRechargeWindow), false);
     }
     else
       Singleton<ItemToolTips>.Instance.ShowItemTips(this.parent, this.index % 5 <= 2 ? UIWidget.Pivot.Right : UIWidget.Pivot.Left, this.item);
