@@ -146,8 +146,7 @@ public class FirstBuyWindow : BaseWindowWrapper<FirstBuyWindow>
     }
     UIToggle GetNoTipsToggle()
     {
-        var ret  = uiPrefab.GetChildControl<UIToggle>("Container_Korea/Tge_NoMoreTip");
-        return ret;
+        return uiPrefab.GetChildControl<UIToggle>("Container_Korea/Tge_NoMoreTip");
     }
 
     bool GetNoTipsToggleValue()

@@ -213,7 +213,6 @@ public class WrapGemListViewer<T> where T : GemBaseGroup
 
     private static int SortItem(GemInfo x, GemInfo y)
     {
-        int result = 0;
-        return result;
+        return 0;
     }
 }

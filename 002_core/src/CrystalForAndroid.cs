@@ -235,8 +235,7 @@ public class CrystalForAndroid : TThirdPlatform
             {
                 // The config key string is passed through unchanged. Some replies arrive
                 // asynchronously through OnGetSDKConfigCallBack.
-                string contentStr = obj_Activity.Call<string>("getSDKConfig", configStr);
-                return contentStr;
+                return obj_Activity.Call<string>("getSDKConfig", configStr);
             }
         }
     }

@@ -532,8 +532,7 @@ public class ThirdPlatformMgr : PluginSingleton<ThirdPlatformMgr>
     }
     public string GetDeviceName()
     {
-        string name = SystemInfo.deviceModel;
-        return name;
+        return SystemInfo.deviceModel;
     }
 
     public void SendFaceBookSelectInfo(string _info,int type)
