@@ -429,9 +429,9 @@ public class BossLevelWindow : BaseWindowWrapper<BossLevelWindow>
                 // callback and is read back with DateTime.Parse.
                 DateTime lastHint = DateTime.Parse(value);
                 //今天早上 3 点
-                DateTime today = DateTime.Today + TimeSpan.FromHours(3);
+                DateTime today = DateTime.Today + TimeSpan.FromHours(IGNORE_OVER_AFTER);
                 //如果现在是凌晨 3 点之前，仍然是昨天
-                if (DateTime.Now.Hour < 3)
+                if (DateTime.Now.Hour < IGNORE_OVER_AFTER)
                     today -= TimeSpan.FromDays(1);
                 // The boundary is today at 03:00, or yesterday at 03:00 before 3 AM. Example: at
                 // 02:00 on day D it is D-1 03:00, so an ignore saved at D-1 23:00 still suppresses
