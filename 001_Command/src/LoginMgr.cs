@@ -74,7 +74,7 @@ public class LoginMgr : Singleton<LoginMgr>
 
 	public void Clear()
 	{
-		WinMsg.RegisterMsg(WinMsgType.GetSeverListFromThirdPlatForm, new BroadcastCallBack(this.OnGetSeverListFromThirdPlatForm));
+		WinMsg.UnregisterMsg(WinMsgType.GetSeverListFromThirdPlatForm, new BroadcastCallBack(this.OnGetSeverListFromThirdPlatForm));
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(1, 0x51, new ProtolHandler.NetMessageHandler(this.OnKickout));
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 0, new ProtolHandler.NetMessageHandler(this.EnterGameResult));
 		PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(241, 0, new ProtolHandler.NetMessageHandler(this.OnGetSeverListResult));

@@ -105,5 +105,29 @@ namespace Game.Tests
             Assert.Contains("Container_Main/Group_Player/Lbl_Name = \"Back9\"", dumps[2]);
             Assert.DoesNotContain("UI Root/CreateRoleWindow", dumps[2]);
         }
+
+        [Fact]
+        public void ClearStopsTheThirdPlatformServerListFromRebuildingTheList()
+        {
+            // The platform SDK's list comes with its server-list switch on, as the message is sent then.
+            VersionMgr versions = PluginSingleton<VersionMgr>.Instance;
+            bool sdkList = versions.thirdplatformserverlist;
+            versions.thirdplatformserverlist = true;
+            LoginMgr login = Singleton<LoginMgr>.Instance;
+            login.Init();
+            login.Clear();
+            login.serverList[7] = new ServerInfo();
+            try
+            {
+                // After Clear the message no longer reaches LoginMgr, so the list it held stays.
+                WinMsg.SendMsg(WinMsgType.GetSeverListFromThirdPlatForm);
+                Assert.True(login.serverList.ContainsKey(7));
+            }
+            finally
+            {
+                login.serverList.Clear();
+                versions.thirdplatformserverlist = sdkList;
+            }
+        }
     }
 }
