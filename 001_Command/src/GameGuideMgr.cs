@@ -155,10 +155,10 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 25, OnLoadGuideData);
         PluginSingleton<ProtolHandler>.Instance.UnregisterHandler(2, 26, OnSaveGuideData);
 
-        // npcguideList is not emptied here, and the GuideGroup and NpcGuideData objects keep their
-        // own message registrations, so a second Init without a restart adds a group twice and
-        // throws on the duplicate key.
+        // The GuideGroup and NpcGuideData objects keep their own message registrations after
+        // their lists are emptied.
         guideList.Clear();
+        npcguideList.Clear();
     }
     /// <summary>
     /// 设置引导数据

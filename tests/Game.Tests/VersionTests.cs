@@ -102,5 +102,23 @@ namespace Game.Tests
                 settings.newPlayer["guideDone"] = 1;
             }
         }
+
+        [Fact]
+        public void TheGuideStartsAgainAfterItIsCleared()
+        {
+            TableTests.LoadShippedTables();
+            GameGuideMgr guide = Singleton<GameGuideMgr>.Instance;
+            guide.Init();
+            guide.Clear();
+            try
+            {
+                // As on a logout and a new login: the NPC hints are built again, without a duplicate id.
+                guide.Init();
+            }
+            finally
+            {
+                guide.Clear();
+            }
+        }
     }
 }
