@@ -73,6 +73,7 @@ public class AppStoreScoreWindow : BaseWindowWrapper<AppStoreScoreWindow>
 
         btnGood = uiPrefab.GetChildControl<UIButton>("Btn_Good");
         btnNo = uiPrefab.GetChildControl<UIButton>("Btn_No");
+        title = uiPrefab.GetChildControl<UILabelEx>("Lbl_Title");
 
         EventDelegate.Add(btnGood.onClick, OnClickGood);
         EventDelegate.Add(btnNo.onClick, OnClickNo);

@@ -70,5 +70,42 @@ namespace Game.Tests
             Assert.Contains("UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back = \"充值\"", screen);
             Assert.Equal(servers.settings.newPlayer["crystal"], GameServer.Store.FindPlayerByName("Buyer1").crystal);
         }
+
+        /// <summary>The store-rating prompt set up on its own prefab, as its window loads it.</summary>
+        sealed class StoreScoreWindow : AppStoreScoreWindow
+        {
+            public void Load(UnityEngine.GameObject prefab)
+            {
+                uiPrefab = prefab;
+                OnInitUIControlLogic();
+            }
+        }
+
+        [Fact]
+        public void StoreScorePromptShowsItsKakaoTitle()
+        {
+            TableTests.LoadShippedTables();
+            UnityEngine.GameObject prefab = new UnityEngine.GameObject("AppStoreScoreWindow");
+            foreach (string name in new[] { "Btn_Good", "Btn_No" })
+            {
+                new UnityEngine.GameObject(name).AddComponent<UIButton>().transform.parent = prefab.transform;
+            }
+            UILabelEx title = new UnityEngine.GameObject("Lbl_Title").AddComponent<UILabelEx>();
+            title.transform.parent = prefab.transform;
+            StoreScoreWindow window = new StoreScoreWindow();
+            window.Load(prefab);
+            VersionMgr versions = PluginSingleton<VersionMgr>.Instance;
+            bool kakao = versions.krKaKao;
+            versions.krKaKao = true;
+            try
+            {
+                window.InitAndroid("http://127.0.0.1/score");
+                Assert.Equal("给我们评分", title.text);
+            }
+            finally
+            {
+                versions.krKaKao = kakao;
+            }
+        }
     }
 }
