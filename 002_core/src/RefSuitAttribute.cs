@@ -114,7 +114,7 @@ public class RefSuitAttribute : RefBase
 		SuitAttr suitAttr = new SuitAttr();
 		suitAttr.SetValue(AttrType[0], AttrValue[0]);
 
-		if (_quality == CardQuality_Type.Quality_Red && ExtraAttrValue[0] > 0)
+		if (_quality == CardQuality_Type.Quality_Red && ExtraAttrValue.Count > 0 && ExtraAttrValue[0] > 0)
 		{
 			suitAttr.fireExtra = true;
 			suitAttr.extraAttrValue = ExtraAttrValue[0];

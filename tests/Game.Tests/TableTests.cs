@@ -31,5 +31,20 @@ namespace Game.Tests
             Assert.Equal(12f, card.GrowAttack);
             Assert.Null(RefCard.GetCardData(424242));
         }
+
+        [Fact]
+        public void ARedSuitRowWithNoExtraValueShowsItsAttributeAlone()
+        {
+            LoadShippedTables();
+            RefSuitAttribute row = new RefSuitAttribute();
+            row.EquipedCount = 2;
+            row.AttrType = new List<BuffType> { BuffType.Attack };
+            row.AttrValue = new List<int> { 30 };
+            row.ExtraAttrValue = new List<int>();
+
+            // A red piece's suit row with an empty extra value list (its table cell left blank) shows
+            // the row's attribute, as any other quality does, with no red extra.
+            Assert.Equal(row.GetAttrString(CardQuality_Type.R), row.GetAttrString(CardQuality_Type.Quality_Red));
+        }
     }
 }
