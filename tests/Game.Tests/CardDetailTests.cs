@@ -1,3 +1,5 @@
+using CrystalNetClient;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -45,6 +47,69 @@ namespace Game.Tests
             Assert.Contains(Buff + "Lbl_Level = \"LV0\"\n" + Buff + "UIPrg_Level\n" + Buff + "UIPrg_Level/Lbl_Content = \"1/2\"", dumps[3]);
             // The seven-day login's hero (1033), a Wei hero new to the manual, activates the camp's bonus at once.
             Assert.Contains(Buff + "Lbl_Level = \"LV1\"\n" + Buff + "UIPrg_Level\n" + Buff + "UIPrg_Level/Lbl_Content = \"2/2\"", dumps[4]);
+        }
+
+        /// <summary>The card detail window built on a blank prefab, as the game builds it, its packet handlers registered.</summary>
+        class BreakView : CardDetailWindow
+        {
+            public void Build()
+            {
+                uiPrefab = (GameObject)Object.Instantiate(Resources.Load<GameObject>("test/Win_CardDetailWindow"));
+                uiWindow = uiPrefab.GetComponent<BaseWindowInfo>();
+                OnInitUIControlLogic();
+                OnPreOpen();
+            }
+
+            public void Close()
+            {
+                OnPreClose();
+                Object.DestroyImmediate(uiPrefab);
+            }
+        }
+
+        [Fact]
+        public void ABreakReplyForAnotherCardLeavesTheInterfaceUndimmed()
+        {
+            TableTests.LoadShippedTables();
+            GameObject effects = new GameObject("UIEffectControl");
+            new GameObject("Shade").AddComponent<BoxCollider>().transform.parent = effects.transform;
+            effects.AddComponent<UIEffectControl>();
+            CardListMgr cards = PluginSingleton<CardListMgr>.Instance;
+            CardInfo shown = new CardInfo();
+            shown.SetRefData(1030, 1);
+            shown.sId = 901;
+            CardInfo other = new CardInfo();
+            other.SetRefData(1030, 1);
+            other.sId = 902;
+            other.cardBreakInfos[1] = new CardBreakInfo(new core.CardBreakInfo.data { cardSid = 902, bId = 1 });
+            cards.cardList.Add(shown);
+            cards.cardList.Add(other);
+            BreakView window = new BreakView();
+            try
+            {
+                window.Build();
+                window.currentCard = shown;
+
+                // The break of the other card (its reply comes after the player turned to this one) is no row of
+                // the card shown: its animation stops after the effect's half second, and lifts the shade it laid
+                // over the interface.
+                c2g.S_CardBreak.data reply = new c2g.S_CardBreak.data { res = core.ProtoEnum.GeneralErrorResult.GeneralErrorResult_OK };
+                reply.cardBreakInfo = new core.CardBreakInfo.data { cardSid = 902, bId = 1 };
+                PluginSingleton<ProtolHandler>.Instance.Dispatch(NetworkPacket.Create(3, 55, reply));
+                Assert.True(UIEffectControl.Instance.GetShade());
+                for (float start = Time.time; Time.time < start + 1f; )
+                {
+                    HostLoop.RunFrame(0.25f);
+                }
+                Assert.False(UIEffectControl.Instance.GetShade());
+            }
+            finally
+            {
+                window.Close();
+                cards.cardList.Remove(shown);
+                cards.cardList.Remove(other);
+                Object.DestroyImmediate(effects);
+            }
         }
     }
 }
