@@ -149,11 +149,15 @@ public class ItemGroup : UIGroup
         }
         RefIcon.SetSprite(itemSprite, RefUniformItem.GetItemIconID(_type, _id));
 
-        // All three markers are blanked first so a reused slot drops the marks of its previous
-        // item.
+        // All three markers are blanked and the count shown first so a reused slot drops the
+        // marks of its previous item (a mark chip hides the count below).
         RefIcon.SetSprite(sptSuitTag, string.Empty);
         RefIcon.SetSprite(sptRefineLvl, string.Empty);
         RefIcon.SetSprite(sptMark, string.Empty);
+        if (itemNumber != null)
+        {
+            itemNumber.gameObject.SetActive(true);
+        }
         switch (_type)
         {
             case PrizeType.PRIZE_EQUIPMENT:

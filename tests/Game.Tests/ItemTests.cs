@@ -60,5 +60,26 @@ namespace Game.Tests
                 items.itemList.Clear();
             }
         }
+
+        [Fact]
+        public void AReusedSlotShowsTheCountOfTheItemAfterAMarkChip()
+        {
+            TableTests.LoadShippedTables();
+            UnityEngine.GameObject slot = new UnityEngine.GameObject("Item1");
+            foreach (string name in new[] { "Spt_Item", "Spt_Mark" })
+            {
+                new UnityEngine.GameObject(name).AddComponent<UISprite>().transform.parent = slot.transform;
+            }
+            new UnityEngine.GameObject("Lbl_Num").AddComponent<UILabelEx>().transform.parent = slot.transform;
+            ItemGroup group = new ItemGroup();
+            group.InitGroup(slot);
+
+            // A mark chip (RefBorder 1) hides the count; the slot's next item, 5 of them, shows its count again.
+            group.SetGroupValue(new RewardStruct(PrizeType.PRIZE_MARK_CHIP, 1, 1));
+            Assert.False(group.itemNumber.gameObject.activeSelf);
+            group.SetGroupValue(new RewardStruct(PrizeType.Item, 10, 5));
+            Assert.True(group.itemNumber.gameObject.activeSelf);
+            Assert.Equal("5", group.itemNumber.text);
+        }
     }
 }
