@@ -59,8 +59,8 @@ public class GemSlotToolTips : Singleton<GemSlotToolTips>
             {
                 origTitle = RefLanguage.GetLang("GemAttrDetail");
                 origTitle = string.Format("{0}{1}[-]", PluginSingleton<GeneralDefine>.Instance.SignetTooltipTitleColor, origTitle);
-                // Sums the stats of every gem by buff type. Each first AttrInfo is stored as it
-                // is, so later values are added into that gem's own object.
+                // Sums the stats of every gem by buff type. GetSelfAttrs gives new AttrInfo copies,
+                // so the first of each type takes the later values and no gem's own data changes.
                 Dictionary<BuffType, AttrInfo> tempDic = new Dictionary<BuffType, AttrInfo>();
                 for (int i = 0; i < _origGemList.Count; i++)
                 {
