@@ -250,14 +250,15 @@ public class BossLevelWindow : BaseWindowWrapper<BossLevelWindow>
         // this sId.
         groupView.SetOnClickCall(() => { SelectBoss(_info); }, false);
 
-        // Sort key for the alphabetically sorted table; the view is named "b" plus this number.
-        // Grade dominates, then own bosses (100000) come before friends' (200000), then hp.
-        // Example: grade 3, own boss, hp 5 gives 3000000 + 100000 + 50000 = 3150000, named
-        // "b3150000".
-        int order = (_info.bossGrade * 1000000) +
-                                (_info.ownerId == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id ? 100000 : 200000) +
-                                (_info.hp * 10000);
-        groupView.parent.name = ("b" + order).ToString();
+        // Sort key for the alphabetically sorted table; the view is named "b" plus this number,
+        // zero-padded to 16 digits so names compare in number order.
+        // Grade dominates, then own bosses (100000000000) come before friends' (200000000000), then hp.
+        // Example: grade 3, own boss, hp 290 gives 3000000000000 + 100000000000 + 290, named
+        // "b0003100000000290".
+        long order = (_info.bossGrade * 1000000000000L) +
+                                (_info.ownerId == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id ? 100000000000L : 200000000000L) +
+                                _info.hp;
+        groupView.parent.name = ("b" + order.ToString("D16")).ToString();
 
         uiGrid_MySelfBoss.repositionNow = true;
     }

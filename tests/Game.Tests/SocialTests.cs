@@ -244,7 +244,7 @@ namespace Game.Tests
 
                 // Ann, told of her friend's boss, finds it in her boss window beside her own and beats it: the stand-in
                 // answers her fight's commit, and the boss they share is gone, its prize hers.
-                const string Row = Boss + "UISv_MySelf/Panel/UIGrid/b4100000/";
+                const string Row = Boss + "UISv_MySelf/Panel/UIGrid/b0001200000000290/";
                 string[] friendBoss = a.Step("dump\nclick UI Root/SystemPromptWindow/Grid_Btn/2Button_Accept\nclick UI Root/PlayerResourceBarWindow/Container_Back/Btn_Back\nwait 1\nclick UI Root/MainWindow/Btn_Boss\nwait 3\ndump\n" +
                     "click " + Row + "Tge_Select\nclick " + Boss + "Btn_Fight\nwait 3\nclick UI Root/BossLevelInfoWindow/Btn_Fight\nwait 8\ndump\n" +
                     "click UI Root/BossLevelResultWindow/Container_Btn/Btn_Home\nwait 4\n" + openFriends + "click " + Friends + "Tge_FriendsList\nwait 1\n")
@@ -252,6 +252,9 @@ namespace Game.Tests
                 Assert.Contains("UI Root/SystemPromptWindow/Lbl_Content = \"[38210c]好友发现了新的首领[-]\"", friendBoss[1]);
                 Assert.Contains(Row + "Spt_Friend", friendBoss[2]);
                 Assert.Contains(Row + "Lbl_Name = \"水晶守卫\"", friendBoss[2]);
+                // Each row is named by its sort key, zero-padded to one width so the names sort as the numbers do: grade (1),
+                // then her own boss (1) before a friend's (2), then hp (290), which weighs least.
+                Assert.Contains(Boss + "UISv_MySelf/Panel/UIGrid/b0001100000000290/Lbl_Name = \"水晶守卫\"", friendBoss[2]);
                 Assert.Contains("UI Root/BossLevelResultWindow/Lbl_Damage = \"290\"", friendBoss[3]);
                 Assert.Equal(0, boss.hp);
                 Assert.Same(boss, ann.bossPrizes.Single());
