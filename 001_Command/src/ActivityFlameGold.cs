@@ -278,6 +278,10 @@ public class ActivityFlameGold : ActivitySubWindow
             dpsRankListView[i].SetGroupValue(null);
             dpsRankTable.repositionNow = true;
         }
+        // Kept for the toggle as rankLimit is: the player's own row gives the bare number, no row
+        // the out-of-rank text.
+        ActivityRankInfo own = PluginSingleton<ActivityMgr>.Instance.flameGoldDpsRankList.Find(x => x.cid == PluginSingleton<PlayerInforMgr>.Instance.playerInfo.id);
+        dpsRankLimit = own == null ? GameMessage.GetLang("OutofTenRank", PluginSingleton<ActivityMgr>.Instance.flameGoldInfo.rankLimit) : own.rank.ToString();
     }
     #endregion
 }
