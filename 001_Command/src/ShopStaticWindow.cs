@@ -255,8 +255,8 @@ public class ShopStaticWindow : BaseWindowWrapper<ShopStaticWindow>
 	/// </summary>
 	private void RefreshShopTitle()
 	{
-		// Only the arena and secret tabs set a title sprite; the guild, evolve and pet tabs keep
-		// whatever title was shown before.
+		// Only the arena and secret tabs have a title sprite; the other tabs clear it, so no earlier
+		// tab's title stays.
 		switch (curType)
 		{
 			case StoreType.SHOP_TYPE_ARENA:
@@ -277,16 +277,19 @@ public class ShopStaticWindow : BaseWindowWrapper<ShopStaticWindow>
 				// Reads the guild member info, which is why the guild member messages also lead to
 				// RefreshWnd.
 				lblCoinValue.text = PluginSingleton<GuildMgr>.Instance.memberInfo.leftDonate.ToString();
+				sptShopTitle.SetSprite(string.Empty);
 				sptCurrencyIcon.SetSprite(PluginSingleton<GeneralDefine>.Instance.GuildDonate);
 				break;
 			case StoreType.SHOP_TYPE_EVOLVE:
 				lblCoinValue.SetActive(true);
 				lblCoinValue.text = PluginSingleton<PlayerInforMgr>.Instance.playerInfo.evolveStone.ToString();
+				sptShopTitle.SetSprite(string.Empty);
 				sptCurrencyIcon.SetSprite(PluginSingleton<GeneralDefine>.Instance.EvolveStone);
 				break;
 			case StoreType.SHOP_TYPE_PET:
 				lblCoinValue.SetActive(true);
 				lblCoinValue.text = PluginSingleton<PlayerInforMgr>.Instance.playerInfo.petSoul.ToString();
+				sptShopTitle.SetSprite(string.Empty);
 				sptCurrencyIcon.SetSprite(PluginSingleton<GeneralDefine>.Instance.PetSoul);
 				break;
 			// Unknown tabs hide the amount and clear both sprites.
