@@ -503,6 +503,40 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ACommandStartedBehindTheHeadIsCancelledByAClearAndAnUnstartedDashIsRemoved()
+        {
+            StartLevelFight();
+            ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
+            try
+            {
+                CardInfo card = new CardInfo();
+                card.SetRefData(1030, 1);
+                PlayerFightObj player = new PlayerFightObj();
+                player.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 0, true, 0, 0, 1);
+                fighters.AddObj(player, FightGroupType.Attack, false);
+
+                // A move under way, a team rush put in front of it (as the auto battle's PushFront does), then a clear
+                // (a tap on the ground, a knock back): the move under way is stopped.
+                player.commandMng.Push(new Command.Move(new Vector3(0, 0, 5)));
+                player.commandMng.Tick();
+                Assert.True(player.InMove);
+                player.commandMng.PushFront(new Command.SpeedUpMove(new Vector3(0, 0, 3), 2f));
+                player.commandMng.Clear();
+                Assert.False(player.InMove);
+
+                // A double-tap dash queued and not yet begun, taken off when an enemy is noticed (RemoveCurrent).
+                player.commandMng.Push(new Command.DoubleClickMove(new Vector3(0, 0, 5), 2f));
+                Assert.IsType<Command.DoubleClickMove>(player.commandMng.RemoveCurrent());
+                Assert.False(player.commandMng.hasCommand);
+            }
+            finally
+            {
+                fighters.Clear();
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+            }
+        }
+
         /// <summary>The world boss's fight, its patch of a fighter (AddDoubleDamage) called as its team is made.</summary>
         class WorldBossFight : WorldBossDungeon
         {

@@ -70,9 +70,13 @@ public class CommandMng
         {
             Send.SendMsg(SendType.CommandClear, obj.sid);
             // Only a started command is cancelled; queued ones that never ran are simply dropped.
-            if (cmdList[0].started)
+            // A started command can sit behind the head when PushFront put another in front of it.
+            foreach (CommandBase cmd in cmdList)
             {
-                cmdList[0].Cancel();
+                if (cmd.started)
+                {
+                    cmd.Cancel();
+                }
             }
             cmdList.Clear();
         }
@@ -487,9 +491,9 @@ namespace Command
         public override void Cancel()
         {
             base.Cancel();
-            Send.SendMsg(SendType.SpeedUp, actor.sid, 1f);
             if (actor != null)
             {
+                Send.SendMsg(SendType.SpeedUp, actor.sid, 1f);
                 actor.inDoubleClickMove = false;
             }
         }
