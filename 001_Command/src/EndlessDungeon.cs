@@ -448,9 +448,7 @@ public class EndlessDungeon : NormalDungeon
             mobObj.parry = (cardRef.Parry + cardRef.ParryUp * levelRef.MonsterLevel) / 10000f;
             mobObj.breakParry = (cardRef.BreakParry + cardRef.BreakParryUp * levelRef.MonsterLevel) / 10000f;
             mobObj.critRate = (cardRef.CritRate + cardRef.CritRateUp * levelRef.MonsterLevel) / 10000f;
-            // This line assigns doDge a second time, overwriting the dodge value set above with
-            // the crit resist formula.
-            mobObj.doDge = (cardRef.CritResistRate + cardRef.CritResistRateUp * levelRef.MonsterLevel) / 10000f;
+            mobObj.critResistRate = (cardRef.CritResistRate + cardRef.CritResistRateUp * levelRef.MonsterLevel) / 10000f;
 
             mobObj.isActivityTowerMonster = true;
             // The maximum HP scaled by the level is set before CurHP, so the monster spawns at

@@ -537,6 +537,49 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The activity tower's fight, its patch of a monster (MobExtraHandle) called as the monster is made.</summary>
+        class TowerFight : EndlessDungeon
+        {
+            public void Patch(MobFightObj mob)
+            {
+                MobExtraHandle(mob);
+            }
+        }
+
+        [Fact]
+        public void AnActivityTowerMonsterTakesItsCardsDodgeAndCritResistAtTheFloorsMonsterLevel()
+        {
+            StartLevelFight();
+            RefCard card = RefCard.GetCardData(1130);
+            int[] old = { card.Dodge, card.DodgeUp, card.CritResistRate, card.CritResistRateUp, Singleton<CombatMgr>.Instance.currentLevelID };
+            try
+            {
+                // Floor 2 of RefLevelTower is of monster level 2; the card's dodge 5% and crit resist 3%,
+                // each 1% more a level.
+                card.Dodge = 500;
+                card.DodgeUp = 100;
+                card.CritResistRate = 300;
+                card.CritResistRateUp = 100;
+                Singleton<CombatMgr>.Instance.currentLevelID = 2;
+                TowerFight fight = new TowerFight();
+                fight.entrance = TowerEntranceType.Tower;
+                MobFightObj mob = new MobFightObj();
+                mob.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1130);
+                fight.Patch(mob);
+                Assert.Equal(0.07f, mob.doDge, 4);
+                Assert.Equal(0.05f, mob.critResistRate, 4);
+            }
+            finally
+            {
+                card.Dodge = old[0];
+                card.DodgeUp = old[1];
+                card.CritResistRate = old[2];
+                card.CritResistRateUp = old[3];
+                Singleton<CombatMgr>.Instance.currentLevelID = old[4];
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+            }
+        }
+
         /// <summary>The world boss's fight, its patch of a fighter (AddDoubleDamage) called as its team is made.</summary>
         class WorldBossFight : WorldBossDungeon
         {
