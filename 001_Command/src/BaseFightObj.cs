@@ -1455,7 +1455,7 @@ public class BaseFightObj
         }
         set
         {
-            Send.SendMsg(SendType.CmdDie, sid);
+            Send.SendMsg(SendType.CmdStopMove, sid);
             inImprisonment = value;
         }
     }

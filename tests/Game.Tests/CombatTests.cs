@@ -537,6 +537,41 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AnImprisonedFighterStopsWhereItStandsAndIsNotShownDead()
+        {
+            StartLevelFight();
+            ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
+            int deaths = 0;
+            int stops = 0;
+            BroadcastCallBack onDie = _objs => deaths++;
+            BroadcastCallBack onStop = _objs => stops++;
+            Send.RegisterMsg(SendType.CmdDie, onDie);
+            Send.RegisterMsg(SendType.CmdStopMove, onStop);
+            try
+            {
+                MobFightObj mob = new MobFightObj();
+                mob.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1130);
+                fighters.AddObj(mob, FightGroupType.Defend);
+
+                // An imprisonment buff put on and taken off (BuffObj sets and clears InImprisonment): the fighter
+                // lives on and its view is stopped, not sent to its death.
+                mob.InImprisonment = true;
+                Assert.False(mob.CanMove());
+                mob.InImprisonment = false;
+                Assert.False(mob.IsDeath());
+                Assert.Equal(0, deaths);
+                Assert.Equal(2, stops);
+            }
+            finally
+            {
+                Send.UnregisterMsg(SendType.CmdDie, onDie);
+                Send.UnregisterMsg(SendType.CmdStopMove, onStop);
+                fighters.Clear();
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+            }
+        }
+
         /// <summary>The activity tower's fight, its patch of a monster (MobExtraHandle) called as the monster is made.</summary>
         class TowerFight : EndlessDungeon
         {
