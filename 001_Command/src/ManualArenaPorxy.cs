@@ -58,9 +58,9 @@ public class ManualArenaPorxy
 
 	private void OnChangeBattleTime(object[] _objs)
 	{
-		// The time message is shared with endless stages, so only arena dungeons update the
-		// countdown here.
-		if (Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType != DungeonType.Arena)
+		// The time message is shared with endless stages, so only the manual arena's dungeon
+		// updates the countdown here.
+		if (Singleton<DungeonMgr>.Instance.CurDungeon.dungeonType != DungeonType.ManualArena)
 		{
 			return;
 		}

@@ -234,6 +234,47 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheSkyArenaFightsCountdownShowsTheTimeLeftAndTurnsRedUnderTenSeconds()
+        {
+            TableTests.LoadShippedTables();
+            // The combat window's sky arena header (Lbl_VS): the names, powers and countdown labels.
+            UnityEngine.GameObject vs = new UnityEngine.GameObject("Lbl_VS");
+            foreach (string name in new[] { "Lbl_ChallengerName", "Lbl_LeiZhuName", "Lbl_ChallengerPower", "Lbl_LeiZhuPower", "Lbl_Time" })
+            {
+                UnityEngine.GameObject label = new UnityEngine.GameObject(name);
+                label.transform.SetParent(vs.transform, false);
+                label.AddComponent<UILabelEx>();
+            }
+            UILabelEx time = vs.transform.Find("Lbl_Time").GetComponent<UILabelEx>();
+            TweenAlpha blink = time.gameObject.AddComponent<TweenAlpha>();
+            ArenaCombatMgr arena = Singleton<ArenaCombatMgr>.Instance;
+            CardTeamData defenders = arena.defenderTeam;
+            arena.defenderTeam = new CardTeamData();
+            System.Collections.Generic.List<CardInfo> none = new System.Collections.Generic.List<CardInfo>();
+            Singleton<DungeonMgr>.Instance.CurDungeon = new ManualArenaDungeon(none, none, null, none, none, null);
+            ManualArenaPorxy header = new ManualArenaPorxy(vs);
+            try
+            {
+                // The fight's clock (ChangeBattleTime, each second) counts the label down; under 10 seconds it is red and blinks.
+                header.Show(true);
+                Send.SendMsg(SendType.ChangeBattleTime, 42);
+                Assert.Equal("00:00:42", time.text);
+                Assert.Equal(UnityEngine.Color.white, time.color);
+                Send.SendMsg(SendType.ChangeBattleTime, 9);
+                Assert.Equal("00:00:09", time.text);
+                Assert.Equal(UnityEngine.Color.red, time.color);
+                Assert.True(blink.enabled);
+            }
+            finally
+            {
+                header.Show(false);
+                arena.defenderTeam = defenders;
+                Singleton<DungeonMgr>.Instance.CurDungeon = null;
+                UnityEngine.Object.DestroyImmediate(vs);
+            }
+        }
+
+        [Fact]
         public void AnArenaScoreTakesTheFirstGradeWhoseMaxScoreHoldsItAndTheNextGradeStartsOneAbove()
         {
             UnityEngine.HostLoop.ResourcesRoot = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
