@@ -60,9 +60,7 @@ public class ElementLevelMgr : Singleton<ElementLevelMgr>
         {
             if (PluginSingleton<VersionMgr>.Instance.jpElement)
             {
-                // In jpElement mode this getter always resets the field to 0 and returns 0,
-                // overwriting the challengeTime stored from the query reply.
-                jpDailyChallengeTimes = 0;
+                // In jpElement mode the allowance is the challengeTime stored from the query reply.
                 return jpDailyChallengeTimes;
             }
             int num = PluginSingleton<PlayerInforMgr>.Instance.playerInfo.vipLevel.ElementLevelCount;

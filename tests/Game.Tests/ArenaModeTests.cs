@@ -1,4 +1,5 @@
 using System;
+using CrystalNetClient;
 using Xunit;
 
 namespace Game.Tests
@@ -93,6 +94,30 @@ namespace Game.Tests
             Assert.Contains(Ready + "Reward/Lbl_Reward1 = \"0\"", dumps[9]);
             Assert.Equal(105 + 105 + 100, player.expDust);
             Assert.Equal(200, player.trialScores[4]);
+        }
+
+        [Fact]
+        public void InTheJpElementModeTheChallengesOfTheQueriedActivityAreTheDaysAllowance()
+        {
+            VersionMgr version = PluginSingleton<VersionMgr>.Instance;
+            ElementLevelMgr elements = Singleton<ElementLevelMgr>.Instance;
+            bool jpElement = version.jpElement;
+            version.jpElement = true;
+            elements.Init();
+            try
+            {
+                // The query reply (05/96) holds the activity with its three challenges: one pool for all elements, read as often as asked.
+                c2g.S_QueryElemLevelInfo.data info = new c2g.S_QueryElemLevelInfo.data();
+                info.elements.AddRange(new[] { (int)ElementType.Water, (int)ElementType.Fire });
+                info.activityInfo.Add(new core.ElementActivityInfo.data { activity = 6, challengeTime = 3 });
+                PluginSingleton<ProtolHandler>.Instance.Dispatch(NetworkPacket.Create(0x05, 96, info));
+                Assert.Equal(new[] { 3, 3, 3 }, new[] { elements.DailyChallengeTimes, elements.TotalChallengeCount, elements.DailyChallengeTimes });
+            }
+            finally
+            {
+                elements.Clear();
+                version.jpElement = jpElement;
+            }
         }
     }
 }
