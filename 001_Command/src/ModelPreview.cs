@@ -188,7 +188,7 @@ public class ModelPreview : MonoBehaviour
         RenderTexture rt = RenderTexture.GetTemporary((int)(_rtSize.x * ModelPreviewManager.Instance.RtModifier), (int)(_rtSize.y * ModelPreviewManager.Instance.RtModifier), 16);
         if (camera.targetTexture != null)
         {
-            camera.targetTexture.Release();
+            RenderTexture.ReleaseTemporary(camera.targetTexture);
         }
         camera.targetTexture = rt;
         // Aspect comes from the unscaled size, so the modifier changes resolution but not framing.

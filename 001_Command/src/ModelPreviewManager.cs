@@ -119,8 +119,8 @@ public class ModelPreviewManager : MonoBehaviour
             _preview.StopAllCoroutines();
             if (_preview.camera.targetTexture != null)
             {
-                // Release frees the texture memory even though it came from GetTemporary.
-                _preview.camera.targetTexture.Release();
+                // The texture came from GetTemporary, so it goes back to the temporary pool.
+                RenderTexture.ReleaseTemporary(_preview.camera.targetTexture);
             }
             // Removing from the pool before Destroy keeps SortPosition from touching a dead
             // object.

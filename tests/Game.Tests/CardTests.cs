@@ -419,5 +419,33 @@ namespace Game.Tests
             GameServerStub.GainExp(card, 100, 3);
             Assert.Equal(new[] { 3, RefCardExp.GetUpgradeExp(3) - 1 }, new[] { card.level, card.exp });
         }
+
+        [Fact]
+        public void AClosedModelPreviewGivesItsRenderTextureBackForTheNextPreview()
+        {
+            TableTests.LoadShippedTables();
+            ModelPreviewManager previews = ModelPreviewManager.Instance;
+            RefCard card = RefCard.GetCardData(1001);
+
+            // A card's preview renders to a temporary texture; destroyed, it returns it, so the next preview of its size reuses it.
+            ModelPreview first = previews.CreateModelPreview(card, null);
+            RenderTexture texture = first.camera.targetTexture;
+            previews.DestroyModelPreview(first, null, null);
+            ModelPreview second = previews.CreateModelPreview(card, null);
+            try
+            {
+                Assert.NotNull(texture);
+                Assert.Same(texture, second.camera.targetTexture);
+                // Made again in place, the preview renders to a new texture and returns the one it had.
+                second.CreateModelPreview(card, new Vector2(1024f, 1024f), null, null, 1f, false, false, false, null);
+                Assert.NotSame(texture, second.camera.targetTexture);
+                Assert.Same(texture, RenderTexture.GetTemporary(1024, 1024, 16));
+                RenderTexture.ReleaseTemporary(texture);
+            }
+            finally
+            {
+                previews.DestroyModelPreview(second, null, null);
+            }
+        }
     }
 }

@@ -127,8 +127,28 @@ namespace UnityEngine
         public bool Create() { return true; }
         public void Release() { }
 
-        public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
+        // The temporary pool: a texture given back by ReleaseTemporary is handed out again for the same size and depth.
+        static readonly List<RenderTexture> s_FreeTemporary = new List<RenderTexture>();
+
+        public static RenderTexture GetTemporary(int width, int height) { return GetTemporary(width, height, 0); }
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer)
+        {
+            lock (s_FreeTemporary)
+            {
+                RenderTexture rt = s_FreeTemporary.Find(t => t.width == width && t.height == height && t.depth == depthBuffer);
+                if (rt == null) return new RenderTexture(width, height, depthBuffer);
+                s_FreeTemporary.Remove(rt);
+                return rt;
+            }
+        }
+
+        public static void ReleaseTemporary(RenderTexture temp)
+        {
+            lock (s_FreeTemporary)
+            {
+                if (temp != null && !s_FreeTemporary.Contains(temp)) s_FreeTemporary.Add(temp);
+            }
+        }
     }
 
     public sealed class Shader : Object
