@@ -110,8 +110,8 @@ public class TowerRebackListWindow : BaseWindowWrapper<TowerRebackListWindow>
     {
         if (type == SelectType.BloodAdd)
         {
-            // Healing lists cards whose hp is 0, -1 or -2. Reviving lists every card whose hp is
-            // not 0.
+            // The list drops the cards this returns true for: healing drops the fallen (hp 0), the
+            // whole (-1) and those not yet fought (-2), so it lists the wounded; reviving lists the fallen.
             return _card.cardHp == 0 || _card.cardHp == -1 || _card.cardHp == -2;
         }
         return _card.cardHp != 0;
