@@ -366,6 +366,17 @@ namespace Game.Tests
             return dungeon;
         }
 
+        /// <summary>Card 1030 at level 1 put on the field as the player's attacking fighter.</summary>
+        static PlayerFightObj AddPlayerCard(ObjectControlMgr fighters)
+        {
+            CardInfo card = new CardInfo();
+            card.SetRefData(1030, 1);
+            PlayerFightObj player = new PlayerFightObj();
+            player.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 0, true, 0, 0, 1);
+            fighters.AddObj(player, FightGroupType.Attack, false);
+            return player;
+        }
+
         [Fact]
         public void AnAttackLandsOnItsTargetAtItsClipsCastEventAndTheClipsEndLetsTheFighterAttackAgain()
         {
@@ -479,13 +490,9 @@ namespace Game.Tests
             ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
             try
             {
-                CardInfo card = new CardInfo();
-                card.SetRefData(1030, 1);
-                PlayerFightObj player = new PlayerFightObj();
-                player.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 0, true, 0, 0, 1);
+                PlayerFightObj player = AddPlayerCard(fighters);
                 MobFightObj mob = new MobFightObj();
                 mob.Init(Singleton<SidCreatMgr>.Instance.GetSid(), 1130);
-                fighters.AddObj(player, FightGroupType.Attack, false);
                 fighters.AddObj(mob, FightGroupType.Defend);
 
                 // A normal-skill resistance of -0.5 adds half again to the hit, as a negative defense share does.
@@ -510,11 +517,7 @@ namespace Game.Tests
             ObjectControlMgr fighters = Singleton<ObjectControlMgr>.Instance;
             try
             {
-                CardInfo card = new CardInfo();
-                card.SetRefData(1030, 1);
-                PlayerFightObj player = new PlayerFightObj();
-                player.Init(Singleton<SidCreatMgr>.Instance.GetSid(), FightGroupType.Attack, card, 0, true, 0, 0, 1);
-                fighters.AddObj(player, FightGroupType.Attack, false);
+                PlayerFightObj player = AddPlayerCard(fighters);
 
                 // A move under way, a team rush put in front of it (as the auto battle's PushFront does), then a clear
                 // (a tap on the ground, a knock back): the move under way is stopped.
