@@ -680,7 +680,7 @@ public partial class GameGuideMgr : Singleton<GameGuideMgr>
                 if (tempClickWidget == null || string.IsNullOrEmpty(guide.ClickWindow))
                 {
                     Debug.LogError("肯定是你控件绝对路径配错了,无法开始这个引导");
-                    WinMsg.SendMsg(CurGuide.EndContidion, new object[] { CurGuide.EndContidionValue });
+                    WinMsg.SendMsg(CurGuide.EndContidion, new object[] { CurGuide.EndContidion == WinMsgType.GuideEnd ? (object)int.Parse(CurGuide.EndContidionValue) : CurGuide.EndContidionValue });
                     return;
                 }
 

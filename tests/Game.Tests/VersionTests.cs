@@ -120,5 +120,34 @@ namespace Game.Tests
                 guide.Clear();
             }
         }
+
+        [Fact]
+        public void AClickStepWhoseButtonIsMissingEndsAndTheNextStepFollows()
+        {
+            TableTests.LoadShippedTables();
+            GameGuideMgr guide = Singleton<GameGuideMgr>.Instance;
+            System.Func<string, bool> open = Session.CheckWindowHasOpen;
+            // The city is open but its level button (step 1002's widget, ended on GuideEnd) is not there.
+            Session.CheckWindowHasOpen = name => name == "MainWindow";
+            UnityEngine.GameObject root = new UnityEngine.GameObject("UI Root");
+            root.AddComponent<UIRoot>();
+            guide.Init();
+            try
+            {
+                guide.ForceBeginGuide(1002);
+                Assert.Contains(1002, guide.finishList);
+                Assert.Equal(1003, guide.CurGuide.ID);
+            }
+            finally
+            {
+                guide.Clear();
+                guide.ForceBeginGuide(0);
+                guide.inGuideID = guide.inGuideGroup = false;
+                guide.finishList.Clear();
+                guide.triggerList.Clear();
+                UnityEngine.Object.DestroyImmediate(root);
+                Session.CheckWindowHasOpen = open;
+            }
+        }
     }
 }
