@@ -64,5 +64,5 @@ public enum ActNoticeType
     /// 黄金三叉戟
     /// </summary>
     SamTradeClubActivity = 2025,
-    Null,
+    Null = None,
 }
