@@ -239,7 +239,7 @@ public class KaKaoFriendInfoProxy : UIGroup
             TimeSpan timeOfDay = DateTime.Now.TimeOfDay;
             if (timeOfDay.TotalSeconds <= todayGiveTimeSec)
             {
-                _sec = todayGiveTimeSec - now;
+                _sec = todayGiveTimeSec - (int)timeOfDay.TotalSeconds;
             }
             else
             {

@@ -107,5 +107,57 @@ namespace Game.Tests
                 versions.krKaKao = kakao;
             }
         }
+
+        /// <summary>
+        /// A row of the KaKao friend list, as its list viewer binds one (InitGroup, then SetData): the window manager is
+        /// stood in only for FriendsWindow, whose list's background width the row reads, and CoDelegator runs the avatar loads.
+        /// </summary>
+        static void WithKaKaoFriendRow(System.Action<UnityEngine.GameObject> run)
+        {
+            TableTests.LoadShippedTables();
+            UnityEngine.GameObject row = new UnityEngine.GameObject("FriendInfo");
+            UnityEngine.GameObject head = new UnityEngine.GameObject("Spt_LederHead");
+            head.AddComponent<UISprite>();
+            head.AddComponent<UITexture>();
+            head.transform.parent = row.transform;
+            new UnityEngine.GameObject("Spt_Bg").AddComponent<UISprite>().transform.parent = row.transform;
+            foreach (string name in new[] { "Btn_Get", "Btn_Chat", "Btn_Check", "Btn_Give", "Btn_Delete" })
+            {
+                new UnityEngine.GameObject(name).AddComponent<UIButton>().transform.parent = row.transform;
+            }
+            new UnityEngine.GameObject("Lbl_Time").AddComponent<UILabel>().transform.parent = row.transform.Find("Btn_Give");
+            foreach (string name in new[] { "Lbl_Info", "Lbl_Login" })
+            {
+                new UnityEngine.GameObject(name).AddComponent<UILabelEx>().transform.parent = row.transform;
+            }
+            System.Reflection.FieldInfo windows = typeof(WindowManager).GetField("instance_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            CoDelegator delegator = CoDelegator.Instance;
+            windows.SetValue(null, System.Activator.CreateInstance(typeof(WindowManager), true));
+            CoDelegator.Instance = new UnityEngine.GameObject("CoDelegator").AddComponent<CoDelegator>();
+            try
+            {
+                run(row);
+            }
+            finally
+            {
+                windows.SetValue(null, null);
+                CoDelegator.Instance = delegator;
+            }
+        }
+
+        [Fact]
+        public void KaKaoFriendRowCountsDownToTheGiftRefreshLaterToday()
+        {
+            WithKaKaoFriendRow(row =>
+            {
+                // Gifts to this friend were sent today; they can be sent again two hours from now, before midnight or past it.
+                int refresh = (int)System.DateTime.Now.TimeOfDay.TotalSeconds + 7200;
+                KaKaoFriendInfoProxy proxy = new KaKaoFriendInfoProxy();
+                proxy.InitGroup(row);
+                proxy.SetData(new core.FriendInfo.data { cid = 2, name = "Ann", kakaoID = "k2", sendEnable = false, refreshTimeOffset = refresh });
+
+                Assert.Contains(row.transform.Find("Btn_Give/Lbl_Time").GetComponent<UILabel>().text, new[] { "02:00", "01:59" });
+            });
+        }
     }
 }
