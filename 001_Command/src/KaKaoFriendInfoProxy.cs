@@ -204,7 +204,8 @@ public class KaKaoFriendInfoProxy : UIGroup
         this.info = _info;
         this.lblInfo.text = string.Format("{0} ({1})", this.kakaoShowName, _info.name);
         this.lblLogin.text = string.Format(GameMessage.GetLang("LastLoginTime"), TimeUtil.TimeStampToMaxDesc(_info.addTime, PluginSingleton<VersionMgr>.Instance.Now));
-        // A row reuses its cached texture, so a recycled row shows the previous friend's avatar.
+        // Each friend's row keeps its loaded avatar; a row object passed on from another friend shows none until
+        // this friend's loads.
         if (this.downLoadTex != null)
         {
             this.tex.mainTexture = this.downLoadTex;
@@ -212,6 +213,7 @@ public class KaKaoFriendInfoProxy : UIGroup
         else
         {
             // Loads the avatar cached at persistentDataPath/KaKaoImage/<kakaoUserID>.jpg.
+            this.tex.mainTexture = null;
             CoDelegator.Instance.StartCoroutine(this.Co_LoadImg(string.Concat(new string[] { "file://", Application.persistentDataPath, "/KaKaoImage/", this.kakaoUserID, ".jpg" }), (Texture txt2D, bool isSuccess) => {
                 if (txt2D == null || !isSuccess)
                 {

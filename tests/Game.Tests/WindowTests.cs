@@ -159,5 +159,25 @@ namespace Game.Tests
                 Assert.Contains(row.transform.Find("Btn_Give/Lbl_Time").GetComponent<UILabel>().text, new[] { "02:00", "01:59" });
             });
         }
+
+        [Fact]
+        public void AKaKaoFriendRowObjectTakenByAnotherFriendDropsTheAvatarItShowed()
+        {
+            WithKaKaoFriendRow(row =>
+            {
+                // The list scrolls: the row object that showed Ann with her loaded avatar now shows Bob, whose avatar is not loaded.
+                UITexture avatar = row.transform.Find("Spt_LederHead").GetComponent<UITexture>();
+                KaKaoFriendInfoProxy ann = new KaKaoFriendInfoProxy();
+                ann.downLoadTex = new UnityEngine.Texture2D(1, 1);
+                ann.InitGroup(row);
+                ann.SetData(new core.FriendInfo.data { cid = 2, name = "Ann", kakaoID = "k2", sendEnable = true });
+                Assert.Same(ann.downLoadTex, avatar.mainTexture);
+                KaKaoFriendInfoProxy bob = new KaKaoFriendInfoProxy();
+                bob.InitGroup(row);
+                bob.SetData(new core.FriendInfo.data { cid = 3, name = "Bob", kakaoID = "k3", sendEnable = true });
+
+                Assert.Null(avatar.mainTexture);
+            });
+        }
     }
 }
