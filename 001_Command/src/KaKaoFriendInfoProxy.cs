@@ -17,7 +17,7 @@ public class KaKaoFriendInfoProxy : UIGroup
 
     private string kakaoShowName;
 
-    private string kakaoNickName;
+    private string kakaoNickName = string.Empty;
 
     public string kakaoUserID = string.Empty;
 
