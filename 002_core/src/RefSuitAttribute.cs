@@ -193,7 +193,7 @@ public class RefSuitAttribute : RefBase
         suitAttr.SetValue(AttrType[0], AttrValue[0]);
 
         suitAttr.fireExtra = canExtra;
-        suitAttr.extraAttrValue = ExtraAttrValue[0];
+        suitAttr.extraAttrValue = ExtraAttrValue.Count > 0 ? ExtraAttrValue[0] : 0;
  
         retString += suitAttr.GetSuitDesc();
 

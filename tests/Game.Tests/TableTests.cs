@@ -46,5 +46,21 @@ namespace Game.Tests
             // the row's attribute, as any other quality does, with no red extra.
             Assert.Equal(row.GetAttrString(CardQuality_Type.R), row.GetAttrString(CardQuality_Type.Quality_Red));
         }
+
+        [Fact]
+        public void ASuitRowWithNoExtraValueGivesItsActivationTip()
+        {
+            LoadShippedTables();
+            RefSuitAttribute row = new RefSuitAttribute();
+            row.SuitID = 1;
+            row.EquipedCount = 2;
+            row.AttrType = new List<BuffType> { BuffType.Attack };
+            row.AttrValue = new List<int> { 30 };
+            row.ExtraAttrValue = new List<int>();
+
+            // The tip shown when a suit's tier turns on reads a row with no extra value (its cell left blank)
+            // as the row's attribute alone, no red extra.
+            Assert.Equal(row.GetAttrString(CardQuality_Type.R), row.GetSuitAttrTip(new CardInfo(), row.SuitID));
+        }
     }
 }
