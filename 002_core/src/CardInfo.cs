@@ -477,6 +477,7 @@ public class CardInfo
         _ratioValue += GetEquipSuitAddition(BuffType.MaxHpPer);
         _ratioValue += GetSignetAddition(BuffType.MaxHpPer);
         _ratioValue += GetCardStarLangAddition(BuffType.MaxHpPer);
+        _ratioValue += GetGuardianSkillRatioValue(BuffType.MaxHpPer);
         // Ratio values are stored in ten-thousandths; 1500 becomes 0.15.
         return _ratioValue / 10000f;
     }

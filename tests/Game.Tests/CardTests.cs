@@ -447,5 +447,20 @@ namespace Game.Tests
                 previews.DestroyModelPreview(second, null, null);
             }
         }
+
+        [Fact]
+        public void AGuardiansHpPercentRaisesTheCardsHp()
+        {
+            TableTests.LoadShippedTables();
+            global::CardInfo card = new global::CardInfo();
+            card.SetRefData(1030, 1);
+            float hp = card.GetCardHp(TeamType.Normal);
+            card.eqipGuardian = new GuardianInfo();
+            card.eqipGuardian.growUpAttrProportionDic[BuffType.MaxHpPer] = 1000;
+
+            // A guardian giving 10 % HP (1000 ten-thousandths) adds a tenth of the card's HP before percents.
+            float basis = card.GetBasicHp() + card.GetFixedAdditionHP(TeamType.Normal);
+            Assert.Equal(hp + 0.1f * basis, card.GetCardHp(TeamType.Normal), 2);
+        }
     }
 }
