@@ -2162,9 +2162,9 @@ public partial class CardDetailWindow : BaseWindowWrapper<CardDetailWindow>
             // 技能等级已经以卡牌等级作为为大等级
             if (skillLimitLv < currentCard.level)
             {
-                // The cost here uses the real skill level, while the label shows the cost for the
-                // base level, so the two can differ when a break bonus applies.
-                if (ItemMgr.CheckItemCount(PrizeType.Gold, skill.GetUpgradeCost(currentCard.GetSkillRealLevel(viewSkillIndex)),0,true))
+                // The cost is that of the base level, as the label shows and the server takes; a break
+                // bonus raises only the skill's effect.
+                if (ItemMgr.CheckItemCount(PrizeType.Gold, skill.GetUpgradeCost(currentCard.GetBaseSkillLevel(viewSkillIndex)),0,true))
                 {
                     PluginSingleton<CardListMgr>.Instance.Send_UpgradePassiveSkill(currentCard.sId, viewSkillIndex + 1);
                     // The button is disabled until the reply arrives, so the same upgrade cannot

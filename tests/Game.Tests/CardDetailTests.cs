@@ -60,6 +60,14 @@ namespace Game.Tests
                 OnPreOpen();
             }
 
+            /// <summary>The skill tab with a passive slot tapped (the slot's tap reaches the game's own window); gives the upgrade button.</summary>
+            public Transform ViewPassive(int _index)
+            {
+                RefreshSkillInfo();
+                ViewSkillDetail(RefSkillInfo.GetRefSkillInfo(currentCard.cardData.PassiveSkillID[_index]), _index, SkillState.CanLevelUp);
+                return uiPrefab.transform.Find("Container_Skill/Container_Skill/Btn_Upgrade");
+            }
+
             public void Close()
             {
                 OnPreClose();
@@ -109,6 +117,45 @@ namespace Game.Tests
                 cards.cardList.Remove(shown);
                 cards.cardList.Remove(other);
                 Object.DestroyImmediate(effects);
+            }
+        }
+
+        [Fact]
+        public void APassiveSkillWithABreakBonusUpgradesForTheGoldItsButtonShows()
+        {
+            TableTests.LoadShippedTables();
+            PlayerInfo player = PluginSingleton<PlayerInforMgr>.Instance.playerInfo;
+            int money = player.money, points = player.skillPoint;
+            Session session = Session.session;
+            CardInfo card = new CardInfo();
+            card.SetRefData(1030, 1);
+            card.sId = 903;
+            card.level = 10;
+            card.SetSkillRealLevel(0, 1);
+            card.cardBreakInfos[1] = new CardBreakInfo(new core.CardBreakInfo.data { cardSid = 903, bId = 1, breakType = (int)BreakType.AddPassive1, proValue = 2 });
+            BreakView window = new BreakView();
+            try
+            {
+                window.Build();
+                window.currentCard = card;
+                Transform upgrade = window.ViewPassive(0);
+                player.money = 50;
+                player.skillPoint = 1;
+                Session.session = new Session(true, "CardDetailTests");
+
+                // Passive skill 101 at level 1 (its break adds two levels to its effect) costs what the button
+                // shows and the server takes, 50 gold (RefSkillInfo UpgradeCost 50, UpgradeCostUp 50 a level):
+                // with 50 gold the tap sends the upgrade.
+                Assert.Equal("50", upgrade.Find("Lbl_Gold").GetComponent<UILabelEx>().text);
+                EventDelegate.Execute(upgrade.GetComponent<UIButton>().onClick);
+                Assert.Equal(1, Session.session.WaitCount);
+            }
+            finally
+            {
+                window.Close();
+                Session.session = session;
+                player.money = money;
+                player.skillPoint = points;
             }
         }
     }
