@@ -33,22 +33,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARedSuitRowWithNoExtraValueShowsItsAttributeAlone()
-        {
-            LoadShippedTables();
-            RefSuitAttribute row = new RefSuitAttribute();
-            row.EquipedCount = 2;
-            row.AttrType = new List<BuffType> { BuffType.Attack };
-            row.AttrValue = new List<int> { 30 };
-            row.ExtraAttrValue = new List<int>();
-
-            // A red piece's suit row with an empty extra value list (its table cell left blank) shows
-            // the row's attribute, as any other quality does, with no red extra.
-            Assert.Equal(row.GetAttrString(CardQuality_Type.R), row.GetAttrString(CardQuality_Type.Quality_Red));
-        }
-
-        [Fact]
-        public void ASuitRowWithNoExtraValueGivesItsActivationTip()
+        public void ASuitRowWithNoExtraValueShowsItsAttributeAloneAndInItsActivationTip()
         {
             LoadShippedTables();
             RefSuitAttribute row = new RefSuitAttribute();
@@ -58,8 +43,10 @@ namespace Game.Tests
             row.AttrValue = new List<int> { 30 };
             row.ExtraAttrValue = new List<int>();
 
-            // The tip shown when a suit's tier turns on reads a row with no extra value (its cell left blank)
-            // as the row's attribute alone, no red extra.
+            // A red piece's suit row with an empty extra value list (its table cell left blank) shows
+            // the row's attribute, as any other quality does, with no red extra.
+            Assert.Equal(row.GetAttrString(CardQuality_Type.R), row.GetAttrString(CardQuality_Type.Quality_Red));
+            // The tip shown when the suit's tier turns on reads it the same way.
             Assert.Equal(row.GetAttrString(CardQuality_Type.R), row.GetSuitAttrTip(new CardInfo(), row.SuitID));
         }
     }
