@@ -151,10 +151,6 @@ public class ObbDownload : MonoBehaviour
 
 	protected void Awake()
 	{
-		// The logo plays and Launch loads straight away on Awake, before the expansion path is
-		// checked.
-		this.PlayLogo();
-		base.StartCoroutine(this.timerForSwitchLauch());
 		this.uri = this.getSDKConfig(0);
 		UnityEngine.Debug.Log("ObbDownload:getSDKConfig(0)" + this.uri);
 		// If the file already exists, Start is skipped entirely.

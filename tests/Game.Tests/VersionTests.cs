@@ -104,6 +104,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheExpansionFileDownloadWaitsWhileTheFileIsMissing()
+        {
+            // The download scene's screen; the SDK stand-in names no expansion file, so none is there yet.
+            UnityEngine.GameObject screen = new UnityEngine.GameObject("ObbDownload");
+            UISliderEx slider = new UnityEngine.GameObject("Slider").AddComponent<UISliderEx>();
+            slider.transform.parent = screen.transform;
+            new UnityEngine.GameObject("Lbl_Percent").AddComponent<UILabelEx>().transform.parent = slider.transform;
+            UnityEngine.GameObject info = new UnityEngine.GameObject("Group_ProcessInfo");
+            info.transform.parent = screen.transform;
+            UILabelEx speed = new UnityEngine.GameObject("Lbl_Speed").AddComponent<UILabelEx>();
+            speed.transform.parent = info.transform;
+            new UnityEngine.GameObject("Texture_Bg1").transform.parent = screen.transform;
+            new UnityEngine.GameObject("Texture_Bg2").transform.parent = screen.transform;
+            try
+            {
+                screen.AddComponent<ObbDownload>();
+                UnityEngine.HostLoop.RunFrame(0.1f);
+
+                // The download's progress stays on screen and its wait starts: no Launch is loaded over it.
+                Assert.True(info.activeInHierarchy);
+                Assert.Equal("0KB/S", speed.text);
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(screen);
+            }
+        }
+
+        [Fact]
         public void TheGuideStartsAgainAfterItIsCleared()
         {
             TableTests.LoadShippedTables();
