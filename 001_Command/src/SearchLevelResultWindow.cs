@@ -180,6 +180,13 @@ public class SearchLevelResultWindow : BaseWindowWrapper<SearchLevelResultWindow
 	{
 		lerpExpTime = 0;
 		rewardExp = 0;
+		foreach (core.FightPrize.data prize in prizeList)
+		{
+			if ((PrizeType)prize.prizeType == PrizeType.TeamExp)
+			{
+				rewardExp += prize.amount;
+			}
+		}
 
 		oldExp = RefTeamexp.GetTotalExp(PluginSingleton<PlayerInforMgr>.Instance.playerInfo.teamLevel) + PluginSingleton<PlayerInforMgr>.Instance.playerInfo.exp - rewardExp;
 		levelUp.alpha = 0f;

@@ -506,6 +506,57 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The maze fight's result window on a blank prefab, as the game builds it, already taken as open.</summary>
+        sealed class MazeResultView : SearchLevelResultWindow
+        {
+            public UnityEngine.GameObject Build()
+            {
+                uiPrefab = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<UnityEngine.GameObject>("test/Win_SearchLevelResultWindow"));
+                uiWindow = uiPrefab.GetComponent<BaseWindowInfo>();
+                OnInitUIControlLogic();
+                hasOpen = true;
+                return uiPrefab;
+            }
+        }
+
+        [Fact]
+        public void AMazeResultCountsTheFightsTeamExperienceUpFromTheTotalBeforeIt()
+        {
+            TableTests.LoadShippedTables();
+            PlayerInfo info = PluginSingleton<PlayerInforMgr>.Instance.playerInfo;
+            MazeMgr maze = PluginSingleton<MazeMgr>.Instance;
+            core.SearchLevelInfo.info mazeInfo = maze.mazeInfo;
+            int teamLevel = info.teamLevel, exp = info.exp;
+            // The player info already holds the fight's 50 team experience: level 2 and 30 of its 200
+            // (RefTeamexp), 130 in all, so the fight started at 80, level 1 and 80 of its 100.
+            info.teamLevel = 2;
+            info.exp = 30;
+            maze.mazeInfo = new core.SearchLevelInfo.info { sumEnergy = 3000 };
+            MazeResultView window = new MazeResultView();
+            UnityEngine.GameObject prefab = window.Build();
+            try
+            {
+                List<core.FightPrize.data> prizes = new List<core.FightPrize.data>
+                {
+                    new core.FightPrize.data { prizeType = (int)PrizeType.Gold, prizeID = 1, amount = 300 },
+                    new core.FightPrize.data { prizeType = (int)PrizeType.TeamExp, prizeID = 3, amount = 50 },
+                };
+                window.OpenWindow(0, 2500, 500, prizes);
+
+                // The count-up opens at 0 on the experience bar as it stood before the fight.
+                Assert.Equal("[b]0", prefab.transform.Find("Container_Level/Lbl_Exp").GetComponent<UILabelEx>().text);
+                Assert.Equal("1", prefab.transform.Find("Container_Level/Lbl_TeamLv").GetComponent<UILabelEx>().text);
+                Assert.Equal(0.8f, prefab.transform.Find("Container_Level/UIPrg_Exp").GetComponent<UIProgressBar>().value, 3);
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(prefab);
+                info.teamLevel = teamLevel;
+                info.exp = exp;
+                maze.mazeInfo = mazeInfo;
+            }
+        }
+
         static CrystalNetClient.NetworkPacket Commit(int res, int floor)
         {
             return make_C0544_CommitEndlessFight.Make(res, floor, 10, new List<long>(), new List<int>(), new List<int>(), new List<int>(), 1, new List<core.FightCheck.data>(), 0, 0);
