@@ -365,11 +365,14 @@ public class ModelPreview : MonoBehaviour
             string animName = animTypeArray[animIndex];
             try
             {
-                // A clip missing from this model advances to the next one by recursion; if no clip
-                // from index 1 onward exists, this recurses without end.
+                // A clip missing from this model advances to the next one by recursion, as long as
+                // some clip from index 1 onward exists; with none the click plays nothing.
                 if (anim[animName] == null)
                 {
-                    ClickAvatar(_playSound);
+                    if (Array.FindIndex(animTypeArray, 1, n => anim[n] != null) >= 0)
+                    {
+                        ClickAvatar(_playSound);
+                    }
                     return;
                 }
             }

@@ -462,5 +462,43 @@ namespace Game.Tests
             float basis = card.GetBasicHp() + card.GetFixedAdditionHP(TeamType.Normal);
             Assert.Equal(hp + 0.1f * basis, card.GetCardHp(TeamType.Normal), 2);
         }
+
+        /// <summary> Gives the preview a loaded model whose animation holds only these clips (looping, as the preview plays them). </summary>
+        static Animation GiveClips(ModelPreview preview, params string[] names)
+        {
+            Animation clips = new GameObject("Model").AddComponent<Animation>();
+            clips.transform.parent = preview.standPoint.transform;
+            clips.wrapMode = WrapMode.Loop;
+            foreach (string name in names)
+            {
+                clips.AddClip(new AnimationClip(), name);
+            }
+            typeof(ModelPreview).GetField("anim", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(preview, clips);
+            return clips;
+        }
+
+        [Fact]
+        public void AClickOnAModelWithNoClipButItsIdleLeavesItIdle()
+        {
+            TableTests.LoadShippedTables();
+            ModelPreview preview = ModelPreviewManager.Instance.CreateModelPreview(RefCard.GetCardData(1001), null);
+            try
+            {
+                HostLoop.RunFrame(0.25f);
+                Animation clips = GiveClips(preview, "Idle_1");
+                clips.Play("Idle_1");
+                // No clip from Victory_1 on: the click plays nothing and the idle goes on.
+                preview.ClickAvatar(false);
+                Assert.True(clips.IsPlaying("Idle_1"));
+                // With one such clip the clicks reach it.
+                clips.AddClip(new AnimationClip(), "Skill_1");
+                preview.ClickAvatar(false);
+                Assert.True(clips.IsPlaying("Skill_1"));
+            }
+            finally
+            {
+                ModelPreviewManager.Instance.DestroyModelPreview(preview, null, null);
+            }
+        }
     }
 }
