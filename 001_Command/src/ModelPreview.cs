@@ -84,7 +84,7 @@ public class ModelPreview : MonoBehaviour
         }
 
         //随机切换Idle动画
-        if (autoRandomIdle == true)
+        if (autoRandomIdle == true && anim != null && anim["RandomIdle_1"] != null)
         {
             timeCounter += Time.deltaTime;
             if (timeCounter > interval)

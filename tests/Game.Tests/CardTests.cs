@@ -500,5 +500,34 @@ namespace Game.Tests
                 ModelPreviewManager.Instance.DestroyModelPreview(preview, null, null);
             }
         }
+
+        [Fact]
+        public void APreviewsRandomIdleWaitsForItsModelAndSkipsAModelWithoutThatClip()
+        {
+            TableTests.LoadShippedTables();
+            ModelPreview preview = ModelPreviewManager.Instance.CreateModelPreview(RefCard.GetCardData(1001), null);
+            int failures = 0;
+            Application.LogCallback count = (condition, stackTrace, type) =>
+            {
+                if (type == LogType.Exception && stackTrace.Contains("ModelPreview.Update")) failures++;
+            };
+            Application.logMessageReceived += count;
+            try
+            {
+                // A random idle asked for at once: the first frame's Update comes before the model has loaded.
+                preview.EnableAutoRndIdle(true, 0, 1);
+                HostLoop.RunFrame(0.25f);
+                // A model holding no RandomIdle_1 keeps to its idle.
+                Animation clips = GiveClips(preview, "Idle_1");
+                HostLoop.RunFrame(0.25f);
+                Assert.Equal(0, failures);
+                Assert.True(clips.IsPlaying("Idle_1"));
+            }
+            finally
+            {
+                Application.logMessageReceived -= count;
+                ModelPreviewManager.Instance.DestroyModelPreview(preview, null, null);
+            }
+        }
     }
 }
