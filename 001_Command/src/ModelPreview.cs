@@ -191,6 +191,16 @@ public class ModelPreview : MonoBehaviour
             RenderTexture.ReleaseTemporary(camera.targetTexture);
         }
         camera.targetTexture = rt;
+        // A model already loaded runs no load callback, so the canvas is given the new texture
+        // here; with effects it still waits for the background.
+        if (this.model != null && canvas != null && (!useEffect || this.background != null))
+        {
+            canvas.mainTexture = rt;
+            if (bg != null)
+            {
+                bg.color = Color.black;
+            }
+        }
         // Aspect comes from the unscaled size, so the modifier changes resolution but not framing.
         camera.aspect = _rtSize.x / _rtSize.y;
         // Transparent clear so the panel shows through; CreateEffectView makes it opaque again.

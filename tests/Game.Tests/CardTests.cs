@@ -529,5 +529,29 @@ namespace Game.Tests
                 ModelPreviewManager.Instance.DestroyModelPreview(preview, null, null);
             }
         }
+
+        [Fact]
+        public void APreviewMadeAgainShowsItsNewRenderTextureOnItsCanvas()
+        {
+            TableTests.LoadShippedTables();
+            RefCard card = RefCard.GetCardData(1001);
+            UITexture canvas = new GameObject("Avatar").AddComponent<UITexture>();
+            ModelPreview preview = ModelPreviewManager.Instance.CreateModelPreview(card, canvas);
+            try
+            {
+                // The model loads a frame on and its canvas shows the preview's texture.
+                HostLoop.RunFrame(0.25f);
+                Assert.Same(preview.camera.targetTexture, canvas.mainTexture);
+                // Made again at another size, the loaded model is kept and the canvas shows the new texture, not the one given back.
+                preview.CreateModelPreview(card, new Vector2(512f, 256f), canvas, null, 1f, false, false, false, null);
+                Assert.Equal(512, preview.camera.targetTexture.width);
+                Assert.Same(preview.camera.targetTexture, canvas.mainTexture);
+            }
+            finally
+            {
+                ModelPreviewManager.Instance.DestroyModelPreview(preview, null, canvas);
+                UnityEngine.Object.DestroyImmediate(canvas.gameObject);
+            }
+        }
     }
 }
