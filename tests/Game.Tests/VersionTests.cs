@@ -158,6 +158,9 @@ namespace Game.Tests
             System.Func<string, bool> open = Session.CheckWindowHasOpen;
             // The city is open but its level button (step 1002's widget, ended on GuideEnd) is not there.
             Session.CheckWindowHasOpen = name => name == "MainWindow";
+            // Roots an earlier test left in this process are set aside, so the guide looks in this one.
+            System.Collections.Generic.List<UIRoot> others = new System.Collections.Generic.List<UIRoot>(UIRoot.list);
+            others.ForEach(other => other.enabled = false);
             UnityEngine.GameObject root = new UnityEngine.GameObject("UI Root");
             root.AddComponent<UIRoot>();
             guide.Init();
@@ -175,6 +178,7 @@ namespace Game.Tests
                 guide.finishList.Clear();
                 guide.triggerList.Clear();
                 UnityEngine.Object.DestroyImmediate(root);
+                others.ForEach(other => other.enabled = true);
                 Session.CheckWindowHasOpen = open;
             }
         }

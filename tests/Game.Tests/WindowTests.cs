@@ -132,6 +132,7 @@ namespace Game.Tests
             }
             System.Reflection.FieldInfo windows = typeof(WindowManager).GetField("instance_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
             CoDelegator delegator = CoDelegator.Instance;
+            object manager = windows.GetValue(null);
             windows.SetValue(null, System.Activator.CreateInstance(typeof(WindowManager), true));
             CoDelegator.Instance = new UnityEngine.GameObject("CoDelegator").AddComponent<CoDelegator>();
             try
@@ -140,7 +141,7 @@ namespace Game.Tests
             }
             finally
             {
-                windows.SetValue(null, null);
+                windows.SetValue(null, manager);
                 CoDelegator.Instance = delegator;
             }
         }
