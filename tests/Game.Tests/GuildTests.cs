@@ -295,12 +295,12 @@ namespace Game.Tests
                     "click UI Root/GuildLevelWindow/Btn_Start\nwait 1\nclick UI Root/OpenFunctionWindow/Btn_Sure\nwait 1\n" +
                     "click UI Root/GuildLevelWindow/LevelPoint/Level1\nwait 2\nclick UI Root/GuildLevelPrepareWindow/Tge_CallFriend\nwait 1\n" +
                     "click UI Root/GuildLevelPrepareWindow/UISv_CardList/PanelOther/UIGrid/Card1\nwait 1\ndump\n" +
-                    "click UI Root/GuildLevelPrepareWindow/Btn_Fight\nwait 1\n" + Accept + string.Concat(Enumerable.Repeat("wait 0.5\ndump\n", 8)) + "wait 8\ndump\n"));
+                    "click UI Root/GuildLevelPrepareWindow/Btn_Fight\nwait 1\n" + Accept + string.Concat(Enumerable.Repeat("wait 0.1\ndump\n", 40)) + "wait 8\ndump\n"));
                 Assert.Contains("UI Root/CardTipsWindow/RoleDetail/Lbl_ATK = \"360\"", dungeon[1]);
                 Assert.Contains("UI Root/GuildLevelPrepareWindow/RoleList/UISpr_Role_0/OwnCard/Lbl_Level = \"Lv.1\"", dungeon[2]);
-                // The fight counts the damage done to the level's monsters (looked at each half second of it).
-                Assert.Contains(dungeon.Skip(3).Take(8), d => System.Text.RegularExpressions.Regex.IsMatch(d, "UI Root/CombatWindow/Lbl_Damage = \"[1-9][0-9]*\""));
-                Assert.Contains("UI Root/GuildLevelResultWindow/UIPrg_Progress/Lbl_ThisTime = \"+100.00%\"", dungeon[11]);
+                // The fight counts the damage done to the level's monsters (looked at each tenth of a second, as it lasts about one).
+                Assert.Contains(dungeon.Skip(3).Take(40), d => System.Text.RegularExpressions.Regex.IsMatch(d, "UI Root/CombatWindow/Lbl_Damage = \"[1-9][0-9]*\""));
+                Assert.Contains("UI Root/GuildLevelResultWindow/UIPrg_Progress/Lbl_ThisTime = \"+100.00%\"", dungeon[43]);
                 Mercenary hired = lions.mercenaries.Single();
                 Assert.Equal(member.id, hired.owner);
                 Assert.Equal(1, hired.hired);
